@@ -1,0 +1,43 @@
+using System;
+using Tiger.Utility;
+using Globals;
+using Ixdenex.DataAccessEx;
+using Globals.Serialize;
+using System.Data.SqlClient;
+using ObmeNia.Service.Utility;
+using Globals.Result;
+using ObmeNia.Service.Tool;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using ObmeNia.Service;
+using ObmeNia.Service.InterFace;
+
+namespace ObmeNia.Service.Request
+{
+    /// <summary>
+    /// 入库单删除
+    /// </summary>
+    public class wh_in_delete_request : base_request, IRequest
+    {
+        public string sheet_no { get; set; }
+        public string Execute()
+        {
+            try
+            {
+                string sql = string.Format("update wh_in set cancel_flag=1 ,cancel_id='{0}',cancel_date=getdate() where sheet_no='{0}'  ", (sheet_no ?? string.Empty).Replace("'", "''"));
+                int returnValue = DataService.ExecuteNonQuery(dbHelper, sql);
+
+                return JsonConvert.SerializeObject(returnValue);
+            }
+            catch (Exception ex)
+            {
+                Logs.Error("wh_in_delete_request", ex.Message);
+                return ResultHelper.ResponseError(string.Format("查询异常：{0}", ex.Message));
+            }
+        }
+        public string RequestName()
+        {
+            return "request_wh_in_delete_request";
+        }
+    }
+}

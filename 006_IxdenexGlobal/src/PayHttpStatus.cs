@@ -1,0 +1,17 @@
+namespace Ixdenex.Global
+{
+   /// <summary>
+   /// Result codes for HTTP calls; only zero means the call succeeded.
+   /// </summary>
+   public enum PayHttpStatus
+    {
+        /// <summary>
+        /// Zero is the default value of an uninitialised field.
+        /// </summary>
+        Succed=0,
+        ConnectError=1,
+        SendError=2,
+        ReceiveError=3,
+        OtherError=4
+    }
+}

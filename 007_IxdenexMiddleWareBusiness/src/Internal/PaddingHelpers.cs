@@ -1,0 +1,9 @@
+namespace Internal
+{
+	/// <summary>
+	/// Declares no members, so it adds no behaviour.
+	/// </summary>
+	internal static class PaddingHelpers
+	{
+	}
+}

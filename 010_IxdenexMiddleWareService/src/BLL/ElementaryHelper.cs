@@ -1,0 +1,341 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.IO.Compression;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Text;
+using Ixdenex.MiddleWare.Models;
+using Tiger.Window.IO;
+
+namespace Ixdenex.MiddleWare.Service.BLL
+{
+	internal partial class ElementaryHelper
+	{
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static W82RetMsg TYGetALLClassInfo(out byte[] data, bool isCompress, object endDate)
+		{
+			W82RetMsg result = default(W82RetMsg);
+			List<W82TYClassInfo> list = new List<W82TYClassInfo>();
+			try
+			{
+				IDbConnection safeDbConnection = GlobalHelper._Global.AccessManager.GetSafeDbConnection();
+				try
+				{
+					// The connection is refreshed before querying and disposed in the finally
+					// block, so it is released even if reading fails.
+					ElementaryHelper.RefreshConnection(safeDbConnection);
+					string text = "SELECT * FROM TY_UNITTCLASS";
+					SqlParameter sqlParameter = null;
+					if (!endDate.IsNullOrEmpty())
+					{
+						// Given endDate, only rows whose UPDATEDATE differs from it are returned,
+						// not rows changed after it; with no endDate every row is returned.
+						text = "SELECT * FROM TY_UNITTCLASS WHERE UPDATEDATE!=@UPDATEDATE";
+						sqlParameter = new SqlParameter("@UPDATEDATE", endDate);
+					}
+					IDataReader dataReader;
+					if (sqlParameter == null)
+					{
+						dataReader = GlobalHelper._Global.AccessManager.QueryDeveloper(safeDbConnection, text, null);
+					}
+					else
+					{
+						dataReader = GlobalHelper._Global.AccessManager.QueryDeveloper(safeDbConnection, text, new IDbDataParameter[]
+						{
+							sqlParameter
+						});
+					}
+					// The reader is disposed before the outer finally disposes its connection.
+					using (dataReader)
+					{
+						while (dataReader.Read())
+						{
+							W82TYClassInfo w82TYClassInfo;
+							w82TYClassInfo = default(W82TYClassInfo);
+							w82TYClassInfo = (W82TYClassInfo)dataReader.CreateDataProcessor<W82TYClassInfo>();
+							list.Add(w82TYClassInfo);
+						}
+					}
+				}
+				finally
+				{
+					if (safeDbConnection != null)
+					{
+						safeDbConnection.Dispose();
+					}
+				}
+				// The list is serialised to JSON and encoded as UTF-8 after the connection is
+				// closed; with isCompress the bytes are also compressed, and the caller must know
+				// which form it asked for.
+				if (isCompress)
+				{
+					data = Encoding.UTF8.GetBytes(list.ToJson()).Compression(CompressionMode.Compress);
+				}
+				else
+				{
+					data = Encoding.UTF8.GetBytes(list.ToJson());
+				}
+				result.State = true;
+				return result;
+			}
+			catch (Exception)
+			{
+				data = null;
+				result.Msg = "获取班次信息失败。";
+				result.State = false;
+				return result;
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static W82RetMsg TYDeleteClassInfo(object classNo)
+		{
+			W82RetMsg result = default(W82RetMsg);
+			if (classNo.IsNullOrEmpty())
+			{
+				result.Msg = "没有提供ClassNo,删除班次失败。";
+				result.State = false;
+				return result;
+			}
+			try
+			{
+				// Deletion reports success even when no row matches the number.
+				GlobalHelper._Global.AccessManager.ExecuteNonQuery("DELETE FROM TY_UNITTCLASS WHERE CLASSNO=@CLASSNO", new SqlParameter[]
+				{
+					new SqlParameter("@CLASSNO", classNo)
+				});
+				result.State = true;
+				result.Msg = "成功。";
+				return result;
+			}
+			catch (Exception ex)
+			{
+				Log.WriteLog("数据层：", "删除班次失败," + ex.ToString());
+				result.Msg = "删除班次失败，请重试。";
+				result.State = false;
+				return result;
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static W82RetMsg TYUpdateClassInfo(object classNo, object editColumns, W82TYClassInfo newClassInfo)
+		{
+			W82RetMsg result = default(W82RetMsg);
+			// The key column is always assigned to itself first, so each edited column can be
+			// appended as ",COL=@COL" without tracking whether a comma is needed.
+			string text = "UPDATE TY_UNITTCLASS SET CLASSNO=@CLASSNO";
+			// Rejects a null or empty key and an empty column list before any SQL is built; the
+			// cast to string[] below requires editColumns to be a string array.
+			if (classNo.IsNullOrEmpty() || editColumns == null || ((IEnumerable<string>)editColumns).Count() == 0)
+			{
+				result.State = false;
+				result.Msg = "未提供编辑列。";
+				return result;
+			}
+			Type type = newClassInfo.GetType();
+			List<SqlParameter> list = new List<SqlParameter>();
+			string[] array = (string[])editColumns;
+			for (int num = 0; num < array.Length; num++)
+			{
+				string text2 = array[num];
+				// Each entry must name a public property of the record exactly, untrimmed; the
+				// same name, trimmed, becomes both the column and the parameter name, so property
+				// and column names must match.
+				PropertyInfo property = type.GetProperty(text2);
+				object value = property.GetValue(newClassInfo, null);
+				text = string.Concat(new string[]
+				{
+					text,
+					",",
+					text2.Trim(),
+					"=@",
+					text2.Trim()
+				});
+				// Booleans are stored as "0" or "1"; the value's text is passed to IsFalseValue,
+				// which decides which of the two is written.
+				if (property.PropertyType == typeof(bool))
+				{
+					list.Add(new SqlParameter("@" + text2.Trim(), IsFalseValue(value.ToString()) ? "0" : "1"));
+				}
+				else
+				{
+					// Non-boolean values are sent as trimmed text and null becomes an empty
+					// string, so a column cannot be set to NULL through this path.
+					list.Add(new SqlParameter("@" + text2.Trim(), (value == null) ? "" : value.ToString().Trim()));
+				}
+			}
+			// The key parameter is added after the loop; if editColumns also names the key column,
+			// @CLASSNO is added twice to the same command.
+			text += " WHERE CLASSNO=@CLASSNO";
+			list.Add(new SqlParameter("@CLASSNO", classNo));
+			try
+			{
+				GlobalHelper._Global.AccessManager.ExecuteNonQuery(text, list.ToArray());
+				result.State = true;
+				result.Msg = "成功。";
+			}
+			catch (Exception ex)
+			{
+				result.State = false;
+				// Unlike the delete methods, the full exception text is returned to the caller and
+				// nothing is logged.
+				result.Msg = "失败。" + ex.ToString();
+			}
+			return result;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static W82RetMsg TYGetALLUnitInfo(out byte[] data, bool isCompress, object endDate)
+		{
+			W82RetMsg result = default(W82RetMsg);
+			List<W82TYUnitInfo> list = new List<W82TYUnitInfo>();
+			try
+			{
+				IDbConnection safeDbConnection = GlobalHelper._Global.AccessManager.GetSafeDbConnection();
+				try
+				{
+					ElementaryHelper.RefreshConnection(safeDbConnection);
+					string text = "SELECT * FROM TY_UNITTINFO";
+					SqlParameter sqlParameter = null;
+					if (!endDate.IsNullOrEmpty())
+					{
+						// Returns only rows whose UPDATEDATE is not equal to endDate.
+						text = "SELECT * FROM TY_UNITTINFO WHERE UPDATEDATE!=@UPDATEDATE";
+						sqlParameter = new SqlParameter("@UPDATEDATE", endDate);
+					}
+					IDataReader dataReader;
+					if (sqlParameter == null)
+					{
+						dataReader = GlobalHelper._Global.AccessManager.QueryDeveloper(safeDbConnection, text, null);
+					}
+					else
+					{
+						dataReader = GlobalHelper._Global.AccessManager.QueryDeveloper(safeDbConnection, text, new IDbDataParameter[]
+						{
+							sqlParameter
+						});
+					}
+					using (dataReader)
+					{
+						while (dataReader.Read())
+						{
+							W82TYUnitInfo w82TYUnitInfo = default(W82TYUnitInfo);
+							w82TYUnitInfo = (W82TYUnitInfo)dataReader.CreateDataProcessor<W82TYUnitInfo>();
+							list.Add(w82TYUnitInfo);
+						}
+					}
+				}
+				finally
+				{
+					if (safeDbConnection != null)
+					{
+						safeDbConnection.Dispose();
+					}
+				}
+				if (isCompress)
+				{
+					data = Encoding.UTF8.GetBytes(list.ToJson()).Compression(CompressionMode.Compress);
+				}
+				else
+				{
+					data = Encoding.UTF8.GetBytes(list.ToJson());
+				}
+				result.State = true;
+				return result;
+			}
+			catch (Exception)
+			{
+				data = null;
+				result.Msg = "获取机组信息失败。";
+				result.State = false;
+				return result;
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static W82RetMsg TYDeleteUnitInfo(object unitNo)
+		{
+			W82RetMsg result = default(W82RetMsg);
+			if (unitNo.IsNullOrEmpty())
+			{
+				result.Msg = "没有提供UnitNo,删除机组失败。";
+				result.State = false;
+				return result;
+			}
+			try
+			{
+				GlobalHelper._Global.AccessManager.ExecuteNonQuery("DELETE FROM TY_UNITTINFO WHERE UNITNO=@UNITNO", new SqlParameter[]
+				{
+					new SqlParameter("@UNITNO", unitNo)
+				});
+				result.State = true;
+				result.Msg = "成功。";
+				return result;
+			}
+			catch (Exception ex)
+			{
+				Log.WriteLog("数据层：", "删除机组失败," + ex.ToString());
+				result.Msg = "删除机组失败，请重试。";
+				result.State = false;
+				return result;
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static W82RetMsg TYUpdateUnitInfo(object unitNo, object editColumns, W82TYUnitInfo newUnitInfo)
+		{
+			W82RetMsg result = default(W82RetMsg);
+			// Same construction as TYUpdateClassInfo, keyed on UNITNO: the key is assigned to
+			// itself so every edited column can be appended with a leading comma.
+			string text = "UPDATE TY_UNITTINFO SET UNITNO=@UNITNO";
+			if (unitNo.IsNullOrEmpty() || editColumns == null || ((IEnumerable<string>)editColumns).Count() == 0)
+			{
+				result.State = false;
+				result.Msg = "未提供编辑列。";
+				return result;
+			}
+			Type type = newUnitInfo.GetType();
+			List<SqlParameter> list = new List<SqlParameter>();
+			string[] array = (string[])editColumns;
+			for (int num = 0; num < array.Length; num++)
+			{
+				string text2 = array[num];
+				PropertyInfo property = type.GetProperty(text2);
+				object value = property.GetValue(newUnitInfo, null);
+				text = string.Concat(new string[]
+				{
+					text,
+					",",
+					text2.Trim(),
+					"=@",
+					text2.Trim()
+				});
+				if (property.PropertyType == typeof(bool))
+				{
+					list.Add(new SqlParameter("@" + text2.Trim(), IsFalseValue(value.ToString()) ? "0" : "1"));
+				}
+				else
+				{
+					list.Add(new SqlParameter("@" + text2.Trim(), (value == null) ? "" : value.ToString().Trim()));
+				}
+			}
+			text += " WHERE UNITNO=@UNITNO";
+			list.Add(new SqlParameter("@UNITNO", unitNo));
+			try
+			{
+				GlobalHelper._Global.AccessManager.ExecuteNonQuery(text, list.ToArray());
+				result.State = true;
+				result.Msg = "成功。";
+			}
+			catch (Exception ex)
+			{
+				result.State = false;
+				result.Msg = "失败。" + ex.ToString();
+			}
+			return result;
+		}
+	}
+}

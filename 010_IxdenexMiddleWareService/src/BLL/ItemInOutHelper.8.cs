@@ -1,0 +1,6 @@
+namespace Ixdenex.MiddleWare.Service.BLL
+{
+    public partial class ItemInOutHelper
+    {
+    }
+}

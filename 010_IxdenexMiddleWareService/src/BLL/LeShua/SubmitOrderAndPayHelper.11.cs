@@ -1,0 +1,6 @@
+namespace Ixdenex.MiddleWare.Service.BLL.LeShua
+{
+    public partial class SubmitOrderAndPayHelper
+    {
+    }
+}

@@ -1,0 +1,486 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Linq;
+using System.Text;
+using System.Web;
+using Newtonsoft.Json;
+using Ixdenex.Global;
+using Ixdenex.MiddleWare.Business;
+using Ixdenex.MiddleWare.Models;
+using Ixdenex.MiddleWare.Service.BLL.LeShua.LeShua;
+using Ixdenex.MiddleWare.Service.Controllers.LeShua.LeShua;
+using Tiger.NewHandler;
+using Tiger.NewHandler.Handler;
+
+namespace Ixdenex.MiddleWare.Service.BLL.LeShua
+{
+    /// <summary>
+    /// 乐刷统一下单
+    /// </summary>
+    public partial class SubmitOrderAndPayHelper
+    {
+        #region  --  LeshuaTerminalIdService
+
+        /// <summary>
+        /// 注册乐刷设备，获取设备Id
+        /// </summary>
+        private static partial class LeshuaTerminalIdService
+        {
+            /// <summary>
+            /// 商户设备映射字典，mchid/branchno/posno/deviceid
+            /// </summary>
+            private static ConcurrentDictionary<string, ConcurrentDictionary<string, string>> mchDeviceDic = new ConcurrentDictionary<string, ConcurrentDictionary<string, string>>();
+            /// <summary>
+            /// 出现异常的商户id，未解决之前拒绝执行
+            /// </summary>
+            private static ConcurrentDictionary<string, int> errorMchIds = new ConcurrentDictionary<string, int>();
+            /// <summary>
+            /// 是否已从数据库加载设备
+            /// </summary>
+            private static bool dbDeviceLoaded = false;
+            /// <summary>
+            /// 终端设备模拟器的顺序号
+            /// </summary>
+            private static object serialNo;
+            
+
+            static LeshuaTerminalIdService()
+            {
+                var sql = "select * from [dbo].[TLS_terminal]";
+                try
+                {
+                    GlobalHelper._Global.RetrieveAll_DataSet(sql, new IDbDataParameter[0]);
+                }
+                catch { }
+            }
+
+            /// <summary>
+            /// 从数据库加载设备
+            /// </summary>
+            private static void LoadDevicesFromDb()
+            {
+                // Only the first successful load reads the table. After that the in-memory
+                // dictionaries are the only source.
+                if (!dbDeviceLoaded)
+                {
+                    var sql = "select * from [dbo].[TLS_terminal]";
+                    try
+                    {
+                        //从数据读取字典
+                        var dt = GlobalHelper._Global.RetrieveAll_DataSet(sql, new IDbDataParameter[0]).Tables[0];
+                        // Column values are turned into text with ToString, so a database NULL
+                        // becomes an empty string in both the key and the device id.
+                        foreach (DataRow dr in dt.Rows)
+                        {
+                            //商户号
+                            var mchid = dr["mchid"].ToString();
+                            //机构号
+                            var branchno = dr["branchno"].ToString();
+                            //终端号
+                            var posno = dr["posno"].ToString();
+                            ConcurrentDictionary<string, string> dic;
+                            // Rows for the same merchant share one inner dictionary. A later row
+                            // with the same branch and till overwrites the earlier device id.
+                            if (!mchDeviceDic.TryGetValue(mchid, out dic))
+                            {
+                                dic = new ConcurrentDictionary<string, string>();
+                                mchDeviceDic[mchid] = dic;
+                            }
+                            // The inner key joins branch and till with "_". "B1" with "P2" gives
+                            // "B1_P2". A branch number that itself contains "_" can map two
+                            // terminals to the same key.
+                            var convertedK = branchno + "_" + posno;
+                            var v = dr["deviceid"].ToString();
+                            dic[convertedK] = v;//machid---branchno_posno
+                        }
+                        // The flag is set only after every row has loaded. If the load fails, the
+                        // next call tries the database again.
+                        dbDeviceLoaded = true;
+                    }
+                    catch (Exception ex)
+                    {
+                        GlobalHelper.WriterErrorLogToDataBase("加载数据库中终端id", ex.ToString());
+                    }
+                    try
+                    {
+                        // This runs whether or not the device load worked. If it fails, serialNo
+                        // stays null and GetDeviceId throws until a later load succeeds.
+                        serialNo = GlobalHelper._Global.RetrieveAll_Value(GlobalHelper.LeshuaSerialNoSql(GlobalHelper._Global._MiddleWareArgs.OrgId));
+                    }
+                    catch
+                    {
+                        //ignore
+                    }
+
+                }
+            }
+
+
+            /// <summary>
+            /// Returns the cached device id for merchant, branch and till. Otherwise it registers
+            /// the terminal with the provider, stores the id in the database and caches it. Each
+            /// argument must be a string.
+            /// </summary>
+            public static string GetDeviceId(object mchid, object branchno, object posno)
+            {
+                LoadDevicesFromDb();
+                // A merchant marked here is refused before any serial number is used or any
+                // request is sent. The cast needs mchid to be a string; a null merchant id makes
+                // the dictionary lookup throw.
+                if (errorMchIds.ContainsKey((string)mchid))
+                {
+                    throw new Exception("ErrorMchId");
+                }
+                //首次获取SerialNo，要从数据库获取后一直存在内存里面，避免数据库锁定，轻易不要读写数据库
+                if (serialNo == null)
+                {
+                    throw new Exception("终端设备模拟器的顺序号未初始化");
+                }
+                long current;
+                lock (errorMchIds)
+                {
+                    // Every call takes the next serial number, even when the device id is later
+                    // found in the cache. The value is padded to 20 digits below, so a stored 41
+                    // becomes 42 and is sent as "00000000000000000042".
+                    current = long.Parse(serialNo.ToString()) + 1;
+                    serialNo = current;
+                }
+                // client_sn is sent empty and action is fixed at "1" for every registration.
+                var terminalIdentity1 = new PayTerminalIdentity()
+                {
+                    action = "1",
+                    serial_no = current.ToString().PadLeft(20, '0'),
+                    mch_id = (string)mchid,
+                    branch_no = (string)branchno,
+                    pos_no = (string)posno,
+                    client_sn = ""
+                };
+                ConcurrentDictionary<string, string> dic;
+                // This must be built exactly like the key in LoadDevicesFromDb, or ids loaded from
+                // the database are never found.
+                var branchnoPosno = branchno + "_" + posno;
+                // An inner dictionary is created for a merchant not seen before, so the lookup
+                // below always has a dictionary to search.
+                if (!mchDeviceDic.TryGetValue((string)mchid, out dic))
+                {
+                    dic = new ConcurrentDictionary<string, string>();
+                    mchDeviceDic[(string)mchid] = dic;
+                }
+                string deviceId;
+                //获取一次即可
+                if (dic.TryGetValue(branchnoPosno, out deviceId))
+                {
+                    return deviceId;
+                }
+                // Every other result state ends the loop by returning or throwing. Only
+                // StopService goes round again.
+                var attempts = 1;
+                var result1 = CreateDeviceId(terminalIdentity1);
+                while (true)
+                {
+                    var state = result1.state;
+                    switch (state)
+                    {
+                        case TerminalActionResult.Succed:
+                            {
+                                //第一次申请设备，保存
+                                SaveDevice(terminalIdentity1, result1.result);
+                                // The device is cached only after the insert returns. If
+                                // SaveDevice throws, the id is not cached and the next call
+                                // registers the terminal again.
+                                dic[branchnoPosno] = result1.result;
+                                return result1.result;
+                            }
+                        case TerminalActionResult.StopService:
+                            {
+                                // attempts starts at 1, so StopService causes only one more
+                                // request. That makes at most two CreateDeviceId calls before
+                                // giving up.
+                                if (attempts >= 2)
+                                {
+                                    throw new Exception("乐刷终端服务暂停，请稍后再试");
+                                }
+                                attempts++;
+                                result1 = CreateDeviceId(terminalIdentity1);
+                                continue;
+                            }
+                        case TerminalActionResult.Faild: { throw new Exception("申请乐刷终端设备失败：" + result1.message); }
+                        // The merchant stays blocked for the life of the process, because nothing
+                        // shown ever removes an entry from errorMchIds.
+                        case TerminalActionResult.ErrorMchId: { errorMchIds.TryAdd(terminalIdentity1.mch_id, 0); throw new Exception("ErrorMchId"); }
+                        case TerminalActionResult.Retry: { throw new Exception("乐刷终端设备申请需要重试"); }
+                        case TerminalActionResult.LocalError: { throw new Exception(result1.message); }
+                        default:
+                            throw new Exception("未知的终端设备申请结果");
+                    }
+                }
+            }
+
+            /// <summary>
+            /// Inserts the new terminal row. terminalIdentity must be a PayTerminalIdentity or the
+            /// casts throw.
+            /// </summary>
+            private static void SaveDevice(object terminalIdentity, object deviceId)
+            {
+                var saveSql = "insert into [dbo].[TLS_terminal](mchid,branchno,posno,deviceid) VALUES (@mchid,@branchno,@posno,@deviceid)";
+                //写入库
+                GlobalHelper._Global.RetrieveAll_DataSet(saveSql, new IDbDataParameter[]
+                {
+                    new SqlParameter("@branchno",((PayTerminalIdentity)terminalIdentity).branch_no),
+                    new SqlParameter("@posno",((PayTerminalIdentity)terminalIdentity).pos_no),
+                    new SqlParameter("@serialno",((PayTerminalIdentity)terminalIdentity).serial_no),
+                    new SqlParameter("@mchid",((PayTerminalIdentity)terminalIdentity).mch_id),
+                    new SqlParameter("@deviceid",deviceId)
+                });
+            }
+
+            /// <summary>
+            /// 创建设备id
+            /// </summary>
+            /// <returns></returns>
+            private static ActionResp<string> CreateDeviceId(object terminalIdentity)
+            {
+                var jsonStr = JsonConvert.SerializeObject(terminalIdentity);
+                var resp = "";
+                try
+                {
+                    resp = Ixdenex.Global.HttpHelper.JsonPostWebRequest("https://atw-openapi.leshuazf.com/atsystem/terminalservice/operate", jsonStr, Encoding.UTF8, false);
+                }
+                catch
+                {
+                    // The second endpoint is tried only when the first request throws. A reply
+                    // from the first endpoint that reports an error is not sent again.
+                    try
+                    {
+                        resp = Ixdenex.Global.HttpHelper.JsonPostWebRequest("https://tlsmagicpow-sit.leshuazf.com/atsystem/terminalservice/operate", jsonStr, Encoding.UTF8, false);
+                    }
+                    catch (Exception ex)
+                    {
+                        // A connection failure comes back as a LocalError result instead of an
+                        // exception, so GetDeviceId raises it with this message.
+                        return new ActionResp<string>()
+                        {
+                            state = TerminalActionResult.LocalError,
+                            message = "与乐刷服务器建立终端设备激活连接失败\t" + ex.Message
+                        };
+                    }
+                }
+                // The reply body is parsed as-is. A body that is not JSON makes DeserializeObject
+                // throw to the caller.
+                return JsonConvert.DeserializeObject<ActionResp<string>>(resp);
+            }
+        }
+
+        /// <summary>
+        /// 与乐刷分配设备要用的交易设备标识
+        /// </summary>
+        private class LeshuaTerminalInfo
+        {
+            public string longitude { get; set; }
+            public string latitude { get; set; }
+            public string device_ip { get; set; }
+            public string device_type { get; set; }
+            public string app_version { get; set; }
+            public string device_id { get; set; }
+
+            public LeshuaTerminalInfo()
+            {
+                // The app version comes from configuration, and every terminal reports the device
+                // type "pc".
+                this.app_version = AppSetting.WithLeshuaAppVersion;//app版本
+                this.device_type = "pc"; //设备类型
+            }
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Parsing follows the current culture. A null or non-numeric value throws instead of
+        /// returning a default.
+        /// </summary>
+        internal static double ParseDouble(object a)
+        {
+            return double.Parse((string)a);
+        }
+
+        /// <summary>
+        /// Math.Round defaults to banker's rounding, so 2.345 rounded to two places can give 2.34,
+        /// not 2.35.
+        /// </summary>
+        internal static double RoundDouble(double a, int b)
+        {
+            return Math.Round(a, b);
+        }
+
+        internal static object ToJson(object a)
+        {
+            return JsonTools.JavaObjectToJson((object)a);
+        }
+
+        internal static void SetGoodsId(object a, object b)
+        {
+            var new_item = (SubmitOrderAndPayHelper.new_item) a;
+            new_item.goods_id = (string) b;
+        }
+
+        internal static void SetGoodsName(object a, object b)
+        {
+            var new_item = (SubmitOrderAndPayHelper.new_item) a;
+            new_item.goods_name = (string) b;
+        }
+
+        /// <summary>
+        /// The price is stored as an int. Any conversion from a decimal amount has to happen before
+        /// this call.
+        /// </summary>
+        internal static void SetPrice(object a, int value)
+        {
+            var new_item = (SubmitOrderAndPayHelper.new_item) a;
+            new_item.price = (int) value;
+        }
+
+        internal static void SetQuantity(object a, int value)
+        {
+            var new_item = (SubmitOrderAndPayHelper.new_item) a;
+            new_item.quantity = (int) value;
+        }
+
+        internal static object ConcatThree(object a, object b, object c)
+        {
+            return (object) string.Concat((string) a, (string) b, (string) c);
+        }
+
+        internal static object CallGetTerminalInfo(object a, object b, object c)
+        {
+            return GetTerminalInfo(a, b, c);
+        }
+
+        internal static Guid CreateGuid()
+        {
+            return Guid.NewGuid();
+        }
+
+        internal static object ConcatTwo(object a, object b)
+        {
+            return (object) string.Concat((string) a, (string) b);
+        }
+
+        internal static object ConcatFour(object a, object b, object c, object d)
+        {
+            return (object) string.Concat((string) a, (string) b, (string) c, (string) d);
+        }
+
+        internal static object GetUtf8Encoding()
+        {
+            return (object) Encoding.UTF8;
+        }
+
+        internal static object LoadPayConfig()
+        {
+            return GlobalHandler.GetPayConfig();
+        }
+
+        internal static object GetLeshuaKey(object a)
+        {
+            return (object) ((Config) a).leshua_key;
+        }
+
+        internal static object EncodeBytes(object a, object b)
+        {
+            return (object) ((Encoding) a).GetBytes((string) b);
+        }
+
+        internal static object Md5FromBytes(object a)
+        {
+            return (object) MD5Helper.GetMD5HashFromByte((byte[]) a);
+        }
+
+        /// <summary>
+        /// ToUpper uses the current culture, which can change letters such as "i" in some locales.
+        /// </summary>
+        internal static object ToUpperText(object a)
+        {
+            return (object) ((string) a).ToUpper();
+        }
+
+        internal static object GetEncodingByName(object a)
+        {
+            return (object) Encoding.GetEncoding((string) a);
+        }
+
+        internal static bool GetHttpsTls(object a)
+        {
+            return (bool) ((MiddleWareArgs) a).HttpsTls;
+        }
+
+        internal static void SetDomainTest(bool state)
+        {
+            Config.DoMainTest(state);
+        }
+
+        internal static object ConcatArray(object a)
+        {
+            return (object) string.Concat((string[]) a);
+        }
+
+        internal static void WritePayLog(object a, object b)
+        {
+            LogService.Logger.WritePayLog((string) a, (string) b);
+        }
+
+        internal static object ConcatObjects(object a)
+        {
+            return (object) string.Concat((object[]) a);
+        }
+
+        /// <summary>
+        /// This uses ordinal string comparison, so two nulls are equal and text differing only in
+        /// case is not.
+        /// </summary>
+        internal static bool NotEqualText(object a, object b)
+        {
+            return (string) a != (string) b;
+        }
+
+        internal static object WriteErrorLog(object a, object b)
+        {
+            return (object) GlobalHelper.WriterErrorLogToDataBase((string) a, (string) b);
+        }
+
+        internal static object GetExceptionMessage(object a)
+        {
+            return (object) ((Exception) a).Message;
+        }
+
+        /// <summary>
+        /// A null argument throws NullReferenceException instead of returning 0.
+        /// </summary>
+        internal static int GetTextLength(object a)
+        {
+            return (int) ((string) a).Length;
+        }
+
+        /// <summary>
+        /// A string already at or over the given width comes back unchanged and is never cut short.
+        /// </summary>
+        internal static object PadLeftText(object a, int b, char c)
+        {
+            return (object) ((string) a).PadLeft((int) b, c);
+        }
+
+        internal static object FormatText(object a, object b, object c, object d)
+        {
+            // The format string must use only the placeholders {0} to {2}. A higher index throws
+            // FormatException.
+            return (object) string.Format((string) a, b, c, d);
+        }
+
+        internal static object CallBuildReturnOrder(object a)
+        {
+            return BuildReturnOrder(a);
+        }
+    }
+}

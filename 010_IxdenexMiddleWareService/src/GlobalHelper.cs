@@ -1,0 +1,144 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using Microsoft.Win32;
+using Ixdenex.MiddleWare.Business;
+using Ixdenex.MiddleWare.Models;
+
+namespace Ixdenex.MiddleWare.Service
+{
+    public static class GlobalHelper
+    {
+        private static bool net45Flag = false;
+        private static bool net40Flag = false;
+        public static bool SupportNet45 { [MethodImpl(MethodImplOptions.NoInlining)] get { return GlobalHelper.net45Flag; } }
+        public static bool SupportNet40 { [MethodImpl(MethodImplOptions.NoInlining)] get { return GlobalHelper.net40Flag; } }
+        public static string version_no;
+        public static bool _GlobalState;
+        public static Message _GlobalMsg;
+        public static Ixdenex.MiddleWare.Business.GlobalHelper _Global;
+        public static Ixdenex.MiddleWare.Service.OtherUtility.FileUpgradeService fileSvc;
+
+        public static AutoBusinessHelper _AutoBusiness;
+        public static bool MustUpGrade;
+        public static RightsInfo StopRights;
+        public static bool allow_noregedit_use;
+        internal static Dictionary<string, TrasferedRequest> transfer_http_result;
+        private static Timer cleanTimer;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        static GlobalHelper()
+        {
+            version_no = "";
+            GlobalHelper._GlobalState = true;
+            GlobalHelper._GlobalMsg = new Message();
+            StopRights = new RightsInfo();
+            allow_noregedit_use = false;
+            transfer_http_result = new Dictionary<string, TrasferedRequest>();
+            // Runs before the version lookup and timer start, so SupportNet45 and SupportNet40 are
+            // set once the type is first touched.
+            DetectDotnet();
+            object[] attributes = Assembly.GetExecutingAssembly().GetCustomAttributes(typeof(AssemblyFileVersionAttribute), false);
+            // Without a file version attribute, version_no stays an empty string.
+            if (attributes.Length > 0)
+                version_no = (attributes[0] as AssemblyFileVersionAttribute).Version;
+            // Every ten minutes, starting ten minutes after start-up, drops forwarded requests
+            // older than 600 seconds, so each entry lives between 10 and 20 minutes.
+            GlobalHelper.cleanTimer = new Timer(new TimerCallback((state) =>
+              {
+                  try
+                  {
+                      DateTime now = DateTime.Now;
+                      // Copies the values first, because removing keys while enumerating the
+                      // dictionary itself would throw.
+                      var array = transfer_http_result.Values.ToArray();
+                      for (int i = 0; i < array.Length; i++)
+                      {
+                          var req = array[i];
+                          TimeSpan trans_time = now.Subtract(req.RequestTime);
+                          if (trans_time.TotalSeconds > 600)
+                          {
+                              // Removes by the request's own Token, so this assumes each entry is
+                              // stored under its Token as key.
+                              transfer_http_result.Remove(req.Token);
+                          }
+                      }
+
+                  }
+                  catch(Exception ex)
+                  {
+                      Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("cleanTimer",ex.Message);
+                  }
+              }), null, 10*60*1000, 10*60*1000);//10分定时器
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        static void DetectDotnet()
+        {
+            try
+            {
+                net45Flag = false;
+                net45Flag = false;
+                using (var ndpKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\NET Framework Setup\NDP\v4\Full\"))
+                {
+                    // A missing v4 Full key leaves both flags false.
+                    if (ndpKey == null)
+                        return;
+                    string[] valueNames = ndpKey.GetValueNames();
+                    int versionKey;
+                    // The value name is matched case-insensitively, but the read uses "Release",
+                    // so a name differing only in case relies on the registry lookup.
+                    if (valueNames.Any(a => a.ToLower() == "release")
+                        && int.TryParse(ndpKey.GetValue("Release").ToString(), out versionKey)
+                        && versionKey >= 378389)
+                    {
+                        net45Flag = true;
+                    }
+                    // Support for 4.5 implies support for 4.0.
+                    if (net45Flag)
+                        net40Flag = true;
+                    // Falls back to an exact "4.0" version string only when Release gave no
+                    // answer.
+                    if (!net40Flag
+                        && valueNames.Any(a => a.ToLower() == "version")
+                        && ndpKey.GetValue("version").ToString() == "4.0")
+                    {
+                        net40Flag = true;
+                    }
+                }
+            }
+            catch
+            {
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static void ReCreateGlobalHelper()
+        {
+            try
+            {
+                GlobalHelper._Global = new Ixdenex.MiddleWare.Business.GlobalHelper(MiddleWareController.AppName, ref GlobalHelper._GlobalState, ref GlobalHelper._GlobalMsg, true);
+                // Business services load only if the core helper started, and their result
+                // overwrites _GlobalState.
+                if (GlobalHelper._GlobalState)
+                {
+                    GlobalHelper._AutoBusiness = new AutoBusinessHelper();
+                    GlobalHelper._GlobalState = GlobalHelper._AutoBusiness.LoadServiceBusiness(ref GlobalHelper._GlobalMsg);
+                }
+                // The upgrade service is rebuilt even when start-up failed, using the base
+                // directory with a trailing backslash, 20 and a 256 bandwidth value.
+                fileSvc = new Ixdenex.MiddleWare.Service.OtherUtility.FileUpgradeService(AppDomain.CurrentDomain.BaseDirectory + "\\", 20, new Ixdenex.MiddleWare.Models.FileUpgradeDataProvider(), new Ixdenex.MiddleWare.Service.OtherUtility.BandWidthController(256));
+            }
+            catch (Exception ex)
+            {
+                // The failure goes into the shared state and message, not an exception, so callers
+                // must check _GlobalState.
+                _GlobalState = false;
+                _GlobalMsg.Append(Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("全局初始化错误", "全局初始化错误:" + ex.ToString()));
+            }
+        }
+    }
+}

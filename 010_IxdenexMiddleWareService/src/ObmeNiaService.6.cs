@@ -1,0 +1,556 @@
+using System;
+using System.ServiceModel.Configuration;
+using System.Web;
+using System.ServiceModel;
+using System.ServiceModel.Web;
+using System.ServiceModel.Activation;
+using System.ServiceModel.Dispatcher;
+using System.ServiceModel.Description;
+using System.IO;
+using System.IO.Compression;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.Hosting;
+using Newtonsoft.Json;
+using System.Collections.Specialized;
+
+using Ixdenex.Global;
+using Ixdenex.MiddleWare.Service.BLL;
+using Ixdenex.MiddleWare.Service.SqlData;
+using Tiger.GlobalMoudle;
+using Ixdenex.MiddleWare.Service.Models.OrderType;
+using Ixdenex.MiddleWare.Service.Models;
+using Ixdenex.MiddleWare.Service.RalriTix;
+
+using System.ServiceModel.Channels;
+using Ixdenex.MiddleWare.Models.BaseInfo;
+using Ixdenex.MiddleWare.Models.Order;
+using Ixdenex.MiddleWare.Models.Templet;
+using Ixdenex.MiddleWare.Models.Data;
+using System.ServiceModel.Web;
+using ICSharpCode.SharpZipLib.Zip;
+using System.Web.Services;
+using Tiger.Log;
+using Ixdenex.MiddleWare.Models.Image;
+using Ixdenex.MiddleWare.Models.EventAdv;
+using Ixdenex.MiddleWare.Models.Launch;
+using Ixdenex.MiddleWare.Models.ORDER.Sale;
+using Ixdenex.MiddleWare.Models.Coupons;
+using Ixdenex.MiddleWare.Models.ALiPayInfo;
+using Ixdenex.MiddleWare.Models.LoginInfo;
+using Ixdenex.MiddleWare.Models.ImageInfo;
+using Ixdenex.MiddleWare.Models.MonitorLog;
+using Ixdenex.MiddleWare.Models.EnterpriseInfo;
+using Ixdenex.MiddleWare.Models.Member;
+using Ixdenex.MiddleWare.Models.RFID;
+using Ixdenex.MiddleWare.Models.Member.MembercardInfo;
+using Ixdenex.MiddleWare.Models.Member.MemberIntegral;
+using Ixdenex.MiddleWare.Models.MonitoerInfo;
+using System.Web.Script.Serialization;
+using System.Xml.Serialization;
+using Ixdenex.MiddleWare.Models.ShowDoc;
+using System.Collections.Concurrent;
+
+using Ixdenex.MiddleWare.OPENAPI;
+using Ixdenex.MiddleWare.OPENAPI.TigerETCSerivce;
+
+using WxPayAPI;
+using Ixdenex.MiddleWare.Models.Gift;
+using Ixdenex.MiddleWare.Models.WxPayAPI;
+using Ixdenex.MiddleWare.Service.OtherService.TigerIfopsSerivce;
+using System.Web.Services.Protocols;
+using Dapper;
+using RalriTix.Client.SQL;
+using RalriTix.Client.Model;
+using LitJson;
+using Ixdenex.MiddleWare.Service.BLL.Alipay;
+using com.alipay.business;
+using Tiger.NewHandler.Core.Model;
+using Tiger.NewHandler.Core.Server.Listener;
+using Tiger.NewHandler.Core.Manage.Listener;
+using Tiger.NewHandler.Core.ComServer;
+using Ixdenex.MiddleWare.Models.Base;
+
+using Ixdenex.Open.Service;
+using Ixdenex.Open.Service.CFCAServer.Service;
+using Ixdenex.Open.Service.CFCAServer.Request;
+using Ixdenex.Open.Service.CFCAServer.Response;
+using Tiger.GetGasPrices.Models;
+using System.Security.AccessControl;
+using System.Security.Principal;
+using System.Management;
+using System.Security.Cryptography.X509Certificates;
+using System.Security.Cryptography;
+using System.Drawing.Imaging;
+
+namespace Ixdenex.MiddleWare.Service
+{
+    /// <summary>
+    /// WCF应用层服务接口服务实现类
+    /// </summary>
+    public partial class ObmeNiaService
+    {
+
+        #region 方案模板
+
+
+        /// <summary>
+        /// 添加礼品模板
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [OperationContract]
+        [WebGet(BodyStyle = WebMessageBodyStyle.Bare, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json,
+            UriTemplate = "/OMCAddTemplate?template_name={template_name}&template_type={template_type}")]
+        public string OMCAddTemplate(string template_name, int template_type)
+        {
+            TigerLog.Register("TigerGift", "CallService", "开始", TigerLogType.Normal);
+
+            try
+            {
+                var result = this.WCF_Call_OMC_AddTemplate(template_name, template_type);
+
+                return this.Serialize(result);
+            }
+            catch (Exception ex)
+            {
+                TigerLog.Register("TigerGift", "CallService", $"异常:{ex.ToString()}", TigerLogType.Error);
+
+                var result = new MonitoerResult();
+                result.Success = false;
+                result.Message = "OMC新增模板异常";
+
+                return this.Serialize(result);
+            }
+        }
+
+
+        /// <summary>
+        /// 设置模板属性
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [OperationContract]
+        [WebInvoke(BodyStyle = WebMessageBodyStyle.Bare, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json,
+            Method = "POST", UriTemplate = "OMCSetTemplate")]
+        public string OMCSetTemplate(Stream stream)
+        {
+            string result = string.Empty;
+
+            try
+            {
+                TigerLog.Register("TigerGift", "CallService", "开始", TigerLogType.Normal);
+
+                NameValueCollection dataForm = this.GetObject<NameValueCollection>(stream);
+
+
+                string strTemplateNo = dataForm.Get("template_no");
+
+                string strOption = dataForm.Get("option_key");
+
+                string strValue = dataForm.Get("option_value");
+
+                string strType = dataForm.Get("option_type");
+
+                string strComment = dataForm.Get("comment");
+
+                if (string.IsNullOrEmpty(strTemplateNo))
+                {
+                    var resultD = new MonitoerResult();
+                    resultD.Success = false;
+                    resultD.Message = "参数template_no不能为空";
+
+                    return this.Serialize(resultD);
+
+                }
+
+                if (string.IsNullOrEmpty(strOption))
+                {
+                    var resultD = new MonitoerResult();
+                    resultD.Success = false;
+                    resultD.Message = "参数option_key不能为空";
+
+                    return this.Serialize(resultD);
+
+                }
+
+                if (string.IsNullOrEmpty(strValue))
+                {
+                    var resultD = new MonitoerResult();
+                    resultD.Success = false;
+                    resultD.Message = "参数option_value不能为空";
+
+                    return this.Serialize(resultD);
+
+                }
+
+                if (string.IsNullOrEmpty(strType))
+                {
+                    var resultD = new MonitoerResult();
+                    resultD.Success = false;
+                    resultD.Message = "参数option_type不能为空";
+
+                    return this.Serialize(resultD);
+
+                }
+
+                if (string.IsNullOrEmpty(strComment))
+                {
+                    var resultD = new MonitoerResult();
+                    resultD.Success = false;
+                    resultD.Message = "参数comment不能为空";
+
+                    return this.Serialize(resultD);
+
+                }
+
+                int iOption = 0;
+                if (!int.TryParse(strTemplateNo, out iOption))
+                {
+                    var resultD = new MonitoerResult();
+                    resultD.Success = false;
+                    resultD.Message = "参数strTemplateNo不是数字";
+
+                    return this.Serialize(resultD);
+                }
+
+                int iType = 0;
+                if (!int.TryParse(strType, out iType))
+                {
+                    var resultD = new MonitoerResult();
+                    resultD.Success = false;
+                    resultD.Message = "参数option_type不是数字";
+
+                    return this.Serialize(resultD);
+                }
+
+
+                result = this.Serialize(this.WCF_Call_OMC_SetTemplate(iOption, iType, strOption, strValue, strComment));
+            }
+            catch (Exception ex)
+            {
+                TigerLog.Register("TigerGift", "CallService", $"异常:{ex.ToString()}", TigerLogType.Error);
+
+                var resultE = new MonitoerResult();
+                resultE.Success = false;
+                resultE.Message = "OMC设置模板异常";
+
+                return this.Serialize(resultE);
+            }
+
+            return result;
+        }
+
+
+        /// <summary>
+        /// 获得所有模板信息
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [OperationContract]
+        [WebGet(BodyStyle = WebMessageBodyStyle.Bare, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json,
+           UriTemplate = "/OMCGetTemplates")]
+        public string OMCGetTemplates()
+        {
+            TigerLog.Register("TigerGift", "CallService", "开始", TigerLogType.Normal);
+
+            try
+            {
+                return this.Serialize(this.WCF_Call_OMC_GetTemplates());
+            }
+            catch (Exception ex)
+            {
+                TigerLog.Register("TigerGift", "CallService", $"异常:{ex.ToString()}", TigerLogType.Error);
+
+                var result = new MonitoerResult();
+                result.Success = false;
+                result.Message = "OMC新增模板异常";
+
+                return this.Serialize(result);
+            }
+        }
+
+        /// <summary>
+        /// 获得模板菜品关联信息
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [OperationContract]
+        [WebGet(BodyStyle = WebMessageBodyStyle.Bare, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json,
+            UriTemplate = "/OMCGetItems?pageIndex={pageIndex}&pageSize={pageSize}&sqlWhere={sqlWhere}")]
+        public string OMCGetItems(int pageIndex, int pageSize, string sqlWhere)
+        {
+            TigerLog.Register("TigerGift", "CallService", "开始", TigerLogType.Normal);
+
+            try
+            {
+                var result = this.WCF_Call_OMC_GetItems(pageIndex, pageSize, sqlWhere);
+
+                return this.Serialize(result);
+
+            }
+            catch (Exception ex)
+            {
+                TigerLog.Register("TigerGift", "CallService", $"异常:{ex.ToString()}", TigerLogType.Error);
+
+                var result = new MonitoerResult();
+                result.Success = false;
+                result.Message = "为模板增加菜品";
+
+                return this.Serialize(result);
+            }
+        }
+
+
+        /// <summary>
+        /// 获得完整的模板菜品关联信息
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [OperationContract]
+        [WebGet(BodyStyle = WebMessageBodyStyle.Bare, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json,
+            UriTemplate = "/GetItemFulls?pageIndex={pageIndex}&pageSize={pageSize}&sqlWhere={sqlWhere}")]
+        public string GetItemFulls(int pageIndex, int pageSize, string sqlWhere)
+        {
+            TigerLog.Register("TigerGift", "CallService", "开始", TigerLogType.Normal);
+
+            try
+            {
+                var result = this.WCF_Call_OMC_GetItemFulls(pageIndex, pageSize, sqlWhere);
+
+                return this.Serialize(result);
+
+            }
+            catch (Exception ex)
+            {
+                TigerLog.Register("TigerGift", "CallService", $"异常:{ex.ToString()}", TigerLogType.Error);
+
+                var result = new MonitoerResult();
+                result.Success = false;
+                result.Message = "为模板增加菜品";
+
+                return this.Serialize(result);
+            }
+        }
+
+
+        /// <summary>
+        /// 获得菜品类别
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [OperationContract]
+        [WebGet(BodyStyle = WebMessageBodyStyle.Bare, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json,
+             UriTemplate = "/OMCGetItemClass")]
+        public string OMCGetItemClass()
+        {
+            TigerLog.Register("TigerGift", "CallService", "开始", TigerLogType.Normal);
+
+            try
+            {
+                var result = this.WCF_Call_OMC_GetItemClass();
+
+                return this.Serialize(result);
+
+            }
+            catch (Exception ex)
+            {
+                TigerLog.Register("TigerGift", "CallService", $"异常:{ex.ToString()}", TigerLogType.Error);
+
+                var result = new MonitoerResult();
+                result.Success = false;
+                result.Message = "为模板增加菜品";
+
+                return this.Serialize(result);
+            }
+        }
+
+
+
+        /// <summary>
+        /// 为模板增加菜品
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [OperationContract]
+        [WebInvoke(BodyStyle = WebMessageBodyStyle.Bare, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json,
+            Method = "POST", UriTemplate = "OMCAddTmeplateItem")]
+        public string OMCAddTmeplateItem(Stream stream)
+        {
+            string result = string.Empty;
+
+            TigerLog.Register("TigerGift", "CallService", "开始", TigerLogType.Normal);
+
+            try
+            {
+                NameValueCollection dataForm = this.GetObject<NameValueCollection>(stream);
+
+
+                string strTemplateNo = dataForm.Get("template_no");
+
+                string strItemInfo = dataForm.Get("items");
+
+                if (string.IsNullOrEmpty(strTemplateNo))
+                {
+                    var resultD = new MonitoerResult();
+                    resultD.Success = false;
+                    resultD.Message = "参数template_no不能为空";
+
+                    return this.Serialize(resultD);
+
+                }
+
+                if (string.IsNullOrEmpty(strItemInfo))
+                {
+                    var resultD = new MonitoerResult();
+                    resultD.Success = false;
+                    resultD.Message = "参数items不能为空";
+
+                    return this.Serialize(resultD);
+
+                }
+
+                result = this.Serialize(this.WCF_Call_OMC_AddItemsTemplate(Convert.ToInt32(strTemplateNo), strItemInfo));
+            }
+            catch (Exception ex)
+            {
+                TigerLog.Register("TigerGift", "CallService", $"异常:{ex.ToString()}", TigerLogType.Error);
+
+                var result1 = new MonitoerResult();
+                result1.Success = false;
+                result1.Message = "为模板增加菜品";
+
+                return this.Serialize(result1);
+            }
+
+            return result;
+        }
+
+
+
+        /// <summary>
+        /// 获得模板属性
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [OperationContract]
+        [WebGet(BodyStyle = WebMessageBodyStyle.Bare, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json,
+           UriTemplate = "/OMCGetTemplateProperty?template_no={template_no}")]
+        public string OMCGetTemplateProperty(string template_no)
+        {
+            TigerLog.Register("TigerGift", "CallService", "开始", TigerLogType.Normal);
+
+            try
+            {
+
+                var result = this.WCF_Call_OMC_GetTemplateProperty(template_no);
+
+
+                return this.Serialize(result);
+
+            }
+            catch (Exception ex)
+            {
+                TigerLog.Register("TigerGift", "CallService", $"异常:{ex.ToString()}", TigerLogType.Error);
+
+                var result = new MonitoerResult();
+                result.Success = false;
+                result.Message = "为模板增加菜品";
+
+                return this.Serialize(result);
+            }
+        }
+
+
+        /// <summary>
+        /// 获得屏幕模板对应信息
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [OperationContract]
+        [WebGet(BodyStyle = WebMessageBodyStyle.Bare, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json,
+            UriTemplate = "/OMCGetBoothInfo?screen_no={screen_no}")]
+        public string OMCGetBoothInfo(string screen_no)
+        {
+            TigerLog.Register("TigerGift", "CallService", "开始", TigerLogType.Normal);
+
+            try
+            {
+
+                var result = this.WCF_Call_OMC_GetBoothInfo(screen_no);
+
+
+                return this.Serialize(result);
+
+            }
+            catch (Exception ex)
+            {
+                TigerLog.Register("TigerGift", "CallService", $"异常:{ex.ToString()}", TigerLogType.Error);
+
+                var result = new MonitoerResult();
+                result.Success = false;
+                result.Message = "为模板增加菜品";
+
+                return this.Serialize(result);
+            }
+        }
+
+
+
+        /// <summary>
+        /// 获得图片信息
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [OperationContract]
+        [WebGet(BodyStyle = WebMessageBodyStyle.Bare, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json,
+            UriTemplate = "/OMCGeImage?image_no={image_no}")]
+        public string OMCGeImage(int image_no)
+        {
+            TigerLog.Register("TigerGift", "CallService", "开始", TigerLogType.Normal);
+
+            try
+            {
+                return this.Serialize(this.WCF_Call_OMC_GetImage(image_no));
+
+            }
+            catch (Exception ex)
+            {
+                TigerLog.Register("TigerGift", "CallService", $"异常:{ex.ToString()}", TigerLogType.Error);
+
+                var result = new MonitoerResult();
+                result.Success = false;
+                result.Message = "为模板增加菜品";
+
+                return this.Serialize(result);
+            }
+
+        }
+
+
+
+        /// <summary>
+        /// 删除选项
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [OperationContract]
+        [WebGet(BodyStyle = WebMessageBodyStyle.Bare, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json,
+            UriTemplate = "/OMCDelOption?option_key={option_key}")]
+        public string OMCDelOption(string option_key)
+        {
+            TigerLog.Register("TigerGift", "CallService", "开始", TigerLogType.Normal);
+
+            try
+            {
+                return this.Serialize(this.WCF_Call_OMC_DelOption(option_key));
+            }
+            catch (Exception ex)
+            {
+                TigerLog.Register("TigerGift", "CallService", $"异常:{ex.ToString()}", TigerLogType.Error);
+
+                var result = new MonitoerResult();
+                result.Success = false;
+                result.Message = "为模板增加菜品";
+
+                return this.Serialize(result);
+            }
+        }
+
+        #endregion
+
+
+
+
+
+    }
+}

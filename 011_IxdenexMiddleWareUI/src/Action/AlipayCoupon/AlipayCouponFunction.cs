@@ -1,0 +1,28 @@
+using System;
+using System.Windows.Forms;
+using Ixdenex.MiddleWare.Business;
+using Ixdenex.MiddleWare.Business.Cnst;
+using Ixdenex.MiddleWare.Models;
+using ZalmeTo;
+
+namespace Ixdenex.MiddleWare.UI.Action.AlipayCoupon
+{
+    class AlipayCouponFunction : FunctionBase
+    {
+        public override bool CheckFunctionState()
+        {
+            return AlipayCouponConfigLoader.Instance.GetStatus();
+        }
+
+        public override bool CloseFunction(ref string msg)
+        {
+            // The setting is removed only after the operator answers Yes.
+            if (DialogResult.Yes == MessageBox.Show("关闭支付宝优惠券接入 ？", "关闭", MessageBoxButtons.YesNo))
+            {
+                return AlipayCouponConfigLoader.Instance.Disable(out msg);
+            }
+            // When declined, msg keeps its incoming value and the function stays enabled.
+            return false;
+        } 
+    }
+}

@@ -1,0 +1,25 @@
+using System;
+using System.Windows.Forms;
+using Ixdenex.MiddleWare.Business;
+
+namespace Ixdenex.MiddleWare.UI.Action.MobileAssistant
+{
+    public class MobileAssistantFunction : FunctionBase
+    {
+        public override bool CheckFunctionState()
+        {
+            // The add-on counts as on whenever the "MobileAssistant" option is non-empty.
+            return !string.IsNullOrEmpty(GlobalHelper._Global.GetSysOptionValue("MobileAssistant",""));
+        }
+
+
+        public override bool CloseFunction(ref string msg)
+        {
+            // && short-circuits, so the database is touched only after the user answers Yes. On
+            // No, msg is left unchanged.
+            if (MessageBox.Show("是否确认要关闭应用工具?", "提示信息", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1) == DialogResult.Yes && MobileAssistantHelper._MobileAssistantHelper.CloseMobileAssistant(ref msg))
+                return true;
+            return false;
+        }
+    }
+}

@@ -1,0 +1,70 @@
+namespace Ixdenex.MiddleWare.UI.Action.TigerPay {
+    partial class UTigerPayTab {
+        /// <summary> 
+        /// 必需的设计器变量。
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary> 
+        /// 清理所有正在使用的资源。
+        /// </summary>
+        /// <param name="disposing">如果应释放托管资源，为 true；否则为 false。</param>
+        protected override void Dispose(bool disposing) {
+            if (disposing && (components != null)) {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region 组件设计器生成的代码
+
+        /// <summary> 
+        /// 设计器支持所需的方法 - 不要
+        /// 使用代码编辑器修改此方法的内容。
+        /// </summary>
+        private void InitializeComponent() {
+            this.btn_base = new System.Windows.Forms.Button();
+            this.btn_desc = new System.Windows.Forms.Button();
+            this.SuspendLayout();
+            // 
+            // btn_base
+            // 
+            this.btn_base.ForeColor = global::System.Drawing.SystemColors.WindowText;
+            this.btn_base.Location = new global::System.Drawing.Point(0, 0);
+            this.btn_base.Name = "btn_base";
+            this.btn_base.Size = new global::System.Drawing.Size(174, 34);
+            this.btn_base.TabIndex = 27;
+            this.btn_base.Text = "基础设置";
+            this.btn_base.UseVisualStyleBackColor = true;
+            this.btn_base.Click += new global::System.EventHandler(this.btn_base_Click);
+            // 
+            // btn_desc
+            // 
+            this.btn_desc.ForeColor = global::System.Drawing.SystemColors.WindowText;
+            this.btn_desc.Location = new global::System.Drawing.Point(173, 0);
+            this.btn_desc.Name = "btn_desc";
+            this.btn_desc.Size = new global::System.Drawing.Size(174, 34);
+            this.btn_desc.TabIndex = 26;
+            this.btn_desc.Text = "当前版本说明";
+            this.btn_desc.UseVisualStyleBackColor = true;
+            this.btn_desc.Click += new global::System.EventHandler(this.btn_desc_Click);
+            // 
+            // UTigerPayTab
+            // 
+            this.AutoScaleDimensions = new global::System.Drawing.SizeF(6F, 12F);
+            this.AutoScaleMode = global::System.Windows.Forms.AutoScaleMode.Font;
+            this.BackColor = global::System.Drawing.Color.White;
+            this.Controls.Add(this.btn_base);
+            this.Controls.Add(this.btn_desc);
+            this.Name = "UTigerPayTab";
+            this.Size = new global::System.Drawing.Size(579, 34);
+            this.Load += new global::System.EventHandler(this.UTigerPayTab_Load);
+            this.ResumeLayout(false);
+
+        }
+
+        #endregion
+        private System.Windows.Forms.Button btn_desc;
+        private System.Windows.Forms.Button btn_base;
+    }
+}

@@ -1,0 +1,6 @@
+namespace CylaNex.Service.BaseOverride
+{
+    class Fashion: CylaNexBase
+    {
+    }
+}

@@ -1,0 +1,66 @@
+using System.Data.SqlClient;
+using System.Runtime.Serialization.Json;
+using System.Web.Services.Description;
+using System.Xml.Serialization;
+using CylaNex.Model;
+using CylaNex.Model.WS01.CategoryInfo;
+using CylaNex.Model.WS01.LogInfo;
+using CylaNex.Model.WS02.ProductInfo;
+using CylaNex.Model.WS03.PurchaseReturnInfo;
+using CylaNex.Model.WS04.PurchaseReturnStatusInfo;
+using CylaNex.Model.WS05.PurchaseInfo;
+using CylaNex.Model.WS06.SalesReturnInfo;
+using CylaNex.Model.WS07.MobileSalesInfo;
+using CylaNex.Model.WS08.ReplenishOrderInfo;
+using CylaNex.Model.WS09.CustomerAccountInfo;
+using CylaNex.Model.WS10.IntegralDetailInfo;
+using CylaNex.Model.WS11.SupplierInfo;
+using CylaNex.Model.WS12.UpdateTime;
+using CylaNex.Model.WS13.PurchaseBalanceInfo;
+using CylaNex.Model.WS14.PromotionInfo;
+using CylaNex.Model.WS15.InformationListInfo;
+using CylaNex.Model.WS17.ProductStockInfo;
+using CylaNex.Model.WS18.InventorySheetInfo;
+using CylaNex.Model.WS19.ProductPriceInfo;
+using CylaNex.Model.WS20.SalesBalanceInfo;
+using CylaNex.Model.WS25.EmployeeInfo;
+using CylaNex.Model.WS28.IAReturnInfo;
+using CylaNex.Model.WS30.BranchInfo;
+using CylaNex.Model.WS31.CustomerInfo;
+using CylaNex.Model.WS32.WarehouseInfo;
+using CylaNex.Model.WS34.CategoryWarehouseInfo;
+using CylaNex.Model.WS50.PackageDetailUnitPrice;
+using CylaNex.Model.WS51.BarcodeInfo;
+using CylaNex.Model.WS52.NatureProperty;
+using CylaNex.Model.WS53.PromotionActivityInfo;
+using CylaNex.Model.WS54.BornCombinaitionChargeConditions;
+using CylaNex.Model.WS55.PromotionRuleInfo;
+using CylaNex.Model.WS56.PromPriceSufceInfo;
+using CylaNex.Model.WS57.DiscountActivityInfo;
+using CylaNex.Model.WS58.CustomerAccountDetailInfo;
+using CylaNex.Model.WS59.IAPurchaseInfo;
+using CylaNex.Model.WS60.IASalesInfo;
+using CylaNex.Model.WS61.BacklistLogInfo;
+using CylaNex.Model.WS62.SalesPromotionInfo;
+using CylaNex.Model.WS63.TigerSalesInfo;
+using CylaNex.Model.WS64.DetailSpecialCardInfo;
+using CylaNex.Model.WS66.DetailSalesPromotionInfo;
+using CylaNex.Model.WS67.ConsignmentSalesInfo;
+using CylaNex.Model.WSJsonPOST01.Infomations;
+using CylaNex.Service.BaseImplement;
+using Tiger.Utility;
+using ICSharpCode.SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Zip;
+
+namespace CylaNex.Service.BaseOverride.SuperMarkets
+{
+    /// <summary>
+    /// Adapter for this product line. It declares no members, so all requests are handled by the
+    /// inherited SuperMarket and CylaNexBase implementations without any product-specific
+    /// override.
+    /// </summary>
+    public class Tigerv28 : SuperMarket
+    {
+        public Tigerv28() : base() { }
+    }
+}

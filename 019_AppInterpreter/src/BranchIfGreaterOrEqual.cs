@@ -1,0 +1,121 @@
+using System;
+
+namespace App.Interpreter
+{
+	/// <summary>
+	/// Pops two values and jumps when the deeper one is at least the top one. Otherwise it falls
+	/// through to the next instruction.
+	/// </summary>
+	public class BranchIfGreaterOrEqual : InstructionHandler
+	{
+		public override string GetName()
+		{
+			return this.GetType().Name;
+		}
+
+		public override void Execute(VmFrame vmContext, Instruction instruction, out ExecutionState state)
+		{
+			// The top of the stack is the right operand, so it pops first. Swapping these pops
+			// reverses the comparison.
+			StackValue value = vmContext.Stack.Pop();
+			StackValue value2 = vmContext.Stack.Pop();
+			bool flag = false;
+			if (value2.IsOfTypeInt16())
+			{
+				// The right operand is converted to the left's type. Convert throws
+				// OverflowException when it doesn't fit, e.g. 40000 into short.
+				flag = ((short)value2.Get() >= Convert.ToInt16(value.Get()));
+			}
+			else if (value2.IsOfTypeInt32())
+			{
+				flag = ((int)value2.Get() >= Convert.ToInt32(value.Get()));
+			}
+			else if (value2.IsOfTypeInt64())
+			{
+				flag = ((long)value2.Get() >= Convert.ToInt64(value.Get()));
+			}
+			else if (value2.IsOfTypeUShort())
+			{
+				flag = ((ushort)value2.Get() >= Convert.ToUInt16(value.Get()));
+			}
+			else if (value2.IsOfTypeUInt32())
+			{
+				if (value.IsOfTypeUInt32())
+				{
+					flag = ((uint)value2.Get() >= Convert.ToUInt32(value.Get()));
+				}
+				else
+				{
+					// A non-uint right operand must be a boxed int, and negatives wrap: -1
+					// compares as 4294967295.
+					flag = ((uint)value2.Get() >= (uint)((int)value.Get()));
+				}
+			}
+			else if (value2.IsOfTypeLong())
+			{
+				if (value.IsOfTypeLong())
+				{
+					flag = ((ulong)value2.Get() >= Convert.ToUInt64(value.Get()));
+				}
+				else
+				{
+					flag = ((ulong)value2.Get() >= (ulong)((long)value.Get()));
+				}
+			}
+			else if (value2.IsOfTypeFloat())
+			{
+				// Any NaN operand leaves the branch not taken.
+				if (float.IsNaN((float)value2.Get()) || float.IsNaN(Convert.ToSingle(value.Get())))
+				{
+					flag = false;
+				}
+				else
+				{
+					flag = ((float)value2.Get() >= Convert.ToSingle(value.Get()));
+				}
+			}
+			else if (value2.IsOfTypeDouble())
+			{
+				if (double.IsNaN((double)value2.Get()) || double.IsNaN(Convert.ToDouble(value.Get())))
+				{
+					flag = false;
+				}
+				else
+				{
+					flag = ((double)value2.Get() >= Convert.ToDouble(value.Get()));
+				}
+			}
+			else if (value2.IsOfTypeByte())
+			{
+				flag = ((byte)value2.Get() >= Convert.ToByte(value.Get()));
+			}
+			else if (value2.IsOfTypeDecimal())
+			{
+				flag = ((decimal)value2.Get() >= Convert.ToDecimal(value.Get()));
+			}
+			else if (value2.IsOfTypeSByte())
+			{
+				flag = ((sbyte)value2.Get() >= Convert.ToSByte(value.Get()));
+			}
+			else
+			{
+				if (!value2.IsOfTypeChar())
+				{
+					throw new InvalidOperationException("what is this?");
+				}
+				flag = ((char)value2.Get() >= Convert.ToChar(value.Get()));
+			}
+			if (flag)
+			{
+				int index = (int)instruction.Operand.Get();
+				int num = vmContext.CalInstructionIndex(index);
+				vmContext.InstructionIndex = num;
+			}
+			else
+			{
+				vmContext.InstructionIndex++;
+			}
+			state = ExecutionState.OK;
+		}
+	}
+}

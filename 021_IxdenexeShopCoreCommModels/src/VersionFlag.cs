@@ -1,0 +1,43 @@
+namespace Ixdenex.eShopCore.CommModels
+{
+    /// <summary>
+    /// 系统版本渠道类型枚举
+    /// </summary>
+    public enum VersionFlag : short
+    {
+        /// <summary>
+        /// 微商城
+        /// </summary>
+        MicroStore = 1,
+
+        /// <summary>
+        /// 微会员
+        /// </summary>
+        MicroMember = 2,
+
+        /// <summary>
+        /// 微批发
+        /// </summary>
+        MicroWholesale = 3,
+
+        /// <summary>
+        /// 云E店_零售
+        /// </summary>
+        TigerEshop = 4,
+
+        /// <summary>
+        /// 云E店_批发
+        /// </summary>
+        TigerEshopWholesale = 5,
+
+        /// <summary>
+        /// 云E店_采购
+        /// </summary>
+        TigerEshopPurchase = 6,
+
+        /// <summary>
+        /// 云订餐
+        /// </summary>
+        TigerOrderFood = 7,
+    }
+}

@@ -1,0 +1,28 @@
+using System;
+
+namespace MiteDor.Console.Models
+{
+    /// <summary>
+    /// MEP支付
+    /// </summary>
+    [PayChannel(PayId = "mep")]
+    public class MEPPayConfig : BasePayConfig
+    {
+        /// <summary>
+        /// 商户号
+        /// </summary>
+        public string mchid { get; set; }
+        /// <summary>
+        /// 密匙
+        /// </summary>
+        public string key { get; set; }
+
+        /// <summary>
+        /// Reports mchid; the key is never exposed through this method.
+        /// </summary>
+        public override String GetMerchantId()
+        {
+            return mchid;
+        }
+    }
+}

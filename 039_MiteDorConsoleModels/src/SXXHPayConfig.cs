@@ -1,0 +1,39 @@
+using System;
+
+namespace MiteDor.Console.Models
+{
+    /// <summary>
+    /// 陕西信合
+    /// </summary>
+    [PayChannel(PayId = "sxxhp")]
+    public class SXXHPayConfig : BasePayConfig
+    {
+        /// <summary>
+        /// 商户号
+        /// </summary>
+        public string mchid { get; set; }
+
+        /// <summary>
+        /// 证书路径
+        /// </summary>
+        public string cert { get; set; }
+
+        /// <summary>
+        /// 证书密码
+        /// </summary>
+        public string cert_pwd { get; set; }
+
+        /// <summary>
+        /// 公匙
+        /// </summary>
+        public string public_key { get; set; }
+
+        /// <summary>
+        /// Reports mchid; cert holds a path, not the certificate content.
+        /// </summary>
+        public override String GetMerchantId()
+        {
+            return mchid;
+        }
+    }
+}

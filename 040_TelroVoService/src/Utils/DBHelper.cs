@@ -1,0 +1,10 @@
+namespace TelroVo.Service.Utils
+{
+    class DBHelper
+    {
+        public DBHelper()
+        { 
+        
+        }
+    }
+}

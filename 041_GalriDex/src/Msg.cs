@@ -1,0 +1,9 @@
+namespace GalriDex
+{
+    public abstract class Msg
+    {
+        public abstract bool Compress { get; }
+
+        public abstract ContentSize MessageSize { get; }
+    }
+}
