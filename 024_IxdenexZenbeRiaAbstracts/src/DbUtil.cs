@@ -5,7 +5,6 @@ using System.Data.Common;
 using System.Data;
 using System.Threading.Tasks;
 using Dapper;
-using Microsoft.Runtime.CompilerServices;
 using Newtonsoft.Json;
 using Ixdenex.ZenbeRia.Abstracts.Models;
 
@@ -55,7 +54,7 @@ namespace Ixdenex.ZenbeRia.Abstracts
                     {
                         // Open runs on a worker thread so the caller is not blocked while the
                         // connection is attempted.
-                        await TaskEx.Run(cn.Open);
+                        await Task.Run(cn.Open);
 
                         return true;
                     }
@@ -71,7 +70,7 @@ namespace Ixdenex.ZenbeRia.Abstracts
                     break;
                 }
 
-                await TaskEx.Delay(10000);
+                await Task.Delay(10000);
             }
 
             return false;

@@ -10,6 +10,7 @@ using Ixdenex.ZenbeRia.Abstracts.Models;
 
 namespace Ixdenex.ZenbeRia.Abstracts.OfflineSystem
 {
+    using System = global::System; // 024 holds a namespace Ixdenex.ZenbeRia.Abstracts.System
     /// <summary>
     /// 数据库代理
     /// </summary>

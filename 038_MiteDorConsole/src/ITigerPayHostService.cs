@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization.Json;
-using NetSignAPI;
 using System.Windows.Forms;
 using System.ServiceModel;
 
@@ -10,9 +9,6 @@ namespace MiteDor.Console
     using System.Security.Cryptography;
     using System.Web.Security;
     using System.Xml.Serialization;
-    using Org.BouncyCastle.Crypto.Engines;
-    using Org.BouncyCastle.Crypto.Parameters;
-    using QRCoder;
     using MiteDor.Console.Models;
     using static System.Net.Mime.MediaTypeNames;
 
@@ -23,7 +19,7 @@ namespace MiteDor.Console
     /// </summary>
     [ServiceContract]
     [ServiceThrottling(  int.MaxValue, 999999, 999999)]
-    public interface ITigerPayHostService
+    public interface IZenraVexHostService
     {
 
         [OperationContract]

@@ -19,7 +19,7 @@ namespace MiteDor.Console
         /// <summary>
         /// Static, so it is shared by every per-call instance and passed unchanged to each request.
         /// </summary>
-        private static bool httpTls;
+        internal static bool httpTls;
 
         /// <summary>
         /// Liveness check for the client; it reaching here means the pipe host is open.

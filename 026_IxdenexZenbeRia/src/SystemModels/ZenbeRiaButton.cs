@@ -34,5 +34,16 @@ namespace Ixdenex.ZenbeRia.SystemModels
 		/// <summary> 查看 </summary>
 		[Description("查看")]
 		Query = 1 << 8,
+		/// <summary> 显示 </summary>
+		[Description("显示")]
+		Show = 1 << 9,
+		/// <summary> 新增, as Add </summary>
+		Create = Add,
+		/// <summary> 审核, as Approve </summary>
+		Verify = Approve,
+		/// <summary> 反审核, as UnApprove </summary>
+		CanceledVerify = UnApprove,
+		/// <summary> 所有按钮 </summary>
+		All = Add | Edit | Delete | Save | Approve | UnApprove | Print | Export | Query | Show,
 	}
 }

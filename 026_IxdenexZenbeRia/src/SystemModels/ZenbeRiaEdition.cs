@@ -31,5 +31,24 @@ namespace Ixdenex.ZenbeRia.SystemModels
 		/// <summary> 自助收银 </summary>
 		[Description("自助收银")]
 		SelfCheckout = 1 << 6,
+		/// <summary> 单店版 </summary>
+		SingleStore = 1 << 7,
+		/// <summary> 连锁版 </summary>
+		Chain = 1 << 8,
+		RalroTra = 1 << 9,
+		Plcc = 1 << 10,
+		/// <summary> 门店Pos </summary>
+		Pos = 1 << 11,
+		Net365 = 1 << 12,
+		CyleZaSystemAdmin = 1 << 13,
+		Enterprise = 1 << 14,
+		Franchisee = 1 << 15,
+		Ecommerce = 1 << 16,
+		Supplier = 1 << 17,
+		MobilePos = 1 << 18,
+		/// <summary> 零售类版本 </summary>
+		零售类版本 = SingleStore | Chain | RalroTra,
+		/// <summary> 旗舰版: every edition </summary>
+		旗舰版 = Inventory | FreeAssist | BossAssist | PosAssist | SupplierChain | Full | SelfCheckout | SingleStore | Chain | RalroTra | Plcc | Pos | Net365 | CyleZaSystemAdmin | Enterprise | Franchisee | Ecommerce | Supplier | MobilePos,
 	}
 }
