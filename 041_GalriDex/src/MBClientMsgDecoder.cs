@@ -60,7 +60,7 @@ namespace GalriDex
 						var mname = s[1];
 
 						var qval = Executor.GetMethodCache(tname, mname, false);
-						if (qval.Error != MethodCacheQueryError.None)
+						if (qval.Error != MethodCacheQueryError.Success)
 						{
 							// Lookup errors other than these two fall through and go on to use
 							// qval.Method.
@@ -108,7 +108,7 @@ namespace GalriDex
 						var mname = s[1];
 
 						var qval = Executor.GetMethodCache(tname, mname, true);
-						if (qval.Error != MethodCacheQueryError.None)
+						if (qval.Error != MethodCacheQueryError.Success)
 						{
 							// Here every lookup error, JSON-only included, is reported back as not
 							// found.

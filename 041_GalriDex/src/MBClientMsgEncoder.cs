@@ -3,7 +3,6 @@ using System.IO;
 using System.Text;
 
 using Newtonsoft.Json;
-using Tiger;
 using GalriDex.Models;
 
 namespace GalriDex
@@ -27,7 +26,7 @@ namespace GalriDex
 				ms.Write(msg.Buffer, 0, msg.Buffer.Length);
 				return;
 			}
-			else if (msgType == MBClientMsgType.Connect)
+			else if (msgType == MBClientMsgType.ConnectRequest)
 			{
 				// Connect messages are plain UTF-8 JSON, so the decoder reads the whole body as
 				// one string.

@@ -92,7 +92,7 @@ namespace GalriDex
                     ms.Position = 8;
                 }
 
-                length = Snappy.Sharp.Snappy.Compress(tempStream.GetBuffer(), 0, length, buffer, (int)ms.Position);
+                length = Snappier.Snappy.Compress(new System.ReadOnlySpan<byte>(tempStream.GetBuffer(), 0, length), new System.Span<byte>(buffer, (int)ms.Position, buffer.Length - (int)ms.Position));
                 length = length + (int)ms.Position;
 
                 ReturnStream(tempStream);

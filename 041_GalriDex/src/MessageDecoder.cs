@@ -80,7 +80,7 @@ namespace GalriDex
 
                 var newBuffer = ms.GetBuffer();
 
-                length = Snappy.Sharp.Snappy.Decompress(buffer, offset, length, newBuffer, 0);
+                length = Snappier.Snappy.Decompress(new System.ReadOnlySpan<byte>(buffer, offset, length), newBuffer);
 
                 offset = 0;
                 buffer = newBuffer;

@@ -186,7 +186,7 @@ namespace GalriDex
 
         private void OnEncodeError(EncodeErrorEventArgs<ServerMsg> args)
         {
-            if(args.Error == EncodeErrorType.MESSAGE_SIZE_OVER_LIMIT)
+            if(args.Error == EncodeErrorType.OverMaxSize)
             {
                 string errorMsg = string.Empty;
                 if(args.Message.MsgType == MBServerMsgType.Invoke)
@@ -401,7 +401,7 @@ namespace GalriDex
                     {
                         string em = t.Exception.ExtractMessage(this.Server.ReplyDetailInvokeErrorMessage);
                         this.Server.tracer?.RaiseTrace("Method Invoke error: " + (em ?? "未知错误"));
-                        serverMsg = ServerMsg.CreateCommandInvoked(msg.InvokeId, RpcError.UserException, em ?? "未知错误");
+                        serverMsg = ServerMsg.CreateCommandInvoked(msg.InvokeId, RpcError.ExecuteError, em ?? "未知错误");
                         if (this.OnInvokeError != null)
                         {
                             var args = new ChannelInvokeErrorEventArgs()
@@ -472,7 +472,7 @@ namespace GalriDex
                 return false;
             }
 
-            await TaskEx.Run(() =>
+            await Tasks.Run(() =>
             {
                 this.threadLock.Wait();
             })

@@ -480,7 +480,7 @@ namespace GalriDex
 
         private void OnEncodeError(EncodeErrorEventArgs<ClientMsg> args)
         {
-            if (args.Error == RpcError.MessageSizeOverLimit)
+            if (args.Error == EncodeErrorType.OverMaxSize)
             {
                 var warnMsg = string.Empty;
                 if (args.Message.MsgType == MBClientMsgType.Invoke)
@@ -584,13 +584,13 @@ namespace GalriDex
 
             // A failed method lookup is answered right away with an error reply carrying the same
             // InvokeId, so the server's pending call completes.
-            if (msg.MethodQuery.Error != MethodCacheQueryError.NoneError)
+            if (msg.MethodQuery.Error != MethodCacheQueryError.Success)
             {
                 ClientMsg replyMsg = null;
                 if (msg.MethodQuery.Error== MethodCacheQueryError.MethodOnlyAllowJsonInvoke)
                 {
                     var errorMsg = $"类型{msg.MethodQuery.Interface.InstanceType.Name}方法{msg.MethodQuery.Method.Name}, 返回值ReturnType特征类型，其类型{msg.MethodQuery.Method.ReturnType}不是继承自接口定义的返回类型{msg.MethodQuery.Method.SourceReturnType}";
-                    replyMsg = ClientMsg.CreateCommandInvoked(msg.InvokeId, RpcError.TypeArrOnlyAllowJsonResponseResult, errorMsg);
+                    replyMsg = ClientMsg.CreateCommandInvoked(msg.InvokeId, RpcError.OnlyAllowJsonInvoke, errorMsg);
                     RaiseErrorEvent(new RpcClientErrorEventArgs(ChannelErrorLevel.Warn, errorMsg));
                     tracer?.RaiseTrace(errorMsg);
                 }
@@ -614,7 +614,7 @@ namespace GalriDex
                 return;
             }
             LocalMethodCache mc = msg.MethodQuery.Method;
-            // The result, or the service exception as ServiceThrowError, is sent back first.
+            // The result, or the service exception as ExecuteError, is sent back first.
             // InvokedMessage is raised only after that send.
             executor.InvokeAsync(msg, mc.IsAsync).ContinueWith(async t =>
             {
@@ -631,7 +631,7 @@ namespace GalriDex
                     var error = t.Exception.ExtractMessage(ReplyDetailInvokeErrorMessage);
                     tracer?.RaiseTrace("Invoke Error: " + error);
 
-                    resultMsg = ClientMsg.CreateCommandInvoked(msg.InvokeId,  RpcError.ServiceThrowError, error ?? "未知错误");
+                    resultMsg = ClientMsg.CreateCommandInvoked(msg.InvokeId,  RpcError.ExecuteError, error ?? "未知错误");
                     if (InvokeError != null)
                     {
                         var args = new RpcClientInvokeErrorEventArgs() { TypeName = msg.Type, MethodName = msg.MethodName, Exception = t.Exception };

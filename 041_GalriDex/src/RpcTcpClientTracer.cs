@@ -1,4 +1,3 @@
-using Tiger;
 using System;
 
 namespace GalriDex

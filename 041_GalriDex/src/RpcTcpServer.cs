@@ -311,7 +311,7 @@ namespace GalriDex
 
 		private void OnChannelMessage(RpcChannel channel, ClientMsg msg)
 		{
-			if (msg.MsgType == MBClientMsgType.Connect)
+			if (msg.MsgType == MBClientMsgType.ConnectRequest)
 			{
 				if (options.ChannelTokenValidator != null)
 				{

@@ -4,7 +4,6 @@ using System.IO;
 using System.Net.Sockets;
 using System.Text;
 
-using Tiger;
 
 using GalriDex._Proxies;
 using GalriDex.Models;
@@ -125,7 +124,7 @@ namespace GalriDex
 
 						object[] args = null;
 						var qval = Executor.GetMethodCache(tname, mname, false);
-						if (qval.Error != MethodCacheQueryError.None)
+						if (qval.Error != MethodCacheQueryError.Success)
 						{
 							// Any lookup error, JSON-only included, is answered as not found.
 							return ClientMsg.CreateInvokeNotFound(msgId, tname, mname, qval);
@@ -147,7 +146,7 @@ namespace GalriDex
 					{
 						return HandshakeMsg.Instance;
 					}
-				case MBClientMsgType.Connect:
+				case MBClientMsgType.ConnectRequest:
 					{
 						// The connect body is plain UTF-8 JSON.
 						string str = Encoding.UTF8.GetString(buffer, offset, length);

@@ -3,7 +3,6 @@ using System.Text;
 using Newtonsoft.Json;
 using System.IO;
 using GalriDex.Models;
-using Tiger;
 
 namespace GalriDex
 {
@@ -101,7 +100,7 @@ namespace GalriDex
                 byte[] buffer = ms.GetBuffer();
                 WriteInt32(ms, buffer, message.Value);
                 var jsonWriter = new JsonTextWriter(new StreamWriter(ms, Encoding.UTF8));
-                if (m.Error != Tiger.RemoteError.Success)
+                if (m.Error != RpcError.Success)
                 {
                     SerializeWithLen(serializer, buffer, ms, jsonWriter, 4, m.ErrorMsg, typeof(string));
                 }

@@ -5,7 +5,8 @@ using System.Reflection;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using System.Runtime.CompilerServices;
-using Ixdenex.Abstracts.Reflection.FastMethodInvoker;
+using static Ixdenex.Abstracts.Reflection.FastMethodInvoker;
+using Ixdenex.Abstracts.Reflection;
 using Ixdenex.Abstracts;
 using GalriDex.Models;
 
