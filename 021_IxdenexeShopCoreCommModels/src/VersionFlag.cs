@@ -39,5 +39,19 @@ namespace Ixdenex.eShopCore.CommModels
         /// 云订餐
         /// </summary>
         TigerOrderFood = 7,
+
+        // The same editions under the names that callers use: product numbers 0301, 0302, 0305,
+        // 0303, 0306, 0311, 0321 (TenantVersionService) and the plug-ins' own names.
+        WeiXiaoDianCommon = MicroStore,
+        WeiXiaoDianVip = MicroMember,
+        WeiXiaoDianPiFa = MicroWholesale,
+        TigerShop = TigerEshop,
+        DTW = TigerEshop,
+        TigerPaiMaiPiFa = TigerEshopWholesale,
+        IxdenexEshopWholesale = TigerEshopWholesale,
+        TigerForGoodsUp = TigerEshopPurchase,
+        ReverseMall = TigerEshopPurchase,
+        CommercePurchase = TigerEshopPurchase,
+        TigerDDD = TigerOrderFood,
     }
 }

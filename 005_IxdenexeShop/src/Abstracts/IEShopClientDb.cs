@@ -41,7 +41,7 @@ namespace Ixdenex.eShop.Abstracts
         /// <returns>key-value返回值</returns>
         Dictionary<string, string> GetSysOptions(string[] keys);
         Task<Dictionary<string, string>> GetSysOptionsAsync(string[] keys);
-        [Method(RequestSize = ContentSize.Huge)]
+        [Method(RequestSize = ContentSize.Size12M)]
         DbUpdateResult UpdateDb(Stream data);
 
         /// <summary>

@@ -1,8 +1,6 @@
 using Newtonsoft.Json;
 using System.ComponentModel.DataAnnotations;
-using Ixdenex.eShopCore.CommModels.Utility;
 using System.Security.Cryptography;
-using Ixdenex.eShopCore.CommModels.Constants;
 
 namespace Ixdenex.eShopCore.CommModels.Domain
 {

@@ -1,4 +1,3 @@
-using Ixdenex.eShopCore.CommModels.Entities;
 
 namespace Ixdenex.eShopCore.CommModels.Domain
 {

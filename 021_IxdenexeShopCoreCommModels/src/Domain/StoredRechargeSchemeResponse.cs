@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Ixdenex.eShopCore.CommModels.Entities;
 
 namespace Ixdenex.eShopCore.CommModels.Domain
 {

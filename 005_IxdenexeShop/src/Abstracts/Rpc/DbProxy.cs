@@ -65,13 +65,13 @@ namespace Ixdenex.eShop.Abstracts.Rpc
         }
         /// <summary>
         /// Every remote call goes through here, so a missing connection always surfaces as an
-        /// RpcException with NoAvailableServer instead of a null reference.
+        /// RpcException with ConnectionDisconnected instead of a null reference.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static IEShopClientDb GetProxy()
         {
             var proxy = proxyCtor();
-            if (proxy == null) throw new GalriDex.RpcException(GalriDex.RpcError.NoAvailableServer, "Not Connected.");
+            if (proxy == null) throw new GalriDex.RpcException(GalriDex.RpcError.ConnectionDisconnected, "Not Connected.");
             return proxy;
         }
         /// <summary>
@@ -381,8 +381,8 @@ namespace Ixdenex.eShop.Abstracts.Rpc
             }
             // MaxCompressedLength is the largest output Compress can produce, so this buffer is
             // never too small, even for data that does not compress.
-            transferBuffer = new byte[Snappy.Sharp.Snappy.MaxCompressedLength(originalBuffer.Length)];
-            size = Snappy.Sharp.Snappy.Compress(originalBuffer, 0, originalBuffer.Length, transferBuffer, 0);
+            transferBuffer = new byte[Snappier.Snappy.GetMaxCompressedLength(originalBuffer.Length)];
+            size = Snappier.Snappy.Compress(originalBuffer, transferBuffer);
             using (var ms = new MemoryStream(transferBuffer, 0, size, false, true))
             {
                 return GetProxy().UpdateDb(ms);
@@ -402,8 +402,8 @@ namespace Ixdenex.eShop.Abstracts.Rpc
                 data.Serialize(ms);
                 originalBuffer = ms.ToArray();
             }
-            transferBuffer = new byte[Snappy.Sharp.Snappy.MaxCompressedLength(originalBuffer.Length)];
-            size = Snappy.Sharp.Snappy.Compress(originalBuffer, 0, originalBuffer.Length, transferBuffer, 0);
+            transferBuffer = new byte[Snappier.Snappy.GetMaxCompressedLength(originalBuffer.Length)];
+            size = Snappier.Snappy.Compress(originalBuffer, transferBuffer);
             using (var ms = new MemoryStream(transferBuffer, 0, size, false, true))
             {
                 return GetProxy().BulkCopyToCusDBAndUpdatePoint(ms);

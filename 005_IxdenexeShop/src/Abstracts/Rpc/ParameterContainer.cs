@@ -6,7 +6,7 @@ using System.Runtime.CompilerServices;
 using System.Data;
 using System.IO;
 using GalriDex;
-using Ixdenex.Abstracts.Reflection.FastMethodInvoker;
+using static Ixdenex.Abstracts.Reflection.FastMethodInvoker;
 
 namespace Ixdenex.eShop.Abstracts.Rpc
 {
@@ -43,7 +43,7 @@ namespace Ixdenex.eShop.Abstracts.Rpc
                             continue;
                         // Skips properties of complex object types, so only scalar-like values
                         // become parameters.
-                        if (Type.GetTypeCode(propertyInfo.PropertyType) == TypeCode.Object && propertyInfo.PropertyType.GetObjectType() == ObjectType.Object)
+                        if (Type.GetTypeCode(propertyInfo.PropertyType) == TypeCode.Object && propertyInfo.PropertyType.GetObjectType() == ObjectType.NotSupport)
                             continue;
 
                         // Invoker creation is costly, which is why the result is cached per type

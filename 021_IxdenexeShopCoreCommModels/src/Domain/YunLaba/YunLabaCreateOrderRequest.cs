@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Ixdenex.eShopCore.CommModels.Entities;
 
 namespace Ixdenex.eShopCore.CommModels.Domain.YunLaba
 {

@@ -78,7 +78,7 @@ namespace Ixdenex.eShopCore.Abstracts
         /// </summary>
         /// <param name="uploadTask"></param>
         /// <returns></returns>
-        [Method(RequestSize = ContentSize.Normal)]
+        [Method(RequestSize = ContentSize.Size20K)]
         [Obsolete("已经替换，用SyncLocalDataDetailCompleted分片传")]
         Task<bool> UploadLocalDataSyncCompleted(SyncChangedMaster uploadTask);
         /// <summary>
@@ -86,7 +86,7 @@ namespace Ixdenex.eShopCore.Abstracts
         /// </summary>
         /// <param name="detail"></param>
         /// <returns></returns>
-        [Method(RequestSize = GalriDex.ContentSize.Large)]
+        [Method(RequestSize = GalriDex.ContentSize.Size5M)]
         Task<bool> SyncLocalDataDetailCompleted(SyncLocalDataChangedDetail detail);
 
 

@@ -12,6 +12,8 @@ namespace System.Runtime.CompilerServices
     Inherited = false)]
     internal sealed partial class NullableContextAttribute : Attribute
     {
+        public readonly byte Flag;
+
         /// <summary>
         /// Flag sets the default nullability for members inside the annotated type or method.
         /// </summary>
