@@ -12,6 +12,37 @@ namespace CylaNex.Model
         /// </summary>
         public DefaultCustomAttribute() { }
         /// <summary>
+        /// 只给出数据列名的映射特性，其余用命名参数
+        /// </summary>
+        public DefaultCustomAttribute(string columnsName) { _coulumnsName = columnsName; }
+        /// <summary>
+        /// 短形式：数据列名与关系表名，查询、更新、删除、插入都用到此属性
+        /// </summary>
+        public DefaultCustomAttribute(string columnsName, string aliasName)
+            : this(columnsName, aliasName, null, true, true, true, true) { }
+        /// <summary>数据库数据列名（同 CoulumnsName）</summary>
+        public string DbName { get { return _coulumnsName; } set { _coulumnsName = value; } }
+        /// <summary>关系字段名（同 AliasName）</summary>
+        public string FieldName { get { return _aliasName; } set { _aliasName = value; } }
+        /// <summary>逻辑字段名（同 AliasName）</summary>
+        public string LogicName { get { return _aliasName; } set { _aliasName = value; } }
+        /// <summary>是否必录（同 IsNotNull）</summary>
+        public bool IsRequired { get { return _isNotNull; } set { _isNotNull = value; } }
+        public string Comment { get; set; }
+        public bool PrimaryKey { get; set; }
+        public bool IsPrimaryKey { get; set; }
+        public bool AutoIncrement { get; set; }
+        public bool IsAutoNumber { get; set; }
+        public bool ReadOnly { get; set; }
+        public bool IsTransient { get; set; }
+        public string TableName { get; set; }
+        public string TableAlias { get; set; }
+        public bool IsLoadBefore { get; set; }
+        public bool IsSaveBefore { get; set; }
+        public bool IsLoadAfter { get; set; }
+        public bool IsSaveAfter { get; set; }
+        public bool IsLoadFieldRelation { get; set; }
+        /// <summary>
         /// 初始化一个映射特性，该特性就是用来映射从SQL查询出来数据的。
         /// </summary>
         /// <param name="columnsName">数据库数据列名(表名.数据列名)</param>
@@ -105,6 +136,7 @@ namespace CylaNex.Model
         public string DefaultValue
         {
             get { return this._defaultValue; }
+            set { this._defaultValue = value; }
         }
         private string _defaultValue { get; set; }
         /// <summary>

@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -30,26 +30,31 @@ namespace CylaNex.Model
        public string Name
        {
            get { return _Name; }
+           set { _Name = value; }
        }
        private string _Type{get;set;}
        public string Type
        {
            get { return _Type; }
+           set { _Type = value; }
        }
        private string _Describe{get;set;}
        public string Describe
        {
            get { return _Describe; }
+           set { _Describe = value; }
        }
        private string _FontColor{get;set;}
        public string FontColor
        {
            get { return _FontColor; }
+           set { _FontColor = value; }
        }
        private int _FontSize{get;set;}
        public int FontSize
        {
            get { return _FontSize; }
+           set { _FontSize = value; }
        }
     }
     /// <summary>
@@ -145,6 +150,31 @@ namespace CylaNex.Model
         {
             get { return _DatabaseType; }
         }
+        /// <summary>
+        /// 命名参数形式：[ObjectDoc(Name = .., Type = .., Comment = .., Color = .., Size = .., ViewModel = .., RealType = ..)]
+        /// </summary>
+        public ObjectDocAttribute() : base(null, null, null, null, 0) { }
+        /// <param name="objectType">在系统中对应的类型（无数据库字段类型）</param>
+        public ObjectDocAttribute(string name, string type, string describe, string fontColor, int fontSize, Type objectType) :
+            this(name, type, describe, fontColor, fontSize, "", objectType) { }
+        /// <param name="databaseType">在数据库中对应的字段类型（无系统类型）</param>
+        public ObjectDocAttribute(string name, string type, string describe, string fontColor, int fontSize, string databaseType) :
+            this(name, type, describe, fontColor, fontSize, databaseType, null) { }
+        /// <summary>
+        /// 枚举成员的说明特性
+        /// </summary>
+        public ObjectDocAttribute(string name, string type, string describe) :
+            this(name, type, describe, null, 0, "", null) { }
+        /// <summary>描述（同 Describe）</summary>
+        public string Comment { get { return Describe; } set { Describe = value; } }
+        /// <summary>字体颜色（同 FontColor）</summary>
+        public string Color { get { return FontColor; } set { FontColor = value; } }
+        /// <summary>字体大小（同 FontSize）</summary>
+        public int Size { get { return FontSize; } set { FontSize = value; } }
+        /// <summary>对应的视图模型名</summary>
+        public string ViewModel { get; set; }
+        /// <summary>在系统中对应的类型（同 ObjectType）</summary>
+        public Type RealType { get { return _ObjectType; } set { _ObjectType = value; } }
         private Type _ObjectType { get; set; }
         /// <summary>
         /// 在系统中对应的类型

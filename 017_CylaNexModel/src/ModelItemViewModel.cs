@@ -1,5 +1,4 @@
 using System;
-using Tiger.Dao;
 
 namespace CylaNex.Model
 {
@@ -24,6 +23,8 @@ namespace CylaNex.Model
 		小于等于 = 5, 
         [ObjectDoc("含有", "", "含有（常量值为6）")]
 		含有 = 6, 
+        // 服务代码中使用的英文名（与上面的常量值相同）
+        Equal = 0, EqualSign = 0, NotEqual = 1, GreaterThan = 2, EgreaterThan = 3, LessThan = 4, ElessThan = 5, Like = 6,
 	}
     
     /// <summary>
@@ -36,5 +37,7 @@ namespace CylaNex.Model
 		and = 0, 
         [ObjectDoc("or", "", "或者（常量值为1）")]
 		or = 1, 
+        // 服务代码中使用的英文名（与上面的常量值相同）
+        AND = 0, OR = 1,
 	}
 }

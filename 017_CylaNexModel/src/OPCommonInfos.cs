@@ -1,5 +1,4 @@
 using System;
-using CylaNex.Core;
 
 namespace CylaNex.Model
 {

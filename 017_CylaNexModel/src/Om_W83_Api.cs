@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Tiger.ORM.Base;
 /// <summary>
 /// Model版本号
 /// </summary>

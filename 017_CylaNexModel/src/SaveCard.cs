@@ -1,6 +1,4 @@
 using System;
-using Tiger.Attributes.Database;
-using Tiger.DataBank;
 
 namespace CylaNex.Model
 { 

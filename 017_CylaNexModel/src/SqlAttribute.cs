@@ -34,6 +34,18 @@ namespace CylaNex.Model
             _ParDefaultValues = parameterDefaultValues;
         }
         /// <summary>
+        /// 只给出SQL语句，参数用命名参数 Parameter、Alias、Type、Filter 设置
+        /// </summary>
+        public SqlAttribute(string sqlStr) : this(sqlStr, "", "", "", "") { }
+        /// <summary>参数的别名（同构造函数的 parAliasNames）</summary>
+        public string Parameter { get { return _ParAliasNames; } set { _ParAliasNames = value; } }
+        /// <summary>参数名称（同构造函数的 parameterNames）</summary>
+        public string Alias { get { return _ParNames; } set { _ParNames = value; } }
+        /// <summary>参数类型名称（同构造函数的 parameterTypes）</summary>
+        public string Type { get { return _ParTypes; } set { _ParTypes = value; } }
+        /// <summary>参数默认值（同构造函数的 parameterDefaultValues）</summary>
+        public string Filter { get { return _ParDefaultValues; } set { _ParDefaultValues = value; } }
+        /// <summary>
         /// 存储过程或自定义函数的参数别名
         /// </summary>
         private string _ParAliasNames { get; set; }
@@ -83,9 +95,9 @@ namespace CylaNex.Model
                     // single name fails to resolve, the whole result is null, not a partial list.
                     List<Type> pars = new List<Type>();
                 foreach(var par in _ParTypes.Split(new char[]{','}).ToList()){
-                    if(Type.GetType(par)==null)
+                    if(System.Type.GetType(par)==null)
                         return null;
-                    pars.Add(Type.GetType(par));
+                    pars.Add(System.Type.GetType(par));
                 }
                 return pars;
             }

@@ -1,4 +1,3 @@
-using Tiger.DataBank;
 
 namespace CylaNex.Model
 {

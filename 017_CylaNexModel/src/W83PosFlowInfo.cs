@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Tiger.DataBank;
 
 namespace CylaNex.Model
 {

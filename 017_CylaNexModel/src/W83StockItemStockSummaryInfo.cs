@@ -3,11 +3,7 @@ using System.Linq;
 namespace CylaNex.Model
 {
 #region
-	using Tiger.Entity;
-	using Tiger.SqlDbClient;
 	using System.ComponentModel;
-    using Tiger.Extend;
-	using Tiger.Common;
 #endregion
 	///<summary>
 	///商品库存汇总报表（只允许查询）

@@ -1,5 +1,4 @@
 using System;
-using Tiger.Dao;
 namespace CylaNex.Model
 { 
     /// <summary>

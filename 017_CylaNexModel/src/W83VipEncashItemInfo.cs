@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Tiger.Dao;
 
 namespace CylaNex.Model
 { 

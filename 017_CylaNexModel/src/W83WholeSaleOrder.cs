@@ -1,8 +1,4 @@
 using System.Collections.Generic;
-using Tiger.Database;
-using Tiger.Schema;
-using CylaNex.DBUtility;
-using CylaNex.ComponentModel;
 
 namespace CylaNex.Model
 {

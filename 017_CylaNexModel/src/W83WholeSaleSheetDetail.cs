@@ -1,7 +1,3 @@
-using Tiger.Database;
-using Tiger.Schema;
-using CylaNex.DBUtility;
-using CylaNex.ComponentModel;
 
 
 namespace CylaNex.Model

@@ -6,7 +6,6 @@ using System.ServiceModel.Channels;
 using System.ServiceModel;
 using System.ServiceModel.Description;
 using Tiger.Utility;
-using Tiger.Utility.ServiceAccess;
 using System.Threading;
 using System.ServiceModel.Security;
 using System.Security.Cryptography.X509Certificates;
@@ -192,7 +191,15 @@ namespace CylaNex.Service {
             }
             metaBehavior.HttpGetEnabled = true;
             metaBehavior.HttpGetUrl = new Uri(uri.AbsoluteUri + "/Metadata");
-            metaBehavior.MetadataExporter.PolicyVersion = PolicyVersion.Policy15;
+            try
+            {
+                SetPolicyVersion(metaBehavior);
+            }
+            catch (MissingMethodException ex)
+            {
+                // Mono's System.ServiceModel has no MetadataExporter.PolicyVersion; its exporter's own policy version stays.
+                LogUtility.WriteSysLog("元数据策略版本未设置：" + ex.Message);
+            }
             svrHost.Description.Behaviors.Add(metaBehavior);
             // 添加 MEX 端点
             svrHost.AddServiceEndpoint("IMetadataExchange", MetadataExchangeBindings.CreateMexHttpBinding(), "mex");
@@ -249,6 +256,11 @@ namespace CylaNex.Service {
                 StateChanged(this, new EventArgs());
             }
             LogUtility.WriteSysLog("成功发布WCF Service");
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        static void SetPolicyVersion(ServiceMetadataBehavior metaBehavior)
+        {
+            metaBehavior.MetadataExporter.PolicyVersion = PolicyVersion.Policy15;
         }
         public CommunicationState State
         {

@@ -5058,8 +5058,8 @@ namespace CylaNex.Service
                 var enddate = where.FirstOrDefault(a => a.AttributeName == "EndDate");
                 // A missing date, or one with a null Value, defaults to today, so leaving both out
                 // reports today only.
-                plist.Add(new SqlParameter("StartDate", startdate?.Value != null ? startdate.Value : DateTime.Now.ToString("yyyy-MM-dd")));
-                plist.Add(new SqlParameter("EndDate", enddate?.Value != null ? enddate.Value : DateTime.Now.ToString("yyyy-MM-dd")));
+                plist.Add(new SqlParameter("StartDate", startdate.Value != null ? startdate.Value : DateTime.Now.ToString("yyyy-MM-dd")));
+                plist.Add(new SqlParameter("EndDate", enddate.Value != null ? enddate.Value : DateTime.Now.ToString("yyyy-MM-dd")));
                 List<W83PosFlowInfo> lorder = new List<W83PosFlowInfo>();
                 DataSet ds = DBHelper.ExecuteDataSet(sql, plist.ToArray());
                 // Only the table count is checked, and Tables[1] is assumed to exist because the

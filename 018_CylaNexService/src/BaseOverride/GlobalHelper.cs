@@ -10,7 +10,7 @@ using Tiger.Utility;
 
 namespace CylaNex.Service.BaseOverride
 {
-    internal partial class GlobalHelper
+    internal static partial class GlobalHelper
     {
         /// <summary>
         /// Loaded once per process by the static constructor, before the first use of any member of
@@ -687,7 +687,7 @@ namespace CylaNex.Service.BaseOverride
             }
         }
 
-        public static W83ResultInfo GetResultInfoStr(bool state, string message)
+        public static W83ResultInfo GetResultInfoStr(this bool state, string message)
         {
             try
             {
@@ -700,7 +700,7 @@ namespace CylaNex.Service.BaseOverride
             }
 
         }
-        public static W83ResultByteInfo GetResultByteInfoStr(bool state, string message)
+        public static W83ResultByteInfo GetResultByteInfoStr(this bool state, string message)
         {
             try
             {

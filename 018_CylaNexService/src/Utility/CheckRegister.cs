@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
-using Ixdenex.Utility;
-using Ixdenex.Utility.Product;
+using Tiger.Utility;
+using Tiger.Utility.Product;
 
 namespace CylaNex.Service.Utility
 {

@@ -1,5 +1,5 @@
 using System;
-using Ixdenex.Utility;
+using Tiger.Utility;
 
 namespace CylaNex.Service.Utility
 {

@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using CylaNex.Service;
-using Ixdenex.Utility;
+using Tiger.Utility;
 
 namespace CylaNex.Service.Utility
 {
@@ -195,7 +195,7 @@ namespace CylaNex.Service.Utility
 
             try
             {
-                int rows = DBHelper.ExecuteNonQuery("exec pr_cs_card_charge @oper_id,@card_id,@add_amt,@real_amt,@residual_amt,@branch_no,@info output,@res output", Params);
+                bool rows = DBHelper.ExecuteNonQuery("exec pr_cs_card_charge @oper_id,@card_id,@add_amt,@real_amt,@residual_amt,@branch_no,@info output,@res output", Params);
 
                 msg = infoParam.SqlValue.ToString().Trim();
 

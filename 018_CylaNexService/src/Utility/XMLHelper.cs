@@ -5,7 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Xml;
-using Ixdenex.Utility;
+using Tiger.Utility;
 
 namespace CylaNex.Service.Utility
 {

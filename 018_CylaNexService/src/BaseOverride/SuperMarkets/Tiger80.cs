@@ -1,5 +1,4 @@
 using System.Data.SqlClient;
-using ICSharpCode.SharpZipLib.Checksums;
 using ICSharpCode.SharpZipLib.Zip;
 using CylaNex.Model;
 using Tiger.Utility;

@@ -1,0 +1,19 @@
+namespace Tiger.Utility
+{
+    /// <summary>
+    /// Text to number: a value that is not a whole number gives 0.
+    /// </summary>
+    public static class ConvertExtensions
+    {
+        public static int Cvt2Int32(this string value)
+        {
+            int result;
+            return int.TryParse(value, out result) ? result : 0;
+        }
+
+        public static int ToInt(this string value)
+        {
+            return value.Cvt2Int32();
+        }
+    }
+}

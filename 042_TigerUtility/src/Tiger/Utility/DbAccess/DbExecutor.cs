@@ -1,0 +1,193 @@
+using System;
+using System.Data;
+
+namespace Tiger.Utility.DbAccess
+{
+    /// <summary>
+    /// Runs SQL text against one database, named by a connection string. A call without a
+    /// transaction opens its own connection and closes it before returning (a reader closes it
+    /// when the reader is closed); a call with a transaction runs on the transaction's
+    /// connection and leaves it open. Values always travel as parameters.
+    /// </summary>
+    public abstract class DbExecutor
+    {
+        protected DbExecutor(string connectionString)
+        {
+            ConnectionString = connectionString;
+        }
+
+        public string ConnectionString { get; private set; }
+
+        /// <summary>
+        /// A new connection on the executor's database, not yet opened; the caller disposes it.
+        /// </summary>
+        public abstract IDbConnection GetConnection();
+
+        protected abstract IDbDataAdapter CreateDataAdapter(IDbCommand command);
+
+        /// <summary>
+        /// An input parameter; a null value is sent as DBNull.
+        /// </summary>
+        public abstract IDbDataParameter MakeInParam(string name, object value);
+
+        public IDbDataParameter GetInParameter(string name, object value)
+        {
+            return MakeInParam(name, value);
+        }
+
+        /// <summary>
+        /// Opens a new connection and begins a transaction on it. The caller commits or rolls back
+        /// and then closes trans.Connection.
+        /// </summary>
+        public IDbTransaction GetTransaction()
+        {
+            IDbConnection cn = GetConnection();
+            cn.Open();
+            try
+            {
+                return cn.BeginTransaction();
+            }
+            catch
+            {
+                cn.Dispose();
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// True when a connection can be opened; the failure is not thrown.
+        /// </summary>
+        public bool TestConnection()
+        {
+            try
+            {
+                using (IDbConnection cn = GetConnection())
+                {
+                    cn.Open();
+                    return true;
+                }
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        public int ExecuteNonQuery(string sql, params IDbDataParameter[] parameters)
+        {
+            return Run(null, sql, CommandType.Text, parameters, cmd => cmd.ExecuteNonQuery());
+        }
+
+        public int ExecuteNonQuery(IDbTransaction trans, string sql, params IDbDataParameter[] parameters)
+        {
+            return Run(trans, sql, CommandType.Text, parameters, cmd => cmd.ExecuteNonQuery());
+        }
+
+        public object ExecuteScalar(string sql, params IDbDataParameter[] parameters)
+        {
+            return Run(null, sql, CommandType.Text, parameters, cmd => cmd.ExecuteScalar());
+        }
+
+        public object ExecuteScalar(IDbTransaction trans, string sql, params IDbDataParameter[] parameters)
+        {
+            return Run(trans, sql, CommandType.Text, parameters, cmd => cmd.ExecuteScalar());
+        }
+
+        public DataSet ExecuteDataSet(string sql, params IDbDataParameter[] parameters)
+        {
+            return Run(null, sql, CommandType.Text, parameters, Fill);
+        }
+
+        public DataSet ExecuteDataSet(IDbTransaction trans, string sql, params IDbDataParameter[] parameters)
+        {
+            return Run(trans, sql, CommandType.Text, parameters, Fill);
+        }
+
+        /// <summary>
+        /// The query's results as a DataSet, returned as object.
+        /// </summary>
+        public object ExecuteQuery(string sql, params IDbDataParameter[] parameters)
+        {
+            return ExecuteDataSet(sql, parameters);
+        }
+
+        /// <summary>
+        /// A reader over the results; closing the reader closes the connection it opened.
+        /// </summary>
+        public IDataReader ExecuteReader(string sql, params IDbDataParameter[] parameters)
+        {
+            IDbConnection cn = GetConnection();
+            try
+            {
+                IDbCommand cmd = Prepare(cn, null, sql, CommandType.Text, parameters);
+                cn.Open();
+                return cmd.ExecuteReader(CommandBehavior.CloseConnection);
+            }
+            catch
+            {
+                cn.Dispose();
+                throw;
+            }
+        }
+
+        public IDataReader ExecuteReader(IDbTransaction trans, string sql, params IDbDataParameter[] parameters)
+        {
+            IDbCommand cmd = Prepare(trans.Connection, trans, sql, CommandType.Text, parameters);
+            return cmd.ExecuteReader();
+        }
+
+        /// <summary>
+        /// Runs a batch or a stored procedure call written as SQL text and returns its results.
+        /// </summary>
+        public DataSet RunProcRetDataSet(string sql, params IDbDataParameter[] parameters)
+        {
+            return ExecuteDataSet(sql, parameters);
+        }
+
+        public void RunProcNoReturn(string sql, params IDbDataParameter[] parameters)
+        {
+            ExecuteNonQuery(sql, parameters);
+        }
+
+        private DataSet Fill(IDbCommand cmd)
+        {
+            var ds = new DataSet();
+            CreateDataAdapter(cmd).Fill(ds);
+            return ds;
+        }
+
+        private T Run<T>(IDbTransaction trans, string sql, CommandType type, IDbDataParameter[] parameters, Func<IDbCommand, T> action)
+        {
+            if (trans != null)
+            {
+                return action(Prepare(trans.Connection, trans, sql, type, parameters));
+            }
+            using (IDbConnection cn = GetConnection())
+            {
+                IDbCommand cmd = Prepare(cn, null, sql, type, parameters);
+                cn.Open();
+                return action(cmd);
+            }
+        }
+
+        private static IDbCommand Prepare(IDbConnection cn, IDbTransaction trans, string sql, CommandType type, IDbDataParameter[] parameters)
+        {
+            IDbCommand cmd = cn.CreateCommand();
+            cmd.CommandText = sql;
+            cmd.CommandType = type;
+            cmd.Transaction = trans;
+            if (parameters != null)
+            {
+                foreach (IDbDataParameter p in parameters)
+                {
+                    if (p == null)
+                        continue;
+                    if (p.Value == null)
+                        p.Value = DBNull.Value;
+                    cmd.Parameters.Add(p);
+                }
+            }
+            return cmd;
+        }
+    }
+}

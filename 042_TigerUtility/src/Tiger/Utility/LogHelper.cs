@@ -1,0 +1,76 @@
+using System;
+using System.IO;
+using System.Text;
+
+namespace Tiger.Utility
+{
+    /// <summary>
+    /// Writes log lines to text files under the "log" folder beside the program: one file a day
+    /// for ordinary messages (yyyy-MM-dd.log) and one for errors (error_yyyy-MM-dd.log). A write
+    /// that fails is swallowed, so logging never throws to the caller.
+    /// </summary>
+    public static class LogHelper
+    {
+        private static readonly object locker = new object();
+        private static string logDirectory = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "log");
+
+        /// <summary>
+        /// The folder the files go to; created on the first write.
+        /// </summary>
+        public static string LogDirectory
+        {
+            get { return logDirectory; }
+            set { logDirectory = value; }
+        }
+
+        public static void WriteLog(string msg)
+        {
+            Append(DailyFile(""), msg);
+        }
+
+        public static void WriteLog(string title, string msg)
+        {
+            Append(DailyFile(""), "[" + title + "] " + msg);
+        }
+
+        public static void WriteErrorLog(string title, string msg)
+        {
+            Append(DailyFile("error_"), "[" + title + "] " + msg);
+        }
+
+        /// <summary>
+        /// The exception with its inner exceptions, outermost first, each with its stack trace.
+        /// </summary>
+        public static string GetExceptionInfo(Exception ex)
+        {
+            var sb = new StringBuilder();
+            for (var e = ex; e != null; e = e.InnerException)
+            {
+                sb.AppendLine(e.GetType().FullName + ": " + e.Message);
+                sb.AppendLine(e.StackTrace);
+            }
+            return sb.ToString();
+        }
+
+        private static string DailyFile(string prefix)
+        {
+            return Path.Combine(logDirectory, prefix + DateTime.Now.ToString("yyyy-MM-dd") + ".log");
+        }
+
+        private static void Append(string file, string msg)
+        {
+            string line = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff") + "\t" + msg + Environment.NewLine;
+            lock (locker)
+            {
+                try
+                {
+                    Directory.CreateDirectory(Path.GetDirectoryName(file));
+                    File.AppendAllText(file, line, Encoding.UTF8);
+                }
+                catch (Exception)
+                {
+                }
+            }
+        }
+    }
+}
