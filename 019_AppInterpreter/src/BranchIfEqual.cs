@@ -105,7 +105,7 @@ namespace App.Interpreter
 			{
 				flag = (value2.Get() == value.Get());
 			}
-			if (!flag)
+			if (flag)
 			{
 				int index = (int)instruction.Operand.Get();
 				int num = vmContext.CalInstructionIndex(index);

@@ -33,7 +33,7 @@ namespace App.Interpreter
                     {
                         checked
                         {
-                            vmContext.Stack.push((UInt16)((UInt16)arg1.getValue() - Convert.ToInt16(arg0.getValue())));
+                            vmContext.Stack.push((UInt16)((Int16)arg1.getValue() - Convert.ToInt16(arg0.getValue())));
                         }
                     }
                     else if (arg1.isInt32())
@@ -225,7 +225,7 @@ namespace App.Interpreter
                     {
                         unchecked
                         {
-                            vmContext.Stack.push((UInt16)((UInt16)arg1.getValue() - Convert.ToInt16(arg0.getValue())));
+                            vmContext.Stack.push((UInt16)((Int16)arg1.getValue() - Convert.ToInt16(arg0.getValue())));
                         }
                     }
                     else if (arg1.isInt32())

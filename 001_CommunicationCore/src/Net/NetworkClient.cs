@@ -35,7 +35,7 @@ namespace Communication.Core.Net
 
             try
             {
-                if (NetState != SocketState.Disconnect)
+                if (NetState != SocketState.Closed)
                 {
                     throw new Exception("[NetworkClient][Connect] 只有状态位Disconnect的时候，才允许调用此方法！状态位为：" + NetState.ToString());
                 }

@@ -9,6 +9,8 @@ using System.Threading;
 
 namespace Communication.Core.Net
 {
+    using Socket = System.Net.Sockets.Socket;
+
     /// <summary>
     /// 服务端网络通信类
     /// 已过期
@@ -80,6 +82,7 @@ namespace Communication.Core.Net
                  *挂起请求队列的上限值是500
                  */
                 this.NetSocket.Listen(500);
+                this.OnChangeState(SocketState.Listening);
                 // The listening socket is passed as the async state so the callback ends the
                 // accept on the same socket it began on, even if NetSocket has since been
                 // replaced.

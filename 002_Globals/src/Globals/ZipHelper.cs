@@ -216,7 +216,7 @@ namespace Globals
                 strFile += Path.DirectorySeparatorChar;
             }
 
-            var crc = new ICSharpCode.SharpZipLib.Checksums.Crc32();
+            var crc = new ICSharpCode.SharpZipLib.Checksum.Crc32();
 
             var aryDir = Directory.GetFileSystemEntries(strFile);
             int i = 0;

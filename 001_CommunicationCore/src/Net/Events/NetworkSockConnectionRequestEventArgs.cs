@@ -3,6 +3,8 @@ using System.Net.Sockets;
 
 namespace Communication.Core.Net.Events
 {
+    using Socket = System.Net.Sockets.Socket;
+
     /// <summary>
     /// 网络套节字收到连接请求事件自变量
     /// </summary>

@@ -9,7 +9,6 @@ using Newtonsoft.Json;
 
 using Communication.Core.Socket.Enums;
 using Communication.Core.Socket.HandlerEvent;
-using Communication.Core.Protocol;
 
 namespace Communication.Core.Socket.Client
 {
@@ -215,6 +214,12 @@ namespace Communication.Core.Socket.Client
             ConnectionTimer.Enabled = true;
             ConnectionTimer.Elapsed += new System.Timers.ElapsedEventHandler(ConnectionTimer_Elapsed);
             ConnectionTimer.Start();
+        }
+
+        public CommunicationClient(System.Net.IPAddress address, int port) : this()
+        {
+            Address = address;
+            Port = port;
         }
         /// <summary>
         /// 刷新会话

@@ -20,6 +20,14 @@ namespace Communication.Core.Socket.Enums
         /// <summary>
         /// 通知
         /// </summary>
-        Notify
+        Notify,
+        /// <summary>
+        /// 开始应答并请求（AgenHelper：打印等终端指令）
+        /// </summary>
+        StartReplyAndRequest,
+        /// <summary>
+        /// 异步任务请求（AgenHelper：执行任务后回传结果）
+        /// </summary>
+        AsyncTaskRequest
     }
 }

@@ -110,6 +110,20 @@ namespace Communication.Core.Socket.Server
 
         #region 构造方法
         /// <summary>
+        /// 构造函数
+        /// </summary>
+        public CommunicationServer(IPAddress address, int port, int maxClientCount)
+        {
+            Address = address;
+            Port = port;
+            _maxClientCount = maxClientCount;
+            _BEATTIM = 3 * 60;
+            _MIN_KEEPALIVE_BEATTIM = 3 * 1000;
+            _KEEPALIVE_BEATTIM = 30 * 1000;
+            SocketAbsorberDic = new Dictionary<string, SocketAbsorberManager>();
+        }
+
+        /// <summary>
         /// 析构函数
         /// </summary>
         ~CommunicationServer()
@@ -195,6 +209,11 @@ namespace Communication.Core.Socket.Server
                 return;
             }
 
+            // Stop() sets the socket to null, so each start builds a new listening socket.
+            if (NetSocket == null)
+            {
+                NetSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+            }
             //设置是否独占 Socket 。
             NetSocket.ExclusiveAddressUse = false;
             //允许地址重用
@@ -422,8 +441,9 @@ namespace Communication.Core.Socket.Server
                 _currentClientCount--;
                 // Exceptions from EndReceive, including those caused by a socket closed locally,
                 // end the session the same way as a zero-byte read. The difference is the
-                // ClientDisconnection type and an added OnErrored call.
-                SocketAbsorberDic.Remove(GetRemoteAddress(toClient.RemoteEndPoint));
+                // ClientDisconnection type and an added OnErrored call. A socket closed locally no
+                // longer gives its RemoteEndPoint, so the session is found by its socket.
+                SocketAbsorberDic.Remove(SocketAbsorberDic.FirstOrDefault(p => p.Value.CurrentSocket == toClient).Key ?? string.Empty);
                 OnDisconnected(toClient, Enums.DisconnectionType.ClientDisconnection);
                 OnErrored(toClient, ex.ToString());
                 DoStop(toClient);

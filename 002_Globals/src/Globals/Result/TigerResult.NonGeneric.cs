@@ -1,0 +1,25 @@
+namespace Globals.Result
+{
+    /// <summary>
+    /// Result without data: flag, status code and message.
+    /// </summary>
+    public class TigerResult
+    {
+        public TigerResult()
+        {
+        }
+
+        public TigerResult(bool status, int statusCode, string info)
+        {
+            this.status = status;
+            status_code = statusCode;
+            this.info = info;
+        }
+
+        public bool status { get; set; }
+
+        public int status_code { get; set; }
+
+        public string info { get; set; }
+    }
+}
