@@ -2,7 +2,6 @@ using System.ServiceModel.Configuration;
 using System.ServiceModel.Description;
 using System.ServiceModel;
 using System.ServiceModel.Dispatcher;
-using Ixdenex.Global.Properties;
 
 namespace Ixdenex.Global
 {

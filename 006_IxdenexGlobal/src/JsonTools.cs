@@ -132,6 +132,32 @@ namespace Ixdenex.Global
             return obj;
         }
 
+        /// <summary>
+        /// Json方式序列化 (same text as JavaObjectToJson)
+        /// </summary>
+        public static string ObjectToJavaJson(object obj)
+        {
+            return JavaObjectToJson(obj);
+        }
+
+        /// <summary>
+        /// 对象转Json文本 (same text as JavaObjectToJson)
+        /// </summary>
+        public static string Stringify(object obj)
+        {
+            return JavaObjectToJson(obj);
+        }
+
+        /// <summary>
+        /// Json对象中某个键的值的文本; null when the key is absent or its value is null
+        /// </summary>
+        public static string GetJsonValue(string json, string key)
+        {
+            Dictionary<string, object> obj = JavaJsonToObject<Dictionary<string, object>>(json);
+            object value;
+            return obj != null && obj.TryGetValue(key, out value) && value != null ? value.ToString() : null;
+        }
+
         #endregion
         #region 二进制序列化
 

@@ -11,10 +11,7 @@ using Ixdenex.MiddleWare.Business.DBAccessHelper;
 using Ixdenex.MiddleWare.Models;
 using Tiger.Utility;
 using Tiger.Utility.DbAccess;
-using Tiger.Utility.GeneralHandler;
-using Tiger.Utility.KeyProtect;
 using Tiger.Utility.Product;
-using Tiger.Utility.WebService;
 
 namespace Ixdenex.MiddleWare.Business
 {
@@ -190,10 +187,6 @@ namespace Ixdenex.MiddleWare.Business
             msg.AddMessage("中间件参数校验通过！");
             return true;
         }
-        public ProductInfo[] SupportSystems
-        {
-            get { return this._supportSystems; }
-        }
 
         /// <summary>
         /// 设置数据库连接字符串，注意这里是从client发送过来的方法，同时用来初始化中间件的调用，同时也适用于其他类型dll的短连接类型的
@@ -322,7 +315,7 @@ namespace Ixdenex.MiddleWare.Business
         /// <returns>DbExecutor</returns>
         public MSSqlDbExecutor GetDBHelper()
         {
-            return (MSSqlDbExecutor)DbExecutorProvider.GetInstance(MSSQLHandler.GetSqlConnection());
+            return (MSSqlDbExecutor)DbExecutorProvider.GetInstance(MSSQLHandler.ConnectionString);
         }
 
         public void DestroyTransAndConn(IDbConnection cn, IDbTransaction trans)
@@ -336,7 +329,7 @@ namespace Ixdenex.MiddleWare.Business
         /// </summary>
         public string GetConnectionString()
         {
-            return MSSQLHandler.GetSqlConnection();
+            return MSSQLHandler.ConnectionString;
         }
 
         /// <summary>

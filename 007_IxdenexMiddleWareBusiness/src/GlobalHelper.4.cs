@@ -12,7 +12,6 @@ using Ixdenex.MiddleWare.Models;
 using Tiger.Utility;
 using Tiger.Utility.Product;
 using Tiger.Utility.DbAccess;
-using Tiger.Utility.POS;
 
 namespace Ixdenex.MiddleWare.Business
 {
@@ -108,7 +107,7 @@ namespace Ixdenex.MiddleWare.Business
                 // characters are checked against the end of the registration code.
                 if (!pass1.StartsWith("-"))
                 {
-                    Global.LogHelper.WriteLog("信息", "序列号格式错误");
+                    LogHelper.WriteLog("信息", "序列号格式错误");
                     return false;
                 }
                 pass1 = pass1.Substring(1, 4);
@@ -170,30 +169,10 @@ namespace Ixdenex.MiddleWare.Business
             }
             catch (Exception e)
             {
-                Global.LogHelper.WriteLog("错误", "验证序列号注册码出错：" + e.ToString());
+                LogHelper.WriteLog("错误", "验证序列号注册码出错：" + e.ToString());
                 return false;
             }
             return true;
-        }
-
-        ///<summary> 数据访问对象 </summary>
-        public RalriTixHelper RalriTixHelper
-        {
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            get
-            {
-                return _RalriTixHelper;
-            }
-        }
-
-        ///<summary> 加密锁帮助类 </summary>
-        public ZenreRelDogHelper ZenreRelDogHelper
-        {
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            get
-            {
-                return _ZenreRelDogHelper;
-            }
         }
 
 
@@ -229,7 +208,7 @@ namespace Ixdenex.MiddleWare.Business
                         if (qurs == null || qurs.Count() <= 0)
                         {
                             strMsg = $" 没有安装 服务  [{_serviceDepends[svcName]}] ";
-                            Global.LogHelper.WriteLog("信息", strMsg);
+                            LogHelper.WriteLog("信息", strMsg);
                             System.Threading.Thread.Sleep(1000);
                             result = false;
                             return result;
@@ -245,7 +224,7 @@ namespace Ixdenex.MiddleWare.Business
                             if (stopwatch.ElapsedMilliseconds > timeout)
                             {
                                 strMsg = $" 服务 [{_serviceDepends[svcName]}] 不能启动 ";
-                                Global.LogHelper.WriteLog("信息", strMsg);
+                                LogHelper.WriteLog("信息", strMsg);
                                 result = false;
                                 return result;
                             }
@@ -256,7 +235,7 @@ namespace Ixdenex.MiddleWare.Business
             }
             catch (Exception e)
             {
-                Global.LogHelper.WriteLog("信息", $"检查服务服务器状态：--{e.ToString()}");
+                LogHelper.WriteLog("信息", $"检查服务服务器状态：--{e.ToString()}");
                 result = false;
             }
             return result;

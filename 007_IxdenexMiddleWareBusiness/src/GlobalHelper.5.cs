@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.IO;
-using RalriTix.Client.Model.ModelSeriaAll;
-using RalriTix.Client.Model.ModelSeriaAll.ClientReport;
 using System.Linq;
 using System.Data;
 using System.Data.SqlClient;
@@ -12,15 +10,12 @@ using Dapper;
 using Newtonsoft.Json.Linq;
 using Ixdenex.MiddleWare.Models;
 using Newtonsoft.Json;
-using RalriTix.Client.Model.ModelSeriaAll.user;
 using QRCoder;
 using Ixdenex.MiddleWare.Business.LogService;
-using Ixdenex.Utility;
-using Ixdenex.Utility.Product;
+using Tiger.Utility;
+using Tiger.Utility.Product;
 using System.ServiceProcess;
-using Ixdenex.MiddleWare.Business.ProductClient;
 using Ixdenex.TOBPService;
-using Ixdenex.Global.DataBaseLayer;
 
 namespace Ixdenex.MiddleWare.Business
 {

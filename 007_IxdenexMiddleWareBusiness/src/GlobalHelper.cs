@@ -2,25 +2,22 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using Ixdenex.MiddleWare.Models;
-using Ixdenex.Utility;
-using Ixdenex.Utility.Product;
-using Ixdenex.MiddleWare.Models.Extends;
-using Ixdenex.Utility.Service;
+using Tiger.Utility;
+using Tiger.Utility.Product;
 using System.Configuration;
 using System.Data.SqlClient;
 using System.Data;
 using Dapper;
 using System.ServiceProcess;
 using System.Web.Security;
-using Ixdenex.MiddleWare.Models.Command;
 using RalriTix.Client.Model;
 using QRCoder;
 using System.ServiceModel.Channels;
 using System.Runtime.CompilerServices;
 using System.ServiceModel;
 using Ixdenex.Global;
-using Ixdenex.Utility.Model.View.Command;
 using Newtonsoft.Json;
+using Tiger.NewHandler.Tools;
 
 
 namespace Ixdenex.MiddleWare.Business
@@ -151,7 +148,7 @@ namespace Ixdenex.MiddleWare.Business
 
                 // 60 is passed as the connection timeout argument. On failure the constructor
                 // returns with state false, and the data and dog helpers are left null.
-                state = SetSqlConnection(_MiddleWareArgs.SqlConnection, _MiddleWareArgs.SqlUser, _MiddleWareArgs.SqlPwd, _MiddleWareArgs.SqlDbName, 60, ref message, isLockDatabase);
+                state = SetSqlConnection(_MiddleWareArgs.SqlConnection, _MiddleWareArgs.SqlDbName, _MiddleWareArgs.SqlUser, _MiddleWareArgs.SqlPwd, 60, ref message, isLockDatabase);
                 if (!state)
                 {
                     return;
@@ -222,6 +219,7 @@ namespace Ixdenex.MiddleWare.Business
             try
             {
                 MiddleWareArgs args = new MiddleWareArgs();
+                args.Product = _productModel;
                 string cryptValue;
 
                 cryptValue = ConfigurationManager.AppSettings["SqlConnection"];
@@ -382,6 +380,13 @@ namespace Ixdenex.MiddleWare.Business
                 int assetParValue = 0;
                 int.TryParse(ConfigurationManager.AppSettings["AssetParValue"], out assetParValue);
                 args.AssetParValue = assetParValue;
+
+                // The items SaveServiceArgs writes and ValidateMiddleWareArgs checks.
+                args.HospitalID = ConfigurationManager.AppSettings["HospitalID"];
+                int hospSysID = 0;
+                int.TryParse(ConfigurationManager.AppSettings["HospSysID"], out hospSysID);
+                args.HospSysID = hospSysID;
+                args.SuperPassword = ConfigurationManager.AppSettings["superPassword"];
 
                 string prodCode = ConfigurationManager.AppSettings["PaySystem"];
                 // PaySystem must match a SysCode in SupportSystems. On a miss this returns false

@@ -1,6 +1,6 @@
 using System.ComponentModel;
 using System.Runtime.Serialization;
-using Ixdenex.Utility;
+using Tiger.Utility;
 
 namespace Ixdenex.MiddleWare.Models
 {
@@ -546,7 +546,11 @@ namespace Ixdenex.MiddleWare.Models
     {
         泰格安卓版自助收银 = 5,
         泰格安卓版掌上收银 = 10,
-        泰格青蛙会员识别 = 15
+        泰格青蛙会员识别 = 15,
+        // 中间件更新包、插件更新包、服务更新包（包管理界面按 update_/plugin_/service_ 文件名取版本）
+        Update = 20,
+        PluginUpdate = 25,
+        ServiceUpdate = 30
     }
 
     /// <summary>

@@ -1,5 +1,5 @@
 using System;
-using Ixdenex.Utility.Product;
+using Tiger.Utility.Product;
 
 namespace Ixdenex.MiddleWare.Models
 {
@@ -150,5 +150,78 @@ namespace Ixdenex.MiddleWare.Models
         /// 款台改价端口
         /// </summary>
         public int balance_edit_price_service_port { get; set; }
+        //--------------------------------------业务层(GlobalHelper)读写的配置项
+        /// <summary>
+        /// 数据库服务器（配置项 SqlConnection），同 DatabaseServer
+        /// </summary>
+        public string SqlConnection { get { return DatabaseServer; } set { DatabaseServer = value; } }
+        /// <summary>
+        /// 数据库用户名（配置项 SqlUser），同 DatabaseUID
+        /// </summary>
+        public string SqlUser { get { return DatabaseUID; } set { DatabaseUID = value; } }
+        /// <summary>
+        /// 数据库密码（配置项 SqlPwd），同 DatabasePWD
+        /// </summary>
+        public string SqlPwd { get { return DatabasePWD; } set { DatabasePWD = value; } }
+        public string SqlDbName { get; set; }
+        /// <summary>
+        /// 服务端口（配置项 ServicePort），同 Port
+        /// </summary>
+        public int ServicePort { get { return Port; } set { Port = value; } }
+        /// <summary>
+        /// 本地授权产品的类型
+        /// </summary>
+        public ProductType ProductType { get { return Product == null ? default(ProductType) : Product.ProductType; } }
+        public ProductInfo PaySystem { get; set; }
+        public bool SliOpen { get; set; }
+        public int LoadDataFrequency { get; set; }
+        public int RetryTimes { get; set; }
+        public bool PanclubOpen { get; set; }
+        public int ThreadCount { get; set; }
+        public bool RecoveryCash { get; set; }
+        public string MarketingSyncSystem { get; set; }
+        public bool InnerTestCaseOpen { get; set; }
+        public bool IpMacAuditOpen { get; set; }
+        public bool SundryAccountOpenCharg { get; set; }
+        public int CentralCacheSupplyingTime { get; set; }
+        public bool MemberValidate { get; set; }
+        public int QueueRetryTimes { get; set; }
+        public bool DealerValidate { get; set; }
+        public bool PartnerValidate { get; set; }
+        public bool CornerValidate { get; set; }
+        public bool ForbidDishNegativeSales { get; set; }
+        public int ArrearDay { get; set; }
+        public int HeartbeatInterval { get; set; }
+        public string WeChatPublicID { get; set; }
+        public int AssetParValue { get; set; }
+        public string MarketingSystem { get; set; }
+        public string RalriTix_AssyNumber { get; set; }
+        public bool RalriTix_IsOpen { get; set; }
+        public string HospitalID { get; set; }
+        public int HospSysID { get; set; }
+        public string SuperPassword { get; set; }
+        public int ThreadIntervalMillSecond { get; set; }
+        public string ProductAssemblyPath { get; set; }
+        public string SubDirectoryPath { get; set; }
+        public string UserUnitID { get; set; }
+        public string UserID { get; set; }
+        public string TermID { get; set; }
+        public string DatabaseVersion { get; set; }
+        public bool TestMode { get; set; }
+        public int ProductIndex { get; set; }
+        public bool VIP { get; set; }
+        public int SignatureMode { get; set; }
+        public bool IsAutoPrintDetailListRpt { get; set; }
+        public bool IsAutoPrintPatchbill { get; set; }
+        public bool IsAutoPrintExpress { get; set; }
+        public bool IsAutoPrintGreenExpress { get; set; }
+        public bool IsPreviewFormEnable { get; set; }
+        public bool IsDisturbedModeEnabled { get; set; }
+        public bool IsTigerEpidemicCode { get; set; }
+        public bool IsTigerEpidemicCode2 { get; set; }
+        public bool IsRestrictHospitalCode { get; set; }
+        public bool IsBloodBankIAutho { get; set; }
+        public bool IsAutoPrintCheckReq { get; set; }
+        public bool IsAutoPrintReagLabel { get; set; }
     }
 }

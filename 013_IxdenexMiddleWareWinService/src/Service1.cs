@@ -68,7 +68,7 @@ namespace Ixdenex.MiddleWare.WinService
                 System.Threading.Thread.Sleep(5000);
 
                 Process robot = new Process();
-                robot.StartInfo.FileName = AppDomain.CurrentDomain.BaseDirectory + "StartSport.exe";
+                robot.StartInfo.FileName = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "StartSport.exe");
                 robot.EnableRaisingEvents = true;
                 robot.Exited += new EventHandler(robotOpenProcess_Exited);
                 robot.Start();
@@ -82,7 +82,7 @@ namespace Ixdenex.MiddleWare.WinService
         private void StartMainExe()
         {
             Process robot = new Process();
-            robot.StartInfo.FileName = AppDomain.CurrentDomain.BaseDirectory + "StartSport.exe";
+            robot.StartInfo.FileName = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "StartSport.exe");
             robot.EnableRaisingEvents = true;
             robot.Exited += new EventHandler(robotOpenProcess_Exited);
             robot.Start();

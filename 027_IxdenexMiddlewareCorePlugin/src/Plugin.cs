@@ -492,7 +492,7 @@ namespace Ixdenex.Middleware.CorePlugin
             }
             foreach (var dir in Directory.GetDirectories(srcDir))
             {
-                string destSubDir = Path.Combine(destDir, dir.Replace(srcDir, ""));
+                string destSubDir = Path.Combine(destDir, Path.GetFileName(dir));
                 if (!Directory.Exists(destSubDir))
                 {
                     Directory.CreateDirectory(destSubDir);
@@ -647,10 +647,10 @@ namespace Ixdenex.Middleware.CorePlugin
             }
         }
 
-        public static IxdenexOldOCS.ProductDeployAddressRes CheckEShop(string serialNo)
+        public static TigerOldOCS.ProductDeployAddressRes CheckEShop(string serialNo)
         {
-            string url = "http://yun.vendor.example:3653/CustomerService";
-            var factory = new ChannelFactory<IxdenexOldOCS.ICustomerService>(GetBinding(), new EndpointAddress(url));
+            string url = System.Configuration.ConfigurationManager.AppSettings["OldOcsCustomerServiceUrl"];
+            var factory = new ChannelFactory<TigerOldOCS.ICustomerService>(GetBinding(), new EndpointAddress(url));
             using (factory)
             {
                 var webService = factory.CreateChannel();
@@ -663,7 +663,7 @@ namespace Ixdenex.Middleware.CorePlugin
     }
     static class OcsApi
     {
-        const string urlFormat = @"http://ocs.vendor.example:8089/OCSService/GetValueAddedSoftInfo?id={0}&systemType={1}";
+        static readonly string urlFormat = System.Configuration.ConfigurationManager.AppSettings["OcsValueAddedSoftInfoUrl"];
 
 
         public static ValueAddedSoftInfo[] GetAddedValueSoftInfo(string serialNo, int systemType)

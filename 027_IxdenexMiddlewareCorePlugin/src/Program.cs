@@ -4,7 +4,6 @@ using CommandLine;
 using Newtonsoft.Json;
 using System.Linq;
 using Ixdenex.Abstracts;
-using Ixdenex.MessageEngine;
 
 namespace Ixdenex.Middleware.CorePlugin
 {

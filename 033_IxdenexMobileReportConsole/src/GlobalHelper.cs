@@ -35,7 +35,7 @@ namespace Ixdenex.MobileReport.Console
         public static void SetSqlConnection(string sqlConnection)
         {
             string errMsg = "";
-            if (!DBAccessHelper.MSSQLHandler.SetSqlConnection(sqlConnection, out errMsg))
+            if (!DBAccessHelper.MSSQLHandler.SetSqlConnection(sqlConnection, ref errMsg))
             {
                 LogHelper.WriteErrorLog("[系统致命错误]", "设置sql链接发生错误，错误信息：" + errMsg.ToString());
 

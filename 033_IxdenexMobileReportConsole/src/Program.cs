@@ -124,7 +124,7 @@ namespace Ixdenex.MobileReport.Console
                     rpcTrace == "1",
                     "mobilereport", "手机助手",
                     GlobalHelper._SerialNo,
-                    GlobalHelper._ProductType
+                    (Ixdenex.Abstracts.SystemType)GlobalHelper._ProductType
                 ).RunAsync().ContinueWith((t) =>
                 {
                     if (t.IsFaulted)
@@ -143,7 +143,7 @@ namespace Ixdenex.MobileReport.Console
                     rpcTrace == "1",
                     "supplierquery", "供应商助手",
                     GlobalHelper._SerialNo,
-                    GlobalHelper._ProductType
+                    (Ixdenex.Abstracts.SystemType)GlobalHelper._ProductType
                 ).RunAsync().ContinueWith((t) =>
                 {
                     if (t.IsFaulted)
@@ -189,6 +189,9 @@ namespace Ixdenex.MobileReport.Console
 
         int currentDbVer = 0;
 
+        /// <summary>The report server's host: appSetting RpcHost, else the maker's relay.</summary>
+        internal static string RpcHost = ConfigurationManager.AppSettings["RpcHost"] ?? "relay.example";
+
         bool traceFlag;
         RpcTcpClientTracer tracer = new RpcTcpClientTracer();
 
@@ -229,8 +232,8 @@ namespace Ixdenex.MobileReport.Console
             var client = new RpcTcpClient(token.ToString(),
                 host,
                 serverPort,
-                ContentSize.Content32403Bytes,
-                ContentSize.Content32403Bytes);
+                ContentSize.Size65K,
+                ContentSize.Size65K);
 
             if (traceFlag)
             {
@@ -303,7 +306,7 @@ namespace Ixdenex.MobileReport.Console
 
         public async Task RunAsync()
         {
-            string host = "relay.example";
+            string host = RpcHost;
 
             try
             {

@@ -47,6 +47,10 @@ namespace Ixdenex.TOBPService.Client
         /// <summary>
         /// 返回错误
         /// </summary>
-        RespError
+        RespError,
+        /// <summary>
+        /// Parsed, but some items have no local mapping; the record is kept for a later retry.
+        /// </summary>
+        ExecError
     }
 }

@@ -841,7 +841,7 @@ namespace Ixdenex.TOBPService.Client
         private void TryProcessUserMapping(TOBPBranchInfo branch)
         {
             int retryCount = 0;
-            AjaxResult<bool> resp = null;
+            AjaxResult<bool> resp = default(AjaxResult<bool>);
             while (true)
             {
                 resp = DbProvider.HasUnMatchedMeituanItems(branch);
@@ -1286,7 +1286,7 @@ namespace Ixdenex.TOBPService.Client
             if (DoUploadBranchPrice(branch, options) == -1) return false;
             using (IDbConnection cn = DbProvider.GetConnection(branch))
             {
-                AjaxResult<object> pre_resp = DbProvider.PrepareMeituanBranchPriceForUpload(cn, branch, options);
+                AjaxResult pre_resp = DbProvider.PrepareMeituanBranchPriceForUpload(cn, branch, options);
                 if (!pre_resp.Succed)
                 {
                     return false;

@@ -7,7 +7,6 @@ using System.Text;
 using System.Xml.Serialization;
 using Dapper;
 using Ixdenex.MiddleWare.Models;
-using Ixdenex.MiddleWare.Models.CloudPay;
 using Newtonsoft.Json;
 using Ixdenex.Global;
 using System.IO;
@@ -728,7 +727,7 @@ END",
 
         public ActionResp DeleteTrans(string transId)
         {
-            ActionResp ret = null;
+            ActionResp ret = default(ActionResp);
 
             string url = this.PayDataSiteUrl + "index.php/api/pay/set/del_cus_set_info?req_transactionid=" + HttpUtility.UrlEncode(transId);
             try
@@ -1149,7 +1148,7 @@ WHERE param='{0}'
 
                 if (tigerpayLeshuaResult.Succed && tigerpayLeshuaResult.Result != null && tigerpayLeshuaResult.Result.BranchConfigs.Length > 0)
                 {
-                    config.TigerPayLeshua = JsonConvert.SerializeObject(tigerpayLeshuaResult.Result);
+                    config.IxdenexPayLeshua = JsonConvert.SerializeObject(tigerpayLeshuaResult.Result);
                     foreach (var item in tigerpayLeshuaResult.Result.BranchConfigs)
                     {
                         searchableMerchants.Add(new SearchableMerchant { MchNo = item.MchNo, ChannelId = CloudPayChannelType.tigerpay_bank });

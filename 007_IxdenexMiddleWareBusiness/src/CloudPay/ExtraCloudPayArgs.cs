@@ -2,8 +2,6 @@ using System;
 using Dapper;
 using Newtonsoft.Json;
 using Ixdenex.MiddleWare.Models;
-using Ixdenex.MiddleWare.Models.ViewModel.Basic;
-using Ixdenex.MiddleWare.Models.ViewModel.CLientPush_ViewModels;
 using Tiger.Utility;
 
 namespace Ixdenex.MiddleWare.Business.CloudPay

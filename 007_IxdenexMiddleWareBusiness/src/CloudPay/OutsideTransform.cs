@@ -1,5 +1,3 @@
-using Tiger.Communication;
-using Ixdenex.TOBPService.Client.ModelMng;
 using Tiger.Utility;
 using Tiger.Utility.Product;
 

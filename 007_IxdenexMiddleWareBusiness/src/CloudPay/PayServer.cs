@@ -1,5 +1,4 @@
 using System;
-using Ixdenex.MiddleWare.Models.CloudPay;
 
 namespace Ixdenex.MiddleWare.Business.CloudPay
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Ixdenex.MiddleWare.Models;
 using System.Runtime.CompilerServices;
+using Ixdenex.MiddleWare.Business.PcPos;
 namespace Ixdenex.MiddleWare.Business.CloudPay
 {
     public class ServerDataCache

@@ -1,6 +1,4 @@
-using Ixdenex.MiddleWare.Models.CloudPay;
 using System.Web;
-using Ixdenex.Global.Entity;
 
 namespace Ixdenex.MiddleWare.Business.CloudPay
 {

@@ -1,6 +1,5 @@
 using Ixdenex.MiddleWare.Models;
 using System.IO;
-using Tiger.Utility.Extensions;
 
 namespace Ixdenex.MiddleWare.Business.LogService
 {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Ixdenex.MiddleWare.Business.CloudPay;
 
 namespace Ixdenex.MiddleWare.Business.PcPos
 { 

@@ -3,25 +3,9 @@ namespace Ixdenex.MiddleWare.Business.TOBP
     using System.Collections.Generic;
     using System.Data.SqlClient;
 
-    using Tiger.Database;
     using Ixdenex.Global;
-    using Tiger.Log;
-    using Ixdenex.MiddleWare.Business.AjaxResult;
-    using Ixdenex.MiddleWare.Business.Base.Agents;
-    using Ixdenex.MiddleWare.Business.Base.Customers;
-    using Ixdenex.MiddleWare.Business.Base.Customers.Model.Cache;
-    using Ixdenex.MiddleWare.Business.Base.MarketingPlan;
-    using Ixdenex.MiddleWare.Business.Base.SellerControl;
-    using Ixdenex.MiddleWare.Business.Base.Shops;
-    using Ixdenex.MiddleWare.Business.CustomContract;
-    using Ixdenex.MiddleWare.Business.TOBP.Common;
-    using Ixdenex.MiddleWare.Business.TOBP.Model;
-    using Ixdenex.MiddleWare.Models.Common;
-    using Ixdenex.MiddleWare.Models.Enums;
     using Tiger.Utility;
-    using Tiger.Utility.Extensions;
 
-    using RalriTix.Client.CustomContract.Models;
     using RalriTix.Client.Model;
 
     /// <summary>

@@ -24,6 +24,15 @@ namespace Ixdenex.MiddleWare.Business.TOBP
         public MeituanDbProvider(Func<IDbConnection> getConnection, ITOBPClientLogger meituanLogger, ProductType productType) : base(getConnection, meituanLogger, productType) { }
 
         /// <summary>
+        /// Storage for the Meituan link is the schema that RunDbRepair creates; it runs on this
+        /// provider's own connections.
+        /// </summary>
+        public bool InitDb(IDbConnection cn)
+        {
+            return RunDbRepair();
+        }
+
+        /// <summary>
         /// Runs the base repair first and stops if it fails. Each table below is created only when
         /// no user table of that name exists, so columns already in an existing table are never
         /// altered. Any failing step logs, returns false and skips the steps after it.

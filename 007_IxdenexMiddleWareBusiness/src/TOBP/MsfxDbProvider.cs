@@ -4,9 +4,8 @@ using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Ixdenex.Utility.DbAccess;
+using Tiger.Utility.DbAccess;
 using System.Data;
-using Ixdenex.MiddleWare.Model;
 namespace Ixdenex.MiddleWare.Business.TOBP
 {
     public class MsfxDbProvider

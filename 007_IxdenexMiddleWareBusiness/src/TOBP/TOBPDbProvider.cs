@@ -14,6 +14,8 @@ namespace Ixdenex.MiddleWare.Business.TOBP
 {
 	public partial class TOBPDbProvider
 	{
+		/// <summary>Marks the log lines of database errors.</summary>
+		public const string DB_ERROR_TAG = "[TOBP DB]";
 
 		private MSSqlDbExecutor dbExecutor;
 		private TOBPService.Client.Abstracts.ITOBPClientLogger logger;

@@ -61,7 +61,7 @@ namespace Ixdenex.MiddleWare.Business.TigerV61
                     {
                         optionDic = Tiger.Utility.Product.SysOption.GetSysOptions(
                             conn,
-                            Utility.Product.ProductType.MiddleWare,
+                            Tiger.Utility.Product.ProductType.MiddleWare,
                             "5000"//医疗药品接口代码
                         );
                     }

@@ -1,6 +1,6 @@
 using System;
 
-namespace Ixdenex.Middleware.CorePlugin.IxdenexOldOCS
+namespace Ixdenex.Middleware.CorePlugin.TigerOldOCS
 {
     /// <summary>
     /// 老OCS接口封装

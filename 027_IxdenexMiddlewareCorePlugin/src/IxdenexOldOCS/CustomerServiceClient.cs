@@ -1,7 +1,7 @@
-namespace Ixdenex.Middleware.CorePlugin.IxdenexOldOCS {
+namespace Ixdenex.Middleware.CorePlugin.TigerOldOCS {
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    public partial class CustomerServiceClient : System.ServiceModel.ClientBase<Ixdenex.Middleware.CorePlugin.IxdenexOldOCS.ICustomerService>, Ixdenex.Middleware.CorePlugin.IxdenexOldOCS.ICustomerService {
+    public partial class CustomerServiceClient : System.ServiceModel.ClientBase<Ixdenex.Middleware.CorePlugin.TigerOldOCS.ICustomerService>, Ixdenex.Middleware.CorePlugin.TigerOldOCS.ICustomerService {
         
         /// <summary>
         /// Every operation of the service owns three fields in this order: a BeginOperationDelegate

@@ -1,4 +1,4 @@
-namespace Ixdenex.Middleware.CorePlugin.IxdenexOldOCS {
+namespace Ixdenex.Middleware.CorePlugin.TigerOldOCS {
     using System.Data;
     
     

@@ -5,8 +5,6 @@ namespace Ixdenex.Middleware.CorePlugin.TigerOldOCS
     using System.ServiceModel;
     using System.Xml.Serialization;
 
-    [DebuggerStepThrough()]
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     public partial class CustomerServiceClient : System.ServiceModel.ClientBase<ICustomerService>, ICustomerService
     {
 

@@ -24,6 +24,10 @@ namespace Ixdenex.MobileReport.Console.HttpMobileReport {
         bool SendWechatMessage(string type, string openid, string content);
     }
     
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    public interface MobileReportActionServiceChannel : Ixdenex.MobileReport.Console.HttpMobileReport.MobileReportActionService, System.ServiceModel.IClientChannel {
+    }
+    
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     public partial class MobileReportActionServiceClient : System.ServiceModel.ClientBase<MobileReportActionService>, MobileReportActionService {

@@ -6,7 +6,6 @@ using System.Text;
 using System.Threading;
 using System.Web;
 using System.Web.Configuration;
-using Tiger.Utility.Log;
 
 namespace Ixdenex.MobileReport.Console.LogService
 {

@@ -2,18 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
-using Tiger.Utility.DbAccess.Extend;
 using Tiger.Utility.DbAccess;
-using TigerFramework.Utility.Encrypt;
-using Tiger.Utility.DbAccess.Interface;
 using Ixdenex.MobileReport.ClientModels;
 using System.Data.SqlClient;
 using System.IO.Compression;
 using Ixdenex.MobileReport.Abstracts;
 using System.Data.Common;
-using Tiger.Utility.Config;
-using Tiger.Utility.Product.Encrypt;
-using Tiger.Utility.Product.Encrypt.V2;
 using Ixdenex.MobileReport.Console.LogService;
 
 namespace Ixdenex.MobileReport.Console.Services

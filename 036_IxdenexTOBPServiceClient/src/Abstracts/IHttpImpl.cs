@@ -11,7 +11,7 @@ namespace Ixdenex.TOBPService.Client.Abstracts
         /// POST with a body of the given content type; headers and accept type are optional.
         /// Returns the response text.
         /// </summary>
-        string HttpPost(string url, string paramData, string contentType, Dictionary<string, string> headers = null,
+        string HttpPost(string url, string paramData, string contentType = "application/json", Dictionary<string, string> headers = null,
             string acceptContentType = null);
 
         /// <summary>

@@ -108,5 +108,13 @@ namespace RalriTix.ClientModels
         /// 下载时,是否压缩
         /// </summary>
         public bool IsCompression { get; set; }
+        /// <summary>
+        /// What the receiving side runs Command as and what its Result holds.
+        /// </summary>
+        public ExecutionType ExecutionType { get; set; }
+        /// <summary>
+        /// True: each command runs on its own; false: the receiving side runs it in a transaction.
+        /// </summary>
+        public bool? DisableTransaction { get; set; }
     }
 }

@@ -38,6 +38,31 @@ namespace Tiger.Utility
             Append(DailyFile("error_"), "[" + title + "] " + msg);
         }
 
+        public static void SaveLog(string title, string msg)
+        {
+            WriteLog(title, msg);
+        }
+
+        public static void Info(string title, string msg)
+        {
+            WriteLog(title, msg);
+        }
+
+        public static void WriteToLog(string title, string msg)
+        {
+            WriteLog(title, msg);
+        }
+
+        public static void SaveErrorLog(string title, string msg)
+        {
+            WriteErrorLog(title, msg);
+        }
+
+        public static void Error(string title, string msg)
+        {
+            WriteErrorLog(title, msg);
+        }
+
         /// <summary>
         /// The exception with its inner exceptions, outermost first, each with its stack trace.
         /// </summary>

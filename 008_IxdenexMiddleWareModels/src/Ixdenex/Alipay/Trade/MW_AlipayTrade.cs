@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using Ixdenex.Utility;
 using System.Runtime.Serialization;
 
 namespace Ixdenex.Alipay.Trade

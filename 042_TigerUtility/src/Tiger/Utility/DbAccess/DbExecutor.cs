@@ -42,9 +42,9 @@ namespace Tiger.Utility.DbAccess
         public IDbTransaction GetTransaction()
         {
             IDbConnection cn = GetConnection();
-            cn.Open();
             try
             {
+                cn.Open();
                 return cn.BeginTransaction();
             }
             catch
@@ -147,6 +147,95 @@ namespace Tiger.Utility.DbAccess
         public void RunProcNoReturn(string sql, params IDbDataParameter[] parameters)
         {
             ExecuteNonQuery(sql, parameters);
+        }
+
+        [ThreadStatic]
+        private static IDbTransaction openTransaction;
+
+        /// <summary>
+        /// Begins a transaction on a new connection (as GetTransaction) and keeps it, on the
+        /// calling thread, for ExecSPCommand calls that follow.
+        /// </summary>
+        public IDbTransaction TransactionBegin()
+        {
+            openTransaction = GetTransaction();
+            return openTransaction;
+        }
+
+        /// <summary>
+        /// A new transaction on a new connection; hand both back with ReturnDbObj.
+        /// </summary>
+        public IDbTransaction GetDbObj
+        {
+            get { return GetTransaction(); }
+        }
+
+        /// <summary>
+        /// Same as GetTransaction.
+        /// </summary>
+        public IDbTransaction BeginConnection()
+        {
+            return GetTransaction();
+        }
+
+        /// <summary>
+        /// Runs inside trans a stored procedure, when commandText is a bare name (no blank in it),
+        /// or else SQL text; output parameters are filled when it returns.
+        /// </summary>
+        public int ExecuteNonQueryTransaction(IDbTransaction trans, string commandText, params IDbDataParameter[] parameters)
+        {
+            CommandType type = commandText.Trim().IndexOfAny(new[] { ' ', '\t', '\r', '\n' }) < 0 ? CommandType.StoredProcedure : CommandType.Text;
+            return Run(trans, commandText.Trim(), type, parameters, cmd => cmd.ExecuteNonQuery());
+        }
+
+        public int ExecuteSQL(IDbTransaction trans, string sql, params IDbDataParameter[] parameters)
+        {
+            return ExecuteNonQuery(trans, sql, parameters);
+        }
+
+        /// <summary>
+        /// Runs a stored procedure with the given parameters, inside the transaction this thread
+        /// began with TransactionBegin while that is still open, else on a connection of its own.
+        /// </summary>
+        public int ExecSPCommand(string procName, params IDbDataParameter[] parameters)
+        {
+            IDbTransaction trans = openTransaction != null && openTransaction.Connection != null ? openTransaction : null;
+            return Run(trans, procName, CommandType.StoredProcedure, parameters, cmd => cmd.ExecuteNonQuery());
+        }
+
+        public DataSet DataSet(string sql, params IDbDataParameter[] parameters)
+        {
+            return ExecuteDataSet(sql, parameters);
+        }
+
+        /// <summary>
+        /// Runs a query on the caller's connection, opening it when closed; returns a DataSet.
+        /// </summary>
+        public object ExecuteDataset(IDbConnection cn, string sql, params IDbDataParameter[] parameters)
+        {
+            if (cn.State == ConnectionState.Closed)
+                cn.Open();
+            return Fill(Prepare(cn, null, sql, CommandType.Text, parameters));
+        }
+
+        /// <summary>
+        /// Releases what GetTransaction or GetDbObj handed out; either may be null.
+        /// </summary>
+        public static void CloseDbConnection(IDbConnection cn, IDbTransaction trans)
+        {
+            if (trans != null)
+            {
+                if (ReferenceEquals(trans, openTransaction))
+                    openTransaction = null;
+                trans.Dispose();
+            }
+            if (cn != null)
+                cn.Dispose();
+        }
+
+        public static void ReturnDbObj(IDbConnection cn, IDbTransaction trans)
+        {
+            CloseDbConnection(cn, trans);
         }
 
         private DataSet Fill(IDbCommand cmd)

@@ -1,0 +1,94 @@
+using System;
+using System.Configuration;
+using System.Drawing.Imaging;
+using System.Linq;
+using System.Threading;
+using Tiger.Utility;
+using Tiger.Utility.DbAccess;
+using Tiger.Utility.Product;
+
+namespace Ixdenex.MiddleWare.Business
+{
+    /// <summary>
+    /// Members the other GlobalHelper pieces call and no piece holds.
+    /// </summary>
+    public partial class GlobalHelper
+    {
+        /// <summary>
+        /// The product (store system) this middleware serves, found by LoadProductModelFile and
+        /// put on the arguments that ReLoadServiceArgs builds.
+        /// </summary>
+        private ProductInfo _productModel;
+
+        /// <summary>
+        /// 错误文本带上结果码
+        /// </summary>
+        private static string GetErrorResultCode(string code, string text)
+        {
+            return "[" + code + "]" + text;
+        }
+
+        /// <summary>
+        /// Finds the served product: the "productType" setting (written by SaveServiceOtherArgs)
+        /// when it names one, otherwise the product registered under regeditName.
+        /// </summary>
+        private void LoadProductModelFile(string regeditName)
+        {
+            ProductInfo[] products = ProductUtility.GetAllProducts();
+            ProductType type;
+            string setting = ConfigurationManager.AppSettings["productType"];
+            if (!string.IsNullOrEmpty(setting) && Enum.TryParse(setting, out type))
+            {
+                _productModel = products.FirstOrDefault(p => p.ProductType == type);
+            }
+            if (_productModel == null)
+            {
+                _productModel = products.FirstOrDefault(p => string.Equals(p.RegistryAppName, regeditName, StringComparison.OrdinalIgnoreCase));
+            }
+        }
+
+        /// <summary>
+        /// Runs on its own background thread once the database is set: checks the connection
+        /// every minute and logs when it is lost and when it is back.
+        /// </summary>
+        private void MonitorSqlConnection(string cnstr)
+        {
+            Thread.CurrentThread.IsBackground = true;
+            bool connected = true;
+            while (true)
+            {
+                Thread.Sleep(60000);
+                bool now;
+                try
+                {
+                    now = new MSSqlDbExecutor(cnstr).TestConnection();
+                }
+                catch
+                {
+                    now = false;
+                }
+                if (now != connected)
+                {
+                    GlobalMessageQueue.WriteLoggerInfo("MonitorSqlConnection", now ? "数据库连接已恢复" : "数据库连接已断开");
+                    connected = now;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The product's registration, checked by the framework's licence rule.
+        /// </summary>
+        private CheckRegistionResult1 CheckRegistion(string serialNo, string registerNo)
+        {
+            return ProductUtility.ValueAddSoftCheckRegistion1(serialNo, registerNo);
+        }
+
+        /// <summary>
+        /// 图片处理后的保存格式
+        /// </summary>
+        private static ImageFormat GetImageFormat()
+        {
+            return ImageFormat.Jpeg;
+        }
+    }
+}

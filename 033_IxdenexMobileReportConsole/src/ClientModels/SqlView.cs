@@ -1,0 +1,14 @@
+using System;
+
+namespace Ixdenex.MobileReport.ClientModels
+{
+    [Serializable]
+    public class SqlView
+    {
+        public string Name { get; set; }
+
+        public string Content { get; set; }
+
+        public int version { get; set; }
+    }
+}
