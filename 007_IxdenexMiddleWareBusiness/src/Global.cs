@@ -13,15 +13,12 @@ namespace Ixdenex.MiddleWare.Business
 
     /// <summary>
     /// Stand-in for the dongle's message controller: there is no device to listen to, so starting
-    /// it only marks it started.
+    /// it does nothing.
     /// </summary>
     public class ZXMessageController
     {
-        public bool Started { get; private set; }
-
         public void StartZXMessageController()
         {
-            Started = true;
         }
     }
 }
