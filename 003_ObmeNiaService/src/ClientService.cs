@@ -15,12 +15,28 @@ namespace ObmeNia.Service
     using ObmeNia.Service.Models;
     using ObmeNia.Service.Request;
     using ObmeNia.Service.Tool;
-    using Tiger.Utility.Extensions;
 
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Multiple)]
     [AspNetCompatibilityRequirements(RequirementsMode = AspNetCompatibilityRequirementsMode.Allowed)]
     public class ClientService : IClient
     {
+        /// <summary>
+        /// The service as a host program opens it: on the given store database, and in
+        /// middleware mode (no session or licence lookup, one shared channel) when isMiddleWare.
+        /// </summary>
+        public ClientService(string connectionString, bool isMiddleWare)
+        {
+            Utility.ConnectionSetting.IsMiddleWare = isMiddleWare;
+            Utility.ConnectionSetting.OnlineConnctionString = connectionString;
+            DefaultConnection = Utility.ConnectionSetting.GetConnString();
+        }
+
+        /// <summary>Runs the request named <paramref name="request"/> with its JSON.</summary>
+        public string Execute(string request, string param)
+        {
+            return Get(request, param);
+        }
+
         public static string DefaultConnection { get; private set; }
 
         public ClientService()

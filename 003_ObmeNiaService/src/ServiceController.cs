@@ -1,6 +1,3 @@
-using ObmeNia.Service.Service;
-using ObmeNia.Service.Service.DataService;
-using ObmeNia.Service.Service.ElectorWeigherDataWS;
 using ObmeNia.Service.Tool;
 using System;
 using System.Collections.Generic;

@@ -11,8 +11,7 @@ using System.Text;
 using Globals;
 using Ixdenex.DataAccessEx.Common;
 using Ixdenex.DataAccessEx.Tools;
-using Ixdenex.MobileReport.ClientModels;
-using ExecutionType = Ixdenex.MobileReport.ClientModels.ExecutionType;
+using RalriTix.ClientModels;
 
 #endregion
 

@@ -20,6 +20,11 @@ namespace Ixdenex.DataAccessEx
         private object m_Trans;
         private object t_cn;
 
+        public MsSqlHelper(string connString)
+        {
+            ConnString = connString;
+        }
+
 
         #region 事务管理...
         public override void BeginTransaction()

@@ -16,6 +16,11 @@ namespace Ixdenex.DataAccessEx
         private SQLiteConnection m_Conn;
         private SQLiteTransaction m_Trans = null;
 
+        public SQLiteHelper(string connString)
+        {
+            m_Conn = new SQLiteConnection(connString);
+        }
+
         /// <summary>
         /// 开启事务
         /// </summary>
@@ -192,6 +197,10 @@ namespace Ixdenex.DataAccessEx
 
             LogUtils.Debug(this.GetType(), "执行sql：" + sqlText + "\r\n参数：" + string.Join(":", list.ToArray()));
 
+            if (m_Conn.State != ConnectionState.Open)
+            {
+                m_Conn.Open();
+            }
             SQLiteCommand cmd = new SQLiteCommand(sqlText, m_Conn);
 
             //如果存在事务,将此事务串入到cmd上

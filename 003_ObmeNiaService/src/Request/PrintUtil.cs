@@ -5,9 +5,7 @@ using System.Runtime.CompilerServices;
 using System.Text;
 using ObmeNia.Service;
 using ObmeNia.Service.Request;
-using ObmeNia.Service.Response;
 using Tiger.Utility;
-using Tiger.Utility.Print;
 
 namespace ObmeNia.Service.Request
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Newtonsoft.Json;
-using Globals.Models;
 using Globals.Enum;
 using Globals.Result;
 using ObmeNia.Service.Models;

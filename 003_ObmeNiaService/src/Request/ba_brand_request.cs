@@ -33,7 +33,7 @@ namespace ObmeNia.Service.Request
             {
                 cols += string.Format("brand_no = '{0}'", brand_no.Replace("'", "''"));
             }
-            Result.TigerResult<DataTable> data = DataService.GetDataForSql<DataTable>(dbHelper, table, cols, col, order, where, sortarr, pageSize, page);
+            Globals.Result.TigerResult<DataTable> data = DataService.GetDataForSql<DataTable>(dbHelper, table, cols, col, order, where, sortarr, pageSize, page);
             if (data.Result)
             {
                 data.Data.TableName = "ba_brand";

@@ -4,13 +4,9 @@ using System.Data;
 using System.Data.Common;
 using System.Linq;
 using Globals.Result;
-using ObmeNia.Service.Abstraction;
-using Tiger.Utility.Extension;
 using ObmeNia.Service.Utility;
-using Globals.Utility;
 using Newtonsoft.Json;
 using TigerPay.Models;
-using TigerPay.Models.Helper;
 using System.Reflection;
 using System.ServiceModel.Web;
 

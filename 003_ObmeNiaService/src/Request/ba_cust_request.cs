@@ -3,7 +3,6 @@ using Newtonsoft.Json;
 using ObmeNia.Service.InterFace;
 using ObmeNia.Service.Utility;
 using System.Data;
-using TigerPay.Models.Vo;
 
 namespace ObmeNia.Service.Request
 {

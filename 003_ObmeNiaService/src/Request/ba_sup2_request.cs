@@ -5,7 +5,6 @@ using ObmeNia.Service.Models;
 using ObmeNia.Service.InterFace;
 using Newtonsoft.Json;
 using ObmeNia.Service.Utility;
-using Globals.DataAccess;
 using System.Data;
 
 namespace ObmeNia.Service.Request

@@ -9,7 +9,7 @@ namespace ObmeNia.Service.Request
     {
         public string Execute()
         {
-            Result.TigerResult<DataTable> result = DataService.GetDataForSql<DataTable>(dbHelper,"ba_unit");
+            Globals.Result.TigerResult<DataTable> result = DataService.GetDataForSql<DataTable>(dbHelper,"ba_unit");
             if (result.Result)
             {
                 result.Data.TableName ="ba_unit";

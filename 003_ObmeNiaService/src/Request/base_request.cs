@@ -1,4 +1,3 @@
-using Globals.Request;
 using Newtonsoft.Json;
 using System;
 using System.Text;

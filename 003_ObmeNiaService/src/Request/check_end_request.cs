@@ -2,15 +2,10 @@ using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Linq;
 using System.ServiceModel.Web;
-using ObmeNia.Service.Base;
-using Tiger.Models;
 using ObmeNia.Service.Utility;
-using Tiger.BaseUI;
 using RalriTix;
 using System.Data.SqlClient;
-using Tiger.Print.Model;
 using Tiger.Print;
-using Tiger.BaseBusiness;
 
 namespace ObmeNia.Service.Request
 {

@@ -52,7 +52,7 @@ namespace ObmeNia.Service.Request
                 {
                     text = string.Format("select * from sheet_id where sheet_name='CHECK'  and branch_no='{0}'", EscapeSql(branch_no));
                 }
-                TigerResult<DataTable> tigerResult2 = DataService.GetDataForSql<DataTable>((object)dbHelper, (object)text);
+                TigerResult<DataTable> tigerResult2 = DataService.GetDataForSql<DataTable>(dbHelper, text);
                 if (!tigerResult2.Result)
                 {
                     TigerResult<string> tigerResult3 = new TigerResult<string>(false, "sheet query failed");

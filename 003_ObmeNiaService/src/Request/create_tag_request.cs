@@ -10,7 +10,6 @@ using ObmeNia.Service.InterFace;
 using ObmeNia.Service.Utility;
 using Ixdenex.DataAccessEx;
 using Tiger.Print.Converter;
-using Utility;
 
 namespace ObmeNia.Service.Request
 {
@@ -84,7 +83,7 @@ namespace ObmeNia.Service.Request
                 {
                     Utility.Utility.CreateDbParameter("@tag_name",tag_name)
                 };
-                var rd_D = dbHelper.ExecuteDataSet(sql, list_pars.ToArray());
+                var rd_D = DataService.ExecuteDataSet(dbHelper, sql, list_pars.ToArray());
                 if (!rd_D.Result)
                     return JsonConvert.SerializeObject(rd_D);
                 // Both the master and detail result sets are required before anything is cached.

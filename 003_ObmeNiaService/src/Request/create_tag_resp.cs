@@ -1,10 +1,6 @@
 using Globals;
-using Globals.ServerExtension;
 
 using Newtonsoft.Json;
-using Tiger.DataAccess.PosSys.Front;
-using ObmeNia.ServerExtension.PosSys.Queue;
-using Ixdenex.DataAccessEx.PosSys.Front;
 namespace ObmeNia.Service.Request
 {
     /// <summary>

@@ -6,9 +6,7 @@ using System.Web;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
-using Ixdenex.FrameworkEx.Data;
 using Globals.Result;
-using Globals.Zip;
 
 using ObmeNia.Service;
 using ObmeNia.Service.Utility;

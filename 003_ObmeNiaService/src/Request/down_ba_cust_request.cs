@@ -13,6 +13,12 @@ namespace ObmeNia.Service.Request
 {
     public class down_ba_cust_request : down_request, IRequest
     {
+        // Download key and query parts of the customer package.
+        private const string store_id = "ba_cust";
+        private const string where_condition = "1 = 1";
+        private const string where_v = "";
+        private const string fileds_v = "cust_id";
+        private const string ids = "cust_id";
         public string Execute()
         {
             string tb_name = "ba_cust";

@@ -5,7 +5,7 @@ using ObmeNia.Service.Utility;
 using ObmeNia.Service.Models;
 using Globals;
 using Globals.Result;
-using Ixdenex.Utility;
+using Tiger.Utility;
 using System.Data;
 
 namespace ObmeNia.Service.Request

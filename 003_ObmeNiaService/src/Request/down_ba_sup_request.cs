@@ -1,8 +1,6 @@
 using System;
 using Globals.Result;
-using ObmeNia.Service.DBHelper;
 using ObmeNia.Service.Models;
-using ObmeNia.Service.Models.Request;
 using ObmeNia.Service.Utility;
 using Newtonsoft.Json;
 using ObmeNia.Service.InterFace;

@@ -14,6 +14,10 @@ namespace ObmeNia.Service.Request
     /// </summary>
     public class down_ba_unit_request : down_request, IRequest
     {
+        // Download key, request name and columns of the unit package.
+        private const string file_type = "ba_unit";
+        private const string interfaceName = "down_ba_unit";
+        private const string fields = "*";
         public string Execute()
         {
             tb_name = "ba_unit";

@@ -1,4 +1,3 @@
-using Data.AppModel;
 using Globals.Result;
 using Newtonsoft.Json;
 using System;

@@ -7,12 +7,10 @@ using System.ServiceModel.Web;
 using Globals.Result;
 using ObmeNia.Service.InterFace;
 using Globals;
-using Tiger.Report.Common;
 using System.IO;
 using System.Reflection;
 using ZXing;
 using ZXing.QrCode;
-using ChnCharInfo;
 using ZXing.Common;
 using ZXing.PDF417;
 using System.Web;
@@ -20,12 +18,10 @@ using ObmeNia.Service.Utility;
 using System.Data;  
 using System.Data.SqlClient;
 using System.Drawing;
-using Triger.Printer;
 using Tiger.Print.Converter;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using ObmeNia.Service.Tool;
-using Tiger.Print.Converter.Renders;
 
 namespace ObmeNia.Service.Request
 {

@@ -4,8 +4,6 @@ using System.Data.Common;
 using System.IO;
 using System.Data.SqlClient;
 using ObmeNia.Service.InterFace;
-using ObmeNia.Service.AuxiliaryClass;
-using ObmeNia.Service.AuxiliaryClass.Enum;
 using ObmeNia.Service.Models;
 using ObmeNia.Service.Tool;
 using Newtonsoft.Json;
@@ -14,7 +12,6 @@ using System.Text;
 using ObmeNia.Service.Utility;
 using Globals.Result;
 using TigerPay.Models;
-using ObmeNia.Service.Controllers;
 
 namespace ObmeNia.Service.Request
 {

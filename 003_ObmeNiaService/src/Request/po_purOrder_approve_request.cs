@@ -7,7 +7,6 @@ using ObmeNia.Service.Tool;
 using ObmeNia.Service.Utility;
 using Globals.Result;
 using ObmeNia.Service.InterFace;
-using ObmeNia.Service.DA;
 using Newtonsoft.Json;
 
 namespace ObmeNia.Service.Request
@@ -17,6 +16,8 @@ namespace ObmeNia.Service.Request
     /// </summary>
     public class po_purOrder_approve_request : base_request,IRequest
     {
+        /// <summary>Procedure that approves a purchase order (sheet_no, approver).</summary>
+        private const string proc_name = "pr_app_sheet_approve";
         public string sheet_no { get; set; }
         public string approve_id { get; set; }//确认人员
         /// <summary>

@@ -6,7 +6,6 @@ using ObmeNia.Service.Tool;
 using ObmeNia.Service.Utility;
 using Globals.Result;
 using ObmeNia.Service.InterFace;
-using ObmeNia.Service.DA;
 using Newtonsoft.Json;
 using System.Data.Common;
 
@@ -17,6 +16,8 @@ namespace ObmeNia.Service.Request
     /// </summary>
     public class po_purOrder_in_request : base_request,IRequest
     {
+        /// <summary>Procedure that takes a purchase order in.</summary>
+        private const string proc_name = "pr_app_purorder_in";
         
          public string flow_id { get; set; }
              

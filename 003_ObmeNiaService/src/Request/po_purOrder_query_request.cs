@@ -88,7 +88,7 @@ namespace ObmeNia.Service.Request
                 string 
                 cStart = " cast (row_number() over(order by sheet_staff desc) as int) as id ";
                 List<DbParameter> parms1 = new List<DbParameter>();
-                string context = new SqlTextSelect(DatabaseType.SqlServer, curSql, beforeWhere, string.Empty, "pug_sheet_m", cStart, joins, pageSize, page).ToString(out parms1);
+                string context = new SqlTextSelect(DatabaseType.MSSQL, curSql, beforeWhere, string.Empty, "pug_sheet_m", cStart, joins, pageSize, page).ToString(out parms1);
                 // Parts are joined with a separator marker; selecting into the temp table returns
                 // no rows, so results arrive as tables 0 (page of orders), 1 (detail lines) and 2
                 // (total count).

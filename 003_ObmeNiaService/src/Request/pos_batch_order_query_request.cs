@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ObmeNia.Service.Steement;
 using ObmeNia.Service.Utility;
 using ObmeNia.Service.Models;
 using Globals.Result;
@@ -75,7 +74,7 @@ namespace ObmeNia.Service.Request
                 string wherestr = "";
                 string sql = Version.Four;
                 List<DbParameter> list = new List<DbParameter>();
-                string sql2 = new SqlTextSelect(DatabaseType.SqlServer, fieldsSql, text, wherestr, sql, sufWhereSql, text2.Split(new char[]
+                string sql2 = new SqlTextSelect(DatabaseType.MSSQL, fieldsSql, text, wherestr, sql, sufWhereSql, text2.Split(new char[]
                 {
                     '&'
                 }), pageSize, this.page).ToString(out list);

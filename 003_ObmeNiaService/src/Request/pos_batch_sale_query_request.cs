@@ -8,7 +8,6 @@ using ObmeNia.Service.InterFace;
 using ObmeNia.Service.Models;
 using ObmeNia.Service.Utility;
 using Ixdenex.DataAccessEx.Common;
-using Ixdenex.DataAccessEx.Transaction;
 using Ixdenex.DataAccessEx;
 using System.Data.Common;
 using ObmeNia.Service.Tool;

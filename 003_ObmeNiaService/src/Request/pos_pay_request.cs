@@ -469,7 +469,7 @@ INSERT INTO requestdate
                 }
                 Parameters.Add(Utility.Utility.CreateDbParameter("@trade_no", res.trade_no));
 
-                string sqlStr = ConnectionSetting.OnlineSourceDB;
+                var sqlStr = ConnectionSetting.OnlineSourceDB;
 
                 DataService.ExecuteNonQuery(sqlStr, sql, Parameters.ToArray());
             }

@@ -275,7 +275,7 @@ namespace ObmeNia.Service.Request
             List<System.Data.Common.DbParameter> paramsx = new List<System.Data.Common.DbParameter>();
             // This pages the temporary table by 流水单号 using pageSize and page; paramsx is filled
             // but not added to the query's parameters.
-            sql.Append(new Ixdenex.DataAccessEx.Common.SqlTextSelect(DatabaseType.SimpleDB, tb_tmp, "", "", "", "流水单号", new string[] { string.Format("被排序数据表.id", tbname) }, this.pageSize, this.page).ToString(out paramsx)); sql.Append(" ");
+            sql.Append(new Ixdenex.DataAccessEx.Common.SqlTextSelect(DatabaseType.MSSQL, tb_tmp, "", "", "", "流水单号", new string[] { string.Format("被排序数据表.id", tbname) }, this.pageSize, this.page).ToString(out paramsx)); sql.Append(" ");
             sql.Append(";" + tbname);
             return sql.ToString();
         }

@@ -1,4 +1,3 @@
-using Data.SqlModel;
 using Globals.Result;
 using Newtonsoft.Json;
 using System;

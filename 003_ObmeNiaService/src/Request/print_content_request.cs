@@ -10,7 +10,6 @@ using ObmeNia.Service.Utility;
 using Tiger.Priter.POSPrinter;
 using Tiger.Print.Converter;
 using Tiger.Report.Design.Model;
-using Tiger.Report.Design.UConvert;
 using Tiger.Report.Print;
 using static ObmeNia.Service.Request.q_apply_sum_query_request;
 

@@ -3,7 +3,7 @@ using Newtonsoft.Json;
 using ObmeNia.Service.Utility;
 using tmp_item_price_tag = ObmeNia.Service.Request.imge_tag_create_request.tmp_item_price_tag;
 using System.Drawing;
-using Ixdenex.Utility;
+using Tiger.Utility;
 
 namespace ObmeNia.Service.Request
 {

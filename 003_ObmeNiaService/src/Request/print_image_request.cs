@@ -11,7 +11,6 @@ using System.Xml.Serialization;
 using ObmeNia.Service.Utility;
 using Tiger.Print;
 using Tiger.Print.Converter;
-using Tiger.Printer;
 using Tiger.Report.Design;
 
 namespace ObmeNia.Service.Request

@@ -1,5 +1,4 @@
 using Globals;
-using Globals.ServerExtension;
 
 using System;
 using System.Data;
@@ -7,16 +6,11 @@ using System.Data;
 using Newtonsoft.Json;
 
 using ObmeNia.Service.InterFace;
-using Ixdenex.DataAccessEx.PosSys.Front;
-using Tiger.DataAccess.PosSys.Front;
 
 
 using Tiger.Print.Converter;
-using Tiger.Tool.TigerZxingUtil;
 using System.Drawing;
 using System.Drawing.Imaging;
-using Tiger.Print.ConvertToBitmap;
-using ObmeNia.ServerExtension.PosSys.BarCodePrinter;
 using BarcodeLib;
 using System.IO;
 

@@ -16,6 +16,20 @@ namespace ObmeNia.Service.Request
     public partial class print_zkm_request : base_request, IRequest
     {
         /// <summary>
+        /// The code with its EAN-13 check digit appended: digits weighted 3 and 1 alternately from
+        /// the right, the digit that rounds the sum up to a multiple of ten.
+        /// </summary>
+        private static string GenerateEAN13(string code)
+        {
+            int sum = 0;
+            for (int i = 0; i < code.Length; i++)
+            {
+                int digit = code[code.Length - 1 - i] - '0';
+                sum += i % 2 == 0 ? digit * 3 : digit;
+            }
+            return code + ((10 - sum % 10) % 10).ToString();
+        }
+        /// <summary>
         /// 门店编号
         /// </summary>
         public string branch_no { get; set; }

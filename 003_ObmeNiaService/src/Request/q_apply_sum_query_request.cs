@@ -11,7 +11,6 @@ using Newtonsoft.Json;
 using Globals.Result;
 using ObmeNia.Service.InterFace;
 using System.Data.Common;
-using ObmeNia.Service.Controllers;
 using System.Data;
 
 namespace ObmeNia.Service.Request
@@ -143,7 +142,7 @@ namespace ObmeNia.Service.Request
 
                 // The text select is built for MySQL and paged by pageSize and page. The parameter
                 // list it fills is passed with the whole batch.
-                var textSelect = new SqlTextSelect(DatabaseType.MySql, tbName, tbWhere, tbField, groupBy, tbOrder, tbRelation.Split('&'), pageSize, page);
+                var textSelect = new SqlTextSelect(DatabaseType.MSSQL, tbName, tbWhere, tbField, groupBy, tbOrder, tbRelation.Split('&'), pageSize, page);
                 string select_sql = textSelect.ToString(out sqlParameters);
 
 

@@ -119,7 +119,7 @@ namespace ObmeNia.Service.Request
 
                 var param = new List<DbParameter>();
 
-                sql = new SqlTextSelect(DatabaseType.SqlServer, whereInternalsql, column, sqltext, strWhere, fromsql, columns.Split('&'), pageSize, page).ToString(out param);
+                sql = new SqlTextSelect(DatabaseType.MSSQL, whereInternalsql, column, sqltext, strWhere, fromsql, columns.Split('&'), pageSize, page).ToString(out param);
                 // Filter parameters are added after the paging parameters, and the same list
                 // serves every statement in the batch.
                 param.AddRange(queryParams);

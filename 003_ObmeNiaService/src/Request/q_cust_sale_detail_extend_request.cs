@@ -4,14 +4,11 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using ObmeNia.Service.Interface.Models;
 using ObmeNia.Service.InterFace;
 using ObmeNia.Service.Tool;
 using ObmeNia.Service.Utility;
 using Ixdenex.DataAccessEx;
 using TigerPay.Models;
-using TigerPay.Models.Request;
-using TigerPay.Models.Response;
 
 namespace ObmeNia.Service.Request
 {

@@ -157,7 +157,7 @@ namespace ObmeNia.Service.Request
                 string order_sql = @" ORDER BY oper_date DESC&" + call_row_sql;
                 #region 此客户数据条件
                 List<DbParameter> inputParameters = new List<DbParameter>();
-                string sql = new Ixdenex.DataAccessEx.Common.SqlTextSelect(Ixdenex.DataAccessEx.Common.DatabaseType.SqlServer, tb, where_code_sql, "", "", select_fileds, order_sql.Split('&'), pageSize, page).ToString(out inputParameters);
+                string sql = new Ixdenex.DataAccessEx.Common.SqlTextSelect(Ixdenex.DataAccessEx.Common.DatabaseType.MSSQL, tb, where_code_sql, "", "", select_fileds, order_sql.Split('&'), pageSize, page).ToString(out inputParameters);
                 #endregion
                 // Closes the derived table and names it with the tick-based alias, so the detail
                 // joins and the ORDER BY after it can refer to the paged master rows by that

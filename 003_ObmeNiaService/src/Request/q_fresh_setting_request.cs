@@ -4,7 +4,6 @@ using System;
 using ObmeNia.Service.Tool;
 using ObmeNia.Service.Utility;
 using Ixdenex.DataAccessEx;
-using TigerPay.Models.Request;
 
 namespace ObmeNia.Service.Request
 {

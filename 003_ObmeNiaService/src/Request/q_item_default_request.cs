@@ -1,4 +1,3 @@
-using Globals.CustomException;
 using Globals.Result;
 using Newtonsoft.Json;
 using System;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data;
 using Globals.Result;
-using Globals.Enums.Common;
 using Newtonsoft.Json;
 using System.Data.SqlClient;
 using ObmeNia.Service.Utility;

@@ -7,6 +7,7 @@ using ObmeNia.Service.InterFace;
 using ObmeNia.Service.Models;
 using ObmeNia.Service.Tool;
 using ObmeNia.Service.Utility;
+using ObmeNia.Service.Resource;
 
 namespace ObmeNia.Service.Request
 {

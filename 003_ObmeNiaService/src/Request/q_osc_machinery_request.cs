@@ -6,6 +6,7 @@ using Newtonsoft.Json;
 using ObmeNia.Service.InterFace;
 using ObmeNia.Service.Models;
 using ObmeNia.Service.Utility;
+using ObmeNia.Service.Resource;
 
 namespace ObmeNia.Service.Request
 {

@@ -1,4 +1,3 @@
-using Globals.Global;
 using Globals.Result;
 using Newtonsoft.Json;
 using System;

@@ -4,13 +4,10 @@ using System.Web;
 using Ixdenex.DataAccessEx;
 using System.Data;
 using System.Data.SqlClient;
-using ObmeNia.Service.Response;
 using ObmeNia.Service.InterFace;
-using TigerCard.Model;
 using ObmeNia.Service.Utility;
 using System.Linq;
 using Newtonsoft.Json;
-using ObmeNia.Service.Model;
 using Globals.Result;
 
 namespace ObmeNia.Service.Request

@@ -5,7 +5,6 @@ using ObmeNia.Service.Models;
 using Newtonsoft.Json;
 using System.Data;
 using ObmeNia.Service.Utility;
-using ObmeNia.Utility;
 
 namespace ObmeNia.Service.Request
 {

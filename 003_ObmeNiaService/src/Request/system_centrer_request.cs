@@ -4,7 +4,6 @@ using ObmeNia.Service.InterFace;
 using ObmeNia.Service.Utility;
 using System.Data;
 using Globals.Result;
-using TigerPay.Models.Vo;
 namespace ObmeNia.Service.Request
 {
     public class system_centrer_request : base_request, IRequest

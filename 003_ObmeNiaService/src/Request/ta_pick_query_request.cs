@@ -6,13 +6,21 @@ using ObmeNia.Service.Utility;
 using Newtonsoft.Json;
 using ObmeNia.Service.Models;
 using ObmeNia.Service;
-using Globals.Utility.ExtensionMethods;
 using ObmeNia.Service.Tool;
 
 namespace ObmeNia.Service.Request
 {
     public class ta_pick_query_request : base_achieve_request, IRequest
     {
+        // Query texts of the pick list: the order pick masters (toh), their items and the items
+        // per branch; the paged master query orders by the requested branch first.
+        private const string logtype = "ta_pick_query";
+        private const string pick_query_sql = "ta_pick_master toh";
+        private const string complete_qty = "";
+        private const string need_qty = "toh.sheet_no";
+        private const string order_by = "toh.*&case when toh.branch_no = '{0}' then 0 else 1 end as branch_first";
+        private const string pick_item_sql = "select toh.sheet_no, toi.* from ta_pick_master toh inner join ta_pick_detail toi on toi.sheet_no = toh.sheet_no where 1 = 1";
+        private const string ItemBranch_sql = "select toh.voucher_no as sheet_no, tob.* from ta_pick_master toh inner join ta_pick_branch tob on tob.sheet_no = toh.sheet_no where 1 = 1";
         /// <summary>
         /// 是否已结单
         /// </summary>

@@ -1,21 +1,17 @@
 using System;
 using System.Linq;
 using Ixdenex.DataAccessEx;
-using System.Data.Linq.Mapping;
 using System.IO;
 
 using System.Data.SqlClient;
-using System.Data.Linq;
 using System.Drawing;
 using Globals.Result;
 using Newtonsoft.Json;
 using ObmeNia.Service.Utility;
-using ObmeNia.Service.Response;
 using ObmeNia.Service.InterFace;
 using ObmeNia.Service.Models;
 using System.Collections.Concurrent;
 using System.Linq.Expressions;
-using ObmeNia.Service.Utility.Wechat;
 
 namespace ObmeNia.Service.Request
 {
@@ -117,6 +113,12 @@ exec proc_import_3100_data
     }
     public class imge_64_request : base_request, ObmeNia.Service.InterFace.IRequest
     {
+        /// <summary>Answer of the photo upload: success for code "00000", else the error.</summary>
+        private static string sys_error(string code, string message)
+        {
+            var result = new Globals.Result.TigerResult<string>(code == "00000", message) { ErrKey = code };
+            return Newtonsoft.Json.JsonConvert.SerializeObject(result);
+        }
         private string _cdir;
         private string _filename;
         private string _img64;

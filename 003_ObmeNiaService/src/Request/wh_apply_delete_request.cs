@@ -2,7 +2,6 @@ using System;
 using Tiger.Utility;
 using Globals;
 using Ixdenex.DataAccessEx;
-using Globals.Serialize;
 using System.Data.SqlClient;
 using ObmeNia.Service.Utility;
 using Globals.Result;
@@ -25,7 +24,7 @@ namespace ObmeNia.Service.Request
             try
             {
                 string sql = string.Format("update wh_apply set cancel_flag=1,cancel_date=getdate(),cancel_id='{0}' where sheet_no='{0}'", (sheet_no ?? string.Empty).Replace("'", "''"));
-                int returnValue = DataService.ExecuteNonQuery(dbHelper, sql);
+                int returnValue = DataService.ExecuteNonQuery(dbHelper, sql).Data;
 
                 return JsonConvert.SerializeObject(returnValue);
             }

@@ -2,7 +2,6 @@ using System;
 using Tiger.Utility;
 using Globals;
 using Ixdenex.DataAccessEx;
-using Globals.Serialize;
 using System.Data.SqlClient;
 using ObmeNia.Service.Utility;
 using Globals.Result;
@@ -29,7 +28,7 @@ namespace ObmeNia.Service.Request
                 approve_flag = (string.IsNullOrEmpty(approve_flag)) ? "0" : approve_flag;
                 approve_flag = int.Parse(approve_flag).ToString();
                 string sql = string.Format("update wh_in set approve_flag={2} , approve_id='{1}',approve_date=getdate() where sheet_no='{0}'  ", (sheet_no ?? string.Empty).Replace("'", "''"), (approve_id ?? string.Empty).Replace("'", "''"), approve_flag);
-                int returnValue = DataService.ExecuteNonQuery(dbHelper, sql);
+                int returnValue = DataService.ExecuteNonQuery(dbHelper, sql).Data;
 
                 return JsonConvert.SerializeObject(returnValue);
             }

@@ -3,7 +3,6 @@ using System.Linq;
 using Tiger.Utility;
 using Globals;
 using Ixdenex.DataAccessEx;
-using Globals.Serialize;
 using System.Data.SqlClient;
 using ObmeNia.Service.Utility;
 using Globals.Result;

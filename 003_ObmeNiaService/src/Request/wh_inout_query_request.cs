@@ -122,7 +122,7 @@ namespace ObmeNia.Service.Request
                 }
 
                 List<DbParameter> parameters = new List<DbParameter>();
-                string sql = new SqlTextSelect(DatabaseType.SqlServer, fields, type, where, orderBy, keyField, intoTable.Split('&'), pageSize, page).ToString(out parameters);
+                string sql = new SqlTextSelect(DatabaseType.MSSQL, fields, type, where, orderBy, keyField, intoTable.Split('&'), pageSize, page).ToString(out parameters);
                 #endregion
 
                 sql += ";select * from " + tempdb;

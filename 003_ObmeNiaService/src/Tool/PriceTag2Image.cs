@@ -142,7 +142,7 @@ namespace ObmeNia.Service.Tool
                         case 5:
                             // Type 5 carries the image itself as a base64 string in the text field
                             // and is drawn at its own pixel size, unscaled by rate.
-                            Image img = Globals.IxdenexConver.Base64StringToImage(pri.text);
+                            Image img = Globals.TigerConver.Base64StringToImage(pri.text);
                             g.DrawImage(img, this.AnalysisPoint(pri.position));
                             break;
                         case 6:

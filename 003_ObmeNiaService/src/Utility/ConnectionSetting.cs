@@ -8,6 +8,23 @@ namespace ObmeNia.Service.Utility
 {
     public static class ConnectionSetting
     {
+        /// <summary>
+        /// Takes the store database's connection string from the program's config
+        /// (connectionStrings "DefaultConnection") unless one was given already.
+        /// </summary>
+        public static void Initialize()
+        {
+            if (string.IsNullOrEmpty(OnlineConnctionString))
+            {
+                var setting = System.Configuration.ConfigurationManager.ConnectionStrings["DefaultConnection"];
+                OnlineConnctionString = setting == null ? null : setting.ConnectionString;
+            }
+        }
+
+        public static string GetConnString()
+        {
+            return OnlineConnctionString;
+        }
 
         private static DbHelper mainDbHelper = null;
         private static Dictionary<string, DBChannelContainer> dbChannelContainer;

@@ -28,7 +28,11 @@ namespace Ixdenex.DataAccessEx.Common
         /// </summary>
         MSSQL,
         SQLITE,
-        Agent
+        Agent,
+        /// <summary>
+        /// SQL Server through OLE DB; DbTools makes no parameters for it.
+        /// </summary>
+        SQLSERVER_OLEDB
     }
 
     /// <summary>

@@ -95,7 +95,7 @@ namespace Ixdenex.DataAccessEx.Common
             this.DatabaseType = _dType;
             // Paging with a positive page size on SqlServer or Agent depends on the unique key for
             // the "not in" subquery, so a missing key is rejected before any field is set.
-            if (pageSize > 0 && (_dType == DatabaseType.SqlServer || _dType == DatabaseType.Agent)
+            if (pageSize > 0 && (_dType == DatabaseType.MSSQL || _dType == DatabaseType.Agent)
                 && string.IsNullOrEmpty(uniKeyColumn))
             {
                 throw new NullReferenceException("dType为Oracle及sqlserver时，LorrorenLogCommon的子类查询时，必须指定uniKeyColumn的值");
@@ -136,7 +136,7 @@ namespace Ixdenex.DataAccessEx.Common
             this.DatabaseType = _dType;
             // Same rule as the other paging constructor: a positive page size on SqlServer or
             // Agent requires a unique key column.
-            if (pageSize > 0 && (_dType == DatabaseType.SqlServer || _dType == DatabaseType.Agent)
+            if (pageSize > 0 && (_dType == DatabaseType.MSSQL || _dType == DatabaseType.Agent)
                 && string.IsNullOrEmpty(uniKeyColumn))
             {
                 throw new NullReferenceException("dType为Oracle及sqlserver时，LorrorenLogCommon的子类查询时，必须指定uniKeyColumn的值");
@@ -183,7 +183,7 @@ namespace Ixdenex.DataAccessEx.Common
             // SqlServer and Agent page with "top" plus a "not in" subquery on the unique key.
             // Other database types get no paging text here, and page and page size have no effect
             // on them.
-            Boolean isTopPaging = m_DatabaseType == DatabaseType.SqlServer || m_DatabaseType == DatabaseType.Agent;
+            Boolean isTopPaging = m_DatabaseType == DatabaseType.MSSQL || m_DatabaseType == DatabaseType.Agent;
             #endregion
             #region 拼写select 数据;from 表数据;where 数据 order by 数据
             #region 拼写select 数据;
@@ -204,7 +204,7 @@ namespace Ixdenex.DataAccessEx.Common
                         sqlContainer.Append(",");
                     }
                     String column = m_Columns[i];
-                    if (m_DatabaseType == DatabaseType.SqlServer)
+                    if (m_DatabaseType == DatabaseType.MSSQL)
                     {
                         // Only for SqlServer, and only for columns shorter than 20 characters
                         // without "*", a space goes in one character after the first "as" and

@@ -16,7 +16,7 @@ namespace Ixdenex.DataAccessEx.Tools
 	/// <summary>
 	/// 数据库
 	/// </summary>
-	public class DbTools
+	public static class DbTools
 	{
 
 		private static System.Random rnd = new System.Random();
@@ -30,7 +30,7 @@ namespace Ixdenex.DataAccessEx.Tools
 					// The OLE DB type and any unmatched type both yield null, so callers must
 					// check the result.
 					return null;
-				case DatabaseType.SQLSERVER:
+				case DatabaseType.MSSQL:
 					if (dbtype != "image")
 					{
 						return new SqlParameter(name, val);
@@ -65,7 +65,7 @@ namespace Ixdenex.DataAccessEx.Tools
 		}
 
 		//将读取器对象转换为DataTable，因为如果这里返回DbDataReader对象，实际上与DataReader无差别，查询完关闭连接将无法访问数据。所以选择使用DataTable
-		internal static DataTable ReaderToTable(object reader, object TableName)
+		internal static DataTable ReaderToTable(this object reader, object TableName)
 		{
 			DataTable ret = new DataTable();
 			try
@@ -125,7 +125,7 @@ namespace Ixdenex.DataAccessEx.Tools
 			return ret;
 		}
 		//SqlParameter数组 转成 需要进行数据传给K3的字符串LIST
-		internal static List<string> SqlParamsToListstr(object sqlParams)
+		internal static List<string> SqlParamsToListstr(this object sqlParams)
 		{
 			List<string> ret = new List<string>();
 

@@ -13,7 +13,7 @@ namespace Globals.Result
         {
         }
 
-        public IxdenexResult(bool result, string errMessage) : base(result, errMessage)
+        public IxdenexResult(bool success, string message) : base(success, message)
         {
         }
     }

@@ -37,5 +37,20 @@ namespace Globals.Result
         public string ErrMessage { get; set; }
 
         public Total Total { get; set; }
+
+        /// <summary>Extra answer beside the data (a notice, a flag).</summary>
+        public object Tag { get; set; }
+
+        /// <summary>A result to build answers from.</summary>
+        public static TigerResult<T> Instance
+        {
+            get { return new TigerResult<T>(); }
+        }
+
+        /// <summary>A failed result with its message and error key.</summary>
+        public TigerResult<T> Failure(string errMessage, string errKey)
+        {
+            return new TigerResult<T>(false, errMessage) { ErrKey = errKey };
+        }
     }
 }

@@ -1,0 +1,10 @@
+namespace ObmeNia.Service.Models
+{
+    /// <summary>
+    /// Row of the store database as the requests read and write it (columns by name).
+    /// </summary>
+    public class BaBranch
+    {
+        public string branch_no { get; set; }
+    }
+}

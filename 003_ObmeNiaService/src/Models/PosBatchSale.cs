@@ -1,0 +1,18 @@
+namespace ObmeNia.Service.Models
+{
+    /// <summary>
+    /// Row of the store database as the requests read and write it (columns by name).
+    /// </summary>
+    public class PosBatchSale
+    {
+        public PosBatchSaleDetail[] details { get; set; }
+
+        public string doc_type { get; set; }
+
+        public string sheet_no { get; set; }
+
+        public decimal total_amt { get; set; }
+
+        public decimal total_qty { get; set; }
+    }
+}

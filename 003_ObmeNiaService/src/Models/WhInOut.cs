@@ -1,0 +1,16 @@
+namespace ObmeNia.Service.Models
+{
+    /// <summary>
+    /// Row of the store database as the requests read and write it (columns by name).
+    /// </summary>
+    public class WhInOut
+    {
+        public WhInOutDetail[] Items { get; set; }
+
+        public string doc_type { get; set; }
+
+        public string sheet_no { get; set; }
+
+        public decimal total_amt { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+namespace ObmeNia.Service.Utility
+{
+    /// <summary>
+    /// Answer of SessionManager.VerifySession.
+    /// </summary>
+    public enum VerifyType
+    {
+        Success,
+        Failed,
+        LoseeFficacy
+    }
+}
