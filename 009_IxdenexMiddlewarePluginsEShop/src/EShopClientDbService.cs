@@ -14,8 +14,6 @@ using System.Runtime.CompilerServices;
 using Ixdenex.Abstracts.Product;
 using Dapper;
 using System.Data.Common;
-using Microsoft.Runtime.CompilerServices;
-using Snappy.Sharp;
 using Newtonsoft.Json.Linq;
 using System.Net;
 using System.Text;
@@ -499,9 +497,9 @@ namespace Ixdenex.Middleware.Plugins.EShop
         public DbUpdateResult UpdateDb(Stream data)
         {
             byte[] cdata = (data as MemoryStream).ToArray(), udata;
-            int length = Snappy.Sharp.Snappy.GetUncompressedLength(cdata, 0);
+            int length = Snappier.Snappy.GetUncompressedLength(cdata);
             udata = new byte[length];
-            length = Snappy.Sharp.Snappy.Decompress(cdata, 0, cdata.Length, udata, 0);
+            length = Snappier.Snappy.Decompress(cdata, udata);
             MemoryStream ms = new MemoryStream(udata, 0, length, false, true);
             DbUpdateData dud;
             using (ms)
@@ -518,9 +516,9 @@ namespace Ixdenex.Middleware.Plugins.EShop
         public DbUpdateResult BulkCopyToCusDBAndUpdatePoint(Stream data)
         {
             byte[] cdata = (data as MemoryStream).ToArray(), udata;
-            int length = Snappy.Sharp.Snappy.GetUncompressedLength(cdata, 0);
+            int length = Snappier.Snappy.GetUncompressedLength(cdata);
             udata = new byte[length];
-            length = Snappy.Sharp.Snappy.Decompress(cdata, 0, cdata.Length, udata, 0);
+            length = Snappier.Snappy.Decompress(cdata, udata);
             MemoryStream ms = new MemoryStream(udata, 0, length, false, true);
             DownloadData dud;
             using (ms)

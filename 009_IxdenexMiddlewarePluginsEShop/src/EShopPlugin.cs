@@ -75,7 +75,7 @@ namespace Ixdenex.Middleware.Plugins.EShop
         private RpcTcpClient CreateRpcClient(string host, int serverPort)
         {
 
-            var client = new RpcTcpClient(token.ToString(), host, serverPort, ContentSize.Large, ContentSize.Large);
+            var client = new RpcTcpClient(token.ToString(), host, serverPort, ContentSize.Size12M, ContentSize.Size12M);
             dbService = new EShopClientDbService((Ixdenex.Abstracts.SystemType)options.SystemType, options.ConnectionString);
             client.SupportSynchronizeInvoke = true;
             client.AttachService<Ixdenex.eShop.Abstracts.IEShopClientDb>(dbService);
@@ -117,7 +117,7 @@ namespace Ixdenex.Middleware.Plugins.EShop
 
         private async Task RunUpgrade()
         {
-            var rpc = this.rpcClient.GetRemoteProxy<Ixdenex.eShop.Abstracts.IEShopServerService>();
+            var rpc = this.rpcClient.GetRemoteProxy<IPluginServer>();
 
             string dir = options.Directory;
 
