@@ -14,6 +14,7 @@ using GalriDex.PluginSupport;
 using Ixdenex.Abstracts;
 using Ixdenex.MobileReport.Abstracts;
 using Ixdenex.MobileReport.ClientModels;
+using RalriTix.ClientModels;
 using Ixdenex.MobileReport.Console;
 using Xunit;
 

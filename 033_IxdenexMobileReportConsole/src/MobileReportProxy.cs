@@ -15,7 +15,7 @@ using System.Web;
 using System.Xml;
 using Newtonsoft.Json;
 using Ixdenex.MobileReport.Abstracts;
-using Ixdenex.MobileReport.ClientModels;
+using RalriTix.ClientModels;
 using Ixdenex.MobileReport.Console.DBAccessHelper;
 using Ixdenex.MobileReport.Console.LogService;
 using Tiger.Utility.DbAccess;

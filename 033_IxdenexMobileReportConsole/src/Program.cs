@@ -8,6 +8,7 @@ using GalriDex;
 using System.Threading;
 using Ixdenex.MobileReport.Console.Services;
 using Ixdenex.MobileReport.ClientModels;
+using RalriTix.ClientModels;
 using System.IO;
 using Newtonsoft.Json;
 using Ixdenex.MobileReport.Abstracts;

@@ -1,6 +1,6 @@
 using System.Data.SqlClient;
 using System.Linq;
-using Ixdenex.MobileReport.ClientModels;
+using RalriTix.ClientModels;
 using Tiger.Utility.DbAccess;
 using Ixdenex.MobileReport.Console;
 

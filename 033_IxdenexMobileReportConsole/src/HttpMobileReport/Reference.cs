@@ -18,7 +18,7 @@ namespace Ixdenex.MobileReport.Console.HttpMobileReport {
         bool CheckState(string serialNo);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/MobileReportActionService/SetAction", ReplyAction="http://tempuri.org/MobileReportActionService/SetActionResponse")]
-        Ixdenex.MobileReport.ClientModels.ClientMobileReportResult SetAction(byte[] result, bool isCompress);
+        RalriTix.ClientModels.ClientMobileReportResult SetAction(byte[] result, bool isCompress);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/MobileReportActionService/SendWechatMessage", ReplyAction="http://tempuri.org/MobileReportActionService/SendWechatMessageResponse")]
         bool SendWechatMessage(string type, string openid, string content);
@@ -67,7 +67,7 @@ namespace Ixdenex.MobileReport.Console.HttpMobileReport {
             return base.Channel.CheckState(serialNo);
         }
         
-        public Ixdenex.MobileReport.ClientModels.ClientMobileReportResult SetAction(byte[] result, bool isCompress) {
+        public RalriTix.ClientModels.ClientMobileReportResult SetAction(byte[] result, bool isCompress) {
             return base.Channel.SetAction(result, isCompress);
         }
         

@@ -5,7 +5,7 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Text;
 using Ixdenex.MobileReport.Abstracts;
-using Ixdenex.MobileReport.ClientModels;
+using RalriTix.ClientModels;
 using Ixdenex.MobileReport.Console.LogService;
 
 namespace Ixdenex.MobileReport.Console.Services

@@ -37,6 +37,22 @@ namespace RalriTix.ClientModels
         /// 是否已经发送
         /// </summary>
         public bool IsUpLoad { get; set; }
+        /// <summary>"server" when the receiving side pages, sorts and searches the result itself.</summary>
+        public string sidePagination { get; set; }
+        public string ordername { get; set; }
+        /// <summary>asc or desc, appended to ordername.</summary>
+        public string order { get; set; }
+        public string searchText { get; set; }
+        /// <summary>Columns searched by searchText.</summary>
+        public string[] ShowColumnNames { get; set; }
+        /// <summary>Rows skipped before the page.</summary>
+        public int offset { get; set; }
+        /// <summary>Rows in the page.</summary>
+        public int limit { get; set; }
+        /// <summary>Columns summed into the footers.</summary>
+        public string[] SumColumnNames { get; set; }
+        public List<object> TotalFooterSum { get; set; }
+        public List<object> PageFooterSum { get; set; }
         /// <summary>
         /// Merges a received result piece into this action. Pieces must arrive in order since bytes
         /// are simply appended.
@@ -85,6 +101,10 @@ namespace RalriTix.ClientModels
         ///结果集的参数 在服务器端的时候用
         /// </summary>
         public SqlParameterBase[] ResultSqlParameters { set; get; }
+        /// <summary>Rows matching the search, before paging.</summary>
+        public int DataRows { get; set; }
+        public List<object> TotalFooterSum { get; set; }
+        public List<object> PageFooterSum { get; set; }
     }
     /// <summary>
     /// Describes one command to run, with its parameters.

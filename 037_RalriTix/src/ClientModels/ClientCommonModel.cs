@@ -451,6 +451,8 @@ namespace RalriTix.ClientModels
     [Serializable]
     public class ClientMobileReportResult
     {
+        /// <summary>For readers that need it (JavaScriptSerializer in the report console).</summary>
+        public ClientMobileReportResult() { }
         /// <summary>
         /// Plain call result with a success flag and a message; the generic subclass adds a typed
         /// payload.
@@ -479,6 +481,7 @@ namespace RalriTix.ClientModels
     [Serializable]
     public class ClientMobileReportResult<T>: ClientMobileReportResult
     {
+        public ClientMobileReportResult() { }
         public ClientMobileReportResult(T result,bool state,string message)
             : base(state, message)
         {

@@ -472,6 +472,8 @@ namespace RalriTix.ClientModels
         public string Content { get; set; }
         public string Name { get; set; }
         public string Remark { get; set; }
+        /// <summary>Version it brings; LocalDbUpdator runs items in this order and saves the highest.</summary>
+        public int version { get; set; }
     }
     [Serializable]
     public class SqlFunction
@@ -480,6 +482,8 @@ namespace RalriTix.ClientModels
         public string Content { get; set; }
         public string Name { get; set; }
         public string Remark { get; set; }
+        /// <summary>Version it brings; LocalDbUpdator runs items in this order and saves the highest.</summary>
+        public int version { get; set; }
     }
     [Serializable]
     public class SqlView
@@ -489,6 +493,8 @@ namespace RalriTix.ClientModels
         public string Name { get; set; }
 
         public string Remark { get; set; }
+        /// <summary>Version it brings; LocalDbUpdator runs items in this order and saves the highest.</summary>
+        public int version { get; set; }
     }
     [Serializable]
     public class SqlUpdateCollection
@@ -497,6 +503,8 @@ namespace RalriTix.ClientModels
         public string Content { get; set; }
         public string Name { get; set; }
         public string Remark { get; set; }
+        /// <summary>Version it brings; LocalDbUpdator runs items in this order and saves the highest.</summary>
+        public int version { get; set; }
     }
 
     [Serializable]

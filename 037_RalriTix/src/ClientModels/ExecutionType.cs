@@ -1,7 +1,9 @@
 namespace RalriTix.ClientModels
 {
     /// <summary>
-    /// How a remote action's Command is run and what its Result bytes hold.
+    /// How a remote action's Command is run and what its Result bytes hold. The Get* names are the
+    /// sender's (004 AgentSqlHelper), the Sql* names those the store's agent (010 AgenHelper) runs;
+    /// a pair that gives the same result (DataSet, row count, reader) is one value.
     /// </summary>
     public enum ExecutionType
     {
@@ -9,6 +11,13 @@ namespace RalriTix.ClientModels
         GetDataSet,
         GetDataNonQuery,
         GetDataScalar,
-        GetDataReader
+        GetDataReader,
+        SqlDataSet = GetDataSet,
+        SqlDataNonQuery = GetDataNonQuery,
+        SqlReader = GetDataReader,
+        SqlMainMaster = 5,
+        SqlDataScalar,
+        SqlDataCustomDataSet,
+        SqlString
     }
 }
