@@ -12,6 +12,10 @@ namespace Ixdenex.MiddleWare.Service
 {
     public static class GlobalHelper
     {
+        // The service's helpers call these through this class; the work is the business helper's.
+        public static string WriterErrorLogToDataBase(string msgTitle, string msg) => Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase(msgTitle, msg);
+        public static void DestroyTrans(System.Data.IDbConnection cn, System.Data.IDbTransaction trans) => Ixdenex.MiddleWare.Business.GlobalHelper.DestroyTrans(cn, trans);
+
         private static bool net45Flag = false;
         private static bool net40Flag = false;
         public static bool SupportNet45 { [MethodImpl(MethodImplOptions.NoInlining)] get { return GlobalHelper.net45Flag; } }

@@ -9,18 +9,14 @@ using System.Data;
 using System.Management;
 using Tiger.Utility.Product;
 using Ixdenex.MiddleWare.Business;
-using Ixdenex.MiddleWare.Business.Clients;
 using Tiger.Utility.DbAccess;
 using Tiger.Utility;
 using Tiger.Utility.DBUpdate;
 using Ixdenex.MiddleWare.Models;
-using Ixdenex.MiddleWare.AppModels;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Ixdenex.MiddleWare.Service.BLL;
-using Ixdenex.MiddleWare.Business.Card;
 using Tiger.NewHandler;
-using Ixdenex.Open.Core;
 
 using System.Runtime.InteropServices;
 

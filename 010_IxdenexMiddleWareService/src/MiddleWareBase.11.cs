@@ -136,12 +136,12 @@ namespace Ixdenex.MiddleWare.Service
             return ItemInOutHelper.GetSupItemInOutFlows((string)a, startDate, endDate);
         }
 
-        internal static object GetItemInfo(int itemIndex)
+        internal static W82ItemInfo[] download_ItemInfo(int itemIndex)
         {
             return ItemInOutHelper.GetItemInfo(itemIndex);
         }
 
-        internal static W82RetItemImageMsg GetItemImage(object a)
+        internal static W82RetItemImageMsg download_GetItemImage(object a)
         {
             return ItemInOutHelper.GetItemImage((string)a);
         }

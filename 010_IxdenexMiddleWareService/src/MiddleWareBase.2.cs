@@ -8,31 +8,11 @@ using System.Runtime.CompilerServices;
 using Newtonsoft.Json;
 
 using Ixdenex.Alipay.Trade;
-using Alipay.DataModel;
 
-using Ixdenex.MiddleWare.Business.libs;
-using Ixdenex.MiddleWare.Models.StatementSummary_W07;
-using Ixdenex.MiddleWare.Models.SettlementOperation_W44;
-using Ixdenex.MiddleWare.Models.LogOperation_W45;
-using Ixdenex.MiddleWare.Models.CommonClass_W15;
-using Ixdenex.MiddleWare.Models.Middleware_W39;
-using Ixdenex.MiddleWare.Models.TGLog_W18;
 using Ixdenex.Open.Abstract;
-using Ixdenex.MiddleWare.Models.CounterInfo_W19;
-using Tiger;
 
 namespace Ixdenex.MiddleWare.Service
 {
-    [ServiceBehavior(
-        UseSynchronizationContext = false,
-        IncludeExceptionDetailInFaults = true,
-        ConcurrencyMode = ConcurrencyMode.Multiple,
-        InstanceContextMode = InstanceContextMode.PerCall
-    )]
-    [BLL.WCF_ExceptionBehaviour(typeof(Ixdenex.MiddleWare.Service.BLL.WCF_ExceptionHandler))]
-    [ServiceThrottling(999999, 999999, 999999)]
-    [CallbackBehavior(UseSynchronizationContext = false, ConcurrencyMode = ConcurrencyMode.Multiple)]
-    [SoapRpcService(RoutingStyle = SoapServiceRoutingStyle.SoapAction)]
     public partial class MiddleWareBase : IMiddleWare
     {
         #region 单笔订单退款

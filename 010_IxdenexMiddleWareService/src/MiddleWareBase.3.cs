@@ -11,9 +11,6 @@ namespace Ixdenex.MiddleWare.Service
     using Ixdenex.MiddleWare.Models;
     using Ixdenex.Alipay.Trade;
     using Ixdenex.Alipay;
-    using GlobalHelper = Ixdenex.MiddleWare.Service.BLL.GlobalHelper;
-    using Tiger.Business.Wechat.Models;
-    using Tiger.Business.Wechat;
 
     public partial class MiddleWareBase : IMiddleWare
     {

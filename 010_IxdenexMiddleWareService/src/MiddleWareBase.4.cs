@@ -10,11 +10,6 @@ namespace Ixdenex.MiddleWare.Service
     /// <summary>
     /// 门店WCF服务接口
     /// </summary>
-    [Ixdenex.MiddleWare.Service.BLL.WCF_ExceptionBehaviour(typeof(Ixdenex.MiddleWare.Service.BLL.WCF_ExceptionHandler))]
-    [System.Web.Services.Protocols.SoapRpcService(RoutingStyle = System.Web.Services.Protocols.SoapServiceRoutingStyle.SoapAction)]
-    [System.ServiceModel.ServiceBehaviorAttribute(InstanceContextMode=System.ServiceModel.InstanceContextMode.PerCall, ConcurrencyMode=System.ServiceModel.ConcurrencyMode.Multiple, IncludeExceptionDetailInFaults=true, UseSynchronizationContext=false)]
-    [System.ServiceModel.CallbackBehaviorAttribute(UseSynchronizationContext = false, ConcurrencyMode = System.ServiceModel.ConcurrencyMode.Multiple)]
-    [ServiceThrottling(999999, 999999, 999999)]
     public partial class MiddleWareBase : IMiddleWare
     {
         #region 收银系统接口

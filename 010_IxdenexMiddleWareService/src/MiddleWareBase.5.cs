@@ -16,8 +16,6 @@ using Ixdenex.MiddleWare.Service.BLL;
 using System.Threading;
 using Tiger.NewHandler.Handler;
 
-using Tiger.NewHandler.Model;
-using Tiger.FileUtility;
 
     public partial class MiddleWareBase : IMiddleWare
     {

@@ -3,14 +3,8 @@ using System.ServiceModel;
 using System.ServiceModel.Activation;
 using Ixdenex.Alipay.Trade;
 using Ixdenex.Global;
-using Ixdenex.LicenceManager;
-using Ixdenex.MiddleWare.BusinessLib.Workflow;
-using Ixdenex.MiddleWare.Configuration;
-using Ixdenex.MiddleWare.Data;
-using Ixdenex.MiddleWare.Modules;
 using Ixdenex.MiddleWare.Service.BLL;
-using Ixdenex.MiddleWare.Service.WebReference_FP;
-using Ixdenex.Utility;
+using Tiger.Utility;
 
 namespace Ixdenex.MiddleWare.Service
 {

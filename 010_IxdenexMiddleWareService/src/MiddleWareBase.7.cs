@@ -1,11 +1,9 @@
 using System;
 using System.Linq;
 using System.ServiceModel;
-using Tiger.Models;
 using Ixdenex.MiddleWare.Models;
 using Ixdenex.MiddleWare.Service.BLL;
 using RalriTix.Client.Model;
-using Ixdenex.MiddleWare.Service.BLL.Tiger;
 using Ixdenex.Global;
 using System.Web;
 using System.Web.Script.Serialization;

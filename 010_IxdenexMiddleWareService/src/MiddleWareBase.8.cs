@@ -5,14 +5,11 @@ using System.Linq;
 using System.ServiceModel;
 using System.Web;
 using System.Web.Services;
-using Ixdenex.DB;
-using Ixdenex.ITOpen;
 using Ixdenex.MiddleWare.Business;
 using Ixdenex.MiddleWare.Models;
 using Ixdenex.MiddleWare.Service.BLL;
 using Ixdenex.Open.Abstract;
-using Ixdenex.SoftDog;
-using Ixdenex.Utility;
+using Tiger.Utility;
 using Ixdenex.Alipay.Trade;
 
 namespace Ixdenex.MiddleWare.Service

@@ -6,7 +6,7 @@ using System.ServiceModel;
 using Ixdenex.TOBPService.Client;
 using RalriTix.Client.Model;
 using Ixdenex.Global;
-using Ixdenex.Utility;
+using Tiger.Utility;
 using Ixdenex.MiddleWare.Models;
 using Ixdenex.MiddleWare.Service.BLL;
 
@@ -38,7 +38,7 @@ namespace Ixdenex.MiddleWare.Service
         /// <param name="type">
         /// 类型：url、base64、txt</param>
         /// <param name="par1">url返回url地址，类型为url的时候其他参数为空，type为base64的时候参数为base64编码的随机图片数据，为txt的时候为文件路径</param>
-        public virtual byte[] IxdenexActionBackByte(string type, string par1, string par2, string par3, string par4, string par5, string par6, string par7, byte[] par8,
+        public virtual byte[] TigerActionBackByte(string type, string par1, string par2, string par3, string par4, string par5, string par6, string par7, byte[] par8,
             byte[] par9)
         {
             string picFileName = "";

@@ -5,21 +5,12 @@ using System.Security.Permissions;
 using System.ServiceModel;
 using System.Web;
 using Ixdenex.Alipay;
-using Ixdenex.Alipay.BLL;
-using Ixdenex.Alipay.TigerMobile;
 using Ixdenex.Alipay.Trade;
 using Ixdenex.MiddleWare.Models;
 using Ixdenex.MiddleWare.Service.BLL;
-using Ixdenex.MiddleWare.Service.BLL.V3;
-using Ixdenex.MiddleWare.Service.Models;
 using Ixdenex.MiddleWare.Service.Service;
-using Ixdenex.MiddleWare.Service.SmallTicketPrint;
-using Ixdenex.MobileReport.BLL;
 using Ixdenex.MobileReport.ClientModels;
 using Tiger.NewHandler;
-using Tiger.OrderCenterLibrary;
-using Tiger.Report;
-using Tiger.Report.BLL;
 using RalriTix.Client.Model;
 
 namespace Ixdenex.MiddleWare.Service

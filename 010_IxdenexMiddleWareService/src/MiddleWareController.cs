@@ -28,6 +28,7 @@ using Ixdenex.MiddleWare.Service.CloudPay;
 using Ixdenex.MiddleWare.Service.TOBPClient;
 using Tiger.NewHandler.Handler;
 using Tiger.NewHandler.Tools;
+using Ixdenex.MiddleWare.Service.Model;
 
 namespace Ixdenex.MiddleWare.Service
 {

@@ -14,8 +14,6 @@ using System.Web.Services.Protocols;
 using System.Runtime.CompilerServices;
 using Newtonsoft.Json.Linq;
 using Ixdenex.MiddleWare.Service.BLL.Wechat;
-using Ixdenex.MiddleWare.Service.BLL.Common;
-using Ixdenex.MiddleWare.Service.Common.Helper;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using Ixdenex.Global;
@@ -23,12 +21,6 @@ using Ixdenex.MiddleWare.Business;
 
 namespace Ixdenex.MiddleWare.Service
 {
-    [ServiceThrottling(2000, 2000, 2000)]
-    [SoapRpcService(RoutingStyle = SoapServiceRoutingStyle.SoapAction)]
-    [WCF_ExceptionBehaviour(typeof(WCF_ExceptionHandler))]
-    [ServiceContract]
-    [CallbackBehaviorAttribute(UseSynchronizationContext = false, ConcurrencyMode = ConcurrencyMode.Multiple)]
-    [ServiceBehaviorAttribute(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Multiple, IncludeExceptionDetailInFaults = true, UseSynchronizationContext = false)]  
     public partial class ObmeNiaService
     {
         #region 医院

@@ -18,7 +18,6 @@ using Ixdenex.MiddleWare.Models;
 using System.IO;
 using System.Collections.Specialized;
 using System.Xml.Linq;
-using Ixdenex.MiddleWare.Service.Protocol;
 using Ixdenex.MiddleWare.Service.BLL;
 using Newtonsoft.Json.Linq;
 using Ixdenex.MiddleWare.Service.CloudPay;

@@ -12,10 +12,8 @@ using Newtonsoft.Json;
 
 using Tiger.Utility;
 using Ixdenex.Global;
-using Tiger.Common;
 using Ixdenex.MiddleWare.Service.BLL;
 using Ixdenex.MiddleWare.Business;
-using 云购通中间件.BLL;
 
 namespace Ixdenex.MiddleWare.Service
 {

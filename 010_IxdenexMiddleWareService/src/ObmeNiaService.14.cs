@@ -13,42 +13,25 @@ using System.ServiceModel;
 using Tiger.Utility;
 using System.ServiceModel.Description;
 using System.Runtime.CompilerServices;
-using Tiger.Framework;
 using Tiger.NewHandler.Handler;
 using System.Threading;
-using Tiger.HealthCare;
 using RalriTix.Client.Model;
-using RalriTix.Client.Helper;
-using RalriTix.Client.Reporting;
-using TigerClientProxy.ClientModels.SimpleModels;
-using TigerClientProxy.Service.CommonServices.SimpleModels;
 using TelroVo.Service;
-using TelroVo.ServiceModel;
 using System.Xml.Serialization;
-using TigerMobileService.Model;
-using Tiger.Win.RFIDDeviceCommSDK;
 using ICSharpCode.SharpZipLib.Zip;
 using System.Security.Cryptography;
 using Newtonsoft.Json;
-using TigerClientProxy.ClientModels.NewModels;
 using Ixdenex.MiddleWare.Models;
 using Ixdenex.MiddleWare.Business;
-using Ixdenex.MiddleWare.Business.TigerV61.SXMMInterface;
 using Ixdenex.MiddleWare.Service.BLL;
 using Ixdenex.MiddleWare.Service.BLL.BalanceEditPriceServer;
-using Ixdenex.MiddleWare.Service.ObmeNiaServices;
+using static Ixdenex.MiddleWare.Business.TigerV61.SXMMInterface;
 
 namespace Ixdenex.MiddleWare.Service
 {
     /// <summary>
     /// 中间件服务
     /// </summary>
-    [WCF_ExceptionBehaviour(typeof(WCF_ExceptionHandler))]
-    [ServiceContract]
-    [ServiceBehaviorAttribute(InstanceContextMode =  InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Multiple, IncludeExceptionDetailInFaults = true, UseSynchronizationContext = false)]
-    [CallbackBehaviorAttribute(UseSynchronizationContext = false, ConcurrencyMode = ConcurrencyMode.Multiple)]
-    [SoapRpcService]
-    [ServiceThrottlingAttribute(2000, 2000, 2000)]
     public partial class ObmeNiaService
     {
         /// <summary>

@@ -5,8 +5,6 @@ namespace Ixdenex.MiddleWare.Service
 	using System.ServiceModel;
 	using System.Security.Cryptography;
 	using Ixdenex.MiddleWare.Models;
-	using Tiger.Utility.Text;
-	using Tiger.Utility.SharpLib;
 	using Ixdenex.MiddleWare.Business;
 	using Newtonsoft.Json;
 	using Ixdenex.MiddleWare.Service.BLL;

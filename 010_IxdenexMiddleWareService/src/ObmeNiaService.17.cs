@@ -2,10 +2,6 @@ using System.ServiceModel;
 using System.Web.Services;
 using Ixdenex.MiddleWare.Service.BLL;
 using Ixdenex.MiddleWare.Service.BLL.Communication;
-using Ixdenex.MiddleWare.Service.BLL.Communication.Core;
-using Ixdenex.MiddleWare.Service.BLL.Global;
-using Ixdenex.MiddleWare.Service.BLL.BelbeTia;
-using Tiger.NewHandler.Tools.Utility;
 using RalriTix.Client.Model;
 using System.Xml;
 using Ixdenex.MiddleWare.Business;
@@ -13,12 +9,6 @@ using Ixdenex.MiddleWare.Models;
 using System.ServiceModel.Web;
 using Ixdenex.Global;
 using Tiger.NewHandler.Tools;
-using TigerSync.JsonHelper;
-using Tiger.NewHandler.Tools.Api.RaldeZoNew;
-using Ixdenex.MiddleWare.Business.TructDb;
-using Ixdenex.MiddleWare.Service.BLL.Invoice.MelmeRia;
-using Ixdenex.MiddleWare.Service.BLL.OMC;
-using Ixdenex.MiddleWare.Service.BLL.OtherUtility;
 using static Ixdenex.Global.HttpHelper;
 
 namespace Ixdenex.MiddleWare.Service

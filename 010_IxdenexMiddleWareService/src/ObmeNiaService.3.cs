@@ -21,12 +21,6 @@ namespace Ixdenex.MiddleWare.Service
     /// 中者为并发量
     /// 后者为该服务处理请求的并发量
     /// </summary>
-    [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Multiple, IncludeExceptionDetailInFaults = true, UseSynchronizationContext = false)]
-    [CallbackBehavior(UseSynchronizationContext = false, ConcurrencyMode = System.ServiceModel.ConcurrencyMode.Multiple)]
-    [System.Web.Services.Protocols.SoapRpcService(RoutingStyle = System.Web.Services.Protocols.SoapServiceRoutingStyle.SoapAction)]
-    [ServiceContract]
-    [ServiceThrottling(maxConcurrentCalls: 2000, maxConcurrentInstances: 2000, maxConcurrentSessions: 2000)]
-    [WCF_ExceptionBehaviour(typeof(WCF_ExceptionHandler))]
     public partial class ObmeNiaService
     {
         /// <summary>

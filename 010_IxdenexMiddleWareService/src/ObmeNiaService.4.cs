@@ -34,13 +34,8 @@ using Ixdenex.MiddleWare.Service.BLL;
 using Ixdenex.Alipay.Trade;
 using Tiger.NewHandler;
 using Ixdenex.MiddleWare.Models;
-using Tiger.Tips;
-using Tiger.Wechat.Service;
 using Dapper;
-using Tiger.Ele.Model.OrderModelPaging;
-using Tiger.Wms;
 using System.Data.SqlTypes;
-using Tiger.Barcode;
 
 namespace Ixdenex.MiddleWare.Service
 {

@@ -5,7 +5,7 @@ using System.ServiceModel.Web;
 using Ixdenex.MiddleWare.Service.BLL;
 using Ixdenex.MiddleWare.Models;
 
-using Ixdenex.NewHandler.Handler;
+using Tiger.NewHandler.Handler;
 
 namespace Ixdenex.MiddleWare.Service
 {

@@ -10,24 +10,13 @@ using Ixdenex.MiddleWare.Service.BLL;
 using Ixdenex.MiddleWare.Service.BLL.Monitoer;
 using WCF_ExceptionHandler = Ixdenex.MiddleWare.Service.BLL.WCF_ExceptionHandler;
 using System.Web.Services.Protocols;
-using Tiger.Service.Compress;
-using Tiger.DataBase;
 using RalriTix.Client.Model;
-using Tiger.ZP;
 using Ixdenex.MiddleWare.Models;
 using Ixdenex.MiddleWare.Models.MonitoerInfo;
 using Tiger.NewHandler;
 using TelroVo.Service;
-using Tiger.AgentUpdater;
-using Tiger.Crypto;
-using Tiger.FileSync;
 using System.Data.SqlClient;
-using Ixdenex.MiddleWare.Service.ERP;
 using Ixdenex.MiddleWare.Business;
-using Ixdenex.MiddleWare.Service.BLL.YouZan;
-using Ixdenex.MiddleWare.Service.BLL.KsRefund;
-using Ixdenex.MiddleWare.Service.BLL.SFExpress;
-using Ixdenex.MiddleWare.Service.BLL.Guide;
 
 namespace Ixdenex.MiddleWare.Service
 {

@@ -14,14 +14,8 @@ using System.Web;
 using System.Web.Services.Protocols;
 
 using Ixdenex.MiddleWare.Service.BLL;
-using Ixdenex.MiddleWare.Service.BLL.TOB;
-using Ixdenex.MiddleWare.Service.BLL.TOB_Negotiated;
-using Ixdenex.MiddleWare.Service.Common;
 using RalriTix.Client.Model;
-using ixdenex.IxdenexAccount.Client;
 using DataSet = System.Data.DataSet;
-using Ixdenex.Channel;
-using Ixdenex.Channel.FrameBase;
 
 
 namespace Ixdenex.MiddleWare.Service
@@ -29,13 +23,7 @@ namespace Ixdenex.MiddleWare.Service
     /// <summary>
     /// ObmeNia
     /// </summary>
-    [ServiceContract()]
-    [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, IncludeExceptionDetailInFaults = true, ConcurrencyMode = ConcurrencyMode.Multiple, UseSynchronizationContext = false)]
-    [ServiceThrottling(2000, 2000, 2000)]
-    [CallbackBehavior(UseSynchronizationContext = false, ConcurrencyMode = ConcurrencyMode.Multiple)]
-    [SoapRpcService(RoutingStyle = SoapServiceRoutingStyle.SoapAction)]
-    [WCF_ExceptionBehaviour(typeof(WCF_ExceptionHandler))]
-    public class ObmeNiaService
+    public partial class ObmeNiaService
     {
         [OperationContract]
         [WebInvoke(Method = "POST", RequestFormat = WebMessageFormat.Json,

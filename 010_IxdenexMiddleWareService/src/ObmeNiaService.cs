@@ -13,12 +13,6 @@ using Tiger.Utility;
 
 namespace Ixdenex.MiddleWare.Service
 {
-    [ServiceContract]
-    [CallbackBehavior(UseSynchronizationContext = false, ConcurrencyMode = ConcurrencyMode.Multiple)]
-    [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Multiple, IncludeExceptionDetailInFaults = false, UseSynchronizationContext = false)]
-    [ServiceThrottling(2000, 2000, 2000)]
-    [WCF_ExceptionBehaviour(typeof(WCF_ExceptionHandler))]
-    [SoapRpcService(RoutingStyle = SoapServiceRoutingStyle.SoapAction)]
     public partial class ObmeNiaService
     {
         private static readonly System.Collections.Specialized.NameValueCollection EmptyQueryStrings = default(System.Collections.Specialized.NameValueCollection);

@@ -2,30 +2,22 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using Tiger.ErrorHandler;
 using Ixdenex.MiddleWare.Service.BLL;
-using Ixdenex.MiddleWare.Service.EntityData;
 using Ixdenex.MiddleWare.Models.MonitoerInfo;
 using Tiger.Utility;
 using System.Net.NetworkInformation;
 using System.Timers;
 using System.Net.Sockets;
 using Newtonsoft.Json;
-using Tiger.Verify;
-using Tiger.DAC.LicenseService;
+using AopSdk;
 using System.Data;
 using System.ServiceModel.Activation;
 using System.ServiceModel;
 using System.ServiceModel.Description;
 using System.ServiceModel.Web;
-using Tiger.Database.Proxy;
-using Tiger.Linq.Entity;
 using System.Diagnostics.Contracts;
-using Tiger.BasTable.Entity;
-using Tiger.UpdateEntityHandler;
 using Ixdenex.MiddleWare.Models;
 using Ixdenex.Open.Abstract;
-using Tiger.Quartz;
 
 namespace Ixdenex.MiddleWare.Service
 {

@@ -2,6 +2,7 @@ using System;
 using System.Web.Services.Protocols;
 using System.Threading;
 
+namespace Ixdenex.MiddleWare.Service {
 public partial class ThirdWebservice : SoapHttpClientProtocol
 {
     public System.IAsyncResult BeginFreeze(int OperatorNum, int stanum, string sIDNo, int nIDType, System.AsyncCallback callback, object asyncState)
@@ -404,4 +405,5 @@ public partial class ThirdWebservice : SoapHttpClientProtocol
                     sIDNo,
                     nIDType}, this.GetAccBankCardNoOperationCompleted, userState);
     }
+}
 }

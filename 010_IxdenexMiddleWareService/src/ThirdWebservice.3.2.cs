@@ -1,10 +1,7 @@
 using System.Xml.Serialization;
 
 /// <remarks/>
-[System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "4.6.1055.0")]
-[System.Diagnostics.DebuggerStepThroughAttribute()]
-[System.ComponentModel.DesignerCategoryAttribute("code")]
-[System.Web.Services.WebServiceBindingAttribute(Name="ThirdWebserviceSoap", Namespace="http://www.mirolin.com/")]
+namespace Ixdenex.MiddleWare.Service {
 public partial class ThirdWebservice : System.Web.Services.Protocols.SoapHttpClientProtocol {
 
     /// <remarks/>
@@ -322,4 +319,5 @@ public partial class ThirdWebservice : System.Web.Services.Protocols.SoapHttpCli
             this.GetPerInfoCompleted(this, new GetPerInfoCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
         }
     }
+}
 }

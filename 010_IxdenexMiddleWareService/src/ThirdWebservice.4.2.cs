@@ -3,6 +3,7 @@ using System.Threading;
 using System.Web.Services.Description;
 using System.Web.Services.Protocols;
 
+namespace Ixdenex.MiddleWare.Service {
 public partial class ThirdWebservice : SoapHttpClientProtocol {
 
 	/// <summary>
@@ -219,4 +220,5 @@ public partial class ThirdWebservice : SoapHttpClientProtocol {
 	public new void CancelAsync(object userState) {
 		base.CancelAsync(userState);
 	}
+}
 }

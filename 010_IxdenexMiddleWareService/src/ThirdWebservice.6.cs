@@ -1,3 +1,4 @@
+namespace Ixdenex.MiddleWare.Service {
 public partial class ThirdWebservice : System.Web.Services.Protocols.SoapHttpClientProtocol {
     
     private void OnGetAccPicturesOperationCompleted(object arg) {
@@ -288,4 +289,5 @@ public partial class ThirdWebservice : System.Web.Services.Protocols.SoapHttpCli
             this.GetCompleteAccInfosForXmlCompleted(this, new GetCompleteAccInfosForXmlCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
         }
     }
+}
 }

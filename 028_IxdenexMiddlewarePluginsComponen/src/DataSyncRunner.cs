@@ -9,7 +9,6 @@ using Newtonsoft.Json;
 
 using Ixdenex.Abstracts.ValudAddedPlugins;
 using Ixdenex.Middleware.Plugins.Components.Services;
-using Ixdenex.Middleware.Plugins.Components.Utils;
 
 using Ixdenex.Abstracts.Logging;
 
@@ -22,9 +21,7 @@ using Ixdenex.eShopCore.SyncModels;
 
 using Ixdenex.Middleware.Plugins.Components.LocalDbAccess;
 using Ixdenex.Middleware.Plugins.Components;
-using Ixdenex.Middleware.Plugins.EShopCore.Components;
 
-using ZZSamples;
 using Ixdenex.Middleware.Plugins.EShopCore.Services;
 
 
@@ -118,7 +115,7 @@ namespace Ixdenex.Middleware.Plugins.Components
                     {
 
                         // Port 5158 is fixed. Only the host comes from configuration.
-                        this.client = new RpcTcpClient(Token.ToString(), BackEndServer, 5158, ContentSize.Large, ContentSize.Large);
+                        this.client = new RpcTcpClient(Token.ToString(), BackEndServer, 5158, ContentSize.Size12M, ContentSize.Size12M);
                        
                         //start register your client serivce interface
                         this.client.RegisterRemote<IEShopSyncServerService>();
@@ -362,7 +359,7 @@ namespace Ixdenex.Middleware.Plugins.Components
                                 Logger.Error("DataSyncRunner", "UploadAndDownload", "本地数据上传服务器端中途发生异常，停止上传");
                                 return false;
                             }
-                            await System.Threading.Tasks.TaskEx.Delay(10);
+                            await System.Threading.Tasks.Task.Delay(10);
                         }
 
                     }
@@ -451,7 +448,7 @@ namespace Ixdenex.Middleware.Plugins.Components
                                         }
                                     }
                                     startTime = endDateTime;
-                                    await System.Threading.Tasks.TaskEx.Delay(10);
+                                    await System.Threading.Tasks.Task.Delay(10);
 
                                 }
                                 // After batching, the checkpoint is MaxDate and remoteFirst stays
@@ -505,7 +502,7 @@ namespace Ixdenex.Middleware.Plugins.Components
                             }
                             Logger.Information("下载" + meta.TableName + " 表数据完成");
                         }
-                        await System.Threading.Tasks.TaskEx.Delay(10);
+                        await System.Threading.Tasks.Task.Delay(10);
 
                     }
                     Logger.Information("数据下载完成。");

@@ -6,16 +6,12 @@ using System.Reflection;
 using System.Text;
 using System.Linq.Expressions;
 using System.Threading;
-using Ixdenex.eShopCore.SalePolicies.Models;
 using Ixdenex.eShopCore.SyncModels;
 using Ixdenex.eShopCore.CommModels.SyncModels;
 using Ixdenex.eShopCore.CommModels;
-using Ixdenex.Abstracts.ValudAddedPlugins.Sync;
 using Ixdenex.Middleware.Plugins.Components.LocalDbAccess;
 using Ixdenex.Abstracts.Logging;
-using Ixdenex.eShopCore.CommModels.ITInformation;
 using Newtonsoft.Json;
-using Ixdenex.eShopCore.CommModels.Basic;
 using System.Threading.Tasks;
 
 namespace Ixdenex.Middleware.Plugins.Components

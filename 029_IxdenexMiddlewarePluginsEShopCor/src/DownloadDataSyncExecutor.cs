@@ -16,7 +16,6 @@ using System.Text;
 using System.IO;
 using Ixdenex.eShopCore.CommModels;
 using Ixdenex.eShopCore.CommModels.SyncModels;
-using Microsoft.Runtime.CompilerServices;
 using IMethodInvoker = Ixdenex.Abstracts.Reflection.FastMethodInvoker.IMethodInvoker;
 
 namespace Ixdenex.Middleware.Plugins.EShopCore

@@ -86,7 +86,7 @@ namespace Ixdenex.Middleware.Plugins.EShopCore
 
         private RpcTcpClient CreateBackEndClient(string host)
         {
-            var client = new RpcTcpClient(this.token.ToString(), host);
+            var client = new RpcTcpClient(this.token.ToString(), host, 5158);
 
             client.AttachService<IEShopBackEndClientService>(
                 this.token.SystemType switch
@@ -354,7 +354,7 @@ namespace Ixdenex.Middleware.Plugins.EShopCore
                 if (!result)
                 {
                     Logger.Fatal(nameof(EShopCoreClientService), nameof(Init), "UpdateDbAsync 更新数据库失败");
-                    await TaskEx.Delay(5000);
+                    await Task.Delay(5000);
                     continue;
                 }
                 break;
@@ -362,7 +362,7 @@ namespace Ixdenex.Middleware.Plugins.EShopCore
             Logger.Information("数据库升级完成,开始连接Server");
 
             this.isRunning = true;
-            await TaskEx.WhenAll(this.backEndClient?.StartServiceAsync());
+            await Task.WhenAll(this.backEndClient?.StartServiceAsync());
         }
 
         public async Task RunSync()
@@ -380,7 +380,7 @@ namespace Ixdenex.Middleware.Plugins.EShopCore
                     Logger.Error(nameof(EShopCoreClientService), nameof(RunSync), "RunSync同步异常", ex);
                 }
 
-                await TaskEx.Delay(interval);
+                await Task.Delay(interval);
             }
         }
 

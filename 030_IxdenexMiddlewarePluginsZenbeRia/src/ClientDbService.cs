@@ -21,13 +21,10 @@ using System.Text;
 using System.Drawing;
 using System.Drawing.Text;
 using Ixdenex.ZenbeRia.Abstracts.Models;
-using Ixdenex.Abstracts.Exceptions;
 using System.Collections.Concurrent;
 using Newtonsoft.Json;
 using Serilog;
-using Ixdenex.ZenbeRia.Abstracts.Dao;
 using GalriDex;
-using Tiger.Protocols.Constaints;
 using System.ServiceModel;
 using System.Web;
 using Tiger.Print.Converter;
@@ -615,7 +612,7 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia
 
                 string error = "";
                 var kv = BusinessClientUtil.PostHttpNew(this.ZbZJJAddress,
-                    "type=Query&par1=" + HttpUtility.UrlEncode(sql), ref error, "application/x-www-form-urlencode");
+                    "type=Query&par1=" + System.Web.HttpUtility.UrlEncode(sql), ref error, "application/x-www-form-urlencode");
                 if (!string.IsNullOrEmpty(error))
                 {
                     return Tasks.FromResult(new ZjjHandlerResult()

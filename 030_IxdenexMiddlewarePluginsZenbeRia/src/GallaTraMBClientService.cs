@@ -8,10 +8,8 @@ using System.Data.SqlClient;
 using Ixdenex.ZenbeRia.Abstracts.ClientContracts;
 using Ixdenex.ZenbeRia.Abstracts.Models;
 using Serilog;
-using Ixdenex.ZenbeRia.Abstracts.Contracts;
 using Ixdenex.ZenbeRia.DomainModels;
 using Ixdenex.ZenbeRia.Abstracts;
-using Ixdenex.ZenbeRia.Abstracts.ZZProject;
 using Ixdenex.Abstracts;
 using Ixdenex.ZenbeRia.SystemModels;
 

@@ -116,9 +116,9 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia
             client.SupportSynchronizeInvoke = true;
 
             client.AttachService<Ixdenex.ZenbeRia.Abstracts.OfflineSystem.IClientDb>(
-                new ClientDbService(token.SystemType, options.ConnectionString));
+                new ClientDbService((Ixdenex.Abstracts.SystemType)options.SystemType, options.ConnectionString));
 
-            client.AttachService<IMBClientService>(new GallaTraMBClientService(token.SystemType, options.ConnectionString));
+            client.AttachService<IMBClientService>(new GallaTraMBClientService((Ixdenex.Abstracts.SystemType)options.SystemType, options.ConnectionString));
 
 
 
@@ -314,7 +314,7 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia
 
         bool UpdateDb()
         {
-            var result = DbUpdatorFactory.Create(new DbUpdatorOptions(Abstracts.DbUpdate.Models.DatabaseType.SqlServer
+            var result = DbUpdatorFactory.Create(new DbUpdatorOptions(Abstracts.DbUpdate.Models.DatabaseType.MSSql
                 , (Abstracts.SystemType)options.SystemType, DbObjectRecordTableName, this.GetConnection)
                 , new MBDataUpdateInstance()).RunUpdate();
 
@@ -376,7 +376,7 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia
             {
                 tryTimes++;
 
-                await TaskEx.Delay(tryTimes <= 5 ? TimeSpan.FromMinutes(1) : TimeSpan.FromMinutes(30));
+                await Task.Delay(tryTimes <= 5 ? TimeSpan.FromMinutes(1) : TimeSpan.FromMinutes(30));
 
                 if (tryTimes >= 20)
                 {

@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Threading.Tasks;
-using Microsoft.Runtime.CompilerServices;
 using GalriDex;
 using GalriDex.PluginSupport;
 using Ixdenex.Abstracts;
@@ -291,14 +290,14 @@ namespace Ixdenex.Middleware.Plugins.EShopCore
         /// <returns></returns>
         public async Task RunSync()
         {
-            await TaskEx.Delay(TimeSpan.FromSeconds(15));
+            await Task.Delay(TimeSpan.FromSeconds(15));
             var delayPeriod = TimeSpan.FromSeconds(300);
             while (true)
             {
                 try
                 {
                     await syncRunner.Run();
-                    await TaskEx.Delay(delayPeriod);
+                    await Task.Delay(delayPeriod);
                 }
                 catch (Exception e)
                 {
@@ -349,7 +348,7 @@ namespace Ixdenex.Middleware.Plugins.EShopCore
                 if (!result)
                 {
                     Logger.Fatal(nameof(PurchaseCoreClientService), nameof(Init), "UpdateDbAsync 更新数据库失败");
-                    await System.Threading.Tasks.TaskEx.Delay(5000);
+                    await System.Threading.Tasks.Task.Delay(5000);
                 }
                 else
                 {

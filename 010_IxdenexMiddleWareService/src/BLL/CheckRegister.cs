@@ -1,9 +1,8 @@
 using Ixdenex.Global;
 using Ixdenex.MiddleWare.Business;
 using Ixdenex.MiddleWare.Models;
-using Ixdenex.Utility.DbAccess;
-using Ixdenex.Utility.Net;
-using Ixdenex.Utility.Product;
+using Tiger.Utility.DbAccess;
+using Tiger.Utility.Product;
 using System;
 using System.Collections.Generic;
 using System.Linq;

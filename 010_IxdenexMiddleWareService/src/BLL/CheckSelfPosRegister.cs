@@ -11,6 +11,7 @@ using Ixdenex.MiddleWare.Models;
 using Tiger.Utility.Product;
 using RalriTix.Client.Model.ClientDataModels;
 using RalriTix.ClientModels;
+using CheckOnlineRegistionResult = Ixdenex.Abstracts.Product.CheckOnlineRegistionResult;
 
 namespace Ixdenex.MiddleWare.Service.BLL
 {

@@ -10,7 +10,6 @@ using Dapper;
 using System.Data;
 using Tiger.Utility;
 using System.IO.Compression;
-using Ixdenex.MiddleWare.DAL;
 
 namespace Ixdenex.MiddleWare.Service.BLL
 {

@@ -10,7 +10,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
     /// <summary>
     /// 基础信息调用帮助类
     /// </summary>
-    internal class ElementaryHelper
+    internal partial class ElementaryHelper
     {
         /// <summary>
         /// 获取单个VIP会员信息

@@ -5,7 +5,6 @@ using Ixdenex.MiddleWare.Models;
 using Ixdenex.Global;
 using System.Data;
 using System.Data.SqlClient;
-using Ixdenex.MiddleWare.Models.Models;
 using Ixdenex.MiddleWare.Service;
 using System.Runtime.CompilerServices;
 

@@ -8,7 +8,6 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Text;
 using Ixdenex.MiddleWare.Models;
-using Tiger.Window.IO;
 
 namespace Ixdenex.MiddleWare.Service.BLL
 {

@@ -11,7 +11,7 @@ using System.Web;
 using System.ServiceModel;
 using System.ServiceModel.Web;
 using Ixdenex.Global;
-using Ixdenex.NewHandler;
+using Tiger.NewHandler;
 using Newtonsoft.Json;
 using Ixdenex.MiddleWare.Models;
 

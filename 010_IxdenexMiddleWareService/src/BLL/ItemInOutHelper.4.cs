@@ -6,10 +6,8 @@ using System.Threading;
 using System.IO.Compression;
 using System.Data;
 using System.Data.SqlClient;
-using CoreWebApi.Helper;
 using Tiger.NewHandler;
 using Ixdenex.MiddleWare.Models;
-using Ixdenex.MiddleWare.Business.BLL;
 
 namespace Ixdenex.MiddleWare.Service.BLL
 {

@@ -7,7 +7,6 @@ using System.Linq;
 using System.Text;
 using Ixdenex.MiddleWare.Models;
 using Tiger.Utility.DbAccess;
-using Tiger.Utility.Log;
 
 namespace Ixdenex.MiddleWare.Service.BLL
 {

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using Ixdenex.MiddleWare.Models;
-using Ixdenex.Utility.DbAccess;
-using Ixdenex.NewHandler.Handler;
+using Tiger.Utility.DbAccess;
+using Tiger.NewHandler.Handler;
 using Ixdenex.Global;
 
 namespace Ixdenex.MiddleWare.Service.BLL
@@ -13,7 +13,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
     /// Holds no fields. Each method builds new objects from its inputs or calls out to the database
     /// or the back office.
     /// </summary>
-    public class ItemInOutHelper
+    public partial class ItemInOutHelper
     {
         /// <summary>
         /// 初始化商品信息

@@ -3,13 +3,10 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using ObmeNia.Service;
-using Tiger.Business;
 using Ixdenex.Global;
 using Ixdenex.MiddleWare.Models;
 using Tiger.Utility;
-using RalriTix.Client.Interface;
 using RalriTix.Client.Model;
-using RalriTix.Client.Tiger;
 using TelroVo.Service;
 
 namespace Ixdenex.MiddleWare.Service.BLL

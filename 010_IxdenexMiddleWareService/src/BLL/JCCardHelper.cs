@@ -1,7 +1,7 @@
 using Ixdenex.MiddleWare.Models;
 using Ixdenex.MiddleWare.Business;
 
-using Ixdenex.Utility.DbAccess;
+using Tiger.Utility.DbAccess;
 using System.Data;
 using System.Data.SqlClient;
 namespace Ixdenex.MiddleWare.Service.BLL

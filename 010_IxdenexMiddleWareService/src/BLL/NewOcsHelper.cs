@@ -5,9 +5,6 @@ using System.Runtime.CompilerServices;
 using Ixdenex.Global;
 using Ixdenex.MiddleWare.Business;
 using Ixdenex.MiddleWare.Models;
-using Tiger.Models;
-using Tiger.Models.Open;
-using RalriTix.Client.TigerOpen;
 
 
 

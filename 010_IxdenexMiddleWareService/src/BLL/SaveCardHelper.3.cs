@@ -4,17 +4,12 @@ using System.Linq;
 using System.Text;
 using System.Data.SqlClient;
 using System.Data;
-using Tiger.Utility.RetMsg;
 using Tiger.Utility;
 using Ixdenex.MiddleWare.Models;
 using Tiger.Utility.Product;
 using Ixdenex.Global;
-using Tiger.Utility.Compress;
 using Dapper;
-using Ixdenex.MiddleWare.Service.Open.BLL;
 using MobileReportClientModels = Ixdenex.MobileReport.ClientModels;
-using QRCode = Tiger.Utility.QRCode;
-using Ixdenex.MobileReport.ClientModels.ReturnJson;
 
 namespace Ixdenex.MiddleWare.Service.BLL
 {

@@ -4,7 +4,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Text;
 using Ixdenex.MiddleWare.Models;
-using Ixdenex.Utility.Product;
+using Tiger.Utility.Product;
 
 namespace Ixdenex.MiddleWare.Service.BLL
 {

@@ -4,10 +4,7 @@ using System.Data;
 
 using Ixdenex.MiddleWare.Models;
 
-using Ixdenex.Utility.System;
-using Ixdenex.Utility.NetDbOperator;
-using Ixdenex.Utility.Product;
-using Ixdenex.Utility.Exceptions;
+using Tiger.Utility.Product;
 
 namespace Ixdenex.MiddleWare.Service.BLL
 {

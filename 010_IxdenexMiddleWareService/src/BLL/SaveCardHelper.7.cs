@@ -4,9 +4,9 @@ using System.Collections.Generic;
 using System.Data;
 using System.Reflection;
 using Ixdenex.MiddleWare.Models;
-using Ixdenex.NewHandler;
+using Tiger.NewHandler;
 using Ixdenex.TOBPService.Client;
-using Ixdenex.Utility.Product;
+using Tiger.Utility.Product;
 
 namespace Ixdenex.MiddleWare.Service.BLL
 {

@@ -3,7 +3,7 @@ using System.Data;
 using System.Data.SqlClient;
 using Ixdenex.MiddleWare.Business;
 using Ixdenex.MiddleWare.Models;
-using Ixdenex.Utility;
+using Tiger.Utility;
 
 namespace Ixdenex.MiddleWare.Service.BLL
 {
@@ -11,7 +11,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 	/// Looks up a stored-value or member card by number. Callers read State first; Message explains
 	/// a false State.
 	/// </summary>
-	public class SaveCardHelper
+	public partial class SaveCardHelper
 	{
 		/// <summary>
 		/// Which table is read depends on the installed product edition. Each reader fills result

@@ -39,7 +39,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             {
             }
         }
-        public void ProvideFault(Exception ex, MessageVersion version, ref Message msg)
+        public void ProvideFault(Exception ex, MessageVersion version, ref System.ServiceModel.Channels.Message msg)
         {
             // The same text as HandleError, so the fault the caller gets matches the logged entry.
             string strInfo = string.Format("方法名称:{0}", ex.TargetSite.Name) + "\r\n错误信息：" + ex.Message + "\r\n堆栈信息\r\n";

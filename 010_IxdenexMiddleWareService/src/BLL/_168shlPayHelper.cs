@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using Ixdenex.Global;
 using Ixdenex.MiddleWare.Business;
-using Tiger.Model;
 using Tiger.Utility;
 using Ixdenex.MiddleWare.Models;
 

@@ -1,6 +1,6 @@
 #pragma warning disable 1591
 
-namespace Client {
+namespace Ixdenex.MiddleWare.Service {
     using System.Web.Services;
     using System.Web.Services.Protocols;
     using System.Xml.Serialization;

@@ -13,6 +13,7 @@ using System.ServiceModel;
 using Ixdenex.Global;
 using Tiger.NewHandler.Handler;
 using Ixdenex.MiddleWare.Business.LogService;
+using Ixdenex.MiddleWare.Business.PcPos;
 
 namespace Ixdenex.MiddleWare.Service.CloudPay
 {

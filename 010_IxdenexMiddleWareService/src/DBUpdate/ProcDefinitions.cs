@@ -1,6 +1,6 @@
 using System.Collections.Generic;
-using Ixdenex.Utility.DBUpdate;
-using Ixdenex.Utility.Product;
+using Tiger.Utility.DBUpdate;
+using Tiger.Utility.Product;
 
 namespace Ixdenex.MiddleWare.Service.DBUpdate
 {

@@ -10,6 +10,7 @@ using TelroVo.Service;
 using System.ServiceModel.Web;
 using Ixdenex.MiddleWare.Service.BLL;
 using Tiger.Utility;
+using Ixdenex.MiddleWare.Service.Model;
 
 namespace Ixdenex.MiddleWare.Service.NewPosService
 {

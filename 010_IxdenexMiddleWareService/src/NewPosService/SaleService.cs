@@ -14,7 +14,6 @@ using TelroVo.Service;
 using TelroVo.Service.Models;
 using Newtonsoft.Json;
 using Ixdenex.MiddleWare.Service;
-using Ixdenex.MiddleWare.Service.DAL;
 
 namespace Ixdenex.MiddleWare.Service.NewPosService
 {

@@ -6,8 +6,9 @@ using Dapper;
 using Newtonsoft.Json;
 using Ixdenex.MiddleWare.Business;
 using Ixdenex.MiddleWare.Models;
-using Ixdenex.Utility.Product;
+using Tiger.Utility.Product;
 using Ixdenex.Global;
+using IxdenexPayResult = Ixdenex.MiddleWare.Service.TigerPayResult;
 
 namespace Ixdenex.MiddleWare.Service.OtherUtility
 {

@@ -8,7 +8,6 @@ using Newtonsoft.Json;
 using Tiger.Utility.DbAccess;
 using Dapper;
 using Ixdenex.MobileReport.ClientModels;
-using Communication.Core.Transaction;
 using Tiger.Utility;
 using Ixdenex.MiddleWare.Models;
 

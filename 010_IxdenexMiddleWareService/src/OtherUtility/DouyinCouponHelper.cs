@@ -3,13 +3,14 @@ using System.Collections.Generic;
 using Ixdenex.MiddleWare.Business;
 using Dapper;
 using System.Threading;
-using Ixdenex.Utility;
+using Tiger.Utility;
 using Ixdenex.MiddleWare.Service.BLL;
-using Ixdenex.Utility.Product;
+using Tiger.Utility.Product;
 using Ixdenex.Global;
 using System;
 using Ixdenex.MiddleWare.Models;
 using System.Linq;
+using IxdenexPayResult = Ixdenex.MiddleWare.Service.TigerPayResult;
 
 namespace Ixdenex.MiddleWare.Service.OtherUtility {
 	public class DouyinCouponHelper {

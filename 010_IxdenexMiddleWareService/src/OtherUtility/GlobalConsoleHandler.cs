@@ -7,8 +7,6 @@ using System.Diagnostics;
 using System.IO;
 using Tiger.Utility.DbAccess;
 using Tiger.Utility.Product;
-using Tiger.Command;
-using Tiger.Core;
 using Tiger.NewHandler;
 using Ixdenex.TOBPService.Client;
 using System.Data.Common;
@@ -520,8 +518,8 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             MobileReportDirectory = Path.Combine(pluginDirectory, @"Web\MobileReport\bin");
             MobileReoprtExeName = Path.Combine(Path.Combine(MobileReportDirectory, @"Tiger.MobileReport.Win.exe"), @"Tiger.MobileReport.Win.exe");
             MobileReoprtExeName45 = Path.Combine(Path.Combine(MobileReportDirectory, @"Tiger.MobileReport.Win.4.0.exe"), @"Tiger.MobileReport.Win.4.0.exe");
-            PayConsoleExeName35 = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"\Web\TelroVo.Service.exe");
-            PayConsoleExeName45 = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"\Global\_4.0\TelroVo.Service.exe");
+            PayConsoleExeName35 = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"Web\MiteDor.Console.exe");
+            PayConsoleExeName45 = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"Global\_4.0\MiteDor.Console.exe");
             string text = "";
             payservice_args = text;
         }

@@ -15,7 +15,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
     /// <summary>
     /// 饿百对接助手类
     /// </summary>
-    public partial class IxdenexEleHelper
+    public partial class TigerEleHelper
     {
         /// <summary>
         /// 回传订单时获取订单完整信息

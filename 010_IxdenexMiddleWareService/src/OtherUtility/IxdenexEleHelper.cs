@@ -5,7 +5,7 @@ using System.Linq;
 using System.Web;
 using System.Security.Cryptography;
 using ICSharpCode.SharpZipLib.Zip;
-using Ixdenex.NewHandler;
+using Tiger.NewHandler;
 using System.Web.Configuration;
 using System.Data.SqlClient;
 using System.Data.Common;
@@ -18,12 +18,6 @@ using System.ServiceModel.Channels;
 using System.ServiceModel.Configuration;
 using System.ServiceModel.Administration;
 using Ixdenex.TOBPService.Client;
-using TelroVo.BackStage;
-using ManageCategory = TelroVo.ManageCategory;
-using ManageItem = TelroVo.ManageItem;
-using CommonItem = TelroVo.CommonItem;
-using CommonCategory = TelroVo.CommonCategory;
-using GlobalHelper;
 using System.Transactions;
 
 namespace Ixdenex.MiddleWare.Service.OtherUtility
@@ -32,7 +26,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
     /// 饿了么API帮助类
     /// 饿了么是通过API的方式进行数据交换。
     /// </summary>
-    public partial class IxdenexEleHelper
+    public partial class TigerEleHelper
     {
 
         #region 同步商品信息

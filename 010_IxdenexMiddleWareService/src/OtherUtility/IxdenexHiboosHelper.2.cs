@@ -6,7 +6,7 @@ using ICSharpCode.SharpZipLib.Zip;
 
 namespace Ixdenex.MiddleWare.Service.OtherUtility
 {
-    public static partial class IxdenexHiboosHelper
+    public static partial class TigerHiboosHelper
     {
         #region request models
         private class ItemUploadRequest
@@ -52,15 +52,13 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             public string productDesc { get; set; }
         }
 
-        private class ItemUnitInfo
+        private partial class ItemUnitInfo
         {
             /// <summary>
             /// BindFlag is true only when bind_flag is exactly "是"; null, empty or any other text,
             /// including surrounding spaces, gives false.
             /// </summary>
             public bool BindFlag { get { return bind_flag == "是"; } }
-
-            public string bind_flag { get; set; }
 
             /// <summary>
             /// WeightFlag follows the same rule as BindFlag: only the exact text "是" in weight_flag
@@ -105,8 +103,11 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             public string realTimePriceCost { get; set; }
         }
 
-        private class InventoryRequestItem
+        private partial class InventoryRequestItem
         {
+            private string bes;
+            private int bet;
+
             public string outGoodsId { get; set; }
 
             public string outSkuId { get; set; }

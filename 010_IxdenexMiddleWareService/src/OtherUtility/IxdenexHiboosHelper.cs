@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Web;
-using Ixdenex.IxdenexService;
 using Ixdenex.MiddleWare.Business;
-using Ixdenex.MiddleWare.Service.Model;
 using System.Security.Cryptography;
 using Ixdenex.MiddleWare.Models;
 using Newtonsoft.Json;
-using Ixdenex.MiddleWare.Models.Main;
 
 namespace Ixdenex.MiddleWare.Service.OtherUtility
 {
@@ -15,7 +12,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
     /// 嗨铺网络零售商品对接服务
     /// 支持仓库接单
     /// </summary>
-    public static partial class IxdenexHiboosHelper
+    public static partial class TigerHiboosHelper
     {
         /// <summary>
         /// Connection, interval, price and category settings for the store platform, read from the

@@ -3,19 +3,13 @@ using System.Collections.Generic;
 using System.Data;
 using Ixdenex.MiddleWare.Business;
 using Ixdenex.MiddleWare.Models;
-using Ixdenex.Utility.OtherHelpers;
 using Newtonsoft.Json;
 using ICSharpCode.SharpZipLib.Zip;
 using System.Web;
-using Ixdenex.Utility.DataAccess;
-using RalriTix.Commom.Utility;
-using Communication.Core.Helpers;
-using Ixdenex.MiddleWare.Models.MeiTuan;
-using Ixdenex.MiddleWare.Models.Dian_ping;
 
 namespace Ixdenex.MiddleWare.Service.OtherUtility
 {
-    public partial class IxdenexMeiTuanHelper
+    public partial class TigerMeiTuanHelper
     {
         /// <summary>
         /// 记录同步库存的标识
@@ -103,15 +97,15 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                     tlaetime = DateTime.Now;
                     if (meituan_sync_stock)
                     {
-                        IxdenexMeiTuanHelper.UploadStock("", false);
+                        TigerMeiTuanHelper.UploadStock("", false);
                     }
                     if (meituan_sync_price)
                     {
-                        IxdenexMeiTuanHelper.UploadPrice("", false);
+                        TigerMeiTuanHelper.UploadPrice("", false);
                     }
                     if (meituan_sync_order)
                     {
-                        IxdenexMeiTuanHelper.DownloadOrder("", false);
+                        TigerMeiTuanHelper.DownloadOrder("", false);
                     }
                     // Refunds are pulled only when the configured refund time falls inside the
                     // coming interval, from loop start up to one sleep period ahead. A time
@@ -120,7 +114,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                         && meituan_sync_refund_order_time > tlaetime
                         && meituan_sync_refund_order_time < DateTime.Now.AddMinutes(meituan_sync_time))
                     {
-                        IxdenexMeiTuanHelper.DownloadRefundOrder("", false);
+                        TigerMeiTuanHelper.DownloadRefundOrder("", false);
                     }
                     // The same minute count sets both the loop interval and the refund window
                     // above. A value of zero makes the loop spin without a pause.
@@ -157,7 +151,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                         }
                         // The sync date is saved only when GetItem returns "1". After a failure
                         // the next daily pass retries the full item refresh.
-                        if (IxdenexMeiTuanHelper.GetItem("", true).Equals("1"))
+                        if (TigerMeiTuanHelper.GetItem("", true).Equals("1"))
                         {
                             tlaetime = DateTime.Now;
                             Ixdenex.MiddleWare.Business.GlobalHelper._Global.SetSysConfig("sync_mt_site_time", tlaetime.ToString("yyyy-MM-dd"));
@@ -166,11 +160,11 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                         // when the refresh fails.
                         if (meituan_sync_stock)
                         {
-                            IxdenexMeiTuanHelper.UploadStock("", true);
+                            TigerMeiTuanHelper.UploadStock("", true);
                         }
                         if (meituan_sync_price)
                         {
-                            IxdenexMeiTuanHelper.UploadPrice("", true);
+                            TigerMeiTuanHelper.UploadPrice("", true);
                         }
                     }
                     TimeSpan nextRun = TimeSpan.FromHours(25);

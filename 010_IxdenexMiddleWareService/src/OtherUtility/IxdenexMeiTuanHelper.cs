@@ -5,15 +5,12 @@ using Ixdenex.MiddleWare.Models;
 using Ixdenex.Global;
 using Newtonsoft.Json.Linq;
 using Ixdenex.MiddleWare.Business.LogService;
-using Ixdenex.Utility.IxdenexMessages;
 using System.Data.SqlClient;
-using Ixdenex.Open.Models.MeiTuan;
-using Ixdenex.Null;
 
 namespace Ixdenex.MiddleWare.Service.OtherUtility
 {
     #region 帮助
-    public partial class IxdenexMeiTuanHelper
+    public partial class TigerMeiTuanHelper
     {
         /// <summary>
         /// 查询已确认的订单

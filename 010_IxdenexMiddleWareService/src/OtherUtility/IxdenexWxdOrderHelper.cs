@@ -8,11 +8,12 @@ using Microsoft.Win32;
 using Ixdenex.Global;
 using Ixdenex.MiddleWare.Business;
 using Ixdenex.MiddleWare.Models;
-using Ixdenex.Utility.DbAccess;
-using Ixdenex.Utility.Product;
+using Tiger.Utility.DbAccess;
+using Tiger.Utility.Product;
 using System.Threading;
 using System.Text;
 using System.Web;
+using Ixdenex.eShopCore.Abstracts;
 
 namespace Ixdenex.MiddleWare.Service.OtherUtility
 {

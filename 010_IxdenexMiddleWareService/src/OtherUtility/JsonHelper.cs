@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Web;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
+using Ixdenex.eShopCore.Abstracts;
 
 namespace Ixdenex.MiddleWare.Service.OtherUtility
 {

@@ -11,7 +11,6 @@ using Ixdenex.MiddleWare.Models;
 using Ixdenex.MiddleWare.Service.BLL;
 using Tiger.Utility.DbAccess;
 using Tiger.Utility.Product;
-using Tiger.Main.Service.BLL;
 using System.Threading;
 using Newtonsoft.Json;
 

@@ -7,7 +7,7 @@ using Dapper;
 using Ixdenex.Global;
 using Ixdenex.MiddleWare.Business;
 using Ixdenex.MiddleWare.Business.LogService;
-using Ixdenex.Utility.DbAccess;
+using Tiger.Utility.DbAccess;
 
 namespace Ixdenex.MiddleWare.Service.OtherUtility
 {

@@ -1,6 +1,5 @@
 using System;
 using Ixdenex.MiddleWare.Business.LogService;
-using Ixdenex.MiddleWare.Service.mhcWebService;
 namespace Ixdenex.MiddleWare.Service.OtherUtility
 {
     public class MHCHelper

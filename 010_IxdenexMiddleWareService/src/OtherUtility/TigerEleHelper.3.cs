@@ -5,10 +5,8 @@ using System.Linq;
 using System.Data;
 using Ixdenex.Global;
 using Tiger.Utility.DbAccess;
-using Tiger.Utility.DbAccess.BaseAcess;
 using Ixdenex.MiddleWare.Business;
 using Ixdenex.MiddleWare.Models;
-using Ixdenex.MiddleWare.Service.GlobalModels;
 
 using Ixdenex.TOBPService.Client;
 

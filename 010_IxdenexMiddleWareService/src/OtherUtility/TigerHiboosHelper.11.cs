@@ -1,13 +1,10 @@
-using Tiger.NewHandler.Pos;
 using TelroVo.Service;
 using System.ServiceModel;
-using Tiger.AppService;
 using Ixdenex.MiddleWare.Business;
 using System.Security.Cryptography;
 using Newtonsoft.Json;
 using Ixdenex.MiddleWare.Models;
 using Tiger.Utility;
-using ObmeNia.Service.HiboosApi;
 using Ixdenex.MiddleWare.Service.OtherUtility;
 
 namespace Ixdenex.MiddleWare.Service.OtherUtility

@@ -7,11 +7,9 @@ using Ixdenex.MiddleWare.Business;
 using Ixdenex.MiddleWare.Models;
 using Ixdenex.MiddleWare.Service.BLL;
 using Newtonsoft.Json;
-using Ixdenex.TOBPService.Client.TOBP60AgentService;
 using Ixdenex.TOBPService.Client.Abstracts;
 using System.Linq.Expressions;
 using System.Threading;
-using Ixdenex.MiddleWare.Business.DBOpts;
 using System.Management;
 
 namespace Ixdenex.MiddleWare.Service.OtherUtility

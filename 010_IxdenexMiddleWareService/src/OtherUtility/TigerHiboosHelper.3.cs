@@ -4,7 +4,6 @@ using System.Linq;
 using System.ServiceModel;
 using Dapper;
 using Ixdenex.MiddleWare.Business.LogService;
-using Ixdenex.MiddleWare.Service.BLL.WechatOrOpenPlatform;
 using Tiger.NewHandler;
 using Ixdenex.TOBPService.Client;
 using Ixdenex.TOBPService.Client.Abstracts;

@@ -11,7 +11,6 @@ using Dapper;
 using System.Data.SqlClient;
 
 using Tiger.Utility;
-using Ixdenex.Global.NewHandler;
 using Ixdenex.Global;
 using Ixdenex.MiddleWare.Business;
 

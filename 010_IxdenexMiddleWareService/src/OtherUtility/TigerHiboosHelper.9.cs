@@ -15,16 +15,6 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
         private partial class InventoryRequestItem
         {
             /// <summary>
-            /// The values live in fields declared in another part of this partial class, so any
-            /// serializer or copier sees them only through these properties.
-            /// </summary>
-            public string outSkuId
-            {
-                get { return ber; }
-                set { ber = value; }
-            }
-
-            /// <summary>
             /// 货品编码（由6位或者7位数字组成，长度是字符串）
             /// </summary>
             public string goodsId

@@ -13,7 +13,6 @@ using System.Web.Script.Serialization;
 using ObmeNia.Service;
 using Ixdenex.Global;
 using Ixdenex.MiddleWare;
-using Ixdenex.MiddleWare.Business.D7;
 using Ixdenex.MiddleWare.Models;
 using Tiger.NewHandler;
 using ICSharpCode.SharpZipLib.Zip; 

@@ -6,52 +6,15 @@ using Ixdenex.MiddleWare.Business;
 using Ixdenex.MiddleWare.Models;
 using Ixdenex.Global;
 using Newtonsoft.Json;
-using Ixdenex.Global.Log;
 using Tiger.Utility.DbAccess;
 using Ixdenex.MobileReport.ClientModels;
-using Ixdenex.MiddleWare.Service.WebService.TGenServices;
 using System.Web.Script.Serialization;
-using Ixdenex.MiddleWare.Models.Request.DongYuan;
-using Ixdenex.MiddleWare.Models.Response.DongYuan;
-using Ixdenex.MiddleWare.Service.TOB.Services;
-using Ixdenex.MiddleWare.Service.TOB.TOBModels;
 using System.Web.Services;
-using DocumentFormat.OpenXml.Drawing.Charts;
-using Ixdenex.MiddleWare.Service.ClassModel.NewParksonsForUserModel;
 using Dapper;
-using Tiger.Utility.Security;
 
-using Axis.Service.Global;
-using Ixdenex.MiddleWare.Business.BuzzFile;
-using DocumentFormat.OpenXml.Wordprocessing;
-using Ixdenex.MiddleWare.Models.Request.Gather;
-using Ixdenex.MiddleWare.Service.V3;
-using Ixdenex.MiddleWare.Service.Request.Gather;
-using Ixdenex.MiddleWare.Service.TGenServices.Models;
-using Ixdenex.MiddleWare.Service.WebService.GeneralServices;
-using Ixdenex.MiddleWare.Service.ClassModel.LiuLianAndTongLianModel;
-using Tiger.NewHandler.Services;
 
 using Newtonsoft.Json.Linq;
-using Ixdenex.MiddleWare.Service.QuanYi;
-using Ixdenex.MiddleWare.Service.OtherUtility.TigerAprioriTools;
 using ICSharpCode.SharpZipLib.Zip.Compression;
-using Ixdenex.MiddleWare.Service.OtherUtility.ZipUtility;
-using Ixdenex.MiddleWare.Service.OtherUtility.TigerIDGenerator;
-using Ixdenex.MobileReport.Solution.TigerMiddlewareReport;
-using Ixdenex.MiddleWare.Service.OtherUtility.SDKRecycleSystem;
-using Ixdenex.MiddleWare.Service.OtherUtility.DataSyncSystem;
-using Ixdenex.MiddleWare.Service.OtherUtility.ExcelOprea;
-using Ixdenex.MiddleWare.Service.OtherUtility.LocalProtocol;
-using Ixdenex.MiddleWare.Models.Request.WeiXinShangPu;
-using Ixdenex.MiddleWare.Service.WebServices.GeneralWebService;
-using Ixdenex.MiddleWare.Service.WebServices.GeneralInterface;
-using Ixdenex.MiddleWare.Models.Request.ShengXinHuoGao;
-using Ixdenex.MiddleWare.Service.OtherUtility.LocalCrontab;
-using Ixdenex.MiddleWare.Service.AliPay2.Request.pos.order;
-using Ixdenex.MiddleWare.Service.AliPay2.Model.response.pos.order;
-using Ixdenex.MiddleWare.Service.OtherUtility.AliPayCommon;
-using Ixdenex.MiddleWare.Service.Request.NewMobileReport;
 
 
 namespace Ixdenex.MiddleWare.Service.OtherUtility

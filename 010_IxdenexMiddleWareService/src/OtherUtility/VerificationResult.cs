@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Ixdenex.MiddleWare.Models;
+using Ixdenex.eShopCore.Abstracts;
 
 namespace Ixdenex.MiddleWare.Service.OtherUtility
 {

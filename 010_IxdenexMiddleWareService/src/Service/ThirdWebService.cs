@@ -1,4 +1,4 @@
-namespace Ixdenex.MiddleWare.Service.Service
+namespace Ixdenex.MiddleWare.Service
 {
     using System.Web.Services;
     using System.Web.Services.Protocols;

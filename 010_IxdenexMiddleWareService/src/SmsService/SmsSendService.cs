@@ -4,14 +4,11 @@ using System.ServiceModel;
 using System.Web.Services;
 using System.Web.Services.Protocols;
 using Ixdenex.MiddleWare.Models;
-using Ixdenex.Models;
 using System.Data.SqlClient;
 using ObmeNia.Service;
-using Ixdenex.Client.Model;
 using Ixdenex.TOBPService.Client;
 using Ixdenex.MiddleWare.Service.BLL;
 using Ixdenex.MiddleWare.Service.Sms;
-using Ixdenex.MiddleWare.Service.Models.Sms;
 
 namespace Ixdenex.MiddleWare.Service.SmsService
 {

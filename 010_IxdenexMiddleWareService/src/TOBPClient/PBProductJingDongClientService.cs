@@ -1,5 +1,4 @@
 using System.Runtime.CompilerServices;
-using Tenant;
 using System.Data;
 using System.Collections.Concurrent;
 using System;

@@ -1,6 +1,6 @@
 #pragma warning disable 1591
 
-namespace Ixdenex.MiddleWare.Service.Test {
+namespace Ixdenex.MiddleWare.Service {
     using System;
     using System.Web.Services;
     using System.Diagnostics;

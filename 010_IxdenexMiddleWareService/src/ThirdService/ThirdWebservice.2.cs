@@ -1,4 +1,4 @@
-namespace Ixdenex.MiddleWare.Service.ThirdService {
+namespace Ixdenex.MiddleWare.Service {
 
     public partial class ThirdWebservice : System.Web.Services.Protocols.SoapHttpClientProtocol {
         

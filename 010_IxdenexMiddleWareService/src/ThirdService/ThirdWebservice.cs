@@ -1,4 +1,4 @@
-namespace Ixdenex.MiddleWare.Service.ThirdService {
+namespace Ixdenex.MiddleWare.Service {
     using System.Diagnostics;
     using System.Web.Services;
     using System.ComponentModel;

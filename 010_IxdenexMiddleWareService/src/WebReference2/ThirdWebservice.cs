@@ -1,4 +1,4 @@
-namespace Ixdenex.MiddleWare.Service.WebReference2 {
+namespace Ixdenex.MiddleWare.Service {
     using System;
     using System.Web.Services;
     using System.Web.Services.Protocols;

@@ -24,7 +24,7 @@ namespace Ixdenex.Middleware.Plugins.Components.DbUpdate
 
         public async Task<bool> UpdateDbAsync()
         {
-            var options = new DbUpdatorOptions(DatabaseType.SqlServer,
+            var options = new DbUpdatorOptions(DatabaseType.MSSql,
                 this.SystemType, "esc_sys_dbobj_rec", DbUtil.CreateConnection);
             var updator = DbUpdatorFactory.Create(options, new LocalDbUpdateInstance());
             if (updator == null)

@@ -1,6 +1,5 @@
 using System.Threading.Tasks;
 using Ixdenex.Abstracts;
-using Ixdenex.Abstracts.DbUpdate.ExtApi;
 
 namespace Ixdenex.Middleware.Plugins.Components.DbUpdate
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Ixdenex.Abstracts;
 using Ixdenex.Abstracts.DbUpdate;
 using Ixdenex.Abstracts.DbUpdate.Models;
-using DBTypes = Ixdenex.Abstracts.DbUpdate.DBTypes;
 
 namespace Ixdenex.Middleware.Plugins.Components.DbUpdate
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Ixdenex.Abstracts.DbUpdate.ExtApi;
 using Ixdenex.Abstracts.DbUpdate.Models;
 
 namespace Ixdenex.Middleware.Plugins.Components.DbUpdate

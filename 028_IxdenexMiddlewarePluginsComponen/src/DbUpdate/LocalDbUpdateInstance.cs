@@ -6,7 +6,7 @@ using Ixdenex.Abstracts.DbUpdate.Models;
 
 namespace Ixdenex.Middleware.Plugins.Components.DbUpdate
 {
-    internal class LocalDbUpdateInstance:DbUpdateInstance
+    internal partial class LocalDbUpdateInstance:DbUpdateInstance
     {
         public override List<DbObject> GetDbObjects(SystemType systemType)
         {

@@ -29,10 +29,10 @@ namespace Ixdenex.Middleware.Plugins.Components.LocalDbAccess
                 {
                     // The 5-second wait lets pending member-card writes land before the highest
                     // card number is read.
-                    await TaskEx.Delay(TimeSpan.FromSeconds(5));
+                    await Task.Delay(TimeSpan.FromSeconds(5));
                     if (task.Type == RepairDataType.SyncMemberCardId)
                     {
-                        using (var channel = Utils.DbUtil.CreateConnectionAndOpen())
+                        using (var channel = DbUtil.CreateConnectionAndOpen())
                         {
                             // Takes the highest card id that has the prefix and the full length,
                             // strips the prefix and raises the stored sequence number only if it

@@ -13,6 +13,11 @@ namespace Ixdenex.Middleware.Plugins.Components.LocalDbAccess
         /// <summary>
         /// 检查卡号规则
         /// </summary>
-        CardNoRepeat = 0
+        CardNoRepeat = 0,
+
+        /// <summary>
+        /// 同步会员卡流水号
+        /// </summary>
+        SyncMemberCardId = 1
     }
 }

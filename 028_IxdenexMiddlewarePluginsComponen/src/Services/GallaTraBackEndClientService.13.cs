@@ -9,7 +9,6 @@ using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
 using Ixdenex.Abstracts.Logging;
-using Ixdenex.Abstracts.ValudAddedPlugins.Entities;
 using Ixdenex.eShopCore.Abstracts;
 using Ixdenex.eShopCore.CommModels;
 using Ixdenex.eShopCore.CommModels.Domain;
@@ -18,7 +17,6 @@ using Ixdenex.eShopCore.CommModels.Domain.Promoter;
 using Ixdenex.eShopCore.CommModels.Domain.Report;
 using Ixdenex.eShopCore.CommModels.Enums;
 using Ixdenex.eShopCore.Components;
-using Tiger.GalriDex;
 
 namespace Ixdenex.Middleware.Plugins.Components.Services
 {

@@ -13,7 +13,6 @@ using Ixdenex.eShopCore.CommModels.Domain;
 using Ixdenex.eShopCore.CommModels.Domain.Conditions;
 using Ixdenex.eShopCore.CommModels.Enums;
 using Ixdenex.eShopCore.Components;
-using Ixdenex.Middleware.Plugins.Components.Models;
 namespace Ixdenex.Middleware.Plugins.Components.Services
 {
     public partial class GallaTraBackEndClientService : IEShopBackEndClientService

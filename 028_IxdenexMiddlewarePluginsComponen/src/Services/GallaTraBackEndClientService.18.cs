@@ -13,7 +13,7 @@ using System.Linq;
 
 namespace Ixdenex.Middleware.Plugins.Components.Services
 {
-    public class GallaTraBackEndClientService : IEShopBackEndClientService
+    public partial class GallaTraBackEndClientService : IEShopBackEndClientService
     {
 
 

@@ -3,8 +3,6 @@ using Ixdenex.eShopCore.Abstracts;
 using Ixdenex.eShopCore.CommModels;
 using Ixdenex.eShopCore.CommModels.Domain.Conditions;
 using Ixdenex.eShopCore.CommModels.Domain;
-using Ixdenex.eShopCore.CommModels.Request.OrderForms;
-using Ixdenex.eShopCore.CommModels.Response.Orders;
 using Ixdenex.eShopCore.SyncModels;
 using System;
 using System.Collections.Generic;
@@ -17,8 +15,6 @@ using System.Data.Common;
 using Ixdenex.eShopCore.Components;
 using System.Security.Cryptography;
 using Ixdenex.Abstracts;
-using Ixdenex.eShopCore.CommModels.Attributes;
-using Ixdenex.eShopCore.CommModels.RPC;
 
 namespace Ixdenex.Middleware.Plugins.Components.Services
 {

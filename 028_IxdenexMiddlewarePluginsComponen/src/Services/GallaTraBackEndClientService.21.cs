@@ -9,30 +9,7 @@ using Ixdenex.eShopCore.Abstracts;
 using Ixdenex.eShopCore.Components;
 using Ixdenex.eShopCore.CommModels;
 using Ixdenex.Abstracts.Logging;
-using Ixdenex.Middleware.Plugins.Components.DbStores;
-using Ixdenex.Middleware.Plugins.Components.Services.DataSynchronizer;
-using Ixdenex.eShopCore.CommModels.Domain.Reporting;
-using Ixdenex.eShopCore.CommModels.Domain.ShopentMarketing;
-using Ixdenex.eShopCore.CommModels.Domain.ShopentMarketing.Basic;
-using Ixdenex.eShopCore.CommModels.Domain.ShopentMarketing.Template;
-using Ixdenex.eShopCore.CommModels.Domain.ShopentMarketing.Couponing;
-using Ixdenex.eShopCore.CommModels.Domain.ShopentMarketing.SalesPromotion;
-using Ixdenex.eShopCore.CommModels.Domain.Customer;
-using Ixdenex.eShopCore.CommModels.Domain.CustomerGroup;
-using Ixdenex.eShopCore.CommModels.Domain.Pay;
-using Ixdenex.eShopCore.CommModels.Domain.Item;
 using Ixdenex.eShopCore.CommModels.Domain.WholeOrder;
-using Ixdenex.eShopCore.CommModels.Domain.Shopping;
-using Ixdenex.eShopCore.CommModels.Entity.Customer;
-using Ixdenex.eShopCore.CommModels.Entity.Pay;
-using Ixdenex.eShopCore.CommModels.Entity.Item;
-using Ixdenex.eShopCore.CommModels.Entity.Shopping;
-using Ixdenex.eShopCore.CommModels.Entity.WholeOrder;
-using Ixdenex.eShopCore.CommModels.Entity.Sys;
-using Ixdenex.eShopCore.CommModels.Entity.Reporting;
-using Ixdenex.eShopCore.CommModels.Entity.Aftersales;
-using Ixdenex.eShopCore.CommModels.Entity.Organization;
-using Ixdenex.eShopCore.CommModels.Domain.Logistics;
 
 namespace Ixdenex.Middleware.Plugins.Components.Services
 {
@@ -49,9 +26,6 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
         //属性组详情
         private static readonly string insertAttrGroupDetailSql = @"insert into esc_item_attr_group_detail(TenantId,Id,AttrGroupId,AttrId,Enabled,Sort,CreatorId,CreateTime,ModifierId,ModifyTime)
                             values(@TenantId,@Id,@AttrGroupId,@AttrId,@Enabled,@Sort,@CreatorId,getdate(),@ModifierId,getdate())";
-        //属性组选项
-        private static readonly string insertItemAttrDetailSql = @"insert into esc_item_attr_detail(TenantId,Id,DetailId,AttrId,Caption,Icon,Enabled,Sort,CreatorId,CreateTime,ModifierId,ModifyTime)
-                            values(@TenantId,@Id,@DetailId,@AttrId,@Caption,@Icon,@Enabled,@Sort,@CreatorId,getdate(),@ModifierId,getdate())";
 
         #region 分享奖励
         private static readonly string insertShareRewardSchemeDetailSql = "insert into esc_share_reward_scheme_detail (Id, SchemeNo, RewardDirection,RewardConstraint, GiveStoredAmount, GiveIntegral, ModifierId, ModifyTime) VALUES (@Id, @SchemeNo, @RewardDirection,@RewardConstraint, @GiveStoredAmount, @GiveIntegral, @ModifierId, getdate());";
@@ -60,16 +34,6 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
             = "insert into esc_share_reward_scheme_item (Id, TenantId,SchemeNo, ItemNo,SubItemNo,ItemName, GiveStoredAmount, GiveIntegral,SortId, ModifierId, ModifyTime) VALUES (@Id,@TenantId, @SchemeNo, @ItemNo,@SubItemNo,@ItemName, @GiveStoredAmount, @GiveIntegral,@SortId, @ModifierId, @ModifyTime);";
         #endregion
 
-        #region 充值
-        /// <summary>
-        /// Detail rows are tied to their scheme by SchemeNo. Coupon rows also carry the DetailId of
-        /// their detail row.
-        /// </summary>
-        private static readonly string insertStoredRechargeSchemeDetailSql = @"INSERT INTO esc_stored_recharge_scheme_detail(Id, SchemeNo, RechargeAmount, RecordedAmount, GiveAmount, GiveIntegral, ModifierId, ModifyTime)
-                            values(@Id, @SchemeNo, @RechargeAmount, @RecordedAmount, @GiveAmount, @GiveIntegral,@ModifierId,getdate())";
-        private static readonly string insertStoredRechargeSchemeCouponDetailSql = @"INSERT INTO esc_stored_recharge_scheme_coupon_detail(Id, DetailId, SchemeNo, CouponId, Quantity,ModifyTime)
-                            values(@Id, @DetailId, @SchemeNo, @CouponId, @Quantity,getdate())";
-        #endregion
 
         private enum GenerateSqlType
         {

@@ -13,10 +13,6 @@ using Ixdenex.Abstracts.Logging;
 using Ixdenex.eShopCore.Components;
 using Dapper;
 using Ixdenex.eShopCore.CommModels.Enums;
-using Ixdenex.eShopCore.Components.SqlSugars.Factory.Query;
-using Ixdenex.eShopCore.Abstracts.PromotionRules.Coupon;
-using Ixdenex.Abstracts.Core.Route.Sockets;
-using GalriDex.Client;
 
 namespace Ixdenex.Middleware.Plugins.Components.Services
 {

@@ -11,6 +11,8 @@ using System.Data.Common;
 using Ixdenex.Abstracts.Logging;
 using Ixdenex.eShopCore.Components;
 using Ixdenex.eShopCore.SyncModels;
+using Domain = Ixdenex.eShopCore.CommModels.Domain;
+using Enums = Ixdenex.eShopCore.CommModels.Enums;
 
 namespace Ixdenex.Middleware.Plugins.Components.Services
 {

@@ -9,9 +9,7 @@ using Ixdenex.eShopCore.CommModels.Domain;
 using Dapper;
 using Ixdenex.eShopCore.Components;
 using Ixdenex.eShopCore.CommModels;
-using Ixdenex.Abstracts.Extensions;
 using Ixdenex.Middleware.Plugins.Components.Services.ShopCore;
-using Ixdenex.eShopCore.CommModels.Extensions;
 using Ixdenex.Abstracts.Logging;
 
 namespace Ixdenex.Middleware.Plugins.Components.Services

@@ -16,7 +16,6 @@ using Ixdenex.eShopCore.CommModels.Domain.Conditions;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using Ixdenex.eShopCore.CommModels.Domain.Member;
-using Ixdenex.eShopCore.CommModels.Domain.Requests;
 using System.Linq.Expressions;
 
 namespace Ixdenex.Middleware.Plugins.Components.Services

@@ -1,6 +1,6 @@
 #pragma warning disable 1591
 
-namespace Ixdenex.MiddleWare.Service.BFPService.ThirdPayWebservice {
+namespace Ixdenex.MiddleWare.Service {
     using System;
     using System.Web.Services;
     using System.Web.Services.Protocols;

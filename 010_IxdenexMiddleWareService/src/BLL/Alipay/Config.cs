@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Ca.Rmp.Domain.Remote;
 using Ixdenex.MiddleWare.Business;
 using System.Data;
 using Tiger.Utility.DbAccess;

@@ -4,17 +4,12 @@ using System.Text;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Ixdenex.Global;
-using Ixdenex.Alipay.Points;
-using Ixdenex.NewHandler;
+using Tiger.NewHandler;
 using Aop.Api.Util;
 using Ixdenex.TOBPService.Client;
 using Ixdenex.Open.Abstract;
 using Aop.Api.Response;
 using Ixdenex.Alipay.Trade;
-using Ixdenex.MiddleWare.Utility;
-using Ixdenex.MiddleWare.Utility.Exceptions;
-using Ixdenex.MiddleWare.Business.Handler;
-using Ixdenex.OutputHelper;
 using Aop.Api.Domain;
 
 namespace Ixdenex.MiddleWare.Service.BLL.Alipay

@@ -6,14 +6,10 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
-using AopSdk;
 using Newtonsoft.Json;
 using Ixdenex.MiddleWare.Business;
 using Ixdenex.MiddleWare.Business.LogService;
 using Ixdenex.MiddleWare.Models;
-using Ixdenex.MiddleWare.Service.Common;
-using Ixdenex.MiddleWare.Service.Model.BalanceEditPrice;
-using Ixdenex.MiddleWare.Service.Model.EditItemPrice.Model;
 using Tiger.Utility.DbAccess;
 
 namespace Ixdenex.MiddleWare.Service.BLL.BalanceEditPriceServer

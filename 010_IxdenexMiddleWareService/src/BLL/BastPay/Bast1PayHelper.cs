@@ -6,7 +6,7 @@ using System.Text;
 using Ixdenex.Alipay.Trade;
 
 using Ixdenex.MiddleWare.Models.OpenToolInfo;
-using Ixdenex.NewHandler;
+using Tiger.NewHandler;
 using Ixdenex.Global;
 using Ixdenex.MiddleWare.Business;
 using Ixdenex.MiddleWare.Models;

@@ -7,7 +7,6 @@ using System.Web.Script.Serialization;
 
 
 using Ixdenex.Alipay.Trade;
-using Ixdenex.MiddleWare.Service.BLL.BestPay.Best2Sign;
 using Ixdenex.Global;
 using Tiger.NewHandler;
 using Ixdenex.MiddleWare.Business;

@@ -3,13 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 
 
-using Ixdenex.Alipay.Pay;//引用相关类
 using Ixdenex.Alipay.Trade;
-using Ixdenex.Alipay.Config;
 using Ixdenex.Global;
 using Ixdenex.MiddleWare.Business;
 using Ixdenex.MiddleWare.Models;
-using Ixdenex.MiddleWare.DataAccess.BLL;
 
 namespace Ixdenex.MiddleWare.Service.BLL.BastPay
 {

@@ -3,7 +3,7 @@ using System.Linq;
 using System.Text;
 using Ixdenex.Alipay.Trade;
 using Ixdenex.MiddleWare.Business;
-using Ixdenex.NewHandler;
+using Tiger.NewHandler;
 
 namespace Ixdenex.MiddleWare.Service.BLL.CCB
 {

@@ -21,11 +21,8 @@ using Ixdenex.Open.Abstract;
 using Newtonsoft.Json.Linq;
 using Ixdenex.MobileReport.ClientModels;
 using Dapper;
-using RalriTix.Client.Model.Permission;
 using Ixdenex.MiddleWare.Service.BLL;
 using RalriTix.Client.Model;
-using Tiger.Utility.Core;
-using LitJson.Extension;
 
 namespace Ixdenex.MiddleWare.Service.BLL.CIB
 {

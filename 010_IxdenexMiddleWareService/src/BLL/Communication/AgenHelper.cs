@@ -19,15 +19,16 @@ using Ixdenex.MobileReport.ClientModels;
 using Tiger.Utility.Product;
 using Ixdenex.MiddleWare.Models;
 using System.Net.Sockets;
-using Tiger.Utility.File;
 using Ixdenex.MiddleWare.Business;
-using Ixdenex.MiddleWare.Business.Utility;
 using Ixdenex.MiddleWare.Business.LogService;
 using System.Data.SqlClient;
 using Ixdenex.MiddleWare.Service.OtherUtility;
 using Tiger.NewHandler;
 using System.Text;
 using System.Web;
+using Globals.Result;
+using ObmeNia.Service.Models;
+using ActionBase = RalriTix.ClientModels.ActionBase;
 
 namespace Ixdenex.MiddleWare.Service.BLL.Communication
 {
@@ -256,7 +257,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Communication
         {
             switch (e.State)
             {
-                case SocketState.Disconnected:
+                case SocketState.Closed:
                     _connection_status = false;
                     break;
                 default:

@@ -4,10 +4,7 @@ using System.Text;
 using System.Threading;
 using System.Net;
 using Ixdenex.MiddleWare.Business;
-using Tiger.ThirdPart.JuZhen;
-using Ixdenex.MiddleWare.Models.Juzhen;
 using Newtonsoft.Json;
-using TelroVo.Service.BLL.IdentityDevice;
 
 namespace Ixdenex.MiddleWare.Service.BLL.Communication
 {

@@ -335,7 +335,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Invoice
                         GlobalHelper.WriterErrorLogToDataBase("校对发票二维码错误", "解析二维码失败:" + ret_json);
                         return new W82RetInvoic { State = false, Message = "解析二维码失败", QrImage = new byte[0], QrPrintData = new byte[0], QrImageUrl = "" };
                     }
-                    OpenState state = OpenState.System_error;
+                    OpenState state = OpenState.Fail;
                     string result_code = string.Empty;
                     string descrition = string.Empty;
                     if (ret_dict.ContainsKey("state") == true)
@@ -356,7 +356,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Invoice
                     {
                         descrition = ret_dict["descrition"].ToString();
                     }
-                    // Only Success and System_error are handled. Any other state leaves sign
+                    // Only Success and Fail are handled. Any other state leaves sign
                     // empty, so the call ends with "发票信息为空".
                     switch (state)
                     {
@@ -368,7 +368,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Invoice
                             // tool path and the service path meet at the same QR handling below.
                             sign = JsonTools.ObjectToJson(result);
                             break;
-                        case OpenState.System_error://请求错误
+                        case OpenState.Fail://请求错误
                             if (string.IsNullOrEmpty(descrition))
                                 descrition = "红冲发票失败";
                             return new W82RetInvoic { State = false, Message = descrition, QrImage = new byte[0], QrImageUrl = "" };
@@ -492,7 +492,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Invoice
                 LogService.Logger.WriteTOBPLog("发票接口", "解析红票二维码失败：", "解析红票二维码失败");
                 return new W82RetInvoic { State = false, Message = "解析红票二维码失败", QrImage = new byte[0], QrPrintData = new byte[0], QrImageUrl = "" };
             }
-            OpenState state = OpenState.System_error;
+            OpenState state = OpenState.Fail;
             string descrition = string.Empty;
             if (ret_dict.ContainsKey("state") == true)
             {

@@ -5,8 +5,8 @@ using System.Data;
 
 
 using Ixdenex.MiddleWare.Business;
-using Ixdenex.Utility.DbAccess;
-using Ixdenex.Utility;
+using Tiger.Utility.DbAccess;
+using Tiger.Utility;
 using Ixdenex.MiddleWare.Models;
 namespace Ixdenex.MiddleWare.Service.BLL.LeShua
 {

@@ -5,12 +5,9 @@ using Newtonsoft.Json.Linq;
 using System.Web;
 using Tiger.Utility.Product;
 using Ixdenex.MiddleWare.Business;
-using Tiger.Utility.Data;
 using Tiger.Utility.DbAccess;
 using Ixdenex.MobileReport.ClientModels;
 using Ixdenex.Global;
-using Ixdenex.MiddleWare.Models.Constant;
-using Ixdenex.MiddleWare.Models.Enum;
 
 namespace Ixdenex.MiddleWare.Service.BLL.LeShua
 {

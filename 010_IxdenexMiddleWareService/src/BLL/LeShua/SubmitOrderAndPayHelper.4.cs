@@ -11,7 +11,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
     /// <summary>
     /// 提交订单并支付
     /// </summary>
-    public class SubmitOrderAndPayHelper
+    public partial class SubmitOrderAndPayHelper
     {
         /// <summary>
         /// 查询面对面支付是否成功

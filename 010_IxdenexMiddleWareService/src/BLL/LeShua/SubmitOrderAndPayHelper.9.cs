@@ -10,8 +10,6 @@ using Newtonsoft.Json;
 using Ixdenex.Global;
 using Ixdenex.MiddleWare.Business;
 using Ixdenex.MiddleWare.Models;
-using Ixdenex.MiddleWare.Service.BLL.LeShua.LeShua;
-using Ixdenex.MiddleWare.Service.Controllers.LeShua.LeShua;
 using Tiger.NewHandler;
 using Tiger.NewHandler.Handler;
 

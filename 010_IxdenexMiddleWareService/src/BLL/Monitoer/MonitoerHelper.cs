@@ -7,7 +7,7 @@ using System.Data.SqlClient;
 
 using Ixdenex.MiddleWare.Business;
 using Ixdenex.MiddleWare.Models;
-using Ixdenex.MiddleWare.Service.FC;
+using MonitoerInfo = Ixdenex.MiddleWare.Models.MonitoerInfo;
 
 namespace Ixdenex.MiddleWare.Service.BLL.Monitoer
 {

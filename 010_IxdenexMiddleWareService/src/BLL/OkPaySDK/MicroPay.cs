@@ -1,7 +1,5 @@
 using System;
-using Ixdenex.MiddleWare.Service.BLL.OKpaySDK;
 using Ixdenex.Alipay.Trade;
-using Ixdenex.MiddleWare.Service.BLL.OKpaySDK.lib;
 
 namespace Ixdenex.MiddleWare.Service.BLL.OkPaySDK
 {

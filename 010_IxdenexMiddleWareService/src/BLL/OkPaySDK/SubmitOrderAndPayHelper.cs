@@ -1,7 +1,6 @@
 using System.Linq;
 using Ixdenex.Alipay.Trade;
-using Ixdenex.MiddleWare.Service.BLL.OKpaySDK.lib;
-using Ixdenex.NewHandler;
+using Tiger.NewHandler;
 
 namespace Ixdenex.MiddleWare.Service.BLL.OkPaySDK
 {

@@ -9,7 +9,6 @@ using Tiger.NewHandler;
 using System.Security.Cryptography;
 using Tiger.Utility;
 using Ixdenex.Alipay.Trade;
-using Ixdenex.MiddleWare.Service.BLL.UMPayV2;
 
 namespace Ixdenex.MiddleWare.Service.BLL.UMPay
 {

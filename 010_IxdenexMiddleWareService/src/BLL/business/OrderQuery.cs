@@ -8,8 +8,6 @@ using TelroVo;
 using Ixdenex.MiddleWare.Business;
 
 using Ixdenex.Alipay.Trade;
-using Ixdenex.Alipay.Trade.Model.Builder;
-using Ixdenex.Alipay.Trade.Service;
 
 
 namespace Ixdenex.MiddleWare.Service.BLL.business

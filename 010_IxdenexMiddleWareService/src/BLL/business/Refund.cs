@@ -1,10 +1,9 @@
 using System;
 using System.Linq;
-using Ixdenex.Alipay.Model;
 using Ixdenex.Alipay.Trade;
 using Ixdenex.MiddleWare.Service.BLL.lib;
 using Ixdenex.MiddleWare.Business;
-using Ixdenex.Utility;
+using Tiger.Utility;
 namespace Ixdenex.MiddleWare.Service.BLL.business
 {
     /// <summary>

@@ -5,7 +5,6 @@ using System.Web;
 using System.IO;
 using Tiger.Utility.DbAccess;
 using Ixdenex.MiddleWare.Business;
-using Tiger.Utility.ConfigInfo;
 using System.Data;
 
 using Tiger.Utility.Product;

@@ -4,7 +4,7 @@ namespace Ixdenex.MiddleWare
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "4.6.1055.0")]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
-    public class DeleteAccPicCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs
+    public partial class DeleteAccPicCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs
     {
 
         public string Result
@@ -20,7 +20,7 @@ namespace Ixdenex.MiddleWare
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "4.6.1055.0")]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    public class UploadAccPicCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs
+    public partial class UploadAccPicCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs
     {
 
         public string Result
@@ -35,7 +35,7 @@ namespace Ixdenex.MiddleWare
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "4.6.1055.0")]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
-    public class SignInCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs
+    public partial class SignInCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs
     {
 
         public string Result
@@ -87,7 +87,7 @@ namespace Ixdenex.MiddleWare
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "4.6.1055.0")]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    public class ChangeQueryPasswordCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs
+    public partial class ChangeQueryPasswordCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs
     {
 
         public string Result
@@ -103,7 +103,7 @@ namespace Ixdenex.MiddleWare
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "4.6.1055.0")]
-    public class ChangePayPasswordCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs
+    public partial class ChangePayPasswordCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs
     {
 
         public string Result
@@ -119,7 +119,7 @@ namespace Ixdenex.MiddleWare
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "4.6.1055.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    public class ReportLossCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs
+    public partial class ReportLossCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs
     {
 
         public string Result
@@ -135,7 +135,7 @@ namespace Ixdenex.MiddleWare
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "4.6.1055.0")]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    public class FreeLossCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs
+    public partial class FreeLossCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs
     {
 
         public string Result
@@ -151,7 +151,7 @@ namespace Ixdenex.MiddleWare
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "4.6.1055.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    public class FreezeCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs
+    public partial class FreezeCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs
     {
 
         public string Result
@@ -166,7 +166,7 @@ namespace Ixdenex.MiddleWare
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "4.6.1055.0")]
-    public class UnFreezeCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs
+    public partial class UnFreezeCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs
     {
 
         public string Result
@@ -182,7 +182,7 @@ namespace Ixdenex.MiddleWare
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "4.6.1055.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    public class ChangeMobileNoCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs
+    public partial class ChangeMobileNoCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs
     {
 
         public string Result
@@ -198,7 +198,7 @@ namespace Ixdenex.MiddleWare
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "4.6.1055.0")]
-    public class GetAccStatusCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs
+    public partial class GetAccStatusCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs
     {
 
         public string Result
@@ -223,7 +223,7 @@ namespace Ixdenex.MiddleWare
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "4.6.1055.0")]
-    public class ValidatePayPasswordCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs
+    public partial class ValidatePayPasswordCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs
     {
 
         public string Result
@@ -239,7 +239,7 @@ namespace Ixdenex.MiddleWare
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "4.6.1055.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    public class ValidateQueryPasswordCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs
+    public partial class ValidateQueryPasswordCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs
     {
 
         public string Result

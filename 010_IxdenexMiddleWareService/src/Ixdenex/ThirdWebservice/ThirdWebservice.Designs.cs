@@ -1,4 +1,4 @@
-namespace Ixdenex.ThirdWebservice {
+namespace Ixdenex.MiddleWare.Service {
     using System;
     using System.Web.Services;
     using System.Web.Services.Protocols;

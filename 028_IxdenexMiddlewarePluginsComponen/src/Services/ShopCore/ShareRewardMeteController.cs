@@ -6,7 +6,6 @@ using System.Linq;
 using Ixdenex.eShopCore.CommModels;
 using Ixdenex.eShopCore.CommModels.Domain;
 using Ixdenex.eShopCore.CommModels.Enums;
-using Ixdenex.eShopCore.CommModels.ServiceModels;
 
 namespace Ixdenex.Middleware.Plugins.Components.Services.ShopCore
 {

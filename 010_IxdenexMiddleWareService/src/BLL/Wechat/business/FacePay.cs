@@ -3,7 +3,6 @@ using Ixdenex.MiddleWare.Service.BLL.lib;
 using Ixdenex.Alipay.Trade;
 using System.Net;
 using System.Web;
-using Ixdenex.MiddleWare.Service.BLL.Wechat.helper;
 using Ixdenex.MiddleWare.Business;
 
 namespace Ixdenex.MiddleWare.Service.BLL.Wechat.business

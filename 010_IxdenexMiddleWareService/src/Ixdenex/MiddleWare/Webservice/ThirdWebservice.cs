@@ -1,4 +1,4 @@
-namespace Ixdenex.MiddleWare.Webservice {
+namespace Ixdenex.MiddleWare.Service {
     using System.Web.Services;
     using System.ComponentModel;
     using System.Web.Services.Protocols;

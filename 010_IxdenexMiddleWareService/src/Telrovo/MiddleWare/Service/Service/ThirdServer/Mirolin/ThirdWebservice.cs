@@ -1,4 +1,4 @@
-namespace Telrovo.MiddleWare.Service.Service.ThirdServer.Mirolin {
+namespace Ixdenex.MiddleWare.Service {
     using System;
     using System.Web.Services;
     using System.ComponentModel;

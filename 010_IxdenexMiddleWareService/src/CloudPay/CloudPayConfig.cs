@@ -1,0 +1,16 @@
+using System;
+
+namespace Ixdenex.MiddleWare.Service.CloudPay
+{
+    /// <summary>
+    /// The cloud-pay state that CloudPayService keeps as JSON: the chosen server, the distributed
+    /// server and the time of the last local data sync. Missing from the first commit, written from
+    /// its callers.
+    /// </summary>
+    public class CloudPayConfig
+    {
+        public int CurrentServerId { get; set; }
+        public int DistributedServerId { get; set; }
+        public DateTime LocalDataSyncTime { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+using System.ServiceModel;
+
+namespace Ixdenex.MiddleWare.Service.CloudPay
+{
+    /// <summary>
+    /// What CloudPayPublisherService serves on net.pipe://localhost/cloudpay{guid} to the pay
+    /// console: the cloud-pay data (CloudPayService.GetCloudpayData). Missing from the first commit,
+    /// written from its host and its one implementation.
+    /// </summary>
+    [ServiceContract]
+    public interface ICloudPayPublisher
+    {
+        [OperationContract]
+        string GetCloudpayData();
+    }
+}

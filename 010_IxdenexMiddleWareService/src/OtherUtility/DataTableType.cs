@@ -1,0 +1,13 @@
+namespace Ixdenex.MiddleWare.Service.OtherUtility
+{
+    /// <summary>
+    /// The tables a downloaded Wxd order is written to (IxdenexWxdOrderHelper keys its key columns,
+    /// SQL and order numbers by it); missing from the first commit, written from that caller.
+    /// </summary>
+    public enum DataTableType
+    {
+        InsertOrder,
+        InsertOrderOfflineDetail,
+        InsertOrderPayment,
+    }
+}

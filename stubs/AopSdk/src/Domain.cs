@@ -1,0 +1,25 @@
+// Stand-in for the Alipay SDK model classes (Aop.Api.Domain) that 010 and 011 use, written from
+// their callers.
+namespace Aop.Api.Domain
+{
+    /// <summary>One funding channel of a payment (fund_bill_list item).</summary>
+    public class TradeFundBill
+    {
+        public string FundChannel { get; set; }
+        public string Amount { get; set; }
+        public string RealAmount { get; set; }
+    }
+
+    /// <summary>One shop application order (biz_order_infos item).</summary>
+    public class BizOrderQueryResponse
+    {
+        public string BizId { get; set; }
+        public string Status { get; set; }
+        public string ResultDesc { get; set; }
+    }
+
+    /// <summary>A voucher used in a payment (voucher_detail_list item).</summary>
+    public class VoucherDetail
+    {
+    }
+}
