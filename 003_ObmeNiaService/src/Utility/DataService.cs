@@ -30,9 +30,9 @@ namespace ObmeNia.Service.Utility
         public static NameValueCollection GET_BASIC_DATA_SQL_2 => ConfigurationManager.AppSettings;
 
         /// <summary>Supplier query texts (appSettings of the same key).</summary>
-        public static string SELECT_FIELD_SUP => ConfigurationManager.AppSettings["SELECT_FIELD_SUP"] ?? "";
-        public static string SELECT_SQL_SUP => ConfigurationManager.AppSettings["SELECT_SQL_SUP"] ?? "";
-        public static string FIELD_FOR_SORT_ITEM => ConfigurationManager.AppSettings["FIELD_FOR_SORT_ITEM"] ?? "";
+        public static string SELECT_FIELD_SUP => SqlTexts.Get("SELECT_FIELD_SUP");
+        public static string SELECT_SQL_SUP => SqlTexts.Get("SELECT_SQL_SUP");
+        public static string FIELD_FOR_SORT_ITEM => SqlTexts.Get("FIELD_FOR_SORT_ITEM");
 
         public static IxdenexResult<T> GetDataForSql<T>(DbHelper dbHelper, string sql, params IDbDataParameter[] sqlParams)
         {

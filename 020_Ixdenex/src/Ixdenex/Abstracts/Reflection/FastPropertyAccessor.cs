@@ -1,13 +1,11 @@
-using System;
 using System.Collections.Concurrent;
-using System.Linq.Expressions;
 using System.Reflection;
 
 namespace Ixdenex.Abstracts.Reflection
 {
     /// <summary>
-    /// Compiles one getter delegate per property and reuses it, as FastMethodInvoker does for
-    /// methods, so that sync entities are read without per-call reflection.
+    /// One getter per property, reused, so that sync entities are read without per-call
+    /// reflection: the getter method's compiled invoker from FastMethodInvoker.
     /// </summary>
     public static class FastPropertyAccessor
     {
@@ -15,7 +13,7 @@ namespace Ixdenex.Abstracts.Reflection
 
         public static IPropertyAccessor GetPropertyAccessor(PropertyInfo pi)
         {
-            return cache.GetOrAdd(pi, p => new PropertyAccessor(p));
+            return cache.GetOrAdd(pi, p => new PropertyAccessor(p.GetGetMethod(true).GetInvoker()));
         }
 
         public interface IPropertyAccessor
@@ -25,17 +23,14 @@ namespace Ixdenex.Abstracts.Reflection
 
         private class PropertyAccessor : IPropertyAccessor
         {
-            private readonly Func<object, object> getter;
+            private readonly FastMethodInvoker.IMethodInvoker getter;
 
-            public PropertyAccessor(PropertyInfo pi)
+            public PropertyAccessor(FastMethodInvoker.IMethodInvoker getter)
             {
-                // (object o) => (object)((T)o).Property
-                var instance = Expression.Parameter(typeof(object), "o");
-                var body = Expression.Convert(Expression.Property(Expression.Convert(instance, pi.DeclaringType), pi), typeof(object));
-                getter = Expression.Lambda<Func<object, object>>(body, instance).Compile();
+                this.getter = getter;
             }
 
-            public object GetValue(object instance) => getter(instance);
+            public object GetValue(object instance) => getter.Invoke(instance);
         }
     }
 }
