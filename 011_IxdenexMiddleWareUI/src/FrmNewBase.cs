@@ -5,10 +5,9 @@ using System.Drawing;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using Ixdenex.Model;
 using Ixdenex.MiddleWare.Business;
 using System.Threading;
-using Ixdenex.Utility;
+using Tiger.Utility;
 using System.Diagnostics;
 
 namespace Ixdenex.MiddleWare.UI
@@ -272,7 +271,7 @@ namespace Ixdenex.MiddleWare.UI
         /// <summary>
         /// 系统注销或关机时允许退出
         /// </summary>
-        protected override void WndProc(ref Message m)
+        protected override void WndProc(ref System.Windows.Forms.Message m)
         {
             // Setting canExit on WM_QUERYENDSESSION lets FrmMain_FormClosing pass the close
             // through, so logoff or shutdown is not blocked by the tray hiding.

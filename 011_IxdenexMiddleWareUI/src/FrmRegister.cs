@@ -16,6 +16,11 @@ namespace Ixdenex.MiddleWare.UI
         public string RegisterNo { get; set; }
         public string Rights { get; set; }
 
+        public FrmRegister()
+        {
+            InitializeComponent();
+        }
+
         private void btn_enter_Click(object sender, EventArgs e)
         {
             if (string.IsNullOrEmpty(tb_serialNo.Text))

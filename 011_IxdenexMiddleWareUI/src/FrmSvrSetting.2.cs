@@ -4,24 +4,11 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using Ixdenex.Global;
-using Ixdenex.MiddleWare.Business.CL;
 using Ixdenex.MiddleWare.Business.CloudPay;
 using Ixdenex.MiddleWare.Service;
-using Ixdenex.MiddleWare.Service.Mobile;
-using Ixdenex.MiddleWareService;
-using Ixdenex.Utility;
-using Ixdenex.Utility.DbAccess;
-using Ixdenex.Utility.File;
-using Ixdenex.Utility.Json;
-using Ixdenex.Utility.MiddleWareService;
-using Ixdenex.Utility.MiddleWareService.OmcService;
-using Ixdenex.Utility.Model;
-using Ixdenex.Utility.Product;
-using Ixdenex.Utility.ProductDesk;
-using Ixdenex.Utility.ProductSoftWare;
-using Ixdenex.Utility.Web;
-using Ixdenex.Utility.Web.XML;
-using CylaNex.TGINTF;
+using Tiger.Utility;
+using Tiger.Utility.DbAccess;
+using Tiger.Utility.Product;
 
 namespace Ixdenex.MiddleWare.UI
 {

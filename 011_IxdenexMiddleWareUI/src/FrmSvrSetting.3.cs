@@ -6,26 +6,14 @@ using System.Windows.Forms;
 using Ixdenex.Global;
 using Ixdenex.MiddleWare.Models;
 using Ixdenex.MiddleWare.Service;
-using Ixdenex.MiddleWare.Shared.Helper;
-using Ixdenex.MiddleWare.UI.Helper;
 using Tiger.Utility;
 using Tiger.Utility.DbAccess;
-using Tiger.Utility.Helper;
 
 namespace Ixdenex.MiddleWare.UI
 {
     public partial class FrmSvrSetting : FrmNewBase
     {
 		private const string InvalidHostAddress = "UNREADABLE_VALUE";
-
-		protected override void Dispose(bool disposing)
-		{
-			if (disposing && components != null)
-			{
-				components.Dispose();
-			}
-			base.Dispose(disposing);
-		}
 
 		private void btn_domain_enter_Click(object sender, EventArgs e)
 		{

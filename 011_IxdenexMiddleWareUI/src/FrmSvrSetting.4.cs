@@ -7,10 +7,9 @@ using Ixdenex.MiddleWare.Business;
 using Ixdenex.MiddleWare.Business.CloudPay;
 using Ixdenex.MiddleWare.Models;
 using Ixdenex.MiddleWare.UI.Action;
-using Ixdenex.Utility;
-using Ixdenex.BaseConfig;
-using Ixdenex.Utility.Product;
-using Ixdenex.Utility.DbAccess;
+using Tiger.Utility;
+using Tiger.Utility.Product;
+using Tiger.Utility.DbAccess;
 
 namespace Ixdenex.MiddleWare.UI
 {

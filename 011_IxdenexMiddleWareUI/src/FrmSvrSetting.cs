@@ -44,11 +44,6 @@ namespace Ixdenex.MiddleWare.UI
         // host 文件内容行
         private List<string> HostsLines = new List<string>();
 
-        /// <summary>
-        /// In the Windows Forms designer pattern, this container holds components that are not
-        /// controls, and they are disposed together with the form.
-        /// </summary>
-        private IContainer components;
         private TabPage tab_baseSetting;
         private Label label7;
         private Label label6;
@@ -184,7 +179,7 @@ namespace Ixdenex.MiddleWare.UI
         private TextBox tb_database_pwd;
         private TextBox tb_database_uid;
         private Label label38;
-        private UPayService uPayService1;
+        private UpayTab uPayService1;
         private CheckBox cb_paylog;
         private Label label39;
         private Label label40;

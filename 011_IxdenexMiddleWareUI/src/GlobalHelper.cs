@@ -5,6 +5,7 @@ using System.Resources;
 using Ixdenex.Global;
 using Ixdenex.MiddleWare.Business;
 using Ixdenex.MiddleWare.Models;
+using ObmeNia.Service.Utility;
 
 namespace Ixdenex.MiddleWare.UI
 {
@@ -163,6 +164,14 @@ namespace Ixdenex.MiddleWare.UI
             }
         }
         #endregion
+
+        /// <summary>
+        /// Writes an error to the store database's log, through the business GlobalHelper.
+        /// </summary>
+        public static string WriterErrorLogToDataBase(string msgTitle, string msg)
+        {
+            return Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase(msgTitle, msg);
+        }
 
         //停止服务
         public static event EventHandler _StopService;

@@ -64,7 +64,7 @@ namespace Ixdenex.MiddleWare.UI
         {
             GlobalHelper.WriterErrorLogToDataBase("UnhandledException", "ExceptionObject:" + e.ExceptionObject.ToString());
             MessageBox.Show(e.ExceptionObject.ToString());
-            LogService.Logger.FlushAllAndExit();
+            Business.LogService.Logger.FlushAllAndExit();
         }
 
         /// <summary>
@@ -75,7 +75,7 @@ namespace Ixdenex.MiddleWare.UI
         {
             GlobalHelper.WriterErrorLogToDataBase("UnhandledException", "ExceptionObject:" + e.Exception.ToString());
             MessageBox.Show(e.Exception.ToString());
-            LogService.Logger.FlushAllAndExit();
+            Business.LogService.Logger.FlushAllAndExit();
         }
     }
 }

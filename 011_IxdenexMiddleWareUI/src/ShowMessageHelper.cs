@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using Tiger.Utility.GlobalConfig;
 using System.Threading;
 
 

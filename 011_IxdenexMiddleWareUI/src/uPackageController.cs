@@ -1,4 +1,3 @@
-using AopSdk.Security;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Ixdenex.MiddleWare.Business;
 using Ixdenex.MiddleWare.Models.OpenToolInfo;
-using Ixdenex.MiddleWare.UI.Properties;
 
 namespace Ixdenex.MiddleWare.UI.Action
 {

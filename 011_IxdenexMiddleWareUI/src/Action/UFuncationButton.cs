@@ -34,7 +34,7 @@ namespace Ixdenex.MiddleWare.UI.Action
         /// Overrides the visibility defaults set in the constructor. Hidden buttons are separate
         /// from the disabled state that FunctionState applies when off.
         /// </summary>
-        public void Init(bool closeButtonVisible, bool testButtonVisible)
+        public void SetState(bool closeButtonVisible, bool testButtonVisible)
         {
             CloseButtonVisible = closeButtonVisible;
             TestButtonVisible = testButtonVisible;

@@ -2,8 +2,8 @@ using System.Windows.Forms;
 using Ixdenex.MiddleWare.Business;
 using Ixdenex.MiddleWare.Business.CloudPay;
 using Ixdenex.MiddleWare.Models;
-using Ixdenex.Utility.DbAccess;
-using Ixdenex.Utility.Product;
+using Tiger.Utility.DbAccess;
+using Tiger.Utility.Product;
 
 namespace Ixdenex.MiddleWare.UI.CloudPay
 {

@@ -7,15 +7,9 @@ using System.Threading;
 using System.Windows.Forms;
 using Ixdenex.MiddleWare.Business.CloudPay;
 using Ixdenex.MiddleWare.Models;
-using Ixdenex.MiddleWare.UI.Action.MessageCenter;
-using Ixdenex.MiddleWare.UI.Business;
-using Ixdenex.MiddleWare.UI.Action.IxdenexPay;
-using Ixdenex.Utility.Product;
-using Ixdenex.Utility.Win32;
+using Tiger.Utility.Product;
 using System.Diagnostics;
-using Ixdenex.MiddleWare.UI.HelperExtend;
-using Ixdenex.MiddleWare.UI.Properties;
-using Ixdenex.Utility;
+using Tiger.Utility;
 
 namespace Ixdenex.MiddleWare.UI.CloudPay
 {

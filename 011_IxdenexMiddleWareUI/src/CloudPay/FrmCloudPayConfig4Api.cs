@@ -7,7 +7,7 @@ using System.Reflection;
 using System.Drawing;
 using System.Web;
 using System.Windows.Forms;
-using Ixdenex.Utility.Product;
+using Tiger.Utility.Product;
 
 namespace Ixdenex.MiddleWare.UI.CloudPay
 {

@@ -1,7 +1,6 @@
 using Ixdenex.MiddleWare.Business;
 using System.Windows.Forms;
 using Ixdenex;
-using Ixdenex.Utility.Http;
 
 namespace Ixdenex.MiddleWare.UI.CloudPay
 {

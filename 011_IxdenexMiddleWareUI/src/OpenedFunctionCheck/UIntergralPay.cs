@@ -18,7 +18,7 @@ namespace Ixdenex.MiddleWare.UI.OpenedFunctionCheck {
             InitializeComponent();
             // The service address is prefilled from the "orstssURL" system option, falling back to
             // an empty string, which ParameterValide then rejects until one is typed.
-            tb_url.Text = GlobalHelper._Global.GetSysOptionValue("orstssURL", "");
+            tb_url.Text = UI.GlobalHelper._Global.GetSysOptionValue("orstssURL", "");
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -12,7 +12,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
     /// Reads and changes the Alipay gateway settings of the current product, choosing tables and
     /// parameter sets by product type.
     /// </summary>
-    class AlipayHelper
+    partial class AlipayHelper
     {
         /// <summary>
         /// 读取数据库连接参数

@@ -9,7 +9,6 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
     using System.Linq;
     using System.Runtime.CompilerServices;
     using System.Web.UI.WebControls;
-    using Ixdenex.MiddleWare.Business.Entity.Alipay;
     using Ixdenex.MiddleWare.UI.Action;
 
     internal partial class AlipayHelper

@@ -7,7 +7,6 @@ using Tiger.Utility.Product;
 using Tiger.Utility;
 using Ixdenex.Global;
 using Ixdenex.MiddleWare.Models;
-using Tiger.Utility.ServiceProviders;
 using Ixdenex.TOBPService.Client;
 using System.ServiceModel;
 using Aop.Api;

@@ -4,10 +4,6 @@ using Aop.Api.Request;
 using Aop.Api.Response;
 using System;
 using System.Web;
-using Ixdenex.Alipay.BLL;
-using Ixdenex.Alipay.Model;
-using Tiger.EasyOffice.BLL;
-using Tiger.MIS.Common;
 
 namespace Ixdenex.MiddleWare.UI.Action.Alipay
 {

@@ -1,5 +1,4 @@
 using Ixdenex.MiddleWare.Business;
-using Ixdenex.Global.Model.Log;
 using Ixdenex.MiddleWare.Models;
 using Ixdenex.MiddleWare.UI.Properties;
 using System;
@@ -11,7 +10,6 @@ using Tiger.Utility;
 using Newtonsoft.Json;
 using Ixdenex.Global;
 using AopSdk;
-using Tiger.Utility.Data;
 using Tiger.Utility.DbAccess;
 using Tiger.Utility.Product;
 

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using Ixdenex.MiddleWare.Business.Alipay;
 
 namespace Ixdenex.MiddleWare.UI.Action.Alipay
 {
@@ -52,8 +51,8 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
         {
             string msg = "";
             //重新加载缓存
-            Business.Alipay.AlipayHelper._AlipayHelper.SetAlipayCacheData();
-            if (Business.Alipay.AlipayHelper._AlipayHelper.SaveAlipaySetting(ref msg))
+            AlipayHelper._AlipayHelper.SetAlipayCacheData();
+            if (AlipayHelper._AlipayHelper.SaveAlipaySetting(ref msg))
             {
                 MessageBox.Show("保存成功");
                 // Setting DialogResult closes the host form when it is shown modally.

@@ -1,9 +1,5 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Ixdenex.MiddleWare.Business.DALMysql;
-using Ixdenex.MiddleWare.Common;
-using Ixdenex.MiddleWare.Core.Log;
-using Ixdenex.MiddleWare.Global;
 using Ixdenex.MiddleWare.Models;
 using System;
 using System.Web;

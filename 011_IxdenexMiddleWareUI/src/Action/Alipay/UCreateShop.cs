@@ -19,7 +19,6 @@ using System.Management;
 using Newtonsoft.Json;
 
 
-using Ixdenex.MiddleWare.Business.Tools.AliPayHelpers;
 
 using Ixdenex.MiddleWare.Models;
 

@@ -9,7 +9,7 @@ using System.Windows;
 using System.Windows.Forms;
 using Ixdenex.MiddleWare.Business;
 using Ixdenex.MiddleWare.Models.OpenToolInfo;
-using Ixdenex.Utility;
+using Tiger.Utility;
 
 namespace Ixdenex.MiddleWare.UI.Action.Alipay
 {

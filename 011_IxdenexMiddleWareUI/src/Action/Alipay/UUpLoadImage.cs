@@ -4,9 +4,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using Ixdenex.MiddleWare.Models.ALI_INTERFACE.Enum;
 
-using Ixdenex.MiddleWare.Business.Handler.ALI;
 using Ixdenex.MiddleWare.Models.OpenToolInfo;
 
 namespace Ixdenex.MiddleWare.UI.Action.Alipay

@@ -1,14 +1,19 @@
 using System;
 using System.Windows.Forms;
 using Ixdenex.MiddleWare.Business;
-using Ixdenex.MiddleWare.Business.Cnst;
 using Ixdenex.MiddleWare.Models;
-using ZalmeTo;
 
 namespace Ixdenex.MiddleWare.UI.Action.AlipayCoupon
 {
     class AlipayCouponFunction : FunctionBase
     {
+        /// <summary>
+        /// The button passes its title; the function opens on its tab (AlipayCouponTab).
+        /// </summary>
+        public AlipayCouponFunction(string title) : base(new AlipayCouponTab(), "", title)
+        {
+        }
+
         public override bool CheckFunctionState()
         {
             return AlipayCouponConfigLoader.Instance.GetStatus();

@@ -13,7 +13,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Text;
-using Tiger.Utility.Enum;
 
 namespace Ixdenex.MiddleWare.UI.Action.BestPay
 {

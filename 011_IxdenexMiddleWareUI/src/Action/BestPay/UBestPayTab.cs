@@ -1,13 +1,9 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
-using Ixdenex.MiddleWare.Business.Bll;
 using System.Data.Common;
 using Tiger.Utility;
-using Ixdenex.MiddleWare.Framework;
-using Ixdenex.MiddleWare.UI.Helper;
 using Ixdenex.MiddleWare.Business;
-using Ixdenex.MiddleWare.UI.Action.BestPay2;
 
 namespace Ixdenex.MiddleWare.UI.Action.BestPay
 {

@@ -3,7 +3,7 @@ using System.Data;
 using System.Text;
 using Ixdenex.MiddleWare.Business;
 using Ixdenex.MiddleWare.Models.OpenToolInfo;
-using Ixdenex.Utility.DbAccess;
+using Tiger.Utility.DbAccess;
 
 namespace Ixdenex.MiddleWare.UI.Action.DaysumBak
 {

@@ -14,7 +14,7 @@ namespace Ixdenex.MiddleWare.UI.Action.DouyinCoupon
 {
     public partial class CouponItemPlansManager : UserControl
     {
-        public CouponItemPlansManager()
+        private void InitializeComponent()
         {
             ((System.ComponentModel.ISupportInitialize)(DataGridView_main)).BeginInit();
             panel_header.SuspendLayout();

@@ -5,8 +5,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Ixdenex.MiddleWare.Business.TOBP;
-using Ixdenex.MiddleWare.UI.Util;
-using Ixdenex.Utility;
+using Tiger.Utility;
 
 namespace Ixdenex.MiddleWare.UI.Action.DouyinCoupon
 {

@@ -1,5 +1,3 @@
-using DG.Framework.Function;
-using DG.Framework.Function.Creators;
 using System;
 using System.Windows.Forms;
 using Ixdenex.Global;
@@ -15,6 +13,13 @@ namespace Ixdenex.MiddleWare.UI.Action.DouyinCoupon
     /// </summary>
     public class DouyinCouponFunction : FunctionBase
     {
+        /// <summary>
+        /// The button passes its title; the function opens on its tab (DouyinCouponTab).
+        /// </summary>
+        public DouyinCouponFunction(string title) : base(new DouyinCouponTab(), "", title)
+        {
+        }
+
         public override bool CheckFunctionState()
         {
             // The on/off state depends only on the stored store name.

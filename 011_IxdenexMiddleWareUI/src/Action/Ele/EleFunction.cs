@@ -1,7 +1,7 @@
 using System;
 using Ixdenex.MiddleWare.Business;
 using Ixdenex.MiddleWare.Models;
-using Ixdenex.Utility;
+using Tiger.Utility;
 using Ixdenex.Global;
 using System.Windows.Forms;
 
@@ -12,6 +12,13 @@ namespace Ixdenex.MiddleWare.UI.Action.Ele
     /// </summary>
     public class EleFunction : FunctionBase
     {
+        /// <summary>
+        /// The button passes its title; the function opens on its tab (UEleTab).
+        /// </summary>
+        public EleFunction(string title) : base(new UEleTab(), "", title)
+        {
+        }
+
         /// <summary>
         /// 检测饿了么平台参数是否齐全
         /// </summary>

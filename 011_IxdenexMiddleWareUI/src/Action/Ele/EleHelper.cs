@@ -3,7 +3,7 @@ using System;
 using System.Data;
 using System.Text;
 using Ixdenex.MiddleWare.Business;
-using Ixdenex.Utility.DbAccess;
+using Tiger.Utility.DbAccess;
 
 namespace Ixdenex.MiddleWare.UI.Action.Ele
 {
@@ -38,12 +38,12 @@ namespace Ixdenex.MiddleWare.UI.Action.Ele
                 // the same update.
                 switch (GlobalHelper._Global._MiddleWareArgs.Product.ProductType)
                 {
-                    case Ixdenex.Utility.Product.ProductType.CY:
+                    case Tiger.Utility.Product.ProductType.CY:
                         sqlBuilder.Append("UPDATE TB_AUTO_SYNC_SETTING SET ");
                         sqlBuilder.Append("VALUE = 'N' ");
                         sqlBuilder.Append("WHERE ITEM = 'EleSalesOrder' ");
                         break;
-                    case Ixdenex.Utility.Product.ProductType.JE:
+                    case Tiger.Utility.Product.ProductType.JE:
                         return true;
                     default:
                         sqlBuilder.Append("UPDATE TB_AUTO_SYNC_SETTING SET ");
@@ -79,7 +79,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Ele
                 // CY throws here, so it reaches the catch and is logged like a database error.
                 switch (GlobalHelper._Global._MiddleWareArgs.Product.ProductType)
                 {
-                    case Ixdenex.Utility.Product.ProductType.CY:
+                    case Tiger.Utility.Product.ProductType.CY:
                         throw new Exception("天行没有此项功能!");
                     default:
                         sqlBuilder.Append("SELECT * FROM TB_AUTO_SYNC_SETTING WHERE ITEM = 'EleSalesOrder'");
@@ -134,7 +134,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Ele
                 StringBuilder sqlBuilder = new StringBuilder();
                 switch (GlobalHelper._Global._MiddleWareArgs.Product.ProductType)
                 {
-                    case Ixdenex.Utility.Product.ProductType.CY:
+                    case Tiger.Utility.Product.ProductType.CY:
                         throw new Exception("天行没有此项功能!");
                     default:
                         sqlBuilder.Append("UPDATE TB_AUTO_SYNC_SETTING SET ");

@@ -7,6 +7,11 @@ namespace Ixdenex.MiddleWare.UI.Action.Ele
 {
     public partial class UItems : UserControl
     {
+        // Paging state of the grids (page count, page, search text, page size).
+        int err_items_sumPage;
+        int err_items_pageindex;
+        string err_items_query_content;
+        int err_items_show_count;
         private void LoadErrItems(int page, bool isNew)
         {
             try

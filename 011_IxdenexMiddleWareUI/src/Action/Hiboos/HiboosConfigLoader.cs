@@ -1,14 +1,12 @@
 using System;
 using System.Linq;
-using AopSdk.Util;
 using Newtonsoft.Json;
 using System.Data.SqlClient;
 using Ixdenex.MiddleWare.Models;
-using Ixdenex.Utility.DbAccess;
-using Ixdenex.Utility;
-using Ixdenex.Utility.Product;
+using Tiger.Utility.DbAccess;
+using Tiger.Utility;
+using Tiger.Utility.Product;
 using Ixdenex.MiddleWare.Business;
-using Ixdenex.TOBPService.Utility.Models.TDAMiddleWare.Hiboos;
 
 namespace Ixdenex.MiddleWare.UI.Action.Hiboos
 {

@@ -1,8 +1,7 @@
 using System;
 using System.Windows.Forms;
-using Ixdenex.MiddleWare.UI.GlobalControl;
 using Newtonsoft.Json;
-using Ixdenex.Utility.Product;
+using Tiger.Utility.Product;
 using Ixdenex.MiddleWare.Business;
 
 namespace Ixdenex.MiddleWare.UI.Action.Hiboos
@@ -12,6 +11,13 @@ namespace Ixdenex.MiddleWare.UI.Action.Hiboos
     /// </summary>
     public class HiboosFunction : FunctionBase
     {
+        /// <summary>
+        /// The button passes its title; the function opens on its tab (HiboosTab).
+        /// </summary>
+        public HiboosFunction(string title) : base(new HiboosTab(), "", title)
+        {
+        }
+
 
         /// <summary>
         /// 检查功能当前的状态

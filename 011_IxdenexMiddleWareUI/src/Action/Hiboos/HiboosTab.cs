@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.Linq;
-using Ixdenex.Utility.DbAccess;
+using Tiger.Utility.DbAccess;
 using Newtonsoft.Json;
 
 namespace Ixdenex.MiddleWare.UI.Action.Hiboos

@@ -1,12 +1,10 @@
 using System;
 using System.Windows.Forms;
-using Ixdenex.MiddleWare.UI.Func;
 using Ixdenex.TOBPService.Client;
 using Ixdenex.MiddleWare.Models;
 using Tiger.Utility;
 using Ixdenex.MiddleWare.Business;
 using Ixdenex.TOBPService;
-using Ixdenex.MiddleWare.UI.Common;
 using System.Xml.Serialization;
 using Newtonsoft.Json;
 using RalriTix.Client.Model;
@@ -16,6 +14,13 @@ namespace Ixdenex.MiddleWare.UI.Action.IntegralPay
 {
     public class IntegralPayFunction : FunctionBase
     {
+        /// <summary>
+        /// The button passes its title; the function opens on its tab (UIntegralPayTab).
+        /// </summary>
+        public IntegralPayFunction(string title) : base(new UIntegralPayTab(), "", title)
+        {
+        }
+
         public override bool CheckFunctionState()
         {
             // The feature is offered whenever ConnectUrl is non-empty, whatever its value.

@@ -7,6 +7,13 @@ namespace Ixdenex.MiddleWare.UI.Action.Invoice
     public class BaseFunction : FunctionBase
     {
         /// <summary>
+        /// The button passes its title; the function opens on its tab (UBaseTab).
+        /// </summary>
+        public BaseFunction(string title) : base(new UBaseTab(), "", title)
+        {
+        }
+
+        /// <summary>
         /// 用于检查功能条件是否符合 
         /// true：通过检测，false：检测失败
         /// </summary>

@@ -3,11 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Ixdenex.MiddleWare.Business;
-using Ixdenex.Utility;
+using Tiger.Utility;
 using Ixdenex.MiddleWare.Models;
 using System.Data;
 using System.Data.SqlClient;
-using Ixdenex.Utility.DbAccess;
+using Tiger.Utility.DbAccess;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Security.Cryptography;
@@ -48,12 +48,12 @@ namespace Ixdenex.MiddleWare.UI.Action.IxdenexSelfPay
                 string sql = "";
                 switch (GlobalHelper._Global._MiddleWareArgs.Product.ProductType)
                 {
-                    case Utility.Product.ProductType.YuanBenZhongLiu:
+                    case Tiger.Utility.Product.ProductType.YuanBenZhongLiu:
                         {
                             sql = "SELECT DISTINCT branch_code,init_warehouse_name FROM self_machine_label WHERE branch_code is not null and branch_code!='' and init_warehouse_no!='' and init_warehouse_no is not null";
                             break;
                         }
-                    case Utility.Product.ProductType.ZhongHuaIVF:
+                    case Tiger.Utility.Product.ProductType.ZhongHuaIVF:
                         {
                             sql = "SELECT DISTINCT branch_code,init_warehouse_name FROM self_machine_label where 1=1";
                             break;
@@ -92,14 +92,14 @@ namespace Ixdenex.MiddleWare.UI.Action.IxdenexSelfPay
                 StringBuilder builder = new StringBuilder();
                 switch (GlobalHelper._Global._MiddleWareArgs.Product.ProductType)
                 {
-                    case Utility.Product.ProductType.YuanBenZhongLiu:
+                    case Tiger.Utility.Product.ProductType.YuanBenZhongLiu:
                         {
                             builder.Append("update hospital_setting ");
                             builder.Append("set item_value='false' ");
                             builder.Append("where item_name = 'ixdenex_self_pay'");
                             break;
                         }
-                    case Utility.Product.ProductType.ZhongHuaIVF:
+                    case Tiger.Utility.Product.ProductType.ZhongHuaIVF:
                         {
                             // This product has no self-pay setting, so it reports success with no
                             // database write.
@@ -160,7 +160,7 @@ namespace Ixdenex.MiddleWare.UI.Action.IxdenexSelfPay
             try
             {
                 string sql = "";
-                if (GlobalHelper._Global._MiddleWareArgs.Product.ProductType == Utility.Product.ProductType.YuanBenZhongLiu)
+                if (GlobalHelper._Global._MiddleWareArgs.Product.ProductType == Tiger.Utility.Product.ProductType.YuanBenZhongLiu)
                 {
                     sql = "select * from hospital_setting where item_name='ixdenex_self_pay'";
                 }
@@ -254,7 +254,7 @@ namespace Ixdenex.MiddleWare.UI.Action.IxdenexSelfPay
                 StringBuilder sb = new StringBuilder();
                 switch (GlobalHelper._Global._MiddleWareArgs.Product.ProductType)
                 {
-                    case Utility.Product.ProductType.YuanBenZhongLiu:
+                    case Tiger.Utility.Product.ProductType.YuanBenZhongLiu:
                         {
                             sb.Append("INSERT INTO hospital_setting ");
                             sb.Append("(item_name ");
@@ -265,7 +265,7 @@ namespace Ixdenex.MiddleWare.UI.Action.IxdenexSelfPay
                             sb.Append("  values('ixdenex_self_pay',@item_value,'sa',getdate())");
                             break;
                         }
-                    case Utility.Product.ProductType.ZhongHuaIVF:
+                    case Tiger.Utility.Product.ProductType.ZhongHuaIVF:
                         {
                             sb.Append("INSERT INTO hospital_setting ");
                             sb.Append("(item_name ");
@@ -328,7 +328,7 @@ namespace Ixdenex.MiddleWare.UI.Action.IxdenexSelfPay
                 StringBuilder sb = new StringBuilder();
                 switch (GlobalHelper._Global._MiddleWareArgs.Product.ProductType)
                 {
-                    case Utility.Product.ProductType.YuanBenZhongLiu:
+                    case Tiger.Utility.Product.ProductType.YuanBenZhongLiu:
                         {
                             sb.Append("INSERT INTO hospital_setting ");
                             sb.Append("(item_name ");
@@ -339,7 +339,7 @@ namespace Ixdenex.MiddleWare.UI.Action.IxdenexSelfPay
                             sb.Append("  values('ixdenex_mobile_pay',@item_value,'sa',getdate())");
                             break;
                         }
-                    case Utility.Product.ProductType.ZhongHuaIVF:
+                    case Tiger.Utility.Product.ProductType.ZhongHuaIVF:
                         {
                             sb.Append("INSERT INTO hospital_setting ");
                             sb.Append("(item_name ");
@@ -397,17 +397,17 @@ namespace Ixdenex.MiddleWare.UI.Action.IxdenexSelfPay
                 string sql = "";
                 switch (GlobalHelper._Global._MiddleWareArgs.Product.ProductType)
                 {
-                    case Utility.Product.ProductType.TaiZhangOneSample:
-                    case Utility.Product.ProductType.TaiZhangWrite:
-                    case Utility.Product.ProductType.TaiZhangFourSample:
-                    case Utility.Product.ProductType.TaiZhangOneElectron:
-                    case Utility.Product.ProductType.TaiZhangElectron:
-                    case Utility.Product.ProductType.TaiZhangYibao:
+                    case Tiger.Utility.Product.ProductType.TaiZhangOneSample:
+                    case Tiger.Utility.Product.ProductType.TaiZhangWrite:
+                    case Tiger.Utility.Product.ProductType.TaiZhangFourSample:
+                    case Tiger.Utility.Product.ProductType.TaiZhangOneElectron:
+                    case Tiger.Utility.Product.ProductType.TaiZhangElectron:
+                    case Tiger.Utility.Product.ProductType.TaiZhangYibao:
                         {
                             sql = "select * from vip_type";
                             break;
                         }
-                    case Utility.Product.ProductType.YuanBenGeneral:
+                    case Tiger.Utility.Product.ProductType.YuanBenGeneral:
                         {
                             sql = "select * from hospital_vip_type";
                             break;

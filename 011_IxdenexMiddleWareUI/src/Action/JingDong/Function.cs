@@ -10,6 +10,13 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
     public class Function : FunctionBase
     {
         /// <summary>
+        /// The button passes its title; the function opens on its tab (UTab).
+        /// </summary>
+        public Function(string title) : base(new UTab(), "", title)
+        {
+        }
+
+        /// <summary>
         /// 菜单是否可以开启
         /// true=可以开启，false=无法开启
         /// </summary>

@@ -4,11 +4,8 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Text;
 using Ixdenex.MiddleWare.Business;
-using Ixdenex.Utility.DbAccess;
-using Ixdenex.Utility.Http;
-using Ixdenex.Utility.IO;
-using Ixdenex.Utility.Product;
-using Ixdenex.Utility.Serialization;
+using Tiger.Utility.DbAccess;
+using Tiger.Utility.Product;
 namespace Ixdenex.MiddleWare.UI.Action.JingDong
 {
     /// <summary>

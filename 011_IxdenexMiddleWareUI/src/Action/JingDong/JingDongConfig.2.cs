@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
-using Ixdenex.MiddleWare.Model.Action.JingDong;
 using Ixdenex.MiddleWare.Business.TOBP;
 using Ixdenex.TOBPService.Client.Abstracts.Models;
 

@@ -3,10 +3,8 @@ using System.Windows.Forms;
 using Ixdenex.TOBPService.Client;
 using Ixdenex.TOBPService.Client.Abstracts;
 using Ixdenex.TOBPService.Client.Abstracts.Models;
-using Tiger.Utility.Model.RichTextBoxExtend;
 using GlobalHelper = Ixdenex.MiddleWare.Business.GlobalHelper;
 using JingDongDbProvider = Ixdenex.MiddleWare.Business.TOBP.JingDongDbProvider;
-using Service = Ixdenex.TOBPService.Client.WebService.JingdongService;
 
 namespace Ixdenex.MiddleWare.UI.Action.JingDong
 {

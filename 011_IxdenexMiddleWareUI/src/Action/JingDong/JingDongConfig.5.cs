@@ -6,7 +6,6 @@ using Ixdenex.MiddleWare.Models;
 using Ixdenex.TOBPService.Client.Abstracts;
 using Ixdenex.TOBPService.Client.Abstracts.Models;
 using Ixdenex.TOBPService.Client;
-using Ixdenex.TOBPService.Client.Abstracts.Params;
 using Tiger.Utility;
 using Ixdenex.Global;
 

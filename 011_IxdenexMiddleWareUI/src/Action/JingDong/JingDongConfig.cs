@@ -6,7 +6,6 @@ using System.Data.SqlClient;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using Ixdenex.MiddleWare.Models.TOBP;
 using Ixdenex.MiddleWare.Business.TOBP;
 using System.Threading;
 using Tiger.Utility;

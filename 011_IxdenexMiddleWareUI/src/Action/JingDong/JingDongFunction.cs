@@ -1,10 +1,16 @@
-using Ts.Core;
 using System.Windows.Forms;
 using Ixdenex.MiddleWare.Business;
 namespace Ixdenex.MiddleWare.UI.Action.JingDong
 {
     public class JingDongFunction : FunctionBase
     {
+        /// <summary>
+        /// The button passes its title; the function opens on its tab (UTab).
+        /// </summary>
+        public JingDongFunction(string title) : base(new UTab(), "", title)
+        {
+        }
+
     	public override bool CheckFunctionState()
 		{
             // Any non-empty "JDWmApi" option counts as configured.

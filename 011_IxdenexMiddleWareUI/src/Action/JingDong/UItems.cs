@@ -4,12 +4,20 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 using Ixdenex.MiddleWare.Business;
-using Tiger.Utility.Helper;
 
 namespace Ixdenex.MiddleWare.UI.Action.JingDong
 {
     public partial class UItems : UserControl
     {
+        // Paging state of the grids (page count, page, search text, page size).
+        int items_sumPage;
+        int items_pageindex;
+        string items_query_content;
+        int items_show_count;
+        int no_items_sumPage;
+        int no_items_pageindex;
+        string no_items_query_content;
+        int no_items_show_count;
         #region 物品
 
         /// <summary>

@@ -1,19 +1,19 @@
 using Newtonsoft.Json;
 using System;
-using Ixdenex.MiddleWare.Business.PlatChannel.Platform;
-using Ixdenex.Utility;
+using Tiger.Utility;
 using System.Data;
 using System.Data.SqlClient;
 using Ixdenex.MiddleWare.Business;
 using System.Windows.Forms;
 using AopSdk;
-using Ixdenex.MiddleWare.Business.PlatChannel.JingDong;
-using Ixdenex.MiddleWare.Business.PlatChannel.PlatformCore.SSOLOGIN;
 
 namespace Ixdenex.MiddleWare.UI.Action.JingDong
 {
     public partial class UItems : UserControl
     {
+        // Paging state of the grids (page count, page, search text, page size).
+        int err_items_sumPage;
+        int err_items_pageindex;
         private void LoadErrItems(int page, bool isNew)
         {
             try

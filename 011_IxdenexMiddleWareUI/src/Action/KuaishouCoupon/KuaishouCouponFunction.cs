@@ -7,6 +7,13 @@ namespace Ixdenex.MiddleWare.UI.Action.KuaishouCoupon
     internal class KuaishouCouponFunction : FunctionBase
     {
         /// <summary>
+        /// The button passes its title; the function opens on its tab (KuaishouCouponTab).
+        /// </summary>
+        public KuaishouCouponFunction(string title) : base(new KuaishouCouponTab(), "", title)
+        {
+        }
+
+        /// <summary>
         /// Reports the feature as on when the coupon config loader's status is true.
         /// </summary>
         public override bool CheckFunctionState()

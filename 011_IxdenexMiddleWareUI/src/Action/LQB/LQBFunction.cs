@@ -6,6 +6,13 @@ namespace Ixdenex.MiddleWare.UI.Action.LQB
 {
     public class LQBFunction : FunctionBase
     {
+        /// <summary>
+        /// The button passes its title; the function opens on its tab (ULQBTab).
+        /// </summary>
+        public LQBFunction(string title) : base(new ULQBTab(), "", title)
+        {
+        }
+
         public override bool CheckFunctionState()
         {
             // A missing or empty LQB option means the function counts as disabled.

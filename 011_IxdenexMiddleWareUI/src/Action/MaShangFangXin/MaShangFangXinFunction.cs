@@ -10,6 +10,13 @@ namespace Ixdenex.MiddleWare.UI.Action.MaShangFangXin
     public class MaShangFangXinFunction : FunctionBase
     {
         /// <summary>
+        /// The button passes its title; the function opens on its tab (UMaShangFangXinTab).
+        /// </summary>
+        public MaShangFangXinFunction(string title) : base(new UMaShangFangXinTab(), "", title)
+        {
+        }
+
+        /// <summary>
         /// 校验功能是否已开通
         /// </summary>
         /// <returns>true-已开通 false-未开通</returns>

@@ -80,7 +80,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MaShangFangXin
                 // Closing is refused for any product type other than Standard. The exception is
                 // caught below, so the caller gets false and the exception text.
                 if (GlobalHelper._Global._MiddleWareArgs.Product.ProductType !=
-                    Utility.Product.ProductType.Standard)
+                    Tiger.Utility.Product.ProductType.Standard)
                 {
                     throw new Exception("没有对应的系统版本");
                 }
@@ -114,7 +114,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MaShangFangXin
             try
             {
                 if (GlobalHelper._Global._MiddleWareArgs.Product.ProductType !=
-                    Utility.Product.ProductType.Standard)
+                    Tiger.Utility.Product.ProductType.Standard)
                 {
                     throw new Exception("没有对应的系统版本");
                 }
@@ -162,7 +162,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MaShangFangXin
             try
             {
                 if (GlobalHelper._Global._MiddleWareArgs.Product.ProductType !=
-                    Utility.Product.ProductType.Standard)
+                    Tiger.Utility.Product.ProductType.Standard)
                 {
                     throw new Exception("没有对应的系统版本");
                 }

@@ -1,8 +1,5 @@
 using Ixdenex.MiddleWare.Models;
-using Ixdenex.MiddleWare.UI.Action.MaShangFangXin.Model;
-using Ixdenex.TOBPService.Client.Services;
-using Ixdenex.Utility;
-using Ixdenex.Utility.FTPUtils;
+using Tiger.Utility;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -10,8 +7,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Drawing;
 using System.Windows.Forms;
-using Ixdenex.MiddleWare.Models.Mysql;
-using Ixdenex.MiddleWare.UI.Action.MaShangFangXin.DAL;
 
 namespace Ixdenex.MiddleWare.UI.Action.MaShangFangXin
 {

@@ -4,7 +4,6 @@ using System.Data;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using Ixdenex.MiddleWare.Action.MaShangFangXin;
 using Newtonsoft.Json;
 using Ixdenex.MiddleWare.Models;
 

@@ -6,6 +6,13 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
 {
     public class MeiTuanFunction : FunctionBase
     {
+        /// <summary>
+        /// The button passes its title; the function opens on its tab (UMeiTuanTab).
+        /// </summary>
+        public MeiTuanFunction(string title) : base(new UMeiTuanTab(), "", title)
+        {
+        }
+
         public override bool CheckFunctionState()
         {
             // Enabled only when option 203620 has a non-empty value; the "" default makes an unset

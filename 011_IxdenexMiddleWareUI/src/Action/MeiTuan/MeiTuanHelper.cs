@@ -13,7 +13,6 @@ using Newtonsoft.Json.Linq;
 using AopSdk;
 
 using Ixdenex.MiddleWare.Business;
-using Ixdenex.MiddleWare.UI.Action.Alibaba;
 using Newtonsoft.Json;
 
 namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
@@ -48,12 +47,12 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
                 StringBuilder strSql = new StringBuilder();
                 // Products of this edition carry the link under platform value '2' instead of '6',
                 // and there are no H_MT_Shop rows to reset.
-                if ((Ixdenex.Utility.Product.ProductType)(GlobalHelper._Global._MiddleWareArgs.Product.ProductType) == Utility.Product.ProductType.CANGQIONGSHOUJIMENDIAN)
+                if ((Tiger.Utility.Product.ProductType)(GlobalHelper._Global._MiddleWareArgs.Product.ProductType) == Tiger.Utility.Product.ProductType.CANGQIONGSHOUJIMENDIAN)
                 {
                     strSql.Append("update InterfacePara set F_Value = '0' where F_Name = 'PlatForm' and F_Value = '2' ");
                     strSql.Append("update H_IS_Platform set Is_Serv = 0 where Platform = '2' ");
                 }
-                else if ((Ixdenex.Utility.Product.ProductType)(GlobalHelper._Global._MiddleWareArgs.Product.ProductType) == Utility.Product.ProductType.TUIYITUANGOUVERSION)
+                else if ((Tiger.Utility.Product.ProductType)(GlobalHelper._Global._MiddleWareArgs.Product.ProductType) == Tiger.Utility.Product.ProductType.TUIYITUANGOUVERSION)
                 {
                     // This edition has nothing to switch off, so it returns true at once and
                     // leaves message unchanged.
@@ -91,7 +90,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
             try
             {
                 String strSql = "";
-                if ((Ixdenex.Utility.Product.ProductType)(GlobalHelper._Global._MiddleWareArgs.Product.ProductType) == Utility.Product.ProductType.CANGQIONGSHOUJIMENDIAN)
+                if ((Tiger.Utility.Product.ProductType)(GlobalHelper._Global._MiddleWareArgs.Product.ProductType) == Tiger.Utility.Product.ProductType.CANGQIONGSHOUJIMENDIAN)
                     throw new Exception("菜穹不支持美团直连操作");
                 // Only AUTO_Sync and SYNC_Time are read. Any other key is skipped, and a key with
                 // no row keeps the value the caller passed in.
@@ -131,13 +130,13 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
         /// <returns></returns>
         public bool SaveSetting(bool auto_sync, Int32 sync_time, ref string message)
         {
-            Ixdenex.Utility.DbAccess.MSSqlDbExecutor dbExecutor = (Ixdenex.Utility.DbAccess.MSSqlDbExecutor)GlobalHelper._Global.GetDBHelper();
+            Tiger.Utility.DbAccess.MSSqlDbExecutor dbExecutor = (Tiger.Utility.DbAccess.MSSqlDbExecutor)GlobalHelper._Global.GetDBHelper();
             IDbTransaction localTrans = null;
             IDbConnection localConnection = null;
             try
             {
                 StringBuilder strSql = new StringBuilder();
-                if ((Ixdenex.Utility.Product.ProductType)(GlobalHelper._Global._MiddleWareArgs.Product.ProductType) == Utility.Product.ProductType.CANGQIONGSHOUJIMENDIAN)
+                if ((Tiger.Utility.Product.ProductType)(GlobalHelper._Global._MiddleWareArgs.Product.ProductType) == Tiger.Utility.Product.ProductType.CANGQIONGSHOUJIMENDIAN)
                     throw new Exception("菜穹不支持美团直连操作");
 
                 // Each setting is saved as a delete followed by an insert, so a retry leaves at

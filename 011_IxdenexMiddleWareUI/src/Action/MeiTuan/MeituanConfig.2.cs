@@ -6,8 +6,6 @@ using Ixdenex.TOBPService.Client.Abstracts.Models;
 using Newtonsoft.Json;
 using Ixdenex.MiddleWare.Models;
 using System.Linq;
-using Ixdenex.Utility.Contracts;
-using Ixdenex.Utility.Common;
 
 namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
 {

@@ -245,13 +245,5 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
         }
         #endregion
 
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
     }
 }

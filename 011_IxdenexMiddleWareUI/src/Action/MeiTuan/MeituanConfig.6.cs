@@ -1,6 +1,3 @@
-using Ixdenex.Global.BaseModel;
-using Ixdenex.Global.Common;
-using Ixdenex.MiddleWare.Business.Order;
 using Ixdenex.MiddleWare.Models;
 using Ixdenex.TOBPService.Client.Abstracts.Models;
 using System;

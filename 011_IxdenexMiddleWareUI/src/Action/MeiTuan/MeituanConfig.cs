@@ -7,7 +7,6 @@ using System.Threading;
 using System.Windows.Forms;
 using Ixdenex.MiddleWare.Business;
 using Ixdenex.MiddleWare.Business.TOBP;
-using Ixdenex.MiddleWare.UI.Helper;
 using Ixdenex.TOBPService.Client.Abstracts;
 using Ixdenex.TOBPService.Client.Abstracts.Models;
 

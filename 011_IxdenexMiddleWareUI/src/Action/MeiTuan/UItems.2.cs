@@ -1,14 +1,10 @@
 using System;
 using System.Windows.Forms;
-using Ixdenex.MiddleWare.UI.Some;
 using System.Data.SqlClient;
-using Ixdenex.MiddleWare.Models.SqlServer;
 using Ixdenex.MiddleWare.Business;
-using Ixdenex.MiddleWare.Models.Base;
 using System.Xml.Serialization;
 using Ixdenex.MiddleWare.Models;
 using Newtonsoft.Json;
-using Ixdenex.MiddleWare.Time;
 
 namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
 {
@@ -17,6 +13,11 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
     /// </summary>
     public partial class UItems : UserControl
     {
+        // Paging state of the grids (page count, page, search text, page size).
+        int err_items_sumPage;
+        int err_items_pageindex;
+        string err_items_query_content;
+        int err_items_show_count;
         #region  加载数据错误数据
 
         /// <summary>
@@ -281,18 +282,6 @@ offset @page rows fetch next @page_count rows only;"
 
 
         #region 组件部分
-        /// <summary> 
-        /// 清理所有正在使用的资源。
-        /// </summary>
-        /// <param name="disposing">如果应释放托管资源，为 true；否则为 false。</param>
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
         #endregion
     }
 }

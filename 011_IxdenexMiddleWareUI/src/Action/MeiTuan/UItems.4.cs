@@ -12,11 +12,7 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using Ixdenex.Global;
-using Ixdenex.MiddleWare.UI.Action.PointProvider;
-using Ixdenex.MiddleWare.UI.Action.TopGate;
-using Tiger.RalriTix.Client.Server;
 using Tiger.Utility.DbAccess;
-using Tiger.Utility.NetUtils;
 
 namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
 {

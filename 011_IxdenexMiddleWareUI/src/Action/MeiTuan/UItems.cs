@@ -9,6 +9,15 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
 {
     public partial class UItems : UserControl
     {
+        // Paging state of the grids (page count, page, search text, page size).
+        int items_sumPage;
+        int items_pageindex;
+        string items_query_content;
+        int items_show_count;
+        int no_items_sumPage;
+        int no_items_pageindex;
+        string no_items_query_content;
+        int no_items_show_count;
         /// <summary>
         /// Fills the catalogue grid with one page of dishes and updates the page label and the four
         /// paging buttons. Any exception goes to a message box, so the grid can be left empty.

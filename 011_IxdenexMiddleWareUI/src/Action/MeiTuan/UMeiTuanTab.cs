@@ -1,13 +1,7 @@
-using Ixdenex.MiddleWare.Business.Taobao.OpenPlatform;
 using System;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using Ixdenex.MiddleWare.Business.Pinduoduo;
-using Ixdenex.MiddleWare.UI.Action.Taobao.Setting;
-using Ixdenex.MiddleWare.Business.ErpComponent;
-using Ixdenex.MiddleWare.Business.Meituan;
-using Ixdenex.MiddleWare.Models.Meituan;
 
 namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
 {

@@ -6,6 +6,13 @@ namespace Ixdenex.MiddleWare.UI.Action.MobileAssistant
 {
     public class MobileAssistantFunction : FunctionBase
     {
+        /// <summary>
+        /// The button passes its title; the function opens on its tab (UMobileAssistantTab).
+        /// </summary>
+        public MobileAssistantFunction(string title) : base(new UMobileAssistantTab(), "", title)
+        {
+        }
+
         public override bool CheckFunctionState()
         {
             // The add-on counts as on whenever the "MobileAssistant" option is non-empty.

@@ -4,12 +4,8 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using Ixdenex.MiddleWare.Business;
-using Ixdenex.MiddleWare.Business.Provider;
-using Ixdenex.MiddleWare.Business.Services.Business;
-using Ixdenex.MiddleWare.Business.Services.Non_business;
 using Ixdenex.MiddleWare.Models;
 using Tiger.Utility;
-using Tiger.Utility.DatabaseProvider;
 
 namespace Ixdenex.MiddleWare.UI.Action.MoblieApp
 {

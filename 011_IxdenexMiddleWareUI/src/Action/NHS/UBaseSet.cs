@@ -4,7 +4,6 @@ using System.Text;
 using Ixdenex.MiddleWare.Models.OpenToolInfo;
 using Ixdenex.MiddleWare.Business;
 using System.Windows.Forms;
-using Ixdenex.MiddleWare.AppComponent;
 
 namespace Ixdenex.MiddleWare.UI.Action.NHS
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Ixdenex.MiddleWare.Business;
-using Ixdenex.MiddleWare.UI.NavTab;
-using Ixdenex.MiddleWare.UI.TabPage.OkPay;
 
 namespace Ixdenex.MiddleWare.UI.Action.OkPay
 {
@@ -24,6 +22,11 @@ namespace Ixdenex.MiddleWare.UI.Action.OkPay
             // The random query value is fixed once per process, so every instance shares the same
             // URL until restart.
             url_ = "http://pay.example:8181/?t=" + Guid.NewGuid();
+        }
+
+        public OkPayFunction(string title) : base(tab_, url_, title)
+        {
+            tilte_ = title;
         }
 
         public override bool CheckFunctionState()

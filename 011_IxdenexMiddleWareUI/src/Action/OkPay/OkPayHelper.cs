@@ -12,7 +12,6 @@ using Ixdenex.MiddleWare.Models;
 using Newtonsoft.Json;
 using Ixdenex.MiddleWare.Models.OpenToolInfo;
 using System.Security.Cryptography;
-using Ixdenex.MiddleWare.Business.TOBPService;
 
 namespace Ixdenex.MiddleWare.UI.Action.OkPay
 {

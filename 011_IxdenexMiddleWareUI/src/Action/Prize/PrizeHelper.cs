@@ -4,7 +4,7 @@ using System.Data.SqlClient;
 using System.Text;
 using Ixdenex.MiddleWare.Business;
 using Ixdenex.MiddleWare.Models;
-using Ixdenex.Utility.DbAccess;
+using Tiger.Utility.DbAccess;
 using System.Collections.Generic;
 
 namespace Ixdenex.MiddleWare.UI.Action.Prize

@@ -1,5 +1,4 @@
 using Ixdenex.MiddleWare.Business;
-using Ixdenex.MiddleWare.Core;
 using Ixdenex.MiddleWare.Models;
 using Ixdenex.MiddleWare.Models.OpenToolInfo;
 using System;

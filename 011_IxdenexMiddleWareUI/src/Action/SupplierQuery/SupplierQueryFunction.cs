@@ -1,18 +1,21 @@
 using System;
 using System.Windows.Forms;
-using Tiger.EasySync.Manage.UI.Action.EasySet;
 using Ixdenex.MiddleWare.Business;
 using Ixdenex.MiddleWare.Models;
-using Ixdenex.MiddleWare.Models.TB;
 using Tiger.Utility;
 using Ixdenex.Global;
-using Ixdenex.Global.FormManager;
-using Ixdenex.Global.ModuleManager;
 
 namespace Ixdenex.MiddleWare.UI.Action.SupplierQuery
 {
     public class SupplierQueryFunction : FunctionBase
     {
+        /// <summary>
+        /// The button passes its title; the function opens on its tab (USupplierQueryTab).
+        /// </summary>
+        public SupplierQueryFunction(string title) : base(new USupplierQueryTab(), "", title)
+        {
+        }
+
         public override bool CheckFunctionState()
         {
             // The function counts as active whenever the SupplierQueryInstance option holds any

@@ -6,12 +6,10 @@ using System.Text;
 using Ixdenex.MiddleWare.Business;
 using Ixdenex.MiddleWare.Models;
 using Ixdenex.MiddleWare.Models.OpenToolInfo;
-using Ixdenex.MiddleWare.Models.TB;
 using Ixdenex.TOBPService.Client;
 using Tiger.Utility;
 using Tiger.Utility.Product;
 using Tiger.Utility.DbAccess;
-using Ixdenex.MiddleWare.Models.TaoBao;
 
 namespace Ixdenex.MiddleWare.UI.Action.SupplierQuery
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
-using Ixdenex.MiddleWare.UI.Action.Statistics;
 
 namespace Ixdenex.MiddleWare.UI.Action.SupplierQuery
 {

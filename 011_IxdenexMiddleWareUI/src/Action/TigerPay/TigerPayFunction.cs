@@ -3,13 +3,19 @@ using Ixdenex.MiddleWare.Business;
 using System.Windows.Forms;
 using Ixdenex.TOBPService.Client;
 using Ixdenex.MiddleWare.UI;
-using Ixdenex.MiddleWare.UI.SystemSetUI;
 using Tiger.Utility.Product;
 
 namespace Ixdenex.MiddleWare.UI.Action.TigerPay
 {
     public class TigerPayFunction : FunctionBase
     {
+        /// <summary>
+        /// The button passes its title; the function opens on its tab (UTigerPayTab).
+        /// </summary>
+        public TigerPayFunction(string title) : base(new UTigerPayTab(), "", title)
+        {
+        }
+
         /// <summary>
         /// 马上付状态
         /// </summary>

@@ -1,11 +1,19 @@
 using System;
 using System.Windows.Forms;
 using Ixdenex.MiddleWare.Business;
+using TigerSelfPayHelper = Ixdenex.MiddleWare.UI.Action.IxdenexSelfPay.IxdenexSelfPayHelper;
 
 namespace Ixdenex.MiddleWare.UI.Action.TigerSelfPay
 {
     public class TigerMobilePayFunction : FunctionBase
     {
+        /// <summary>
+        /// The button passes its title; the function opens on its tab (UTigerMobilePayTab).
+        /// </summary>
+        public TigerMobilePayFunction(string title) : base(new UTigerMobilePayTab(), "", title)
+        {
+        }
+
         public override bool CheckFunctionState()
         {
             // Enabled only when the TigerMobilePayUrl option is set to a non-empty value; a

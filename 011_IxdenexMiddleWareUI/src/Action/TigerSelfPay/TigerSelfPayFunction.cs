@@ -1,11 +1,19 @@
 using System;
 using System.Windows.Forms;
 using Ixdenex.MiddleWare.Business;
+using TigerSelfPayHelper = Ixdenex.MiddleWare.UI.Action.IxdenexSelfPay.IxdenexSelfPayHelper;
 
 namespace Ixdenex.MiddleWare.UI.Action.TigerSelfPay
 {
     public class TigerSelfPayFunction : FunctionBase
     {
+        /// <summary>
+        /// The button passes its title; the function opens on its tab (UTigerSelfPayTab).
+        /// </summary>
+        public TigerSelfPayFunction(string title) : base(new UTigerSelfPayTab(), "", title)
+        {
+        }
+
         public override bool CheckFunctionState()
         {
             // Enabled only when the TigerSelfPayURL option is non-empty; note the key casing

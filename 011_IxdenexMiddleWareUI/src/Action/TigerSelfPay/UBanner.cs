@@ -8,6 +8,7 @@ using Ixdenex.MiddleWare.Business;
 using Ixdenex.MiddleWare.Models;
 using RalriTix.Client.Model;
 using Tiger.Utility;
+using TigerSelfPayHelper = Ixdenex.MiddleWare.UI.Action.IxdenexSelfPay.IxdenexSelfPayHelper;
 
 namespace Ixdenex.MiddleWare.UI.Action.TigerSelfPay {
     /// <summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
+using Ixdenex.MiddleWare.UI.Action.IxdenexSelfPay;
 
 namespace Ixdenex.MiddleWare.UI.Action.TigerSelfPay
 {

@@ -3,11 +3,11 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
-using Ixdenex.MiddleWare.Business.Control;
 using Ixdenex.MiddleWare.Business;
 using Ixdenex.MiddleWare.Models;
 using Tiger.Utility;
 using System.ServiceProcess;
+using Ixdenex.MiddleWare.UI.Action.IxdenexSelfPay;
 
 namespace Ixdenex.MiddleWare.UI.Action.TigerSelfPay
 {

@@ -7,8 +7,6 @@ using Ixdenex.MiddleWare.Business;
 using Ixdenex.MiddleWare.Models;
 using Ixdenex.MiddleWare.Models.OpenToolInfo;
 using Ixdenex.MiddleWare.UI.Action.Wechat;
-using Ixdenex.MiddleWare.UI.Common;
-using Ixdenex.MiddleWare.Utility;
 namespace Ixdenex.MiddleWare.UI.Action.Wechat
 {
     public partial class UBaseSet : UserControl

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
-using static Ixdenex.MiddleWare.Business.WechatHelper;
+using static Ixdenex.MiddleWare.UI.Action.Wechat.WechatHelper;
 
 namespace Ixdenex.MiddleWare.UI.Action.Wechat
 {

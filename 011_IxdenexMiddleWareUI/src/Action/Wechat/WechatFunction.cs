@@ -1,12 +1,19 @@
 using System;
 using Ixdenex.MiddleWare.Business;
-using static Ixdenex.MiddleWare.Business.WechatHelper;
 using System.Windows.Forms;
+using static Ixdenex.MiddleWare.UI.Action.Wechat.WechatHelper;
 
 namespace Ixdenex.MiddleWare.UI.Action.Wechat
 {
     public class WechatFunction : FunctionBase
     {
+        /// <summary>
+        /// The button passes its title; the function opens on its tab (UWechatTab).
+        /// </summary>
+        public WechatFunction(string title) : base(new UWechatTab(), "", title)
+        {
+        }
+
         /// <summary>
         /// 检查当前模块是否可用
         /// </summary>

@@ -185,10 +185,10 @@ namespace Ixdenex.MiddleWare.UI.Action.Wechat
                 wechat.BranchMiddleWareUrl = GlobalHelper._Global.GetSysOptionValue("Web_Option_Wx_Branch_WebApi_Url", "").Replace("_master", "");
 
                 string sql = "";
-                Utility.Product.ProductType type = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
+                Tiger.Utility.Product.ProductType type = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
                 // This edition keeps its settings per site, so only the rows of the site whose id
                 // is 1 are read. Other editions read the whole table.
-                if (type == Utility.Product.ProductType.MANA_CU_BU_ORDER)
+                if (type == Tiger.Utility.Product.ProductType.MANA_CU_BU_ORDER)
                 {
                     sql = "select [key], value from sys_para where site_id = (select site_id from site where id = 1)";
                 }
@@ -292,10 +292,10 @@ namespace Ixdenex.MiddleWare.UI.Action.Wechat
                 string sql = "";
                 switch (GlobalHelper._Global._MiddleWareArgs.Product.ProductType)
                 {
-                    case Utility.Product.ProductType.MANA_CU_BU_ORDER:
+                    case Tiger.Utility.Product.ProductType.MANA_CU_BU_ORDER:
                         sql = "select site_id id, site_name name from site";
                         break;
-                    case Utility.Product.ProductType.ONLINE_APPOINT_FEN:
+                    case Tiger.Utility.Product.ProductType.ONLINE_APPOINT_FEN:
                         // This edition lists only active dispensaries. The other editions list
                         // every site.
                         sql = "SELECT p.dispensaryId id,p.name FROM Dispensary p WHERE p.isActive = '1'";

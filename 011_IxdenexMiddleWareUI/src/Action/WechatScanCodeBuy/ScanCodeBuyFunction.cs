@@ -6,6 +6,13 @@ namespace Ixdenex.MiddleWare.UI.Action.WechatScanCodeBuy
 {
     public class ScanCodeBuyFunction : FunctionBase
     {
+        /// <summary>
+        /// The button passes its title; the function opens on its tab (UScanCodeBuyTab).
+        /// </summary>
+        public ScanCodeBuyFunction(string title) : base(new UScanCodeBuyTab(), "", title)
+        {
+        }
+
         public override bool CheckFunctionState()
         {
             var scanCodeSet = GlobalHelper._Global.GetSysOptionValue("ScanCodeSet", "");

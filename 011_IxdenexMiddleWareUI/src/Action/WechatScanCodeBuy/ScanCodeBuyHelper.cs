@@ -57,11 +57,11 @@ namespace Ixdenex.MiddleWare.UI.Action.WechatScanCodeBuy
 
                 // Only this edition keeps the on/off switch in BIP_INFO_MAIN. It resets only rows
                 // currently set to '1'.
-                if (productType == Utility.Product.ProductType.专卖通)
+                if (productType == Tiger.Utility.Product.ProductType.专卖通)
                 {
                     text.Append(@"UPDATE dbo.BIP_INFO_MAIN SET [VALUE_] =0 where TYPE='1014007' and KEY_ ='Is_OwnMall_ScanWeChat' and ISNULL([VALUE_],0)='1' ;");
                 }
-                else if (productType == Utility.Product.ProductType.中间件)
+                else if (productType == Tiger.Utility.Product.ProductType.中间件)
                 {
                     // This edition runs no SQL here and leaves message unchanged.
                     return true;
@@ -100,7 +100,7 @@ namespace Ixdenex.MiddleWare.UI.Action.WechatScanCodeBuy
             {
                 string strWhere = "";
                 var currentProduct = (GlobalHelper._Global._MiddleWareArgs.Product).ProductType;
-                if (currentProduct == Utility.Product.ProductType.专卖通)
+                if (currentProduct == Tiger.Utility.Product.ProductType.专卖通)
                 {
                     strWhere = @"SELECT F.KEY_, F.VALUE_ VALUE FROM BIP_INFO_MAIN F  WHERE F.TYPE='1014007' and  VALUE_<>'' and KEY_ in('Is_OwnMall_ScanWeChat', 'host', 'WeChatAppID') ";
                 }
@@ -178,7 +178,7 @@ namespace Ixdenex.MiddleWare.UI.Action.WechatScanCodeBuy
                 StringBuilder text = new StringBuilder();
 
                 var productType = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
-                if (productType == Utility.Product.ProductType.专卖通)
+                if (productType == Tiger.Utility.Product.ProductType.专卖通)
                 {
                     // This is an update-or-insert, so each key keeps exactly one row of TYPE
                     // 1014007 however often it is saved.
@@ -196,7 +196,7 @@ namespace Ixdenex.MiddleWare.UI.Action.WechatScanCodeBuy
                     text.AppendLine(@"	INSERT INTO dbo.BIP_INFO_MAIN(PKEY,TYPE,KEY_,VALUE_,DESC_,ADD_TIME) VALUES(NEWID(), '1014007','WeChatAppID','" + EscapeSql(scb.AppID) + "','微信扫码购APPID', GETDATE());");
                     text.AppendLine("END");
                 }
-                else if (productType == Utility.Product.ProductType.中间件) // 中间件
+                else if (productType == Tiger.Utility.Product.ProductType.中间件) // 中间件
                 {
                     // Same update-or-insert pattern, run against the per-store common settings
                     // table for this edition.
@@ -287,9 +287,9 @@ namespace Ixdenex.MiddleWare.UI.Action.WechatScanCodeBuy
 
                 switch (GlobalHelper._Global._MiddleWareArgs.Product.ProductType)
                 {
-                    case Utility.Product.ProductType.云商通:
-                    case Utility.Product.ProductType.云商通Soft:
-                    case Utility.Product.ProductType.力加专卖通:
+                    case Tiger.Utility.Product.ProductType.云商通:
+                    case Tiger.Utility.Product.ProductType.云商通Soft:
+                    case Tiger.Utility.Product.ProductType.力加专卖通:
                         strWhere = @"select "",""  "".DisPlay "",""','.sql_nolog
 	,""  "".Value "",""'从'.sql_nolog
 	,""  (case when Kind = 'tabName' then '表名 '+TABLE_NAME when Kind = 'filedType' then '字段类型 '+TABLE_NAME when Kind = 'filedName' then '字段名 '+TABLE_NAME else '' end)"".Name from 
@@ -297,12 +297,12 @@ namespace Ixdenex.MiddleWare.UI.Action.WechatScanCodeBuy
 where [ "",""   "",""] like '%%'
 order by TABLE_NAME,COLUMN_NAME";
                         break;
-                    case Utility.Product.ProductType.VIP:
-                    case Utility.Product.ProductType.VIPSoft:
-                    case Utility.Product.ProductType.尚酒云商通:
-                    case Utility.Product.ProductType.邑品荟云商通:
-                    case Utility.Product.ProductType.专卖商城:
-                    case Utility.Product.ProductType.专卖商城Soft:
+                    case Tiger.Utility.Product.ProductType.VIP:
+                    case Tiger.Utility.Product.ProductType.VIPSoft:
+                    case Tiger.Utility.Product.ProductType.尚酒云商通:
+                    case Tiger.Utility.Product.ProductType.邑品荟云商通:
+                    case Tiger.Utility.Product.ProductType.专卖商城:
+                    case Tiger.Utility.Product.ProductType.专卖商城Soft:
                         strWhere = @"select "",""  "".Name "",""','.sql_nolog
 	,""  "".Value "",""' from '.sql_nolog
 	 from "",""  "".MEMBER_RANK order by [ "",""   "",""] ";

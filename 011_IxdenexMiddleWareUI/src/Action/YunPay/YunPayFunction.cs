@@ -7,6 +7,13 @@ namespace Ixdenex.MiddleWare.UI.Action.YunPay
     public class YunPayFunction : FunctionBase
     {
         /// <summary>
+        /// The button passes its title; the function opens on its tab (UYunPayTab).
+        /// </summary>
+        public YunPayFunction(string title) : base(new UYunPayTab(), "", title)
+        {
+        }
+
+        /// <summary>
         /// 检查功能是否开启
         /// </summary>
         public override bool CheckFunctionState()

@@ -69,14 +69,14 @@ namespace Ixdenex.MiddleWare.UI.Action.YunPay
 
                 switch (GlobalHelper._Global._MiddleWareArgs.Product.ProductType)
                 {
-                    case Utility.Product.ProductType.WRGLXT:
+                    case Tiger.Utility.Product.ProductType.WRGLXT:
                         strSql.Append("update tbl_WFXPaySetting set BranchMiddleWareUrl='{0}' ");
                         strSql.Append(string.Format("where MiddleWareUrl='{0}' ", SqlText(url)));
                         break;
 
                     // This edition has no branch address to write, so it reports success without
                     // touching the database. The finally block still runs, with both handles null.
-                    case Utility.Product.ProductType.TOB:
+                    case Tiger.Utility.Product.ProductType.TOB:
                         return true;
 
                     default:
@@ -137,14 +137,14 @@ namespace Ixdenex.MiddleWare.UI.Action.YunPay
 
                 switch (GlobalHelper._Global._MiddleWareArgs.Product.ProductType)
                 {
-                    case Utility.Product.ProductType.WRGLXT:
+                    case Tiger.Utility.Product.ProductType.WRGLXT:
 
                         // There is no where clause, so every row's branch address is blanked.
                         strSql.Append("update tbl_WFXPaySetting set BranchMiddleWareUrl='' ");
                         break;
 
                     // As when opening, this edition does nothing here and reports success.
-                    case Utility.Product.ProductType.TOB:
+                    case Tiger.Utility.Product.ProductType.TOB:
 
                         return true;
 
@@ -188,7 +188,7 @@ namespace Ixdenex.MiddleWare.UI.Action.YunPay
 
                 switch (GlobalHelper._Global._MiddleWareArgs.Product.ProductType)
                 {
-                    case Utility.Product.ProductType.WRGLXT:
+                    case Tiger.Utility.Product.ProductType.WRGLXT:
 
                         sql = "select * from tbl_WFXPaySetting ";
 
@@ -292,12 +292,12 @@ namespace Ixdenex.MiddleWare.UI.Action.YunPay
 
                 switch (GlobalHelper._Global._MiddleWareArgs.Product.ProductType)
                 {
-                    case Utility.Product.ProductType.WRGLXT:
+                    case Tiger.Utility.Product.ProductType.WRGLXT:
 
                         sql = "select * from tbl_WFXPaySetting ";
 
                         break;
-                    case Utility.Product.ProductType.TOB:
+                    case Tiger.Utility.Product.ProductType.TOB:
 
                         sql = "select * from tbl_TOBPaySetting ";
 
@@ -363,7 +363,7 @@ namespace Ixdenex.MiddleWare.UI.Action.YunPay
 
                 switch (GlobalHelper._Global._MiddleWareArgs.Product.ProductType)
                 {
-                    case Utility.Product.ProductType.WRGLXT:
+                    case Tiger.Utility.Product.ProductType.WRGLXT:
                         string middleWareUrl = SqlText(tigerpay.MiddleWareUrl);
                         // The delete and all the inserts are sent as one batch and run inside the
                         // transaction opened below. A failure anywhere rolls back the delete too,
@@ -405,7 +405,7 @@ namespace Ixdenex.MiddleWare.UI.Action.YunPay
 
                         break;
 
-                    case Utility.Product.ProductType.TOB:
+                    case Tiger.Utility.Product.ProductType.TOB:
 
                         strSql.Append(" delete from tbl_tobpaySetting ");
                         strSql.Append(string.Format(" insert into tbl_tobpaySetting (SysNo,value) select 'MiddleWareUrl','{0}'", SqlText(tigerpay.MiddleWareUrl)));
