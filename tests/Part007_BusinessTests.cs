@@ -7,6 +7,7 @@ using Xunit;
 
 namespace Store.Tests
 {
+    [Collection("Part007_GlobalHelper")]
     public class Part007_BusinessTests
     {
         private class Tracer : ICloudPayTracer

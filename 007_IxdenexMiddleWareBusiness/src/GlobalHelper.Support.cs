@@ -3,6 +3,7 @@ using System.Configuration;
 using System.Drawing.Imaging;
 using System.Linq;
 using System.Threading;
+using Ixdenex.MiddleWare.Models;
 using Tiger.Utility;
 using Tiger.Utility.DbAccess;
 using Tiger.Utility.Product;
@@ -81,6 +82,20 @@ namespace Ixdenex.MiddleWare.Business
         private CheckRegistionResult1 CheckRegistion(string serialNo, string registerNo)
         {
             return ProductUtility.ValueAddSoftCheckRegistion1(serialNo, registerNo);
+        }
+
+        /// <summary>
+        /// The platform clients' settings, from appSettings under their own names; a missing one
+        /// stays null.
+        /// </summary>
+        private static void LoadPlatformArgs(MiddleWareArgs args)
+        {
+            args.WebApiUrl = ConfigurationManager.AppSettings["WebApiUrl"];
+            args.DouyinCouponServiceUrl = ConfigurationManager.AppSettings["DouyinCouponServiceUrl"];
+            args.ApiToken = ConfigurationManager.AppSettings["ApiToken"];
+            args.DataCenterCode = ConfigurationManager.AppSettings["DataCenterCode"];
+            args.ServiceId = ConfigurationManager.AppSettings["ServiceId"];
+            args.OrgId = ConfigurationManager.AppSettings["OrgId"];
         }
 
         /// <summary>

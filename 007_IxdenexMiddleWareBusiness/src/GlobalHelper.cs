@@ -104,6 +104,7 @@ namespace Ixdenex.MiddleWare.Business
             // The constructor's message parameter collects the load errors. _Message is a
             // separate, fresh instance that only holds debug messages.
             _Message = new Message();        // 初始化调试消息类
+            _Global = this;
             #region 中间件加载参数
             // _serviceDepends is an instance field and the constructor runs first, so this is
             // always null here and the map is always created. It holds one entry that maps the
@@ -387,6 +388,7 @@ namespace Ixdenex.MiddleWare.Business
                 int.TryParse(ConfigurationManager.AppSettings["HospSysID"], out hospSysID);
                 args.HospSysID = hospSysID;
                 args.SuperPassword = ConfigurationManager.AppSettings["superPassword"];
+                LoadPlatformArgs(args);
 
                 string prodCode = ConfigurationManager.AppSettings["PaySystem"];
                 // PaySystem must match a SysCode in SupportSystems. On a miss this returns false

@@ -47,6 +47,16 @@ namespace Ixdenex.MiddleWare.Models
         /// </summary>
         [Description("数据重复")]
         UploadDumplicate = 6,
+
+        // The names the service's upload jobs (JMDUploadDataHelper) use.
+        [Description("未提交数据")]
+        ParameterIsNull = NoRequestData,
+        [Description("身份验证失败，错误的帐户或密码")]
+        AuthenFaild = AuthError,
+        [Description("数据较验失败")]
+        ParameterError = DataValidateError,
+        [Description("应用程序失败")]
+        UnknowError = ApplicationError,
     }
 
     /// <summary>
@@ -335,7 +345,11 @@ namespace Ixdenex.MiddleWare.Models
 
         qf2 = 3,
 
-        jxt = 4
+        jxt = 4,
+
+        KLT = klt,
+        QF = qf,
+        JXT = jxt,
     }
 
     /// <summary>
@@ -446,6 +460,12 @@ namespace Ixdenex.MiddleWare.Models
         /// failure.
         /// </summary>
         Processing = 9,
+
+        // The names the service's coupon helpers use.
+        Fail = Faild,
+        Failed = Faild,
+        Exception = Error,
+        Pending = Processing,
     }
 
     /// <summary>
@@ -575,5 +595,8 @@ namespace Ixdenex.MiddleWare.Models
         未支付 = 0,
         支付成功 = 1,
         支付失败 = 2,
+        Pending = 未支付,
+        Success = 支付成功,
+        Failed = 支付失败,
     }
 }

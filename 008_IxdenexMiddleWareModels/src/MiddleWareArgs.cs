@@ -15,7 +15,7 @@ namespace Ixdenex.MiddleWare.Models
     /// fake_desk_ports are strings, and their format is not checked here.
     /// </summary>
     [Serializable]
-    public class MiddleWareArgs
+    public partial class MiddleWareArgs
     {
         /// <summary>
         /// 云平台实时受理端口

@@ -7,7 +7,7 @@ namespace Ixdenex.MiddleWare.Models
     /// </summary>
     [DataContract()]
     [AttributeInfo(ColumnsName = "co_big_buy_sheet_detail", DefaultValue = "", IsInsert = true, IsSelect = true, IsUpdate = true)]
-    public class W82CoBigBuySheetDetail
+    public partial class W82CoBigBuySheetDetail
     {
         /// <summary>
         /// 单据编号

@@ -9,6 +9,11 @@ namespace Ixdenex.MiddleWare.Models
     [DataContract]
     public struct W82SupItemInOutFlow
     {
+        /// <summary>
+        /// The stored procedure that lists a supplier's item movements between two dates.
+        /// </summary>
+        public const string Proc_GetSupItemInOutFlows = "Proc_GetSupItemInOutFlows";
+
         [DataMember]
         public string ItemNo { get; set; }
         [DataMember]

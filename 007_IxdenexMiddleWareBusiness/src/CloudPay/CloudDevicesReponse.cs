@@ -53,7 +53,7 @@ namespace Ixdenex.MiddleWare.Business.CloudPay
     }
 
 
-    public class ServerAreaInfo
+    public partial class ServerAreaInfo
     {
 
         /// <summary>

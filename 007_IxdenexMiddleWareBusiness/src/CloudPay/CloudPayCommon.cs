@@ -103,7 +103,7 @@ namespace Ixdenex.MiddleWare.Business.CloudPay
     /// <summary>
     /// 云支付调用参数
     /// </summary>
-    public class CloudPayArgs
+    public partial class CloudPayArgs
     {
         public CloudPayArgs()
         {

@@ -19,7 +19,7 @@ using System.Web;
 
 namespace Ixdenex.MiddleWare.Business.CloudPay
 {
-    public class CloudPayTransformUtility
+    public partial class CloudPayTransformUtility
     {
         public static readonly string DataDirectory = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data");
         public static readonly string DataFileName = Path.Combine(DataDirectory, "PaydataSiteUrl.txt");

@@ -104,6 +104,19 @@ namespace Ixdenex.MiddleWare.Business.LogService
         }
 
         /// <summary>
+        /// Waits the given milliseconds between two requests, noting the wait in the debug log.
+        /// </summary>
+        public static void SleepWithLog(int milliseconds)
+        {
+            if (milliseconds <= 0)
+            {
+                return;
+            }
+            WriteDebugLog("SleepWithLog", milliseconds + "ms");
+            Thread.Sleep(milliseconds);
+        }
+
+        /// <summary>
         /// 写入错误日志
         /// </summary>
         /// <param name="title">标题</param>

@@ -21,6 +21,16 @@ namespace Ixdenex.MiddleWare.Business.TOBP {
         /// 混合模式
         /// </summary>
         [Description("混合模式")]
-        Mixed
+        Mixed,
+
+        // The names the window's coupon plan screens use.
+        [Description("N选X模式")]
+        XOfNItem = XOfN,
+        [Description("组合模式")]
+        CombineItem = CombinedItems,
+        [Description("组合模式")]
+        Combine = CombinedItems,
+        [Description("混合模式")]
+        CombineAndXOfNItem = Mixed
     }
 }

@@ -3,7 +3,7 @@ namespace Ixdenex.MiddleWare.Business.TOBP
     /// <summary>
     /// Carries a plan's code, name and status beside the full plan object in obj.
     /// </summary>
-    public class CouponItemsPlanInfo
+    public partial class CouponItemsPlanInfo
     {
         public string code { get; set; }
         public string name { get; set; }

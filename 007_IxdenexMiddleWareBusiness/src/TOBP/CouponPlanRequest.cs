@@ -11,7 +11,7 @@ namespace Ixdenex.MiddleWare.Business.TOBP
     /// <summary>
     /// One entry in a combined-items plan: an item id paired with the quantity required.
     /// </summary>
-    public class coupon_combine_item
+    public partial class coupon_combine_item
     {
         private string idValue;
         private decimal numValue;
@@ -67,7 +67,7 @@ namespace Ixdenex.MiddleWare.Business.TOBP
     /// <summary>
     /// N选M数据
     /// </summary>
-    public class coupon_xofn_item
+    public partial class coupon_xofn_item
     {
         public string id { get; set; }
 
@@ -96,7 +96,7 @@ namespace Ixdenex.MiddleWare.Business.TOBP
         }
     }
 
-    public class CouponItemsPlanUpdateRequest
+    public partial class CouponItemsPlanUpdateRequest
     {
         public string serial_no { get; set; }
 
@@ -122,7 +122,7 @@ namespace Ixdenex.MiddleWare.Business.TOBP
         public string xofn_items { get; set; }
     }
 
-    public class CouponSharePlanRequest
+    public partial class CouponSharePlanRequest
     {
         public string serial_no { get; set; }
         public string shop_id { get; set; }

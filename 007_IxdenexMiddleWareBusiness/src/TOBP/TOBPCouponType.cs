@@ -16,6 +16,9 @@ namespace Ixdenex.MiddleWare.Business.TOBP
         /// <summary>
         /// 支付宝
         /// </summary>
-        Alipay
+        Alipay,
+
+        // The name the window's Alipay coupon tab uses.
+        AlipayCoupon = Alipay
     }
 }

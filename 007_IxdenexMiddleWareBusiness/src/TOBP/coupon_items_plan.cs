@@ -10,7 +10,7 @@ namespace Ixdenex.MiddleWare.Business.TOBP
     /// Item plan whose item lists are stored as JSON text in combined_items and xofn_items, with
     /// CombineItems and XOfNItems as the parsed working copies.
     /// </summary>
-    public class coupon_items_plan
+    public partial class coupon_items_plan
     {
         /// <summary>
         /// 代码：方案流水号

@@ -770,7 +770,8 @@ namespace Ixdenex.MiddleWare.Business.TigerV61
         public enum MedicineResponseStatus
         {
             Success = 200,
-            Fail = 300
+            Fail = 300,
+            HaveError = Fail
         }
 
         public class MedicineResponse
@@ -778,6 +779,9 @@ namespace Ixdenex.MiddleWare.Business.TigerV61
             public MedicineResponseStatus code { get; set; }
 
             public string message { get; set; }
+
+            [JsonIgnore]
+            public string msg { get { return message; } set { message = value; } }
 
             /// <summary>
             /// Set only on a successful stock query.

@@ -15,5 +15,16 @@ namespace Tiger.Utility
         {
             return value.Cvt2Int32();
         }
+
+        public static int ToInt(this object value)
+        {
+            return value == null ? 0 : value.ToString().Cvt2Int32();
+        }
+
+        public static decimal ToDecimal(this object value)
+        {
+            decimal result;
+            return value != null && decimal.TryParse(value.ToString(), out result) ? result : 0m;
+        }
     }
 }

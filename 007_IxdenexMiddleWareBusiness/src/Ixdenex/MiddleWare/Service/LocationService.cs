@@ -223,5 +223,14 @@ where len(c.cb_point_new.STAsText()) > 10 {1}", cityCodeTableName, allFlag ? "" 
             return true;
         }
         #endregion
+
+        /// <summary>
+        /// This machine's first IPv4 address other than loopback, or 127.0.0.1 when it has none.
+        /// </summary>
+        public string GetLocalIp()
+        {
+            IPAddress ip = Dns.GetHostAddresses(Dns.GetHostName()).FirstOrDefault(a => a.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork && !IPAddress.IsLoopback(a));
+            return ip == null ? IPAddress.Loopback.ToString() : ip.ToString();
+        }
     }
 }

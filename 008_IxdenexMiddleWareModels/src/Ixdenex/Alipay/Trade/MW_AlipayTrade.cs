@@ -123,6 +123,12 @@ namespace Ixdenex.Alipay.Trade
         /// 接口未开放
         /// </summary>
         InterfaceNotOpen = 99,
+
+        // The names the service's pay helpers use.
+        Waiting = Pending,
+        Paying = Pending,
+        UnDealed = Pending,
+        UnKnow = Unknow,
     }
 
 

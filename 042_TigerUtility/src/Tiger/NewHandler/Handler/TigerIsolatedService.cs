@@ -112,6 +112,16 @@ namespace Tiger.NewHandler.Handler
             return request;
         }
 
+        /// <summary>
+        /// The old cloud pay flow's barcode encryption (its text closes "extend:{"encode":"...").
+        /// Its algorithm and key are not in the first commit and are not rebuilt, so that flow
+        /// stops here with this error; the new flow sends the barcode as it is.
+        /// </summary>
+        public static string EncryptCloudPayBarcode(string barcode)
+        {
+            throw new NotSupportedException("The cloud pay barcode encryption is not available.");
+        }
+
         private static HttpWebResponse GetResponse(HttpWebRequest request)
         {
             try

@@ -7,5 +7,13 @@ namespace Tiger.NewHandler.Tools
     /// </summary>
     public class RalriTixHelper
     {
+        /// <summary>
+        /// The cloud's current time (010 MiddleWareController.SnycDateTime). The cloud is not
+        /// reachable from here: it throws, and the caller retries later.
+        /// </summary>
+        public static System.DateTime GetTigerServiceDateTime(int tryTimes)
+        {
+            throw new System.InvalidOperationException("RalriTix cloud service not available");
+        }
     }
 }

@@ -179,6 +179,22 @@ namespace Tiger.Utility.DbAccess
         }
 
         /// <summary>
+        /// Same as GetTransaction.
+        /// </summary>
+        public IDbTransaction BeginTransaction()
+        {
+            return GetTransaction();
+        }
+
+        /// <summary>
+        /// The executor's connection string.
+        /// </summary>
+        public static explicit operator string(DbExecutor executor)
+        {
+            return executor.ConnectionString;
+        }
+
+        /// <summary>
         /// Runs inside trans a stored procedure, when commandText is a bare name (no blank in it),
         /// or else SQL text; output parameters are filled when it returns.
         /// </summary>
@@ -216,6 +232,38 @@ namespace Tiger.Utility.DbAccess
             if (cn.State == ConnectionState.Closed)
                 cn.Open();
             return Fill(Prepare(cn, null, sql, CommandType.Text, parameters));
+        }
+
+        /// <summary>
+        /// On the caller's connection (opened when closed, left open): a bare name (no blank in it)
+        /// runs as a stored procedure, anything else as SQL text, as ExecuteNonQueryTransaction.
+        /// </summary>
+        public DataSet ExecuteDataSet(IDbConnection cn, string sql, params IDbDataParameter[] parameters)
+        {
+            return Fill(PrepareOn(cn, sql, parameters));
+        }
+
+        public int ExecuteNonQuery(IDbConnection cn, string sql, params IDbDataParameter[] parameters)
+        {
+            return PrepareOn(cn, sql, parameters).ExecuteNonQuery();
+        }
+
+        public object ExecuteScalar(IDbConnection cn, string sql, params IDbDataParameter[] parameters)
+        {
+            return PrepareOn(cn, sql, parameters).ExecuteScalar();
+        }
+
+        public IDataReader ExecuteReader(IDbConnection cn, string sql, params IDbDataParameter[] parameters)
+        {
+            return PrepareOn(cn, sql, parameters).ExecuteReader();
+        }
+
+        private static IDbCommand PrepareOn(IDbConnection cn, string sql, IDbDataParameter[] parameters)
+        {
+            if (cn.State == ConnectionState.Closed)
+                cn.Open();
+            CommandType type = sql.Trim().IndexOfAny(new[] { ' ', '\t', '\r', '\n' }) < 0 ? CommandType.StoredProcedure : CommandType.Text;
+            return Prepare(cn, null, sql.Trim(), type, parameters);
         }
 
         /// <summary>

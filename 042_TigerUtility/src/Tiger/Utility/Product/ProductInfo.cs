@@ -15,5 +15,10 @@ namespace Tiger.Utility.Product
         /// <summary>System code of a subsystem the middleware serves (e.g. a pay system), or its service name (MwName).</summary>
         public string SysCode { get; set; }
         public string MwName { get; set; }
+
+        public ProductType GetProductType()
+        {
+            return ProductType;
+        }
     }
 }

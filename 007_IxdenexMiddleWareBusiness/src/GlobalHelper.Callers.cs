@@ -1,0 +1,256 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using Ixdenex.MiddleWare.Business.DBAccessHelper;
+using Ixdenex.MiddleWare.Models;
+using Tiger.Utility.DbAccess;
+
+namespace Ixdenex.MiddleWare.Business
+{
+    /// <summary>
+    /// The other names the service (010) and the window (011) call the middleware database and
+    /// the system options by. Each hands on to the connection that SetSqlConnection set, to
+    /// GetDBHelper, or to GetSysOptionValue/SetSysOptionValue.
+    /// </summary>
+    public partial class GlobalHelper
+    {
+        /// <summary>
+        /// The GlobalHelper the program made last (the service's or the window's), for the code
+        /// that reaches it through this class rather than through its own GlobalHelper.
+        /// </summary>
+        public static GlobalHelper _Global;
+
+        /// <summary>
+        /// Title of the error-log entries its callers write; none is set, so they go untitled.
+        /// </summary>
+        public string ExecFuncCode = "";
+
+        public MiddleWareArgs MiddleWareArgs { get { return _MiddleWareArgs; } }
+
+        public static implicit operator MSSqlDbExecutor(GlobalHelper global)
+        {
+            return global.GetExecutor();
+        }
+
+        // ---- the middleware database's connection string
+        public static implicit operator string(GlobalHelper global)
+        {
+            return global.GetConnectionString();
+        }
+
+        public string ConnectInfo { get { return GetConnectionString(); } }
+        public string ConnectionString { get { return GetConnectionString(); } }
+        public string SqlConnection { get { return GetConnectionString(); } }
+        public string _DbConSet { get { return GetConnectionString(); } }
+        public string SoftwareProductVersion { get { return GetConnectionString(); } }
+        public string Meituan_MiddlewareConnectionString { get { return GetConnectionString(); } }
+        public string FullFileName { get { return GetConnectionString(); } }
+        public string GetSaleDBConn() { return GetConnectionString(); }
+
+        /// <summary>
+        /// True when a connection can be opened on the given connection string.
+        /// </summary>
+        public bool OpenMachine(string connectionString)
+        {
+            return new MSSqlDbExecutor(connectionString).TestConnection();
+        }
+
+        /// <summary>
+        /// The middleware database as the cloud functions reach it.
+        /// </summary>
+        public CloundDataBaseInfo _CloundDataBaseInfo { get { return new CloundDataBaseInfo { _SqlServerObj = GetExecutor() }; } }
+
+        // ---- the executor
+        public MiddleWareDbExecutor GetExecutor() { return new MiddleWareDbExecutor(GetConnectionString()); }
+        public MiddleWareDbExecutor AccessManager { get { return GetExecutor(); } }
+        public MiddleWareDbExecutor DataAccess { get { return GetExecutor(); } }
+        public MiddleWareDbExecutor PosDb { get { return GetExecutor(); } }
+        public MiddleWareDbExecutor ObjDal { get { return GetExecutor(); } }
+        public MiddleWareDbExecutor DBhelper { get { return GetExecutor(); } }
+        public MiddleWareDbExecutor DbHelper { get { return GetExecutor(); } }
+        public MiddleWareDbExecutor DataBaseActionInstance { get { return GetExecutor(); } }
+        public MiddleWareDbExecutor SqlHelper2 { get { return GetExecutor(); } }
+        public MiddleWareDbExecutor Executor { get { return GetExecutor(); } }
+        public MiddleWareDbExecutor DbExecutor { get { return GetExecutor(); } }
+        public MiddleWareDbExecutor CreateProvider() { return GetExecutor(); }
+        public MiddleWareDbExecutor SqlMerchantOfDbConnAndDapper() { return GetExecutor(); }
+        public MiddleWareDbExecutor GetDB() { return GetExecutor(); }
+
+        // ---- a new, closed connection (Dapper and the callers open it)
+        public IDbConnection GetConnection() { return GetDBHelper().GetConnection(); }
+        public IDbConnection CreateConnection() { return GetConnection(); }
+        public IDbConnection GetConn() { return GetConnection(); }
+        public IDbConnection GetDbConnection() { return GetConnection(); }
+        public IDbConnection CreateIDbConnection() { return GetConnection(); }
+        public IDbConnection GetCurConnection() { return GetConnection(); }
+        public IDbConnection CreateDBSource() { return GetConnection(); }
+        public IDbConnection CreateReadDbConnection() { return GetConnection(); }
+        public IDbConnection GetMiddleWareConnection() { return GetConnection(); }
+
+        /// <summary>
+        /// A new connection, already open.
+        /// </summary>
+        public IDbConnection OpenConnection()
+        {
+            IDbConnection cn = GetConnection();
+            cn.Open();
+            return cn;
+        }
+
+        public IDbDataParameter CreateDbParameter(string name, object value)
+        {
+            return GetDBHelper().MakeInParam(name, value);
+        }
+
+        // ---- queries on a connection the caller holds
+        public IDataReader ExecuteReader(IDbConnection cn, string sql, params IDbDataParameter[] parameters) { return OpenReader(cn, sql, parameters); }
+        public IDataReader ExecReader(IDbConnection cn, string sql, params IDbDataParameter[] parameters) { return OpenReader(cn, sql, parameters); }
+        public IDataReader ExecuteDataReader(IDbConnection cn, string sql, params IDbDataParameter[] parameters) { return OpenReader(cn, sql, parameters); }
+        public IDataReader GetDataReader(IDbConnection cn, string sql, params IDbDataParameter[] parameters) { return OpenReader(cn, sql, parameters); }
+        public DataSet ExecuteDataSet(IDbConnection cn, string sql, params IDbDataParameter[] parameters) { return GetExecutor().ExecuteDataSet(cn, sql, parameters); }
+        public DataSet GetDataSet(IDbConnection cn, string sql, params IDbDataParameter[] parameters) { return GetExecutor().ExecuteDataSet(cn, sql, parameters); }
+
+        // ---- queries on a connection of their own
+        public DataSet GetDataSet(string sql, params IDbDataParameter[] parameters) { return Run(null, CommandTypeOf(sql), sql, parameters, Fill); }
+        public DataSet Select(string sql, params IDbDataParameter[] parameters) { return GetDataSet(sql, parameters); }
+        public DataSet SelectSql(string sql, params IDbDataParameter[] parameters) { return GetDataSet(sql, parameters); }
+        public DataSet RetrieveAll_DataSet(string sql, params IDbDataParameter[] parameters) { return GetDataSet(sql, parameters); }
+        public object GetSingle(string sql, params IDbDataParameter[] parameters) { return Run(null, CommandTypeOf(sql), sql, parameters, cmd => cmd.ExecuteScalar()); }
+        public object ExecuteScalar(string sql, params IDbDataParameter[] parameters) { return GetSingle(sql, parameters); }
+        public object RetrieveAll_Value(string sql, params IDbDataParameter[] parameters) { return GetSingle(sql, parameters); }
+        public int ExecuteNonQuery(string sql, params IDbDataParameter[] parameters) { return Run(null, CommandTypeOf(sql), sql, parameters, cmd => cmd.ExecuteNonQuery()); }
+        public int Update(string sql, params IDbDataParameter[] parameters) { return ExecuteNonQuery(sql, parameters); }
+        public int Execute(CommandType type, string sql, params IDbDataParameter[] parameters) { return Run(null, type, sql, parameters, cmd => cmd.ExecuteNonQuery()); }
+        public int ExecteNonQuery(CommandType type, string sql, params IDbDataParameter[] parameters) { return Execute(type, sql, parameters); }
+
+        // ---- inside a transaction the caller holds
+        public int ExecuteNonQuery(IDbTransaction trans, string sql, params IDbDataParameter[] parameters) { return Run(trans, CommandTypeOf(sql), sql, parameters, cmd => cmd.ExecuteNonQuery()); }
+        public object ExecuteScalar(IDbTransaction trans, string sql, params IDbDataParameter[] parameters) { return Run(trans, CommandTypeOf(sql), sql, parameters, cmd => cmd.ExecuteScalar()); }
+
+        public void RollbackTransaction(IDbTransaction trans)
+        {
+            if (trans != null && trans.Connection != null)
+            {
+                trans.Rollback();
+            }
+        }
+
+        public void RealeaseConnection(IDbConnection cn, IDbTransaction trans)
+        {
+            DestroyTrans(cn, trans);
+        }
+
+        // ---- system options
+        public string GetValue(string systemID, string defaultValue) { return GetSysOptionValue(systemID, defaultValue); }
+        public string GetParamValue(string systemID, string defaultValue) { return GetSysOptionValue(systemID, defaultValue); }
+        public string GetConfig(string systemID, string defaultValue) { return GetSysOptionValue(systemID, defaultValue); }
+        public string GetConfigValue(string systemID, string defaultValue) { return GetSysOptionValue(systemID, defaultValue); }
+        public string GetLocalValue(string systemID, string defaultValue) { return GetSysOptionValue(systemID, defaultValue); }
+        public string GetSystemOptionValue(string systemID, string defaultValue) { return GetSysOptionValue(systemID, defaultValue); }
+        public string GetSysConfig(string systemID, string defaultValue) { return GetSysOptionValue(systemID, defaultValue); }
+        public string GetEntryValue(string systemID, string defaultValue) { return GetSysOptionValue(systemID, defaultValue); }
+        public string ReadConfig(string systemID, string defaultValue) { return GetSysOptionValue(systemID, defaultValue); }
+        public string SetConfig(string systemID, string value) { return SetSysOptionValue(systemID, value); }
+        public string SetSysConfig(string systemID, string value) { return SetSysOptionValue(systemID, value); }
+
+        /// <summary>
+        /// The error log, for the callers that write formatted entries to it.
+        /// </summary>
+        public FormatErrorLog _NLogger { get { return FormatErrorLog.Instance; } }
+
+        /// <summary>
+        /// The hotel (inn) code of the store, a system option.
+        /// </summary>
+        public string inn_code { get { return GetSysOptionValue("inn_code", ""); } }
+
+        /// <summary>
+        /// Number and name of the salesperson that platform orders are written off under when
+        /// none is configured, system options.
+        /// </summary>
+        public string Robot_NO { get { return GetSysOptionValue("Robot_NO", ""); } }
+        public string Robot_Name { get { return GetSysOptionValue("Robot_Name", ""); } }
+
+        /// <summary>
+        /// A bare name (no blank in it) is run as a stored procedure, anything else as SQL text,
+        /// as the framework's ExecuteNonQueryTransaction does.
+        /// </summary>
+        private static CommandType CommandTypeOf(string sql)
+        {
+            return sql.Trim().IndexOfAny(new[] { ' ', '\t', '\r', '\n' }) < 0 ? CommandType.StoredProcedure : CommandType.Text;
+        }
+
+        internal static IDataReader OpenReader(IDbConnection cn, string sql, IDbDataParameter[] parameters)
+        {
+            if (cn.State == ConnectionState.Closed)
+            {
+                cn.Open();
+            }
+            return Prepare(cn, null, CommandTypeOf(sql), sql, parameters).ExecuteReader();
+        }
+
+        private T Run<T>(IDbTransaction trans, CommandType type, string sql, IDbDataParameter[] parameters, Func<IDbCommand, T> action)
+        {
+            if (trans != null)
+            {
+                return action(Prepare(trans.Connection, trans, type, sql, parameters));
+            }
+            using (IDbConnection cn = GetConnection())
+            {
+                cn.Open();
+                return action(Prepare(cn, null, type, sql, parameters));
+            }
+        }
+
+        private static IDbCommand Prepare(IDbConnection cn, IDbTransaction trans, CommandType type, string sql, IDbDataParameter[] parameters)
+        {
+            IDbCommand cmd = cn.CreateCommand();
+            cmd.CommandText = sql.Trim();
+            cmd.CommandType = type;
+            cmd.Transaction = trans;
+            if (parameters != null)
+            {
+                foreach (IDbDataParameter p in parameters)
+                {
+                    if (p == null)
+                    {
+                        continue;
+                    }
+                    if (p.Value == null)
+                    {
+                        p.Value = DBNull.Value;
+                    }
+                    cmd.Parameters.Add(p);
+                }
+            }
+            return cmd;
+        }
+
+        private static DataSet Fill(IDbCommand cmd)
+        {
+            DataSet ds = new DataSet();
+            new SqlDataAdapter((SqlCommand)cmd).Fill(ds);
+            return ds;
+        }
+    }
+
+    /// <summary>
+    /// The middleware database's executor, as GlobalHelper._CloundDataBaseInfo hands it out.
+    /// </summary>
+    public class CloundDataBaseInfo
+    {
+        public MSSqlDbExecutor _SqlServerObj;
+    }
+
+    /// <summary>
+    /// Writes formatted entries to the error log (LogService.Logger.WriteErrorLog).
+    /// </summary>
+    public class FormatErrorLog
+    {
+        public static readonly FormatErrorLog Instance = new FormatErrorLog();
+
+        public void ErrorFormat(string format, params object[] args)
+        {
+            LogService.Logger.WriteErrorLog("", string.Format(format, args));
+        }
+    }
+}

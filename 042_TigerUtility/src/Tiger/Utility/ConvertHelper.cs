@@ -1,0 +1,23 @@
+namespace Tiger.Utility
+{
+    /// <summary>
+    /// Text to number for settings shown in number boxes: a value that is not a number gives 0.
+    /// </summary>
+    public static class ConvertHelper
+    {
+        public static decimal StringToDecimal(string value)
+        {
+            decimal result;
+            return decimal.TryParse(value, out result) ? result : 0m;
+        }
+
+        /// <summary>
+        /// A setting already held as a whole number (the settings form fills its number boxes from
+        /// both kinds).
+        /// </summary>
+        public static decimal StringToDecimal(int value)
+        {
+            return value;
+        }
+    }
+}
