@@ -55,9 +55,9 @@ namespace Ixdenex.Middleware.Plugins.Components
 
             Logger.Information("数据同步服务开始初始化");
             // The token is rebuilt from the caller's token with Type forced to
-            // ChannelCategory.Plugins, so the caller's token is never changed. Its string form is
+            // ChannelCategory.Sync, so the caller's token is never changed. Its string form is
             // the client identity passed to RpcTcpClient.
-            this.Token = new EShopChannelToken(token.TenantKey) { IsSingleTenant = token.IsSingleTenant, SaasFlag = token.SaasFlag, SystemType = token.SystemType, Type = ChannelCategory.Plugins };
+            this.Token = new EShopChannelToken(token.TenantKey) { IsSingleTenant = token.IsSingleTenant, SaasFlag = token.SaasFlag, SystemType = token.SystemType, Type = ChannelCategory.Sync };
             this.VersionFlag = versionFlag;
             this.TenantKey = tenantKey;
             this.BackEndServer = backEndServer;

@@ -97,7 +97,7 @@ namespace Ixdenex.Middleware.Plugins.EShopCore
         }
 
         /// <summary>
-        /// The channel token copies the service token's tenant settings but is marked as a Syncor
+        /// The channel token copies the service token's tenant settings but is marked as a Sync
         /// channel. Its string form is what identifies this connection to the server in Connect.
         /// </summary>
         public DataSyncRunner(EShopCoreClientService service)
@@ -109,7 +109,7 @@ namespace Ixdenex.Middleware.Plugins.EShopCore
                 IsSingleTenant = svc.Token.IsSingleTenant,
                 SaasFlag = svc.Token.SaasFlag,
                 SystemType = svc.Token.SystemType,
-                Type = ChannelCategory.Syncor
+                Type = ChannelCategory.Sync
             };
 
             string baseDir = System.IO.Path.GetDirectoryName(typeof(DataSyncRunner).Assembly.Location);
@@ -146,17 +146,17 @@ namespace Ixdenex.Middleware.Plugins.EShopCore
                     tryStartTime = DateTime.Now;
                     if (client == null)
                     {
-                        // Port 5158 and 4-byte length prefixes are fixed here, so the server must
-                        // use the same framing.
-                        client = new RpcTcpClient(token.ToString(), svc.BackEndServer, 5158, ContentSize.Byte4, ContentSize.Byte4);
+                        // Port 5158 and the basic 4K buffers are fixed here; the buffers grow
+                        // for larger messages.
+                        client = new RpcTcpClient(token.ToString(), svc.BackEndServer, 5158, ContentSize.SizeBasic4K, ContentSize.SizeBasic4K);
                         client.RegisterRemote<IEShopSyncServerService>();
                         IEShopSyncClientService service;
                         switch (token.SystemType)
                         {
-                            case SystemType.Lepos:
+                            case Ixdenex.Abstracts.ValudAddedPlugins.SystemType.Lepos:
                                 service = new GallaTraSyncClientService();
                                 break;
-                            case SystemType.R3Web:
+                            case Ixdenex.Abstracts.ValudAddedPlugins.SystemType.R3Web:
                                 service = new GallaTraSyncClientService();
                                 break;
                             default:
@@ -381,7 +381,7 @@ namespace Ixdenex.Middleware.Plugins.EShopCore
                             {
                                 CreateTime = record.CreateTime,
                                 FinishTime = DateTime.Now.AddMinutes(-DataSyncRunner.UploadPeriodMinutes),
-                                Status = SyncStatus.Succeed,
+                                Status = SyncStatus.Succed,
                                 SyncId = record.SyncId
                             };
                         }
@@ -403,13 +403,13 @@ namespace Ixdenex.Middleware.Plugins.EShopCore
                     {
                         // While the server is still processing, the ID is kept for the next pass.
                         // Returning true lets download go ahead without starting a new upload.
-                        if (result.Status == SyncStatus.Started
-                            || result.Status == SyncStatus.Uploading)
+                        if (result.Status == SyncStatus.Waiting
+                            || result.Status == SyncStatus.InProcessing)
                         {
                             return true;
                         }
                         uploadResult = result;
-                        if (uploadResult.Status == SyncStatus.Succeed)
+                        if (uploadResult.Status == SyncStatus.Succed)
                         {
                             Logger.Information($"从服务器得到同步任务{lastCompletedUploadTaskId.Value}, 同步已经成功");
                         }
@@ -679,7 +679,7 @@ namespace Ixdenex.Middleware.Plugins.EShopCore
                 }
                 break;
             }
-            SyncDbAccess.UpdateSyncStatus(syncInfo.SyncId, OfflineSyncPointStatus.Succced);
+            SyncDbAccess.UpdateSyncStatus(syncInfo.SyncId, OfflineSyncPointStatus.Uploaded);
 
 
             // The server's result for this task is fetched on the next RunUpload. Until that
@@ -867,7 +867,7 @@ namespace Ixdenex.Middleware.Plugins.EShopCore
                 // produced data. Otherwise the empty directory is removed.
                 if (tables.Count > 0)
                 {
-                    syncPoint.Status = OfflineSyncPointStatus.Preparing;
+                    syncPoint.Status = OfflineSyncPointStatus.Created;
                     SyncDbAccess.SaveOfflineSyncPoint(syncPoint);
 
                     WriteUploadSyncInfo(syncInfo);

@@ -61,7 +61,7 @@ namespace Ixdenex.Middleware.Plugins.EShopCore
                 SaasFlag = false,
                 SystemType = (Ixdenex.Abstracts.ValudAddedPlugins.SystemType)options.SystemType,
                 IsSingleTenant = true,
-                Type = ChannelCategory.ServerToPlugin
+                Type = ChannelCategory.Main
             };
 
             var hosts = startupOptions.HostServer.Split(';');
@@ -159,7 +159,7 @@ namespace Ixdenex.Middleware.Plugins.EShopCore
         /// <exception cref="RpcException"></exception>
         public Task<SyncRecord> GetUploadResult(Guid syncId)
         {
-            if (this.backEndClient == null || !this.backEndClient.IsConnected) throw new RpcException(RpcError.OperationFailed, "连接已经中断");
+            if (this.backEndClient == null || !this.backEndClient.IsConnected) throw new RpcException(RpcError.ConnectionDisconnected, "连接已经中断");
 
             return this.backEndClient.GetRemoteProxy<IEShopSyncServerService>().GetUploadResult(syncId);
         }

@@ -30,6 +30,7 @@ using System.Web;
 using Tiger.Print.Converter;
 using Newtonsoft.Json.Linq;
 using Serilog.Context;
+using Tiger.Utility;
 
 namespace Ixdenex.Middleware.Plugins.ZenbeRia
 {

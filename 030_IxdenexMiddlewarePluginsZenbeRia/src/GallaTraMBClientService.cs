@@ -271,13 +271,13 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia
 
             return await Tasks.FromResult(new LoginResult()
             {
-                State = LogState.Succeed,
+                State = LogState.Succed,
                 TenantId = tenantId,
                 TenantName = BUYER_NAME != null ? BUYER_NAME.ToString() : "",
                 UserCode = ui.F_Account,
                 UserId = ui.uid,
                 UserName = ui.name,
-                SysCat = SysCategory.ERP,
+                SysCat = SysCategory.weberp,
                 SysType = systemType,
                 Flags = GetUserFlags(flags),
                 EnumMd5 = SysFeture.GetEnumScriptMd5(),

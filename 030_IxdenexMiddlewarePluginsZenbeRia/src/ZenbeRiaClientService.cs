@@ -70,7 +70,7 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia
 
         public ZenbeRiaClientService()
         {
-            Logger.SetLogInstance(new LogInstance());
+            Logger.SetLogInstance(new Ixdenex.Middleware.Plugins.Components.LoggerService());
         }
 
 
@@ -130,7 +130,7 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia
             {
 
                 client?.Dispose();
-                serverCloseFlag = e.CloseReason == CloseError.DirtyClean;
+                serverCloseFlag = e.CloseReason == CloseError.ServerClose;
 
                 if (serverCloseFlag)
                 {

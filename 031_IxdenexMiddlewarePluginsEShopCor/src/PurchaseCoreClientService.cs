@@ -53,7 +53,7 @@ namespace Ixdenex.Middleware.Plugins.EShopCore
             options = startupOptions;
             TenantKey = options.SerialNo;
             var validKey = TenantVersionService.GetValidTenantKey(PluginVersionFlag, options.SerialNo);
-            token = new EShopChannelToken(validKey) { SaasFlag = false, SystemType = (SystemType)options.SystemType, IsSingleTenant = true, Type = ChannelCategory.Client};
+            token = new EShopChannelToken(validKey) { SaasFlag = false, SystemType = (SystemType)options.SystemType, IsSingleTenant = true, Type = ChannelCategory.Main};
             var servers = startupOptions.HostServer.Split(';');
             if (servers.Length < 2)
             {
@@ -117,7 +117,7 @@ namespace Ixdenex.Middleware.Plugins.EShopCore
             client.Disconnected += (o, e) =>
             {
                 client?.Dispose();
-                serverCloseFlag = e.CloseReason == CloseError.ForbiddenLogin;
+                serverCloseFlag = e.CloseReason == CloseError.ServerClose;
                 if (serverCloseFlag)
                 {
                     Logger.Information("服务器禁止登录，5分钟后尝试");
@@ -140,7 +140,7 @@ namespace Ixdenex.Middleware.Plugins.EShopCore
         {
             if (backEndClient == null || !backEndClient.IsConnected)
             {
-                throw new RpcException(RpcError.Disconnected, "连接已经中断");
+                throw new RpcException(RpcError.ConnectionDisconnected, "连接已经中断");
             }
             return backEndClient.GetRemoteProxy<IEShopSyncServerService>().GetUploadResult(syncId);
         }

@@ -87,15 +87,15 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                                         ", new { itemNo = itemNo, TenantId = session.ValidTenantKey }, transaction);
 
 						//deletedkeys            
-						DeletedKeysService.AddDeletedKeyRange(SyncObjectType.EscSubItemMap, session.ValidTenantKey, subItemMapIdList, conn, transaction);
+						DeletedKeysService.AddDeletedKeyRange(SyncObjectType.SubItemMap, session.ValidTenantKey, subItemMapIdList, conn, transaction);
 						// Deleted-key records are written inside the same transaction as the
 						// deletes, so sync only sees the removal if the deletion itself commits.
-						DeletedKeysService.AddDeletedKeyRange(SyncObjectType.EscSubItemAttr, session.ValidTenantKey, subItemAttrIdList, conn, transaction);
-						DeletedKeysService.AddDeletedKeyRange(SyncObjectType.EscSubitem, session.ValidTenantKey, subItemNoList, conn, transaction);
-						DeletedKeysService.AddDeletedKeyRange(SyncObjectType.EscItemResource, session.ValidTenantKey, itemResIdList, conn, transaction);
-						DeletedKeysService.AddDeletedKeyRange(SyncObjectType.EscItem, session.ValidTenantKey, itemNoList, conn, transaction);
-						DeletedKeysService.AddDeletedKeyRange(SyncObjectType.EscShopItem, session.ValidTenantKey, shopItemIdList, conn, transaction);
-						DeletedKeysService.AddDeletedKeyRange(SyncObjectType.EscShopSubitem, session.ValidTenantKey, shopSubItemIdList, conn, transaction);
+						DeletedKeysService.AddDeletedKeyRange(SyncObjectType.SubItemAttr, session.ValidTenantKey, subItemAttrIdList, conn, transaction);
+						DeletedKeysService.AddDeletedKeyRange(SyncObjectType.SubItem, session.ValidTenantKey, subItemNoList, conn, transaction);
+						DeletedKeysService.AddDeletedKeyRange(SyncObjectType.ItemResource, session.ValidTenantKey, itemResIdList, conn, transaction);
+						DeletedKeysService.AddDeletedKeyRange(SyncObjectType.Item, session.ValidTenantKey, itemNoList, conn, transaction);
+						DeletedKeysService.AddDeletedKeyRange(SyncObjectType.ShopItem, session.ValidTenantKey, shopItemIdList, conn, transaction);
+						DeletedKeysService.AddDeletedKeyRange(SyncObjectType.ShopSubItem, session.ValidTenantKey, shopSubItemIdList, conn, transaction);
 						transaction.Commit();
 						// The returned resource paths were collected before deletion; the caller
 						// gets them back to deal with the files, since this method only removes

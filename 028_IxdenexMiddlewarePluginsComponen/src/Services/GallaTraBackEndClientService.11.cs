@@ -68,7 +68,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                                     WholesaleFlag = batchItemCreateEntity.WholesaleFlag,
                                     UnsaleableFlag = batchItemCreateEntity.UnsaleableFlag,
                                     Enabled = batchItemCreateEntity.Enabled,
-                                    FreightPolicy = FreightPolicy.Shipping,
+                                    FreightPolicy = FreightPolicy.Normal,
                                     SoldQty = decimal.Zero,
                                     UnitNo = i.UnitId,
                                     CreatorId = session.Id,

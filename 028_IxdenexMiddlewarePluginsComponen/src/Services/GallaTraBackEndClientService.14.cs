@@ -121,7 +121,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
 
                         // Item rows are written only for per-item schemes. Items on any other
                         // factor type are ignored.
-                        if (request.FactorType == ShareFactorType.Item)
+                        if (request.FactorType == ShareFactorType.OrderNum)
                         {
                             foreach (var item in request.Items)
                             {
@@ -181,7 +181,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                             return ShopCoreResponseFactory.Error("获取分享奖励方案状态失败!");
                         }
                         // Only pending schemes can be edited. No rows change before this check.
-                        if (state != StateType.Pending)
+                        if (state != StateType.Normal)
                         {
                             return ShopCoreResponseFactory.Error("已审核或已停用的分享奖励方案不允许修改!");
                         }
@@ -253,7 +253,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
 
                         // Item rows exist only for per-item schemes. Switching to another factor
                         // type, or sending no items, deletes them all.
-                        if (request.FactorType == ShareFactorType.Item)
+                        if (request.FactorType == ShareFactorType.OrderNum)
                         {
                             if (request.Items.Count > 0)
                             {

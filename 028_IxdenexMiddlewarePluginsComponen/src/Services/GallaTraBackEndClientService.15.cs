@@ -158,7 +158,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                         {
                             return ShopCoreResponseFactory.Error("未获取到有效的分享奖励方案！");
                         }
-                        if (schemes.Any(a => a.StateType == StateType.Disable))
+                        if (schemes.Any(a => a.StateType == StateType.Deactivate))
                         {
                             return ShopCoreResponseFactory.Error("已停用的分享奖励方案不允许操作！");
                         }
@@ -171,9 +171,9 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                                 var other = otherSchemes.Where(t => t.SchemeType == scheme.SchemeType && t.ScenesType == scheme.ScenesType && t.Id != scheme.Id).FirstOrDefault();
                                 if (other != null)
                                 {
-                                    if (scheme.SchemeType == ShareSchemeType.Period)
+                                    if (scheme.SchemeType == ShareSchemeType.Normal)
                                     {
-                                        if (scheme.PeriodType == PeriodType.EveryDay || other.PeriodType == PeriodType.EveryDay)
+                                        if (scheme.PeriodType == PeriodType.Default || other.PeriodType == PeriodType.Default)
                                         {
                                             return ShopCoreResponseFactory.Error("分享奖励方案周期不能重复！");
                                         }
@@ -197,7 +197,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                         }
                         else
                         {
-                            var Ids = schemes.Where(t => t.StateType == StateType.Approve).Select(t => t.Id).ToList();
+                            var Ids = schemes.Where(t => t.StateType == StateType.Enabled).Select(t => t.Id).ToList();
                             if (dbConn.QueryFirst<int>($"if exists (select 1 from esc_share_reward_scheme_record where SchemeNo in @Id) select 1 else select 0 ", new { Id = Ids }) > 0)
                             {
                                 return ShopCoreResponseFactory.Error(new List<string>(), "反审核失败，方案已经有奖励记录引用");

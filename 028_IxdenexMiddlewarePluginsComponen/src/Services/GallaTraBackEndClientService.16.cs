@@ -148,7 +148,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                                 {
                                     Id = GuidService.GetGuid32(),
                                     ItemNo = ss.ItemNo,
-                                    Price = itemDetailRequestDic[ss.ItemNo].ItemType == ItemType.Weight ? ss.Price : itemDetailRequestDic[ss.ItemNo].Price,
+                                    Price = itemDetailRequestDic[ss.ItemNo].ItemType == ItemType.Combination ? ss.Price : itemDetailRequestDic[ss.ItemNo].Price,
                                     SubItemNo = ss.SubItemNo,
                                     ShopNo = shopNo,
                                     Enabled = true,
@@ -206,7 +206,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                                                             }, tran).ToArray();
                         itemRequest.SubItemList.ForEach(subItem =>
                         {
-                            if (itemRequest.ItemType == ItemType.Normal)
+                            if (itemRequest.ItemType == ItemType.Single)
                             {
                                 if (itemRequest.Price.HasValue)
                                 {

@@ -119,7 +119,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                             #region 单品价格和单品启用状态
 
                             //单品没有规格、有规格但未启用。这两种情况，当前商品的价格和启用状态则为当前单品的价格和启用状态
-                            if ((item.ItemType == ItemType.Simple) && subItems.Count > 0)
+                            if ((item.ItemType == ItemType.Single) && subItems.Count > 0)
                             {
                                 item.Price = subItems.FirstOrDefault().Price;
                                 item.Enabled = subItems.FirstOrDefault().Enabled;

@@ -56,7 +56,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                         {
                             return ShopCoreResponseFactory.Error("获取方案状态失败!");
                         }
-                        else if (oldStateType.Value != StateType.Add)
+                        else if (oldStateType.Value != StateType.Normal)
                         {
                             return ShopCoreResponseFactory.Error("已审核或已停用的方案不允许修改!");
                         }

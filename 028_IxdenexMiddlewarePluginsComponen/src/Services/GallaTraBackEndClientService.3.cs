@@ -77,7 +77,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                             return ShopCoreResponseFactory.Error("未获取到有效的购买电子券方案！");
                         }
 
-                        if (schemes.Any(a => a.StateType == StateType.停用))
+                        if (schemes.Any(a => a.StateType == StateType.Deactivate))
                         {
                             return ShopCoreResponseFactory.Error("已停用的购买电子券方案不允许操作！");
                         }
@@ -94,9 +94,9 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                                 if (scheme2 != null)
                                 {
                                     //日常
-                                    if (scheme.SchemeType == ShareSchemeType.DayCouponBuyScheme)
+                                    if (scheme.SchemeType == ShareSchemeType.Normal)
                                     {
-                                        if (scheme.PeriodType == PeriodType.不限 || scheme2.PeriodType == PeriodType.不限)
+                                        if (scheme.PeriodType == PeriodType.Default || scheme2.PeriodType == PeriodType.Default)
                                         {
                                             return ShopCoreResponseFactory.Error("购买电子券方案周期不能重复！");
                                         }
@@ -107,7 +107,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                                         }
                                     }
                                     //会员日
-                                    if (scheme.SchemeType == ShareSchemeType.VipDayCouponBuyScheme)
+                                    if (scheme.SchemeType == ShareSchemeType.MemberDay)
                                     {
                                         return ShopCoreResponseFactory.Error("会员日购买电子券方案不能重复！");
                                     }
@@ -125,7 +125,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                         //反启用
                         else
                         {
-                            var usingSchemeIds = schemes.Where(t => t.StateType == StateType.使用).Select(t => t.Id).ToList();
+                            var usingSchemeIds = schemes.Where(t => t.StateType == StateType.Enabled).Select(t => t.Id).ToList();
                             //检查是否有奖励记录
                             var recordExistSql = @"if exists (select 1 from esc_coupon_buy_scheme_record where SchemeNo in @Id) select 1 else select 0 ";
                             if (conn.QueryFirst<int>(recordExistSql, new { Id = usingSchemeIds }) > 0)
@@ -294,15 +294,15 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                         }
                         if (parameter.UseStatus != null)
                         {
-                            if (parameter.UseStatus == CouponStatus.已使用)
+                            if (parameter.UseStatus == CouponStatus.Used)
                             {
                                 sbCondition.Append(" and a.status = @UseStatus");
                             }
-                            else if (parameter.UseStatus == CouponStatus.未使用)
+                            else if (parameter.UseStatus == CouponStatus.Unused)
                             {
                                 sbCondition.Append(" and a.status = @UseStatus and convert(varchar(10),a.end_date,120) >= convert(varchar(10),GETDATE(),120)");
                             }
-                            else if (parameter.UseStatus == CouponStatus.已失效)
+                            else if (parameter.UseStatus == CouponStatus.Cancel)
                             {
                                 sbCondition.Append(" and (a.status = @UseStatus or (a.status <>'2' and convert(varchar(10),a.end_date,120) < convert(varchar(10),GETDATE(),120)))");
                             }

@@ -189,7 +189,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                                 new { ids = existId, itemAttrGroup.AttrGroupId, itemAttrGroup.TenantId }, tran);
                             // The deleted keys are written on the open connection and transaction,
                             // so the sync record commits or rolls back with the delete itself.
-                            DeletedKeysService.AddDeletedKeyRange(SyncObjectType.ESHOP_ITEM_ATTR_GROUP_DETAIL, itemAttrGroup.TenantId, deleteIds, conn, tran);
+                            DeletedKeysService.AddDeletedKeyRange(SyncObjectType.ItemAttrGroupDetail, itemAttrGroup.TenantId, deleteIds, conn, tran);
                         }
                         tran.Commit();
                         return ShopCoreResponseFactory.Success();
@@ -227,8 +227,8 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                         conn.Execute(delSql, new { AttrGroupId = attrGroupIds, TenantId = session.ValidTenantKey }, tran);
                         // Both key sets are recorded inside the transaction, so a failed delete
                         // leaves no sync record behind.
-                        DeletedKeysService.AddDeletedKeyRange(SyncObjectType.ESHOP_ITEM_ATTR_GROUP, session.ValidTenantKey, attrGroupIds.ToList(), conn, tran);
-                        DeletedKeysService.AddDeletedKeyRange(SyncObjectType.ESHOP_ITEM_ATTR_GROUP_DETAIL, session.ValidTenantKey, deleteDetailIds, conn, tran);
+                        DeletedKeysService.AddDeletedKeyRange(SyncObjectType.ItemAttrGroup, session.ValidTenantKey, attrGroupIds.ToList(), conn, tran);
+                        DeletedKeysService.AddDeletedKeyRange(SyncObjectType.ItemAttrGroupDetail, session.ValidTenantKey, deleteDetailIds, conn, tran);
 
                         tran.Commit();
                         return ShopCoreResponseFactory.Success();

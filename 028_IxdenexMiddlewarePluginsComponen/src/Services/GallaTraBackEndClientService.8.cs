@@ -186,7 +186,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
 
                         // A child item takes its offline class from the first offline item bound
                         // to its first variant, looked up in the in-store item table.
-                        if (item.ItemType == ItemType.ChildItem)
+                        if (item.ItemType == ItemType.Single)
                         {
                             var itemNo = request.SubItemList.FirstOrDefault().OfflineItemList.FirstOrDefault().ItemNo;
                             if (string.IsNullOrEmpty(itemNo))
@@ -220,7 +220,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                             subitem.CreateTime = subitem.ModifyTime = DateTime.Now;
                             // Only a common item copies its weight onto every variant. Other types
                             // keep the weight sent with each variant.
-                            if (item.ItemType == ItemType.CommonItem)
+                            if (item.ItemType == ItemType.Single)
                             {
                                 //商品重量
                                 subitem.Weight = item.Weight;

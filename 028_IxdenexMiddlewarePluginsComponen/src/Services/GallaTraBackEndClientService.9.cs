@@ -108,7 +108,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                                 // For a Normal product the variant takes its quantity limits,
                                 // price and weight from the product, with a null product price
                                 // stored as 0.
-                                if (item.ItemType == Enums.ItemType.Normal)
+                                if (item.ItemType == Enums.ItemType.Single)
                                 {
                                     subItem.LowerQtyLimit = item.LowerQtyLimit;
                                     subItem.UpperQtyLimit = item.UpperQtyLimit;
@@ -244,7 +244,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
 
 
                             /* 商品类型为规格商品, 操作子商品属性 */
-                            if (item.ItemType == Enums.ItemType.Attribute)
+                            if (item.ItemType == Enums.ItemType.Combination)
                             {
                                 /* 子商品标识 = 属性规格所选择属性ID，以竖线拼接的字符串 */
                                 var subItemAttrValIds = subItem.Id.Split('|');
@@ -267,7 +267,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
 
                                 if (delSubAttr != null && delSubAttr.Count > 0)
                                 {
-                                    DeletedKeysService.AddDeletedKeyRange(SyncObjectType.ITEMSUBITEMATTR, itemRequest.TenantId, delSubAttr, channel, tran);
+                                    DeletedKeysService.AddDeletedKeyRange(SyncObjectType.SubItemAttr, itemRequest.TenantId, delSubAttr, channel, tran);
                                 }
 
                                 // Uses the same condition as the select so the recorded ids match

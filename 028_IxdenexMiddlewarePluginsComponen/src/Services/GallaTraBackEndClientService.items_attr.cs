@@ -166,7 +166,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                             var deleteIdSource = con.Query<string>("select Id from esc_item_attr_detail where Id not in @ids and AttrId=@AttrId and TenantId=@TenantId", new { ids = canDelPropertList, itemAttr.AttrId, itemAttr.TenantId }, tran).ToList();
                             var sqlDel = "delete from esc_item_attr_detail where Id not in @ids and AttrId=@AttrId and TenantId=@TenantId";
                             con.Execute(sqlDel, new { ids = canDelPropertList, itemAttr.AttrId, itemAttr.TenantId }, tran);
-                            DeletedKeysService.AddDeletedKeyRange(Ixdenex.eShopCore.SyncModels.SyncObjectType.DetailItemAttr, itemAttr.TenantId, deleteIdSource, con, tran);
+                            DeletedKeysService.AddDeletedKeyRange(Ixdenex.eShopCore.SyncModels.SyncObjectType.ItemAttrDetail, itemAttr.TenantId, deleteIdSource, con, tran);
                         }
                         tran.Commit();
                         return ShopCoreResponseFactory.Success();
@@ -196,7 +196,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                         var sqlDelAttr = "delete from esc_item_attr where AttrId in @AttrId and TenantId=@TenantId";
                         con.Execute(sqlDelAttr, new { AttrId = attrIds, TenantId = session.ValidTenantKey }, tran);
                         DeletedKeysService.AddDeletedKeyRange(Ixdenex.eShopCore.SyncModels.SyncObjectType.ItemAttr, session.ValidTenantKey,attrIds.ToList(), con, tran);
-                        DeletedKeysService.AddDeletedKeyRange(Ixdenex.eShopCore.SyncModels.SyncObjectType.DetailItemAttr, session.ValidTenantKey, deleteIdSource, con, tran);
+                        DeletedKeysService.AddDeletedKeyRange(Ixdenex.eShopCore.SyncModels.SyncObjectType.ItemAttrDetail, session.ValidTenantKey, deleteIdSource, con, tran);
                         tran.Commit();
                         return ShopCoreResponseFactory.Success();
                     }

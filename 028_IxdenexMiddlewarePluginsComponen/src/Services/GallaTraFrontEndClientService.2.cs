@@ -138,7 +138,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                         // scheme. If several pending rows match, only the first of each set is
                         // used.
                         var multi_tuple_remake = conn.QueryMultiple(sql_query_record_remake,
-                             new { ScenesType = ScenesType.OrderShare, TenantId = request.ValidTenantKey, request.OrderNo }, transaction);
+                             new { ScenesType = ScenesType.Order, TenantId = request.ValidTenantKey, request.OrderNo }, transaction);
                         var record = multi_tuple_remake.ReadFirstOrDefault<ShareRewardSchemeRelevanceRecord>();
                         // This is null when the referred member has no row in pos_vip_info; that
                         // null is passed on to the scheme lookup as the card type.
@@ -164,7 +164,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                                                                                         request.ValidTenantKey,
                                                                                         request.ShopNo,
                                                                                         cardType_remake,
-                                                                                        ScenesType.OrderShare,
+                                                                                        ScenesType.Order,
                                                                                         userA,
                                                                                         request.OrderPaidAmount,
                                                                                         conn, transaction,
@@ -178,7 +178,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                         // The polling flag comes from the first inviter entry only; with no
                         // inviter entry it falls back to the type's default.
                         record.PollingFlag = shareRewardResponse.Metes
-                                                                .Where(t => t.RewardDirection == RewardDirection.Inviter)
+                                                                .Where(t => t.RewardDirection == RewardDirection.A)
                                                                 .Select(t => t.PollingFlag)
                                                                 .FirstOrDefault();//往复循环
                         record.SchemeNo = shareRewardResponse.Id ?? "";
@@ -196,9 +196,9 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                         var sql_insert_remake = @"insert into esc_share_reward_scheme_record(Id,TenantId,SchemeNo,DetailId,RewardDirection,UserId,VipCardNo,GiveAmount,GiveIntegral,GiveCouponFlag,ModifyTime,RelevanceId,CouponNum) values
 					                    (@Id,@TenantId,@SchemeNo,@DetailId,@RewardDirection,@UserId,@VipCardNo,@GiveAmount,@GiveIntegral,@GiveCouponFlag,getdate(),@RelevanceId,@CouponNum)";
                         //邀请人
-                        if (shareRewardResponse.Metes.Any(t => t.RewardDirection == RewardDirection.Inviter))
+                        if (shareRewardResponse.Metes.Any(t => t.RewardDirection == RewardDirection.A))
                         {
-                            var mete = shareRewardResponse.Metes.Where(t => t.RewardDirection == RewardDirection.Inviter).First();
+                            var mete = shareRewardResponse.Metes.Where(t => t.RewardDirection == RewardDirection.A).First();
                             //发余额和积分，由于需要变更vip_baseinfo实收笔数，故通过api发送奖励
                             if (mete.Stored > 0 || mete.Integral > 0)
                             {
@@ -207,7 +207,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                                     CardNo = vipCardNoOne,
                                     GiveIntergrale = mete.Integral,
                                     GiveCash = mete.Stored,
-                                    IntegralOrCashDirection = IntegralOrCashDirection.SHARE_REWARD_SCHEME,
+                                    IntegralOrCashDirection = IntegralOrCashDirection.ShareRewardA,
                                 };
                                 // This shares the connection and transaction, so a later failure
                                 // or rollback also undoes this balance and points grant.
@@ -235,7 +235,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                                         {
                                             VipCarId = vipCardNoOne,
                                             Qty = coupon.Value,
-                                            Source = CouponSource.Share,
+                                            Source = CouponSource.ShareReward,
                                             CouponTypeNo = coupon.Key,
                                             ShopNo = request.ShopNo
                                         },conn, transaction);
@@ -264,7 +264,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                                     GiveAmount = mete.Stored,
                                     GiveIntegral = mete.Integral,
                                     GiveCouponFlag = sendCoupon,
-                                    RewardDirection = RewardDirection.Inviter,
+                                    RewardDirection = RewardDirection.A,
                                     UserId = userA,
                                     VipCardNo = vipCardNoOne,
                                 };
@@ -275,9 +275,9 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                         }
                         // The invitee is handled the same way as the inviter, but uses the
                         // referred member's card and user id and the invitee direction code.
-                        if (shareRewardResponse.Metes.Any(t => t.RewardDirection == RewardDirection.Invitee))
+                        if (shareRewardResponse.Metes.Any(t => t.RewardDirection == RewardDirection.B))
                         {
-                            var mete = shareRewardResponse.Metes.Where(t => t.RewardDirection == RewardDirection.Invitee).First();
+                            var mete = shareRewardResponse.Metes.Where(t => t.RewardDirection == RewardDirection.B).First();
                             //发余额和积分，由于需要变更vip_baseinfo实收笔数，故通过api发送奖励
                             if (mete.Stored > 0 || mete.Integral > 0)
                             {
@@ -286,7 +286,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                                     CardNo = vipCardNoTwo,
                                     GiveIntergrale = mete.Integral,
                                     GiveCash = mete.Stored,
-                                    IntegralOrCashDirection = IntegralOrCashDirection.SHARE_REWARD_SCHEME_INVITEE,
+                                    IntegralOrCashDirection = IntegralOrCashDirection.ShareRewardB,
                                 };
                                 // This runs in the same transaction as the inviter's grants, so a
                                 // failure here also rolls those back.
@@ -313,7 +313,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                                         {
                                             VipCarId = vipCardNoTwo,
                                             Qty = coupon.Value,
-                                            Source = CouponSource.Share,
+                                            Source = CouponSource.ShareReward,
                                             CouponTypeNo = coupon.Key,
                                             ShopNo = request.ShopNo
                                         }, conn, transaction);
@@ -341,7 +341,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                                     GiveAmount = mete.Stored,
                                     GiveIntegral = mete.Integral,
                                     GiveCouponFlag = sendCoupon,
-                                    RewardDirection = RewardDirection.Invitee,
+                                    RewardDirection = RewardDirection.B,
                                     UserId = userB,
                                     VipCardNo = vipCardNoTwo,
                                 };

@@ -103,7 +103,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                     using (var db = DbUtil.CreateConnectionAndOpen())
                     {
                         //仅换货
-                        if (request.OrderReturn.ReturnType == ReturnType.OnlyExchange)
+                        if (request.OrderReturn.ReturnType == ReturnType.Refund)
                         {
                             // Exchange-only cancels the order outside any transaction and writes
                             // no statement entry. The update matches only an approved order ('1')
@@ -123,7 +123,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                             int saleOrderState = db.QueryFirstOrDefault<int>("select case when a.approve_flag = '8' then '14' else a.order_status end as SaleOrderState  from co_order_master a where a.sheet_no=@saleOrderNo", new { saleOrderNo = request.OrderReturn.OrderNo });
                             transaction = db.BeginTransaction(System.Data.IsolationLevel.ReadCommitted);
                             //仅退货
-                            if (request.OrderReturn.ReturnType == ReturnType.OnlyReturn && saleOrderState == 0)
+                            if (request.OrderReturn.ReturnType == ReturnType.Return && saleOrderState == 0)
                             {
                                 // Return-only cancels the order only while it is unshipped (state
                                 // 0) and approved. The statement entry below is still written for
@@ -271,7 +271,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                         var validateDate = new DynamicParameters();
                         validateDate.Add("cus_no", session.CustomerCode);
                         //date
-                        if (parameter.SheetType != CustAccountSheetType.DeliveryOrder)
+                        if (parameter.SheetType != CustAccountSheetType.UnPaid)
                         {
                             // Settled and payment sheets default to the last three months up to
                             // now. The end date is stretched to 23:59:59 so the whole final day is
@@ -291,7 +291,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                         var sqlSearch = "";
                         switch (parameter.SheetType)
                         {
-                            case CustAccountSheetType.DeliveryOrder://发货单
+                            case CustAccountSheetType.UnPaid://发货单
                                 // Open delivery sheets are customer flows (other3 'C') that are
                                 // not fully paid, and the amount shown is the unpaid remainder.
                                 sqlStr = $" a.supcust_no = @cus_no and a.other3='C' and a.sheet_amt > a.paid_amt";//客户
@@ -301,7 +301,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                                               left join v_cust_ac_sheet v on a.voucher_no = v.sheet_no
                                               where {sqlStr}) as q where rowno between @rowstart and @rowrend order by rowno;";
                                 break;
-                            case CustAccountSheetType.SettledOrder://已还款
+                            case CustAccountSheetType.HasPaid://已还款
                                 // Settled means paid equals the sheet amount. The date filter uses
                                 // the joined sheet's work_date, so flows with no matching
                                 // v_cust_ac_sheet row drop out.
@@ -312,7 +312,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                                               left join v_cust_ac_sheet v on a.voucher_no = v.sheet_no
                                               where {sqlStr}) as q where rowno between @rowstart and @rowrend order by rowno;";
                                 break;
-                            case CustAccountSheetType.PaymentOrder://客户还款单
+                            case CustAccountSheetType.PaidRecord://客户还款单
                                 // Payment sheets are grouped per sheet_no, with the latest
                                 // oper_date used as the sheet date. The amount is signed by
                                 // pay_type from the settled flow.

@@ -13,15 +13,17 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
     /// <summary>
     /// Front-end operations that the contract (IEShopFrontEndClientService and its wholesale part)
     /// declares and that this store client does not carry: the first commit holds no code for
-    /// them, so each answers UNAVAILABLE to the eShop server instead of doing the work.
+    /// them, so each answers UNAVAILABLE to the eShop server instead of doing the work; the two
+    /// that the client carries under other names (SendCouponToVip, GetStoredRechargeGiveAmount)
+    /// are handed on to them.
     /// </summary>
     public partial class GallaTraFrontEndClientService
     {
         private const string NotInThisClient = "此门店客户端不支持该功能";
 
-        // The grant and coupon steps that the share-reward operations call inside their
-        // transaction; like DoIntegralOrCashDirection and SendCouponToVip they are not carried, so
-        // a reward that needs them is rolled back with this answer.
+        // The grant step that the share-reward operations call inside their transaction; like
+        // DoIntegralOrCashDirection it is not carried, so a reward that needs it is rolled back
+        // with this answer. The coupon step is SendCouponService.SendCoupon in that transaction.
         private StepResult DoGiveIntegralOrCashDirection(DoIntegralOrCashDirectionRequest request, IDbConnection conn, IDbTransaction transaction)
         {
             return new StepResult { Code = (int)ShopCoreResponseType.UNAVAILABLE, Msg = NotInThisClient };
@@ -29,7 +31,8 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
 
         private StepResult SendCoupon(SendCouponRequest request, IDbConnection conn, IDbTransaction transaction)
         {
-            return new StepResult { Code = (int)ShopCoreResponseType.UNAVAILABLE, Msg = NotInThisClient };
+            var response = SendCouponService.SendCoupon(request, conn, transaction);
+            return new StepResult { Code = (int)response.Code, Msg = response.Msg };
         }
 
         /// <summary>A step's answer: Code as the HTTP-style number (200 is success) and its message.</summary>
@@ -134,9 +137,10 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
             return Task.FromResult(new ShopCoreResponse<FrontShareRecordTotalResponse>(ShopCoreResponseType.UNAVAILABLE, NotInThisClient));
         }
 
+        // The same query as the back end's, which this client carries.
         public Task<ShopCoreResponse<decimal?>> GetStoredRechargeGiveAmount(string schemeDetId,FrontEndSession session=null)
         {
-            return Task.FromResult(new ShopCoreResponse<decimal?>(ShopCoreResponseType.UNAVAILABLE, NotInThisClient));
+            return new GallaTraBackEndClientService().GetStoredRechargeGiveAmount(schemeDetId);
         }
 
         public Task<ShopCoreResponse<OfflineVipCardInfo>> GetVipCardInfo(FrontEndSession session, string cardId)
@@ -191,7 +195,13 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
 
         public Task<ShopCoreResponse> SendCouponToVip(FrontEndSession session, SendCouponRequest request)
         {
-            return Task.FromResult(ShopCoreResponseFactory.Unavailable(NotInThisClient));
+            return Task.Factory.StartNew(() =>
+            {
+                using (var conn = DbUtil.CreateConnectionAndOpen())
+                {
+                    return SendCouponService.SendCoupon(request, conn, null);
+                }
+            });
         }
 
         public Task<ShopCoreResponse> ValidatePayPassword(FrontEndSession session, string payPassword)

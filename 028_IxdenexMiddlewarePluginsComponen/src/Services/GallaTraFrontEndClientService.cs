@@ -35,15 +35,15 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
             {
                 if (request == null)
                 {
-                    return new ShopCoreResponse<StoredValueResult>(ShopCoreResponseType.Error, "请求对象不能为空");
+                    return new ShopCoreResponse<StoredValueResult>(ShopCoreResponseType.ERROR, "请求对象不能为空");
                 }
                 if (string.IsNullOrEmpty(request.CardNo))
                 {
-                    return new ShopCoreResponse<StoredValueResult>(ShopCoreResponseType.Error, "卡号不能为空");
+                    return new ShopCoreResponse<StoredValueResult>(ShopCoreResponseType.ERROR, "卡号不能为空");
                 }
                 if (request.UseIntegralAmt <= 0 && request.AddAmt <= 0)
                 {
-                    return new ShopCoreResponse<StoredValueResult>(ShopCoreResponseType.Error, "积分和储值都必须大于零");
+                    return new ShopCoreResponse<StoredValueResult>(ShopCoreResponseType.ERROR, "积分和储值都必须大于零");
                 }
                 IDbTransaction transaction = null;
                 try
@@ -82,14 +82,14 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                         {
                             var info = parameters.Get<string>("info");
                             transaction.Rollback();
-                            return new ShopCoreResponse<StoredValueResult>(ShopCoreResponseType.Error, info);
+                            return new ShopCoreResponse<StoredValueResult>(ShopCoreResponseType.ERROR, info);
                         }
                     }
                 }
                 catch (Exception ex)
                 {
                     Logger.Error("GallaTraFrontEndClientService", "IntegralExchangedStored", "", ex);
-                    return new ShopCoreResponse<StoredValueResult>(ShopCoreResponseType.Error, ex.ToString());
+                    return new ShopCoreResponse<StoredValueResult>(ShopCoreResponseType.ERROR, ex.ToString());
                 }
             });
         }
@@ -110,7 +110,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                 }
                 if (parameter == null)
                 {
-                    return new ShopCoreResponse<List<SavingCardRecord>>(ShopCoreResponseType.Error, "请求对象不能为空");
+                    return new ShopCoreResponse<List<SavingCardRecord>>(ShopCoreResponseType.ERROR, "请求对象不能为空");
                 }
                 try
                 {
@@ -128,10 +128,10 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                         };
                         switch (parameter.RecordType)
                         {
-                            case CardRecordType.VipInteralChange://会员积分记录
+                            case CardRecordType.Integral://会员积分记录
                                 response = connection.Query<SavingCardRecord>("exec pr_esc_vip_intergral_change_flow @data_type,@card_id,@start_date,@end_date,@pageIndex,@pageSize", parameters).ToList();
                                 break;
-                            case CardRecordType.VipSavingCard://储值记录
+                            case CardRecordType.StoredValue://储值记录
                                 response = connection.Query<SavingCardRecord>("exec pr_esc_card_paycharge_flow @data_type,@card_id,@start_date,@end_date,@pageIndex,@pageSize", parameters).ToList();
                                 break;
                         }
@@ -217,7 +217,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                         {
                             return ShopCoreResponseFactory.Success();
                         }
-                        if (request.RenewalUpgradeType == PaySourceType.StoreValue)
+                        if (request.RenewalUpgradeType == PaySourceType.VipCardUpgrade)
                         {
                             connection.Execute(@"if not exists (select 1 from pos_vip_type_fee_flow where other1=@ValidTenantKey and other2=@OrderNo)
                                             begin
@@ -234,7 +234,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                                     totalAmount = request.CardAmount
                                 });
                         }
-                        else if (request.RenewalUpgradeType == PaySourceType.RenewalAmount)
+                        else if (request.RenewalUpgradeType == PaySourceType.VIpCardRenew)
                         {
                             connection.Execute(@"if not exists (select 1 from pos_vip_type_fee_flow where other1=@ValidTenantKey and other2=@OrderNo)
                                             begin

@@ -141,20 +141,20 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                 }
                 switch (scheme.IntervalType)
                 {
-                    case IntervalType.One:
+                    case IntervalType.Onece:
                         //只发一次则判断内存中任务标记
                         if (!allowSingleSend && giveCouponMark.Any(a => a.GiveSchemeId == scheme.Id))
                         {
                             continue;
                         }
                         break;
-                    case IntervalType.Week:
+                    case IntervalType.Weekly:
                         if (scheme.WeekDay == null || !CommonClientService.IsToday(scheme.WeekDay.Value))
                         {
                             continue;
                         }
                         break;
-                    case IntervalType.Month:
+                    case IntervalType.Monthly:
                         // In single-member mode a Month scheme only needs MonthDay to be set. It
                         // is not matched against today.
                         if (scheme.MonthDay == null ||!allowSingleSend && !CommonClientService.IsTodayInDay(scheme.MonthDay.Value))
@@ -162,7 +162,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                             continue;
                         }
                         break;
-                    case IntervalType.Custom:
+                    case IntervalType.DiyNday:
                         if (!allowSingleSend && scheme.IntervalDays == null)
                         {
                             continue;
@@ -190,7 +190,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                 var resSendCouponBatch = await SendCouponBatch(request);
                 // Marks are added in memory only for timer runs, and at most one per scheme per
                 // date.
-                if (!allowSingleSend && resSendCouponBatch.Code == ShopCoreResponseType.Ok && resSendCouponBatch.Data != null && !giveCouponMark.Any(a => a.GiveSchemeId == resSendCouponBatch.Data.GiveSchemeId
+                if (!allowSingleSend && resSendCouponBatch.Code == ShopCoreResponseType.SUCCESS && resSendCouponBatch.Data != null && !giveCouponMark.Any(a => a.GiveSchemeId == resSendCouponBatch.Data.GiveSchemeId
                 && a.GiveTime.Date == resSendCouponBatch.Data.GiveTime.Date))
                 {
                     giveCouponMark.Add(resSendCouponBatch.Data);
@@ -265,7 +265,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                     parames.Add("GiveSchemeId", request.AutoGiveCoupon.Id);
                     switch (request.AutoGiveCoupon.IntervalType)
                     {
-                        case IntervalType.One:
+                        case IntervalType.Onece:
                             // This clause keeps out members already given coupons under this
                             // scheme in the current period. For One that means ever. For Week it
                             // is the calendar week from DATEDIFF(week), which counts Sunday
@@ -273,13 +273,13 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                             // calendar month.
                             whereCondition += " and not exists(select 1 from dzq_auto_give_coupon_record where GiveSchemeId = @GiveSchemeId and VipCardId = v.card_id)";
                             break;
-                        case IntervalType.Week:
+                        case IntervalType.Weekly:
                             whereCondition += " and not exists(select 1 from dzq_auto_give_coupon_record where GiveSchemeId = @GiveSchemeId and VipCardId = v.card_id and CreateTime >= DATEADD(week, DATEDIFF(week, 0, GETDATE()), 0) AND CreateTime < DATEADD(week, DATEDIFF(week, 0, GETDATE()) + 1, 0))";
                             break;
-                        case IntervalType.Month:
+                        case IntervalType.Monthly:
                             whereCondition += " and not exists(select 1 from dzq_auto_give_coupon_record where GiveSchemeId = @GiveSchemeId and VipCardId = v.card_id and CreateTime >= DATEADD(MONTH, DATEDIFF(MONTH, 0, GETDATE()), 0) AND CreateTime < DATEADD(MONTH, DATEDIFF(MONTH, 0, GETDATE()) + 1, 0))";
                             break;
-                        case IntervalType.Custom:
+                        case IntervalType.DiyNday:
                             // Custom looks back IntervalDays days, or 7 if unset, up to the end of
                             // today. For example, with IntervalDays 7 on the 10th, any record
                             // since the 3rd excludes the member. The value is an int? formatted
@@ -404,7 +404,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                             row["vip_no"] = vipNo.Trim();
                             row["Status"] = "1";
                             row["notify_way"] = Coupon.NotifyWay;//发送信息方式
-                            row["source"] = (int)CouponSource.Task;//8系统赠送，10生日赠券 ，11自动赠券，	7兑换，	6赠送，	3购物赠送，	1手动发放
+                            row["source"] = (int)CouponSource.AutoGive;//8系统赠送，10生日赠券 ，11自动赠券，	7兑换，	6赠送，	3购物赠送，	1手动发放
                             dt.Rows.Add(row);
 
 
@@ -552,7 +552,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                 return ShopCoreResponseFactory.Success();
             }
             string info = paras.Get<string>("info");
-            return new ShopCoreResponse(ShopCoreResponseType.Fail, info);
+            return new ShopCoreResponse(ShopCoreResponseType.ERROR, info);
         }
 
 
@@ -641,14 +641,14 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                                         request = new SendCouponRequest();
                                         request.VipCarId = vip.card_id.Trim();
                                         request.Qty = vipBirthdayGiveCoupon.Quantity;
-                                        request.Source = CouponSource.Birthday;
+                                        request.Source = CouponSource.BirthdayGive;
                                         request.CouponTypeNo = vipBirthdayGiveCoupon.CouponId;
                                         // Members with no branch are sent under shop "00".
                                         request.ShopNo = string.IsNullOrEmpty(vip.branch_no) ? "00" : vip.branch_no;
                                         // With no transaction, each member's send stands on its
                                         // own. A failure is logged and the loop goes on.
                                         var resSendCoupon = SendCoupon(request, connection, null);
-                                        if (resSendCoupon.Code != ShopCoreResponseType.Ok)
+                                        if (resSendCoupon.Code != ShopCoreResponseType.SUCCESS)
                                         {
                                             Logger.Error("SendCouponService", "BirthdaySendCoupon", $"card_id:{vip.card_id} CouponTypeNo:{vipBirthdayGiveCoupon.CouponId} Qty:{vipBirthdayGiveCoupon.Quantity} 生日赠券失败:{resSendCoupon.Msg ?? ""}");
                                         }

@@ -40,7 +40,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services.ShopCore
                 result = new ShareRewardResponse { Id = scheme.Id, Metes = new List<ShareRewardMete>() };
                 // A share with no positive factor returns the scheme id with no metes and skips
                 // all detail queries.
-                if (factor <= 0 && scenesType == ScenesType.Share)
+                if (factor <= 0 && scenesType == ScenesType.Order)
                 {
                     return result;
                 }
@@ -61,26 +61,26 @@ namespace Ixdenex.Middleware.Plugins.Components.Services.ShopCore
                 var schemeRecord = multiQuery.Read<ShareRewardSchemeRecord>().ToList();
                 var schemeRelevanceRecord = multiQuery.Read<ShareRewardSchemeRelevanceRecord>().ToList();
                 var schemeItem = multiQuery.Read<ShareRewardSchemeItem>().ToList();
-                if (schemeDetail.Any(t => t.RewardDirection == RewardDirection.Forward))
+                if (schemeDetail.Any(t => t.RewardDirection == RewardDirection.A))
                 {
                     decimal realFactor = factor;
                     // Flow counts orders, so it starts from 1 and ignores the passed factor.
-                    if (scheme.FactorType == ShareFactorType.Flow)
+                    if (scheme.FactorType == ShareFactorType.OrderNum)
                     {
                         realFactor = 1;
                     }
                     //聚合比例
                     switch (scheme.FactorType)
                     {
-                        case ShareFactorType.Shared:
+                        case ShareFactorType.PeopleNum:
                             // Example: a factor of 2 plus three distinct CardIdB values among
                             // unpolled relevance records gives 5.
                             realFactor += schemeRelevanceRecord.GroupBy(t => t.CardIdB).Count();
                             break;
-                        case ShareFactorType.Flow:
+                        case ShareFactorType.OrderNum:
                             realFactor += schemeRelevanceRecord.GroupBy(t => t.OrderNo).Count();
                             break;
-                        case ShareFactorType.Activation:
+                        case ShareFactorType.OrderAmount:
                             realFactor += schemeRelevanceRecord.Sum(t => t.OrderAmount) ?? 0;
                             break;
                     }
@@ -88,11 +88,11 @@ namespace Ixdenex.Middleware.Plugins.Components.Services.ShopCore
                     // tier it reaches or passes, for example 250 against tiers 300, 200 and 100
                     // picks 200. Other factor types need an exact match, so a value between tiers
                     // picks nothing.
-                    var orderedDetailes = schemeDetail.Where(t => t.RewardDirection == RewardDirection.Forward).OrderByDescending(t => t.RewardConstraint).ToList();
+                    var orderedDetailes = schemeDetail.Where(t => t.RewardDirection == RewardDirection.A).OrderByDescending(t => t.RewardConstraint).ToList();
                     ShareRewardSchemeDetail currDetail = null;
                     foreach (var detail in orderedDetailes)
                     {
-                        if (scheme.FactorType == ShareFactorType.Activation)
+                        if (scheme.FactorType == ShareFactorType.OrderAmount)
                         {
                             if (realFactor >= detail.RewardConstraint)
                             {
@@ -108,7 +108,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services.ShopCore
                     }
                     if (currDetail != null)
                     {
-                        if (scheme.FactorType == ShareFactorType.Flow && shareRewardOrderDetail != null && shareRewardOrderDetail.Count > 0 && schemeItem != null && schemeItem.Count > 0)
+                        if (scheme.FactorType == ShareFactorType.OrderNum && shareRewardOrderDetail != null && shareRewardOrderDetail.Count > 0 && schemeItem != null && schemeItem.Count > 0)
                         {
                             // This adds the per-item bonus, GiveStoredAmount times quantity
                             // ordered, onto the detail object itself. It only changes the
@@ -153,7 +153,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services.ShopCore
                         }
                         if (scheme.GiveCouponFlag)
                         {
-                            var schemeCouponLinked = schemeCouponDetail.Where(t => t.RewardDirection == RewardDirection.Forward && t.DetailId == currDetail.Id).ToList();
+                            var schemeCouponLinked = schemeCouponDetail.Where(t => t.RewardDirection == RewardDirection.A && t.DetailId == currDetail.Id).ToList();
                             if (schemeCouponLinked != null && schemeCouponLinked.Count > 0)
                             {
                                 // The coupon cap counts past records that carried coupons, not
@@ -186,11 +186,11 @@ namespace Ixdenex.Middleware.Plugins.Components.Services.ShopCore
                         }
                         result.Metes.Add(shareRewardMete);
                     }
-                    else if (scheme.GiveStoredFlag && scheme.FactorType == ShareFactorType.Flow && shareRewardOrderDetail != null && shareRewardOrderDetail.Count > 0 && schemeItem != null && schemeItem.Count > 0)
+                    else if (scheme.GiveStoredFlag && scheme.FactorType == ShareFactorType.OrderNum && shareRewardOrderDetail != null && shareRewardOrderDetail.Count > 0 && schemeItem != null && schemeItem.Count > 0)
                     {
                         // When no tier matched, a Flow scheme can still grant the item-based
                         // stored amount alone, with an empty DetailId.
-                        var shareRewardMete = new ShareRewardMete { DetailId = "", RewardDirection = RewardDirection.Forward };
+                        var shareRewardMete = new ShareRewardMete { DetailId = "", RewardDirection = RewardDirection.A };
                         var give = schemeItem.Sum(s => s.GiveStoredAmount * shareRewardOrderDetail.Where(a => a.SubItemNo == s.SubItemNo).Sum(a => a.Qty));
                         if (give > 0)
                         {
@@ -215,13 +215,13 @@ namespace Ixdenex.Middleware.Plugins.Components.Services.ShopCore
                 }
                 // The backward reward uses only the first backward detail and ignores the caps and
                 // give flags.
-                if (schemeDetail.Any(t => t.RewardDirection == RewardDirection.Backward))
+                if (schemeDetail.Any(t => t.RewardDirection == RewardDirection.B))
                 {
-                    var backwardDetail = schemeDetail.Where(t => t.RewardDirection == RewardDirection.Backward).FirstOrDefault();
+                    var backwardDetail = schemeDetail.Where(t => t.RewardDirection == RewardDirection.B).FirstOrDefault();
                     if (backwardDetail != null)
                     {
-                        var shareRewardMete = new ShareRewardMete { DetailId = backwardDetail.Id, Stored = backwardDetail.GiveStoredAmount, Integral = backwardDetail.GiveIntegral, RewardDirection = RewardDirection.Backward, Coupons = new Dictionary<string, int>() };
-                        var backwardSchemeCouponDetail = schemeCouponDetail.Where(t => t.RewardDirection == RewardDirection.Backward).ToList();
+                        var shareRewardMete = new ShareRewardMete { DetailId = backwardDetail.Id, Stored = backwardDetail.GiveStoredAmount, Integral = backwardDetail.GiveIntegral, RewardDirection = RewardDirection.B, Coupons = new Dictionary<string, int>() };
+                        var backwardSchemeCouponDetail = schemeCouponDetail.Where(t => t.RewardDirection == RewardDirection.B).ToList();
                         if (backwardSchemeCouponDetail.Count > 0)
                         {
                             // Quantities for the same CouponId are summed, so duplicates merge

@@ -1,0 +1,35 @@
+using System.IO;
+using System.Text;
+using Ixdenex.Middleware.Plugins.EShopCore;
+using Xunit;
+
+namespace Store.Tests
+{
+    /// <summary>The purchase-mall plug-in (031) as the plug-in host loads it from its "purchasecore" folder.</summary>
+    public class Part031_PurchaseCorePluginTests
+    {
+        [Fact]
+        public void Host_LoadsThePurchasePluginWhichRunsTheLocalDbUpdateFirst()
+        {
+            string dir = Part029_PluginHost.PluginFolder(typeof(PurchaseCoreClientService).Assembly);
+            var console = new StringBuilder();
+            string args = "-t 0 -s SN0031 -c \"" + Part029_PluginHost.NoSqlServer + "\" -p -h \"127.0.0.1;127.0.0.1\" -l \""
+                + Path.Combine(dir, "Ixdenex.Middleware.Plugins.PurchaseCore.dll") + "\"";
+            using (var p = Part029_PluginHost.Start(Part029_PluginHost.CopyHost(), args, console))
+            {
+                try
+                {
+                    // The store database is updated before the mall servers are reached; without
+                    // SQL Server the update fails and is retried.
+                    Assert.True(Part029_PluginHost.WaitFor(p, console, "UpdateDbAsync 更新数据库失败"), console.ToString());
+                    Assert.DoesNotContain("开始连接EShop服务器", console.ToString());
+                    Assert.False(p.HasExited);
+                }
+                finally
+                {
+                    Part029_PluginHost.Stop(p);
+                }
+            }
+        }
+    }
+}
