@@ -742,6 +742,14 @@ namespace Ixdenex.Global
             }
         }
 
+        /// <summary>
+        /// A form POST on the direct path, as the form below with httpsTls false.
+        /// </summary>
+        public static string PostWebRequest(string postUrl, string paramData, Encoding dataEncode)
+        {
+            return PostWebRequest(postUrl, paramData, dataEncode, false);
+        }
+
         public static string PostWebRequest(string postUrl, string paramData, Encoding dataEncode, bool httpsTls,
                                                           string contentType = "application/x-www-form-urlencoded")
         {

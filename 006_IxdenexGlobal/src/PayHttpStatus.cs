@@ -12,6 +12,14 @@ namespace Ixdenex.Global
         ConnectError=1,
         SendError=2,
         ReceiveError=3,
-        OtherError=4
+        OtherError=4,
+        // The names the middleware's Alipay helpers (010) read the same outcomes by; the ones
+        // that no status above stands for are numbered after the highest.
+        Ok = Succed,
+        Succeeded = Succed,
+        Unknow = ReceiveError,
+        Exception = OtherError,
+        Accepted = 5,
+        PayException = 6
     }
 }

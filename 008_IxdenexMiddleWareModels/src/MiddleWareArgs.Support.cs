@@ -52,6 +52,11 @@ namespace Ixdenex.MiddleWare.Models
         public ProductType ConvertToProductType() { return ProductType; }
         public ProductType GetLocalStore() { return ProductType; }
         public static ProductType GetProductType(MiddleWareArgs args) { return args.ProductType; }
+        /// <summary>
+        /// The served product's type as the "productType" setting holds it (its name, as
+        /// GlobalHelper.SaveServiceOtherArgs writes it); ToProductType reads it back.
+        /// </summary>
+        public string productType { get { return ProductType.ToString(); } }
         public ProductInfo ProductArgs { get { return Product; } }
         public ProductInfo GetProductInfo() { return Product; }
 

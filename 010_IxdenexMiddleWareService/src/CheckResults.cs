@@ -36,6 +36,12 @@ namespace Ixdenex.MiddleWare.Service
 
         [DataMember]
         public string data { get; set; }
+
+        /// <summary>A successful reply carrying the data (ObmeNiaService.DsfGetData).</summary>
+        public static DsfResult ToDsfResult_Ok(string data)
+        {
+            return new DsfResult { ok = true, data = data };
+        }
     }
 
     public class DsfStockinfo

@@ -15,6 +15,7 @@ namespace Ixdenex.MiddleWare.Service
         // The service's helpers call these through this class; the work is the business helper's.
         public static string WriterErrorLogToDataBase(string msgTitle, string msg) => Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase(msgTitle, msg);
         public static void DestroyTrans(System.Data.IDbConnection cn, System.Data.IDbTransaction trans) => Ixdenex.MiddleWare.Business.GlobalHelper.DestroyTrans(cn, trans);
+        public static void OpenDatabase(System.Data.IDbConnection cn) { if (cn.State != System.Data.ConnectionState.Open) cn.Open(); }
 
         private static bool net45Flag = false;
         private static bool net40Flag = false;
@@ -32,6 +33,35 @@ namespace Ixdenex.MiddleWare.Service
         public static bool allow_noregedit_use;
         internal static Dictionary<string, TrasferedRequest> transfer_http_result;
         private static Timer cleanTimer;
+
+        // Messages and helpers the service's requests read from here; missing from the first
+        // commit, written from those callers (texts as their comments give them).
+        public static readonly string ServiceNotAvailable = "服务暂未开放";
+        public static readonly string UpGradeMessage = "服务器需要升级";
+        public static readonly string MustUpGradeMsg = "必须升级";
+        public static readonly ServiceLogger Logger = new ServiceLogger();
+
+        /// <summary>A hidden text by number (see HiddenText).</summary>
+        public static string LC(int id) => HiddenText.Get(id);
+
+        /// <summary>A message by its resource key; without the resources the key itself is the text.</summary>
+        public static string GetValueFromKey(string key) => key;
+
+        public static void WriteLog(string title, string msg) => Logger.LogInfo(title, msg);
+
+        public static void ExceptionWrite(string title, string msg) => WriterErrorLogToDataBase(title, msg);
+
+        /// <summary>A platform's address by its shop code: the appSettings entry of that name ("" when unset).</summary>
+        public static string GetUrlByShopNo(string shopNo) => System.Configuration.ConfigurationManager.AppSettings[shopNo] ?? "";
+
+        /// <summary>The text a caller shows for a failure: the exception's message.</summary>
+        public static string ErrMsg(Exception ex) => ex.Message;
+
+        /// <summary>A helper's log line, written under its source name.</summary>
+        public static void WriteLogs(string source, object title, object msg) => Logger.LogInfo(source + " " + title, Convert.ToString(msg));
+
+        /// <summary>The TOBP service's address: the appSettings entry TOBPServiceUrl ("" when unset).</summary>
+        public static string GetTOBPServiceUrl() => GetUrlByShopNo("TOBPServiceUrl");
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static GlobalHelper()

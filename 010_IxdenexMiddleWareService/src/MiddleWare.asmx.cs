@@ -87,16 +87,16 @@ namespace Ixdenex.MiddleWare.Service
             int DbMaxVersion = zjj_upgrade;
             string Message;
 
-            Ixdenex.MiddleWare.Service.DBUpdate.SqlDefinitions.Instance().SqlList.RemoveAll(
+            Ixdenex.MiddleWare.Service.DBUpdate.SqlDefinitions.Instance.SqlList.RemoveAll(
                 delegate (UpdateSqlInfo p)
                 {
                     return zjj_upgrade >= p.Version;
                 }
                 );
             Message = "";
-            if (Ixdenex.MiddleWare.Service.DBUpdate.SqlDefinitions.Instance().SqlList.Count > 0)
+            if (Ixdenex.MiddleWare.Service.DBUpdate.SqlDefinitions.Instance.SqlList.Count > 0)
             {
-                if (!ProductUtility.ExecuteDBUpdate(GlobalHelper._Global, Ixdenex.MiddleWare.Service.DBUpdate.SqlDefinitions.Instance().SqlList, GlobalHelper._Global._DbConSet, out Message))
+                if (!ProductUtility.ExecuteDBUpdate(Ixdenex.MiddleWare.Service.DBUpdate.SqlDefinitions.Instance.SqlList, GlobalHelper._Global._MiddleWareArgs.DatabaseServer, GlobalHelper._Global._MiddleWareArgs.Product, out Message))
                 {
                     if (number == 1)
                     {
@@ -106,19 +106,19 @@ namespace Ixdenex.MiddleWare.Service
                     WriteLog("UpdateDataBase", "SqlList:" + Message);
                     return false;
                 }
-                if (Ixdenex.MiddleWare.Service.DBUpdate.SqlDefinitions.Instance().SqlList.Select(p => p.Version).Max() > DbMaxVersion)
-                    DbMaxVersion = Ixdenex.MiddleWare.Service.DBUpdate.SqlDefinitions.Instance().SqlList.Select(p => p.Version).Max();
+                if (Ixdenex.MiddleWare.Service.DBUpdate.SqlDefinitions.Instance.SqlList.Select(p => p.Version).Max() > DbMaxVersion)
+                    DbMaxVersion = Ixdenex.MiddleWare.Service.DBUpdate.SqlDefinitions.Instance.SqlList.Select(p => p.Version).Max();
             }
 
-            Ixdenex.MiddleWare.Service.DBUpdate.ProcDefinitions.Instance().Procdures.RemoveAll(
+            Ixdenex.MiddleWare.Service.DBUpdate.ProcDefinitions.Instance.Procdures.RemoveAll(
                 delegate (ProcedureInfo p)
                 {
                     return zjj_upgrade >= p.Version;
                 }
                 );
-            if (Ixdenex.MiddleWare.Service.DBUpdate.ProcDefinitions.Instance().Procdures.Count > 0)
+            if (Ixdenex.MiddleWare.Service.DBUpdate.ProcDefinitions.Instance.Procdures.Count > 0)
             {
-                if (!ProductUtility.ExecuteDBUpdate(GlobalHelper._Global, Ixdenex.MiddleWare.Service.DBUpdate.ProcDefinitions.Instance().Procdures, GlobalHelper._Global._DbConSet, out Message))
+                if (!ProductUtility.ExecuteDBUpdate(Ixdenex.MiddleWare.Service.DBUpdate.ProcDefinitions.Instance.Procdures, GlobalHelper._Global._MiddleWareArgs.DatabaseServer, GlobalHelper._Global._MiddleWareArgs.Product, out Message))
                 {
                     if (number == 1)
                     {
@@ -128,19 +128,19 @@ namespace Ixdenex.MiddleWare.Service
                     WriteLog("UpdateDataBase", "Procdures:" + Message);
                     return false;
                 }
-                if (Ixdenex.MiddleWare.Service.DBUpdate.ProcDefinitions.Instance().Procdures.Select(p => p.Version).Max() > DbMaxVersion)
-                    DbMaxVersion = Ixdenex.MiddleWare.Service.DBUpdate.ProcDefinitions.Instance().Procdures.Select(p => p.Version).Max();
+                if (Ixdenex.MiddleWare.Service.DBUpdate.ProcDefinitions.Instance.Procdures.Select(p => p.Version).Max() > DbMaxVersion)
+                    DbMaxVersion = Ixdenex.MiddleWare.Service.DBUpdate.ProcDefinitions.Instance.Procdures.Select(p => p.Version).Max();
             }
 
-            Ixdenex.MiddleWare.Service.DBUpdate.FuncDefinitions.Instance().Functions.RemoveAll(
+            Ixdenex.MiddleWare.Service.DBUpdate.FuncDefinitions.Instance.Functions.RemoveAll(
                 delegate (FunctionInfo p)
                 {
                     return zjj_upgrade >= p.Version;
                 }
                 );
-            if (Ixdenex.MiddleWare.Service.DBUpdate.FuncDefinitions.Instance().Functions.Count > 0)
+            if (Ixdenex.MiddleWare.Service.DBUpdate.FuncDefinitions.Instance.Functions.Count > 0)
             {
-                if (!ProductUtility.ExecuteDBUpdate(GlobalHelper._Global, Ixdenex.MiddleWare.Service.DBUpdate.FuncDefinitions.Instance().Functions, GlobalHelper._Global._DbConSet, out Message))
+                if (!ProductUtility.ExecuteDBUpdate(Ixdenex.MiddleWare.Service.DBUpdate.FuncDefinitions.Instance.Functions, GlobalHelper._Global._MiddleWareArgs.DatabaseServer, GlobalHelper._Global._MiddleWareArgs.Product, out Message))
                 {
                     if (number == 1)
                     {
@@ -150,11 +150,11 @@ namespace Ixdenex.MiddleWare.Service
                     WriteLog("UpdateDataBase", "Functions:" + Message);
                     return false;
                 }
-                if (Ixdenex.MiddleWare.Service.DBUpdate.FuncDefinitions.Instance().Functions.Select(p => p.Version).Max() > DbMaxVersion)
-                    DbMaxVersion = Ixdenex.MiddleWare.Service.DBUpdate.FuncDefinitions.Instance().Functions.Select(p => p.Version).Max();
+                if (Ixdenex.MiddleWare.Service.DBUpdate.FuncDefinitions.Instance.Functions.Select(p => p.Version).Max() > DbMaxVersion)
+                    DbMaxVersion = Ixdenex.MiddleWare.Service.DBUpdate.FuncDefinitions.Instance.Functions.Select(p => p.Version).Max();
             }
 
-            CWDict.Instance().SysParameter.Update(GlobalHelper._Global, "sys_version", DbMaxVersion.ToString());//开了真正有效的库后将版本更新。
+            GlobalHelper._Global.SetSysOptionValue("sys_version", DbMaxVersion.ToString());//开了真正有效的库后将版本更新。
             return true;
         }
 

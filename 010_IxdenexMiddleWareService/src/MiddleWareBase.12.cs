@@ -1,3 +1,4 @@
+using LogService = Ixdenex.MiddleWare.Business.LogService;
 using System;
 using System.Collections.Specialized;
 using System.Threading;
@@ -380,14 +381,14 @@ namespace Ixdenex.MiddleWare.Service
         internal static System.Object GetWxdOrder(System.Object arg1, System.Object arg2)
         {
             System.Object result;
-            result = Ixdenex.MiddleWare.Service.OtherUtility.TigerWxdOrderHelper.GetOrder((string)arg1, (string)arg2);
+            result = Ixdenex.MiddleWare.Service.OtherUtility.IxdenexWxdOrderHelper.GetOrder((string)arg1, (string)arg2);
             return result;
         }
 
         internal static System.Object WxdPosWriteOffOrder(System.Object arg1, System.Object arg2)
         {
             System.Object result;
-            result = Ixdenex.MiddleWare.Service.OtherUtility.TigerWxdOrderHelper.PosWriteOffOrder((string)arg1, (string)arg2);
+            result = Ixdenex.MiddleWare.Service.OtherUtility.IxdenexWxdOrderHelper.PosWriteOffOrder((string)arg1, (string)arg2);
             return result;
         }
 

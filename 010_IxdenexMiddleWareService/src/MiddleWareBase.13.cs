@@ -57,7 +57,7 @@ namespace Ixdenex.MiddleWare.Service
                 {
                     try
                     {
-                        var model = Wechat1QueryOrder(payInfo.FlowNo);
+                        var model = Wechat1QueryOrder("", payInfo.FlowNo);
                         // This description text is checked before State and means the merchant
                         // order is not ready yet, so it is polled again.
                         if (model.Desc.Contains("超时未支付"))

@@ -161,7 +161,7 @@ namespace Ixdenex.MiddleWare.Service
 
             // terminalID.ToString() throws a NullReferenceException when terminalID is null, so a
             // null terminal fails here rather than returning state 99.
-            if (!CheckRegister.ApplyUsersMiddleWare(branchNo, terminalID.ToString(), out applyUserMsg))
+            if (!CheckRegister.ApplyUsersMiddleWare(branchNo, terminalID.ToString(), ref applyUserMsg))
             {
                 result = new Alipay.Trade.W82OrderResult();
                 result.State = 99;

@@ -58,7 +58,7 @@ namespace Ixdenex.MiddleWare.Service
             // The return receipt reaches SubmitReturnRecord only when all three gates have passed.
             // The parameters are passed on in the same order as received, so proofData and
             // addressData come before cartData.
-            return SubmitReturnRecord(branchNo, terminalNo, verData, shopData, timeData, userData, cardData,proofData, addressData, cartData);
+            return ESaleSubmitReturnRecord(branchNo, terminalNo, verData, shopData, timeData, userData, cardData,proofData, addressData, cartData);
         }
 
         #endregion
@@ -101,7 +101,7 @@ namespace Ixdenex.MiddleWare.Service
                 return retMsg;
             }
             // The password change runs only after all three gates pass.
-            return ChangeCasherPwd(branchNo, terminalNo, verData, shopData, timeData);
+            return ESaleChangeCasherPassword(branchNo, terminalNo, verData, shopData, timeData);
         }
 
         #endregion
@@ -140,7 +140,7 @@ namespace Ixdenex.MiddleWare.Service
                 return retMsg;
             }
             // This is reached only when the service is current, registered and not stopped.
-            return AddOrModifyCasherInfo(branchNo, terminalNo, verData, shopData, timeData);
+            return ESaleAddOrModifyCasherInfo(branchNo, terminalNo, verData, shopData, timeData);
         }
 
         #endregion
@@ -181,7 +181,7 @@ namespace Ixdenex.MiddleWare.Service
             }
             // cartData is passed through unchanged. Any parsing or checking happens in
             // AddStorageInfo.
-            return AddStorageInfo(branchNo, terminalNo, verData, shopData, timeData, cartData);
+            return ESaleAddStorageInfo(branchNo, terminalNo, verData, shopData, timeData, cartData);
         }
 
         #endregion
@@ -220,7 +220,7 @@ namespace Ixdenex.MiddleWare.Service
                 retMsg.Msg = Language.StrTips_InnerErrInfo;                 //系统错误，请联系管理员...
                 return retMsg;
             }
-            return AddGoodsStocksInfo(branchNo, terminalNo, verData, shopData, timeData, cartData);        
+            return ESaleAddGoodsStocksInfo(branchNo, terminalNo, verData, shopData, timeData, cartData);        
         }
         #endregion
  
@@ -267,7 +267,7 @@ namespace Ixdenex.MiddleWare.Service
             }
             // Unlike the submission, this call takes no proofData. addressData comes right before
             // cartData.
-            return ReturnCalculator(branchNo, terminalNo, verData, shopData, timeData, userData, cardData, addressData, cartData);
+            return ESaleCalculateReturnOrder(branchNo, terminalNo, verData, shopData, timeData, userData, cardData, addressData, cartData);
         }
 
         #endregion
@@ -287,7 +287,7 @@ namespace Ixdenex.MiddleWare.Service
         {
             // None of the back-office calls below pass through the upgrade, registration or stop
             // gates. They run even when the terminal calls above would be refused.
-            return get_ItemInOutFlowOfSup(supNo, startDate, endDate);
+            return (Ixdenex.MiddleWare.Models.W82SupItemInOutFlow[])GetSupplierItemInOutFlows(supNo, startDate, endDate);
         }
         #endregion
         #region 获取商品信息
@@ -361,7 +361,7 @@ namespace Ixdenex.MiddleWare.Service
         {
             // type is passed on without any check. Its meaning is defined by
             // download_ParameterInfo.
-            return download_ParameterInfo(type);
+            return (Ixdenex.MiddleWare.Models.W82ParameterInfo[])GetParameterInfoByType(type);
         }
 
         #endregion
@@ -375,7 +375,7 @@ namespace Ixdenex.MiddleWare.Service
         {
             // Only members whose records were changed on operDate are returned, per the parameter
             // doc. The result is a file as raw bytes rather than typed records.
-            return download_VIPInfoOfFile(operDate);
+            return (byte[])GetVipInfoOfFile(operDate);
         }
         #endregion        
 
@@ -402,7 +402,7 @@ namespace Ixdenex.MiddleWare.Service
         public virtual Ixdenex.MiddleWare.Models.W82RetMsg TYDeleteClassInfo(string classNo)
         {
             // Deletion is keyed only by class number, and no gate runs first.
-            return Delete_ClassInfo(classNo);
+            return DeleteTyClassInfo(classNo);
         }
         /// <summary>
         /// 小类更改
@@ -415,7 +415,7 @@ namespace Ixdenex.MiddleWare.Service
         {
             // editColumns names the fields to take from newClassInfo. What happens to fields not
             // named is decided by Update_ClassInfo.
-            return Update_ClassInfo(classNo, editColumns, newClassInfo);
+            return UpdateTyClassInfo(classNo, editColumns, newClassInfo);
         }
         #endregion
 
@@ -439,7 +439,7 @@ namespace Ixdenex.MiddleWare.Service
         public virtual Ixdenex.MiddleWare.Models.W82RetMsg TYDeleteUnitInfo(string unitNo)
         {
             // The unit delete is keyed by unit number and has no gate.
-            return Delete_UnitInfo(unitNo);
+            return DeleteTyUnitInfo(unitNo);
         }
         /// <summary>
         /// 单位修改
@@ -451,7 +451,7 @@ namespace Ixdenex.MiddleWare.Service
         public virtual Ixdenex.MiddleWare.Models.W82RetMsg TYUpdateUnitInfo(string unitNo, string[] editColumns, Ixdenex.MiddleWare.Models.W82TYUnitInfo newUnitInfo)
         {
             // Only the fields listed in editColumns are meant to be applied from newUnitInfo.
-            return Update_UnitInfo(unitNo, editColumns, newUnitInfo);
+            return UpdateTyUnitInfo(unitNo, editColumns, newUnitInfo);
         }
         #endregion
 
@@ -474,7 +474,7 @@ namespace Ixdenex.MiddleWare.Service
         public virtual Ixdenex.MiddleWare.Models.W82RetMsg TYDeleteBrandInfo(string brandNo)
         {
             // The brand delete is keyed by brand number and has no gate.
-            return Delete_BrandInfo(brandNo);
+            return DeleteTyBrandInfo(brandNo);
         }
         /// <summary>
         /// 品牌修改
@@ -486,7 +486,7 @@ namespace Ixdenex.MiddleWare.Service
         public virtual Ixdenex.MiddleWare.Models.W82RetMsg TYUpdateBrandInfo(string brandNo, string[] editColumns, Ixdenex.MiddleWare.Models.W82TYBrandInfo newBrandInfo)
         {
             // editColumns limits which brand fields are applied.
-            return Update_BrandInfo(brandNo, editColumns, newBrandInfo);
+            return UpdateTyBrandInfo(brandNo, editColumns, newBrandInfo);
         }
         #endregion
 
@@ -509,7 +509,7 @@ namespace Ixdenex.MiddleWare.Service
         public virtual Ixdenex.MiddleWare.Models.W82RetMsg TYDeleteSupInfo(string supNo)
         {
             // The supplier delete is keyed by supplier number and has no gate.
-            return Delete_SupInfo(supNo);
+            return DeleteTySupInfo(supNo);
         }
         /// <summary>
         /// 供应商修改
@@ -521,7 +521,7 @@ namespace Ixdenex.MiddleWare.Service
         public virtual Ixdenex.MiddleWare.Models.W82RetMsg TYUpdateSupInfo(string supNo, string[] editColumns, Ixdenex.MiddleWare.Models.W82HLSupInfo newSupInfo)
         {
             // The supplier update uses W82HLSupInfo, not a TY-prefixed type.
-            return Update_SupInfo(supNo, editColumns, newSupInfo);
+            return UpdateTySupInfo(supNo, editColumns, newSupInfo);
         }
         #endregion
 
@@ -544,7 +544,7 @@ namespace Ixdenex.MiddleWare.Service
         public virtual Ixdenex.MiddleWare.Models.W82RetMsg TYDeleteCustInfo(string custNo)
         {
             // The customer delete is keyed by customer number and has no gate.
-            return Delete_CustInfo(custNo);
+            return DeleteTyCustInfo(custNo);
         }
         /// <summary>
         /// 客户修改
@@ -556,7 +556,7 @@ namespace Ixdenex.MiddleWare.Service
         public virtual Ixdenex.MiddleWare.Models.W82RetMsg TYUpdateCustInfo(string custNo, string[] editColumns, Ixdenex.MiddleWare.Models.W82CustInfo newCustInfo)
         {
             // editColumns limits which customer fields are applied.
-            return Update_CustInfo(custNo, editColumns, newCustInfo);
+            return UpdateTyCustInfo(custNo, editColumns, newCustInfo);
         }
         #endregion
 
@@ -580,7 +580,7 @@ namespace Ixdenex.MiddleWare.Service
         public virtual Ixdenex.MiddleWare.Models.W82RetMsg TYDeleteItemInfo(string itemNo)
         {
             // The item delete is keyed by item number and has no gate.
-            return Delete_ItemInfo(itemNo);
+            return DeleteTyItemInfo(itemNo);
         }
         /// <summary>
         /// 商品修改
@@ -592,7 +592,7 @@ namespace Ixdenex.MiddleWare.Service
         public virtual Ixdenex.MiddleWare.Models.W82RetMsg TYUpdateItemInfo(string itemNo, string[] editColumns, Ixdenex.MiddleWare.Models.W82ItemInfo newItemInfo)
         {
             // The item update uses the same W82ItemInfo type that GetItemInfo returns.
-            return Update_ItemInfo(itemNo, editColumns, newItemInfo);
+            return UpdateTyItemInfo(itemNo, editColumns, newItemInfo);
         }
         #endregion
 

@@ -26,7 +26,7 @@ using Tiger.NewHandler.Handler;
         }
         public virtual W82RetMsg UpLoadMerchantSalePayflow(W82ShopsSaleflow[] flows)
         {
-            return _UploadMerchantSalePayflow(flows);
+            return UploadMerchantSalePayflow(flows);
         }
 
         public virtual W82RetMsg GetSaleFlowOfFlowNo(out W82ItemSaleFlow[] saleflows, string flowNo)
@@ -71,47 +71,47 @@ using Tiger.NewHandler.Handler;
 
         public W82RetMsg LJUserRegister(string token, string mobile)
         {
-            return _LJUserRegister(token, mobile);
+            return SmsUserRegister(token, mobile);
         }
 
         public W82RetMsg LJGerUserInfo(string token, string mobile)
         {
-            return _LJGerUserInfo(token, mobile);
+            return SmsGetUserInfo(token, mobile);
         }
 
         public W82RetMsg LJGetCheckID(string token, string mobile)
         {
-            return _LJGetCheckID(token, mobile);
+            return SmsGetCheckId(token, mobile);
         }
 
         public W82RetMsg LJCheckID(string token, string mobile, string checkID, string userWriteID)
         {
-            return _LJCheckID(token, mobile, checkID, userWriteID);
+            return SmsCheckId(token, mobile, checkID, userWriteID);
         }
 
         public W82RetMsg LJCheckDKey(string token, string userID, string userWriteID)
         {
-            return _LJCheckDKey(token, userID, userWriteID);
+            return SmsCheckDKey(token, userID, userWriteID);
         }
 
         public W82RetMsg LJSubmitOrder(string token, string mobile, string checkID, string key, string summery, string items)
         {
-            return _LJSubmitOrder(token, mobile, checkID, key, summery, items);
+            return SmsSubmitOrder(token, mobile, checkID, key, summery, items);
         }
 
         public virtual W82NewRetMsg JCGetVipCardID(string cardIDorMobileNo)
         {
-            return _JCGetVipCardID(cardIDorMobileNo);
+            return GetJcVipCardId(cardIDorMobileNo);
         }
 
         public virtual W82RetMsg JCCardFlowInsert(string branchNo, string flowNo, string jCCardNo, string itemNo, string actionType, int operNumber, string itemNoChange, int changeNum, decimal changePrice, string operName)
         {
-               return _JCCardFlowInsert(branchNo, flowNo, jCCardNo, itemNo, actionType, operNumber, itemNoChange, changeNum, changePrice, operName);
+               return InsertJcCardFlow(branchNo, flowNo, jCCardNo, itemNo, actionType, operNumber, itemNoChange, changeNum, changePrice, operName);
         }
 
         public string TYGetSaleflowsByOneFlow(string branchNO, string flowNO)
         {
-            return (string)_TYGetSaleflowsByOneFlow(branchNO, flowNO);
+            return (string)GetSaleflowsByOneFlow(branchNO, flowNO);
         }
 
         public W82SaleFlow TYFakeGetSaleflow(string branchNO, string flowNO)
@@ -126,42 +126,42 @@ using Tiger.NewHandler.Handler;
 
         public string GetSaveCardInfoOfJson(string cardID)
         {
-            return (string)GetSaveCardInfo(cardID);
+            return (string)GetSaveCardInfoFromJson(cardID);
         }
         //会员消费
         public string SaveCardPayAndResult(string accountId, string cardId, string payDate, string voucherNo, string branchNo, decimal payAmt, decimal residualAmount, string pwd, bool isResult)
         {
-            return (string)_SaveCardPayAndResult(accountId, cardId, payDate, voucherNo, branchNo, payAmt, residualAmount, pwd, isResult);
+            return (string)SaveCardPayAndResult((object)accountId, cardId, payDate, voucherNo, branchNo, payAmt, residualAmount, pwd, isResult);
         }
         //会员充值
         public string SaveCardChargeAndResult(string operID, string cardID, decimal addAmount, decimal realAmount, decimal ResidualAmount, string branchNo, bool isResult)
         {
-            return (string)_SaveCardChargeAndResult(operID, cardID, addAmount, realAmount, ResidualAmount, branchNo, isResult);
+            return (string)SaveCardCharge(operID, cardID, addAmount, realAmount, ResidualAmount, branchNo, isResult);
         }
 
         public string GetSaveCardInfoBySend(string startDate, string endDate)
         {
-            return (string)_GetSaveCardInfoBySend(startDate, endDate);
+            return (string)GetSaveCardInfoBySend((object)startDate, endDate);
         }
 
         public string GetSaveCardInfoByEdit(string startDate, string endDate)
         {
-            return (string)_GetSaveCardInfoByEdit(startDate, endDate);
+            return (string)GetSaveCardInfoByEdit((object)startDate, endDate);
         }
 
         public string GetCardSaleFlowOf20150410(string cardID, string startDate, string endDate)
         {
-            return (string)_GetCardSaleFlowOf20150410(cardID, startDate, endDate);
+            return (string)GetCardSaleFlowRecords(cardID, startDate, endDate);
         }
 
         public string GetSaveCardAddMoneyFlowOf20150410(string cardID, string startDate, string endDate)
         {
-            return (string)_GetSaveCardAddMoneyFlowOf20150410(cardID, startDate, endDate);
+            return (string)GetSaveCardAddMoneyFlow(cardID, startDate, endDate);
         }
 
         public string GetSaveCardReplaceLog20150410(string startDate, string endDate)
         {
-            return (string)_GetSaveCardReplaceLog20150410(startDate, endDate);
+            return (string)GetSaveCardReplaceLog(startDate, endDate);
         }
         #endregion
 
@@ -176,7 +176,7 @@ using Tiger.NewHandler.Handler;
         /// <returns></returns>
         public virtual W82NewRetMsg DZQGetdzqCalc(string branchNo, string vipNo, string itemStr)
         {
-            W82NewRetMsg newretMsg = null;
+            W82NewRetMsg newretMsg = new W82NewRetMsg();
             try
             {
                 string _msg = "";
@@ -231,7 +231,7 @@ using Tiger.NewHandler.Handler;
         /// <param name="vipNo"></param>
         public virtual W82NewRetMsg DZQCreateCalc(string branchNo, string payString, string saleString, string vipNo)
         {
-            W82NewRetMsg newretMsg = null;
+            W82NewRetMsg newretMsg = new W82NewRetMsg();
             try
             {
                 string _msg = "";
@@ -324,7 +324,7 @@ using Tiger.NewHandler.Handler;
                     return retTemp;
                 }
                 retv.State = true;
-                retv.RetValue = (string)UploadProduct.GetItemPluInfo(itemNo, 1);
+                retv.RetValue = (string)GetItemPluInfo(itemNo, 1);
                 retv.Message = "OK";
                 return retv;
             }
@@ -372,7 +372,7 @@ using Tiger.NewHandler.Handler;
             }
             try
             {
-                return _BestPaySubmitOrderAndPay(sheetNo, subject, amount, attachAmount, userBarcode, cashierNo, branchNo, terminalID, itemString);
+                return SubmitBastPayOrder(sheetNo, subject, amount, attachAmount, userBarcode, cashierNo, branchNo, terminalID, itemString);
             }
             catch (Exception ex)
             {
@@ -403,7 +403,7 @@ using Tiger.NewHandler.Handler;
             }
             try
             {
-                return _BestPayQueryOrder(sheetNo);
+                return QueryBastPayOrder(sheetNo);
             }
             catch (Exception ex)
             {

@@ -63,7 +63,7 @@ namespace Ixdenex.MiddleWare.Service
             // in Desc.
             try
             {
-                result = BestPayRefund(sheetNo, orderAmount);
+                result = RefundBastPayOrder(sheetNo, orderAmount);
             }
             catch (Exception ex)
             {
@@ -114,7 +114,7 @@ namespace Ixdenex.MiddleWare.Service
 
             try
             {
-                result = BestPayReverse(sheetNo, orderAmount);
+                result = ReverseBastPayOrder(sheetNo, orderAmount);
             }
             catch (Exception ex)
             {
@@ -198,7 +198,7 @@ namespace Ixdenex.MiddleWare.Service
             {
                 // attachAmount is passed alongside amount; per the parameter docs it is the amount
                 // actually paid, which may differ from the order amount.
-                result = UMPaySubmitOrder(sheetNo, subject, amount, attachAmount, userBarcode, cashierNo, branchNo, terminalID, itemString);
+                result = SubmitUmPayOrder(sheetNo, subject, amount, attachAmount, userBarcode, cashierNo, branchNo, terminalID, itemString);
             }
             catch (Exception ex)
             {
@@ -249,7 +249,7 @@ namespace Ixdenex.MiddleWare.Service
             // gate codes is whatever UMPayQuery sets.
             try
             {
-                result = UMPayQuery(sheetNo); 
+                result = QueryUmPayOrder(sheetNo); 
             }
             catch (Exception ex)
             {
@@ -296,7 +296,7 @@ namespace Ixdenex.MiddleWare.Service
 
             try
             {
-                result = UMPayRefund(sheetNo, orderAmount);
+                result = RefundUmPayOrder(sheetNo, orderAmount);
             }
             catch (Exception ex)
             {
@@ -343,7 +343,7 @@ namespace Ixdenex.MiddleWare.Service
 
             try
             {
-                result = UMPayReverse(sheetNo, orderAmount);
+                result = ReverseUmPayOrder(sheetNo, orderAmount);
             }
             catch (Exception ex)
             {
@@ -393,7 +393,7 @@ namespace Ixdenex.MiddleWare.Service
             {
                 // orderDate is passed as a string without parsing here, so its format is checked,
                 // if at all, only inside UMPayOrderDetail.
-                result = UMPayOrderDetail(orderDate);
+                result = GetUmPayOrderDetail(orderDate);
             }
             catch (Exception ex)
             {
@@ -467,9 +467,8 @@ namespace Ixdenex.MiddleWare.Service
 
             try
             {
-                // SubmitOrder and QueryOrder carry no provider prefix; in this class they serve
-                // the NaHuaSuan entry points.
-                result = SubmitOrder(sheetNo, subject, amount, userBarcode, cashierNo, branchNo, terminalID, itemString);
+                // The NaHuaSuan entry points hand on to the NaHuaSuan pay helper wrappers.
+                result = SubmitNaHuaSuanOrder(sheetNo, subject, amount, userBarcode, cashierNo, branchNo, terminalID, itemString);
             }
             catch (Exception ex)
             {
@@ -516,7 +515,7 @@ namespace Ixdenex.MiddleWare.Service
 
             try
             {
-                result = QueryOrder(sheetNo);
+                result = QueryNaHuaSuanOrder(sheetNo);
             }
             catch (Exception ex)
             {

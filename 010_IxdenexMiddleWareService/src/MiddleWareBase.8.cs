@@ -34,7 +34,7 @@ namespace Ixdenex.MiddleWare.Service
                 return model;
             }
 
-            if (!CheckAlipayWechatSheetNo(true, sheetNo, ref sheetNo, ref message))
+            if (!CheckAlipayWechatSheetNo(true, sheetNo, out sheetNo, out message))
             {
                 model.State = 0;
                 model.Desc = message;
@@ -48,7 +48,7 @@ namespace Ixdenex.MiddleWare.Service
                 return model;
             }
 
-            return YunSystemPayApi.YunPaySubmitPartialOrdery(sheetNo, subject, amount, branchNo, terminalID, payTime);
+            return BLL.YunPay.YunPayHelper.SubmitPartialOrder(sheetNo, subject, amount, branchNo, terminalID, payTime);
         }
 
 
@@ -78,7 +78,7 @@ namespace Ixdenex.MiddleWare.Service
                 return model;
             }
 
-            if (!CheckAlipayWechatSheetNo(true, sheetNO, ref sheetNO, ref message))
+            if (!CheckAlipayWechatSheetNo(true, sheetNO, out sheetNO, out message))
             {
                 model.State = 0;
 
@@ -93,12 +93,12 @@ namespace Ixdenex.MiddleWare.Service
                 return model;
             }
 
-            return YunSystemPayApi.YunPaySubmitOrderAndPay(sheetNO, subject, sheetAmt, userBarCode, branchNo, terminalID, payTime);
+            return BLL.YunPay.YunPayHelper.SubmitOrderAndPay(sheetNO, subject, sheetAmt, userBarCode, branchNo, terminalID, payTime);
         }
 
         public virtual W82QueryResult YunPayQueryOrder(string sheetNo, string payTime, string[] otherParameters)
         {
-            return YunSystemPayApi.YunPayQueryOrder(sheetNo, payTime);
+            return BLL.YunPay.YunPayHelper.QueryOrder(sheetNo, payTime);
         }
 
         /// <summary>
@@ -106,7 +106,7 @@ namespace Ixdenex.MiddleWare.Service
         /// </summary>
         public virtual W82CancelResult YunPayCancelOrder(string trandNo, string sheetNo, string payTime, decimal amount, string[] otherParameters)
         {
-            return YunSystemPayApi.YunPayCancelOrder(trandNo, sheetNo, payTime, amount);
+            return BLL.YunPay.YunPayHelper.CancelOrder(trandNo, sheetNo, payTime, amount);
         }
 
         /// <summary>
@@ -114,7 +114,7 @@ namespace Ixdenex.MiddleWare.Service
         /// </summary>
         public virtual W82RefundResult YunPayRefundOrder(string trandNo, string sheetNo, string payTime, decimal amount, string[] otherParameters)
         {
-            return YunSystemPayApi.YunPayRefundOrder(trandNo, sheetNo, payTime, amount);
+            return BLL.YunPay.YunPayHelper.RefundOrder(trandNo, sheetNo, payTime, amount);
         }
         /// <summary>
         /// 加密狗加密
@@ -156,7 +156,7 @@ namespace Ixdenex.MiddleWare.Service
             }
             catch (Exception ex)
             {
-                Global.ExceptionLogRecord("加密解密", ex.ToString());
+                GlobalHelper.WriterErrorLogToDataBase("加密解密", ex.ToString());
 
                 codes = "";
             }
@@ -166,8 +166,11 @@ namespace Ixdenex.MiddleWare.Service
         /// <summary>
         /// 验证单据有效性函数
         /// </summary>
-        private bool CheckAlipayWechatSheetNo(bool is_order, string oldSheetNo, ref string newSheetNo, ref string message)
+        private bool CheckAlipayWechatSheetNo(bool is_order, string oldSheetNo, out string newSheetNo, out string message)
         {
+            // The callers pass the sheet number itself: unless a rule below rewrites it, it stays.
+            newSheetNo = oldSheetNo;
+            message = "";
             try
             {
                 if (oldSheetNo.Contains("GUAZU"))
@@ -219,7 +222,7 @@ namespace Ixdenex.MiddleWare.Service
                     && newSheetNo.IndexOf("*") == -1
                     && newSheetNo.IndexOf("GUAZU") == -1)
                 {
-                    Global.ExceptionLogRecord("退单", newSheetNo);
+                    GlobalHelper.WriterErrorLogToDataBase("退单", newSheetNo);
                     message = "退款单格式不正确，只有退款单需要带GUAZU前缀和8位系列号和*连接符，退款单与支付单的流水号必须相同\n请检查退款单时候已经带上请求的8位系列号,*连接符和GUAZU字符！";
 
                     return false;
@@ -227,7 +230,7 @@ namespace Ixdenex.MiddleWare.Service
 
                 if (is_order && newSheetNo.Length > 35)
                 {
-                    Global.ExceptionLogRecord("支付单", newSheetNo);
+                    GlobalHelper.WriterErrorLogToDataBase("支付单", newSheetNo);
                     message = "支付单号过长，支付单数据或格式不正确！";
 
                     return false;
@@ -237,7 +240,7 @@ namespace Ixdenex.MiddleWare.Service
             }
             catch (Exception ex)
             {
-                Global.ExceptionLogRecord("中间件验证退款单失败", "退款单信息:" + ex.ToString());
+                GlobalHelper.WriterErrorLogToDataBase("中间件验证退款单失败", "退款单信息:" + ex.ToString());
 
                 if (is_order)
                 {
@@ -328,7 +331,7 @@ namespace Ixdenex.MiddleWare.Service
             }
             catch (Exception ex)
             {
-                Global.ExceptionLogRecord("中间件订单审核失败", "详细信息:" + ex.Message);
+                GlobalHelper.WriterErrorLogToDataBase("中间件订单审核失败", "详细信息:" + ex.Message);
                 retMsg = new W82RetMsg();
                 retMsg.State = false;
                 retMsg.Msg = "订单审核失败，请联系管理员！";
@@ -371,18 +374,18 @@ namespace Ixdenex.MiddleWare.Service
             }
             else
             {
-                return MiddleWareBLL.GetItemImage(key);
+                return ItemInOutHelper.GetItemImage(key);
             }
         }
 
         public virtual W82NewRetMsg JSBankPort(string type, string url, string data1, string data2, string data3, string data4, string data5, string encoding)
         {
-            return MiddleWareBLL.JSBankPort(type, url, data1, data2, data3, data4, data5, encoding);
+            return BLL.JSBank.PortHandler.JSBankPort(type, url, data1, data2, data3, data4, data5, encoding);
         }
 
         public virtual _168Result_auth_info _168CashierLogin(string store_no, string sercet, string par1 = "", string par2 = "")
         {
-            return (_168Result_auth_info)_168shlPayHelper.CashierLogin(store_no, sercet);
+            return (_168Result_auth_info)_168shlPayHelper.Auth(store_no, sercet);
         }
 
         public virtual _168Result_getvip_info _168GetVip(string branch_no, string auth_code, string barcode, string par1 = "", string par2 = "")
@@ -400,7 +403,7 @@ namespace Ixdenex.MiddleWare.Service
 
         public virtual W82RetInvoic SendInvoic(string branch_no, string flow_no, decimal amount, string body, string par1, string par2, string par3)
         {
-            return MiddleWareBLL.SendInvoic(branch_no, flow_no, amount, body, par1, par2, par3);
+            return BLL.Invoice.InvoiceController.SendInvoic(branch_no, flow_no, amount, body, par1, par2, par3);
         }
 
         /// <summary>
@@ -410,7 +413,7 @@ namespace Ixdenex.MiddleWare.Service
         /// <param name="mobile_no">会员手机号</param>
         public virtual W82ZBLVipInfo ZBLGetVipInfo(string shopId, string mobile_no)
         {
-            return (W82ZBLVipInfo)MiddleWareBLL.ZBLGetVipInfo(shopId, mobile_no);
+            return (W82ZBLVipInfo)BLL.ZBLHelper.GetVipInfo(shopId, mobile_no);
         }
 
         /// <summary>
@@ -440,7 +443,7 @@ namespace Ixdenex.MiddleWare.Service
             int grade, string vipZip, string vipAddress, string vipStartDate, string vipEndDate, int shopId, string branchNo, string branchName, string operId,
             string operName, string operDate)
         {
-            return MiddleWareBLL.ZBLSaveVipInfo(new { cardNumber, typeId, typeName, vipName, vipSex, vipBirthday, mobileNo, vipTel, vipEmail, grade,
+            return BLL.ZBLHelper.SaveVipInfo(new { cardNumber, typeId, typeName, vipName, vipSex, vipBirthday, mobileNo, vipTel, vipEmail, grade,
                 vipZip, vipAddress, vipStartDate, vipEndDate, shopId, branchNo, branchName, operId, operName, operDate });
         }
     }

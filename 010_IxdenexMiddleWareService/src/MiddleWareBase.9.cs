@@ -17,18 +17,18 @@ namespace Ixdenex.MiddleWare.Service
         #region 支付
         public virtual W82ZBLSavOrderInfo ZBLSaveOrderInfo(string branch_no, string flow_no)
         {
-            return ZBLPayOrderService.Instance().ZBLGatherOrderInfo(branch_no, flow_no);
+            return BLL.ZBLHelper.SaveOrder(branch_no, flow_no);
         }
 
         public virtual W82RetMsg ZBLPay(string branch_no, string flow_no, string shop_id, string mobile_no, decimal sale_amt, string details,
             string other1, string other2, string other3)
         {
-            return ZBLPayOrderService.Instance().PayAndPush(branch_no, flow_no, shop_id, mobile_no, sale_amt, details, other1, other2, other3);
+            return BLL.ZBLHelper.ZBLPay(branch_no, flow_no, shop_id, mobile_no, sale_amt, details, other1, other2, other3);
         }
 
         public virtual Ixdenex.Alipay.Trade.W82QueryResult ZBLPayQuery(string branch_no, string flow_no, string shop_id, string other1, string other2, string other3)
         {
-            return ZBLPayOrderService.Instance().PayAndPushQuery(branch_no, flow_no, shop_id, other1, other2, other3);
+            return ZblPayQuery(branch_no, flow_no, shop_id, other1, other2, other3);
         }
         #endregion
 
@@ -49,7 +49,7 @@ namespace Ixdenex.MiddleWare.Service
                 // the catch, which returns an empty array.
                 if (type.Equals("txt"))
                 {
-                    return (byte[])IxdenexJAVAActionBackByte(type, par1, par2, par3, par4, par5, par6, par7, par8, par9);
+                    return (byte[])InvokeTigerActionBackByte(type, par1, par2, par3, par4, par5, par6, par7, par8, par9);
                 }
                 else if (type.Equals("unitestao"))
                 {

@@ -79,7 +79,7 @@ namespace Ixdenex.MiddleWare.Service
             #endregion
 
 
-            return BLL.NewHelper.EditVipCardIntegral(custID, flowNo, cardID, integral);
+            return Service.BLL.VipCardHelper.EditVipCardIntegral(custID, flowNo, cardID, integral);
         }
 
        
@@ -225,7 +225,7 @@ namespace Ixdenex.MiddleWare.Service
         /// <returns></returns>
         public virtual W82RetMsg ICRMSaveCardPay(string cardId, string payDate, string voucherNo, string cashierNo, decimal payAmt, string pwd, params string[] others)
         {
-            return BLL.SaveCardHelper.ICRMSaveCardPay(cardId, payDate, voucherNo, cashierNo, payAmt, pwd);
+            return BLL.SaveCardHelper.ICRMSavePay(cardId, payDate, voucherNo, cashierNo, payAmt, pwd);
         }
         /// <summary>
         /// 修改储值卡信息
@@ -382,7 +382,7 @@ namespace Ixdenex.MiddleWare.Service
             #endregion
 
 
-            return BLL.NewHelper.EditVipCardIntegral(custID, flowNo, cardID, integral);
+            return Service.BLL.VipCardHelper.EditVipCardIntegral(custID, flowNo, cardID, integral);
         }
         #endregion
 
@@ -396,7 +396,7 @@ namespace Ixdenex.MiddleWare.Service
         /// <returns></returns>
         public virtual W82BranchStock GetBranchStock(string item_no)
         {
-            return BLL.SaveCardHelper.GetBranchStock(item_no);
+            return BLL.PELVORAPortHelper.GetBranchStock(item_no);
         }
 
 
@@ -407,7 +407,7 @@ namespace Ixdenex.MiddleWare.Service
 
         public virtual W82BranchStock[] GetBranchStocks()
         {
-            return BLL.SaveCardHelper.GetBranchStocks();
+            return BLL.PELVORAPortHelper.GetBranchStocks();
         }
 
         /// <summary>
@@ -418,7 +418,7 @@ namespace Ixdenex.MiddleWare.Service
         /// <returns></returns>
         public virtual W82RetMsg EditClassInfo(string classNo, string newClassName)
         {
-            return BLL.SaveCardHelper.EditClassInfo(classNo, newClassName);
+            return BLL.PELVORAPortHelper.EditClassInfo(classNo, newClassName);
         }
 
         /// <summary>
@@ -428,7 +428,7 @@ namespace Ixdenex.MiddleWare.Service
         /// <returns></returns>
         public virtual W82RetMsg DeleteClassInfo(string classNo)
         {
-            return BLL.SaveCardHelper.DeleteClassInfo(classNo);
+            return BLL.PELVORAPortHelper.DeleteClassInfo(classNo);
         }
 
         /// <summary>
@@ -440,7 +440,7 @@ namespace Ixdenex.MiddleWare.Service
         public virtual W82RetMsg InsertClassInfo(string classNo, string className)
         {
 
-            return BLL.SaveCardHelper.InsertClassInfo(classNo, className);
+            return BLL.PELVORAPortHelper.InsertClassInfo(classNo, className);
         }
         #endregion
     }

@@ -325,6 +325,8 @@ namespace Ixdenex.MiddleWare.Service
                 var serviceEndpointUpgraded = UpgradedHost.AddServiceEndpoint(typeof(IUpgradeService), webbindingUpgraded, new System.Uri(string.Format("http://localhost:{0}/TigerUpgradedService", GlobalHelper._Global._MiddleWareArgs.Port)));
                 serviceEndpointUpgraded.Behaviors.Add(new MessageInspectorEndpointBehavior());
                 serviceEndpointUpgraded.Behaviors.Add(new WebHttpBehavior());
+                // The new-POS data service (its work in 040 TelroVo), at http://localhost:{Port}/DataService.
+                posHosts.Add(CreateNewPosWCFHost<DataService>("DataService"));
                 try
                 {
 
@@ -652,7 +654,7 @@ namespace Ixdenex.MiddleWare.Service
                         new Thread(() => MaShangFangXinHelper.Start()).Start();
                     }
                 }
-                new Thread(() => TigerWxdOrderHelper.Start()).Start();
+                new Thread(() => IxdenexWxdOrderHelper.Start()).Start();
                 // The default is empty, so data collection runs unless the option is exactly "0".
                 if (GlobalHelper._Global.GetSysOptionValue("DataCollectEnable", "") != "0")
                 {

@@ -156,7 +156,7 @@ namespace Ixdenex.MiddleWare.Service
                         }
                         // The member is matched on both the user id and the open id from the
                         // lookup.
-                        object data = SqlHelper.ExecuteScalar(GlobalHelper._Global.ConnectionString, "QUERY_MEMBER_BY_OPENID",
+                        object data = Ixdenex.Global.SQLHelper.ExecuteScalar(GlobalHelper._Global.ConnectionString, "QUERY_MEMBER_BY_OPENID",
                             new SqlParameter[] { new SqlParameter("@UserId", userId), new SqlParameter("@OpenId", openId) });
                         // ExecuteScalar yields null when the query returns no rows. This is still
                         // reported as success, and the resolved openid and userid are echoed back.

@@ -7,6 +7,7 @@ using Ixdenex.Alipay.Trade;
 using Ixdenex.Global;
 using Ixdenex.MiddleWare.Models;
 using Ixdenex.MiddleWare.Service.BLL;
+using Tiger.Utility;
 
 namespace Ixdenex.MiddleWare.Service
 {
@@ -178,13 +179,13 @@ namespace Ixdenex.MiddleWare.Service
                 result.Desc = "请开启中间件";
                 return result;
             }
-            if (!Convert.ToBoolean(CheckRegister.UserRights))
+            if (!(bool)CheckRegister.UserRights)
             {
                 result.State = 99;
                 result.Desc = "加密狗未解锁";
                 return result;
             }
-            if (Convert.ToBoolean(GlobalHelper.StopRights))
+            if ((bool)GlobalHelper.StopRights)
             {
                 result.State = 99;
                 result.Desc = "节点被注销";

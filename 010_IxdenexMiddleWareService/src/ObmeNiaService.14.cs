@@ -68,7 +68,7 @@ namespace Ixdenex.MiddleWare.Service
                 }
             }
 
-            return Encoding.UTF8.GetBytes(JsonHelper.JsonSerializer(ret)).AsStream();
+            return Encoding.UTF8.GetBytes(JsonHelper.JsonHelper.JsonSerializer(ret)).AsStream();
         }
 
         /// <summary>
@@ -105,7 +105,7 @@ namespace Ixdenex.MiddleWare.Service
                 }
             }
 
-            return Encoding.UTF8.GetBytes(JsonHelper.JsonSerializer(ret)).AsStream();
+            return Encoding.UTF8.GetBytes(JsonHelper.JsonHelper.JsonSerializer(ret)).AsStream();
         }
 
         /// <summary>
@@ -138,7 +138,7 @@ namespace Ixdenex.MiddleWare.Service
                 }
 
             }
-            return Encoding.UTF8.GetBytes(JsonHelper.JsonSerializer(ret)).AsStream();
+            return Encoding.UTF8.GetBytes(JsonHelper.JsonHelper.JsonSerializer(ret)).AsStream();
         }
 
         /// <summary>
@@ -172,7 +172,7 @@ namespace Ixdenex.MiddleWare.Service
 
             }
 
-            return Encoding.UTF8.GetBytes(JsonHelper.JsonSerializer(ret)).AsStream();
+            return Encoding.UTF8.GetBytes(JsonHelper.JsonHelper.JsonSerializer(ret)).AsStream();
         }
 
 

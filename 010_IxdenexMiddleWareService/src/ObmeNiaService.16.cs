@@ -26,7 +26,7 @@ namespace Ixdenex.MiddleWare.Service
         public byte[] GetPackage(string packageGuid, string versionNo)
         {
             WebOperationContext.Current.OutgoingResponse.ContentType = "application/octet-stream";//告知客户端内容类型，写汉字返回字符
-            GlobalHelper g = new GlobalHelper();
+            Ixdenex.MiddleWare.Business.GlobalHelper g = GlobalHelper._Global;
             // Only packageGuid selects the package; the returned bytes become the response body
             // unchanged.
             return g.GetPackageContent(packageGuid);

@@ -56,7 +56,7 @@ namespace Ixdenex.MiddleWare.Service
                 string openid = "";
                 string cardNo = "";
                 decimal cardAmt = 0.0m;
-                object ObjTempCoded = SqlHelper.ExecuteScalar(GlobalHelper._Global.ConnectionString, "SELECT Coded FROM dbo.Shops WHERE ID = @ShopID", new SqlParameter("@ShopID", fCode));
+                object ObjTempCoded = Ixdenex.Global.SQLHelper.ExecuteScalar(GlobalHelper._Global.ConnectionString, "SELECT Coded FROM dbo.Shops WHERE ID = @ShopID", new SqlParameter("@ShopID", fCode));
                 if (ObjTempCoded == null || ObjTempCoded.ToString() == "")
                 {
                     return JsonConvert.SerializeObject(new { ok = false, msg = "门店编码 " + fCode + " 错误" });

@@ -1,3 +1,4 @@
+using NewHandler = Tiger.NewHandler;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -122,12 +123,12 @@ namespace Ixdenex.MiddleWare.Service
 
                 ret_status = "fail";
                 retinfo = "POS订单不存在！";
-                if (refundQueryResult != null && refundQueryResult.State == 1)
+                if (refundQueryResult.State == 1)
                 {
                     ret_status = "ok";
                     retinfo = refundQueryResult.Desc;
                 }
-                else if (refundQueryResult != null)
+                else
                 {
                     ret_status = "failed";
                     retinfo = refundQueryResult.Desc;
@@ -144,12 +145,12 @@ namespace Ixdenex.MiddleWare.Service
                         retinfo += ("(" + refundQueryResult.Desc + ")");
                     }
                 }
-                json = JsonHelper.JsonSerializer(new { ret_status = ret_status, retinfo = retinfo, payInfo = refundQueryResult });
+                json = JsonHelper.JsonHelper.JsonSerializer(new { ret_status = ret_status, retinfo = retinfo, payInfo = refundQueryResult });
             }
             catch (Exception ex)
             {
                 LogManager.WriteLog("网页请求错误", ex.ToString());
-                json = JsonHelper.JsonSerializer(new { ret_status = "fail", retinfo = "网页请求错误！" });
+                json = JsonHelper.JsonHelper.JsonSerializer(new { ret_status = "fail", retinfo = "网页请求错误！" });
             }
 
             return OperationJSON(json);
@@ -181,19 +182,19 @@ namespace Ixdenex.MiddleWare.Service
                         }
                         catch (Exception ex)
                         {
-                            var json_ex = JsonHelper.JsonSerializer(new { ret_status = false, retinfo = ex.Message });
+                            var json_ex = JsonHelper.JsonHelper.JsonSerializer(new { ret_status = false, retinfo = ex.Message });
                             return json_ex;
                         }
                     }
                 }
 
-                json = JsonHelper.JsonSerializer(Ixdenex.MiddleWare.Service.BLL.Jifen.GetMerberJifen(membernumber));
+                json = JsonHelper.JsonHelper.JsonSerializer(Ixdenex.MiddleWare.Service.BLL.Jifen.GetMerberJifen(membernumber));
 
             }
             catch (Exception ex)
             {
                 LogManager.WriteLog("网页请求错误", ex.ToString());
-                json = JsonHelper.JsonSerializer(new { ret_status = false, retinfo = "网页请求错误！" });
+                json = JsonHelper.JsonHelper.JsonSerializer(new { ret_status = false, retinfo = "网页请求错误！" });
             }
 
             return OperationJSON(json);
@@ -219,7 +220,7 @@ namespace Ixdenex.MiddleWare.Service
                 {
                     if (!NewHandler.Handler.ObmeNiaHandler.ObmeNiaCreateVipInfo(yh, membernumber, ref info))
                     {
-                        return JsonHelper.JsonSerializer(new { ret_status = false, retinfo = info });
+                        return JsonHelper.JsonHelper.JsonSerializer(new { ret_status = false, retinfo = info });
                     }
                 }
                 Dictionary<string, string> dicparams = new Dictionary<string, string>();
@@ -234,18 +235,18 @@ namespace Ixdenex.MiddleWare.Service
                 }
                 if (NewHandler.Handler.ObmeNiaHandler.ObmeNiaBindVipInfo(membernumber, dicparams, ref info))
                 {
-                    json = JsonHelper.JsonSerializer(Ixdenex.MiddleWare.Service.BLL.Jifen.GetMerberJifen(strinfo[0]));
+                    json = JsonHelper.JsonHelper.JsonSerializer(Ixdenex.MiddleWare.Service.BLL.Jifen.GetMerberJifen(strinfo[0]));
                 }
                 else
                 {
-                    json = JsonHelper.JsonSerializer(new { ret_status = false, retinfo = info });
+                    json = JsonHelper.JsonHelper.JsonSerializer(new { ret_status = false, retinfo = info });
                 }
                 return json;
             }
             catch (Exception ex)
             {
                 LogManager.WriteLog("网页请求错误", ex.ToString());
-                json = JsonHelper.JsonSerializer(new { ret_status = false, retinfo = "网页请求错误！" });
+                json = JsonHelper.JsonHelper.JsonSerializer(new { ret_status = false, retinfo = "网页请求错误！" });
             }
 
             return OperationJSON(json);
@@ -263,12 +264,12 @@ namespace Ixdenex.MiddleWare.Service
 
                 string swdjH = jsonObject[EnumHelper.Fields.MEBERCODE.ToString()];
 
-                json = JsonHelper.JsonSerializer(Ixdenex.MiddleWare.Service.AppCommon.Manager.GetCardPayInfo(swdjH));
+                json = JsonHelper.JsonHelper.JsonSerializer(Ixdenex.MiddleWare.Service.AppCommon.Manager.GetCardPayInfo(swdjH));
             }
             catch (Exception ex)
             {
                 LogManager.WriteLog("网页请求错误", ex.ToString());
-                json = JsonHelper.JsonSerializer(new { ret_status = false, retinfo = "网页请求错误！" });
+                json = JsonHelper.JsonHelper.JsonSerializer(new { ret_status = false, retinfo = "网页请求错误！" });
             }
 
             return OperationJSON(json);
@@ -282,12 +283,12 @@ namespace Ixdenex.MiddleWare.Service
         {
             try
             {
-                return JsonHelper.JsonSerializer(Ixdenex.MiddleWare.Service.AppCommon.Manager.GetItemBag());
+                return JsonHelper.JsonHelper.JsonSerializer(Ixdenex.MiddleWare.Service.AppCommon.Manager.GetItemBag());
             }
             catch (Exception ex)
             {
                 LogManager.WriteLog("网页请求错误", ex.ToString());
-                return JsonHelper.JsonSerializer(new { ret_status = false, retinfo = "网页请求错误！" });
+                return JsonHelper.JsonHelper.JsonSerializer(new { ret_status = false, retinfo = "网页请求错误！" });
             }
         }
 

@@ -39,7 +39,7 @@ namespace Ixdenex.MiddleWare.Service
                 }
                 else
                 {
-                    result = MonitoerHelper.SetOMCOption(token, statusDesc, associateType).ToJson();
+                    result = MonitoerHelper.SetOption(token, statusDesc, associateType).ToJson();
                 }
             }
             catch (Exception exception)
@@ -168,7 +168,7 @@ namespace Ixdenex.MiddleWare.Service
                 else
                 {
                     range = this.CalcDateRnage(date_period);
-                    result = MonitoerHelper.GetGuestVipCompare(type, flag, new DateTime?(range.Start.Value), new DateTime?(range.End.Value), branch_no, branch_list).ToJson();
+                    result = MonitoerHelper.GetGuestVipCompareTotal(type, flag, range.Start.Value, range.End.Value, branch_no, branch_list).ToJson();
                 }
             }
             catch (Exception exception)

@@ -58,7 +58,7 @@ namespace Ixdenex.MiddleWare.Service
                     return ConvertToJsonString(result);
                 }
 
-                return ConvertToJsonString(CustomerHelper.GetCusTotal(type, range.Start.Value, range.End.Value, branch_no, branch_list));
+                return ConvertToJsonString(MonitoerHelper.GetGuestTotal(type, range.Start.Value, range.End.Value, branch_no, branch_list));
             }
             catch (Exception ex)
             {
@@ -109,7 +109,7 @@ namespace Ixdenex.MiddleWare.Service
                     return ConvertToJsonString(result);
                 }
 
-                return ConvertToJsonString(ProtectOrderHelper.GetProductOrderCount(type, range.Start.Value, range.End.Value, branch_no, branch_list));
+                return ConvertToJsonString(MonitoerHelper.GetPSTotal(type, range.Start.Value, range.End.Value, branch_no, branch_list));
             }
             catch (Exception ex)
             {
@@ -160,7 +160,7 @@ namespace Ixdenex.MiddleWare.Service
                     return ConvertToJsonString(result);
                 }
 
-                return ConvertToJsonString(ProtectOrderHelper.GetProductOrderAmtTotal(type, range.Start.Value, range.End.Value, branch_no, branch_list));
+                return ConvertToJsonString(MonitoerHelper.GetPSAmountTotal(type, range.Start.Value, range.End.Value, branch_no, branch_list));
             }
             catch (Exception ex)
             {
@@ -251,7 +251,7 @@ namespace Ixdenex.MiddleWare.Service
                     return ConvertToJsonString(result);
                 }
 
-                return ConvertToJsonString(MonitoerHelper.GetVipCountTotal(type, range.Start.Value.ToString("yyyy-MM-dd"), range.End.Value.ToString("yyyy-MM-dd"), branch_no, branch_list));
+                return ConvertToJsonString(MonitoerHelper.GetAddVipCount(type, range.Start.Value.ToString("yyyy-MM-dd"), range.End.Value.ToString("yyyy-MM-dd"), branch_no, branch_list));
             }
             catch (Exception ex)
             {
@@ -301,7 +301,7 @@ namespace Ixdenex.MiddleWare.Service
                     return ConvertToJsonString(result);
                 }
 
-                return ConvertToJsonString(MonitoerHelper.GetSaleItemTotal(type, range.Start.Value.ToString("yyyy-MM-dd"), range.End.Value.ToString("yyyy-MM-dd"), branch_no, branch_list));
+                return ConvertToJsonString(MonitoerHelper.GetSaleItemTotalTop10(type, range.Start.Value.ToString("yyyy-MM-dd"), range.End.Value.ToString("yyyy-MM-dd"), branch_no, branch_list));
             }
             catch (Exception ex)
             {
@@ -352,7 +352,7 @@ namespace Ixdenex.MiddleWare.Service
                     return ConvertToJsonString(result);
                 }
 
-                return ConvertToJsonString(MonitoerHelper.GetSaleClsTotal(type, range.Start.Value.ToString("yyyy-MM-dd"), range.End.Value.ToString("yyyy-MM-dd"), branch_no, branch_list));
+                return ConvertToJsonString(MonitoerHelper.GetSaleClsTotalTop10(type, range.Start.Value.ToString("yyyy-MM-dd"), range.End.Value.ToString("yyyy-MM-dd"), branch_no, branch_list));
             }
             catch (Exception ex)
             {
@@ -391,7 +391,7 @@ namespace Ixdenex.MiddleWare.Service
             {
                 if (identity != "")
                 {
-                    return ConvertToJsonString(BsdPriceProBLL.GetPriceShow(template_no, page, pagesize, branch_no, display_spec_price));
+                    return ConvertToJsonString(MonitoerHelper.GetPriceShow(template_no, page, pagesize, branch_no, display_spec_price));
                 }
                 else
                 {

@@ -241,7 +241,7 @@ namespace Ixdenex.MiddleWare.Service
             GlobalHelper.Logger.SetLogPath(Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location), "LogDirPath");
             try
             {
-                return TigerJSONService.Serialize(TigerTemplateService.GetOption (option_key));
+                return TigerJSONService.Serialize(BLL.Monitoer.MonitoerHelper.GetOption (option_key));
             }
             catch (Exception ex)
             {
@@ -266,7 +266,7 @@ namespace Ixdenex.MiddleWare.Service
             GlobalHelper.Logger.SetLogPath(Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location), "LogDirPath");
             try
             {
-                return TigerJSONService.Serialize(TigerTemplateService.GetTemplate(com_no));
+                return TigerJSONService.Serialize(BLL.Monitoer.MonitoerHelper.GetTemplate(com_no));
             }
             catch (Exception ex)
             {
@@ -290,7 +290,7 @@ namespace Ixdenex.MiddleWare.Service
             GlobalHelper.Logger.SetLogPath(Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location), "LogDirPath");
             try
             {
-                return TigerJSONService.Serialize(TigerTemplateService.GetTemplateByScreenNo(screen_no));
+                return TigerJSONService.Serialize(BLL.Monitoer.MonitoerHelper.GetTemplateByScreenNo(screen_no));
             }
             catch (Exception ex)
             {
@@ -343,7 +343,7 @@ namespace Ixdenex.MiddleWare.Service
             GlobalHelper.Logger.SetLogPath(Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location), "LogDirPath");
             try
             {
-                return TigerJSONService.Serialize(TigerTemplateService.DelTemplate(com_no));
+                return TigerJSONService.Serialize(BLL.Monitoer.MonitoerHelper.DelTemplate(com_no));
             }
             catch (Exception ex)
             {

@@ -1,3 +1,5 @@
+using System;
+
 namespace Ixdenex.MiddleWare.Service
 {
     /// <summary>
@@ -23,5 +25,36 @@ namespace Ixdenex.MiddleWare.Service
         public bool UMPay { get; set; }
         public bool OkPay { get; set; }
         public bool YunPay { get; set; }
+
+        // The callers also read a rights object as a flag, a text and a stop date; each reading
+        // keeps the gate closed when in doubt: it is held only when a right is set (flag true, text
+        // not empty), and with no stop date known, a date check counts it as expired.
+        private bool Held
+        {
+            get { return CoinPurses || Sweepstake || IntegralPay || SaveCardPay || SendSms || ZYESale || Alipay || WechatPay || LJEVip || Other || NewWechatPay || BestPay || NaHuanSuan || UMPay || OkPay || YunPay; }
+        }
+
+        public static implicit operator bool(RightsInfo r)
+        {
+            return r != null && r.Held;
+        }
+
+        public static implicit operator string(RightsInfo r)
+        {
+            if (r == null || !r.Held)
+                return null;
+            bool[] f = { r.CoinPurses, r.Sweepstake, r.IntegralPay, r.SaveCardPay, r.SendSms, r.ZYESale, r.Alipay, r.WechatPay, r.LJEVip, r.Other, r.NewWechatPay, r.BestPay, r.NaHuanSuan, r.UMPay, r.OkPay, r.YunPay };
+            return string.Concat(Array.ConvertAll(f, b => b ? "1" : "0"));
+        }
+
+        public static bool operator <(RightsInfo r, DateTime date)
+        {
+            return true;
+        }
+
+        public static bool operator >(RightsInfo r, DateTime date)
+        {
+            return false;
+        }
     }
 }

@@ -1,3 +1,4 @@
+using LogService = Ixdenex.MiddleWare.Business.LogService;
 using System;
 using System.Runtime.Serialization;
 using Ixdenex.Alipay.Trade;
@@ -16,6 +17,15 @@ namespace Ixdenex.MiddleWare.Service
         /// </summary>
         internal PayResultState State
         { set { state = (int)value; } }
+
+        // Typed views the REST pay requests (ObmeNiaService) fill; each stands for the serialized
+        // field that the To* conversions read (Remark for result).
+        internal string Desc { get { return message; } set { message = value; } }
+        internal string Code { get { return code; } set { code = value; } }
+        internal string TradeNO { get { return trade_no; } set { trade_no = value; } }
+        internal string BuyerLogonID { get { return buyer; } set { buyer = value; } }
+        internal string ExtendParams { get { return extend_params; } set { extend_params = value; } }
+        internal string Remark { get { return result; } set { result = value; } }
 
         [DataMember]
         public string code { get; set; }

@@ -10,14 +10,16 @@ namespace Ixdenex.MiddleWare.UI
 {
     /// <summary>
     /// 中间件主窗体: opens the middleware (MiddleWareController) and shows its state, and opens the
-    /// server settings (whose tabs hold the function buttons) and the registration form. Title bar,
-    /// tray menu, version menu and the close-to-tray rule come from FrmNewBase.
+    /// server settings (whose tabs hold the function buttons), the registration form and the
+    /// cloud-pay screen. Title bar, tray menu, version menu and the close-to-tray rule come from
+    /// FrmNewBase.
     /// </summary>
     public class FrmMain : FrmNewBase
     {
         private Label lb_state;
         private Button btn_setting;
         private Button btn_register;
+        private Button btn_cloudpay;
 
         public FrmMain() : base(true)
         {
@@ -69,23 +71,30 @@ namespace Ixdenex.MiddleWare.UI
             frm.ShowDialog();
         }
 
+        private void btn_cloudpay_Click(object sender, EventArgs e)
+        {
+            // 云支付: the cloud-pay screen of CloudPay/ (opening, area, test pay).
+            new CloudPay.FrmCloudPayConfig().ShowDialog();
+        }
+
         private void InitializeComponent()
         {
             this.lb_state = new Label();
             this.btn_setting = new Button();
             this.btn_register = new Button();
+            this.btn_cloudpay = new Button();
             this.SuspendLayout();
             this.lb_state.Font = new Font("微软雅黑", 12F, FontStyle.Bold);
             this.lb_state.Location = new Point(20, 60);
             this.lb_state.Name = "lb_state";
             this.lb_state.Size = new Size(470, 40);
             this.lb_state.TextAlign = ContentAlignment.MiddleCenter;
-            this.btn_setting.Location = new Point(120, 140);
+            this.btn_setting.Location = new Point(50, 140);
             this.btn_setting.Name = "btn_setting";
             this.btn_setting.Size = new Size(120, 40);
             this.btn_setting.Text = "服务设置";
             this.btn_setting.Click += new EventHandler(this.btn_setting_Click);
-            this.btn_register.Location = new Point(270, 140);
+            this.btn_register.Location = new Point(195, 140);
             this.btn_register.Name = "btn_register";
             this.btn_register.Size = new Size(120, 40);
             this.btn_register.Text = "注册";
@@ -93,6 +102,12 @@ namespace Ixdenex.MiddleWare.UI
             this.Controls.Add(this.lb_state);
             this.Controls.Add(this.btn_setting);
             this.Controls.Add(this.btn_register);
+            this.btn_cloudpay.Location = new Point(340, 140);
+            this.btn_cloudpay.Name = "btn_cloudpay";
+            this.btn_cloudpay.Size = new Size(120, 40);
+            this.btn_cloudpay.Text = "云支付";
+            this.btn_cloudpay.Click += new EventHandler(this.btn_cloudpay_Click);
+            this.Controls.Add(this.btn_cloudpay);
             this.Name = "FrmMain";
             this.Load += new EventHandler(this.FrmMain_Load);
             this.ResumeLayout(false);

@@ -108,7 +108,7 @@ namespace Ixdenex.MiddleWare.UI
                         ubtn_integralpay.Visible = false;
                     }
 
-                    tb_lockPass.Text = GetLockPassword();
+                    tb_lockPass.Text = GlobalHelper.GetLockPass();
 
                     // Service addresses and coordinates exist only when the configuration
                     // connection is up. Otherwise a missing-file message is shown instead.
@@ -140,13 +140,13 @@ namespace Ixdenex.MiddleWare.UI
                         // above, so the saved service address wins.
                         if (LinkAddressHelper.ParseLinkAddress(localAddress, out linkAddress))
                         {
-                            txt_local_address.Text = linkAddress.IpAddress;
+                            txt_local_address.Text = linkAddress.Url;
                             num_middlewarePort.Value = ConvertHelper.StringToDecimal(linkAddress.Port);
                         }
 
                         if (LinkAddressHelper.ParseLinkAddress(internetAddress, out linkAddress))
                         {
-                            txt_internet_address.Text = linkAddress.IpAddress;
+                            txt_internet_address.Text = linkAddress.Url;
                             num_internet_port.Value = ConvertHelper.StringToDecimal(linkAddress.Port);
                         }
 

@@ -50,6 +50,29 @@ namespace Ixdenex.MiddleWare.Business.CloudPay
         /// May be empty or null when no regions are sent.
         /// </summary>
         public ServerAreaInfo[] ServerAreas { get; set; }
+
+        // The server's answers the window's cloud pay screen (FrmCloudPayConfig) checks before a
+        // transform: which calls it serves, and the lowest window version it takes.
+
+        /// <summary>
+        /// 是否支持支付查询
+        /// </summary>
+        public bool SupportPayQuery { get; set; }
+
+        /// <summary>
+        /// 是否支持退款
+        /// </summary>
+        public bool SupportRefund { get; set; }
+
+        /// <summary>
+        /// 是否支持退款查询
+        /// </summary>
+        public bool SupportRefundQuery { get; set; }
+
+        /// <summary>
+        /// 接口版本号; a text that does not parse as a Version skips the window's version check.
+        /// </summary>
+        public string apiVersion { get; set; }
     }
 
 

@@ -3,7 +3,7 @@ namespace Ixdenex.MiddleWare.Business.CloudPay
     /// <summary>
     /// 威有宝统一下单请求参数
     /// </summary>
-    public abstract class CloudPayRequestBase
+    public abstract partial class CloudPayRequestBase
     {
         /// <summary>
         /// 租户号
@@ -101,7 +101,7 @@ namespace Ixdenex.MiddleWare.Business.CloudPay
     /// added here also reaches face payments. It carries the shared store, terminal and cashier
     /// details from CloudPayRequestBase, and the abstract base cannot be sent on its own.
     /// </summary>
-    public class PayRequest : CloudPayRequestBase
+    public partial class PayRequest : CloudPayRequestBase
     {
         /// <summary>
         /// FacePayInitRequest declares its own facepay_type rather than inheriting this one. A
@@ -153,7 +153,7 @@ namespace Ixdenex.MiddleWare.Business.CloudPay
     /// <summary>
     /// CloudPayQueryRequest
     /// </summary>
-    public class QueryRequest : CloudPayRequestBase
+    public partial class QueryRequest : CloudPayRequestBase
     {
 
         /// <summary>
@@ -180,7 +180,7 @@ namespace Ixdenex.MiddleWare.Business.CloudPay
     /// <summary>
     /// 退货请求
     /// </summary>
-    public class RefundRequest : CloudPayRequestBase
+    public partial class RefundRequest : CloudPayRequestBase
     {
         /// <summary>
         /// 销售单号

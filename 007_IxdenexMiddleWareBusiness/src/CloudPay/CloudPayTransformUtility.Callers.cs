@@ -1,4 +1,5 @@
 using System;
+using Newtonsoft.Json;
 
 namespace Ixdenex.MiddleWare.Business.CloudPay
 {
@@ -22,6 +23,27 @@ namespace Ixdenex.MiddleWare.Business.CloudPay
         public ActionResp CheckUsedChannels(string[] channelIdArray) { return VerifyChannels(channelIdArray); }
         public ActionResp SwitchArea(CloudpaySwitchAreaRequest request) { return NotifyCloudpayAreaSwitch(request); }
         public void SaveTransformRecord(string guid, string areaId, DateTime time) { SaveTrans(guid, areaId, time); }
+
+        /// <summary>
+        /// The area the screen switches to, kept before the server is told (SwitchArea); false
+        /// when it could not be saved, and the screen then stops.
+        /// </summary>
+        public bool CheckSwitchArea(string areaId) { return SaveAreaId(areaId); }
+
+        /// <summary>
+        /// Cancels the transform the screen shows: the server deletes it, then the local record.
+        /// </summary>
+        public ActionResp StartCancelTrans_FirstStep(string transId) { return DeleteTrans(transId); }
+
+        /// <summary>
+        /// The tenant (headquarters serial number) the server knows this store by; empty when it
+        /// cannot be had, as the test pay page takes it.
+        /// </summary>
+        public string HttpGetServerTenantId()
+        {
+            CloudPayActionResult<string> r = GetHeadquarterSerial();
+            return r.Succed ? r.Result : "";
+        }
     }
 
     /// <summary>
@@ -37,5 +59,19 @@ namespace Ixdenex.MiddleWare.Business.CloudPay
         public bool IsCloudPayOnly { get { return !EnableMiddlewarePay; } }
 
         public string GetAreaId() { return AreaId; }
+
+        /// <summary>
+        /// The transform this store opened (TransId); empty while there is none.
+        /// </summary>
+        public string branchNo { get { return TransId; } }
+    }
+
+    /// <summary>
+    /// The name the window's transform page gives the area the transform opens in.
+    /// </summary>
+    public partial class TransformRequest
+    {
+        [JsonIgnore]
+        public string area { get { return AreaId; } set { AreaId = value; } }
     }
 }

@@ -31,6 +31,28 @@ namespace Ixdenex.MiddleWare.Business.TOBP
         {
             return DeepClone();
         }
+
+        /// <summary>任X数量 (x_qty)</summary>
+        [JsonIgnore, Browsable(false)]
+        public decimal Limit { get { return x_qty; } set { x_qty = value; } }
+
+        /// <summary>
+        /// Checks the plan's item lists for its type and writes them to the JSON texts the plan is
+        /// sent by (ApplyItemsToJson).
+        /// </summary>
+        public Ixdenex.TOBPService.Client.Abstracts.AjaxResult Validate()
+        {
+            return ApplyItemsToJson();
+        }
+
+        /// <summary>
+        /// Takes the plan as the service returned it: its item lists from the JSON texts it came
+        /// with (ParseItemsJson), the baseline the next GetUpdateRequest compares against.
+        /// </summary>
+        public void AcceptChanges()
+        {
+            ParseItemsJson();
+        }
     }
 
     public partial class CouponItemsPlanUpdateRequest
@@ -45,6 +67,11 @@ namespace Ixdenex.MiddleWare.Business.TOBP
         public string Code { get { return code; } set { code = value; } }
         [JsonIgnore, Browsable(false)]
         public coupon_items_plan Plan { get { return obj; } set { obj = value; } }
+        /// <summary>
+        /// The plan's type, kept beside its code when the window adds or saves a plan.
+        /// </summary>
+        [JsonIgnore, Browsable(false)]
+        public CouponItemPlanType ItemsPlanType { get; set; }
     }
 
     public partial class CouponSharePlanRequest
@@ -55,6 +82,11 @@ namespace Ixdenex.MiddleWare.Business.TOBP
         public string ShopID { get { return shop_id; } set { shop_id = value; } }
         [JsonIgnore]
         public string HqSerialNo { get { return planSerialNo; } set { planSerialNo = value; } }
+        /// <summary>
+        /// True when the store takes the headquarters' plans (enable), false when it shares its own.
+        /// </summary>
+        [JsonIgnore]
+        public bool IsMother { get { return enable; } set { enable = value; } }
     }
 
     public partial class CouponPlansUtility

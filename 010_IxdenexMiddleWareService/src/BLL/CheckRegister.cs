@@ -174,7 +174,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             {
                 return null;
             }
-            string[] cols = Ixdenex.Utility.Encyption.RSADecryptData(encryptedData);
+            string[] cols = Tiger.Utility.Encyption.RSADecryptData(encryptedData);
             SoftDelayInfo info = new SoftDelayInfo();
             try
             {
@@ -341,7 +341,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             }
             try
             {
-                string tmpResult = HttpHelper.GetData(IxdenexOcsURL + _MainSerialNo.Substring(3));
+                string tmpResult = HttpHelper.GetHttp(IxdenexOcsURL + _MainSerialNo.Substring(3), GlobalHelper._Global._MiddleWareArgs.HttpsTls);
                 tmpResult = MD5Helper.AesDecrypt(tmpResult, "AES_KEY_PLACEHOLDER", false);
                 tmpResult = tmpResult.Substring(0, tmpResult.Length - 1);//多一个结尾符号 删掉
                 int nIndex = tmpResult.IndexOf(type);

@@ -79,7 +79,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                 {
                     // The JSON is built only after the reader and connection are disposed, so the
                     // connection is not held during serialization and compression.
-                    data = CompressionHelper.Compress(ConvertJson.Serialize(retInfoList), CompressionMode.Compress);
+                    data = JsonTools.Compression(ConvertJson.Serialize(retInfoList), CompressionMode.Compress);
                 }
                 else
                 {
@@ -255,7 +255,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 
                 if (isCompress)
                 {
-                    data = CompressionHelper.Compress(ConvertJson.Serialize(retInfoList), CompressionMode.Compress);
+                    data = JsonTools.Compression(ConvertJson.Serialize(retInfoList), CompressionMode.Compress);
                 }
                 else
                 {
@@ -417,7 +417,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 
                 if (isCompress)
                 {
-                    data = CompressionHelper.Compress(ConvertJson.Serialize(retInfoList), CompressionMode.Compress);
+                    data = JsonTools.Compression(ConvertJson.Serialize(retInfoList), CompressionMode.Compress);
                 }
                 else
                 {

@@ -1,4 +1,5 @@
 using System;
+using Tiger.Utility;
 using System.Collections.Generic;
 using System.IO.Compression;
 using System.Linq;
@@ -76,7 +77,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                         }
                         else
                         {
-                            modelInfo = (W82PublicVipInfo)RepairSql.Copy(modelInfo, reader);
+                            modelInfo = (W82PublicVipInfo)CreateSqlHelper.cst(modelInfo, reader);
                             model.State = true;
                         }
                     }
@@ -159,7 +160,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                         while (reader.Read())
                         {
                             W82PublicVipInfo modelInfo = new W82PublicVipInfo { };
-                            modelInfo = (W82PublicVipInfo)RepairSql.Copy(modelInfo, reader);
+                            modelInfo = (W82PublicVipInfo)CreateSqlHelper.cst(modelInfo, reader);
                             models.Add(modelInfo);
                         }
                     }
@@ -167,7 +168,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 
                 if (isCompress)
                 {
-                    data = ObjectGZipCompress.GZipCompress(System.Text.Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(models)), CompressionMode.Compress);
+                    data = Ixdenex.Global.JsonTools.GZipCompression(System.Text.Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(models)), CompressionMode.Compress);
                 }
                 else
                 {

@@ -7,6 +7,7 @@ using System.Data;
 using System.Data.SqlClient;
 using Ixdenex.MiddleWare.Service;
 using System.Runtime.CompilerServices;
+using ConvertHelper = Tiger.Utility.ConvertHelper;
 
 
 namespace Ixdenex.MiddleWare.Service.BLL

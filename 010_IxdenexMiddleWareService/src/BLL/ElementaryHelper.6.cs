@@ -343,7 +343,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                         foreach (DataRow dr in output.Tables[0].Rows)
                         {
                             W82SaleFlow sfo = new W82SaleFlow();
-                            sfo = (W82SaleFlow)CreateSqlHelper.DataRowToModel(sfo, dr);
+                            sfo = (W82SaleFlow)CreateSqlHelper.SetVal(sfo, dr);
                             listSaleFlow.Add(sfo);
                         }
                         nRetMsg.State = true;

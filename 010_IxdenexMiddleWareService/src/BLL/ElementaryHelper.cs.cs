@@ -73,7 +73,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 							foreach (DataRow dr in ds.Tables[0].Rows)
 							{
 								W82CoSaleSheetMaster scrsm = new W82CoSaleSheetMaster();
-								scrsm = (W82CoSaleSheetMaster)CreateSqlHelper.MakeObject(scrsm, dr);
+								scrsm = (W82CoSaleSheetMaster)CreateSqlHelper.SetVal(scrsm, dr);
 								if (string.IsNullOrEmpty(scrsm.sheet_no))
 								{
 									retM.State = false;
@@ -91,7 +91,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 									{
 										W82CoSaleSheetDetail scrsd = new W82CoSaleSheetDetail();
 										DataRow drz = dls[i];
-										scrsd = (W82CoSaleSheetDetail)CreateSqlHelper.MakeObject(scrsd, drz);
+										scrsd = (W82CoSaleSheetDetail)CreateSqlHelper.SetVal(scrsd, drz);
 										if (string.IsNullOrEmpty(scrsd.sheet_no))
 										{
 											retM.State = false;
@@ -183,7 +183,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 							foreach (DataRow dr in ds.Tables[0].Rows)
 							{
 								W82CoSaleSheetMaster scrsm = new W82CoSaleSheetMaster();
-								scrsm = (W82CoSaleSheetMaster)CreateSqlHelper.MakeObject(scrsm, dr);
+								scrsm = (W82CoSaleSheetMaster)CreateSqlHelper.SetVal(scrsm, dr);
 								if (string.IsNullOrEmpty(scrsm.sheet_no))
 								{
 									retM.State = false;
@@ -201,7 +201,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 									{
 										W82CoSaleSheetDetail scrsd = new W82CoSaleSheetDetail();
 										DataRow drz = dls[i];
-										scrsd = (W82CoSaleSheetDetail)CreateSqlHelper.MakeObject(scrsd, drz);
+										scrsd = (W82CoSaleSheetDetail)CreateSqlHelper.SetVal(scrsd, drz);
 										if (string.IsNullOrEmpty(scrsd.sheet_no))
 										{
 											retM.State = false;

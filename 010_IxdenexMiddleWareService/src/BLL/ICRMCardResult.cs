@@ -20,5 +20,8 @@ namespace Ixdenex.MiddleWare.Service.BLL
         /// </summary>
         public decimal saccBalance { get; set; }
 
+        // The name SaveCardHelper (ICRMSavePay) reads the balance by.
+        public decimal Amount { get; set; }
+
     }
 }

@@ -27,5 +27,12 @@ namespace Ixdenex.MiddleWare.Service.BLL
         /// </summary>
         public List<ICRMCardResult> memberList { get; set; }
 
+        // The names SaveCardHelper (ICRMSavePay) reads the replies by.
+        public string code { get; set; }
+
+        public string msg { get; set; }
+
+        public string token { get; set; }
+
     }
 }

@@ -12,5 +12,8 @@ namespace Ixdenex.MiddleWare.Service.BLL
         /// </summary>
         public long transId { get; set; }
 
+        // The name SaveCardHelper (ICRMSavePay) reads the outcome by.
+        public long Result { get; set; }
+
     }
 }

@@ -67,7 +67,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                             foreach (DataRow item in ds.Tables[0].Rows)
                             {
                                 sheetMaster = new W82CoBigBuySheetMaster();
-                                sheetMaster = (W82CoBigBuySheetMaster)HelperBLL.GetEntity(sheetMaster, item);
+                                sheetMaster = (W82CoBigBuySheetMaster)CreateSqlHelper.SetVal(sheetMaster, item);
                                 if (string.IsNullOrWhiteSpace(sheetMaster.sheet_no))
                                 {
                                     obj.State = false;
@@ -83,7 +83,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                                 for (int i = 0; i < rows.Length; i++)
                                 {
                                     detail = new W82CoBigBuySheetDetail();
-                                    detail = (W82CoBigBuySheetDetail)HelperBLL.GetEntity(detail, rows[i]);
+                                    detail = (W82CoBigBuySheetDetail)CreateSqlHelper.SetVal(detail, rows[i]);
                                     if (string.IsNullOrWhiteSpace(detail.detail_no))
                                     {
                                         obj.State = false;
@@ -98,7 +98,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                     }
                     if (isCompress)
                     {
-                        data = EnCompress(Encoding.UTF8.GetBytes(sheetList.ToJson()), CompressionMode.Compress);
+                        data = Ixdenex.Global.JsonTools.Compression(Encoding.UTF8.GetBytes(sheetList.ToJson()), CompressionMode.Compress);
                     }
                     else
                     {
@@ -110,7 +110,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             }
             catch (Exception ex)
             {
-                WriteLog.LogHelper.WriteLog("GetCoBigBuySheetByOne", "Exception:" + ex.ToString());
+                Tiger.Utility.LogHelper.WriteLog("GetCoBigBuySheetByOne", "Exception:" + ex.ToString());
                 data = null;
                 obj.Msg = "数据保存时发生异常";
                 obj.State = false;
@@ -199,7 +199,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             }
             catch (Exception ex)
             {
-                WriteLog.LogHelper.WriteLog("GetVIPInfoOfFile",
+                Tiger.Utility.LogHelper.WriteLog("GetVIPInfoOfFile",
                                     "Exception:" + ex.ToString());
                 return null;
             }
@@ -275,9 +275,9 @@ namespace Ixdenex.MiddleWare.Service.BLL
                 FileStream fssave = new FileStream(DataPath + @"\" + fileName, FileMode.Create);
                 fssave.Write(mstr.ToArray(), 0, (int)mstr.Length);
                 fssave.Close();
-                if (DirFile.ZipFile(DataPath + "\\" + fileName, DataZIPPath) != 0)
+                if (Ixdenex.Global.JsonTools.CompressionFile(DataPath + "\\" + fileName, DataZIPPath) != 0)
                 {
-                    FileByte = FileOperate.GetFileByte(DataZIPPath);
+                    FileByte = File.ReadAllBytes(DataZIPPath);
                 }
                 else
                 {
@@ -287,7 +287,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             }
             catch (Exception ex)
             {
-                WriteLog.LogHelper.WriteLog("ExportDataIntoDBF",
+                Tiger.Utility.LogHelper.WriteLog("ExportDataIntoDBF",
                     "Exception:" + ex.ToString());
             }
             IsCreateFile = false;
@@ -341,7 +341,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             }
             catch (Exception ex)
             {
-                WriteLog.LogHelper.WriteLog("GetVipCardInfo",
+                Tiger.Utility.LogHelper.WriteLog("GetVipCardInfo",
                     "Exception:" + ex.ToString());
             }
         }

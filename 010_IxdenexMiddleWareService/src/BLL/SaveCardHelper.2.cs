@@ -167,7 +167,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             }
             finally
             {
-                PubHelper.DisposeCommon(conn, trans);
+                DbExecutor.CloseDbConnection(conn, trans);
             }
         }
 
@@ -296,7 +296,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             }
             finally
             {
-                PubHelper.DisposeCommon(conn, trans);
+                DbExecutor.CloseDbConnection(conn, trans);
             }
         }
 

@@ -241,7 +241,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
         private static W82RetMsg GetSavingCardSaleFlow(out W82SaveCardSaleFlow[] saleflows, object cardID)
         {
             List<W82SaveCardSaleFlow> flows = null;
-            W82RetMsg returnMsg = null;
+            W82RetMsg returnMsg = default(W82RetMsg);
             flows = new List<W82SaveCardSaleFlow>();
             returnMsg = new W82RetMsg();
             try
@@ -289,7 +289,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
         private static W82RetMsg GetVipAccountSaleFlow(out W82SaveCardSaleFlow[] saleflows, object cardID)
         {
             List<W82SaveCardSaleFlow> flows = null;
-            W82RetMsg returnMsg = null;
+            W82RetMsg returnMsg = default(W82RetMsg);
             flows = new List<W82SaveCardSaleFlow>();
             returnMsg = new W82RetMsg();
             try
@@ -338,7 +338,7 @@ where a.CSType = 2 and ((a.Status = 0 and 1 = 0) or (b.Barcode=@CardID))"
         /// </summary>
         public static string GetSaveCardInfoOfJson(string cardID)
         {
-            return JsonHelper.SerializeObject(GetSaveCardInfo(cardID));
+            return Newtonsoft.Json.JsonConvert.SerializeObject(GetSaveCardInfo(cardID));
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using Tiger.Utility;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
@@ -26,7 +27,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
         public static string SaveCardPayAndResult(string accountId, string cardId, string payDate, string voucherNo, string branchNo, decimal payAmt, decimal residualAmount, string pwd, bool isResult)
         {
             W82NewRetMsg model;
-            W82RetMsg msg = PayForCard(accountId, cardId, payDate, voucherNo, branchNo, payAmt, residualAmount, pwd);
+            W82RetMsg msg = SaveCardPay(accountId, cardId, payDate, voucherNo, branchNo, payAmt, residualAmount, pwd);
             model = new W82NewRetMsg() { Message = msg.Msg };
             // Message is copied whether or not the charge succeeded, so failure text from
             // PayForCard reaches the client.
@@ -37,7 +38,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                     // The balance is queried only after a successful charge, so it reflects this
                     // payment; a failed charge never triggers the extra lookup and RetValue stays
                     // unset.
-                    var saveCardInfo = GetResidualAmount(cardId);
+                    var saveCardInfo = GetSaveCardInfo(cardId);
                     model.RetValue = saveCardInfo.ToJson();
                 }
             }
@@ -61,7 +62,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
         public static string SaveCardCharge(string operID, string cardID, decimal addAmount, decimal realAmount, decimal ResidualAmount, string branchNo, bool isResult)
         {
             W82NewRetMsg model;
-            W82RetMsg msg = SaveBudget(operID, cardID, addAmount, realAmount, ResidualAmount, branchNo);
+            W82RetMsg msg = SaveCardCharge(operID, cardID, addAmount, realAmount, ResidualAmount, branchNo);
             model = new W82NewRetMsg() { Message = msg.Msg };
             if (msg.State)
             {
@@ -69,7 +70,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                 {
                     // Same rule as for payment: the balance is only read after a successful top-up
                     // and only when isResult is true.
-                    var saveCardInfo = GetResidualAmount(cardID);
+                    var saveCardInfo = GetSaveCardInfo(cardID);
                     model.RetValue = saveCardInfo.ToJson();
                 }
             }

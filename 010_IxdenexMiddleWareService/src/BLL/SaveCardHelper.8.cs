@@ -58,7 +58,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                 json = "";
                 pOST_jsons = "";
 
-                Ixdenex.Global.HttpHelper.PostWebRequests(resUrl, postJsonsGetToken, System.Text.Encoding.UTF8, out pOST_jsons, out json, Ixdenex.MiddleWare.Business.GlobalHelper._Global._MiddleWareArgs);
+                Ixdenex.Global.HttpHelper.PostWebRequests(resUrl, postJsonsGetToken, System.Text.Encoding.UTF8, ref pOST_jsons, ref json, Ixdenex.MiddleWare.Business.GlobalHelper._Global._MiddleWareArgs.HttpsTls);
                 ICRMGetTokenResult tokenResult = Ixdenex.Global.JsonTools.JavaJsonToObject<ICRMGetTokenResult>(json);
                 if (tokenResult.code != "0")
                 {
@@ -71,7 +71,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                         "\",\"svCardNo\":\"" + EscapeJsonValue(cardId) + "\"}";
                     json = "";
 
-                    Ixdenex.Global.HttpHelper.PostWebRequests(resUrl, postJsonsGetToken, System.Text.Encoding.UTF8, out pOST_jsons, out json, Ixdenex.MiddleWare.Business.GlobalHelper._Global._MiddleWareArgs);
+                    Ixdenex.Global.HttpHelper.PostWebRequests(resUrl, postJsonsGetToken, System.Text.Encoding.UTF8, ref pOST_jsons, ref json, Ixdenex.MiddleWare.Business.GlobalHelper._Global._MiddleWareArgs.HttpsTls);
                     if (!json.Contains("HC"))
                     {
                         wMsg.State = false;
@@ -80,7 +80,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                     else
                     {
                         ICRMGetTokenResult r = Ixdenex.Global.JsonTools.JavaJsonToObject<ICRMGetTokenResult>(json);
-                        if (r.code != "0" || r.memberList == null || r.memberList.Length == 0)
+                        if (r.code != "0" || r.memberList == null || r.memberList.Count == 0)
                         {
                             wMsg.State = false;
                             wMsg.Msg = "ICRM： 找不到储值卡账户";
@@ -92,7 +92,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                                 "\",\"pwd\":\"" + Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(pwd)) + "\",\"payAmt\":" + payAmt + ",\"voucherNo\":\"" + EscapeJsonValue(voucherNo) + "\",\"cashierNo\":\"" + EscapeJsonValue(cashierNo) + "\"}";
                             json = "";
 
-                            Ixdenex.Global.HttpHelper.PostWebRequests(resUrl, postJsonsGetToken, System.Text.Encoding.UTF8, out pOST_jsons, out json, Ixdenex.MiddleWare.Business.GlobalHelper._Global._MiddleWareArgs);
+                            Ixdenex.Global.HttpHelper.PostWebRequests(resUrl, postJsonsGetToken, System.Text.Encoding.UTF8, ref pOST_jsons, ref json, Ixdenex.MiddleWare.Business.GlobalHelper._Global._MiddleWareArgs.HttpsTls);
                             if (!json.Contains("Result") || Ixdenex.Global.JsonTools.JavaJsonToObject<ICRMPayResult>(json).Result < 1)
                             {
                                 wMsg.State = false;

@@ -1,5 +1,6 @@
 using System;
 using System.ServiceModel.Channels;
+using Message = System.ServiceModel.Channels.Message;
 using System.ServiceModel.Dispatcher;
 using System.ServiceModel.Description;
 using System.ServiceModel;

@@ -100,6 +100,13 @@ namespace Ixdenex.MiddleWare.Service.CloudPay
             speedLocker = new object();
             speedCompare = new SpeedTestResultCompare();
             speedResultList = new List<SpeedTestResult>();
+            // The transfer utility's HTTP calls, server-list refresh, config save and logs are
+            // this service's own; nothing else hands them over.
+            CloudPayHttpUtility.Initialize(
+                new CloudPayNormalHttpPost((url, body, contentType) => HttpHelper.PostWebRequest(url, body, contentType, Encoding.UTF8, url.StartsWith("https"))),
+                new CloudPayNormalHttpGet(url => HttpHelper.GetHttp(url, url.StartsWith("https"))),
+                json => ProcessServerDataJson(json, true), new Action(SaveConfig),
+                new CloudPayLoggerWriter(Logger.WriteCloudPayLog), new CloudPayLoggerWriter(WriteTrace));
         }
         #endregion
         public bool Initialized { [MethodImpl(MethodImplOptions.NoInlining)]get { return this.initialized; } }
@@ -264,6 +271,25 @@ namespace Ixdenex.MiddleWare.Service.CloudPay
             }
         }
         #region service method
+        /// <summary>
+        /// Started by MiddleWareController.RunMiddleWareOperation: publishes the pay events on the
+        /// pipe named after the pay console's guid (the pay console listens there) and runs the
+        /// service loop until Stop. A publisher the platform cannot host is logged, and the loop runs.
+        /// </summary>
+        public void Run(string guid)
+        {
+            stopService = false;
+            try
+            {
+                CloudPayPublisherService.Instance.StartService(this, guid);
+            }
+            catch (Exception ex)
+            {
+                GlobalHelper.WriterErrorLogToDataBase("CloudPayPublisher", ex.ToString());
+            }
+            new Thread(RunService) { IsBackground = true }.Start();
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Stop()
         {

@@ -32,6 +32,8 @@ namespace Ixdenex.MiddleWare.Models.MonitoerInfo
         public string RtnMsg { get; set; }
         public int RtnCode { get; set; }
         public object RtnValue { get; set; }
+        public int CurrentNo { get; set; }
+        public string Msg { get; set; }
 
         public string ToJson()
         {

@@ -24,6 +24,8 @@ namespace Ixdenex.MiddleWare.Models
     {
         [DataMember] public string CardNo { get; set; }
         [DataMember] public string VoucherNo { get; set; }
+        // The SOAP form (ObmeNiaService.GetSaveCardPayVoucher(Xml)) names the branch.
+        [DataMember] public string BranchNo { get; set; }
     }
 
     [DataContract]
@@ -36,6 +38,15 @@ namespace Ixdenex.MiddleWare.Models
         [DataMember] public string PosNo { get; set; }
         [DataMember] public string OperatorNo { get; set; }
         [DataMember] public string Remark { get; set; }
+        // The SOAP form (ObmeNiaService.SaveCardPay(Xml)) carries the helper's own fields.
+        [DataMember] public string AccountId { get; set; }
+        [DataMember] public string CardId { get; set; }
+        [DataMember] public string PayDate { get; set; }
+        [DataMember] public string VoucherNo { get; set; }
+        [DataMember] public string BranchNo { get; set; }
+        [DataMember] public decimal PayAmt { get; set; }
+        [DataMember] public decimal ResidualAmount { get; set; }
+        [DataMember] public string Pwd { get; set; }
     }
 
     [DataContract]

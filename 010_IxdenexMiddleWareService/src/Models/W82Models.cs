@@ -865,6 +865,10 @@ namespace Ixdenex.MiddleWare.Models
         [DataMember]
         public string sheet_no { get; set; }
 
+        // The line number the PELVORA port (010 BLL) numbers the lines with.
+        [DataMember]
+        public int line_no { get; set; }
+
         [DataMember]
         public string item_no { get; set; }
     }
@@ -913,6 +917,28 @@ namespace Ixdenex.MiddleWare.Models
     {
         [DataMember]
         public string sheet_no { get; set; }
+
+        // The members the sale-sheet helpers (010 BLL ElementaryHelper) read and fill.
+        [DataMember]
+        public string branch_no { get; set; }
+
+        [DataMember]
+        public string cust_no { get; set; }
+
+        [DataMember]
+        public bool approve_flag { get; set; }
+
+        [DataMember]
+        public string work_date { get; set; }
+
+        [DataMember]
+        public string oper_date { get; set; }
+
+        [DataMember]
+        public string pay_date { get; set; }
+
+        [DataMember]
+        public string oper_id { get; set; }
     }
 
     /// <summary>A wholesale sale sheet: head and lines.</summary>

@@ -29,7 +29,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                 Logger.WriteTOBPLog("发送短信", "短信发送", string.Format("发送短信的参数：{0}\t发送短信的返回值：{1}", logParam, ex.ToString()));
                 // On failure a serialized "error" pair is returned instead of throwing, so callers
                 // must inspect the reply text to tell success from error.
-                return Ixdenex.Global.JsonTools.JavaObjectToJson(new ba<string ,string>("error", ex.ToString()));
+                return Ixdenex.Global.JsonTools.JavaObjectToJson(new Tuple<string, string>("error", ex.ToString()));
             }
         }
 

@@ -10,6 +10,7 @@ using Dapper;
 using Ixdenex.MobileReport.ClientModels;
 using Tiger.Utility;
 using Ixdenex.MiddleWare.Models;
+using Utility = Tiger.Utility;
 
 
 namespace Ixdenex.MiddleWare.Service.OtherUtility

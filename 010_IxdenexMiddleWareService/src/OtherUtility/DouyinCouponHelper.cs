@@ -11,6 +11,7 @@ using System;
 using Ixdenex.MiddleWare.Models;
 using System.Linq;
 using IxdenexPayResult = Ixdenex.MiddleWare.Service.TigerPayResult;
+using LogService = Ixdenex.MiddleWare.Business.LogService;
 
 namespace Ixdenex.MiddleWare.Service.OtherUtility {
 	public class DouyinCouponHelper {

@@ -162,7 +162,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             }
             else if (!GlobalHelper.SupportNet40 || !File.Exists(exeName))
             {
-                exeName = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"Tiger.MobileReport.Win.exe");
+                exeName = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"Ixdenex.MobileReport.Console.exe");
             }
 
             try
@@ -173,7 +173,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                     {
                         // Either process name being present counts as running, and then nothing is
                         // started on this pass.
-                        var isRunning = MiddleWareController.CheckRunning("mysqld") || MiddleWareController.CheckRunning("Tiger.MobileReport.Win.4.0");
+                        var isRunning = MiddleWareController.CheckRunning("mysqld") || MiddleWareController.CheckRunning("Ixdenex.MobileReport.Console");
                         if (!isRunning)
                         {
                             Process otherProcess = new Process();
@@ -185,9 +185,9 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                             otherProcess.StartInfo.CreateNoWindow = true;
                             otherProcess.StartInfo.FileName = exeName;
                             var connectionString = GetConnectionString(name);
-                            // The connection string and the URL are each Base64-encoded so each
-                            // stays a single argument despite spaces or semicolons.
-                            otherProcess.StartInfo.Arguments = serialNo + " " + GlobalHelper._Global._MiddleWareArgs.Product.ProductType.ToString() + " " + System.Convert.ToBase64String(Encoding.UTF8.GetBytes(connectionString)) + " " + System.Convert.ToBase64String(Encoding.UTF8.GetBytes(url));
+                            // The console takes the caller tag "TigerMiddleWare" first; the connection
+                            // string and the URL are each Base64-encoded so each stays one argument.
+                            otherProcess.StartInfo.Arguments = "TigerMiddleWare " + serialNo + " " + GlobalHelper._Global._MiddleWareArgs.Product.ProductType.ToString() + " " + System.Convert.ToBase64String(Encoding.UTF8.GetBytes(connectionString)) + " " + System.Convert.ToBase64String(Encoding.UTF8.GetBytes(url));
                             otherProcess.Start();
                         }
                         // The check repeats every two minutes.
@@ -387,7 +387,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                             // catch below logs it and retries after an hour. The value is kept in
                             // a static field so the Exited handler restarts with the same
                             // arguments.
-                            payservice_args = ((int)args.Product.ProductType).ToString() + " " + oldResult + " " + (string.IsNullOrEmpty(productSerial) ? "3" : productSerial) + " " + args.Port + " " + (args.HttpsTls ? "True" : "False") + " " + Convert.ToBase64String(Encoding.UTF8.GetBytes(Ixdenex.Global.JsonTools.JavaObjectToJson(new bl<string, string, string>(args.Product.DatabaseName, args.DatabaseServer.Split(',')[0], args.DatabaseServer.Split(',')[1]))));
+                            payservice_args = ((int)args.Product.ProductType).ToString() + " " + oldResult + " " + (string.IsNullOrEmpty(productSerial) ? "3" : productSerial) + " " + args.Port + " " + (args.HttpsTls ? "True" : "False") + " " + Convert.ToBase64String(Encoding.UTF8.GetBytes(Ixdenex.Global.JsonTools.JavaObjectToJson(new Tuple<string, string, string>(args.Product.DatabaseName, args.DatabaseServer.Split(',')[0], args.DatabaseServer.Split(',')[1]))));
 
                             Process pos = new Process();
                             pos.StartInfo.UseShellExecute = false;
@@ -482,9 +482,9 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                                 otherProcess.StartInfo.CreateNoWindow = true;
                                 otherProcess.StartInfo.Verb = @"runas ";
                                 otherProcess.StartInfo.FileName = corePluginServiceConsoleProcess;
-                                // The connection string is passed after -t as plain text, tagged
-                                // with the application name "ralritix".
-                                otherProcess.StartInfo.Arguments = "-n " + (int)GlobalHelper._Global._MiddleWareArgs.Product.ProductType + " -c " + productSerial + " -t " + GetConnectionString("ralritix") + " -l";
+                                // The host's options: -t system type, -s product serial, -c the
+                                // connection string (quoted, tagged with the application name "ralritix").
+                                otherProcess.StartInfo.Arguments = "-t " + (int)GlobalHelper._Global._MiddleWareArgs.Product.ProductType + " -s " + productSerial + " -c \"" + GetConnectionString("ralritix") + "\"";
                                 otherProcess.Start();
                             }
                         }
@@ -512,8 +512,8 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
         static GlobalConsoleHandler()
         {
             pluginDirectory = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"/../../../");
-            CorePluginExeName35 = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Path.Combine(@"/../../../", @"/trunk/CorePlugin.Console/bin/Tiger.CorePlugin.Console.exe"));
-            CorePluginExeName45 = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Path.Combine(@"/../../../", @"/_4.0/trunk/CorePlugin.Console/bin/Tiger.CorePlugin.Console.exe"));
+            CorePluginExeName35 = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CorePlugin", "Ixdenex.Middleware.CorePlugin.exe");
+            CorePluginExeName45 = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "_4.0", "CorePlugin", "Ixdenex.Middleware.CorePlugin.exe");
             oldValueAddFileName = Path.Combine(pluginDirectory, @"Web\MobileReport\bin\Tiger.MobileReport.exearm.exe");
             MobileReportDirectory = Path.Combine(pluginDirectory, @"Web\MobileReport\bin");
             MobileReoprtExeName = Path.Combine(Path.Combine(MobileReportDirectory, @"Tiger.MobileReport.Win.exe"), @"Tiger.MobileReport.Win.exe");

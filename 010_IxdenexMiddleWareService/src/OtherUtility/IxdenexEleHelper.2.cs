@@ -198,8 +198,8 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                         string branchNoAd;
                         string orderIdAd;
                         string orderFromAd;
-                        W82CoBigBuySheet item = null;
-                        W82RetMsg rItem = null;
+                        W82CoBigBuySheet item = default(W82CoBigBuySheet);
+                        W82RetMsg rItem = default(W82RetMsg);
                         foreach (DataRow rs in ((DataSet)DataSetHelper.RunSP(GlobalHelper._Global, cn, "SP_HANDLER_ELE_ORDER_NOT")).Tables[0].Rows)
                         {
                             branchNoAd = (string)(Ixdenex.Global.TypeHelper.ObjectToString(rs["branch_no"].ToString()));

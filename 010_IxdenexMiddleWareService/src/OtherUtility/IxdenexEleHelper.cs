@@ -127,13 +127,13 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                     return SyncItem(branch_no, shop_id, app_key, app_secret, page + 1);
                 }
                 //3返回数据
-                return new cz<bool, List<string>, string>(true, list, "成功");
+                return new Tuple<bool, List<string>, string>(true, list, "成功");
             }
             catch (Exception ex)
             {
                 // On error this returns false and the exception text instead of throwing.
                 WriteErrorLogToDb("SyncItem饿了么" + branch_no, ex, branch_no.ToString());
-                return new cz<bool, List<string>, string>(false, new List<string>(), ex + "");
+                return new Tuple<bool, List<string>, string>(false, new List<string>(), ex + "");
             }
         }
 
@@ -186,7 +186,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             catch (Exception ex)
             {
                 WriteErrorLogToDb("UploadStock饿了么" + branch_no, ex, "饿了么数据同步");
-                return new m<bool, string>(false, "饿了么数据同步异常");
+                return new Tuple<bool, string>(false, "饿了么数据同步异常");
             }
         }
         /// <summary>
@@ -312,7 +312,7 @@ group by m.data_source_no,m.item_id,is_cutstock_num,s.c_limit_num, m.item_id,m.o
                                 failDishNoIds.Add(row["map_id"].ToString().Trim() + ":" + count);
                                 continue;
                             }
-                            UpdateSpecStock(shop_id, app_key, app_secret, row["out_no"].ToString().Trim(), new List<object> { new de<int, string>(count, row["map_id"].ToString().Trim()) });
+                            UpdateSpecStock(shop_id, app_key, app_secret, row["out_no"].ToString().Trim(), new List<object> { new Tuple<int, string>(count, row["map_id"].ToString().Trim()) });
                         }
                         if (failDishNoIds.Count > 0)
                         {

@@ -69,28 +69,28 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             public string weight_flag { get; set; }
         }
 
-        private class PriceUploadRequest
+        private partial class PriceUploadRequest
         {
             public string outStationNo { get; set; }
 
             public PriceUploadItem[] prices { get; set; }
         }
 
-        private class CostUploadRequest
+        private partial class CostUploadRequest
         {
             public string outStationNo { get; set; }
 
             public CostRequestItem[] priceCosts { get; set; }
         }
 
-        private class InventoryUploadRequest
+        private partial class InventoryUploadRequest
         {
             public string outStationNo { get; set; }
 
             public InventoryRequestItem[] stocks { get; set; }
         }
 
-        private class CostRequestItem
+        private partial class CostRequestItem
         {
             public string outGoodsId { get; set; }
 

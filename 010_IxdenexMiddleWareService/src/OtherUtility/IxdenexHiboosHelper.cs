@@ -18,7 +18,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
         /// Connection, interval, price and category settings for the store platform, read from the
         /// XML settings file.
         /// </summary>
-        class HiboosConfig
+        partial class HiboosConfig
         {
             /// <summary>
             /// 应用ID,此ID在下单、获取售后单、同步商品接口时需要使用的，具体请看接口文档 （必填）
@@ -157,7 +157,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
         /// Per-run lookups shared by the sync steps, together with the loaded settings and the
         /// client role flags.
         /// </summary>
-        class HiboosCache
+        partial class HiboosCache
         {
             /// <summary>
             /// Category lookup keyed by string; it stays null until something fills it.

@@ -31,6 +31,8 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             /// 商品的美团spu编码
             /// </summary>
             public string app_spu_code { get; set; }
+            public string app_food_code { get; set; }
+            public string sku_code { get; set; }
             /// <summary>
             /// 多规格时对应的规格库存
             /// </summary>
@@ -64,6 +66,9 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             /// 美团的item编码
             /// </summary>
             public string terrace_item_no { get; set; }
+            public string frontend_product_code { get; set; }
+            public string frontend_routing_code { get; set; }
+            public decimal ORG_QTYONHAND1 { get; set; }
             /// <summary>
             /// 美团的sku编码
             /// </summary>

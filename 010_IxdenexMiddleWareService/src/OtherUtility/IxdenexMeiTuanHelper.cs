@@ -44,7 +44,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                 // status is written only on the null-returning paths. When a sheet is returned,
                 // the caller's value is left unchanged.
                 status = 3;
-                return null;
+                return default(W82CoBigBuySheet);
             }
             if (retjson != null && retjson.ContainsKey("data") && retjson["data"] != null)
             {
@@ -60,7 +60,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                     if (orderStatus != 8)
                     {
                         status = orderStatus == 9 ? 2 : 1;
-                        return null;
+                        return default(W82CoBigBuySheet);
                     }
                 }
 

@@ -14,6 +14,7 @@ using System.Threading;
 using System.Text;
 using System.Web;
 using Ixdenex.eShopCore.Abstracts;
+using LogService = Ixdenex.MiddleWare.Business.LogService;
 
 namespace Ixdenex.MiddleWare.Service.OtherUtility
 {

@@ -13,6 +13,7 @@ using Tiger.Utility.DbAccess;
 using Tiger.Utility.Product;
 using System.Threading;
 using Newtonsoft.Json;
+using LogService = Ixdenex.MiddleWare.Business.LogService;
 
 namespace Ixdenex.MiddleWare.Service.OtherUtility
 {

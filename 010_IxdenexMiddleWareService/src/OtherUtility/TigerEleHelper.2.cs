@@ -7,6 +7,8 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using Ixdenex.Global;
+using SqlHelper = Ixdenex.Global.SQLHelper;
+using Ixdenex.MiddleWare.Models;
 
 namespace Ixdenex.MiddleWare.Service.OtherUtility
 {

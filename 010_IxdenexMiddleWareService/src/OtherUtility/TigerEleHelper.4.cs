@@ -21,6 +21,18 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             public bool Status { get; set; }
 
             public DateTime PreviousValidTime { get; set; }
+
+            public string Branch_No { get; set; }
+
+            /// <summary>When the result was cached; an invalid one is trusted for 10 minutes from it.</summary>
+            public DateTime CacheTime { get; set; }
+
+            public void SetAccessTokenValid(bool valid)
+            {
+                Status = valid;
+                if (valid)
+                    PreviousValidTime = DateTime.Now;
+            }
         }
 
         private class result_item

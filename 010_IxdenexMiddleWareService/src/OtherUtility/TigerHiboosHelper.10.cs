@@ -118,7 +118,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
         /// without thought. The subsidy fields are nullable long, which keeps "not sent" (null)
         /// apart from an explicit 0. Use GetValueOrDefault() or ?? 0 before doing sums with them.
         /// </summary>
-        public class hiboosOrderItem
+        public partial class hiboosOrderItem
         {
             /// <summary>
             /// 外部SKU ID
@@ -200,7 +200,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
         /// Only fields that are set get a value: the class does not work out sale_money from
         /// buy_qnty and real_price by itself.
         /// </summary>
-        private class buysheetDetail
+        private partial class buysheetDetail
         {
             /// <summary>
             /// 商品编码

@@ -237,7 +237,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
         static public object GetOrder(string branch_no, string transaction_id)
         {
             hiboosOrder d = null;
-            AjaxResult<string> f = null;
+            AjaxResult<string> f = default(AjaxResult<string>);
             object result = null;
             string sql = @"select r.SetUP_Value from lf_study_interlockingConfigure r where r.branch_no=@branch_no and r.transaction_id=@transaction_id";
             try

@@ -13,6 +13,7 @@ using System.Data.SqlClient;
 using Tiger.Utility;
 using Ixdenex.Global;
 using Ixdenex.MiddleWare.Business;
+using LogService = Ixdenex.MiddleWare.Business.LogService;
 
 namespace Ixdenex.MiddleWare.Service.OtherUtility
 {

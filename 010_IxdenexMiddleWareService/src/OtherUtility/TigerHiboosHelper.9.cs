@@ -38,7 +38,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
         /// decimal StockQty must be converted before it is sent, and fractions cannot survive that
         /// conversion.
         /// </summary>
-        private class InventoryRequestItemWrapper
+        private partial class InventoryRequestItemWrapper
         {
             /// <summary>
             /// 商品数据
@@ -56,7 +56,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
         /// or rounding between the two happens outside these types. vipPrice is the only nullable
         /// price, so a missing special price stays distinct from zero.
         /// </summary>
-        private class PriceUploadItem
+        private partial class PriceUploadItem
         {
             /// <summary>
             /// 商品编码
@@ -94,7 +94,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             public string supplierName { get; set; }
         }
 
-        private class PriceUploadItemWrapper
+        private partial class PriceUploadItemWrapper
         {
             /// <summary>
             /// 商品数据
@@ -113,7 +113,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
         /// Lower-case member names match the platform's JSON keys, because Newtonsoft.Json uses
         /// property names as keys by default. Renaming them changes the wire format.
         /// </summary>
-        private class Response<T>
+        private partial class Response<T>
         {
             public string code { get; set; }
             public string msg { get; set; }
@@ -131,7 +131,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
         /// Carries goodsId and outSkuId so each reply can be matched back to the item that was
         /// sent.
         /// </summary>
-        private class ItemResponse
+        private partial class ItemResponse
         {
             public string msg { get; set; }
             public string errorCode { get; set; }
@@ -140,7 +140,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             public string upc { get; set; }
         }
 
-        private class ItemPriceQuery
+        private partial class ItemPriceQuery
         {
             /// <summary>
             /// 商品编码

@@ -36,7 +36,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             return (String)(("Hiboos-" + key));
         }
 
-        static String GetValue(Dictionary<String, String> options, Object key, Object defaultVal)
+        static String GetValue(IDictionary<String, String> options, Object key, Object defaultVal)
         {
             String val;
             if (options.TryGetValue(AppendPrefix(key), out val))
@@ -50,7 +50,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
         /// Falls back to the default when the key is missing or the value does not parse as an int.
         /// The long overload below does the same.
         /// </summary>
-        static int GetValue(Dictionary<String, String> options, Object key, int defaultVal)
+        static int GetValue(IDictionary<String, String> options, Object key, int defaultVal)
         {
             String val;
             int result;
@@ -61,7 +61,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             return result;
         }
 
-        static long GetValue(Dictionary<String, String> options, Object key, long defaultVal)
+        static long GetValue(IDictionary<String, String> options, Object key, long defaultVal)
         {
             String val;
             long result;

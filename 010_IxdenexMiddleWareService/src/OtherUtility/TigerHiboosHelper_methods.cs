@@ -37,7 +37,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             {
                 // A null or unsuccessful conversion returns false without logging here.
                 OrderConvertResult cr = ConvertOrder(cn, order);
-                if (cr == null || !cr.Succed)
+                if (!cr.Succed)
                 {
                     return false;
                 }

@@ -9,6 +9,7 @@ using System.Data.SqlClient;
 using System.Threading;
 using System.Linq;
 using Newtonsoft.Json;
+using LogService = Ixdenex.MiddleWare.Business.LogService;
 
 namespace Ixdenex.MiddleWare.Service.OtherUtility
 {

@@ -23,6 +23,8 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
     using Ixdenex.Global;
+    using Tiger.Utility;
+    using HttpUtility = Ixdenex.MiddleWare.Service.OtherUtility.TigerMeiTuanHelper.WebHelper;
 
          public partial class TigerMeiTuanHelper
          {

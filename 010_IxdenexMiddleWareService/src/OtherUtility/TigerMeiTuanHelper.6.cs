@@ -15,6 +15,7 @@ using Dapper;
 
 using Newtonsoft.Json.Linq;
 using ICSharpCode.SharpZipLib.Zip.Compression;
+using LogService = Ixdenex.MiddleWare.Business.LogService;
 
 
 namespace Ixdenex.MiddleWare.Service.OtherUtility

@@ -11,6 +11,7 @@ using Dapper;
 using Ixdenex.Global;
 using Ixdenex.Open.Abstract;
 using Tiger.Utility;
+using Ixdenex.MiddleWare.Models;
 
 namespace Ixdenex.MiddleWare.Service.OtherUtility
 {

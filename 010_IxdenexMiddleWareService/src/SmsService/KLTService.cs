@@ -16,7 +16,7 @@ namespace Ixdenex.MiddleWare.Service.SmsService
             W82RetMsg retMsg = new W82RetMsg();
             // Registration is checked first. Its out message becomes the reply text when the check
             // fails, so the account check below never runs for an unregistered terminal.
-            retMsg.State = CheckRegister.ApplyUsersMiddleWare((string)branchNo, (string)terminalNo, out retMsg.Msg);
+            retMsg.State = CheckRegister.ApplyUsersMiddleWare((string)branchNo, (string)terminalNo, ref retMsg.Msg);
             if (!retMsg.State)
                 return retMsg;
 
@@ -32,7 +32,7 @@ namespace Ixdenex.MiddleWare.Service.SmsService
 
             Sms.KLT.KLTShortMessageHelper helper = new Ixdenex.MiddleWare.Service.Sms.KLT.KLTShortMessageHelper();
 
-            retMsg.State = helper.SendMessage((string)mobileNo, (string)sms, out retMsg.Msg);
+            retMsg.State = helper.SendMessage((string)mobileNo, (string)sms, ref retMsg.Msg);
 
             return retMsg;
         }
@@ -40,7 +40,7 @@ namespace Ixdenex.MiddleWare.Service.SmsService
         public static W82RetMsg SendSmsOfDate(object branchNo, object terminalNo, object mobileNo, object date, object time, object sms)
         {
             W82RetMsg retMsg = new W82RetMsg();
-            retMsg.State = CheckRegister.ApplyUsersMiddleWare((string)branchNo, (string)terminalNo, out retMsg.Msg);
+            retMsg.State = CheckRegister.ApplyUsersMiddleWare((string)branchNo, (string)terminalNo, ref retMsg.Msg);
             if (!retMsg.State)
                 return retMsg;
 
@@ -56,7 +56,7 @@ namespace Ixdenex.MiddleWare.Service.SmsService
 
             // Date and time are passed as separate strings. QF2Service instead joins them into one
             // value.
-            retMsg.State = helper.SendMessageOfDate((string)mobileNo, (string)sms, (string)date, (string)time, out retMsg.Msg);
+            retMsg.State = helper.SendMessageOfDate((string)mobileNo, (string)sms, (string)date, (string)time, ref retMsg.Msg);
 
             return retMsg;
         }

@@ -14,7 +14,7 @@ namespace Ixdenex.MiddleWare.Service.SmsService
         public static W82RetMsg SendSms(object branchNo, object terminalNo, object mobileNo, object sms)
         {
             W82RetMsg retMsg = new W82RetMsg();
-            retMsg.State = CheckRegister.ApplyUsersMiddleWare((string)branchNo, (string)terminalNo, out retMsg.Msg);
+            retMsg.State = CheckRegister.ApplyUsersMiddleWare((string)branchNo, (string)terminalNo, ref retMsg.Msg);
             if (!retMsg.State)
                 return retMsg;
 
@@ -30,7 +30,7 @@ namespace Ixdenex.MiddleWare.Service.SmsService
 
             // The third argument is an empty string, unlike SendSmsOfDate, which passes a date and
             // time in that position.
-            retMsg.State = helper.SendMessage((string)mobileNo, (string)sms,"", out retMsg.Msg);
+            retMsg.State = helper.SendMessage((string)mobileNo, (string)sms,"", ref retMsg.Msg);
 
             return retMsg;
         }
@@ -39,7 +39,7 @@ namespace Ixdenex.MiddleWare.Service.SmsService
         public static W82RetMsg SendVoiceSms(object branchNo, object terminalNo, object mobileNo, object sms)
         {
             W82RetMsg retMsg = new W82RetMsg();
-            retMsg.State = CheckRegister.ApplyUsersMiddleWare((string)branchNo, (string)terminalNo, out retMsg.Msg);
+            retMsg.State = CheckRegister.ApplyUsersMiddleWare((string)branchNo, (string)terminalNo, ref retMsg.Msg);
             if (!retMsg.State)
                 return retMsg;
 
@@ -55,7 +55,7 @@ namespace Ixdenex.MiddleWare.Service.SmsService
 
             // Voice sends take no date argument, so a voice message cannot be scheduled through
             // this class.
-            retMsg.State = helper.SendVoiceMessage((string)mobileNo, (string)sms, out retMsg.Msg);
+            retMsg.State = helper.SendVoiceMessage((string)mobileNo, (string)sms, ref retMsg.Msg);
 
             return retMsg;
         }
@@ -64,7 +64,7 @@ namespace Ixdenex.MiddleWare.Service.SmsService
         public static W82RetMsg SendSmsOfDate(object branchNo, object terminalNo, object mobileNo, object date, object time, object sms)
         {
             W82RetMsg retMsg = new W82RetMsg();
-            retMsg.State = CheckRegister.ApplyUsersMiddleWare((string)branchNo, (string)terminalNo, out retMsg.Msg);
+            retMsg.State = CheckRegister.ApplyUsersMiddleWare((string)branchNo, (string)terminalNo, ref retMsg.Msg);
             if (!retMsg.State)
                 return retMsg;
 
@@ -81,7 +81,7 @@ namespace Ixdenex.MiddleWare.Service.SmsService
             // The date is converted with ToString and trimmed, but the time is not. A null date
             // throws here, and trailing spaces in time are kept. For example, date "D " and time
             // "T" become "D T".
-            retMsg.State = helper.SendMessage((string)mobileNo, (string)sms, date.ToString().Trim() + " " + time,out retMsg.Msg);
+            retMsg.State = helper.SendMessage((string)mobileNo, (string)sms, date.ToString().Trim() + " " + time,ref retMsg.Msg);
             return retMsg;
 
         }

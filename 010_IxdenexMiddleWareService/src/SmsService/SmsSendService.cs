@@ -30,7 +30,7 @@ namespace Ixdenex.MiddleWare.Service.SmsService
             // switch providers partway through.
             SmsTerrace terrace = SendSmsHelper.smsSender.SmsTerrace;
 
-            if (terrace == SmsTerrace.F3NET)
+            if (terrace == SmsTerrace.KLT)
             {
                 return KLTService.SendSms(branchNo,terminalNo,mobileNo,sms);
             }
@@ -62,7 +62,7 @@ namespace Ixdenex.MiddleWare.Service.SmsService
 
             SmsTerrace terrace = SendSmsHelper.smsSender.SmsTerrace;
 
-            if (terrace == SmsTerrace.F3NET)
+            if (terrace == SmsTerrace.KLT)
             {
                 return KLTService.SendSmsOfDate(branchNo, terminalNo, mobileNo, date, time, sms);
             }

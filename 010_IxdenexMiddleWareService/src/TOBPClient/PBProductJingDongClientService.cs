@@ -18,7 +18,7 @@ namespace Ixdenex.MiddleWare.Service.TOBPClient
     /// <summary>
     /// T3客户端的JingDong业务层接口
     /// </summary>
-    public class PBProductJingDongClientService : JingDongClientServiceBase
+    public partial class PBProductJingDongClientService : JingDongClientServiceBase
     {
 
         #region SingleTon

@@ -13,6 +13,7 @@ using Ixdenex.TOBPService.Client.Abstracts.ApiModels;
 using Ixdenex.TOBPService.Client.Abstracts.Models;
 using Ixdenex.MiddleWare.Service.BLL;
 using Ixdenex.TOBPService.Client;
+using IxdenexResource = Ixdenex.HttpWebApi.IxdenexResource;
 
 namespace Ixdenex.MiddleWare.Service.TOBPClient
 {

@@ -2,6 +2,7 @@ using Tiger.NewHandler;
 using Ixdenex.TOBPService.Client.Abstracts;
 using System.Collections.Generic;
 using System.Text;
+using Handler = Tiger.NewHandler.Handler;
 
 namespace Ixdenex.MiddleWare.Service.TOBPClient
 {

@@ -15,6 +15,27 @@ namespace Ixdenex.MiddleWare.UI.Action
     {
         private List<OpenToolBranchDownDataInfo> _Settings;
         private OpenToolType _Type;
+
+        /// <summary>
+        /// The branches and whether each takes the data of the function <paramref name="type"/>.
+        /// </summary>
+        public FrmBranchDownData(OpenToolType type)
+        {
+            InitializeComponent();
+            _Type = type;
+            string msg = "";
+            if (!BranchDownDataHelper.GetBranchDownDataSetting(type, out _Settings, ref msg))
+            {
+                MessageBox.Show(msg);
+            }
+            // One row a branch; the check box column keeps the designer's "true"/"false" values,
+            // which the save reads back through bool.Parse.
+            foreach (OpenToolBranchDownDataInfo item in _Settings)
+            {
+                dg_object.Rows.Add(item.BranchNo, item.BranchName, item.Type, item.IsDown ? "true" : "false");
+            }
+        }
+
         #region 成员方法
         void btn_enter_Click(object sender, EventArgs e)
         {

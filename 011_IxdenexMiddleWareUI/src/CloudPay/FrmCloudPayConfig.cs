@@ -345,7 +345,7 @@ namespace Ixdenex.MiddleWare.UI.CloudPay
             string msg = null;
             // A failed branch lookup traces the message and closes the window without filling
             // errMsg, so the caller reports a null message.
-            if (!new IxdenexPayHelper().GetAllBranchListForLogger(ref branchs, ref msg))
+            if (!new Action.TigerPay.TigerPayHelper().GetAllBranchList(ref branchs, ref msg))
             {
                 Trace.WriteLine(msg);
                 Close();
@@ -354,7 +354,7 @@ namespace Ixdenex.MiddleWare.UI.CloudPay
 
             // Branches are copied into Key/Value pairs so the combo box shows Value and returns
             // Key; with no branches nothing is selected.
-            var items = branchs.Select(b => new { Key = b.Key, Value = b.Value }).ToArray();
+            var items = branchs.Select(b => new { Key = b.Name, Value = b.Value }).ToArray();
             cbxBranch.DisplayMember = "Value";
             cbxBranch.ValueMember = "Key";
             cbxBranch.DataSource = items;

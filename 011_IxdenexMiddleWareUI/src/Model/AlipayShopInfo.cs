@@ -146,5 +146,28 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
         public string OperatingLicenceNo { get; set; }
         public string OperatingLicenceName { get; set; }
         public string ShopPoiId { get; set; }
+
+        // The names under which the shop creation screen shows a kept shop (UCreateShop
+        // OnLoadData); each is the field of the same meaning above.
+        public string brandName { get { return BrandName; } set { BrandName = value; } }
+        public string logo_image { get { return BrandLogo; } set { BrandLogo = value; } }
+        public string mainBranchName { get { return MainShopName; } set { MainShopName = value; } }
+        public string contact_number { get { return ContactNumber; } set { ContactNumber = value; } }
+        public string notify_mobile { get { return NotifyMobile; } set { NotifyMobile = value; } }
+        public string main_image { get { return MainImage; } set { MainImage = value; } }
+        public string audit_images { get { return AuditImages; } set { AuditImages = value; } }
+        public string business_time { get { return BusinessTime; } set { BusinessTime = value; } }
+        public bool is_wifi { get { return Wifi; } set { Wifi = value; } }
+        public bool is_park { get { return Parking; } set { Parking = value; } }
+        public string value_added { get { return ValueAdded; } set { ValueAdded = value; } }
+        public string licence { get { return Licence; } set { Licence = value; } }
+        public string licence_code { get { return LicenceCode; } set { LicenceCode = value; } }
+        public string business_certificate { get { return BusinessCertificate; } set { BusinessCertificate = value; } }
+        public string business_certificate_expires { get { return BusinessCertificateExpires; } set { BusinessCertificateExpires = value; } }
+        public string other_authorization { get { return OtherAuthorization; } set { OtherAuthorization = value; } }
+        public bool is_no_smoking { get { return NoSmoking; } set { NoSmoking = value; } }
+        public bool is_mall { get { return Box; } set { Box = value; } }
+        public string auth_letter { get { return LicenseAuthLetter; } set { LicenseAuthLetter = value; } }
+        public string category3 { get { return ThirdPartyType; } set { ThirdPartyType = value; } }
     }
 }

@@ -5,10 +5,10 @@ namespace Ixdenex.MiddleWare.Models
     /// </summary>
     public class IxdenexSelfBannerInfo
     {
-        public string flow_id { get; set; }
+        public int flow_id { get; set; }
         public string img_guid { get; set; }
         public string img_name { get; set; }
         public string screen_type { get; set; }
-        public string img_val { get; set; }
+        public byte[] img_val { get; set; }
     }
 }

@@ -16,6 +16,6 @@ namespace Ixdenex.MiddleWare.Models.OpenToolInfo
         public string ShopID { get; set; }
         public string ShopName { get; set; }
         public string ShopKey { get; set; }
-        public string Encoding { get; set; }
+        public System.Text.Encoding Encoding { get; set; }
     }
 }

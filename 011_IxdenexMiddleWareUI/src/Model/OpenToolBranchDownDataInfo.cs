@@ -6,7 +6,8 @@ namespace Ixdenex.MiddleWare.Models.OpenToolInfo
     public class OpenToolBranchDownDataInfo
     {
         public string BranchNo { get; set; }
-        public string Type { get; set; }
-        public string IsDown { get; set; }
+        public string BranchName { get; set; }
+        public OpenToolType Type { get; set; }
+        public bool IsDown { get; set; }
     }
 }

@@ -6,6 +6,6 @@ namespace Ixdenex.MiddleWare.Models.OpenToolInfo
     public class TigerMobileAssistantInfo
     {
         public string MobileAssistantUrl { get; set; }
-        public string webservice { get; set; }
+        public bool webservice { get; set; }
     }
 }

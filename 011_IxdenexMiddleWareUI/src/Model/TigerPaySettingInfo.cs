@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Ixdenex.MiddleWare.Models
+namespace Ixdenex.MiddleWare.Models.OpenToolInfo
 {
     /// <summary>
     /// 泰格PAY settings, read and saved by TigerPayHelper.

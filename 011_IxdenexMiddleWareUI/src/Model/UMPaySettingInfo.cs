@@ -5,7 +5,7 @@ namespace Ixdenex.MiddleWare.Models.OpenToolInfo
     /// </summary>
     public class UMPaySettingInfo
     {
-        public string Encoding { get; set; }
+        public System.Text.Encoding Encoding { get; set; }
         public string MiddleWareUrl { get; set; }
         public string BranchMiddleWareUrl { get; set; }
         public bool IsOpenBranch { get; set; }

@@ -1,5 +1,6 @@
 namespace Ixdenex.MiddleWare.UI.PayService {
     using System;
+    using IxdenexPayResult = Ixdenex.MiddleWare.Service.TigerPayResult;
     
     
     [System.ServiceModel.ServiceContractAttribute(ConfigurationName="PayService.PayService")]

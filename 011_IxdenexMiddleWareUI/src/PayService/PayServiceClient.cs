@@ -1,5 +1,7 @@
 namespace Ixdenex.MiddleWare.UI.PayService
 {
+    using IxdenexPayResult = Ixdenex.MiddleWare.Service.TigerPayResult;
+
     /// <summary>
     /// Client of the middleware's pay service contract (PayService); the endpoint is
     /// "BasicHttpBinding_PayService" in App.config, and WCFClient.GetPayServiceClient sets the

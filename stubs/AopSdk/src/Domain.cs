@@ -16,6 +16,13 @@ namespace Aop.Api.Domain
         public string BizId { get; set; }
         public string Status { get; set; }
         public string ResultDesc { get; set; }
+        // The order's shop details as the window's application query lists them (011
+        // AlipayHelper.QueryInformation).
+        public string province_code { get; set; }
+        public string city_code { get; set; }
+        public string district_code { get; set; }
+        public string cert_number { get; set; }
+        public string status { get; set; }
     }
 
     /// <summary>A voucher used in a payment (voucher_detail_list item).</summary>

@@ -11,6 +11,11 @@ namespace Aop.Api.Request
         public override string GetApiName() { return "alipay.trade.pay"; }
     }
 
+    public class ZolozAuthenticationCustomerSmilepayInitializeRequest : AopRequest<ZolozAuthenticationCustomerSmilepayInitializeResponse>
+    {
+        public override string GetApiName() { return "zoloz.authentication.customer.smilepay.initialize"; }
+    }
+
     public class AlipayTradePrecreateRequest : AopRequest<AlipayTradePrecreateResponse>
     {
         public override string GetApiName() { return "alipay.trade.precreate"; }

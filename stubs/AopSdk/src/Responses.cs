@@ -12,6 +12,21 @@ namespace Aop.Api.Response
         public string BuyerLogonId { get; set; }
         public string BuyerUserId { get; set; }
         public List<TradeFundBill> FundBillList { get; set; }
+
+        /// <summary>A pending note the caller's wrapper puts on the reply (e.g. while the network is redialled); none from the gateway.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public string NotifyResult { get; set; }
+
+        /// <summary>True when the reply carries such a pending note.</summary>
+        public bool IsSuccess()
+        {
+            return !string.IsNullOrEmpty(NotifyResult);
+        }
+    }
+
+    public class ZolozAuthenticationCustomerSmilepayInitializeResponse : AopResponse
+    {
+        public string Result { get; set; }
     }
 
     public class AlipayTradePrecreateResponse : AopResponse
@@ -114,6 +129,23 @@ namespace Aop.Api.Response
         public string AlipayStoreName { get; set; }
         public string CommenceDate { get; set; }
         public string ExpireDate { get; set; }
+        // Order, photo and account fields of the shop detail that the window's Alipay shop
+        // screens copy (011 AlipayHelper.GetAlipayShopInfo).
+        public string LogisticsManagerId { get; set; }
+        public string LogisticsManagerTel { get; set; }
+        public string FrontCounterPhoto { get; set; }
+        public string Audience { get; set; }
+        public string EquipmentUserRecord { get; set; }
+        public string FlowPhoto { get; set; }
+        public string Layout { get; set; }
+        public string LocationPhoto { get; set; }
+        public string OperationAndEquipmentPhoto { get; set; }
+        public string IndoorIdphotoBack { get; set; }
+        public string IndoorIdphotoFront { get; set; }
+        public string IndoorLicense { get; set; }
+        public string BankCardPhotoFront { get; set; }
+        public string Branch { get; set; }
+        public string AccountName { get; set; }
         public string IsShow { get; set; }
         public string ShopEmail { get; set; }
         public string ReservedPhone { get; set; }

@@ -21,5 +21,12 @@ namespace Globals.Result
         public int status_code { get; set; }
 
         public string info { get; set; }
+
+        // The middleware's sync and verify calls (010 AgenHelper) read and fill these.
+        public bool Result { get; set; }
+
+        public int ErrKey { get; set; }
+
+        public string ErrMessage { get; set; }
     }
 }

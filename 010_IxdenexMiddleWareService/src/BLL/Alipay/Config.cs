@@ -11,7 +11,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
     /// Gateway settings and per-store tokens are held in static fields, filled once by the static
     /// constructor and refreshed whenever LoadData is called again.
     /// </summary>
-    public class Config
+    public partial class Config
     {
         public static string _Charset;
         public static string _Sign_type;

@@ -1,4 +1,5 @@
 using System;
+using Tiger.Utility;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web;
@@ -32,7 +33,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
         /// </summary>
         public static W82RefundResult ReFundOrder(object branch_no, object sheet_no, object trade_no, object re_sheet_no, decimal amount)
         {
-            W82RefundResult model = null;
+            W82RefundResult model = default(W82RefundResult);
             try
             {
                 Dictionary<string, string> dParam = new Dictionary<string, string>();
@@ -57,7 +58,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
                 // separator 12.50 would be sent as "12,50".
                 dParam.Add("refund_amount", amount.ToString());
 
-                AlipayTradeRefundResponse response = TradeRefund(JsonConvert.SerializeObject(dParam), branch_no);
+                AlipayTradeRefundResponse response = Refund(JsonConvert.SerializeObject(dParam), (string)branch_no);
                 // The reply is logged before any null check, so a missing reply is logged as
                 // "null".
                 LogHelper.WriteLog(string.Concat("支付宝退款，单号：", sheet_no, "，返回："), JsonConvert.SerializeObject(response));

@@ -199,7 +199,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object InvokeRefund(object a, object b)
 		{
-			return Refund(a, b);
+			return Refund((string)a, (string)b);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -229,7 +229,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object InvokeQueryRefund(object a, object b)
 		{
-			return QueryRefund(a, b);
+			return QueryRefund((string)a, (string)b);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

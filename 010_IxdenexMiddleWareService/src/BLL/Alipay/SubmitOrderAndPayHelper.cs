@@ -16,7 +16,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
     /// </summary>
     partial class SubmitOrderAndPayHelper
     {
-        static object client = null;
+        static IAopClient client = null;
         static bool isRun = true;
         static object isRunErrMessage = null;
         static Dictionary<string, string> PayShops = null;

@@ -107,7 +107,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.CIB
                 args.Add("sign", signStr);
                 string post_string = "";
                 string result = "";
-                if (Ixdenex.Global.HttpHelper.PostWebRequests(Config.PayUrl + "/pay", JsonTools.JavaObjectToJson(args), System.Text.Encoding.UTF8, out result, out post_string, GlobalHelper._Global._MiddleWareArgs.HttpsTls) == true)
+                if (Ixdenex.Global.HttpHelper.PostWebRequests(Config.PayUrl + "/pay", JsonTools.JavaObjectToJson(args), System.Text.Encoding.UTF8, ref result, ref post_string, GlobalHelper._Global._MiddleWareArgs.HttpsTls) == true)
                 {
                     var payResult = JsonTools.JavaJsonToObject<CIBPayResult>(post_string);
                     if (payResult != null)
@@ -221,7 +221,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.CIB
                 string message = "";
                 args.Add("sign", signStr);
                 string post_string = "";
-                if (Global.HttpHelper.PostWebRequests(Config.PayUrl + "/payQuery", JsonTools.JavaObjectToJson(args), System.Text.Encoding.UTF8, out message, out post_string, GlobalHelper._Global._MiddleWareArgs.HttpsTls) == true)
+                if (Global.HttpHelper.PostWebRequests(Config.PayUrl + "/payQuery", JsonTools.JavaObjectToJson(args), System.Text.Encoding.UTF8, ref message, ref post_string, GlobalHelper._Global._MiddleWareArgs.HttpsTls) == true)
                 {
                     var payResult = JsonTools.JavaJsonToObject<CIBPayResult>(post_string);
                     if (payResult != null)
@@ -330,7 +330,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.CIB
                 string message = "";
                 args.Add("sign", signStr);
                 string post_string = "";
-                if (Global.HttpHelper.PostWebRequests(Config.PayUrl + "/cancel", JsonTools.JavaObjectToJson(args), System.Text.Encoding.UTF8, out message, out post_string, GlobalHelper._Global._MiddleWareArgs.HttpsTls) == true)
+                if (Global.HttpHelper.PostWebRequests(Config.PayUrl + "/cancel", JsonTools.JavaObjectToJson(args), System.Text.Encoding.UTF8, ref message, ref post_string, GlobalHelper._Global._MiddleWareArgs.HttpsTls) == true)
                 {
                     var payResult = JsonTools.JavaJsonToObject<CIBPayResult>(post_string);
                     if (payResult != null)
@@ -411,7 +411,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.CIB
                 string message = "";
                 args.Add("sign", signStr);
                 string post_string = "";
-                if (Global.HttpHelper.PostWebRequests(Config.PayUrl + "/payQuery", JsonTools.JavaObjectToJson(args), System.Text.Encoding.UTF8, out message, out post_string, GlobalHelper._Global._MiddleWareArgs.HttpsTls) == true)
+                if (Global.HttpHelper.PostWebRequests(Config.PayUrl + "/payQuery", JsonTools.JavaObjectToJson(args), System.Text.Encoding.UTF8, ref message, ref post_string, GlobalHelper._Global._MiddleWareArgs.HttpsTls) == true)
                 {
                     var payResult = JsonTools.JavaJsonToObject<CIBPayResult>(post_string);
                     if (payResult != null)

@@ -1,3 +1,4 @@
+using LogService = Ixdenex.MiddleWare.Business.LogService;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -28,10 +29,14 @@ using System.Text;
 using System.Web;
 using Globals.Result;
 using ObmeNia.Service.Models;
+using ExecutionType = RalriTix.ClientModels.ExecutionType;
 using ActionBase = RalriTix.ClientModels.ActionBase;
+using ActionResultBase = RalriTix.ClientModels.ActionResultBase;
+using SqlParameterBase = RalriTix.ClientModels.SqlParameterBase;
 
 namespace Ixdenex.MiddleWare.Service.BLL.Communication
 {
+    using TigerResult = Globals.Result.TigerResult;
     /// <summary>
     /// 客户端通讯助手
     /// </summary>

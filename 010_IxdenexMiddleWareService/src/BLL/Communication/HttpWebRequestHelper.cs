@@ -6,6 +6,7 @@ using System.Text;
 using Ixdenex.Global;
 using Ixdenex.MiddleWare.Business;
 using Ixdenex.MobileReport.ClientModels;
+using ActionBase = RalriTix.ClientModels.ActionBase;
 
 namespace Ixdenex.MiddleWare.Service.BLL.Communication
 {

@@ -1,3 +1,4 @@
+using LogService = Ixdenex.MiddleWare.Business.LogService;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -74,7 +75,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Invoice
                         else
                             other += string.Format("{0}={1}", item, JsonTools.JavaObjectToJson(Values[item]));
                     }
-                    string sign = IxdenexOpenRsaSha256Helper.Sign("YOUR_PRIVATE_KEY", other, null);
+                    string sign = TigerOpenRsaSha256Helper.Sign("YOUR_PRIVATE_KEY", other, null);
                     // The signature is set only after the signed text is built, so the text covers
                     // the empty "sign" value and not the signature itself.
                     Values["sign"] = sign;
@@ -323,7 +324,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Invoice
                         else
                             data += string.Format("{0}={1}", item, JsonTools.JavaObjectToJson(dic[item]));
                     }
-                    request.sign = IxdenexOpenRsaSha256Helper.Sign("YOUR_PRIVATE_KEY", data, null);
+                    request.sign = TigerOpenRsaSha256Helper.Sign("YOUR_PRIVATE_KEY", data, null);
                     string url = string.Concat(host, "/RestServices/IxdenexOpenService.svc/postInvoice");
                     string ret_json = HttpHelper.JsonPostWebRequest(url, JsonTools.JavaObjectToJson(request), System.Text.Encoding.UTF8, false);
                     if (string.IsNullOrEmpty(ret_json) == true)
@@ -387,7 +388,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Invoice
                     string code = "";
                     byte[] img = null;
                     Bitmap bmp = null;
-                    if (BarCodeHelper.Create2BarCode(RetData.qrcode, out code, out img, out bmp) == false)
+                    if (BarCodeHelper.Create2BarCode(RetData.qrcode, ref code, ref img, ref bmp) == false)
                     {
                         GlobalHelper.WriterErrorLogToDataBase("校对发票二维码错误", "生成二维码错误：" + sign + "\n" + code);
                         return new W82RetInvoic { State = false, Message = "生成二维码错误，" + code, QrImage = new byte[0], QrPrintData = new byte[0], QrImageUrl = RetData.qrcode };
@@ -479,7 +480,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Invoice
                 else
                     data += string.Format("{0}={1}", item, JsonTools.JavaObjectToJson(dic[item]));
             }
-            string sign = IxdenexOpenRsaSha256Helper.Sign("YOUR_PRIVATE_KEY", data, null);
+            string sign = TigerOpenRsaSha256Helper.Sign("YOUR_PRIVATE_KEY", data, null);
             request.sign = sign;
             string txt = HttpHelper.JsonPostWebRequest(post_url, JsonTools.JavaObjectToJson(request), System.Text.Encoding.UTF8, false);
             LogService.Logger.WriteTOBPLog("发票接口", "调用发票红冲接口请求域名：", request.body.order_no + "返回为:" + txt);

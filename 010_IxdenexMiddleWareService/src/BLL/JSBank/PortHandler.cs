@@ -68,7 +68,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.JSBank
                 string responseContent = "";
                 // An unknown encoding name makes GetEncoding throw, which the catch below turns
                 // into a logged error reply.
-                HttpHelper.PostWebRequestJSBank(url.ToString(), data.ToString(), System.Text.Encoding.GetEncoding(encoding.ToString()),out responseContent,GlobalHelper._Global._MiddleWareArgs.HttpsTls);
+                HttpHelper.PostWebRequestJSBank(url.ToString(), data.ToString(), System.Text.Encoding.GetEncoding(encoding.ToString()),ref responseContent,GlobalHelper._Global._MiddleWareArgs.HttpsTls);
 
                 retMsg = new W82NewRetMsg();
                 retMsg.State = true;

@@ -62,11 +62,11 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
             {
                 string sql = "";
                 //乐刷不是官方版本，需要调整为测试地址
-                Ixdenex.Utility.Product.ProductType productType = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
+                Tiger.Utility.Product.ProductType productType = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
 
                 // Only the official product type reads the official query. Every other type reads
                 // the test query.
-                if (productType == Utility.Product.ProductType.LSGf_pro)
+                if (productType == Tiger.Utility.Product.ProductType.LSGf_pro)
                 {
                     sql = GetPulic("1.1.20150526_WisdomRetail__Select_WX_BillInfo_16S");    //官方
                 }

@@ -55,6 +55,11 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
                 /// </summary>
                 public string pos_no { get; set; }
 
+                // The registration's own fields, as CreateDeviceId fills and SaveDevice stores them.
+                public string action { get; set; }
+                public string serial_no { get; set; }
+                public string client_sn { get; set; }
+
                 /// <summary>
                 /// Builds the key for everything except the POS number, so all terminals that share
                 /// channel, merchant, type, platform and branch get the same prefix.
@@ -154,6 +159,11 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
             /// 单价
             /// </summary>
             public string price { get; set; }
+
+            // The names of the POS item text (itemString) that SubmitOrderAndPay reads.
+            public string name { get; set; }
+            public string itemcode { get; set; }
+            public string number { get; set; }
         }
 
         /// <summary>
@@ -178,6 +188,12 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
             /// 单价
             /// </summary>
             public int price { get; set; }
+
+            // The gateway's short item names that SubmitOrderAndPay sends.
+            public string p_n { get; set; }
+            public string p_id { get; set; }
+            public string p_p { get; set; }
+            public int p_num { get; set; }
         }
     }
 }

@@ -199,7 +199,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
                 dt_before = DateTime.Now;
                 try
                 {
-                    Ixdenex.Global.HttpHelper.PostWebRequest(Config.NetWork + @"/barcodePay/w83/submitorderandpay.json", strJson, Encoding.GetEncoding(Config.Charset), ref content, GlobalTools.Instance._MiddleWareArgs);
+                    Ixdenex.Global.HttpHelper.PostWebRequest(Config.NetWork + @"/barcodePay/w83/submitorderandpay.json", strJson, Encoding.GetEncoding(Config.Charset), ref content, GlobalTools.Instance._MiddleWareArgs.HttpsTls);
                     ss = true;
                 }
                 catch (Exception e)

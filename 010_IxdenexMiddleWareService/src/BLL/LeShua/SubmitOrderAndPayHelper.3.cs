@@ -1,4 +1,5 @@
 using System;
+using Tiger.Utility;
 using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography;
@@ -82,10 +83,10 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
                     signSource = signSource.Substring(0, signSource.Length - 1);
 
                 response = "";
-                HttpHelper.PostWebRequest("https://" + Config.NetWork + "/cgi-bin/lepos_pre_service", signSource, Encoding.GetEncoding(Config.Charset), ref response, GlobalHelper._Global._MiddleWareArgs);
+                HttpHelper.PostWebRequest("https://" + Config.NetWork + "/cgi-bin/lepos_pre_service", signSource, Encoding.GetEncoding(Config.Charset), ref response, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
                 // The network is marked up as soon as the post returns without throwing, even if
                 // the reply is empty or invalid.
-                SetNetworkState(true);
+                SetDomainTest(true);
                 if (String.IsNullOrEmpty(response))
                 {
                     // State -1 means the call failed. State 0 means accepted or pending. State 1
@@ -219,7 +220,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
             {
                 // Any failure in this method, including a parse or key error, marks the network
                 // down.
-                SetNetworkState(false);
+                SetDomainTest(false);
                 LogHelper.Debug("SubmitOrderAndPay.Query.Exception", "第三方查询Web报错：" + ex.ToString());
 
                 return new W82OrderResult

@@ -6,6 +6,7 @@ using System.Web;
 
 using Ixdenex.Global;
 
+using NewRule = Ixdenex.MiddleWare.Service.BLL.Common.Logging.NewRule;
 namespace Ixdenex.MiddleWare.Service.BLL.LeShua
 {
     /// <summary>
@@ -56,7 +57,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
                 string data = "";
                 try
                 {
-                    Ixdenex.Global.HttpHelper.PostWebRequest(Config.NetWork + "/api/main", strSource, Encoding.GetEncoding(Config.Charset), ref data, GlobalHelper._Global._MiddleWareArgs);
+                    Ixdenex.Global.HttpHelper.PostWebRequest(Config.NetWork + "/api/main", strSource, Encoding.GetEncoding(Config.Charset), ref data, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
                     // The DataSourceRight flag shows whether the last call reached the provider.
                     // It is also cleared in the outer catch for any later failure.
                     posTrack.DataSourceRight = true;
@@ -69,7 +70,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
                 // An empty body is treated as no network, before any parsing or logging is done.
                 if (_Global.IsNullOrEmpty(data))
                 {
-                    return new Alipay.Trade.W82QueryResult() { State = -1, Desc = "网络不可用，请确认网络是否正常。" };
+                    return new Ixdenex.Alipay.Trade.W82QueryResult() { State = -1, Desc = "网络不可用，请确认网络是否正常。" };
                 }
                 Common.Logging.NewRule.LogLogic.WriteByKeyAndLevel("Log_SubmitOrderAndPay", sheetNo + "_查询返回值", data, "WARN");
 
@@ -93,13 +94,13 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
                 // Without a sign key the reply counts as an error, and errDesc is read directly,
                 // so it must be present.
                 if (!resultDic.ContainsKey("sign"))
-                    return new Alipay.Trade.W82QueryResult() { State = -1, Desc = resultDic["errDesc"].ToString() };
+                    return new Ixdenex.Alipay.Trade.W82QueryResult() { State = -1, Desc = resultDic["errDesc"].ToString() };
                 // The reply is checked the same way the request was signed: all keys sorted, with
                 // sign, signType and retCode left out, joined as key=value with '&', then MD5 over
                 // that text plus "&privateKey=" and the key. Dropping retCode from the source
                 // means the provider does not sign it.
                 if (resultDic["sign"].ToString() != _Global.Md5(strSource + "&privateKey=" + BLL.LeShua.Config.privateKey, 32))
-                    return new Alipay.Trade.W82QueryResult() { State = -1, Desc = "签名验证失败。" };
+                    return new Ixdenex.Alipay.Trade.W82QueryResult() { State = -1, Desc = "签名验证失败。" };
 
                 if (resultDic.ContainsKey("retCode"))
                 {
@@ -107,7 +108,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
                     // A non-"0000" retCode becomes State 0. Desc prefers amt over errDesc.
                     if (retCode != "0000")//查询失败
                     {
-                        return new Alipay.Trade.W82QueryResult()
+                        return new Ixdenex.Alipay.Trade.W82QueryResult()
                         {
                             State = 0,
                             Code = retCode,
@@ -126,7 +127,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
                     // is read directly.
                     if (resultDic.ContainsKey("tradeStatus") && resultDic["tradeStatus"].ToString() != "0000" && _Global.IsNullOrEmpty(accountStatus))
                     {
-                        return new Alipay.Trade.W82QueryResult()
+                        return new Ixdenex.Alipay.Trade.W82QueryResult()
                         {
                             State = 2,
                             Code = resultDic["tradeStatus"].ToString(),
@@ -135,7 +136,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
                     }
                     else
                     {
-                        var result = new Alipay.Trade.W82QueryResult()
+                        var result = new Ixdenex.Alipay.Trade.W82QueryResult()
                         {
                             TradeNO = resultDic.ContainsKey("leTradeNo") ? resultDic["leTradeNo"].ToString() : "",
                             Code = resultDic.ContainsKey("accountStatus") ? resultDic["accountStatus"].ToString() : "",
@@ -191,7 +192,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
                 }
                 else
                 {
-                    return new Alipay.Trade.W82QueryResult() { State = -1, Desc = "反馈数据异常" + "返回值：" + data };
+                    return new Ixdenex.Alipay.Trade.W82QueryResult() { State = -1, Desc = "反馈数据异常" + "返回值：" + data };
                 }
 
             }
@@ -199,7 +200,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
             {
                 posTrack.DataSourceRight = false;
                 NewRule.LogLogic.Write("支付宝_查询异常", Global._Global.JSONDecoder(ex.ToString()));
-                return new Alipay.Trade.W82QueryResult()
+                return new Ixdenex.Alipay.Trade.W82QueryResult()
                 {
                     State = -1,
                     Desc = ex.Message

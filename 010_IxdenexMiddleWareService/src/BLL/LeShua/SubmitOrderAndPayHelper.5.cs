@@ -63,7 +63,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
  
                 string returnStr = "";
 
-                HttpHelper.PostWebRequest(url, postDataXml, Encoding.UTF8, ref returnStr, GlobalHelper._Global._MiddleWareArgs);
+                HttpHelper.PostWebRequest(url, postDataXml, Encoding.UTF8, ref returnStr, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
                 // This logs a business success as soon as the post returns, before the reply is
                 // checked.
                 ExceptionLog.WriteBussinessLog(true);

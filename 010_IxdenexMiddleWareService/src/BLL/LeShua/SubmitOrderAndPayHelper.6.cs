@@ -5,7 +5,7 @@ using System.Text;
 using System.Threading;
 using Ixdenex.Alipay.Trade;
 using Ixdenex.Global;
-using Config = Tiger.Common.Config;
+using Config = Ixdenex.MiddleWare.Service.BLL.LeShua.Config;
 
 namespace Ixdenex.MiddleWare.Service.BLL.LeShua
 {
@@ -48,7 +48,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
                 HttpHelper.PostWebRequest(Config.NetWork + Config.API, sb.ToString(), Encoding.GetEncoding(Config.Charset), ref result, GlobalHelper._Global._MiddleWareArgs.TimeOut);
                 // The network is marked up as soon as the post returns without throwing, even if
                 // the reply is later rejected.
-                GlobalHelper.SetNetState(true);
+                SetDomainTest(true);
                 if (string.IsNullOrEmpty(result))
                 {
                     return new W82QueryResult
@@ -176,7 +176,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
             {
                 // Any exception in this method, including a parse or lookup failure, marks the
                 // network as down.
-                GlobalHelper.SetNetState(false);
+                SetDomainTest(false);
                 Logger.LogInfo("乐刷查询异常!" + e.ToString());
                 return new W82QueryResult
                 {

@@ -65,7 +65,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
 
                 // This is called with true once the post returns, even when the reply is empty. It
                 // is called with false only from the exception handler.
-                GlobalHelper.SaveGlobalLeShua(true);
+                SetDomainTest(true);
 
                 // An empty reply is reported as State 0, the same state as a success.
                 if (string.IsNullOrEmpty(outputData))
@@ -174,7 +174,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
             }
             catch (Exception ex)
             {
-                GlobalHelper.SaveGlobalLeShua(false);
+                SetDomainTest(false);
                 return new W82RefundResult()
                 {
                     State = -1,

@@ -82,13 +82,13 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
 
 
                 #region 发送支付请求
-                Ixdenex.Global.HttpHelper.PostWebRequest(Config.NetWork + "/api/getway", postDataStr, Encoding.GetEncoding(Config.Charset), ref dataString);
+                Ixdenex.Global.HttpHelper.PostWebRequest(Config.NetWork + "/api/getway", postDataStr, Encoding.GetEncoding(Config.Charset), ref dataString, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
                 #endregion
 
                 #region 响应结果处理
                 // The network is marked up whenever the post returns without throwing, even if the
                 // reply is empty. Only the catch below marks it down.
-                SetNetworkState(true);
+                SetDomainTest(true);
                 if (string.IsNullOrEmpty(dataString)) { return new Ixdenex.Alipay.Trade.W82QueryResult() { State = -1, Desc = "乐刷通讯异常" }; }
                 LogHelper.Info("退款日志" + sheetNo + " --- ", dataString);
                 var dataDictionary = Ixdenex.Global.JsonTools.FromXml(dataString);//对返回结果的验签
@@ -169,7 +169,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
             {
                 // Any exception, whether from sending, parsing or reading a missing key, marks the
                 // network down and comes back as state -1 with the exception message.
-                SetNetworkState(false);
+                SetDomainTest(false);
                 LogHelper.Error("乐刷", "封装支付宝退款响应失败:" + exp.ToString().Trim());
                 return new Ixdenex.Alipay.Trade.W82QueryResult() { State = -1, Desc = exp.Message };
             }

@@ -1,3 +1,4 @@
+using LogService = Ixdenex.MiddleWare.Business.LogService;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -353,7 +354,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
 
         internal static object CallGetTerminalInfo(object a, object b, object c)
         {
-            return GetTerminalInfo(a, b, c);
+            return GetTerminalInfo((string)a, (string)b, (string)c);
         }
 
         internal static Guid CreateGuid()
@@ -383,7 +384,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
 
         internal static object GetLeshuaKey(object a)
         {
-            return (object) ((Config) a).leshua_key;
+            return (object) ((GlobalHandler.PayConfig) a).leshua_key;
         }
 
         internal static object EncodeBytes(object a, object b)

@@ -51,7 +51,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
 
 			LeshuaTerminalInfo terminalInfo = new LeshuaTerminalInfo
 			{
-				ip = LocationService.Instance.GetLocalIp()
+				device_ip = LocationService.Instance.GetLocalIp()
 			};
 
 			Coordinate? coordinate = LocationService.Instance.GetCoordinate(branchNo);
@@ -70,7 +70,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
 				terminalInfo.longitude = coordinate.Value.longitude;
 			}
 
-			terminalInfo.device_id = GetDeviceId(mch_id, branchNo, posno);
+			terminalInfo.device_id = LeshuaTerminalIdService.GetDeviceId(mch_id, branchNo, posno);
 			return JsonConvert.SerializeObject(terminalInfo, settings);
 		}
 

@@ -7,6 +7,7 @@ using Ixdenex.Alipay.Trade;
 using Tiger.NewHandler;
 using Ixdenex.MiddleWare.Models.OpenToolInfo;
 using Ixdenex.MiddleWare.Models;
+using Tiger.Utility.Product;
 
 namespace Ixdenex.MiddleWare.Service.BLL.NaHuaSuan
 {

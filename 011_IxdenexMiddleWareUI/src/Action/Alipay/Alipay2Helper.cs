@@ -293,10 +293,10 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
             try
             {
                 //取得支付宝链接
-                alipay.MiddleWareUrl = ((GlobalHelper)GlobalHelper._Global).GetSysOptionValue(GetText(13250), "");
+                alipay.MiddleWareUrl = ((Business.GlobalHelper)GlobalHelper._Global).GetSysOptionValue(GetText(13250), "");
                 // The system options give starting values for both addresses. A matching database
                 // row further down overwrites them, so the database value wins when both exist.
-                alipay.BranchMiddleWareUrl = ((GlobalHelper)GlobalHelper._Global).GetSysOptionValue(GetText(13288), "").Replace(GetText(56972), "");
+                alipay.BranchMiddleWareUrl = ((Business.GlobalHelper)GlobalHelper._Global).GetSysOptionValue(GetText(13288), "").Replace(GetText(56972), "");
 
                 string sqlStr = "";
                 Tiger.Utility.Product.ProductType frodProductType = ((MiddleWareArgs)GlobalHelper._Global._MiddleWareArgs).Product.ProductType;
@@ -410,7 +410,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
                             break;
                         }
                 }
-                ((DbExecutor)((GlobalHelper)GlobalHelper._Global).GetDBHelper()).ExecuteNonQuery(stbSQL.ToString());
+                ((DbExecutor)((Business.GlobalHelper)GlobalHelper._Global).GetDBHelper()).ExecuteNonQuery(stbSQL.ToString());
                 message = GetText(300170);
                 return true;
             }

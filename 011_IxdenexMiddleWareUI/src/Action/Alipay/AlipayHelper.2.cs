@@ -5,6 +5,7 @@ using System.Data;
 using Ixdenex.MiddleWare.Models.OpenToolInfo;
 using Ixdenex.MiddleWare.UI;
 using Tiger.Utility.Product;
+using ProductFactory = Ixdenex.MiddleWare.Models.MiddleWareArgs;
 
 namespace Ixdenex.MiddleWare.UI.Action.Alipay
 {

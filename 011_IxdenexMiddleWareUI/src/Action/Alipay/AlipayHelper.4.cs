@@ -63,7 +63,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
             }
             finally
             {
-                MSSqlDbExecutor.Close(conn, Trans);
+                MSSqlDbExecutor.CloseDbConnection(conn, Trans);
             }
         }
 

@@ -37,7 +37,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
         /// <summary>
         /// 支付宝配置信息
         /// </summary>
-        public object _AlipayInfo = null;
+        public Alipay _AlipayInfo = null;
 
         /// <summary>
         /// 全国区县
@@ -54,7 +54,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
         /// <summary>
         /// 阿里对象
         /// </summary>
-        private object AlipayClient = null;
+        private Aop.Api.IAopClient AlipayClient = null;
 
         /// <summary>
         /// 重载
@@ -75,6 +75,14 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
             {
                 return _alipayHelper;
             }
+        }
+
+        /// <summary>
+        /// 支付宝对象 (the name the shop screens use; created on first use)
+        /// </summary>
+        public static AlipayHelper Instance()
+        {
+            return (AlipayHelper)HelperFactory.CreateAlipayInstance();
         }
 
         /// <summary>

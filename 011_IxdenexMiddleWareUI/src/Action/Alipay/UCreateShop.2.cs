@@ -6,6 +6,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Ixdenex.MiddleWare.Models;
 using Tiger.Utility;
+using AlipayAreaItem = Ixdenex.MiddleWare.UI.Action.Alipay.AreaInfo;
 
 namespace Ixdenex.MiddleWare.UI.Action.Alipay
 {

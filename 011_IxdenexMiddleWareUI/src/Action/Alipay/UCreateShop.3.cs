@@ -17,12 +17,12 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
         private void btn_queryState_Click(object sender, EventArgs e)
         {
             string strError = "";
-            if (string.IsNullOrEmpty(AlipayHelper.Instance._AlipayInfo.AppId))
+            if (string.IsNullOrEmpty(AlipayHelper.Instance()._AlipayInfo.AppId))
             {
                 MessageDiaLog.ShowMsg("本门店没有配置支付宝支付");
                 return;
             }
-            if (string.IsNullOrEmpty(AlipayHelper.Instance._AlipayInfo.PrivateKey))
+            if (string.IsNullOrEmpty(AlipayHelper.Instance()._AlipayInfo.PrivateKey))
             {
                 MessageDiaLog.ShowMsg("本门店没有配置支付宝秘钥");
                 return;
@@ -30,7 +30,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
             strError = "";
             // Reloads the branch-to-flow map, so the membership test below sees the current stored
             // flows rather than a stale map.
-            AlipayHelper.Instance.GetAlipayFlowID(ref branchAlipayFlow, ref strError);
+            AlipayHelper.Instance().GetAlipayFlowID(ref branchAlipayFlow, ref strError);
             if (!branchAlipayFlow.Keys.Contains(cmb_store_id.SelectedValue.ToString()))
             {
                 MessageDiaLog.ShowMsg("请先进行本分店申请");
@@ -38,7 +38,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
             }
             //查询分店证书状态
             string shopId = "";
-            if (!AlipayHelper.Instance.QueryBranchState(ref shopId, branchAlipayFlow[cmb_store_id.SelectedValue.ToString()], ref strError))
+            if (!AlipayHelper.Instance().QueryBranchState(ref shopId, branchAlipayFlow[cmb_store_id.SelectedValue.ToString()], ref strError))
             {
                 MessageDiaLog.ShowMsg(strError);
                 return;
@@ -48,18 +48,18 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
             if (string.IsNullOrEmpty(shopId))
             {
                 //删除数据
-                AlipayHelper.Instance.DeleteAlipayFlowID(branchAlipayFlow[cmb_store_id.SelectedValue.ToString()].ToString(), ref strError);
+                AlipayHelper.Instance().DeleteAlipayFlowID(branchAlipayFlow[cmb_store_id.SelectedValue.ToString()].ToString(), ref strError);
                 MessageDiaLog.ShowMsg("门店[" + cmb_store_id.Text.ToString() + "]删除申请端id成功,请重新开通");
                 branchAlipayFlow.Remove(cmb_store_id.SelectedValue.ToString());
                 return;
             }
             // The flow is dropped before the shop ID is inserted. If the insert fails, the flow is
             // already gone and the shop ID stays only in ShopID.
-            AlipayHelper.Instance.DeleteAlipayFlowID(branchAlipayFlow[cmb_store_id.SelectedValue.ToString()].ToString(), ref strError);
+            AlipayHelper.Instance().DeleteAlipayFlowID(branchAlipayFlow[cmb_store_id.SelectedValue.ToString()].ToString(), ref strError);
             branchAlipayFlow.Remove(cmb_store_id.SelectedValue.ToString());
             ShopID = shopId;
             //开通商户
-            if (!AlipayHelper.Instance.InsertShopID(ShopID, cmb_store_id.SelectedValue.ToString(), ref strError))
+            if (!AlipayHelper.Instance().InsertShopID(ShopID, cmb_store_id.SelectedValue.ToString(), ref strError))
             {
                 MessageDiaLog.ShowMsg(strError);
                 return;

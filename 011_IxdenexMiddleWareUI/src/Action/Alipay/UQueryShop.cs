@@ -70,7 +70,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
                 return;
             }
             string message = "";
-            if (AlipayHelper._AlipayHelper.GetAlipayShopID(pageindex - 1, ref Branchs, out CurrentPage,out SumPage, out message))
+            if (AlipayHelper._AlipayHelper.GetAlipayShopID(pageindex - 1, ref Branchs, ref CurrentPage,ref SumPage, ref message))
 
             {
                 lb_pageinfo.Text = string.Format(lb_pageinfo.Tag.ToString(), CurrentPage, SumPage);
@@ -93,7 +93,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
            
 
             string message = "";
-            if (AlipayHelper._AlipayHelper.GetAlipayShopID(pageindex + 1, ref Branchs, out CurrentPage, out SumPage, out message))
+            if (AlipayHelper._AlipayHelper.GetAlipayShopID(pageindex + 1, ref Branchs, ref CurrentPage, ref SumPage, ref message))
 
             {
                 lb_pageinfo.Text = string.Format(lb_pageinfo.Tag.ToString(), CurrentPage, SumPage);
@@ -115,7 +115,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
             int pageindex = int.Parse(tb_page.Text);
 
             string msg = "";
-            if (AlipayHelper._AlipayHelper.GetAlipayShopID(pageindex, ref Branchs, out CurrentPage, out SumPage, out msg))
+            if (AlipayHelper._AlipayHelper.GetAlipayShopID(pageindex, ref Branchs, ref CurrentPage, ref SumPage, ref msg))
 
             {
                 lb_pageinfo.Text = string.Format(lb_pageinfo.Tag.ToString(), CurrentPage, SumPage);
@@ -140,7 +140,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
             try
             {
 
-                if (!AlipayHelper._AlipayHelper.GetAlipayShopID(1,ref Branchs, out CurrentPage, out SumPage, out message))
+                if (!AlipayHelper._AlipayHelper.GetAlipayShopID(1,ref Branchs, ref CurrentPage, ref SumPage, ref message))
                 {
                     MessageBox.Show(message);
                 }
@@ -255,7 +255,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
                 string msg = "";
                 // Fills the branch combo before the shop list loads. If GetBranchList returns
                 // false, the combo stays unbound and msg is not shown.
-                if (AlipayHelper._AlipayHelper.GetBranchList(out _LocalhostBranchs,out msg))
+                if (AlipayHelper._AlipayHelper.GetBranchList(ref _LocalhostBranchs,ref msg))
                 {
                     // Each ListSource item shows its "key" and gives its "value" as the external
                     // store number read by the edit handler.
@@ -307,7 +307,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
             // external number together.
             if (MessageBox.Show("支付宝别名:" + tb_shopID.Text + System.Environment.NewLine + "外部编号:" + tb_store_id.Text + System.Environment.NewLine + "确认绑定？", "提示", MessageBoxButtons.YesNo) == System.Windows.Forms.DialogResult.Yes)
             {
-                if (AlipayHelper._AlipayHelper.InsertShopID(this.tb_shopID.Text, this.tb_store_id.Text, out message))
+                if (AlipayHelper._AlipayHelper.InsertShopID(this.tb_shopID.Text, this.tb_store_id.Text, ref message))
                 {
                     MessageBox.Show("绑定成功");
                     return;
@@ -371,7 +371,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
             // only the combo's selected value.
             if (MessageBox.Show("支付宝别名:" + tb_shopID.Text + System.Environment.NewLine + "外部编号:" + tb_store_id.Text + System.Environment.NewLine + "确认要" + "更新为:" + cmb_store_id.SelectedValue.ToString() + "?", "提示", MessageBoxButtons.YesNo) == System.Windows.Forms.DialogResult.Yes)
             {
-                if (AlipayHelper._AlipayHelper.EditAlipayShopStoreID(this.tb_shopID.Text, cmb_store_id.SelectedValue.ToString(), out message))
+                if (AlipayHelper._AlipayHelper.EditAlipayShopStoreID(this.tb_shopID.Text, cmb_store_id.SelectedValue.ToString(), ref message))
                 {
                     MessageBox.Show("更新外部编号成功");
                     return;

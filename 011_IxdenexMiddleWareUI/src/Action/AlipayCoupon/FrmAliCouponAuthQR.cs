@@ -15,6 +15,17 @@ namespace Ixdenex.MiddleWare.UI.Action.AlipayCoupon
     public class FrmAliCouponAuthQR : FrmNewBase
     {
         private Bitmap _bitmap;
+
+        /// <summary>
+        /// Shows the signing QR code the editor generated for the branch.
+        /// </summary>
+        public FrmAliCouponAuthQR(Bitmap bitmap)
+        {
+            InitializeComponent();
+            _bitmap = bitmap;
+            imgAliCouponQR.SizeMode = PictureBoxSizeMode.Zoom;
+            imgAliCouponQR.Image = _bitmap;
+        }
         
         private void FrmAliCouponAuthQR_Load(object sender, EventArgs e)
         {

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using System.Drawing;
+using UBaseSet = Ixdenex.MiddleWare.UI.Action.WechatScanCodeBuy.UBaseSet;
 
 namespace Ixdenex.MiddleWare.UI.Action.AlipayScanCodeBuy
 {

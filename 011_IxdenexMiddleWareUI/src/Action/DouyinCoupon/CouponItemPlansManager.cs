@@ -200,7 +200,7 @@ namespace Ixdenex.MiddleWare.UI.Action.DouyinCoupon
             // The combo box binds SelectedValue to "status", the same property chxStatus binds to.
             // Changing either control writes to that one property.
             cbxPlanType.DataBindings.Add("SelectedValue", bsPlan, "status", false, DataSourceUpdateMode.OnPropertyChanged, "");
-            cbxPlanType.SelectedIndexChanged += CbxPlanType_SelectedIndexChanged;
+            cbxPlanType.SelectedIndexChanged += OnPlanTypeChanged;
 
             txtCode.DataBindings.Add("Text", bsPlan, "code", false, DataSourceUpdateMode.OnPropertyChanged, "");
             txtCreateTime.DataBindings.Add("Text", bsPlan, "create_time", false, DataSourceUpdateMode.OnPropertyChanged, "");

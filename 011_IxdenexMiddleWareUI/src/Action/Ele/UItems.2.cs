@@ -97,7 +97,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Ele
             }
             catch (Exception e)
             {
-                LogHelper.Instance.Error(e);
+                Tiger.Utility.LogHelper.WriteLog(Tiger.Utility.LogHelper.GetExceptionInfo(e));
             }
         }
         /// <summary>

@@ -33,7 +33,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Hiboos
         /// </summary>
         public bool GetStatus()
         {
-            var value = GlobalHelper._Global.GetSysOptionValue(StrUtils.HIBOOS_ENABLED);
+            var value = GlobalHelper._Global.GetSysOptionValue(StrUtils.HIBOOS_ENABLED, "");
             // The service counts as on whenever the option has any non-empty value, so a stored
             // "0" or "false" still reads as enabled.
             return !string.IsNullOrEmpty(value);

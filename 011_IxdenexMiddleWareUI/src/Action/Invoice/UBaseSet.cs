@@ -10,6 +10,7 @@ using Ixdenex.Global;
 using Ixdenex.MiddleWare.Business;
 using Ixdenex.MiddleWare.Models;
 using Ixdenex.MiddleWare.Models.OpenToolInfo;
+using Ixdenex.MiddleWare.Service.BLL.Invoice;
 using Tiger.Utility.DbAccess;
 using Tiger.Utility.Product;
 

@@ -123,7 +123,7 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
             {
                 // The message shown is whatever the database logger returns, not the raw
                 // exception.
-                message = GlobalHelper._Global.WriterErrorLogToDataBase("WebAPI的数据同步设置", "[" + "获取失败!" + e.ToString()); ;
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("WebAPI的数据同步设置", "[" + "获取失败!" + e.ToString()); ;
                 return false;
             }
         }
@@ -180,7 +180,7 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
                 catch
                 {
                 }
-                message = GlobalHelper._Global.WriterErrorLogToDataBase("WebAPI的数据同步设置", "[" + "保存失败!" + e.ToString()); ;
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("WebAPI的数据同步设置", "[" + "保存失败!" + e.ToString()); ;
                 return false;
 
             }

@@ -200,7 +200,7 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
         /// </summary>
         private void btnStartSync_Click(object sender, EventArgs e)
         {
-            this.ExecControlInvoker(new MethodInvoker(StartSync));
+            this.BeginInvoke(new MethodInvoker(StartSync));
         }
 
         /// <summary>

@@ -135,7 +135,7 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
             {
                 if (MessageBox.Show("是否立即同步列表中所有门店的全部商品的价格？", "提示", MessageBoxButtons.YesNo) == DialogResult.Yes)
                 {
-                    (this.ParentForm as FrmNewBase).DoOperation(new EventHandler((se, ev1) =>
+                    (this.ParentForm as FrmNewBase).CreateThreadByBusiness(new EventHandler((se, ev1) =>
                     {
                         TOBPCall.jd_general_call(GlobalHelper._Global._MiddleWareArgs
                             , "exe_procedure_price_by_branch", branch_no, "", "", "", "", "", "", null, null);

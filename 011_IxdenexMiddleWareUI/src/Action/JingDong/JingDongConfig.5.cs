@@ -75,6 +75,30 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
             public string BranchName { get; set; }
             public object Tag { get; set; }
             public TOBPBranchInfo BranchInfo { get; set; }
+
+            /// <summary>
+            /// One bound branch as the branch list gives it (JingDongDbProvider.GetBranchBinds).
+            /// </summary>
+            public BranchBindInfo(TOBPBranchInfo branch) : this()
+            {
+                this.BranchNo = branch.branch_no;
+                this.BranchName = branch.branch_name;
+                this.BranchInfo = branch;
+            }
+
+            /// <summary>The branch list's value member.</summary>
+            public string branch_id { get { return BranchNo; } }
+
+            /// <summary>The branch list's display member.</summary>
+            public string DisplayName { get { return BranchNo + " " + BranchName; } }
+
+            /// <summary>The branch as last read back from the database.</summary>
+            public TOBPBranchInfo TOBPBranch { get { return BranchInfo; } }
+
+            public void SetTOBPBranch(TOBPBranchInfo branch)
+            {
+                this.BranchInfo = branch;
+            }
         }
 
         /// <summary>
@@ -125,6 +149,29 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
             public int PageIndex { get; private set; }
 
             public int PageCount { get; private set; }
+
+            /// <summary>
+            /// The page size ShowNotMatchedItems asks the provider for.
+            /// </summary>
+            private const int PageSize = 20;
+
+            /// <summary>
+            /// Stores a loaded page given the total number of records; the page count is rounded
+            /// up (45 records give 3 pages).
+            /// </summary>
+            public void Update(DisplaySku[] data, int pageIndex, int recordCount)
+            {
+                this.UpdateData(data, pageIndex, (recordCount + PageSize - 1) / PageSize);
+            }
+
+            /// <summary>Set while a page is being loaded, so paging clicks wait for it.</summary>
+            public bool IsBusy { get; set; }
+
+            /// <summary>The index of the loaded page.</summary>
+            public int MinPageIndex { get { return PageIndex; } }
+
+            /// <summary>The number of pages (one past the last index).</summary>
+            public int MaxPageIndex { get { return PageCount; } }
         }
 
         /// <summary>
@@ -196,6 +243,37 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
             /// 源
             /// </summary>
             public TOBPTempSku source { get; set; }
+
+            /// <summary>
+            /// Flattens one pending record into a display row (SPU fields from sku.SPU).
+            /// </summary>
+            public DisplaySku(TOBPTempSku sku) : this()
+            {
+                this.sku_code = sku.sku_code;
+                this.local_sku_code = sku.local_sku_code;
+                this.spu_code = sku.SPU.spu_code;
+                this.cat_code = sku.SPU.cat_code;
+                this.cat_name = sku.SPU.cat_name;
+                this.item_name = sku.SPU.item_name;
+                this.upc = sku.upc;
+                this.spec = sku.spec;
+                this.unit = sku.unit;
+                this.source = sku;
+                this.batch_no = sku.batch_no;
+                this.price = sku.price;
+            }
+
+            /// <summary>The store's own item code typed in to match this SKU.</summary>
+            public string lastsTOBPSkuNo { get; set; }
+
+            /// <summary>The platform's SKU code.</summary>
+            public string OutSkuNo { get { return sku_code; } }
+
+            /// <summary>The SKU code the platform shows for the store.</summary>
+            public string OuterSkuId { get { return local_sku_code; } }
+
+            /// <summary>The platform account (tenant) the SKU belongs to.</summary>
+            public string UserNo { get { return source == null ? null : source.tenant_id; } }
         }
     }
 }

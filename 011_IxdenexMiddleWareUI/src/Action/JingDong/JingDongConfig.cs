@@ -168,7 +168,7 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
 
             // Handlers are attached only after the data sources are set, so filling the combo box
             // does not fire a selection change early.
-            tabControl1.SelectedIndexChanged += TabControl1_SelectedIndexChanged;
+            tabControl1.SelectedIndexChanged += tabControl1_SelectedIndexChanged;
             ParentForm.FormClosed += ParentForm_FormClosed;
             cbxBranches.SelectedIndexChanged += CbxBranches_SelectedIndexChanged;
 

@@ -4,6 +4,7 @@ using System.Text;
 using Ixdenex.MiddleWare.Business;
 using Tiger.Utility;
 using Ixdenex.Global;
+using Product = Tiger.Utility.Product;
 using System.Data;
 
 namespace Ixdenex.MiddleWare.UI.Action.JingDong

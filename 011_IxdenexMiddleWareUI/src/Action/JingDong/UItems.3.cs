@@ -59,7 +59,7 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object GetDbHelper(object target)
 		{
-			GlobalHelper globalHelper = (GlobalHelper)target;
+			Business.GlobalHelper globalHelper = (Business.GlobalHelper)target;
 			return globalHelper.GetDBHelper();
 		}
 
@@ -514,7 +514,7 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
 		internal static void DisposeContainer(object target, bool disposing)
 		{
 			ContainerControl containerControl = (ContainerControl)target;
-			containerControl.Dispose(disposing);
+			if (disposing) containerControl.Dispose();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

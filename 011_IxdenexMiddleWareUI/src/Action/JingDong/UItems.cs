@@ -141,7 +141,7 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
                 // Any failure, whether in the query, a missing table or the conversion, is only
                 // shown to the user. The grid stays cleared and the pager keeps its previous
                 // state.
-                MessageBoxEx.Show(ex.Message);
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -313,7 +313,7 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
             }
             catch (Exception ex)
             {
-                MessageBoxEx.Show(ex.Message);
+                MessageBox.Show(ex.Message);
             }
         }
 

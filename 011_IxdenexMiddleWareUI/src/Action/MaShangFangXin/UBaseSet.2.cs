@@ -39,7 +39,7 @@ MaShangFangXinHelper.GetIPAddress()
             string msg = "";
             // The setting is saved as "1" or "0". The parent form's dialog result is set to OK
             // only when the save succeeds, and on failure the message in msg is not shown.
-            if (((MaShangFangXinHelper)PubMaShangFangXin).SaveMsfxSetting(BasicInfo.LocalBranchID, BasicInfo.TenantID, cbUploadMsfxFlag.Checked ? "1" : "0", out msg))
+            if (((MaShangFangXinHelper)PubMaShangFangXin).SaveMsfxSetting(BasicInfo.LocalBranchID, BasicInfo.TenantID, cbUploadMsfxFlag.Checked ? "1" : "0", ref msg))
             {
                 this.ParentForm.DialogResult = DialogResult.OK;
             }

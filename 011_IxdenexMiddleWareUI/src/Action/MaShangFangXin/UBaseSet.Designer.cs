@@ -129,7 +129,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MaShangFangXin
             this.dataGridView1.RowTemplate.Height = 23;
             this.dataGridView1.Size = new global::System.Drawing.Size(1012, 273);
             this.dataGridView1.TabIndex = 1;
-            this.dataGridView1.RowPostPaint += new global::System.Windows.Forms.DataGridViewRowPostPaintEventHandler(this.dg_order_RowPostPaint);
+            this.dataGridView1.RowPostPaint += new global::System.Windows.Forms.DataGridViewRowPostPaintEventHandler(this.dataGridView1_RowPostPaint);
             // 
             // f_entid
             // 
@@ -497,6 +497,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MaShangFangXin
             this.Name = "UBaseSet";
             this.Size = new global::System.Drawing.Size(1012, 543);
             this.Load += new global::System.EventHandler(this.UBaseSet_Load);
+            this.InitializeMsfxControls();
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView1)).EndInit();
             this.groupBox1.ResumeLayout(false);
             this.groupBox1.PerformLayout();

@@ -6,6 +6,7 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Data.SqlClient;
 using System.Collections.Generic;
+using Tiger.Utility;
 using Tiger.Utility.DbAccess;
 namespace Ixdenex.MiddleWare.UI.Action.MaShangFangXin
 {
@@ -99,7 +100,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MaShangFangXin
             int  num = Convert.ToInt32(num_sync_time.Value);
                 // Branch parameters, supplier parameters and the interval are passed together, so
                 // a single call decides whether the whole sync succeeds.
-                if (((MaShangFangXinHelper)GlobalHelper.BusinessHelper).SaveSetting(num, p, supParameters, out error))
+                if (((MaShangFangXinHelper)MaShangFangXinHelper._Helper).SaveSetting(num, p, supParameters, ref error))
                 {
                     MessageBox.Show("同步成功");
                     this.FindForm().DialogResult = DialogResult.OK;
@@ -298,7 +299,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MaShangFangXin
             }
              string error = "";
             // The date is saved as yyyy-MM-dd with no time part.
-            if (!((MaShangFangXinHelper)GlobalHelper.BusinessHelper).SaveStartUplaodDateSetting(dtStartUploadDate.Value.ToString("yyyy-MM-dd"), out error))
+            if (!((MaShangFangXinHelper)MaShangFangXinHelper._Helper).SaveStartUplaodDateSetting(dtStartUploadDate.Value.ToString("yyyy-MM-dd"), ref error))
             {
                 MessageBox.Show(error);
                 return;

@@ -34,7 +34,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
                 // changed. Duplicate BranchId values would make ToDictionary throw, which surfaces
                 // as errMsg.
                 sourceBranches = JsonConvert.DeserializeObject<TOBPBranchInfo[]>(JsonConvert.SerializeObject(branches))
-                    .ToDictionary(x => x.BranchId, x => x);
+                    .ToDictionary(x => x.branch_no, x => x);
                 bsBranches.SetDataSource(branches);
                 dgvBranches.DataSource = bsBranches;
                 dgvBranches.Refresh();
@@ -44,26 +44,26 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
                 //refresh ui
                 {
                     cbxAutoSync.SetChecked(model.AutoSync);
-                    cbMatchUpc.SetChecked(model.MatchUpc);
-                    cb_sync_stock.SetChecked(model.SyncStock);
-                    cb_update_sell_status.SetChecked(model.UpdateSellStatus);
+                    cbMatchUpc.SetChecked(model.AutoMapByUpc);
+                    cb_sync_stock.SetChecked(model.AutoSyncStock);
+                    cb_update_sell_status.SetChecked(model.AutoShelfWhenHasStock);
 
-                    txtExcludeStockClasses.SetText(model.ExcludeStockClasses);
-                    cb_3_stock_sync.SetChecked(model.StockSyncFrom3);
+                    txtExcludeStockClasses.SetText(model.ExcludeClassesOnStockSync);
+                    cb_3_stock_sync.SetChecked(model.UpdateStockForJointVentureItems);
                     // DefaultStock is stored as a string; Convert.ToDecimal throws on text that is
                     // not a number, and the catch reports that as a load failure.
-                    tb_init_stock.SetValue(Convert.ToDecimal(model.DefaultStock));
+                    tb_init_stock.SetValue(Convert.ToDecimal(model.StockCountForJointVentureItems));
 
-                    cb_sync_price.SetChecked(model.SyncPrice);
-                    cmb_price_type.SetSelectedText(model.SyncPriceType);
-                    cb_sync_spec.SetChecked(model.SyncSpec);
-                    txtExcludePriceClasses.SetText(model.ExcludePriceClasses);
+                    cb_sync_price.SetChecked(model.AutoSyncPrice);
+                    cmb_price_type.SetSelectedText(model.AutoSyncPriceType);
+                    cb_sync_spec.SetChecked(model.AutoSyncSpecPrice);
+                    txtExcludePriceClasses.SetText(model.ExcludeClassesOnPriceSync);
 
                     // Write-off is a two-entry combo: index 1 means on, index 0 off. Save reads it
                     // back the same way.
-                    cbxOrderAutoWriteOff.SetSelectedIndex(model.OrderAutoWriteOff ? 1 : 0);
-                    txtWriteOffSalesman.SetText(model.WriteOffSalesman);
-                    txtFeeReturnOnlyWriteOffItem.SetText(model.FeeReturnOnlyWriteOffItem);
+                    cbxOrderAutoWriteOff.SetSelectedIndex(model.AutoWriteOffOrder ? 1 : 0);
+                    txtWriteOffSalesman.SetText(model.AutoWriteOffSaleMan);
+                    txtFeeReturnOnlyWriteOffItem.SetText(model.AutoWriteOffItemNoWhenRefundNoItem);
                 }
             }
             catch (Exception ex)
@@ -89,8 +89,8 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
                 // Assumes every grid row was in the snapshot; a branch missing from sourceBranches
                 // throws KeyNotFoundException, because the lookup is an indexer rather than
                 // TryGetValue.
-                var source = sourceBranches[branch.BranchId];
-                if (source.MtPoiId == branch.MtPoiId)
+                var source = sourceBranches[branch.branch_no];
+                if (source.app_poi_code == branch.app_poi_code)
                 {
                     continue;
                 }
@@ -98,13 +98,13 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
                 // a removal; any other change of store id is a rebinding. Null and empty count
                 // alike here, but the equality check above treats null and empty as different, so
                 // a branch going from null to empty is sent as an add with an empty id.
-                if (string.IsNullOrEmpty(source.MtPoiId))
+                if (string.IsNullOrEmpty(source.app_poi_code))
                 {
                     addBranches.Add(branch);
                 }
-                else if (string.IsNullOrEmpty(branch.MtPoiId))
+                else if (string.IsNullOrEmpty(branch.app_poi_code))
                 {
-                    removedBranchIds.Add(branch.BranchId);
+                    removedBranchIds.Add(branch.branch_no);
                 }
                 else
                 {
@@ -118,9 +118,9 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
             if (addBranches.Count > 0 || changedBranches.Count > 0 || removedBranchIds.Count > 0)
             {
                 var updateBranchRequest = new TOBPBranchInfoUpdateRequest();
-                updateBranchRequest.AddBranches = addBranches.ToArray();
-                updateBranchRequest.SyncBranches = changedBranches.ToArray();
-                updateBranchRequest.ExistBranches = removedBranchIds.ToArray();
+                updateBranchRequest.Insert = addBranches.ToArray();
+                updateBranchRequest.Update = changedBranches.ToArray();
+                updateBranchRequest.DeleteBranches = removedBranchIds.ToArray();
                 var updateBranhRst = db.UpdateBranches(updateBranchRequest);
                 if (updateBranhRst.Succed == false)
                 {
@@ -131,19 +131,19 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
 
             var model = new MeituanClientOptions();
             model.AutoSync = cbxAutoSync.IsChecked();
-            model.MatchUpc = cbMatchUpc.IsChecked();
-            model.SyncStock = cb_sync_stock.IsChecked();
-            model.UpdateSellStatus = cb_update_sell_status.IsChecked();
-            model.ExcludeStockClasses = txtExcludeStockClasses.GetText();
-            model.StockSyncFrom3 = cb_3_stock_sync.IsChecked();
-            model.DefaultStock = tb_init_stock.Value.ToString();
-            model.SyncPrice = cb_sync_price.IsChecked();
-            model.SyncPriceType = cmb_price_type.SelectedItem?.ToString();
-            model.SyncSpec = cb_sync_spec.IsChecked();
-            model.ExcludePriceClasses = txtExcludePriceClasses.GetText();
-            model.OrderAutoWriteOff = cbxOrderAutoWriteOff.GetSelectedIndex() == 1;
-            model.WriteOffSalesman = txtWriteOffSalesman.GetText();
-            model.FeeReturnOnlyWriteOffItem = txtFeeReturnOnlyWriteOffItem.GetText();
+            model.AutoMapByUpc = cbMatchUpc.IsChecked();
+            model.AutoSyncStock = cb_sync_stock.IsChecked();
+            model.AutoShelfWhenHasStock = cb_update_sell_status.IsChecked();
+            model.ExcludeClassesOnStockSync = txtExcludeStockClasses.GetText();
+            model.UpdateStockForJointVentureItems = cb_3_stock_sync.IsChecked();
+            model.StockCountForJointVentureItems = tb_init_stock.Value.ToString();
+            model.AutoSyncPrice = cb_sync_price.IsChecked();
+            model.AutoSyncPriceType = cmb_price_type.SelectedItem?.ToString();
+            model.AutoSyncSpecPrice = cb_sync_spec.IsChecked();
+            model.ExcludeClassesOnPriceSync = txtExcludePriceClasses.GetText();
+            model.AutoWriteOffOrder = cbxOrderAutoWriteOff.GetSelectedIndex() == 1;
+            model.AutoWriteOffSaleMan = txtWriteOffSalesman.GetText();
+            model.AutoWriteOffItemNoWhenRefundNoItem = txtFeeReturnOnlyWriteOffItem.GetText();
             var rst = db.UpdateOptions("", model);
             if (rst.Succed == false)
             {
@@ -190,15 +190,15 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
             var models = cr.Data.Data;
             // Takes the page index the server returns, which can differ from the one asked for, so
             // the label and pager show what was actually loaded.
-            pageIndex = cr.Data.Index;
-            var total = cr.Data.Total;
+            pageIndex = cr.Data.PageIndex;
+            var total = cr.Data.TotalPage;
             var displayModels = models.Select(x => new DisplaySku
             {
-                SkuCode = x.SkuCode,
-                SkuName = x.SkuName,
-                UPC = x.UPC,
-                Price = x.Price,
-                Spec = x.Spec,
+                sku_code = x.sku_code,
+                item_name = x.SPU == null ? null : x.SPU.item_name,
+                upc = x.upc,
+                price = x.price,
+                spec = x.spec,
             }).ToArray();
             // Clearing DataSource first makes the grid rebuild from the new array rather than keep
             // the previous page's rows.

@@ -106,7 +106,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
             }
             // Reloads the first page of unmatched products after a successful save, so the rows
             // just matched drop out of the grid and the paging state is recalculated.
-            ShowNotMatchedItems(serializer.DeserializeObject<TOBPBranchInfo>(monitorInfo.BranchInfoList)?.FirstOrDefault(), 0);
+            ShowNotMatchedItems(serializer.DeserializeObject<TOBPBranchInfo[]>(monitorInfo.BranchInfoList)?.FirstOrDefault(), 0);
         }
 
         /// <summary>
@@ -127,7 +127,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
                         // thread.
                         this.Invoke(new MethodInvoker(delegate ()
                         {
-                            ShowNotMatchedItems(serializer.DeserializeObject<TOBPBranchInfo>(monitorInfo.BranchInfoList)?.FirstOrDefault());
+                            ShowNotMatchedItems(serializer.DeserializeObject<TOBPBranchInfo[]>(monitorInfo.BranchInfoList)?.FirstOrDefault(), 0);
                         }));
                         return;
                     }
@@ -225,7 +225,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
                 btnLastPage.Enabled = true;
             }
 
-            TOBPBranchInfo branchInfo = serializer.DeserializeObject<TOBPBranchInfo>(monitorInfo.BranchInfoList)?.FirstOrDefault();
+            TOBPBranchInfo branchInfo = serializer.DeserializeObject<TOBPBranchInfo[]>(monitorInfo.BranchInfoList)?.FirstOrDefault();
             // Ignoring stays disabled when the branch info or its fresh-cut setting is missing, or
             // when the store is in fresh-cut mode; otherwise it is enabled only when there is at
             // least one page.

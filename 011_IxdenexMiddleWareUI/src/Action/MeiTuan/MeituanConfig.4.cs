@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using Ixdenex.TOBPService.Client.Abstracts.Models;
 
 namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
 {
@@ -21,6 +22,39 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
         private void RunMonitorTaskForCurrentBranch()
         {
             RunMonitorTask(monitorInfo.CurrentBranch);
+        }
+
+        /// <summary>
+        /// The view's way back (the cancel button): it closes the host form, as a failed load does.
+        /// </summary>
+        private MeituanConfig Page { get { return this; } }
+
+        private void SwitchBackMain()
+        {
+            this.ParentForm.Close();
+        }
+
+        /// <summary>
+        /// Starts an item sync for the selected branch: a new task in the branch's item_sync_info,
+        /// which the monitor then shows with its status and running time.
+        /// </summary>
+        private void StartSync()
+        {
+            BranchBindInfo bindBranch = monitorInfo.OnlineBranch;
+            if (bindBranch == null)
+                return;
+            TOBPBranchInfo branch = db.GetBranchInfo("", bindBranch.GetMtShopCode());
+            TOBPItemSyncInfo syncInfo = branch.GetItemSyncObject(serializer) ?? new TOBPItemSyncInfo();
+            syncInfo.Current = new TOBPItemSyncTaskInfo() { BatchNo = Guid.NewGuid().ToString("N"), StartTime = DateTime.Now, Status = TOBPItemSyncStatus.ItemSync };
+            branch.SetItemSyncObject(syncInfo);
+            branch.UpdateItemSyncJson(serializer);
+            var rst = db.UpdateItemSyncStatus(branch, branch.item_sync_info);
+            if (rst.Succed == false)
+            {
+                MessageBox.Show(rst.Message);
+                return;
+            }
+            monitorInfo.Status = new MonitorStatus() { Branch = branch };
         }
     }
 }

@@ -45,6 +45,32 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
             /// </summary>
             public readonly object MatchLocker;
 
+            // The names the view's other pieces read and set; each stands for the member above that
+            // holds the same state, so a value set under one name is read under the other.
+            public bool Stopped { get { return Stop; } set { Stop = value; } }
+            public bool NeedRefresh { get { return MonitorFlag; } }
+            public BranchBindInfo OnlineBranch { get { return CurrentBranch; } set { CurrentBranch = value; } }
+            public bool IsMatching { get { return InMatchFlag; } set { InMatchFlag = value; } }
+            public ItemMatchInfo Paging { get { return ItemMatch; } }
+            public int PageIndex { get { return ItemMatch.PageIndex; } }
+            public int PageCount { get { return ItemMatch.PageCount; } }
+            /// <summary>
+            /// The bound branch's code and branch list (JSON), from the current branch.
+            /// </summary>
+            public string BranchCode { get { return CurrentBranch == null ? null : CurrentBranch.BranchNo; } }
+            public string BranchInfoList { get { return CurrentBranch == null || CurrentBranch.BranchInfo == null ? null : Newtonsoft.Json.JsonConvert.SerializeObject(new[] { CurrentBranch.BranchInfo }); } }
+            /// <summary>The bound branch as the pager reads it (Current).</summary>
+            public BindingSource BranchSource
+            {
+                get { return new BindingSource() { DataSource = new TOBPBranchInfo[] { CurrentBranch == null ? null : CurrentBranch.BranchInfo } }; }
+            }
+            public bool IsSyncing { get; set; }
+            public bool IsSKUMatching { get; set; }
+            /// <summary>
+            /// The sync state last shown; a new object means a change that the monitor shows at once.
+            /// </summary>
+            public MonitorStatus Status { get; set; } = new MonitorStatus();
+
             public MonitorInfo()
             {
                 // ItemMatch is never null after construction, so readers can test
@@ -73,6 +99,21 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
             public BranchBindInfo()
             {
             }
+
+            public BranchBindInfo(TOBPBranchInfo branch)
+            {
+                BranchInfo = branch;
+                BranchNo = branch.branch_no;
+                BranchName = branch.branch_name;
+            }
+
+            /// <summary>Shown and selected in the branch list (DisplayMember/ValueMember).</summary>
+            public string user_branch { get { return BranchName; } }
+            public string pid { get { return BranchNo; } }
+
+            public string GetMtShopCode() { return BranchNo; }
+
+            public TOBPBranchInfo GetOnlineBranch() { return BranchInfo; }
         }
 
         class ItemMatchInfo
@@ -96,6 +137,14 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
             {
                 // A new instance starts empty, with page index 0, page count 0 and no data.
                 this.SetEmpty();
+            }
+
+            public bool IsLoading { get; set; }
+            public int TotalPage { get { return PageCount; } }
+
+            public void SetPage(DisplaySku[] data, int pageIndex, int pageCount)
+            {
+                UpdateData(data, pageIndex, pageCount);
             }
 
             public void SetEmpty()
@@ -125,6 +174,47 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
             }
         }
 
+        class MonitorStatus
+        {
+            public TOBPBranchInfo Branch { get; set; }
+        }
+
+        /// <summary>
+        /// What the monitor thread hands to the UI thread: the view and the status it last showed.
+        /// </summary>
+        class StatusRefreshContext
+        {
+            public MeituanConfig owner;
+            public MonitorStatus prev;
+
+            public void Refresh()
+            {
+                owner.RunMonitorTaskForCurrentBranch();
+            }
+        }
+
+        /// <summary>
+        /// The price sync the view runs through its host form: one request for the branch, as the
+        /// stock sync sends its own.
+        /// </summary>
+        class background
+        {
+            public string branch_no { get; set; }
+
+            public void background_click(object sender, EventArgs e)
+            {
+                try
+                {
+                    WebApiHand.PostWebApi(GlobalHelper._Global._MiddleWareArgs.WebApiUrl, "TOBPSyncPrice", branch_no);
+                    UIHelper.ShowAppMsg("已成功发出指令。");
+                }
+                catch (Exception ex)
+                {
+                    UIHelper.ShowAppErr(ex);
+                }
+            }
+        }
+
         class DisplaySku
         {
             public string sku_code { get; set; }
@@ -146,6 +236,12 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
             public string unit { get; set; }
 
             public string batch_no { get; set; }
+
+            /// <summary>The match the staff enter: own code, its item and the platform store.</summary>
+            public string own_code { get; set; }
+            public string item_id { get; set; }
+            public string user_item_name { get; set; }
+            public string branch_no { get; set; }
 
             /// <summary>
             /// The record this display row was built from, so the row can be traced back to it.

@@ -422,7 +422,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
             // 
             // bsUnmatchedItems
             // 
-            this.bsUnmatchedItems.DataSource = typeof(Ixdenex.MiddleWare.Models.Definitions.DTO.DMAttributes.CCYDrugCommodityDto);
+            this.bsUnmatchedItems.DataSource = typeof(DisplaySku);
             // 
             // panel5
             // 
@@ -775,7 +775,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
             this.btnSaveConfig.TabIndex = 1;
             this.btnSaveConfig.Text = "确定";
             this.btnSaveConfig.UseVisualStyleBackColor = true;
-            this.btnSaveConfig.Click += new System.EventHandler(this.btnConfirmButton_Click);
+            this.btnSaveConfig.Click += new System.EventHandler(this.btnSaveConfig_Click);
             // 
             // btnCancelConfig
             // 
@@ -786,7 +786,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
             this.btnCancelConfig.TabIndex = 1;
             this.btnCancelConfig.Text = "取消";
             this.btnCancelConfig.UseVisualStyleBackColor = true;
-            this.btnCancelConfig.Click += new System.EventHandler(this.btnCancelButton_Click);
+            this.btnCancelConfig.Click += new System.EventHandler(this.btnCancelConfig_Click);
             // 
             // cb_sync_stock
             // 
@@ -830,8 +830,6 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
             this.txtWriteOffSalesman.Size = new System.Drawing.Size(72, 29);
             this.txtWriteOffSalesman.TabIndex = 2;
             this.txtWriteOffSalesman.Text = "CYIN";
-            this.txtWriteOffSalesman.TextChanged += new System.EventHandler(this.txt_fee_write_off_salesman_TextChanged);
-            this.txtWriteOffSalesman.Validating += new System.ComponentModel.CancelEventHandler(this.txtWriteOffSalesman_Validating);
             // 
             // label6
             // 
@@ -962,7 +960,6 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
             this.cb_3_stock_sync.TabIndex = 2;
             this.cb_3_stock_sync.Text = "同步库存";
             this.cb_3_stock_sync.UseVisualStyleBackColor = true;
-            this.cb_3_stock_sync.CheckedChanged += new System.EventHandler(this.cb_3_stock_sync_CheckedChanged);
             // 
             // tb_init_stock
             // 

@@ -160,8 +160,8 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
 
             branchInfo = db.GetBranchInfo("", bindBranch.GetMtShopCode());
             monitorInfo.Status.Branch = branchInfo;
-            txtPrevSyncTime.Text = ((Ixdenex.TOBPService.Client.Abstracts.Models.TOBPItemSyncInfo)branchInfo.GetItemSyncInfo(serializer)).PrevSyncTime == null ? "无记录" : ((Ixdenex.TOBPService.Client.Abstracts.Models.TOBPItemSyncInfo)branchInfo.GetItemSyncInfo(serializer)).PrevSyncTime.Value.ToString("yyyy年MM月dd日 HH:mm:ss");
-            itemSyncTask = (Ixdenex.TOBPService.Client.Abstracts.Models.TOBPItemSyncTaskInfo)((Ixdenex.TOBPService.Client.Abstracts.Models.TOBPItemSyncInfo)branchInfo.GetItemSyncInfo(serializer)).LatestSyncTask;
+            txtPrevSyncTime.Text = ((Ixdenex.TOBPService.Client.Abstracts.Models.TOBPItemSyncInfo)branchInfo.GetItemSyncObject(serializer)).PrevSyncTime == null ? "无记录" : ((Ixdenex.TOBPService.Client.Abstracts.Models.TOBPItemSyncInfo)branchInfo.GetItemSyncObject(serializer)).PrevSyncTime.Value.ToString("yyyy年MM月dd日 HH:mm:ss");
+            itemSyncTask = (Ixdenex.TOBPService.Client.Abstracts.Models.TOBPItemSyncTaskInfo)((Ixdenex.TOBPService.Client.Abstracts.Models.TOBPItemSyncInfo)branchInfo.GetItemSyncObject(serializer)).Current;
             lblWarning.Text = "";
 
             if (itemSyncTask == null)
@@ -174,7 +174,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
                 // With no elapsed time yet, queue position × 200 stands in. For example, position
                 // 3 shows 600 seconds.
                 taskInfoText = taskInfoText + string.Format("，已运行时间：{0} 秒", itemSyncTask.ElapsedSeconds > 0 ? itemSyncTask.ElapsedSeconds : itemSyncTask.QueuePosition * 200);
-                if (itemSyncTask.Status == TOBPItemSyncStatus.Completed)
+                if (itemSyncTask.CompletedTime != null)
                 {
                     // This text is shown whenever the latest task is Completed.
                     lblWarning.Text = "请更新该门店的门店账户绑定授权信息";

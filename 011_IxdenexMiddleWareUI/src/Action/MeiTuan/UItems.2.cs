@@ -267,10 +267,10 @@ offset @page rows fetch next @page_count rows only;"
                 {
                     ProcessForm procbasej = new ProcessForm();
                     // The branch is captured when the user confirms. The upload itself runs
-                    // through the host form's OtherActionRequired, and this cast requires the
+                    // through the host form's CreateThreadByBusiness, and this cast requires the
                     // control to sit on a FrmNewBase.
                     procbasej.branch_no = cmb_branchs.SelectedValue.ToString();
-                    (this.FindForm() as FrmNewBase).OtherActionRequired(new EventHandler(procbasej.InitItemInfo), null);
+                    (this.FindForm() as FrmNewBase).CreateThreadByBusiness(new EventHandler(procbasej.InitItemInfo), null);
                 }
             }
             catch (Exception ex)

@@ -63,7 +63,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object GetDbHelper(object target)
 		{
-			return ((GlobalHelper)target).GetDBHelper();
+			return ((Ixdenex.MiddleWare.Business.GlobalHelper)target).GetDBHelper();
 		}
 
 		/// <summary>

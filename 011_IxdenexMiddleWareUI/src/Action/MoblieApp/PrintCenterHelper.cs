@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Ixdenex.MiddleWare.Business;
 using Ixdenex.MiddleWare.Models;
 using Tiger.Utility;
+using Ixdenex.MiddleWare.Service.BLL.Communication;
 
 namespace Ixdenex.MiddleWare.UI.Action.MoblieApp
 {
@@ -68,7 +69,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MoblieApp
                             // server name is replaced, not only a lone ".".
                             PrintHelper.PrintCenter(string.Concat(new object[]
                             {
-                                (int)Enum.Parse(typeof(DatabaseNameType), GlobalHelper._Global._MiddleWareArgs.Product.DatabaseName),
+                                (int)Enum.Parse(typeof(Tiger.Utility.Product.ProductType), GlobalHelper._Global._MiddleWareArgs.Product.DatabaseName),
                                 "|",
                                 GlobalHelper._Global._MiddleWareArgs.DatabaseServer.Replace(".", "(Local)"),
                                 "|",

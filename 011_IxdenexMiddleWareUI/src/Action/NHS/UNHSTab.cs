@@ -86,7 +86,7 @@ namespace Ixdenex.MiddleWare.UI.Action.NHS
         {
             // A null control is passed, so this relies on a child named UControlBase already being
             // in the panel.
-            CheckControl(nameof(UControlBase), null);
+            CheckControl("UControlBase", null);
         }
 
         /// <summary>

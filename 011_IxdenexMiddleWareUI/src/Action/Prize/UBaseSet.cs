@@ -132,7 +132,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Prize
             // other way.
             if (cb_OpenBranch.Checked)
             {
-                var dialog = new Branch.FrmBranchDownData(OpenToolType.DownOpenStore);
+                var dialog = new FrmBranchDownData(OpenToolType.Prize);
                 dialog.StartPosition = FormStartPosition.CenterScreen;
                 dialog.ShowDialog();
             }

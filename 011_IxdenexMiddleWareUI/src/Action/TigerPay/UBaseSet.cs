@@ -40,7 +40,7 @@ namespace Ixdenex.MiddleWare.UI.Action.TigerPay
                     cmb_branch_type.ValueMember = "VALUE1";
                 }
 
-                OpenToolInfo.TigerPaySettingInfo tpSettinginfo = null;
+                Models.OpenToolInfo.TigerPaySettingInfo tpSettinginfo = null;
                 if(TigerPayHelper._TigerPayHelper.GetDatabaseTigerPayInfo(out tpSettinginfo, ref error))
                 {
                     // Provider fields and the mapping grid are filled only when a central URL has
@@ -230,7 +230,7 @@ namespace Ixdenex.MiddleWare.UI.Action.TigerPay
                 }
             }
           
-            OpenToolInfo.TigerPaySettingInfo settings = new OpenToolInfo.TigerPaySettingInfo();
+            Models.OpenToolInfo.TigerPaySettingInfo settings = new Models.OpenToolInfo.TigerPaySettingInfo();
             // A "/" is always appended. An empty branch option is saved as "/" when open-branch is
             // off.
             settings.MiddleWareUrl = result + "/";
@@ -293,7 +293,7 @@ namespace Ixdenex.MiddleWare.UI.Action.TigerPay
         {
             if (cb_OpenBranch.Checked)
             {
-                FrmBranchDownData branch = new FrmBranchDownData(OpenToolInfo.OpenToolType.TIGERPAY);
+                FrmBranchDownData branch = new FrmBranchDownData(Models.OpenToolInfo.OpenToolType.Tigerpay);
                 branch.StartPosition = FormStartPosition.CenterScreen;
                 branch.ShowDialog();
             }

@@ -15,6 +15,17 @@ namespace Ixdenex.MiddleWare.UI.Action.TigerSelfPay
         private System.Windows.Forms.Panel panel1;
         private System.Windows.Forms.PictureBox pictureBox1;
 
+        /// <summary>
+        /// Shows one stored banner image (UBanner's preview); the picture box takes the image's
+        /// size, so the panel scrolls over a large one.
+        /// </summary>
+        public FrmShowImage(byte[] img)
+        {
+            InitializeComponent();
+            pictureBox1.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
+            pictureBox1.Image = System.Drawing.Image.FromStream(new System.IO.MemoryStream(img));
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && components != null)

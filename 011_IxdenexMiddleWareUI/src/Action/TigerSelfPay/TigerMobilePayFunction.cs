@@ -32,7 +32,7 @@ namespace Ixdenex.MiddleWare.UI.Action.TigerSelfPay
                 return false;
             }
 
-            return TigerSelfPayHelper._scbHelper.CloseTigerSelfPay(ref msg);
+            return TigerSelfPayHelper._scbHelper.CloseIxdenexSelfPay(ref msg);
         }
     }
 }

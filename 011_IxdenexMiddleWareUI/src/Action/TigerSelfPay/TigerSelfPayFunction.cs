@@ -31,7 +31,7 @@ namespace Ixdenex.MiddleWare.UI.Action.TigerSelfPay
                 return false;
             }
 
-            return TigerSelfPayHelper._scbHelper.CloseTigerSelfPay(ref msg);
+            return TigerSelfPayHelper._scbHelper.CloseIxdenexSelfPay(ref msg);
         }
     }
 }

@@ -18,10 +18,10 @@ namespace Ixdenex.MiddleWare.UI.Action.TigerSelfPay {
 
 
     public partial class UBanner : UserControl {
-        private List<TigerSelfBannerInfo> sources;
+        private List<IxdenexSelfBannerInfo> sources;
 
         public UBanner() {
-            sources = new List<TigerSelfBannerInfo>();
+            sources = new List<IxdenexSelfBannerInfo>();
             InitializeComponent();
         }
 
@@ -52,7 +52,7 @@ namespace Ixdenex.MiddleWare.UI.Action.TigerSelfPay {
                     var id = guid.ToString("N");
                     // flow_id is the row count before this row is added, so it begins at 0;
                     // reordering does not update it.
-                    sources.Add(new TigerSelfBannerInfo {
+                    sources.Add(new IxdenexSelfBannerInfo {
                         flow_id = dg_mchs.RowCount,
                         img_guid = id,
                         img_val = File.ReadAllBytes(od.FileName),
@@ -152,7 +152,7 @@ namespace Ixdenex.MiddleWare.UI.Action.TigerSelfPay {
                 // row matches one loaded entry through its guid.
                 sources = TigerSelfPayHelper.GetBanners();
 
-                foreach (TigerSelfBannerInfo bi in sources) {
+                foreach (IxdenexSelfBannerInfo bi in sources) {
                     DataGridViewRow r = new DataGridViewRow();
                     DataGridViewImageCell i = new DataGridViewImageCell();
                     DataGridViewTextBoxCell t = new DataGridViewTextBoxCell();
@@ -241,7 +241,7 @@ namespace Ixdenex.MiddleWare.UI.Action.TigerSelfPay {
 
         private void btn_enter_Click(object sender, EventArgs e) {
             try {
-                List<TigerSelfBannerInfo> l_banner = new List<TigerSelfBannerInfo>();
+                List<IxdenexSelfBannerInfo> l_banner = new List<IxdenexSelfBannerInfo>();
                 var index = 0;
                 // The counter advances through index, which equals i + 1 after each pass, so every
                 // row is visited once; the extra bounds check ends the loop even if the row count

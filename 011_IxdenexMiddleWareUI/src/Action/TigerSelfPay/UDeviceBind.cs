@@ -23,9 +23,9 @@ namespace Ixdenex.MiddleWare.UI.Action.TigerSelfPay
             {
                 string result = "";
                 if (time == 1)
-                    Ixdenex.Global.HttpHelper.PostWebRequest(string.Format("{0}/getOfflineDeviceList", GlobalHelper._Global._MiddleWareArgs.Port), "app_key=" + type, Encoding.UTF8, out result, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
+                    ObmeNia.Service.Utility.HttpHelper.PostWebRequest(string.Format("{0}/getOfflineDeviceList", GlobalHelper._Global._MiddleWareArgs.Port), "app_key=" + type, Encoding.UTF8, ref result, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
                 else
-                    Ixdenex.Global.HttpHelper.PostWebRequest(string.Format("{0}/getOfflineDeviceList", GlobalHelper._Global._MiddleWareArgs.Port), "app_key=" + type, Encoding.UTF8, out result, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
+                    ObmeNia.Service.Utility.HttpHelper.PostWebRequest(string.Format("{0}/getOfflineDeviceList", GlobalHelper._Global._MiddleWareArgs.Port), "app_key=" + type, Encoding.UTF8, ref result, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
                 return result;
             }
             catch (Exception ex)
@@ -112,21 +112,21 @@ namespace Ixdenex.MiddleWare.UI.Action.TigerSelfPay
             {
                 string result = "";
                 if (time == 1)
-                    Ixdenex.Global.HttpHelper.PostWebRequest(
+                    ObmeNia.Service.Utility.HttpHelper.PostWebRequest(
                         string.Format("{0}/delOfflineDeviceInfo", GlobalHelper._Global._MiddleWareArgs.Port),
                         string.Concat(
                         "app_key=", type
                         , "&device_sn=", device_sn
                         , "&device_guid=", device_guid
-                        ), Encoding.UTF8, out result, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
+                        ), Encoding.UTF8, ref result, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
                 else
-                    Ixdenex.Global.HttpHelper.PostWebRequest(
+                    ObmeNia.Service.Utility.HttpHelper.PostWebRequest(
                         string.Format("{0}/delOfflineDeviceInfo", GlobalHelper._Global._MiddleWareArgs.Port),
                         string.Concat(
                         "app_key=", type
                         , "&device_sn=", device_sn
                         , "&device_guid=", device_guid
-                        ), Encoding.UTF8, out result, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
+                        ), Encoding.UTF8, ref result, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
                 return result;
             }
             catch (Exception ex)

@@ -13,6 +13,19 @@ namespace Ixdenex.MiddleWare.UI.Action.Wechat
             SetControlStyle(this);
         }
 
+        /// <summary>
+        /// The strip's look: its buttons get the window-text colour the other function tabs set in
+        /// their designers.
+        /// </summary>
+        private static void SetControlStyle(Control tab)
+        {
+            foreach (Control c in tab.Controls)
+            {
+                if (c is Button)
+                    c.ForeColor = System.Drawing.SystemColors.WindowText;
+            }
+        }
+
         private void btn_base_Click(object sender, EventArgs e)
         {
             string name = "UBaseSet";

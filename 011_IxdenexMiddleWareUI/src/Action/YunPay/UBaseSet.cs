@@ -290,7 +290,7 @@ namespace Ixdenex.MiddleWare.UI.Action.YunPay
             // disagree after loading.
             if (this.cb_OpenBranch.Checked)
             {
-                FrmBranchDownData frm = new FrmBranchDownData(OpenToolType.微信支付分公司数据下载);
+                FrmBranchDownData frm = new FrmBranchDownData(OpenToolType.Yunpay);
                 frm.StartPosition = FormStartPosition.CenterScreen;
                 frm.ShowDialog();
             }

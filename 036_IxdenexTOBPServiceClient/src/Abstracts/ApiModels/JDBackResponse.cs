@@ -34,6 +34,11 @@ namespace Ixdenex.TOBPService.Client.Abstracts.ApiModels
         /// Each entry needs skuId or outSkuId.
         /// </summary>
         public List<JdItemMatchRequestInfo> skuInfoList { get; set; } 
+
+        /// <summary>
+        /// 京东账号 (the platform account the matched SKUs belong to; 011 JingDongConfig)
+        /// </summary>
+        public string user_no { get; set; }
     }
     public class JdItemMatchRequestInfo
     {
@@ -51,6 +56,19 @@ namespace Ixdenex.TOBPService.Client.Abstracts.ApiModels
         /// upc编码(必填,“呆滞库存”和“赋码商品”不必填)
         /// </summary>
         public string upc { get; set; }
+
+        /// <summary>
+        /// 泰格货号 (the store's own item code the SKU is matched to; 011 JingDongConfig)
+        /// </summary>
+        public string TOBPSkuNo { get; set; }
+
+        /// <summary>京东 skuId, under the name the window's match screen gives it.</summary>
+        [System.Runtime.Serialization.IgnoreDataMember]
+        public string ItemNo { get { return skuId; } set { skuId = value; } }
+
+        /// <summary>商家SKU编码, under the name the window's match screen gives it.</summary>
+        [System.Runtime.Serialization.IgnoreDataMember]
+        public string OuterSkuId { get { return outSkuId; } set { outSkuId = value; } }
     }
     /// <summary>
     /// 获取订单ID出错时返回的响应

@@ -109,11 +109,20 @@ namespace Ixdenex.TOBPService.Client.Abstracts.Models {
         public string branch_no { get; set; }
         public string batch_no { get; set; }
         public ItemMatchRequestInfo[] items { get; set; }
+        // The platform store of the matched rows (011 MeituanConfig's item match).
+        public string user_id { get; set; }
     }
     /// <summary>
     /// Adds the local SKU id to the platform name-and-spec match request.
     /// </summary>
     public class ItemMatchRequestInfo : UpdateAppFoodCodeByNameAndSpecRequest {
         public long sku_com_no { get; set; }
+        // One row of a staff match as 011 MeituanConfig posts it: the platform sku and the local item.
+        public string hts_sku_code { get; set; }
+        public string user_item_sku { get; set; }
+        public string user_item_sku_id { get; set; }
+        public string user_item_id { get; set; }
+        public string user_item_name { get; set; }
+        public int user_is_default_sku { get; set; }
     }
 }

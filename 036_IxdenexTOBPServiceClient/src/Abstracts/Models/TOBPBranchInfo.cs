@@ -5,7 +5,7 @@ namespace Ixdenex.TOBPService.Client.Abstracts.Models
     /// <summary>
     /// Store settings as stored; Key combines tenant_id and branch_no.
     /// </summary>
-    public class TOBPBranchInfo
+    public partial class TOBPBranchInfo
     {
         /// <summary>
         /// 租户标识
@@ -137,7 +137,7 @@ namespace Ixdenex.TOBPService.Client.Abstracts.Models
     /// <summary>
     /// Sync progress stored as JSON in TOBPBranchInfo.item_sync_info.
     /// </summary>
-    public class TOBPItemSyncInfo
+    public partial class TOBPItemSyncInfo
     {
         /// <summary>
         /// 上一次同步成功的时间
@@ -153,7 +153,7 @@ namespace Ixdenex.TOBPService.Client.Abstracts.Models
     /// <summary>
     /// State of one item sync batch; searchAfterSpuId is the cursor for resuming at the next page.
     /// </summary>
-    public class TOBPItemSyncTaskInfo
+    public partial class TOBPItemSyncTaskInfo
     {
         public string BatchNo { get; set; }
 
@@ -168,13 +168,19 @@ namespace Ixdenex.TOBPService.Client.Abstracts.Models
         public string searchAfterSpuId { get; set; }
 
         public TOBPItemSyncStatus Status { get; set; }
+
+        // Shown by 011 MeituanConfig's monitor: seconds since the start (to the completion once
+        // done) and the task's place in the service's queue.
+        public int ElapsedSeconds { get { return (int)((CompletedTime ?? DateTime.Now) - StartTime).TotalSeconds; } }
+
+        public int QueuePosition { get; set; }
     }
 
     /// <summary>
     /// Batch change of stores for one tenant: rows to insert, rows to update and branch numbers to
     /// delete.
     /// </summary>
-    public class TOBPBranchInfoUpdateRequest
+    public partial class TOBPBranchInfoUpdateRequest
     {
         public TOBPBranchInfo[] Insert { get; set; }
 

@@ -14,6 +14,12 @@ namespace Ixdenex.TOBPService.Client.Abstracts.Models
         [Description("自动商品映射")]
         AutoMapping = 2,
         [Description("人工处理商品映射")]
-        UserMapping = 3
+        UserMapping = 3,
+        // The stage a sync ends in when the platform store is also bound to another branch, and
+        // the match way that matches items without a SKU number (011 JingDongConfig).
+        [Description("已终止")]
+        Terminated = 4,
+        [Description("无SKU编码匹配")]
+        NoSkuNo = 5
     }
 }

@@ -44,6 +44,7 @@ namespace Tiger.NewHandler
             public string alipay_face_private_key { get; set; } = "";
             public string alipay_face_public_key { get; set; } = "";
             public string fuyou_key { get; set; } = "";
+            public string leshua_key { get; set; } = "";
         }
     }
 }

@@ -26,5 +26,11 @@ namespace Tiger.Utility
             decimal result;
             return value != null && decimal.TryParse(value.ToString(), out result) ? result : 0m;
         }
+
+        /// <summary>The object as JSON text (011 JingDong item match request).</summary>
+        public static string TOJsonString(this object value)
+        {
+            return Newtonsoft.Json.JsonConvert.SerializeObject(value);
+        }
     }
 }

@@ -5,6 +5,12 @@ namespace Tiger.Utility
     /// </summary>
     public static class ConvertHelper
     {
+        /// <summary>The whole number in the text (010 sheet numbers); throws as int.Parse does.</summary>
+        public static int ToInt32(string value)
+        {
+            return int.Parse(value.Trim());
+        }
+
         public static decimal StringToDecimal(string value)
         {
             decimal result;

@@ -33,6 +33,14 @@ namespace Tiger.Utility
             Append(DailyFile(""), "[" + title + "] " + msg);
         }
 
+        /// <summary>
+        /// A line under a title and a category (011 MaShangFangXin's key sync).
+        /// </summary>
+        public static void WriteLog(string title, string category, string msg)
+        {
+            Append(DailyFile(""), "[" + title + "][" + category + "] " + msg);
+        }
+
         public static void WriteErrorLog(string title, string msg)
         {
             Append(DailyFile("error_"), "[" + title + "] " + msg);
@@ -61,6 +69,27 @@ namespace Tiger.Utility
         public static void Error(string title, string msg)
         {
             WriteErrorLog(title, msg);
+        }
+
+        /// <summary>The named-log writer (010 ItemInOutHelper: GetLogHelper().ErrToLocal(name, msg)).</summary>
+        public static LocalLog GetLogHelper()
+        {
+            return LocalLog.Instance;
+        }
+
+        public static void LogError(string title, string msg)
+        {
+            WriteErrorLog(title, msg);
+        }
+
+        public static void Debug(string title, string msg)
+        {
+            WriteLog(title, msg);
+        }
+
+        public static void Exception(string msg)
+        {
+            WriteErrorLog("Exception", msg);
         }
 
         /// <summary>

@@ -1,3 +1,4 @@
+using LogService = Ixdenex.MiddleWare.Business.LogService;
 using System;
 using Ixdenex.MiddleWare.Service.BLL.lib;
 using Ixdenex.Alipay.Trade;

@@ -15,5 +15,23 @@ namespace Tiger.NewHandler.Tools
         {
             throw new System.InvalidOperationException("RalriTix cloud service not available");
         }
+
+        /// <summary>An item's PLU data from the cloud's app mall (010 MiddleWareBase.GetItemPlu); not reachable, so it throws.</summary>
+        public static object GetItemPluInfo(string itemNo, int tryTimes)
+        {
+            throw new System.InvalidOperationException("RalriTix cloud service not available");
+        }
+
+        /// <summary>A registered product's action on the cloud (010 pay settings: BestPay, CIB); not reachable, so it throws and the settings stay closed.</summary>
+        public string GetTigerNormalAction(string serialNo, string action, bool httpsTls, int tryTimes)
+        {
+            throw new System.InvalidOperationException("RalriTix cloud service not available");
+        }
+
+        /// <summary>As GetTigerNormalAction, under the second product name.</summary>
+        public string GetIxdenexNormalAction(string serialNo, string action, bool httpsTls, int tryTimes)
+        {
+            throw new System.InvalidOperationException("RalriTix cloud service not available");
+        }
     }
 }

@@ -325,6 +325,9 @@ namespace Tiger.Utility.Product
         天网餐饮版_餐饮_8客户端 = 1292,
         天网餐饮版_餐饮_单机版 = 1293,
         比飞山Server = 1294,
-        流通版_标准版 = 1295
+        流通版_标准版 = 1295,
+        GoldenHouse = 1296,
+        CdGoldenHouse = 1297,
+        StandardStore = 1298
     }
 }

@@ -20,6 +20,8 @@ namespace Tiger.Utility.Product
         public const string BoolDefaultValue1 = BoolOff;
         public const string DecimalDefaultValue = "0";
         public const string DecimalDefaultValue1 = DecimalDefaultValue;
+        // Key of the middleware's own address, as the pay helpers read it (010 BestPay: "MiddleWareUrl").
+        public const string MiddleWare = "MiddleWareUrl";
 
         public static Dictionary<string, string> GetSysOptions(IDbConnection cn, ProductType prodType, params string[] keys)
         {

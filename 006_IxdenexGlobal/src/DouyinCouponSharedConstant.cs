@@ -1,0 +1,16 @@
+namespace Ixdenex.Global
+{
+    /// <summary>
+    /// The Douyin coupon service's API version, put into the DouyinCouponServiceUrl setting where
+    /// that address names it with Key; missing from the first commit, written from its caller
+    /// (010's DouyinCouponHelper).
+    /// </summary>
+    public static class DouyinCouponSharedConstant
+    {
+        public static class DOUYIN_VERSION
+        {
+            public const string Key = "{version}";
+            public const string V1 = "v1";
+        }
+    }
+}

@@ -1,0 +1,277 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.IO.Compression;
+using System.Reflection;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Text;
+using System.Xml.Serialization;
+using Ixdenex.Global;
+
+namespace Ixdenex.MiddleWare.Service.BLL
+{
+    /// <summary>
+    /// Extension methods that the BLL files call and the first commit does not hold; written from
+    /// their callers (null and DBNull count as empty everywhere).
+    /// </summary>
+    public static class BllExtensions
+    {
+        /// <summary>
+        /// Text of a numbered message. The first commit ships no language table, so the given
+        /// default text is used, formatted with args when there are any.
+        /// </summary>
+        public static string ToTranslate(this int id, string text, params object[] args)
+        {
+            return args == null || args.Length == 0 ? text : string.Format(text, args);
+        }
+
+        public static string FormatWith(this string format, params object[] args)
+        {
+            return string.Format(format, args);
+        }
+
+        public static bool IsNullOrEmpty(this object value)
+        {
+            return value == null || value == DBNull.Value || value.ToString().Length == 0;
+        }
+
+        public static bool IsNulOrEmpty(this object value)
+        {
+            return IsNullOrEmpty(value);
+        }
+
+        public static bool BL_IsNullOrEmpty(this object value)
+        {
+            return IsNullOrEmpty(value);
+        }
+
+        public static string IfNullOrEmpty(this string value, string defaultValue)
+        {
+            return string.IsNullOrEmpty(value) ? defaultValue : value;
+        }
+
+        public static string ToSafeString(this object value)
+        {
+            return value == null || value == DBNull.Value ? "" : value.ToString();
+        }
+
+        public static string ToNulString(this object value)
+        {
+            return ToSafeString(value);
+        }
+
+        /// <summary>The whole number in the text; defaultValue when it holds none.</summary>
+        public static int ToInt(this string value, int defaultValue)
+        {
+            decimal d;
+            return decimal.TryParse(value, out d) ? (int)d : defaultValue;
+        }
+
+        public static DateTime ToDate(this string value)
+        {
+            return DateTime.Parse(value);
+        }
+
+        /// <summary>True when value is one of the comma-separated values of list.</summary>
+        public static bool IsInC(this string value, string list)
+        {
+            return Array.IndexOf((list ?? "").Split(','), value) >= 0;
+        }
+
+        public static string ToJoinString(this string[] values)
+        {
+            return string.Join(" ", values);
+        }
+
+        /// <summary>Width of a text as a GBK screen counts it: non-ASCII characters count two.</summary>
+        public static int BL_NetLength(this object value)
+        {
+            int length = 0;
+            foreach (char c in ToSafeString(value))
+            {
+                length += c > 127 ? 2 : 1;
+            }
+            return length;
+        }
+
+        /// <summary>Part of a text measured as BL_NetLength measures it; never splits a character.</summary>
+        public static object BL_Substring(this object value, int start, int length)
+        {
+            var sb = new StringBuilder();
+            int position = 0;
+            foreach (char c in ToSafeString(value))
+            {
+                int width = c > 127 ? 2 : 1;
+                if (position >= start && position + width <= start + length)
+                {
+                    sb.Append(c);
+                }
+                position += width;
+            }
+            return sb.ToString();
+        }
+
+        /// <summary>Path of a folder or file relative to the program's folder.</summary>
+        public static string GetPath(this string relativePath)
+        {
+            return Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, relativePath));
+        }
+
+        /// <summary>Lower-case hex MD5 of the UTF-8 text.</summary>
+        public static string MD5(this string value)
+        {
+            return MD5Helper.GetMD5HashFromByte(Encoding.UTF8.GetBytes(value ?? ""));
+        }
+
+        public static string ToJson(this object value)
+        {
+            return Newtonsoft.Json.JsonConvert.SerializeObject(value);
+        }
+
+        /// <summary>Reads the element named rootName of the XML text as a T.</summary>
+        public static T FromXml<T>(this string xml, string rootName)
+        {
+            var serializer = new XmlSerializer(typeof(T), new XmlRootAttribute(rootName));
+            using (var reader = new StringReader(xml))
+            {
+                return (T)serializer.Deserialize(reader);
+            }
+        }
+
+        /// <summary>The child elements of an "&lt;xml&gt;" reply by name, sorted.</summary>
+        public static SortedDictionary<string, object> FromXml(this string xml)
+        {
+            var values = new SortedDictionary<string, object>();
+            var doc = new System.Xml.XmlDocument { XmlResolver = null };
+            doc.LoadXml(xml);
+            foreach (System.Xml.XmlNode node in doc.DocumentElement.ChildNodes)
+            {
+                if (node is System.Xml.XmlElement)
+                {
+                    values[node.Name] = node.InnerText;
+                }
+            }
+            return values;
+        }
+
+        public static string GetMessage(this Exception ex)
+        {
+            return ex.InnerException == null ? ex.Message : ex.Message + " " + ex.InnerException.Message;
+        }
+
+        public static StringBuilder RecordLog(this StringBuilder sb, string line)
+        {
+            return sb.AppendLine(DateTime.Now.ToString("HH:mm:ss.fff ") + line);
+        }
+
+        public static byte[] Compression(this byte[] data, CompressionMode mode)
+        {
+            return JsonTools.Compression(data, mode);
+        }
+
+        public static object GZipCompress(this byte[] data, CompressionMode mode)
+        {
+            return JsonTools.GZipCompression(data, mode);
+        }
+
+        public static byte[] BinarySerialize(this object value)
+        {
+            using (var ms = new MemoryStream())
+            {
+                new BinaryFormatter().Serialize(ms, value);
+                return ms.ToArray();
+            }
+        }
+
+        /// <summary>JSON of the value, gzip-compressed (or expanded), as Base64 text.</summary>
+        public static string CompressToString(this object value, CompressionMode mode)
+        {
+            return Convert.ToBase64String(JsonTools.Compression(Encoding.UTF8.GetBytes(ToJson(value)), mode));
+        }
+
+        public static object GetFieldValue(this IDataReader reader, string name)
+        {
+            object value = reader[name];
+            return value == DBNull.Value ? null : value;
+        }
+
+        public static int GetReaderIntValue(this IDataReader reader, int index)
+        {
+            return reader.IsDBNull(index) ? 0 : Convert.ToInt32(reader.GetValue(index));
+        }
+
+        public static int GetReaderIntValue(this IDataReader reader, string name)
+        {
+            return GetReaderIntValue(reader, reader.GetOrdinal(name));
+        }
+
+        public static decimal GetReaderDecimalValue(this IDataReader reader, int index)
+        {
+            return reader.IsDBNull(index) ? 0m : Convert.ToDecimal(reader.GetValue(index));
+        }
+
+        public static decimal GetReaderDecimalValue(this IDataReader reader, string name)
+        {
+            return GetReaderDecimalValue(reader, reader.GetOrdinal(name));
+        }
+
+        public static DateTime GetReaderDateTimeValue(this IDataReader reader, int index)
+        {
+            return reader.IsDBNull(index) ? DateTime.MinValue : Convert.ToDateTime(reader.GetValue(index));
+        }
+
+        public static DateTime GetReaderDateTimeValue(this IDataReader reader, string name)
+        {
+            return GetReaderDateTimeValue(reader, reader.GetOrdinal(name));
+        }
+
+        /// <summary>
+        /// A T filled from the current row: each column sets the public property or field of the
+        /// same name (case-insensitive); DBNull leaves the default.
+        /// </summary>
+        public static object CreateDataProcessor<T>(this IDataReader reader) where T : new()
+        {
+            return Fill(new T(), reader);
+        }
+
+        /// <summary>A copy of the value (a model struct) filled from the current record, as CreateDataProcessor fills.</summary>
+        public static T PopulateToManyFields<T>(this T item, IDataRecord record) where T : struct
+        {
+            return (T)Fill(item, record);
+        }
+
+        private static object Fill(object item, IDataRecord reader)
+        {
+            Type type = item.GetType();
+            const BindingFlags flags = BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase;
+            for (int i = 0; i < reader.FieldCount; i++)
+            {
+                if (reader.IsDBNull(i))
+                {
+                    continue;
+                }
+                string name = reader.GetName(i);
+                object value = reader.GetValue(i);
+                PropertyInfo property = type.GetProperty(name, flags);
+                if (property != null && property.CanWrite)
+                {
+                    property.SetValue(item, ChangeType(value, property.PropertyType), null);
+                    continue;
+                }
+                FieldInfo field = type.GetField(name, flags);
+                if (field != null)
+                {
+                    field.SetValue(item, ChangeType(value, field.FieldType));
+                }
+            }
+            return item;
+        }
+
+        private static object ChangeType(object value, Type type)
+        {
+            Type target = Nullable.GetUnderlyingType(type) ?? type;
+            return target.IsInstanceOfType(value) ? value : Convert.ChangeType(value, target);
+        }
+    }
+}

@@ -1,0 +1,37 @@
+// Stand-in for the texts the first commit keeps hidden behind numbers: the obfuscator's lookup
+// (zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(n)) and the per-class readers that call it
+// (DecryptString(n), GetText(n)). Nothing is decoded: each number stands for itself as "#n", a
+// text that equals no real value, so a job that needs the hidden text stops where it is read.
+global using static Ixdenex.MiddleWare.Service.HiddenText;
+
+namespace Ixdenex.MiddleWare.Service
+{
+    public static class HiddenText
+    {
+        public static string Get(int id)
+        {
+            return "#" + id;
+        }
+
+        public static string DecryptString(int id)
+        {
+            return Get(id);
+        }
+
+        public static string GetText(int id)
+        {
+            return Get(id);
+        }
+    }
+}
+
+namespace zNiI4E5BCtDIeX2ZOu
+{
+    internal static class JvcPLNnlO0s99rHu6y
+    {
+        internal static object HoWxXgoKb(int id)
+        {
+            return Ixdenex.MiddleWare.Service.HiddenText.Get(id);
+        }
+    }
+}

@@ -1,0 +1,124 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
+using System.Threading;
+using Ixdenex.Global;
+
+namespace Ixdenex.MiddleWare.Service.OtherUtility
+{
+    // Members of TigerEleHelper that its pieces call and the first commit does not hold, written
+    // from those calls with the helper's own requests (BuildRequestQueryString, UpdateItemPrice,
+    // UploadPrice, UploadStock, ConvertOrder).
+    public partial class TigerEleHelper
+    {
+        /// <summary>A cached authorisation is reused while its token is valid.</summary>
+        private static bool IsTokenValid(BranchAuthResult authResult)
+        {
+            return authResult != null && authResult.Status;
+        }
+
+        /// <summary>The MD5 digest of data as lower-case hex (the caller upper-cases it for the signature).</summary>
+        private static string GetMd5Hash(byte[] data)
+        {
+            using (var md5 = MD5.Create())
+                return string.Concat(md5.ComputeHash(data).Select(b => b.ToString("x2")));
+        }
+
+        /// <summary>A GET to the local authorisation service; the reply text ("" when none).</summary>
+        private static string SendMsgFormServerRetence(string requestUrl, bool httpsTls, int timeout)
+        {
+            return HttpHelper.GetHttp(requestUrl, httpsTls, timeout);
+        }
+
+        /// <summary>
+        /// Sends a batch of spec prices, each the JSON of one {specId, type, price}, as one price
+        /// list update; false when the upload fails.
+        /// </summary>
+        private static bool ItemPriceBatchUploadAll(object shop_id, object app_key, object app_secret, List<string> items)
+        {
+            return UpdateItemPrice(shop_id, app_key, app_secret, items.Select(i => JsonTools.JavaJsonToObject<Dictionary<string, object>>(i)).ToList());
+        }
+
+        /// <summary>Keeps the platform's orders moving: pulls and converts them every minute.</summary>
+        private static void AutoCheckOrderStatus()
+        {
+            while (true)
+            {
+                ConvertOrder();
+                Thread.Sleep(TimeSpan.FromMinutes(1));
+            }
+        }
+
+        /// <summary>
+        /// Pushes one item to the platform for GetItem. Which platform call it makes is not in the
+        /// first commit and is not guessed: it fails, and GetItem reports the scan as failed.
+        /// </summary>
+        private static void SaveGoods(string item_no, string item_name, string price, string stock, int ser_id)
+        {
+            throw new NotSupportedException("SaveGoods: the item upload call is not available.");
+        }
+
+        /// <summary>A reply of state and message, as GetItem returns it in JSON.</summary>
+        private class ResultInfo<TState, TMessage>
+        {
+            public ResultInfo(TState state, TMessage message)
+            {
+                State = state;
+                Message = message;
+            }
+
+            public TState State { get; set; }
+            public TMessage Message { get; set; }
+        }
+
+        private static class BaseConvert
+        {
+            public static decimal ToDecimal(string value)
+            {
+                decimal result;
+                return decimal.TryParse(value, out result) ? result : 0m;
+            }
+        }
+
+        /// <summary>
+        /// The automatic sync settings read by Start (ele_sync_price, ele_sync_stock on "1";
+        /// ele_sync_time the minutes between runs, 0 or unset meaning 5): each enabled sync uploads
+        /// every store's prices or stock and then waits for the next run.
+        /// </summary>
+        private class EleSyncSetting
+        {
+            public bool ele_sync_price { get; set; }
+            public string ele_sync_time { get; set; }
+            public bool ele_sync_stock { get; set; }
+
+            private TimeSpan Interval
+            {
+                get
+                {
+                    int minutes;
+                    return TimeSpan.FromMinutes(int.TryParse(ele_sync_time, out minutes) && minutes > 0 ? minutes : 5);
+                }
+            }
+
+            public void SyncPrice()
+            {
+                while (ele_sync_price)
+                {
+                    UploadPrice("");
+                    Thread.Sleep(Interval);
+                }
+            }
+
+            public void SyncStock()
+            {
+                while (ele_sync_stock)
+                {
+                    UploadStock("");
+                    Thread.Sleep(Interval);
+                }
+            }
+        }
+    }
+}

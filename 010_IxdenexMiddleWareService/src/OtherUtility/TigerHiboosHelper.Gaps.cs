@@ -1,0 +1,191 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Text;
+using System.Web;
+using Ixdenex.Global;
+using Ixdenex.MiddleWare.Business.LogService;
+using Ixdenex.MiddleWare.Models;
+
+namespace Ixdenex.MiddleWare.Service.OtherUtility
+{
+    // Members of TigerHiboosHelper that its pieces call and the first commit does not hold,
+    // written from those calls and joined to the helper's own jobs where one does the work
+    // (LoadConfig, UpdateDb, ItemIncrementalUpdate, PriceUpdate, InventoryUpdate, CostUpdate).
+    // Where a body is lost and no job of the helper does it (the head-office order service, the
+    // order import into the POS, the order-source bookkeeping, the branch trigger, the price SQL),
+    // the member says so and fails; its callers log the failure.
+    public static partial class TigerHiboosHelper
+    {
+        private static NotSupportedException Lost(string member)
+        {
+            return new NotSupportedException(member + ": not in the first commit.");
+        }
+
+        /// <summary>The sys-option key of a Hiboos setting (the helper's own prefix).</summary>
+        private static string GetConfigKey(string name)
+        {
+            return AppendPrefix(name);
+        }
+
+        /// <summary>True when the Hiboos setting holds "1".</summary>
+        private static bool GetConfigFlag(string name)
+        {
+            return GlobalHelper._Global.GetConfig(GetConfigKey(name), "0") == "1";
+        }
+
+        private static bool getDBUpdatedFlag()
+        {
+            return UpdateDb();
+        }
+
+        private static bool getHQConfig()
+        {
+            return LoadConfig();
+        }
+
+        private static bool ItemFullUpdate()
+        {
+            return ItemIncrementalUpdate(null);
+        }
+
+        /// <summary>All items, with no last-update time.</summary>
+        private static bool QueryAndUploadItems(object cn)
+        {
+            return QueryAndUploadItems(cn, null);
+        }
+
+        private static bool syncPriceConf(object branchNo, bool forceFullSync)
+        {
+            return PriceUpdate(branchNo, forceFullSync);
+        }
+
+        private static bool syncInventoryAndCost(object branchNo, bool forceFullSync)
+        {
+            return InventoryUpdate(branchNo, forceFullSync) && CostUpdate(branchNo);
+        }
+
+        /// <summary>Turns listening for database changes on or off.</summary>
+        private static void ListenDbUpdate(HiboosConfig config, bool listening)
+        {
+            config.Listening = listening;
+        }
+
+        /// <summary>A Hiboos time (milliseconds since 1970, or a date text) as a local time.</summary>
+        private static DateTime hiboosDateToWms(object value)
+        {
+            long ms;
+            if (value != null && long.TryParse(value.ToString(), out ms))
+                return UnixTimeStampToDateTime(ms / 1000);
+            return Convert.ToDateTime(value);
+        }
+
+        /// <summary>The signed body's form value: the body text URL-encoded.</summary>
+        private static string YKxooBz62UmiN1kNxsH(object body)
+        {
+            return HttpUtility.UrlEncode(Convert.ToString(body), Encoding.UTF8);
+        }
+
+        /// <summary>A form post of the signed body; the reply text.</summary>
+        private static string PostForm(string url, string body)
+        {
+            return HttpHelper.PostWebRequest(url, body, Encoding.UTF8);
+        }
+
+        /// <summary>The SQL that wraps and builds the price upload is not in the first commit.</summary>
+        private static readonly string BeginConnectionLine = "";
+        private static readonly string EndConnectionLine = "";
+
+        private static string GetUploadPriceSql(string where, string select, string boolConfig, string classConfig, string update)
+        {
+            throw Lost("GetUploadPriceSql");
+        }
+
+        private static void WriteBranchTrigger(object branchNo)
+        {
+            throw Lost("WriteBranchTrigger");
+        }
+
+        private static void SaveOrderSrcToLast(object cn, object order, object json, bool saved)
+        {
+            throw Lost("SaveOrderSrcToLast");
+        }
+
+        private static void UpdateOrderSrc(object cn, string id, string sheetId)
+        {
+            throw Lost("UpdateOrderSrc");
+        }
+
+        private static string CallHqService(string service, string para, string url, string args, string method)
+        {
+            throw Lost("CallHqService");
+        }
+
+        private static string GetHqServiceUrl()
+        {
+            return GlobalHelper.GetUrlByShopNo("HiboosHqServiceUrl");
+        }
+
+        private static string GetArgsText(object args)
+        {
+            return Convert.ToString(args);
+        }
+
+        private static void BulkInsertOrder(IDbConnection conn, hiboosOrder order, string json, bool saved)
+        {
+            throw Lost("BulkInsertOrder");
+        }
+
+        private static OrderConvertResult ShowOrderToIspos(IDbConnection conn, hiboosOrder order)
+        {
+            throw Lost("ShowOrderToIspos");
+        }
+
+        private static class App
+        {
+            public static DateTime CurrentTime { get { return DateTime.Now; } }
+        }
+
+        private static class Database
+        {
+            public static IDbConnection GetConnection(object args)
+            {
+                return GlobalHelper._Global.GetDBHelper().GetConnection();
+            }
+
+            public static void OpenConn(IDbConnection conn)
+            {
+                if (conn.State == ConnectionState.Closed)
+                    conn.Open();
+            }
+        }
+
+        private class OrderItemMapper
+        {
+            public Dictionary<string, ItemUnitInfo> dic;
+
+            public object ToOrderItem(W82CoBigBuySheetDetail detail)
+            {
+                throw Lost("OrderItemMapper.ToOrderItem");
+            }
+        }
+
+        /// <summary>The order sync service that RunOrderSyncTask runs is not in the first commit: it logs that and ends.</summary>
+        private static class Order_S_OrderHelper
+        {
+            public static void Start()
+            {
+                Logger.WriteTOBPLog(LogPlatform, "ORDER SYNC", Lost("Order_S_OrderHelper").Message);
+            }
+        }
+
+        /// <summary>The client's role as the helper reads it; 0, a store client, unless set.</summary>
+        private static class ClientModelService
+        {
+            public static class ClientInfo
+            {
+                public static int ServiceType { get; set; }
+            }
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Ixdenex.MiddleWare.Service.TOBPClient
+{
+    public partial class PBProductJingDongClientService
+    {
+        /// <summary>
+        /// The constructor hands the new instance to Init, which the first commit does not hold
+        /// (nothing in the JingDong client base takes it either), so it stays a declaration only
+        /// and the call does nothing.
+        /// </summary>
+        partial void Init(PBProductJingDongClientService service);
+    }
+}

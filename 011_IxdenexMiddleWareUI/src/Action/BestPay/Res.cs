@@ -1,0 +1,14 @@
+namespace Ixdenex.MiddleWare.UI.Action.BestPay
+{
+    /// <summary>
+    /// The Best Pay screens' message resources: their resource file is not in the first commit.
+    /// Nothing is put in their place: each reads as an opaque marker naming it.
+    /// </summary>
+    internal static class Res
+    {
+        internal static class Message
+        {
+            internal static string Message_1 => "<hidden string Message_1>";
+        }
+    }
+}

@@ -1,0 +1,173 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using Ixdenex.MiddleWare.Models;
+using Ixdenex.MiddleWare.UI.Action.IxdenexSelfPay;
+
+namespace Ixdenex.MiddleWare.UI.Action.TigerSelfPay
+{
+    /// <summary>
+    /// 会员初始化设置 of the self-checkout and mobile-pay tabs (UTigerSelfPayTab,
+    /// UTigerMobilePayTab): the membership-card keys that IxdenexSelfPayHelper reads and saves.
+    /// Missing from the first commit; the same panel as WechatScanCodeBuy.UVipInitSet, on the
+    /// self-pay helper's own member tables.
+    /// </summary>
+    public class UVipInitSet : UserControl
+    {
+        private ComboBox cmb_vip_type, cmb_vip_region, cmb_user;
+        private NumericUpDown num_validmonth;
+        private TextBox tb_vip_prefix, tb_vip_suffix, tb_vip_init_flowno, tb_vip_init_integral;
+        private CheckBox cb_jump_4, cb_jump_7;
+        private Button btn_saveSetting;
+        private TableLayoutPanel table;
+
+        public UVipInitSet()
+        {
+            InitializeComponent();
+        }
+
+        private void btn_saveSetting_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                Dictionary<string, string> dic = new Dictionary<string, string>();
+                // SelectedValue is null when the list is empty or nothing matched on load, so
+                // ToString throws and nothing is saved.
+                dic.Add("VipType", cmb_vip_type.SelectedValue.ToString());
+                dic.Add("VipRegion", cmb_vip_region.SelectedValue.ToString());
+                dic.Add("VipValidNum", num_validmonth.Value.ToString());
+                dic.Add("VipUser", cmb_user.SelectedValue.ToString());
+                // Text values go out unvalidated; the prefix and suffix are capped at 5 characters
+                // by the text boxes, and the serial and points are not checked to be numeric.
+                dic.Add("VipPrefix", tb_vip_prefix.Text);
+                dic.Add("VipSuffix", tb_vip_suffix.Text);
+                dic.Add("VipInitFlowNo", tb_vip_init_flowno.Text);
+                dic.Add("VipInitIntegral", tb_vip_init_integral.Text);
+                // Flags are stored as "1" or "0"; on load any value other than "1" counts as
+                // unchecked.
+                dic.Add("VipJumpFlowNo4", cb_jump_4.Checked ? "1" : "0");
+                dic.Add("VipJumpFlowNo7", cb_jump_7.Checked ? "1" : "0");
+
+                string info = "";
+                // The helper reports its outcome through info, which is shown to the user whether
+                // the save succeeded or not.
+                IxdenexSelfPayHelper._scbHelper.SetVipInitSetting(dic, ref info);
+                MessageBox.Show(info);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.ToString());
+            }
+        }
+
+        private void UVipSet_Load(object sender, EventArgs e)
+        {
+            try
+            {
+                List<ListSource> li_ListSources = IxdenexSelfPayHelper._scbHelper.GetVipType();
+                // The combo boxes are bound before the stored settings are applied, so that
+                // SelectedValue can match a Code in the list; a stored code that is not in the
+                // list leaves that box unselected.
+                cmb_vip_type.DataSource = li_ListSources;
+                cmb_vip_type.DisplayMember = "Name";
+                cmb_vip_type.ValueMember = "Code";
+
+                List<ListSource> li_ListSources_Region = IxdenexSelfPayHelper._scbHelper.GetVipRegion();
+                cmb_vip_region.DataSource = li_ListSources_Region;
+                cmb_vip_region.DisplayMember = "Name";
+                cmb_vip_region.ValueMember = "Code";
+
+                List<ListSource> li_ListSources_User = IxdenexSelfPayHelper._scbHelper.GetVipUser();
+                cmb_user.DataSource = li_ListSources_User;
+                cmb_user.DisplayMember = "Name";
+                cmb_user.ValueMember = "Code";
+
+                // These names are the same keys the save handler writes; a key missing here is
+                // never read back into the panel.
+                List<string> q_values = new List<string> {
+                    "VipType",
+                    "VipRegion",
+                    "VipValidNum",
+                    "VipUser",
+                    "VipPrefix",
+                    "VipSuffix",
+                    "VipInitFlowNo",
+                    "VipInitIntegral",
+                    "VipJumpFlowNo4",
+                    "VipJumpFlowNo7"
+                };
+                Dictionary<string, string> dic = IxdenexSelfPayHelper._scbHelper.GetVipInitSetting(q_values);
+                foreach (string key in dic.Keys)
+                {
+                    switch (key)
+                    {
+                        case "VipType":
+                            cmb_vip_type.SelectedValue = dic[key];
+                            break;
+                        case "VipRegion":
+                            cmb_vip_region.SelectedValue = dic[key];
+                            break;
+                        case "VipValidNum":
+                            // decimal.Parse throws on a non-numeric stored value, and a value
+                            // outside the NumericUpDown range throws too; either aborts the rest
+                            // of the loop, leaving later fields at their defaults.
+                            num_validmonth.Value = decimal.Parse(dic[key]);
+                            break;
+                        case "VipUser":
+                            cmb_user.SelectedValue = dic[key];
+                            break;
+                        case "VipPrefix":
+                            tb_vip_prefix.Text = dic[key];
+                            break;
+                        case "VipSuffix":
+                            tb_vip_suffix.Text = dic[key];
+                            break;
+                        case "VipInitFlowNo":
+                            tb_vip_init_flowno.Text = dic[key];
+                            break;
+                        case "VipInitIntegral":
+                            tb_vip_init_integral.Text = dic[key];
+                            break;
+                        case "VipJumpFlowNo4":
+                            cb_jump_4.Checked = dic[key] == "1";
+                            break;
+                        case "VipJumpFlowNo7":
+                            cb_jump_7.Checked = dic[key] == "1";
+                            break;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.ToString());
+            }
+        }
+        private T AddField<T>(string caption, T control) where T : Control
+        {
+            table.Controls.Add(new Label() { Text = caption, AutoSize = true, Anchor = AnchorStyles.Left });
+            table.Controls.Add(control);
+            return control;
+        }
+
+        private void InitializeComponent()
+        {
+            table = new TableLayoutPanel() { ColumnCount = 2, Dock = DockStyle.Fill, AutoScroll = true };
+            cmb_vip_type = AddField("会员类型", new ComboBox() { DropDownStyle = ComboBoxStyle.DropDownList, Width = 200 });
+            cmb_vip_region = AddField("会员区域", new ComboBox() { DropDownStyle = ComboBoxStyle.DropDownList, Width = 200 });
+            num_validmonth = AddField("有效月数", new NumericUpDown() { Maximum = 1200 });
+            cmb_user = AddField("操作员", new ComboBox() { DropDownStyle = ComboBoxStyle.DropDownList, Width = 200 });
+            tb_vip_prefix = AddField("卡号前缀", new TextBox() { MaxLength = 5 });
+            tb_vip_suffix = AddField("卡号后缀", new TextBox() { MaxLength = 5 });
+            tb_vip_init_flowno = AddField("起始流水号", new TextBox());
+            tb_vip_init_integral = AddField("初始积分", new TextBox());
+            cb_jump_4 = AddField("", new CheckBox() { Text = "跳过4", AutoSize = true });
+            cb_jump_7 = AddField("", new CheckBox() { Text = "跳过7", AutoSize = true });
+            btn_saveSetting = AddField("", new Button() { Text = "保存", Size = new System.Drawing.Size(139, 36) });
+            btn_saveSetting.Click += btn_saveSetting_Click;
+            Controls.Add(table);
+            Name = "UVipInitSet";
+            Size = new System.Drawing.Size(750, 533);
+            Load += UVipSet_Load;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+namespace Ixdenex.MiddleWare.UI.Action.YunPay
+{
+    /// <summary>
+    /// Lookup of the messages this screen keeps hidden by number (GetString). The texts are not in
+    /// the first commit and are not decoded here: each number answers the assembly's hidden-string
+    /// marker (Obfuscator stand-in).
+    /// </summary>
+    internal static class StringTable
+    {
+        internal static string GetString(int id)
+        {
+            return (string)zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(id);
+        }
+    }
+}
