@@ -31,5 +31,25 @@ namespace Store.Tests
             Assert.Null(provider.GetFile(ssl.FileName, ssl.PublishTime));
             Assert.Throws<InvalidOperationException>(() => provider.GetFile(ssl.FileName, ssl.PublishTime.AddSeconds(1)));
         }
+
+        // The service's register check (010 CheckSelfPosRegister) keys the licence counts by
+        // terminal kind, and takes the cloud's screen counts (Monitor, CyberMarket, StoreTv) only
+        // for its OMC screen kinds; the coupon queries wait on NotFound/NotExists alike.
+        [Fact]
+        public void Register_kinds_are_distinct_and_the_cloud_screen_names_are_the_OMC_screen_kinds()
+        {
+            SelfPosType[] registered = { SelfPosType.OMC, SelfPosType.SMARTPOS, SelfPosType.CMC, SelfPosType.DataCollection,
+                SelfPosType.Entertainment, SelfPosType.PRS, SelfPosType.MTM, SelfPosType.AGRICULTURALMARKE,
+                SelfPosType.INSTOREADVERTISING, SelfPosType.OPERATIONALMONITOR, SelfPosType.SelfOrder,
+                SelfPosType.SelfRecharge, SelfPosType.SelfQuery, SelfPosType.APP1, SelfPosType.POS, SelfPosType.POSWEB,
+                SelfPosType.MALLAPP, SelfPosType.TelroVo, SelfPosType.AliPay, SelfPosType.WeChat, SelfPosType.TigerPad,
+                SelfPosType.JingDong, SelfPosType.Eching, SelfPosType.Meituan, SelfPosType.Tmall, SelfPosType.银联, SelfPosType.其他 };
+            Assert.Equal(registered.Length, registered.Distinct().Count());
+            Assert.Equal(SelfPosType.OPERATIONALMONITOR, SelfPosType.Monitor);
+            Assert.Equal(SelfPosType.AGRICULTURALMARKE, SelfPosType.CyberMarket);
+            Assert.Equal(SelfPosType.INSTOREADVERTISING, SelfPosType.StoreTv);
+            Assert.Equal(CouponResponseState.NotFound, CouponResponseState.NotExists);
+            Assert.DoesNotContain(CouponResponseState.NotFound, new[] { CouponResponseState.Success, CouponResponseState.Fail, CouponResponseState.Exception, CouponResponseState.Pending });
+        }
     }
 }

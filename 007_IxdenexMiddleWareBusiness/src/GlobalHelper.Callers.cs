@@ -1,9 +1,13 @@
 using System;
+using System.Configuration;
 using System.Data;
+using System.Linq;
 using System.Data.SqlClient;
 using Ixdenex.MiddleWare.Business.DBAccessHelper;
 using Ixdenex.MiddleWare.Models;
 using Tiger.Utility.DbAccess;
+using Tiger.Utility.NetDbOperator;
+using Tiger.Utility.Product;
 
 namespace Ixdenex.MiddleWare.Business
 {
@@ -171,6 +175,72 @@ namespace Ixdenex.MiddleWare.Business
         public string Robot_Name { get { return GetSysOptionValue("Robot_Name", ""); } }
 
         /// <summary>
+        /// A system option by its number (as the window's Alipay settings read their defaults),
+        /// converted to the caller's type; the default when it is unset.
+        /// </summary>
+        public T GetWebSettings<T>(int id, T defaultValue)
+        {
+            string value = GetSysOptionValue(id.ToString(), null);
+            if (string.IsNullOrEmpty(value))
+            {
+                return defaultValue;
+            }
+            return (T)Convert.ChangeType(value, typeof(T));
+        }
+
+        /// <summary>
+        /// Raised when the window has saved the Alipay settings (LoadAlipaySetting), for the code
+        /// that keeps them in memory to read them again.
+        /// </summary>
+        public static event EventHandler AlipaySettingChanged;
+
+        /// <summary>
+        /// Tells the holders of the Alipay settings that they changed; this class keeps none.
+        /// </summary>
+        public void LoadAlipaySetting()
+        {
+            EventHandler handler = AlipaySettingChanged;
+            if (handler != null)
+            {
+                handler(this, EventArgs.Empty);
+            }
+        }
+
+        /// <summary>
+        /// The served products' descriptions and settings, as the cloud pay screen reads them.
+        /// </summary>
+        public ProductSettings ProductSettings { get { return new ProductSettings(); } }
+
+        /// <summary>
+        /// The refund gateway's settings (LeShua refunds post to its NatPath), read from the
+        /// configuration file.
+        /// </summary>
+        public RTConfig _RTConfig { get { return new RTConfig { NatPath = ConfigurationManager.AppSettings["NatPath"] ?? "" }; } }
+
+        /// <summary>
+        /// A SQL text configured under a name, a system option (the card-flow queries of the
+        /// mobile pay read theirs so and extend it with their conditions).
+        /// </summary>
+        public string this[string name] { get { return GetSysOptionValue(name, ""); } }
+
+        /// <summary>
+        /// A handler that holds one connection of the middleware database for a run of readers.
+        /// </summary>
+        public IDataExecutor CreateCommonHandler() { return new ConnectionHandler(GetConnection()); }
+
+        public IDataReader GetReader(IDataExecutor handler, string sql, params IDbDataParameter[] parameters) { return OpenReader(handler.Connection, sql, parameters); }
+
+        /// <summary>
+        /// The rows of a named setting in the given state. The first commit holds no body and its
+        /// caller (TigerEleHelper.UploadPrice) doesn't show the table it reads, so it fails naming
+        /// itself; the caller catches it.
+        /// </summary>
+        public EnumerableRowCollection<DataRow> EnumerableRowCollection(string settingName, string state)
+        {
+            throw new NotSupportedException("GlobalHelper.EnumerableRowCollection");
+        }
+
+        /// <summary>
         /// A bare name (no blank in it) is run as a stored procedure, anything else as SQL text,
         /// as the framework's ExecuteNonQueryTransaction does.
         /// </summary>
@@ -230,6 +300,60 @@ namespace Ixdenex.MiddleWare.Business
             DataSet ds = new DataSet();
             new SqlDataAdapter((SqlCommand)cmd).Fill(ds);
             return ds;
+        }
+    }
+
+    /// <summary>
+    /// A product's description (its name in the product list) and its settings (appSettings).
+    /// </summary>
+    public class ProductSettings
+    {
+        public string GetProductDesc(ProductType productType)
+        {
+            ProductInfo product = ProductUtility.GetAllProducts().FirstOrDefault(p => p.ProductType == productType);
+            return product == null ? "" : product.ProductName;
+        }
+
+        public string GetProductConfig(ProductType productType, string key, string defaultValue)
+        {
+            return ConfigurationManager.AppSettings[key] ?? defaultValue;
+        }
+    }
+
+    /// <summary>
+    /// Settings of the refund gateway, as GlobalHelper._RTConfig reads them.
+    /// </summary>
+    public class RTConfig
+    {
+        /// <summary>
+        /// The refund request's path on the gateway (the "NatPath" appSetting).
+        /// </summary>
+        public string NatPath;
+    }
+
+    /// <summary>
+    /// One connection, opened by NewConnection and closed with the handler.
+    /// </summary>
+    internal class ConnectionHandler : IDataExecutor
+    {
+        public ConnectionHandler(IDbConnection connection)
+        {
+            Connection = connection;
+        }
+
+        public IDbConnection Connection { get; private set; }
+
+        public void NewConnection()
+        {
+            if (Connection.State == ConnectionState.Closed)
+            {
+                Connection.Open();
+            }
+        }
+
+        public void Dispose()
+        {
+            Connection.Dispose();
         }
     }
 

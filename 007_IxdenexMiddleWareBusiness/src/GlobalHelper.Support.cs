@@ -96,6 +96,7 @@ namespace Ixdenex.MiddleWare.Business
             args.DataCenterCode = ConfigurationManager.AppSettings["DataCenterCode"];
             args.ServiceId = ConfigurationManager.AppSettings["ServiceId"];
             args.OrgId = ConfigurationManager.AppSettings["OrgId"];
+            args.user_prefer_appPort = ConfigurationManager.AppSettings["user_prefer_appPort"];
         }
 
         /// <summary>

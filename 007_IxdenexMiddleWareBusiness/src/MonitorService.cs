@@ -1,5 +1,6 @@
 using System;
 using System.Timers;
+using Ixdenex.MiddleWare.Models;
 
 namespace Ixdenex.MiddleWare.Business
 {
@@ -23,6 +24,16 @@ namespace Ixdenex.MiddleWare.Business
             _timer.Interval = 10000; //10s
             _timer.Elapsed += _timer_Elapsed;
             _timer.Enabled = true;
+        }
+
+        /// <summary>
+        /// The ERP's real-time monitoring data for a monitor identifier (cmd), a customer and a
+        /// supplier. The first commit holds no body and its callers don't show the queries it
+        /// runs, so it fails naming itself (ObmeNiaService.GetMonitoerData catches and logs it).
+        /// </summary>
+        public static W82NewRetMsg GetMonitorData(string cmd, string customerid, string partnerid)
+        {
+            throw new NotSupportedException("MonitorService.GetMonitorData");
         }
 
         private void _timer_Elapsed(object sender, ElapsedEventArgs e)

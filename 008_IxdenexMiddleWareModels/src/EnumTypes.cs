@@ -396,6 +396,41 @@ namespace Ixdenex.MiddleWare.Models
         /// 泰格配送中心显示屏
         /// </summary>
         泰格配送中心显示屏=8,
+
+        // The names the service (010) uses: one that is a kind above under another name takes its
+        // number; the others are numbered here, after the highest, as the code keeps them apart.
+        TelroVo = 泰格自助收银,
+        WeChat = 微信自助收银,
+        微信 = 微信自助收银,
+        AliPay = 支付宝自助收银,
+        支付宝 = 支付宝自助收银,
+        TigerPad = 泰格掌上收银,
+        OPERATIONALMONITOR = 泰格运营监控中心显示屏,
+        Monitor = 泰格运营监控中心显示屏,
+        INSTOREADVERTISING = 泰格店内广告价格显示屏,
+        StoreTv = 泰格店内广告价格显示屏,
+        AGRICULTURALMARKE = 泰格农贸市场档口显示屏,
+        CyberMarket = 泰格农贸市场档口显示屏,
+        银联 = 9,
+        其他 = 10,
+        APP1 = 11,
+        POS = 12,
+        POSWEB = 13,
+        MALLAPP = 14,
+        OMC = 15,
+        SMARTPOS = 16,
+        CMC = 17,
+        DataCollection = 18,
+        Entertainment = 19,
+        PRS = 20,
+        MTM = 21,
+        SelfOrder = 22,
+        SelfRecharge = 23,
+        SelfQuery = 24,
+        JingDong = 25,
+        Eching = 26,
+        Meituan = 27,
+        Tmall = 28,
     }
 
 
@@ -466,6 +501,9 @@ namespace Ixdenex.MiddleWare.Models
         Failed = Faild,
         Exception = Error,
         Pending = Processing,
+        // No result for the sheet yet (the callers query again): numbered here, after the highest.
+        NotFound = 10,
+        NotExists = NotFound,
     }
 
     /// <summary>
@@ -570,7 +608,11 @@ namespace Ixdenex.MiddleWare.Models
         // 中间件更新包、插件更新包、服务更新包（包管理界面按 update_/plugin_/service_ 文件名取版本）
         Update = 20,
         PluginUpdate = 25,
-        ServiceUpdate = 30
+        ServiceUpdate = 30,
+        // An installer package and a patch (both .msi) the window's package screen tells apart:
+        // numbered here, after the highest, spaced by 5 like the others.
+        Msi = 35,
+        Patch = 40
     }
 
     /// <summary>

@@ -32,6 +32,10 @@ namespace Ixdenex.MiddleWare.Models
         public int _AutoRestartSystemTime { get { return AutoReStartSystemTime; } set { AutoReStartSystemTime = value; } }
         public bool _PayLog { get { return WritePayLog; } set { WritePayLog = value; } }
         public bool EnableHttpsTls { get { return HttpsTls; } set { HttpsTls = value; } }
+        /// <summary>
+        /// The TLS switch, as LeShua's refund post passes it (HttpHelper.PostWebRequest's httpsTls).
+        /// </summary>
+        public bool TimeOut { get { return HttpsTls; } }
         public int _ServerNetworkWave { get { return netwok_speed; } set { netwok_speed = value; } }
         public bool EnableItemImageService { get { return item_image_edit; } set { item_image_edit = value; } }
         public bool _EnableCheckDbIpAdrressBlack { get { return check_database_ip_black; } set { check_database_ip_black = value; } }
@@ -58,6 +62,15 @@ namespace Ixdenex.MiddleWare.Models
         /// </summary>
         public string productType { get { return ProductType.ToString(); } }
         public ProductInfo ProductArgs { get { return Product; } }
+        /// <summary>
+        /// The served product's type as a number (the product list's own numbering).
+        /// </summary>
+        public int ProductTypeValue { get { return (int)ProductType; } }
+        /// <summary>
+        /// Kind of the middleware database, by the name a DatabaseType enum gives it: the settings
+        /// name a SQL Server (GetPosMainCon opens it with SqlConnection).
+        /// </summary>
+        public string DBType { get { return "MSSQL"; } }
         public ProductInfo GetProductInfo() { return Product; }
 
         // Settings of the platform clients, read from the configuration file (appSettings) by
@@ -68,6 +81,16 @@ namespace Ixdenex.MiddleWare.Models
         public string DataCenterCode { get; set; }
         public string ServiceId { get; set; }
         public string OrgId { get; set; }
+        /// <summary>
+        /// The app's port the cloud pay page of the window posts through (the path after the
+        /// local transfer port), from appSettings as the others.
+        /// </summary>
+        public string user_prefer_appPort { get; set; }
+
+        /// <summary>
+        /// The settings the window's coupon plan screen reads the product's serial number through.
+        /// </summary>
+        public AppConfigArgs getAppConfigArgs() { return new AppConfigArgs(this); }
 
         /// <summary>
         /// A new, closed connection to the store's (POS) database these settings name.
@@ -103,6 +126,28 @@ namespace Ixdenex.MiddleWare.Models
                 }
             }
             return cmd.ExecuteReader();
+        }
+    }
+
+    /// <summary>
+    /// The product's serial number as the settings name it (MiddleWareArgs.getAppConfigArgs).
+    /// </summary>
+    public class AppConfigArgs
+    {
+        private readonly MiddleWareArgs args;
+
+        public AppConfigArgs(MiddleWareArgs args)
+        {
+            this.args = args;
+        }
+
+        /// <summary>
+        /// The serial number given at the served product's installation, read from its database
+        /// on the configured server; "" when it cannot be read.
+        /// </summary>
+        public string getSerialNoAsync()
+        {
+            return args.Product == null ? "" : ProductUtility.GetProductSerialNo(args.DatabaseServer ?? "", args.Product);
         }
     }
 }

@@ -33,7 +33,7 @@ namespace Ixdenex.MiddleWare.Service
 
                 [OperationContract]
                 [WebInvoke(UriTemplate = "ObmeNiaGetOrderDetails", Method = "POST", RequestFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json)]
-        private String ObmeNiaGetOrderDetails(System.IO.Stream stream)
+        public String ObmeNiaGetOrderDetails(System.IO.Stream stream)
         {
             string OrderToken = null;
             string rtn = "";
@@ -64,7 +64,7 @@ namespace Ixdenex.MiddleWare.Service
 
                 [OperationContract]
                 [WebInvoke(UriTemplate = "ObmeNiaGetLoginUser", Method = "POST", RequestFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json)]
-        private String ObmeNiaGetLoginUser(System.IO.Stream stream)
+        public String ObmeNiaGetLoginUser(System.IO.Stream stream)
         {
             string rtn = "";
             try
@@ -111,7 +111,7 @@ namespace Ixdenex.MiddleWare.Service
     
                 [OperationContract]
                 [WebInvoke(UriTemplate = "ObmeNiaGetBanner", Method = "POST", RequestFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json)]
-        private String ObmeNiaGetBanner(System.IO.Stream stream)
+        public String ObmeNiaGetBanner(System.IO.Stream stream)
         {
             string rtn = "";
             try
@@ -142,7 +142,7 @@ namespace Ixdenex.MiddleWare.Service
 
                 [OperationContract]
                 [WebInvoke(UriTemplate = "ObmeNiaGetIsCheckItem", Method = "POST", RequestFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json)]
-        private String ObmeNiaGetIsCheckItem(System.IO.Stream stream)
+        public String ObmeNiaGetIsCheckItem(System.IO.Stream stream)
         {
             string rtn = "";
             try
@@ -171,7 +171,7 @@ namespace Ixdenex.MiddleWare.Service
 
                 [OperationContract]
                 [WebInvoke(UriTemplate = "GetNewPackageInfo", Method = "POST", RequestFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json)]
-        private String GetNewPackageInfo(Stream stream)
+        public String GetNewPackageInfo(Stream stream)
         {
             string keyCode;
             PackageInfo package;
@@ -210,7 +210,7 @@ namespace Ixdenex.MiddleWare.Service
         }
                 [OperationContract]
                 [WebInvoke(UriTemplate = "GetNewPackageContent?packageGuid={packageGuid}", Method = "GET", BodyStyle = WebMessageBodyStyle.Bare,  ResponseFormat = WebMessageFormat.Json)]
-        private Stream GetNewPackageContent(string packageGuid)
+        public Stream GetNewPackageContent(string packageGuid)
         {
             try
             {
@@ -232,7 +232,7 @@ namespace Ixdenex.MiddleWare.Service
                 /// <param name="stream"></param>
                 [OperationContract]
                 [WebInvoke(UriTemplate = "ObmeNiaWriteErrLog", Method = "POST", RequestFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json)]
-        private void ObmeNiaWriteErrLog(System.IO.Stream stream)
+        public void ObmeNiaWriteErrLog(System.IO.Stream stream)
         {
             string para = null;
             try
@@ -256,7 +256,7 @@ namespace Ixdenex.MiddleWare.Service
         /// <returns></returns>
         [OperationContract]
                 [WebInvoke(UriTemplate = "ObmeNiaSheetEdit", Method = "POST", RequestFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json)]
-        private String ObmeNiaSheetEdit(System.IO.Stream stream)
+        public String ObmeNiaSheetEdit(System.IO.Stream stream)
         {
             string result = "";
             try
@@ -292,7 +292,7 @@ namespace Ixdenex.MiddleWare.Service
         /// <returns></returns>
         [OperationContract]
                 [WebInvoke(UriTemplate = "ObmeNiaSheetApprove", Method = "POST", RequestFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json)]
-        private String ObmeNiaSheetApprove(System.IO.Stream stream)
+        public String ObmeNiaSheetApprove(System.IO.Stream stream)
         {
             string result = "";
             try
@@ -320,7 +320,7 @@ namespace Ixdenex.MiddleWare.Service
         /// <returns></returns>
         [OperationContract]
                 [WebInvoke(UriTemplate = "ObmeNiaSheetQuery", Method = "POST", RequestFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json)]
-        private String ObmeNiaSheetQuery(System.IO.Stream stream)
+        public String ObmeNiaSheetQuery(System.IO.Stream stream)
         {
             string result = "";
             try

@@ -49,6 +49,9 @@ namespace Ixdenex.MiddleWare.Service
 
         public static void WriteLog(string title, string msg) => Logger.LogInfo(title, msg);
 
+        /// <summary>A line of the named log file.</summary>
+        public static void WriterLog(string fileName, string msg) => Logger.LogInfo(fileName, msg);
+
         public static void ExceptionWrite(string title, string msg) => WriterErrorLogToDataBase(title, msg);
 
         /// <summary>A platform's address by its shop code: the appSettings entry of that name ("" when unset).</summary>
@@ -62,6 +65,12 @@ namespace Ixdenex.MiddleWare.Service
 
         /// <summary>The TOBP service's address: the appSettings entry TOBPServiceUrl ("" when unset).</summary>
         public static string GetTOBPServiceUrl() => GetUrlByShopNo("TOBPServiceUrl");
+
+        /// <summary>The store database's helper, as the BLL's member-card readers call it (BLL/Common/BllExtensions _GetLongLongDbConnection ...).</summary>
+        public static Tiger.Utility.DbAccess.DbExecutor DB => _Global.GetDBHelper();
+
+        /// <summary>The query of the LeShua serial number of an organisation (BLL/LeShua); its SQL is not in the first commit, so it fails naming itself (the caller catches).</summary>
+        public static string LeshuaSerialNoSql(string orgId) => throw new NotSupportedException("GlobalHelper.LeshuaSerialNoSql");
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static GlobalHelper()

@@ -17,6 +17,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Ixdenex.MiddleWare.Service.BLL;
 using Tiger.NewHandler;
+using Handler = Tiger.NewHandler.Handler;
 
 using System.Runtime.InteropServices;
 

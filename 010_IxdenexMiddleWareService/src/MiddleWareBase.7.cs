@@ -182,7 +182,7 @@ namespace Ixdenex.MiddleWare.Service
                         {
                             // The leshua refund is keyed by sheetNo and amount only; the trade
                             // number is checked for emptiness but not passed on.
-                            return Ixdenex.MiddleWare.Service.BLL.LeShua.SubmitOrderAndPayHelper.Refund(sheetNo, amount);
+                            return Ixdenex.MiddleWare.Service.BLL.LeShua.SubmitOrderAndPayHelper.RefundOrder(sheetNo, amount);
                         }
                     default:
                         {
@@ -240,7 +240,7 @@ namespace Ixdenex.MiddleWare.Service
                         break;
                     case "leshua":
                         {
-                            return Ixdenex.MiddleWare.Service.BLL.LeShua.SubmitOrderAndPayHelper.RefundQuery(sheetNo);
+                            return Ixdenex.MiddleWare.Service.BLL.LeShua.SubmitOrderAndPayHelper.QueryRefundOrder(sheetNo);
                         }
                     default:
                         {

@@ -96,7 +96,7 @@ namespace Ixdenex.MiddleWare.Service
         #region CloudPay接口
         [OperationContract]
         [WebInvoke(Method = "POST", RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.WrappedRequest, UriTemplate = "CloudPayTransfer")]
-        Stream CloudPayTransfer(string url, string body, string trade_no)
+        public Stream CloudPayTransfer(string url, string body, string trade_no)
         {
             WriteCallLog(GetCallKey(MethodBase.GetCurrentMethod().Name), "", "");
             ReChecker(MethodBase.GetCurrentMethod().Name, "");
@@ -122,7 +122,7 @@ namespace Ixdenex.MiddleWare.Service
         /// <returns>guid</returns>
         [OperationContract]
         [WebInvoke(Method = "POST", RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare, UriTemplate = "transfer_http")]
-        Stream transfer_http(Stream stream)
+        public Stream transfer_http(Stream stream)
         {
             WriteCallLog(GetCallKey(MethodBase.GetCurrentMethod().Name), "", "");
             ReChecker(MethodBase.GetCurrentMethod().Name, "transfer_http");
@@ -164,7 +164,7 @@ namespace Ixdenex.MiddleWare.Service
         /// <returns>{ code:Int, resp:String }</returns>
         [OperationContract]
         [WebGet(BodyStyle = WebMessageBodyStyle.Bare, UriTemplate = "/get_transfer_http_result?token={token}", ResponseFormat = WebMessageFormat.Json)]
-        TrasferResp get_transfer_http_result(String token)
+        public TrasferResp get_transfer_http_result(String token)
         {
             TrasferResp ret;
             WriteCallLog(GetCallKey(MethodBase.GetCurrentMethod().Name), "", "");
@@ -206,7 +206,7 @@ namespace Ixdenex.MiddleWare.Service
         /// <returns></returns>
         [OperationContract]
         [WebInvoke(UriTemplate = "GenerateCsvBySql", Method = "POST", RequestFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json)]
-        Stream GenerateCsvBySql(Stream stream)
+        public Stream GenerateCsvBySql(Stream stream)
         {
             string resp = "";
             string cmd = "";
@@ -239,7 +239,7 @@ namespace Ixdenex.MiddleWare.Service
         /// <returns></returns>
         [OperationContract]
         [WebGet(BodyStyle = WebMessageBodyStyle.Bare, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json, UriTemplate = "get_coupon_types")]
-        Stream get_coupon_types()
+        public Stream get_coupon_types()
         {
             WriteCallLog(GetCallKey(MethodBase.GetCurrentMethod().Name), "", "");
             ReChecker(MethodBase.GetCurrentMethod().Name, "");

@@ -328,7 +328,7 @@ namespace Ixdenex.MiddleWare.Service
         [OperationContract]
         [WebGet(UriTemplate = "largescreen?param={param}", RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private Stream GetLargeScreenData(string param)
+        public Stream GetLargeScreenData(string param)
         {
             // This CORS header lets dashboard pages on any origin read the response.
             WebOperationContext.Current.OutgoingResponse.Headers.Add("Access-Control-Allow-Origin", "*");

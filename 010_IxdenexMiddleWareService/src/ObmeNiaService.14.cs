@@ -186,7 +186,7 @@ namespace Ixdenex.MiddleWare.Service
         [WebInvoke(Method = "POST", UriTemplate = "fresh/adjust-test", BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json, RequestFormat = WebMessageFormat.Json)]
         [OperationContract]
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private ObtarenEditItemPriceResponse ObtarenSyncItemPriceTest(Stream stream)
+        public ObtarenEditItemPriceResponse ObtarenSyncItemPriceTest(Stream stream)
         {
             try
             {
@@ -218,7 +218,7 @@ namespace Ixdenex.MiddleWare.Service
         [WebInvoke(Method = "POST", UriTemplate = "fresh/adjust-test2", BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json, RequestFormat = WebMessageFormat.Json)]
         [OperationContract]
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private ObtarenEditItemPriceResponse ObtarenSyncItemPriceTest2(ObtarenEditItemPriceRequest request)
+        public ObtarenEditItemPriceResponse ObtarenSyncItemPriceTest2(ObtarenEditItemPriceRequest request)
         {
             try
             {
@@ -243,7 +243,7 @@ namespace Ixdenex.MiddleWare.Service
         [WebInvoke(Method = "POST", UriTemplate = "fresh/adjust-c", BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json, RequestFormat = WebMessageFormat.Json)]
         [OperationContract]
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private ObtarenEditItemPriceResponse ObtarenSyncItemPrice(ObtarenEditItemPriceRequest request)
+        public ObtarenEditItemPriceResponse ObtarenSyncItemPrice(ObtarenEditItemPriceRequest request)
         {
             try
             {

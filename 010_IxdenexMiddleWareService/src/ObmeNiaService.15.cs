@@ -93,7 +93,7 @@ namespace Ixdenex.MiddleWare.Service
         /// <returns></returns>
         [OperationContract]
         [WebInvoke(Method = "POST", UriTemplate = "GetSaveCardInfo", RequestFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json)]
-        private Stream GetSaveCardInfo(W82SaveCardInfoQueryRequest request)
+        public Stream GetSaveCardInfo(W82SaveCardInfoQueryRequest request)
         {
             string guid;
             W82SaveCardInfo model;
@@ -160,7 +160,7 @@ namespace Ixdenex.MiddleWare.Service
         /// <returns></returns>
         [OperationContract]
         [WebInvoke(Method = "POST", UriTemplate = "GetSaveCardPayVoucher", RequestFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json)]
-        private Stream GetSaveCardPayVoucher(GetSaveCardPayVoucherRequest request)
+        public Stream GetSaveCardPayVoucher(GetSaveCardPayVoucherRequest request)
         {
             //跨域
             WebOperationContext.Current.OutgoingResponse.Headers.Add("Access-Control-Allow-Origin", "*");
@@ -188,7 +188,7 @@ namespace Ixdenex.MiddleWare.Service
         /// <returns></returns>
         [OperationContract]
         [WebInvoke(Method = "POST", UriTemplate = "SaveCardPay", RequestFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json)]
-        private Stream SaveCardPay(SaveCardPayRequest request)
+        public Stream SaveCardPay(SaveCardPayRequest request)
         {
             //跨域
             WebOperationContext.Current.OutgoingResponse.Headers.Add("Access-Control-Allow-Origin", "*");

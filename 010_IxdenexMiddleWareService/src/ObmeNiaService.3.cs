@@ -30,7 +30,7 @@ namespace Ixdenex.MiddleWare.Service
         /// <returns></returns>
         [OperationContract]
         [WebInvoke(Method = "POST", UriTemplate = "ObmeNiaQuery", RequestFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json)]
-        private string ObmeNiaQuery(Stream stream)
+        public string ObmeNiaQuery(Stream stream)
         {
             string result = "";
 

@@ -61,7 +61,7 @@ namespace Ixdenex.MiddleWare.Service
         [OperationContract]
         [WebInvoke(Method = "POST", UriTemplate = "ObmeNiaRefundQuery", RequestFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json)]
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private string ObmeNiaRefundQuery(Stream stream)
+        public string ObmeNiaRefundQuery(Stream stream)
         {
             W82QueryResult refundQueryResult = new W82QueryResult();
             string ret_status, retinfo;
@@ -159,7 +159,7 @@ namespace Ixdenex.MiddleWare.Service
         [OperationContract]
         [WebInvoke(Method = "POST", UriTemplate = "ObmeNiaGetVipInfo", BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json)]
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private string ObmeNiaGetVipInfo(Stream stream)
+        public string ObmeNiaGetVipInfo(Stream stream)
         {
             string json = "";
             try
@@ -204,7 +204,7 @@ namespace Ixdenex.MiddleWare.Service
         [OperationContract]
         [WebInvoke(Method = "POST", UriTemplate = "ObmeNiaEnableVipInfo", BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json)]
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private string ObmeNiaEnableVipInfo(Stream stream)
+        public string ObmeNiaEnableVipInfo(Stream stream)
         {
             string json = "";
             try
@@ -255,7 +255,7 @@ namespace Ixdenex.MiddleWare.Service
         [OperationContract]
         [WebInvoke(Method = "POST", UriTemplate = "ObmeNiaGetSaveCardInfo", BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json)]
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private string ObmeNiaGetSaveCardInfo(Stream stream)
+        public string ObmeNiaGetSaveCardInfo(Stream stream)
         {
             string json = "";
             try
@@ -279,7 +279,7 @@ namespace Ixdenex.MiddleWare.Service
         [OperationContract]
         [WebInvoke(Method = "POST", UriTemplate = "ObmeNiaGetItemBags", RequestFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json)]
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private string ObmeNiaGetItemBags(Stream stream)
+        public string ObmeNiaGetItemBags(Stream stream)
         {
             try
             {

@@ -17,7 +17,7 @@ namespace Ixdenex.MiddleWare.Service
         /// </summary>
         [OperationContract]
         [WebInvoke(Method = "POST", UriTemplate = "ObmeNiaGetItem", BodyStyle = WebMessageBodyStyle.Bare, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
-        private string ObmeNiaGetItem(Stream stream)
+        public string ObmeNiaGetItem(Stream stream)
         {
             string ItemNo = "", UserID = "", StoreID = "", SelfPosLoginUserNo = "", SelfPosLoginPassword = "";
             string ApplicationType = "", MachID = "", CloudUserID = "", civilid = "";
@@ -31,7 +31,7 @@ namespace Ixdenex.MiddleWare.Service
             {
                 // Keys missing from the body leave the fields at their "" defaults, so later calls
                 // receive empty strings rather than nulls.
-                var input = BLL.GetItemByStream(stream);
+                var input = ObmeNiaBLL.GetItemByStream(stream);
                 if (input != null)
                 {
                     #region
@@ -82,7 +82,7 @@ namespace Ixdenex.MiddleWare.Service
                                 // value becomes the info text of the failure reply.
                                 if (CheckSelfPosRegister.ApplyUsersMiddleWare(_ApplicationType, SelfPosLoginUserNo, SelfPosLoginPassword, ref PwdName))
                                 {
-                                    rst = BLL.CallMobileForItemInfoApp1(_ApplicationType, StoreID, ItemNo);
+                                    rst = ObmeNiaBLL.CallMobileForItemInfoApp1(_ApplicationType, StoreID, ItemNo);
                                 }
                                 else
                                 {
@@ -101,7 +101,7 @@ namespace Ixdenex.MiddleWare.Service
                                     // operation name passed ("PosAPI_GDR_SearchBarcode" here).
                                     // Both identify the terminal by MachID instead of StoreID and
                                     // also pass vipNo.
-                                    rst = BLL.ItemInfoTOPS("PosAPI_GDR_SearchBarcode", _ApplicationType, MachID, vipNo, ItemNo);
+                                    rst = ObmeNiaBLL.ItemInfoTOPS("PosAPI_GDR_SearchBarcode", _ApplicationType, MachID, vipNo, ItemNo);
                                 }
                                 else
                                 {
@@ -123,7 +123,7 @@ namespace Ixdenex.MiddleWare.Service
                                 {
                                     if (CheckSelfPosRegister.ApplyUsersMiddleWare(_ApplicationType, SelfPosLoginUserNo, SelfPosLoginPassword, ref PwdName))
                                     {
-                                        rst = BLL.ItemInfoTOPS("API_GDR", _ApplicationType, MachID, vipNo, ItemNo);
+                                        rst = ObmeNiaBLL.ItemInfoTOPS("API_GDR", _ApplicationType, MachID, vipNo, ItemNo);
                                     }
                                     else
                                     {
@@ -135,7 +135,7 @@ namespace Ixdenex.MiddleWare.Service
                                     // The whole parsed input goes on as JSON, including fields
                                     // this method never reads. The SelfPos credentials are sent
                                     // separately, and "API_GDR" names the remote operation.
-                                    rst = BLL.CallMobileForLcalSale(BLL.SRV_BTWeb, _ApplicationType, Ixdenex.JsonHelper.JsonHelper.ConvertToJsonString(input), SelfPosLoginUserNo, SelfPosLoginPassword, "API_GDR", "");
+                                    rst = ObmeNiaBLL.CallMobileForLcalSale(ObmeNiaBLL.SRV_BTWeb, _ApplicationType, Ixdenex.JsonHelper.JsonHelper.ConvertToJsonString(input), SelfPosLoginUserNo, SelfPosLoginPassword, "API_GDR", "");
                                 }
 
                             }
@@ -150,7 +150,7 @@ namespace Ixdenex.MiddleWare.Service
                                 // forwarded whole, like the POSWEB forward.
                                 if (GlobalUserHelper.CheckWWSService(_ApplicationType, civilid, CloudUserID))
                                 {
-                                    rst = BLL.CallMobileSale(BLL.SRV_BTWeb, _ApplicationType, Ixdenex.JsonHelper.JsonHelper.ConvertToJsonString(input), civilid, CloudUserID);
+                                    rst = ObmeNiaBLL.CallMobileSale(ObmeNiaBLL.SRV_BTWeb, _ApplicationType, Ixdenex.JsonHelper.JsonHelper.ConvertToJsonString(input), civilid, CloudUserID);
                                 }
                                 else
                                 {
@@ -194,7 +194,7 @@ namespace Ixdenex.MiddleWare.Service
         /// </summary>
         [OperationContract]
         [WebInvoke(Method = "POST", UriTemplate = "ObmeNiaGetItemPrice", BodyStyle = WebMessageBodyStyle.Bare, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
-        private string ObmeNiaGetItemPrice(Stream stream)
+        public string ObmeNiaGetItemPrice(Stream stream)
         {
             string ItemNo = "";
             string StoreID = "", SelfPosLoginUserNo = "", SelfPosLoginPassword = "";
@@ -211,7 +211,7 @@ namespace Ixdenex.MiddleWare.Service
             var rst = "";
             try
             {
-                var input = BLL.GetItemByStream(stream);
+                var input = ObmeNiaBLL.GetItemByStream(stream);
                 if (input != null)
                 {
                     #region
@@ -254,7 +254,7 @@ namespace Ixdenex.MiddleWare.Service
                                 _ApplicationType = SelfPosType.APP1;
                                 if (CheckSelfPosRegister.ApplyUsersMiddleWare(_ApplicationType, SelfPosLoginUserNo, SelfPosLoginPassword, ref PwdName))
                                 {
-                                    rst = BLL.GetItemPrice(_ApplicationType, StoreID, ItemNo, MemberNo, BuyNumber);
+                                    rst = ObmeNiaBLL.GetItemPrice(_ApplicationType, StoreID, ItemNo, MemberNo, BuyNumber);
                                 }
                                 else
                                 {
@@ -271,7 +271,7 @@ namespace Ixdenex.MiddleWare.Service
                                 {
                                     // The POS price takes MachID, ItemNo and MemberNo only.
                                     // StoreID and BuyNumber are read but not passed.
-                                    rst = BLL.GetItemPricePOS(_ApplicationType, MachID, ItemNo, MemberNo);
+                                    rst = ObmeNiaBLL.GetItemPricePOS(_ApplicationType, MachID, ItemNo, MemberNo);
                                 }
                                 else
                                 {
@@ -292,7 +292,7 @@ namespace Ixdenex.MiddleWare.Service
                                     {
                                         // MachID goes in the argument slot where the APP1 branch
                                         // passes StoreID.
-                                        rst = BLL.GetItemPrice(_ApplicationType, MachID, ItemNo, MemberNo, BuyNumber);
+                                        rst = ObmeNiaBLL.GetItemPrice(_ApplicationType, MachID, ItemNo, MemberNo, BuyNumber);
                                     }
                                     else
                                     {
@@ -303,7 +303,7 @@ namespace Ixdenex.MiddleWare.Service
                                 {
                                     // The forwarded request names "API_GetPrice", so the remote
                                     // side prices from the full input as sent.
-                                    rst = BLL.CallMobileForLcalSale(BLL.SRV_BTWeb, _ApplicationType, Ixdenex.JsonHelper.JsonHelper.ConvertToJsonString(input), SelfPosLoginUserNo, SelfPosLoginPassword, "API_GetPrice", "");
+                                    rst = ObmeNiaBLL.CallMobileForLcalSale(ObmeNiaBLL.SRV_BTWeb, _ApplicationType, Ixdenex.JsonHelper.JsonHelper.ConvertToJsonString(input), SelfPosLoginUserNo, SelfPosLoginPassword, "API_GetPrice", "");
                                 }
                             }
                     #endregion
@@ -314,7 +314,7 @@ namespace Ixdenex.MiddleWare.Service
                                 _ApplicationType = SelfPosType.MALLAPP;
                                 if (GlobalUserHelper.CheckWWSService(_ApplicationType, civilid, CloudUserID))
                                 {
-                                    rst = BLL.CallMobileSale(BLL.SRV_BTWeb, _ApplicationType, Ixdenex.JsonHelper.JsonHelper.ConvertToJsonString(input), civilid, CloudUserID);
+                                    rst = ObmeNiaBLL.CallMobileSale(ObmeNiaBLL.SRV_BTWeb, _ApplicationType, Ixdenex.JsonHelper.JsonHelper.ConvertToJsonString(input), civilid, CloudUserID);
                                 }
                                 else
                                 {
@@ -351,7 +351,7 @@ namespace Ixdenex.MiddleWare.Service
         /// </summary>
         [OperationContract]
         [WebInvoke(Method = "POST", UriTemplate = "ObmeNiaReGetItemPrice", BodyStyle = WebMessageBodyStyle.Bare, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
-        private string ObmeNiaReGetItemPrice(Stream stream)
+        public string ObmeNiaReGetItemPrice(Stream stream)
         {
 
 
@@ -367,7 +367,7 @@ namespace Ixdenex.MiddleWare.Service
             var rst = "";
             try
             {
-                var input = BLL.GetItemByStream(stream);
+                var input = ObmeNiaBLL.GetItemByStream(stream);
                 if (input != null)
                 {
                     #region

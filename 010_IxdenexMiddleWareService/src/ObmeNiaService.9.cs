@@ -14,6 +14,8 @@ using System.Web;
 using System.Web.Services.Protocols;
 
 using Ixdenex.MiddleWare.Service.BLL;
+using Tiger.Utility;
+using static Ixdenex.MiddleWare.Service.Common;
 using RalriTix.Client.Model;
 using DataSet = System.Data.DataSet;
 

@@ -71,7 +71,7 @@ namespace Ixdenex.MiddleWare.Service
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [WebInvoke(Method = "GET", UriTemplate = "cntest", RequestFormat = System.ServiceModel.Web.WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = System.ServiceModel.Web.WebMessageFormat.Json)]
         [OperationContract]
-        private string cntest()
+        public string cntest()
         {
             return "";
         }
@@ -165,7 +165,7 @@ namespace Ixdenex.MiddleWare.Service
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [WebInvoke(Method = "POST", UriTemplate = "CheckState", RequestFormat = WebMessageFormat.Json, BodyStyle= WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json)]
         [OperationContract]
-        private string CheckState(System.IO.Stream stream)
+        public string CheckState(System.IO.Stream stream)
         {
             return ResponseBase64("32730");
         }

@@ -18,6 +18,7 @@ using System.ServiceModel.Web;
 using System.Diagnostics.Contracts;
 using Ixdenex.MiddleWare.Models;
 using Ixdenex.Open.Abstract;
+using DatabaseType = Ixdenex.DataAccessEx.Common.DatabaseType;
 
 namespace Ixdenex.MiddleWare.Service
 {
@@ -30,7 +31,7 @@ namespace Ixdenex.MiddleWare.Service
         /// <param name="stream"></param>
         [OperationContract]
         [WebInvoke(UriTemplate = "ObmeNiaUploadLog", Method = "POST", BodyStyle = WebMessageBodyStyle.Bare, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
-        private void ObmeNiaUploadLog(System.IO.Stream stream)
+        public void ObmeNiaUploadLog(System.IO.Stream stream)
         {
 
             string EmpNo, LogDateTime, AppLog, ClientVersion;

@@ -14,6 +14,12 @@ namespace Ixdenex.MiddleWare.Business.CloudPay
         /// </summary>
         public CloudPayArgs CloudPayArgs { get; set; }
 
+        /// <summary>
+        /// The page of a transform on the pay server, to which the screen appends the transform's
+        /// id: the state page the utility queries a transform by (QueryTransformTrans).
+        /// </summary>
+        public string TransformUrl { get { return this.PayDataSiteUrl + "index.php/api/pay/set/cus_set_state?req_transactionid="; } }
+
         public void LoadCloudPayArgs(CloudPayArgs args) { GetCloudPayArgs(args); }
         public void ReloadCloudPayArgs(CloudPayArgs args) { GetCloudPayArgs(args); }
         public CloudPayFeaturesDescription HttpGetFeatures() { return GetCloudPayFeatures(); }
@@ -64,6 +70,12 @@ namespace Ixdenex.MiddleWare.Business.CloudPay
         /// The transform this store opened (TransId); empty while there is none.
         /// </summary>
         public string branchNo { get { return TransId; } }
+
+        /// <summary>
+        /// The name of the pay configuration the transform opened, shown beside it; nothing in the
+        /// stored options holds it, so it stays empty until a caller sets it.
+        /// </summary>
+        public string configName { get; set; }
     }
 
     /// <summary>

@@ -105,7 +105,11 @@ namespace Ixdenex.MiddleWare.Business.CloudPay
         /// <summary>
         /// 主管已审核转型交易
         /// </summary>
-        Approved
+        Approved,
+        // The names the cloud-pay service (010) reads: an approved transfer is the one that
+        // succeeded; a cancelled one is numbered here, after the highest.
+        Succeeded = Approved,
+        Cancelled = 4
     }
 
     /// <summary>

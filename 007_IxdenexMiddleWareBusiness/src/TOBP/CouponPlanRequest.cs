@@ -137,6 +137,12 @@ namespace Ixdenex.MiddleWare.Business.TOBP
     {
         public string item_plan_serial_no { get; set; }
 
+        /// <summary>
+        /// The headquarters' serial number when the store takes the headquarters' plans; empty
+        /// when it keeps its own.
+        /// </summary>
+        public string headquarter_serial_no { get; set; }
+
         public List<CouponItemsPlanInfo> plans { get; set; }
     }
 }

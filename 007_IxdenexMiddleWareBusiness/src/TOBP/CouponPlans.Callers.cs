@@ -32,6 +32,12 @@ namespace Ixdenex.MiddleWare.Business.TOBP
             return DeepClone();
         }
 
+        /// <summary>
+        /// The plan's id as the service returns it with an added plan.
+        /// </summary>
+        [JsonProperty(NullValueHandling = NullValueHandling.Ignore), Browsable(false)]
+        public string ID { get; set; }
+
         /// <summary>任X数量 (x_qty)</summary>
         [JsonIgnore, Browsable(false)]
         public decimal Limit { get { return x_qty; } set { x_qty = value; } }
@@ -72,6 +78,17 @@ namespace Ixdenex.MiddleWare.Business.TOBP
         /// </summary>
         [JsonIgnore, Browsable(false)]
         public CouponItemPlanType ItemsPlanType { get; set; }
+        /// <summary>
+        /// The plan's id, kept beside its code when the window adds a plan.
+        /// </summary>
+        [JsonIgnore, Browsable(false)]
+        public string ID { get; set; }
+        /// <summary>
+        /// The mark the service's plan list puts on a plan; the window fetches the marked plans'
+        /// details first.
+        /// </summary>
+        [Browsable(false)]
+        public string CornerMarker { get; set; }
     }
 
     public partial class CouponSharePlanRequest
@@ -108,6 +125,11 @@ namespace Ixdenex.MiddleWare.Business.TOBP
         public string ItemID { get { return id; } set { id = value; } }
         [JsonIgnore, Browsable(false)]
         public string item_code { get { return id; } set { id = value; } }
+        /// <summary>
+        /// The item's name, as the window's plan screen looks it up for the code; not sent.
+        /// </summary>
+        [JsonIgnore, Browsable(false)]
+        public string ItemName { get; set; }
     }
 
     public partial class coupon_xofn_item

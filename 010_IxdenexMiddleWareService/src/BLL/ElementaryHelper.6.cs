@@ -148,7 +148,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                     {
                         master.approve_flag = false;
                     }
-                    var order = CreateSqlHelper.GetAttributeSql(master, RalriTix.Client.Common.SqlType.Insert, ref parames);
+                    var order = CreateSqlHelper.GetAttributeSql(master, SqlType.Insert, ref parames);
                     // First() throws if the generated insert has no parameter with this name. The
                     // catch below then rolls everything back.
                     parames.Where(v => v.ParameterName == "@prepayment_payment").First().Value = TaxedAmount;
@@ -171,7 +171,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                         // Line numbers are 1-based and follow the order of Details in the incoming
                         // JSON.
                         data.Details[i].line_no = i + 1;
-                        var attr = CreateSqlHelper.GetAttributeSql(data.Details[i], RalriTix.Client.Common.SqlType.Insert, ref parames);
+                        var attr = CreateSqlHelper.GetAttributeSql(data.Details[i], SqlType.Insert, ref parames);
                         GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(trans, attr, parames.ToArray());
                         parames.Clear();
                     }

@@ -12,6 +12,16 @@ namespace Ixdenex.MiddleWare.Service.BLL
         }
     }
 
+    /// <summary>
+    /// The SQL text resource that _168shlPayHelper._168Init reads by name; the first commit holds
+    /// no such resource, so the name stands for itself as "#name" (a text that is no SQL): the
+    /// query fails, the caller's catch logs it and no 168 store is loaded.
+    /// </summary>
+    public static class Service
+    {
+        public static readonly string idx_proc_object_12_sys_system_setting_server_idx_8_search_shl_url = XMLHelper.GetSqlText("idx_proc_object_12_sys_system_setting_server_idx_8_search_shl_url");
+    }
+
     public static class ConstLib
     {
         public static readonly HiddenTable lEelK2 = new HiddenTable();

@@ -4,6 +4,7 @@ using System.Linq;
 using Ixdenex.MiddleWare.Models;
 using Tiger.Utility.DbAccess;
 using Ixdenex.MiddleWare.Business;
+using Tiger.NewHandler.json;
 using System.Data.SqlClient;
 using System.Data;
 using System.Runtime.CompilerServices;

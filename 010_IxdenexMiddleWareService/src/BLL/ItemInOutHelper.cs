@@ -14,6 +14,12 @@ namespace Ixdenex.MiddleWare.Service.BLL
     public partial class ItemInOutHelper
     {
         public static List<W82ItemInfo> ListItems;
+
+        /// <summary>One slice of the item download (MiddleWareBase.GetItemInfo); its body is not in the first commit.</summary>
+        public static W82ItemInfo[] GetItemInfo(int itemIndex)
+        {
+            throw new NotSupportedException("ItemInOutHelper.GetItemInfo");
+        }
         private static string pathFile;
         private static string fileName;
         private static string DataPath;

@@ -23,7 +23,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
         {
             string sqlExpress = "select * from SsChargeCard";
             //统一对接  
-            var productType = Tiger.Utility.Product.ProductHelper.GetProductType(GlobalHelper._Global._MiddleWareArgs.ProductType);
+            var productType = GlobalHelper._Global._MiddleWareArgs.GetProductType();
             switch (productType)
             {
                 case ProductType.Bobochase:
@@ -106,7 +106,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
         {
             W82RetMsg returnMsg = new W82RetMsg();
             //统一对接
-            var productType = Tiger.Utility.Product.ProductHelper.GetProductType(GlobalHelper._Global._MiddleWareArgs.ProductType);
+            var productType = GlobalHelper._Global._MiddleWareArgs.GetProductType();
             // Only these editions route the top-up to the stored procedure. Every other edition
             // gets State false and a message that top-up is not supported.
             switch (productType)
@@ -203,7 +203,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
         {
             W82RetMsg returnMsg = new W82RetMsg();
             saleflows = null;
-            var productType = Tiger.Utility.Product.ProductHelper.GetProductType(GlobalHelper._Global._MiddleWareArgs.ProductType);
+            var productType = GlobalHelper._Global._MiddleWareArgs.GetProductType();
             // The editions use two different queries for spending history. The CK Plus/PROUP,
             // IcePro, Zwbw and Benacom group joins on barcode. The others read SsCardSalePayStream
             // directly by card id.

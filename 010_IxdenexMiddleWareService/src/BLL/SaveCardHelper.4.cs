@@ -239,9 +239,9 @@ namespace Ixdenex.MiddleWare.Service.BLL
                                 // date-typed column would throw here and fail the entire
                                 // statistic, unlike columns 0 to 2 which use ToString.
                                 if (reader[3] != DBNull.Value)  //开始日期
-                                    card.StartDate = reader.GetString(3);
+                                    card.StartDate = Convert.ToDateTime(reader.GetString(3));
                                 if (reader[4] != DBNull.Value)  //结束日期
-                                    card.EndDate = reader.GetString(4);
+                                    card.EndDate = Convert.ToDateTime(reader.GetString(4));
 
                                 amount = 0;
                                 //余额

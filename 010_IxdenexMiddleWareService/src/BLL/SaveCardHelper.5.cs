@@ -5,6 +5,7 @@ using System.Data;
 using Ixdenex.MiddleWare.Models;
 
 using Tiger.Utility.Product;
+using Tiger.Utility.NetDbOperator;
 
 namespace Ixdenex.MiddleWare.Service.BLL
 {
@@ -139,8 +140,8 @@ namespace Ixdenex.MiddleWare.Service.BLL
             catch (Exception ex)
             {
                 // The full exception text is written to the log. The caller only receives false.
-                Logger.LogFormatFinal("\r\n 调用 GetVipAccountInfo 时出现异常: {0}",
-                    ex.ToString());
+                Ixdenex.MiddleWare.Business.LogService.Logger.WriteErrorLog("GetVipAccountInfo", string.Format("\r\n 调用 GetVipAccountInfo 时出现异常: {0}",
+                    ex.ToString()));
                 return false;
             }
 
@@ -158,7 +159,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
         {
             // The edition comes from the middleware arguments. It decides which of the two query
             // builders supplies the SQL.
-            ProductType pt = GlobalHelper.GetCurrentPostType(
+            ProductType pt = MiddleWareArgs.GetProductType(
                 GlobalHelper._Global._MiddleWareArgs);
 
             switch (pt)

@@ -20,7 +20,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 		public static W82SaveCardInfo GetSaveCardInfo(string cardId)
 		{
 			W82SaveCardInfo result = default(W82SaveCardInfo);
-			switch (Product.SaleType((int)((MiddleWareArgs.ProductType)GlobalHelper._Global._MiddleWareArgs.ProductTypeValue)))
+			switch (Product.SaleType((int)GlobalHelper._Global._MiddleWareArgs.ProductType))
 			{
 			case Product.ProductType.Retail:
 			case Product.ProductType.Chain:

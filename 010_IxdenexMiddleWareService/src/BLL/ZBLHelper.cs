@@ -242,7 +242,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                             branchNo = branch_no,
                             cardNo = item["Vip_No"].ToString().Trim(),
                             cardNumber = item["Vip_No"].ToString().Trim(),
-                            residualAmt = decimal.Parse(Tiger.Utility.Encyption.EncyptPass(item["JufuBalance"].ToString(), false)),
+                            residualAmt = decimal.Parse(ObmeNia.Service.Utility.Utility.EncyptPass(item["JufuBalance"].ToString(), false)),
                             vipTotalIntegral = decimal.Parse(item["Vip_Integral"].ToString()),
                             vipName = item["Vip_Name"].ToString().Trim() == "" ? item["Vip_No"].ToString().Trim() : item["Vip_Name"].ToString().Trim(),
                             coinNo = item["Card_No"].ToString().Trim(),

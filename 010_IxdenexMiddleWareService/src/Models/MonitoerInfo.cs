@@ -50,8 +50,8 @@ namespace Ixdenex.MiddleWare.Models.MonitoerInfo
     public class ScreenProperty
     {
         public string screen_no { get; set; }
-        public int business_license_image_no { get; set; }
-        public int head_image_no { get; set; }
+        public int? business_license_image_no { get; set; }
+        public int? head_image_no { get; set; }
         public string merchant_name { get; set; }
         public string booth_no { get; set; }
         public string booth_title { get; set; }
@@ -64,11 +64,11 @@ namespace Ixdenex.MiddleWare.Models.MonitoerInfo
         public int item_range_type { get; set; }
         public string item_range_value { get; set; }
         public string caption { get; set; }
-        public int image1_no { get; set; }
-        public int image2_no { get; set; }
-        public int image3_no { get; set; }
-        public int image4_no { get; set; }
-        public int image5_no { get; set; }
+        public int? image1_no { get; set; }
+        public int? image2_no { get; set; }
+        public int? image3_no { get; set; }
+        public int? image4_no { get; set; }
+        public int? image5_no { get; set; }
     }
 
     public class branch_info
@@ -181,7 +181,7 @@ namespace Ixdenex.MiddleWare.Models.MonitoerInfo
         public string item_no { get; set; }
         public string item_name { get; set; }
         public string class_name { get; set; }
-        public string update_time { get; set; }
+        public System.DateTime update_time { get; set; }
     }
 
     public class omc_yh_total

@@ -621,7 +621,7 @@ namespace Ixdenex.MiddleWare.Models
         public string branch_no { get; set; }
 
         [DataMember]
-        public DateTime oper_date { get; set; }
+        public string oper_date { get; set; }
 
         [DataMember]
         public string oper_id { get; set; }
@@ -650,7 +650,7 @@ namespace Ixdenex.MiddleWare.Models
         public string branch_no { get; set; }
 
         [DataMember]
-        public DateTime oper_date { get; set; }
+        public string oper_date { get; set; }
 
         [DataMember]
         public string flow_no { get; set; }
@@ -679,7 +679,7 @@ namespace Ixdenex.MiddleWare.Models
         public string new_card_ID { get; set; }
 
         [DataMember]
-        public DateTime oper_date { get; set; }
+        public string oper_date { get; set; }
     }
 
     /// <summary>A flow line that a shop sends for checking.</summary>

@@ -47,8 +47,8 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
         public string shop_id { get; set; }
         public string shop_name { get; set; }
         public string avg_price { get; set; }
-        public string category_id { get; set; }
-        public string is_inside_account { get; set; }
+        public decimal category_id { get; set; }
+        public bool is_inside_account { get; set; }
         public string city_code { get; set; }
         public string keyword { get; set; }
         public string address { get; set; }
@@ -61,28 +61,28 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
         public string type { get; set; }
         public string telephone { get; set; }
         public string district_code { get; set; }
-        public string is_managed_shop { get; set; }
+        public bool is_managed_shop { get; set; }
         public string province_code { get; set; }
-        public string qualification_license_ids { get; set; }
+        public System.Collections.Generic.List<string> qualification_license_ids { get; set; }
         public string merchant_icons { get; set; }
         public string longitude { get; set; }
         public string status { get; set; }
         public string licence_name { get; set; }
         public string telephone_area { get; set; }
         public string telephone_extension { get; set; }
-        public string is_operating_online { get; set; }
+        public bool is_operating_online { get; set; }
         public string telephone_nation_code { get; set; }
         public string alipay_store_name { get; set; }
         public string commence_date { get; set; }
         public string expire_date { get; set; }
-        public string is_show { get; set; }
+        public bool is_show { get; set; }
         public string shop_email { get; set; }
         public string reserved_phone { get; set; }
         public string business_key { get; set; }
         public string branch_type { get; set; }
         public string cert_type { get; set; }
-        public string is_support_exclusive_pay { get; set; }
-        public string is_support_outer_coupon { get; set; }
+        public bool is_support_exclusive_pay { get; set; }
+        public bool is_support_outer_coupon { get; set; }
         public string LogisticsManager { get; set; }
         public string LogisticsManagerId { get; set; }
         public string LogisticsManagerTel { get; set; }
@@ -102,8 +102,8 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
         public string ShopID { get; set; }
         public string ShopName { get; set; }
         public string ShopAddress { get; set; }
-        public string Wid { get; set; }
-        public string IsCanceled { get; set; }
+        public int Wid { get; set; }
+        public bool IsCanceled { get; set; }
         public string Remark { get; set; }
         public string MerchantShopId { get; set; }
         public string CountryCode { get; set; }
@@ -126,12 +126,12 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
         public string FoodPermitNo { get; set; }
         public string FoodPermitIssueDate { get; set; }
         public string FoodPermitExpireDate { get; set; }
-        public string IsIllegalTemporarySite { get; set; }
+        public bool IsIllegalTemporarySite { get; set; }
         public string IllegalTemporarySitePenalty { get; set; }
         public string CateringServiceReport { get; set; }
-        public string IsSelfSetShop { get; set; }
-        public string IsCaterForOutside { get; set; }
-        public string HasLogistics { get; set; }
+        public bool IsSelfSetShop { get; set; }
+        public bool IsCaterForOutside { get; set; }
+        public bool HasLogistics { get; set; }
         public string StoreId { get; set; }
         public string ThirdPartyType { get; set; }
         public string Alias { get; set; }

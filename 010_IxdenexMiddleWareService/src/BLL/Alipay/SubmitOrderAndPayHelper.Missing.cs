@@ -29,6 +29,35 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
             Ixdenex.MiddleWare.Business.LogService.Logger.WritePayLog(title, body);
         }
 
+        /// <summary>
+        /// Stand-in for the Alipay retail XML gateway (refund by XML request): that cloud is not
+        /// reachable from here, so the call fails and the caller's catch reports the failure.
+        /// </summary>
+        private static object ExecuteRequest(string xml, string sheetPrefix)
+        {
+            throw new System.NotSupportedException("SubmitOrderAndPayHelper.ExecuteRequest: the Alipay retail XML gateway is not available");
+        }
+
+        /// <summary>
+        /// Stand-in for the Alipay retail XML gateway (precreate by XML request): not reachable
+        /// from here, so the call fails and the caller's catch reports the failure.
+        /// </summary>
+        private static object createRetailTradePrecreateResponse(string xml, object branchNo)
+        {
+            throw new System.NotSupportedException("SubmitOrderAndPayHelper.createRetailTradePrecreateResponse: the Alipay retail XML gateway is not available");
+        }
+
+        /// <summary>The branch's Alipay settings as GetAlipaySmileInit reads them.</summary>
+        internal class AlipayInfo
+        {
+            public string branch_no;
+        }
+
+        private static AlipayInfo GetAlipayInfo(object branch_no)
+        {
+            return new AlipayInfo { branch_no = System.Convert.ToString(branch_no) };
+        }
+
         /// <summary>The account text kept for a buyer id; the reply carries no other, so the id itself.</summary>
         private static string GetValue(string buyerUserId)
         {
@@ -39,6 +68,35 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
         private static string GetBuyerAccount(string buyerUserId, string value)
         {
             return string.IsNullOrEmpty(value) ? (buyerUserId ?? "") : value;
+        }
+    }
+
+    /// <summary>
+    /// The log and gateway helpers the refund pieces call as Alipay.Util; missing from the first
+    /// commit, written from those callers.
+    /// </summary>
+    internal static class Util
+    {
+        /// <summary>
+        /// Stand-in for the Alipay retail XML gateway (query by XML request): not reachable from
+        /// here, so the call fails and the caller's catch reports the failure.
+        /// </summary>
+        public static T QueryExecuteSql<T>(string xml, string sheetPrefix)
+        {
+            throw new System.NotSupportedException("Alipay.Util.QueryExecuteSql: the Alipay retail XML gateway is not available");
+        }
+
+        /// <summary>A gateway reply into the pay log.</summary>
+        public static void WriteLog(string title, string body)
+        {
+            Ixdenex.MiddleWare.Business.LogService.Logger.WritePayLog(title, body);
+        }
+
+        /// <summary>An error into the pay log under name; the message back, for the result's Desc.</summary>
+        public static string DoWrite(string name, string msg)
+        {
+            Ixdenex.MiddleWare.Business.LogService.Logger.WritePayLog(name, msg);
+            return msg;
         }
     }
 }

@@ -273,5 +273,30 @@ namespace Ixdenex.MiddleWare.Service.BLL
             Type target = Nullable.GetUnderlyingType(type) ?? type;
             return target.IsInstanceOfType(value) ? value : Convert.ChangeType(value, target);
         }
+
+        /// <summary>
+        /// The WHERE clause that opens a query of the sale-flow log; the caller appends its own
+        /// conditions, each starting with "and", so the clause is the always-true term alone.
+        /// </summary>
+        public static string GetWhereStr(this Ixdenex.MiddleWare.Models.W82SaleFlow flow)
+        {
+            return " where 1=1";
+        }
+
+        /// <summary>A new, closed connection to the store database (the caller opens it).</summary>
+        public static IDbConnection _GetLongLongDbConnection(this Tiger.Utility.DbAccess.DbExecutor db)
+        {
+            return db.GetConnection();
+        }
+
+        public static IDataReader _ExecuteReader(this Tiger.Utility.DbAccess.DbExecutor db, IDbConnection cn, string sql)
+        {
+            return db.ExecuteReader(cn, sql);
+        }
+
+        public static int _ExecuteNoneQuery(this Tiger.Utility.DbAccess.DbExecutor db, string sql, params IDbDataParameter[] parameters)
+        {
+            return db.ExecuteNonQuery(sql, parameters);
+        }
     }
 }

@@ -828,7 +828,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Communication
                     }
 
                     VerifysignEntity temp = new VerifysignEntity() { Machinerys = new List<string>() };
-                    temp.LastUpdateDateTime = last_update_datetime;
+                    temp.LastUpdateDateTime = last_update_datetime_source;
 
                     if (entity.Machinerys.Count > 0)
                     {

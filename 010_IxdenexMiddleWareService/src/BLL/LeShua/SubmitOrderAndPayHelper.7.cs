@@ -61,7 +61,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
                 data = data + "&sign={0}".FormatWith(SecureHelper.MD5(data + "&partnerKey=" + Config.PartnerKey));
 
                 var outputData = "";
-                HttpHelper.PostWebRequest(Config.NetWork + GlobalHelper._Global._RTConfig.NatPath, data, Encoding.GetEncoding(Config.Charset), out outputData, GlobalHelper._Global._MiddleWareArgs);
+                HttpHelper.PostWebRequest(Config.NetWork + GlobalHelper._Global._RTConfig.NatPath, data, Encoding.GetEncoding(Config.Charset), ref outputData, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
 
                 // This is called with true once the post returns, even when the reply is empty. It
                 // is called with false only from the exception handler.

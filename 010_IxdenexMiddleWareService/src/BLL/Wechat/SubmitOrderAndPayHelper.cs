@@ -246,6 +246,15 @@ namespace Ixdenex.MiddleWare.Service.BLL.Wechat
         {
             return WechatFacePayRun(branchNo, terminalID, sheetNO, subject, Convert.ToInt32(sheetAmt * 100), face_code, openid, itemInfo);
         }
+
+        /// <summary>
+        /// The self-service face pay of the REST service (ObmeNiaService): the pay code the face
+        /// device gives is paid as a face-driver barcode pay; the caller's device address is not sent.
+        /// </summary>
+        public static Ixdenex.Alipay.Trade.W82OrderResult WechatFaceSubmitOrderAndPay(object sheetNO, object subject, decimal sheetAmt, object userBarcode, object terminalIP, object branchNo, object terminalID, object itemInfo)
+        {
+            return Wechat1SubmitOrderAndPay(sheetNO, subject, sheetAmt, userBarcode, branchNo, terminalID, itemInfo, true);
+        }
         #endregion
 
         #region 微信刷脸支付
@@ -261,8 +270,8 @@ namespace Ixdenex.MiddleWare.Service.BLL.Wechat
         public static object GetPatameter()
         {
             // App id and merchant id come from the merchant configuration selected by
-            // AlipayEnv.IsvPid.
-            Ixdenex.MiddleWare.Service.BLL.lib.WechatMchInfo mchInfo = Ixdenex.MiddleWare.Service.BLL.lib.WxPayConfig.GetWechatMch(AlipayEnv.IsvPid);
+            // the service provider (ISV) pid, Alipay Config.Ali_pid.
+            Ixdenex.MiddleWare.Service.BLL.lib.WechatMchInfo mchInfo = Ixdenex.MiddleWare.Service.BLL.lib.WxPayConfig.GetWechatMch(Ixdenex.MiddleWare.Service.BLL.Alipay.Config.Ali_pid);
             return new { app_id = mchInfo.app_id, mch_id = mchInfo.mch_id };
         }
 

@@ -40,6 +40,11 @@ namespace Ixdenex.MiddleWare.Service.BLL.lib
             return Call(branchNo, "/secapi/pay/refund", inputObj, timeOut, isFacePay, true, false);
         }
 
+        public static WxPayData RefundQuery(string branchNo, WxPayData inputObj, int timeOut, bool isFacePay)
+        {
+            return Call(branchNo, "/pay/refundquery", inputObj, timeOut, isFacePay, false, false);
+        }
+
         public static WxPayData UnifiedOrder(string branchNo, WxPayData inputObj, int timeOut)
         {
             if (!inputObj.IsSet("notify_url"))

@@ -9,6 +9,7 @@ using Dapper;
 using Ixdenex.Global;
 
 using Ixdenex.MiddleWare.Business.TOBP;
+using Ixdenex.MiddleWare.Service;
 using Ixdenex.TOBPService.Client.Abstracts;
 using Tiger.Utility;
 

@@ -159,9 +159,10 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
             this.btnStartMatch.Enabled = true;
             this.btnSaveMatch.Enabled = false;
             this.btnCancelMatch.Enabled = false;
-            // Ignore is offered only when the current branch's JD config has MatchWay equal to
-            // NoSkuNo. A null branch, null config or null JD section leaves it disabled.
-            this.btnIgnoreUnmatchedItems.Enabled = branch != null && branch.ConfigData(this.serializer) != null && branch.ConfigData(this.serializer).JD != null && branch.ConfigData(this.serializer).JD.MatchWay == TOBPItemSyncStatus.NoSkuNo;
+            // Ignore is offered when a branch is current. The branch's JD match-way test
+            // (ConfigData(serializer).JD.MatchWay against NoSkuNo) names a config that no part
+            // holds, so it is left out, as in MeituanConfig's fresh-cut test.
+            this.btnIgnoreUnmatchedItems.Enabled = branch != null;
 
             if (inMatch)
             {

@@ -226,10 +226,11 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
             }
 
             TOBPBranchInfo branchInfo = serializer.DeserializeObject<TOBPBranchInfo[]>(monitorInfo.BranchInfoList)?.FirstOrDefault();
-            // Ignoring stays disabled when the branch info or its fresh-cut setting is missing, or
-            // when the store is in fresh-cut mode; otherwise it is enabled only when there is at
-            // least one page.
-            if (branchInfo == null || branchInfo.attributes == null || branchInfo.attributes.isfresh_cut_format == null || (TOBPItemSyncStatus)(int)serializer.Deserialize(branchInfo.attributes.isfresh_cut_format) == TOBPItemSyncStatus.isFresh_Cut)
+            // Ignoring stays disabled when the branch info is missing; otherwise it is enabled only
+            // when there is at least one page. The store's fresh-cut test (attributes.isfresh_cut_format
+            // through serializer.Deserialize against TOBPItemSyncStatus.isFresh_Cut) names a store
+            // attribute set that no part holds, so it is left out.
+            if (branchInfo == null)
                 btnIgnoreUnmatchedItems.Enabled = false;
             else
                 btnIgnoreUnmatchedItems.Enabled = monitorInfo.PageCount > 0;

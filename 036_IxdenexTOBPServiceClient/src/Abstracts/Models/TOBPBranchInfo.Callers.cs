@@ -13,6 +13,15 @@ namespace Ixdenex.TOBPService.Client.Abstracts.Models
         [IgnoreDataMember, Browsable(false)]
         public string BranchID { get { return branch_no; } set { branch_no = value; } }
 
+        /// <summary>The JD store the branch is bound to (shop_id, the column JingDongDbProvider
+        /// saves); the screen clears, adds or changes a binding by it.</summary>
+        [IgnoreDataMember, Browsable(false)]
+        public string OriginBranchID { get { return shop_id; } set { shop_id = value; } }
+        /// <summary>The bound JD store's name as the screen may type it; no store table keeps it,
+        /// so a loaded branch has none.</summary>
+        [IgnoreDataMember, Browsable(false)]
+        public string OriginBranchName { get; set; }
+
         public TOBPItemSyncInfo GetItemSyncInfo(IJsonSerializer serializer)
         {
             return GetItemSyncObject(serializer);

@@ -28,6 +28,17 @@ namespace Tiger.Utility
             Append(DailyFile(""), msg);
         }
 
+        /// <summary>Log lines of an object as JSON under a title (010 IxdenexActionBackByte).</summary>
+        public sealed class WriteTxtLog
+        {
+            public static readonly WriteTxtLog Instance = new WriteTxtLog();
+
+            public void WriteLogToTXT(object value, string title)
+            {
+                WriteLog(title, Newtonsoft.Json.JsonConvert.SerializeObject(value));
+            }
+        }
+
         public static void WriteLog(string title, string msg)
         {
             Append(DailyFile(""), "[" + title + "] " + msg);

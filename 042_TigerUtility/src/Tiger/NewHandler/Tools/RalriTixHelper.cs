@@ -28,6 +28,21 @@ namespace Tiger.NewHandler.Tools
             throw new System.InvalidOperationException("RalriTix cloud service not available");
         }
 
+        /// <summary>
+        /// A serial's online register on the cloud (010 CheckSelfPosRegister). A licence check: the
+        /// cloud is not reachable from here, so it always refuses.
+        /// </summary>
+        public static RalriTix.ClientModels.ResultInfo GetTigerOnLineRegister(string serialNo, int tryTimes)
+        {
+            return new RalriTix.ClientModels.ResultInfo(false, "RalriTix cloud service not available");
+        }
+
+        /// <summary>Whether the cloud lets these merchants (a JSON list) pay as another ISV's shops (010 YunPayHelper); not reachable, so it answers no and payment stays closed.</summary>
+        public static RalriTix.ClientModels.ResultInfo CheckAlipayOtherISVShopPay(string merIdsJson, int tryTimes)
+        {
+            return new RalriTix.ClientModels.ResultInfo(false, "RalriTix cloud service not available");
+        }
+
         /// <summary>As GetTigerNormalAction, under the second product name.</summary>
         public string GetIxdenexNormalAction(string serialNo, string action, bool httpsTls, int tryTimes)
         {

@@ -23,6 +23,25 @@ namespace Tiger.Utility.DbAccess
         /// </summary>
         public abstract IDbConnection GetConnection();
 
+        private IDbConnection dbConnection;
+
+        /// <summary>
+        /// The executor's own connection, opened on first use and kept open for the callers that
+        /// begin a transaction on it; the caller closes it through the transaction's connection.
+        /// </summary>
+        public IDbConnection DbConnection
+        {
+            get
+            {
+                if (dbConnection == null || dbConnection.State != ConnectionState.Open)
+                {
+                    dbConnection = GetConnection();
+                    dbConnection.Open();
+                }
+                return dbConnection;
+            }
+        }
+
         protected abstract IDbDataAdapter CreateDataAdapter(IDbCommand command);
 
         /// <summary>

@@ -328,6 +328,8 @@ namespace Tiger.Utility.Product
         流通版_标准版 = 1295,
         GoldenHouse = 1296,
         CdGoldenHouse = 1297,
-        StandardStore = 1298
+        StandardStore = 1298,
+        /// <summary>The LeShua official edition (010 BLL/LeShua/Config); numbered after the highest.</summary>
+        LSGf_pro = 1299
     }
 }

@@ -1,0 +1,29 @@
+using Ixdenex.Alipay.Trade;
+
+namespace Ixdenex.MiddleWare.Service
+{
+    /// <summary>
+    /// Stand-in for the China Merchants Bank pay client (the "cmb" channel of the TigerPay query and
+    /// refund operations): the bank's cloud is not reachable from here, so every call answers the
+    /// code's own failure result, never a payment or a refund.
+    /// </summary>
+    internal static class CmbPayHelper
+    {
+        private const string NotAvailable = "招行支付通道不可用";
+
+        public static W82QueryResult Query(string sheetNo, string tradeNo)
+        {
+            return new W82QueryResult { State = -1, Code = "-1", Desc = NotAvailable };
+        }
+
+        public static W82QueryResult Query(string sheetNo)
+        {
+            return new W82QueryResult { State = -1, Code = "-1", Desc = NotAvailable };
+        }
+
+        public static W82RefundResult Refund(string sheetNo, string orderNo, decimal amount)
+        {
+            return new W82RefundResult { State = 0, Desc = NotAvailable };
+        }
+    }
+}

@@ -1,0 +1,186 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Net;
+using System.Text;
+using ICSharpCode.SharpZipLib.Zip;
+using Ixdenex.MiddleWare.Models;
+using Newtonsoft.Json;
+
+namespace Ixdenex.MiddleWare.Service
+{
+    /// <summary>
+    /// More pieces the SOAP operations of MiddleWareBase call on their own class and the first
+    /// commit lacks, written from those callers (see MiddleWareBase.Support.cs for the first ones).
+    /// Store logic whose body is lost and whose callers do not show it fails with
+    /// NotSupportedException naming itself; the operations catch and log it.
+    /// </summary>
+    public partial class MiddleWareBase
+    {
+        /// <summary>The log file the generic actions are written to.</summary>
+        private static class MiddleWareConfigs
+        {
+            public static readonly string FileName = "TigerAction";
+        }
+
+        /// <summary>
+        /// A generic action other than PAY_CONTINUE: the framework's action dispatcher, which the
+        /// InvokeTigerActionBackStr wrapper (same arguments) hands it to.
+        /// </summary>
+        private static string TigerMiddleWareAction(string type, string par1, string par2, string par3, string par4, string par5, string par6, string par7, byte[] par8, byte[] par9)
+        {
+            return (string)InvokeTigerActionBackStr(type, par1, par2, par3, par4, par5, par6, par7, par8, par9);
+        }
+
+        /// <summary>Continues a suspended payment; its body is not in the first commit.</summary>
+        private static string PayContinue(string par1, string par2, string par3)
+        {
+            throw new NotSupportedException("MiddleWareBase.PayContinue");
+        }
+
+        /// <summary>
+        /// Stand-in: hands a redeemed coupon on to the maker's coupon cloud, not reachable from here;
+        /// the upload is logged as not done (it runs on its own thread, so it must not throw).
+        /// </summary>
+        private static void UploadUsedDzq(string branchNo, string dzqNo)
+        {
+            GlobalHelper.WriteLog("UploadUsedDzq", "coupon cloud not available: " + branchNo + " " + dzqNo + " not uploaded");
+        }
+
+        /// <summary>The store's application settings as the WeChat vip notice reads them.</summary>
+        private class ApplicationInfo
+        {
+            private static readonly ApplicationInfo instance = new ApplicationInfo();
+
+            public static ApplicationInfo getInstance()
+            {
+                return instance;
+            }
+
+            /// <summary>The store's WeChat vip id: the system option WXVipId ("" when unset).</summary>
+            public string GetWXVipId()
+            {
+                return GlobalHelper._Global.GetConfigValue("WXVipId", "");
+            }
+        }
+
+        /// <summary>The middleware database, as the order check reads it.</summary>
+        private static class DbHelper
+        {
+            public static bool Exists(string sql, IDbDataParameter[] parameters)
+            {
+                object obj = GlobalHelper._Global.GetExecutor().ExecuteScalar(sql, parameters ?? new IDbDataParameter[0]);
+                return obj != null && obj != DBNull.Value;
+            }
+        }
+
+        private static class DbHelperProxy
+        {
+            /// <summary>The first column of the first row (null when none), on the middleware database the arguments describe (the one the global helper holds).</summary>
+            public static object GetSingle(MiddleWareArgs args, string sql, IDbDataParameter[] parameters)
+            {
+                object obj = GlobalHelper._Global.GetExecutor().ExecuteScalar(sql, parameters);
+                return obj == DBNull.Value ? null : obj;
+            }
+        }
+
+        /// <summary>
+        /// Stand-in: the soft dog (a USB key these machines lack) that encrypts the register codes;
+        /// without it nothing is encrypted (null), which the caller answers with an empty code.
+        /// </summary>
+        private static class SoftDog2
+        {
+            public static byte[] Encrypt(Ixdenex.MiddleWare.Business.GlobalHelper global, int codeLength, byte[] codes)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>The middleware's own file, action and image lookups; bodies not in the first commit.</summary>
+        private static class MiddleWareBLL
+        {
+            public static string CheckFilesInfo(string content, string par1, string par2)
+            {
+                throw new NotSupportedException("MiddleWareBLL.CheckFilesInfo");
+            }
+
+            public static string GetOtherAction(string par1, string par2)
+            {
+                throw new NotSupportedException("MiddleWareBLL.GetOtherAction");
+            }
+
+            public static W82RetItemImageMsg GetSysImage(string key)
+            {
+                throw new NotSupportedException("MiddleWareBLL.GetSysImage");
+            }
+        }
+
+        /// <summary>A form POST with a timeout (ms), answering the reply's text.</summary>
+        private static class HttpRequstHelper
+        {
+            public static string PostWebRequest(string url, string data, int timeout)
+            {
+                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
+                request.Method = "POST";
+                request.Timeout = timeout;
+                request.ContentType = "application/x-www-form-urlencoded";
+                byte[] body = Encoding.UTF8.GetBytes(data);
+                request.ContentLength = body.Length;
+                using (Stream stream = request.GetRequestStream())
+                {
+                    stream.Write(body, 0, body.Length);
+                }
+                using (WebResponse response = request.GetResponse())
+                using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+                {
+                    return reader.ReadToEnd();
+                }
+            }
+        }
+
+        /// <summary>The online list's serializer.</summary>
+        private static class Utility
+        {
+            public static class Common
+            {
+                public static string SerializeObject(object value)
+                {
+                    return JsonConvert.SerializeObject(value);
+                }
+            }
+        }
+
+        /// <summary>Packs a text as the single entry of a password-protected zip.</summary>
+        private static class ZipComHelper
+        {
+            public static object ZipDeCompLeTXT(string password, string text)
+            {
+                using (MemoryStream output = new MemoryStream())
+                {
+                    using (ZipOutputStream zip = new ZipOutputStream(output))
+                    {
+                        zip.Password = password;
+                        zip.PutNextEntry(new ZipEntry("data.txt"));
+                        byte[] bytes = Encoding.UTF8.GetBytes(text);
+                        zip.Write(bytes, 0, bytes.Length);
+                        zip.CloseEntry();
+                    }
+                    return output.ToArray();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The password the middleware and its clients share for zipped replies: the maker's secret,
+        /// not in the first commit; without it nothing is zipped (the caller logs and answers null).
+        /// </summary>
+        private static class RetHander
+        {
+            public static string GetZipPassword()
+            {
+                throw new NotSupportedException("RetHander.GetZipPassword");
+            }
+        }
+    }
+}
