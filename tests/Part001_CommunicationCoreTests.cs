@@ -93,9 +93,14 @@ namespace Store.Tests
                 int mode = -1;
                 server.Connected += (s, e) => connected.Set();
                 server.Disconnected += (s, e) => { mode = e.DisconnectedMode; gone.Set(); };
+                // The server can accept before the client's own connect callback has run; a Stop
+                // in that window cannot shut down a socket Mono does not yet count as connected.
+                var clientConnected = new ManualResetEventSlim();
+                client.Connected += (s, e) => clientConnected.Set();
 
                 client.Start();
                 Assert.True(connected.Wait(Wait), "server saw no client");
+                Assert.True(clientConnected.Wait(Wait), "client saw no connection");
                 client.Stop();
 
                 Assert.True(gone.Wait(Wait), "server saw no disconnect");
@@ -156,12 +161,18 @@ namespace Store.Tests
                 Assert.True(rejected.Wait(Wait), "second client not rejected");
                 Assert.Contains("最大连接数", error);
                 Assert.Single(server.SocketAbsorberDic);
+                // Errored is raised inside the accept callback, before it closes the rejected socket
+                // and re-arms BeginAccept; a Stop in that window makes BeginAccept throw
+                // ObjectDisposedException on a pool thread, which ends the whole test process.
+                Thread.Sleep(300);
             }
             finally
             {
+                // The server first: a client closing first ends its session on a pool thread
+                // while Stop enumerates the sessions.
+                server.Stop();
                 first.Stop();
                 second.Stop();
-                server.Stop();
             }
         }
 

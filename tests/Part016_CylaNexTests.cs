@@ -110,9 +110,22 @@ namespace Store.Tests
                 Assert.True(dbThread.IsAlive);
                 dbThread.Abort();
 
-                // What the waiting thread does once the database answers.
-                typeof(APIController).GetMethod("DelopyWCF", BindingFlags.Instance | BindingFlags.NonPublic)
-                    .Invoke(controller, new object[] { APIController.SavedArgs });
+                // What the waiting thread does once the database answers, on a thread of its own as
+                // there: Mono's mex (WSHttp) listener leaves an ambient TransactionScope on the thread
+                // that opens the host, which would break SqlConnection.Open in later tests.
+                Exception deployError = null;
+                var deploy = new Thread(() =>
+                {
+                    try
+                    {
+                        typeof(APIController).GetMethod("DelopyWCF", BindingFlags.Instance | BindingFlags.NonPublic)
+                            .Invoke(controller, new object[] { APIController.SavedArgs });
+                    }
+                    catch (Exception ex) { deployError = ex; }
+                });
+                deploy.Start();
+                Assert.True(deploy.Join(60000), "DelopyWCF did not return");
+                Assert.Null(deployError);
                 Assert.Equal("Opened", State(controller));
 
                 var request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + port + "/CylaNex/Web/GetUnitInfo?whereStr=" + Uri.EscapeDataString("{not json"));

@@ -56,10 +56,10 @@ namespace GalriDex
             public void Connect()
             {
 
-                // This retries forever. Each attempt waits at most 5 seconds for the connect, and
-                // any exception is traced and retried, so this call only returns once a socket
-                // connects or starting the read fails.
-                while (true)
+                // This retries until StopService. Each attempt waits at most 5 seconds for the
+                // connect, and any exception is traced and retried, so this call only returns once
+                // a socket connects, starting the read fails, or the client is stopped.
+                while (!Parent.stopped)
                 {
                     if (tcpClient != null) { tcpClient.Close(); }
                     socketConnected = false;
@@ -102,6 +102,7 @@ namespace GalriDex
                     }
                     break;
                 }
+                if (Parent.stopped) { return; }
                 try
                 {
                     // The read loop starts before the handshake is sent, so the server's handshake
@@ -783,6 +784,18 @@ namespace GalriDex
         /// </summary>
         public void StartService()
         {
+            stopped = false;
+            Connect();
+        }
+
+        /// <summary>
+        /// Set by StopService: a reconnect scheduled before it, or a connect loop running when it
+        /// came, ends instead of connecting again.
+        /// </summary>
+        private volatile bool stopped;
+
+        private void Connect()
+        {
             lock (this.connectLocker)
             {
                 tracer?.RaiseTrace("Socket Connect");
@@ -818,6 +831,7 @@ namespace GalriDex
         /// </summary>
         public void StopService()
         {
+            stopped = true;
             // Passing false stops the reconnect, so this ends the session for good until
             // StartService is called again.
             OnDisconnect(tcpImpl, CloseError.ClientClose,null,false);
@@ -858,9 +872,9 @@ namespace GalriDex
             }
             //100毫秒后重新启动连接
             if (reConnect) {
-                // Reconnects after 100 ms on a pool thread. StartService returns at once if
-                // another impl has already been created meanwhile.
-                Tasks.Delay(TimeSpan.FromMilliseconds(100)).ContinueWith(t => StartService());
+                // Reconnects after 100 ms on a pool thread, unless StopService came meanwhile;
+                // Connect returns at once if another impl has already been created meanwhile.
+                Tasks.Delay(TimeSpan.FromMilliseconds(100)).ContinueWith(t => { if (!stopped) Connect(); });
             }
         }
 
