@@ -1,17 +1,249 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using Ixdenex.MiddleWare.Service.BLL.BalanceEditPriceServer;
+using Ixdenex.MiddleWare.Service.BLL.WebServer;
+using Newtonsoft.Json;
 using Xunit;
 
 namespace Store.Tests
 {
-    /// <summary>The scale price-change TCP server's (BalanceService) signature rule.</summary>
+    internal static class Part010_Net
+    {
+        public static int FreePort()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
+        }
+    }
+
+    /// <summary>The OMC web server (self-service pages) that MiddleWareController starts, on loopback.</summary>
+    public class Part010_OmcWebServerTests
+    {
+        private static readonly object Gate = new object();
+        private static int port;
+
+        private static void EnsureStarted()
+        {
+            lock (Gate)
+            {
+                if (port != 0)
+                    return;
+                string root = Path.Combine(Path.GetTempPath(), "omc_" + Guid.NewGuid().ToString("N"));
+                Directory.CreateDirectory(root);
+                File.WriteAllText(Path.Combine(root, "index.html"), "omc-index");
+                File.WriteAllText(Path.Combine(root, "welcome.html"), "omc-welcome");
+                File.WriteAllText(Path.Combine(root, "order_menu.html"), "omc-menu");
+                File.WriteAllText(Path.Combine(root, "other.html"), "omc-other");
+                int p = Part010_Net.FreePort();
+                Assert.True(OMCWebServer.Initialize(p, root).Start());
+                port = p;
+            }
+        }
+
+        private static Tuple<int, string> Get(string path)
+        {
+            EnsureStarted();
+            var request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + port + path);
+            request.Timeout = 10000;
+            request.ReadWriteTimeout = 10000;
+            HttpWebResponse response;
+            try
+            {
+                response = (HttpWebResponse)request.GetResponse();
+            }
+            catch (WebException ex) when (ex.Response != null)
+            {
+                response = (HttpWebResponse)ex.Response;
+            }
+            using (response)
+            using (var reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+            {
+                return Tuple.Create((int)response.StatusCode, reader.ReadToEnd());
+            }
+        }
+
+        [Fact]
+        public void Pages_are_served_once_the_self_service_is_opened()
+        {
+            OMCWebServer.OmcChange = false;
+            var closed = Get("/");
+            Assert.Equal(203, closed.Item1);
+            Assert.Equal("自助服务未开启", closed.Item2);
+
+            // The welcome page needs no opening.
+            var welcome = Get("/welcome.html");
+            Assert.Equal(200, welcome.Item1);
+            Assert.Equal("omc-welcome", welcome.Item2);
+
+            OMCWebServer.OmcChange = true;
+            var index = Get("/");
+            Assert.Equal(200, index.Item1);
+            Assert.Equal("omc-index", index.Item2);
+        }
+
+        [Fact]
+        public void Order_pages_ask_for_the_terminal_code()
+        {
+            OMCWebServer.OmcChange = true;
+            var noCode = Get("/order_menu.html");
+            Assert.Equal(203, noCode.Item1);
+            Assert.Equal("缺少终端标识", noCode.Item2);
+
+            // A code starting with "0" is not a licensed self-service machine: no licence count is asked.
+            var withCode = Get("/order_menu.html?code=0001");
+            Assert.Equal(200, withCode.Item1);
+            Assert.Equal("omc-menu", withCode.Item2);
+        }
+
+        [Fact]
+        public void Unknown_pages_and_missing_files_are_refused()
+        {
+            OMCWebServer.OmcChange = true;
+            var unknown = Get("/other.html");
+            Assert.Equal(203, unknown.Item1);
+            Assert.Equal("页面不存在", unknown.Item2);
+
+            var missing = Get("/nothing.html");
+            Assert.Equal(404, missing.Item1);
+            Assert.Equal("404 not found", missing.Item2);
+        }
+    }
+
+    /// <summary>The scale price-change TCP server (BalanceService) and its signed JSON protocol, on loopback.</summary>
     public class Part010_ScaleServerTests
     {
+        private static readonly object Gate = new object();
+        private static int port;
+
+        private static void EnsureStarted()
+        {
+            lock (Gate)
+            {
+                if (port != 0)
+                    return;
+                int p = Part010_Net.FreePort();
+                var thread = new Thread(() => BalanceService.Start(p)) { IsBackground = true };
+                thread.Start();
+                port = p;
+            }
+        }
+
+        private static string LogFile()
+        {
+            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Log", "服务处理_LogFile_" + DateTime.Now.ToString("yyyyMM") + ".log");
+        }
+
+        private static string ReadLog()
+        {
+            string file = LogFile();
+            if (!File.Exists(file))
+                return "";
+            using (var fs = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            using (var reader = new StreamReader(fs, Encoding.UTF8))
+                return reader.ReadToEnd();
+        }
+
+        private static int Count(string text, string part)
+        {
+            int n = 0;
+            for (int i = text.IndexOf(part, StringComparison.Ordinal); i >= 0; i = text.IndexOf(part, i + part.Length, StringComparison.Ordinal))
+                n++;
+            return n;
+        }
+
+        /// <summary>Sends one message and waits (bounded) until the server's log holds one more line with the text.</summary>
+        private static bool SendAndWaitForLog(string message, string expected)
+        {
+            EnsureStarted();
+            int before = Count(ReadLog(), expected);
+            DateTime deadline = DateTime.Now.AddSeconds(20);
+            bool sent = false;
+            while (DateTime.Now < deadline)
+            {
+                if (!sent)
+                {
+                    try
+                    {
+                        using (var client = new TcpClient())
+                        {
+                            client.Connect(IPAddress.Loopback, port);
+                            byte[] bytes = Encoding.UTF8.GetBytes(message);
+                            client.GetStream().Write(bytes, 0, bytes.Length);
+                        }
+                        sent = true;
+                    }
+                    catch (SocketException)
+                    {
+                        // The listener thread may not be listening yet.
+                    }
+                }
+                if (sent && Count(ReadLog(), expected) > before)
+                    return true;
+                Thread.Sleep(200);
+            }
+            return false;
+        }
+
+        /// <summary>The signature the scale sends: CRC-32/MPEG-2 of the hex of the message's JSON with the magic word.</summary>
+        private static string Sign(NotifyRequestModel body)
+        {
+            var crc = JsonConvert.DeserializeObject<NotifyRequestCrcModel>(JsonConvert.SerializeObject(body));
+            crc.magic = "xyjhdpt00110";
+            var sb = new StringBuilder();
+            foreach (byte b in Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(crc)))
+                sb.Append(b.ToString("X2"));
+            return Crc32.CRC32_MPEG_2_Str(sb.ToString());
+        }
+
+        private static NotifyRequestModel Message(string storeId, string ean, string priceValue)
+        {
+            return new NotifyRequestModel
+            {
+                timestamp = "20260101120000",
+                storeid = storeId,
+                deviceid = "scale-" + Guid.NewGuid().ToString("N"),
+                merchantid = "m1",
+                items = new System.Collections.Generic.List<items>
+                {
+                    new items { id = "1", ean = ean, name = "apple", price = new System.Collections.Generic.List<price> { new price { type = "v1", uom = "kg", value = priceValue } } }
+                }
+            };
+        }
+
         [Fact]
         public void Signature_is_crc32_mpeg2_of_the_hex_text()
         {
             // The standard check value of CRC-32/MPEG-2 for "123456789".
             Assert.Equal("0376E6E7", Crc32.CRC32_MPEG_2_Str("313233343536373839"));
             Assert.Equal("FFFFFFFF", Crc32.CRC32_MPEG_2_Str(""));
+        }
+
+        [Fact]
+        public void Message_with_a_wrong_signature_is_refused()
+        {
+            var body = Message("S1", "690000000001", "1.50");
+            body.signature = "00000000";
+            Assert.True(SendAndWaitForLog(JsonConvert.SerializeObject(body), "传入签=>00000000，生成签=>" + Sign(body)));
+        }
+
+        [Fact]
+        public void Signed_message_passes_to_the_store_and_price_checks()
+        {
+            var noStore = Message("", "690000000002", "1.50");
+            noStore.signature = Sign(noStore);
+            Assert.True(SendAndWaitForLog(JsonConvert.SerializeObject(noStore), "未获取到门店ID"));
+
+            string ean = "69" + DateTime.Now.Ticks.ToString().Substring(8);
+            var badPrice = Message("S1", ean, "abc");
+            badPrice.signature = Sign(badPrice);
+            Assert.True(SendAndWaitForLog(JsonConvert.SerializeObject(badPrice), "价格格式错误，商品信息=>{\"id\":\"1\",\"ean\":\"" + ean + "\""));
         }
     }
 }

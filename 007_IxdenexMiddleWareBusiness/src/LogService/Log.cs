@@ -108,7 +108,7 @@ namespace Ixdenex.MiddleWare.Business.LogService
 
     public abstract class LoggerInstance<T> : LoggerInstance
     {
-        ConcurrentQueue<T> logs;
+        ConcurrentQueue<T> logs = new ConcurrentQueue<T>();
         System.IO.FileStream fs;
         System.IO.StreamWriter sw;
         protected abstract string Serialize(T log);
