@@ -136,6 +136,9 @@ namespace Store.Tests
 
             public void Dispose()
             {
+                // The console retries its server for ever; without its token the next attempt
+                // fails before it opens a socket, so no connect loop outlives the test.
+                Instance?.GetType().GetField("token", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Instance, null);
                 var client = Instance?.GetType().GetField("rpcClient", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Instance) as RpcTcpClient;
                 try { client?.Dispose(); } catch { }
                 Server?.Dispose();
