@@ -1,5 +1,13 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using GalriDex;
+using GalriDex.PluginSupport;
+using Ixdenex.eShop.Abstracts;
 using Ixdenex.eShop.DbSchema.Models;
 using Ixdenex.Middleware.Plugins.EShop;
 using Xunit;
@@ -7,10 +15,92 @@ using Xunit;
 namespace Store.Tests
 {
     /// <summary>
-    /// The old eShop plug-in (009): the store-database service it attaches to its RPC client.
+    /// The old eShop plug-in (009): run by the plug-in host (027) from its "eshop" folder, and the
+    /// store-database service it attaches to its RPC client.
     /// </summary>
     public class Part009_EShopPluginTests
     {
+        /// <summary>The eShop server's plug-in service: nothing to update; records the plug-in's report.</summary>
+        private sealed class NoUpdatePluginServer : IPluginServer
+        {
+            public readonly ManualResetEventSlim Synced = new ManualResetEventSlim();
+            public Task<PluginFileMeta[]> GetPluginMetas() => Task.FromResult(new PluginFileMeta[0]);
+            public Task<byte[]> GetPluginFileBody(string dir, string name, int offset, int count) => Task.FromResult(new byte[0]);
+            public Task ReportPluginSynced() { Synced.Set(); return Task.FromResult(0); }
+        }
+
+        [Fact]
+        public async Task Host_RunsThePlugin_ItAsksTheServerForItsPort_ConnectsAndChecksForUpdates_TheDatabaseIsWhereItStops()
+        {
+            // The eShop server on loopback: its HTTP side tells the RPC port, its RPC side serves the
+            // plug-in update check and calls the store-database service the plug-in attaches.
+            int rpcPort = Part027_PluginHostTests.FreePort();
+            int httpPort = Part027_PluginHostTests.FreePort();
+            var plugins = new NoUpdatePluginServer();
+            RpcChannel channel = null;
+            var options = new RpcTcpOptions(new IPEndPoint(IPAddress.Loopback, rpcPort),
+                (c, token) => Task.FromResult(ValidateResponse.Succed(token))) { AllowSynchronizeInvoke = true };
+            var http = new HttpListener();
+            http.Prefixes.Add("http://127.0.0.1:" + httpPort + "/");
+            string asked = null;
+            using (var server = new RpcTcpServer(options))
+            using (http)
+            {
+                server.AttachService<IPluginServer>(plugins);
+                server.RegisterRemote<IEShopClientDb>();
+                server.ChannelConnected += (o, e) => channel = e.Channel;
+                server.Start();
+                http.Start();
+                http.BeginGetContext(ar =>
+                {
+                    try
+                    {
+                        var ctx = http.EndGetContext(ar);
+                        asked = ctx.Request.Url.AbsolutePath;
+                        byte[] body = Encoding.UTF8.GetBytes("{\"Port\":" + rpcPort + "}");
+                        ctx.Response.OutputStream.Write(body, 0, body.Length);
+                        ctx.Response.Close();
+                    }
+                    catch (Exception)
+                    {
+                        // The listener was closed before the plug-in asked.
+                    }
+                }, null);
+
+                string dir = Part029_PluginHost.PluginFolder(typeof(EShopPlugin).Assembly);
+                var console = new StringBuilder();
+                string args = "-t 1 -s SN0009 -c \"" + Part029_PluginHost.NoSqlServer + "\" -p -h 127.0.0.1:" + httpPort + " -l \""
+                    + Path.Combine(dir, "Ixdenex.Middleware.Plugins.EShop.dll") + "\"";
+                using (var p = Part029_PluginHost.Start(Part029_PluginHost.CopyHost(), args, console))
+                {
+                    try
+                    {
+                        // Init runs through its log set-up (the hidden folder name and level tags are
+                        // the marker) and the plug-in asks for the port, connects and finds no update.
+                        Assert.True(Part029_PluginHost.WaitFor(p, console, "EShop插件无更新"), console.ToString());
+                        Assert.True(plugins.Synced.Wait(TimeSpan.FromSeconds(15)), console.ToString());
+                        Assert.Equal("/eshopserver/api/port", asked);
+                        Assert.Contains("初始化插件", console.ToString());
+                        Assert.Contains("EShopClient开始启动（主机：127.0.0.1,端口：" + rpcPort + "）", console.ToString());
+
+                        // The server's calls on the store database reach the plug-in's service and
+                        // fail only for want of SQL Server.
+                        for (int i = 0; i < 50 && channel == null; i++) await Task.Delay(100);
+                        Assert.NotNull(channel);
+                        var db = channel.GetRemoteProxy<IEShopClientDb>();
+                        var error = await Assert.ThrowsAsync<RpcException>(() => db.GetSysOptionsAsync(new[] { "schoolNo" }));
+                        Assert.Equal(RpcError.ExecuteError, error.Error);
+                        Assert.False(p.HasExited);
+                    }
+                    finally
+                    {
+                        Part029_PluginHost.Stop(p);
+                        http.Close();
+                    }
+                }
+            }
+        }
+
         [Fact]
         public void UpdateDb_DecodesTheServersCompressedBatchAndRunsItAgainstTheStoreDatabase()
         {

@@ -1,8 +1,11 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Ixdenex.MiddleWare.Models.OpenToolInfo;
+using Ixdenex.MiddleWare.Service;
 using Ixdenex.MiddleWare.UI;
 using Ixdenex.MiddleWare.UI.Action;
 using Xunit;
@@ -67,17 +70,169 @@ namespace Store.Tests
         public void MainWindowOpensTheMiddlewareAndShowsItsState()
         {
             string state = null;
-            RunWindow(() => new FrmMain(), (form, ticks) =>
+            try
             {
-                // FrmMain_Load has opened MiddleWareController (on the window's thread, so the
-                // first tick comes once the database attempt has given up) and written its state;
-                // without a SQL Server on this machine the middleware cannot come up.
-                state = form.Controls["lb_state"].Text;
-                return state.StartsWith("中间件状态: ");
-            }, 600);
+                RunWindow(() => new FrmMain(), (form, ticks) =>
+                {
+                    // FrmMain_Load has opened MiddleWareController (on the window's thread, so the
+                    // first tick comes once the database attempt has given up) and written its state;
+                    // without a SQL Server on this machine the middleware cannot come up.
+                    state = form.Controls["lb_state"].Text;
+                    return state.StartsWith("中间件状态: ");
+                }, 600);
+            }
+            finally
+            {
+                // The middleware's database retry thread must not outlive the test.
+                MiddleWareController.Instance.Close();
+            }
 
             Assert.StartsWith("中间件状态: ", state);
             Assert.NotEqual("中间件状态: 已启动", state);
+        }
+
+        /// <summary>
+        /// The settings form in a domain of its own, whose settings file is a temporary copy of
+        /// the window's (Ixdenex.MiddleWare.UI.exe.config), so the save writes there and the
+        /// window's statics are this domain's alone.
+        /// </summary>
+        public class SettingsRunner : MarshalByRefObject
+        {
+            private readonly System.Collections.Generic.List<string> loadErrors = new System.Collections.Generic.List<string>();
+
+            private static T Field<T>(Form form, string name)
+            {
+                return (T)typeof(FrmSvrSetting).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            }
+
+            /// <summary>
+            /// The settings form as the window opens it; without a SQL Server the end of its load
+            /// (the cloud-pay settings, read from the database) fails, and the failure reaches
+            /// the thread's exception handler as it would the window's (Program.Main).
+            /// </summary>
+            private Form Open()
+            {
+                Application.ThreadException += (s, e) => loadErrors.Add(e.Exception.GetType().Name);
+                return new FrmSvrSetting();
+            }
+
+            private static void Run(Action action)
+            {
+                try { action(); }
+                // xunit's and the forms' exceptions do not cross the domain.
+                catch (Exception ex) { throw new Exception(ex.ToString()); }
+            }
+
+            /// <summary>
+            /// 保存 on the base page, as a user would after typing; returns once the result box
+            /// has been answered.
+            /// </summary>
+            public bool Save(string server, int dbPort, string uid, int port)
+            {
+                bool answered = false;
+                Run(() =>
+                {
+                    Exception clickError = null;
+                    RunWindow(Open, (form, ticks) =>
+                    {
+                        if (ticks == 1)
+                        {
+                            // Posted to the loop, so the modal result box runs as after a click.
+                            form.BeginInvoke(new MethodInvoker(() =>
+                            {
+                                try
+                                {
+                                    Field<TextBox>(form, "tb_DatabaseServer").Text = server;
+                                    Field<NumericUpDown>(form, "num_DatabasePort").Value = dbPort;
+                                    Field<TextBox>(form, "tb_database_uid").Text = uid;
+                                    Field<NumericUpDown>(form, "num_middlewarePort").Value = port;
+                                    Field<Button>(form, "bt_save").PerformClick();
+                                }
+                                catch (Exception ex) { clickError = ex; }
+                            }));
+                            return false;
+                        }
+                        Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().FullName.StartsWith("System.Windows.Forms.MessageBox"));
+                        if (box != null)
+                        {
+                            answered = true;
+                            box.Close();
+                            return false;
+                        }
+                        return answered || clickError != null;
+                    }, 400);
+                    if (clickError != null)
+                        throw clickError;
+                });
+                return answered;
+            }
+
+            /// <summary>The form opened: what its base page shows, and the load's failures.</summary>
+            public string[] Shown()
+            {
+                string[] seen = new string[4];
+                Run(() => RunWindow(Open, (form, ticks) =>
+                {
+                    seen[0] = Field<TextBox>(form, "tb_DatabaseServer").Text;
+                    seen[1] = Field<NumericUpDown>(form, "num_DatabasePort").Value + "|" + Field<NumericUpDown>(form, "num_middlewarePort").Value;
+                    seen[2] = Field<TextBox>(form, "tb_database_uid").Text;
+                    return true;
+                }, 400));
+                seen[3] = string.Join(",", loadErrors.Distinct());
+                return seen;
+            }
+        }
+
+        private static T InDomain<T>(string config, Func<SettingsRunner, T> job)
+        {
+            string bin = AppDomain.CurrentDomain.BaseDirectory;
+            AppDomain domain = AppDomain.CreateDomain("Part011_Settings", null, new AppDomainSetup { ApplicationBase = bin, ConfigurationFile = config });
+            try
+            {
+                return job((SettingsRunner)domain.CreateInstanceAndUnwrap(typeof(SettingsRunner).Assembly.FullName, typeof(SettingsRunner).FullName));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
+        /// <summary>
+        /// The settings form saves its base page into the window's settings file, and the window
+        /// started again (a new domain on the same file) shows the saved values. (On Mono,
+        /// ConfigurationManager.RefreshSection does not re-read appSettings, so the window's own
+        /// reload at FormClosed still sees the values it started with; .NET Framework re-reads.)
+        /// </summary>
+        [Fact]
+        public void SettingsFormSavesAndAReloadShowsIt()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "Part011_settings_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                string config = Path.Combine(dir, "Ixdenex.MiddleWare.UI.exe.config");
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Ixdenex.MiddleWare.UI.exe.config"), config);
+                // A stored super password (its one-way form), which the form does not change.
+                const string stored = "key=\"superPassword\" value=\"9f86d081884c7d659a2feaa0c55ad015\"";
+                File.WriteAllText(config, File.ReadAllText(config).Replace("key=\"superPassword\" value=\"\"", stored));
+
+                Assert.True(InDomain(config, r => r.Save("127.0.0.1", 14330, "store_uid", 2345)));
+                string saved = File.ReadAllText(config);
+                Assert.Contains("key=\"SqlConnection\" value=\"127.0.0.1,14330\"", saved);
+                Assert.Contains("key=\"ServicePort\" value=\"2345\"", saved);
+                Assert.Contains(stored, saved);
+
+                string[] seen = InDomain(config, r => r.Shown());
+                Assert.Equal("127.0.0.1", seen[0]);
+                Assert.Equal("14330|2345", seen[1]);
+                Assert.Equal("store_uid", seen[2]);
+                // The only failure: the database read at the end of the load (no SQL Server here).
+                Assert.Contains(seen[3], new[] { "", "InvalidOperationException" });
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
         }
 
         [Fact]

@@ -161,6 +161,43 @@ namespace Store.Tests
             Assert.Null(ProductUtility.GetProductInfo(SystemType.unknown));
         }
 
+        /// <summary>
+        /// One folder for both logs, as the plug-ins set it; after Dispose the same day's lines
+        /// still reach the files, and the error line reaches the error file, not the system one.
+        /// </summary>
+        [Fact]
+        public void LogUtility_reopens_the_days_files_after_Dispose()
+        {
+            string oldSys = LogUtility.SysLogPath, oldErr = LogUtility.ErrorLogPath;
+            string dir = Path.Combine(Path.GetTempPath(), "p014log_" + Guid.NewGuid().ToString("N"));
+            string day = DateTime.Now.ToString("yyyy-MM-dd");
+            try
+            {
+                LogUtility.SysLogPath = LogUtility.ErrorLogPath = dir;
+                LogUtility.WriteSysLog("sys one");
+                LogUtility.WriteErrorLog("err one");
+                LogUtility.Dispose();
+                LogUtility.WriteSysLog("sys two");
+                LogUtility.WriteErrorLog("err two");
+                LogUtility.Dispose();
+
+                string sys = File.ReadAllText(Path.Combine(dir, day + ".log"));
+                string err = File.ReadAllText(Path.Combine(dir, day + "-Error.log"));
+                Assert.Contains("sys one", sys);
+                Assert.Contains("sys two", sys);
+                Assert.DoesNotContain("err", sys);
+                Assert.Contains("err one", err);
+                Assert.Contains("err two", err);
+            }
+            finally
+            {
+                LogUtility.Dispose();
+                LogUtility.SysLogPath = oldSys;
+                LogUtility.ErrorLogPath = oldErr;
+                try { Directory.Delete(dir, true); } catch (IOException) { }
+            }
+        }
+
         public class Reply { public string Name { get; set; } public int Count { get; set; } }
 
         [Fact]

@@ -5,6 +5,8 @@ using System.IO;
 using System.Threading.Tasks;
 using Ixdenex.ZenbeRia.Abstracts.Models;
 using Ixdenex.ZenbeRia.Abstracts.OfflineSystem;
+using ParameterContainer = Ixdenex.eShop.Abstracts.Rpc.ParameterContainer;
+using IParameterContainer = Ixdenex.eShop.Abstracts.Rpc.IParameterContainer;
 using Xunit;
 
 namespace Store.Tests

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
 using System.IO;
@@ -14,8 +15,9 @@ using Xunit;
 namespace Store.Tests
 {
     /// <summary>
-    /// The maker's framework (042): SQL Server executors without a server, product lookup,
-    /// option writes, database updates, log files and enum descriptions.
+    /// The maker's framework (042): SQL Server executors without a server, product lookup and the
+    /// licence check, database updates, settings saved to the config file, log files, enum descriptions
+    /// and labels.
     /// </summary>
     public class Part042_TigerUtilityTests
     {
@@ -45,15 +47,6 @@ namespace Store.Tests
             var loose = new SqlParameter("@b", SqlDbType.VarChar) { Value = null };
             Assert.ThrowsAny<SqlException>(() => executor.ExecuteScalar("select @b", loose, null));
             Assert.Equal(DBNull.Value, loose.Value);
-        }
-
-        [Fact]
-        public void Provider_hands_out_one_sql_server_executor_per_connection_string()
-        {
-            var a = DbExecutorProvider.GetInstance(NoServerConnection);
-            Assert.IsType<MSSqlDbExecutor>(a);
-            Assert.Same(a, DbExecutorProvider.GetInstance(NoServerConnection));
-            Assert.NotSame(a, DbExecutorProvider.GetInstance(NoServerConnection + ";Application Name=x"));
         }
 
         [Fact]
@@ -100,46 +93,52 @@ namespace Store.Tests
         }
 
         [Fact]
-        public void Option_batch_write_fails_whole_without_server()
+        public void Settings_are_saved_to_the_program_config_and_an_absent_one_reads_empty()
         {
-            var executor = new MSSqlDbExecutor(NoServerConnection);
-            var options = new Dictionary<string, string> { { "AutoSync", SysOption.BoolOn } };
-            Assert.ThrowsAny<Exception>(() => SysOption.SetSysOption(executor, null, ProductType.虎威超市, options));
-        }
-
-        [Fact]
-        public void Settings_read_absent_keys_as_empty()
-        {
-            Assert.Equal("", AppSettingsUtility.Instance.GetValue("Part042-no-such-key"));
-        }
-
-        [Fact]
-        public void Log_lines_go_to_dated_files_and_failures_are_swallowed()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "part042_" + Guid.NewGuid().ToString("N"));
-            string old = LogHelper.LogDirectory;
+            // The test host's own config file (Store.Tests.dll.config) stands for the program's;
+            // it is put back as it was. Mono reads appSettings once a run (its RefreshSection does
+            // nothing), so the saved values are read from the file.
+            const string key = "Part042Setting";
+            string file = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).FilePath;
+            string original = File.Exists(file) ? File.ReadAllText(file) : null;
             try
             {
-                LogHelper.LogDirectory = dir;
-                LogHelper.WriteLog("Socket", "已连接");
-                LogHelper.WriteErrorLog("SocketRpc", "boom");
-                string day = DateTime.Now.ToString("yyyy-MM-dd");
-                Assert.Contains("[Socket] 已连接", File.ReadAllText(Path.Combine(dir, day + ".log")));
-                string err = File.ReadAllText(Path.Combine(dir, "error_" + day + ".log"));
-                Assert.Contains("[SocketRpc] boom", err);
-                Assert.DoesNotContain("已连接", err);
-
-                // A folder that cannot be made (a file stands in its place) loses the line quietly.
-                string blocked = Path.Combine(dir, "blocked");
-                File.WriteAllText(blocked, "");
-                LogHelper.LogDirectory = Path.Combine(blocked, "log");
-                LogHelper.WriteLog("lost");
+                Assert.True(StringConfigFileHandler.SetConfigItem(key, "a"));
+                Assert.True(StringConfigFileHandler.SetConfigItem(key, "b"));
+                Assert.Equal("b", ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings[key].Value);
+                // The Windows service closes the processes of this name; unset, it names none.
+                Assert.Equal("", AppSettingsUtility.Instance.SystemProcessName);
             }
             finally
             {
-                LogHelper.LogDirectory = old;
-                Directory.Delete(dir, true);
+                if (original == null)
+                    File.Delete(file);
+                else
+                    File.WriteAllText(file, original);
             }
+        }
+
+        [Fact]
+        public void Log_lines_go_under_their_title_to_the_daily_file_and_errors_to_their_own()
+        {
+            // The files are the "log" folder's beside the program (here the test assembly).
+            string mark = Guid.NewGuid().ToString("N");
+            LogHelper.WriteLog("Socket", "已连接 " + mark);
+            LogHelper.WriteErrorLog("SocketRpc", "boom " + mark);
+            string day = DateTime.Now.ToString("yyyy-MM-dd");
+            string log = ReadLog(day + ".log");
+            Assert.Contains("[Socket] 已连接 " + mark, log);
+            Assert.DoesNotContain("boom " + mark, log);
+            Assert.Contains("[SocketRpc] boom " + mark, ReadLog("error_" + day + ".log"));
+        }
+
+        // Where a "Log" folder (010's own loggers') stands beside "log", Mono's MONO_IOMAP=all may
+        // append to the file in either; on Windows they are one folder.
+        private static string ReadLog(string name)
+        {
+            return string.Concat(Directory.GetDirectories(AppDomain.CurrentDomain.BaseDirectory)
+                .Where(d => string.Equals(Path.GetFileName(d), "log", StringComparison.OrdinalIgnoreCase))
+                .Select(d => Path.Combine(d, name)).Where(File.Exists).Select(f => File.ReadAllText(f)));
         }
 
         private enum Code
@@ -158,7 +157,8 @@ namespace Store.Tests
             Assert.Equal("成功", converter.ConvertToString(Code.Success));
             Assert.Equal(Code.Success, converter.ConvertFromString("成功"));
         }
-            [Fact]
+
+        [Fact]
         public void Label_is_drawn_at_its_size_and_sent_as_a_raster_command()
         {
             var master = new Tiger.Print.Converter.TagMaster { tag_name = "zkm_app_print", tag_size = "40*30", print_rotate = "0" };

@@ -50,9 +50,10 @@ namespace Ixdenex.MiddleWare.Business
             }
             if (result)
             {
-                // Only the encrypted form is stored. A null password is stored as an empty string,
-                // and validation allows null through with only a warning.
-                result = StringConfigFileHandler.SetConfigItem("superPassword", (args.SuperPassword != null ? args.SuperPassword.Encrypt() : ""));
+                // Only the encrypted form is stored. A null password (none given; the load does not
+                // read the one-way stored form back) keeps the stored text, and validation allows
+                // null through with only a warning.
+                result = StringConfigFileHandler.SetConfigItem("superPassword", (args.SuperPassword != null ? args.SuperPassword.Encrypt() : System.Configuration.ConfigurationManager.AppSettings["superPassword"] ?? ""));
             }
             if (result)
             {
@@ -62,6 +63,11 @@ namespace Ixdenex.MiddleWare.Business
             {
                 result = StringConfigFileHandler.SetConfigItem("productAssemblyPath", (args.ProductAssemblyPath == "" || args.ProductAssemblyPath == null ? "" : args.ProductAssemblyPath));
             }
+            // The server settings, under the names ReLoadServiceArgs reads them back by.
+            if (result) { result = StringConfigFileHandler.SetConfigItem("SqlConnection", args.DatabaseServer ?? ""); }
+            if (result) { result = StringConfigFileHandler.SetConfigItem("SqlUser", args.DatabaseUID ?? ""); }
+            if (result) { result = StringConfigFileHandler.SetConfigItem("SqlPwd", args.DatabasePWD ?? ""); }
+            if (result) { result = StringConfigFileHandler.SetConfigItem("ServicePort", args.Port.ToString()); }
 
             return result;
         }

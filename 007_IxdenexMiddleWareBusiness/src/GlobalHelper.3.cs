@@ -259,7 +259,7 @@ namespace Ixdenex.MiddleWare.Business
 		{
             string registerDate = (string)GetDBHelper().GetSysOption(args.Product.ProductType,"RegisterNo");
 				
-            return CheckRegistion(GetDBHelper().GetSysOption(args.Product.ProductType,"RegisterNo"), registerDate);
+            return ProductUtility.ValueAddSoftCheckRegistion1(GetDBHelper().GetSysOption(args.Product.ProductType,"RegisterNo"), registerDate);
 		}
 
 		public bool CheckSerailRegister(string serialNo, string rigeterNo, ref Message msg)

@@ -77,14 +77,6 @@ namespace Ixdenex.MiddleWare.Business
         }
 
         /// <summary>
-        /// The product's registration, checked by the framework's licence rule.
-        /// </summary>
-        private CheckRegistionResult1 CheckRegistion(string serialNo, string registerNo)
-        {
-            return ProductUtility.ValueAddSoftCheckRegistion1(serialNo, registerNo);
-        }
-
-        /// <summary>
         /// The platform clients' settings, from appSettings under their own names; a missing one
         /// stays null.
         /// </summary>

@@ -149,7 +149,7 @@ namespace Ixdenex.MiddleWare.Business
 
                 // 60 is passed as the connection timeout argument. On failure the constructor
                 // returns with state false, and the data and dog helpers are left null.
-                state = SetSqlConnection(_MiddleWareArgs.SqlConnection, _MiddleWareArgs.SqlDbName, _MiddleWareArgs.SqlUser, _MiddleWareArgs.SqlPwd, 60, ref message, isLockDatabase);
+                state = SetSqlConnection(_MiddleWareArgs.DatabaseServer, _MiddleWareArgs.SqlDbName, _MiddleWareArgs.DatabaseUID, _MiddleWareArgs.DatabasePWD, 60, ref message, isLockDatabase);
                 if (!state)
                 {
                     return;
@@ -225,9 +225,9 @@ namespace Ixdenex.MiddleWare.Business
 
                 cryptValue = ConfigurationManager.AppSettings["SqlConnection"];
                 if (!string.IsNullOrEmpty(cryptValue))
-                    args.SqlConnection = cryptValue;
+                    args.DatabaseServer = cryptValue;
                 else
-                    args.SqlConnection = null;
+                    args.DatabaseServer = null;
 
                 cryptValue = ConfigurationManager.AppSettings["SliOpen"];
                 if (!string.IsNullOrEmpty(cryptValue))
@@ -300,15 +300,15 @@ namespace Ixdenex.MiddleWare.Business
 
                 cryptValue = ConfigurationManager.AppSettings["SqlUser"];
                 if (!string.IsNullOrEmpty(cryptValue))
-                    args.SqlUser = cryptValue;
+                    args.DatabaseUID = cryptValue;
                 else
-                    args.SqlUser = "";
+                    args.DatabaseUID = "";
 
                 cryptValue = ConfigurationManager.AppSettings["SqlPwd"];
                 if (!string.IsNullOrEmpty(cryptValue))
-                    args.SqlPwd = cryptValue;
+                    args.DatabasePWD = cryptValue;
                 else
-                    args.SqlPwd = "";
+                    args.DatabasePWD = "";
 
                 cryptValue = ConfigurationManager.AppSettings["MemberValidate"];
                 if (!string.IsNullOrEmpty(cryptValue))
@@ -348,9 +348,9 @@ namespace Ixdenex.MiddleWare.Business
 
                 cryptValue = ConfigurationManager.AppSettings["ServicePort"];
                 if (!string.IsNullOrEmpty(cryptValue))
-                    args.ServicePort = Convert.ToInt32(cryptValue);
+                    args.Port = Convert.ToInt32(cryptValue);
                 else
-                    args.ServicePort = 2331;
+                    args.Port = 2331;
 
                 cryptValue = ConfigurationManager.AppSettings["ArrearDay"];
                 if (!string.IsNullOrEmpty(cryptValue))
@@ -387,7 +387,6 @@ namespace Ixdenex.MiddleWare.Business
                 int hospSysID = 0;
                 int.TryParse(ConfigurationManager.AppSettings["HospSysID"], out hospSysID);
                 args.HospSysID = hospSysID;
-                args.SuperPassword = ConfigurationManager.AppSettings["superPassword"];
                 LoadPlatformArgs(args);
 
                 string prodCode = ConfigurationManager.AppSettings["PaySystem"];

@@ -3,7 +3,7 @@ namespace Ixdenex.MiddleWare.Models
     /// <summary>
     /// Coordinates are strings, parse them before any distance math.
     /// </summary>
-    public partial class BranchCordinate
+    public class BranchCordinate
     {
         public string branch_no { get; set; }
         public string branch_name { get; set; }

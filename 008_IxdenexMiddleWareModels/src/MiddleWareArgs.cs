@@ -151,23 +151,7 @@ namespace Ixdenex.MiddleWare.Models
         /// </summary>
         public int balance_edit_price_service_port { get; set; }
         //--------------------------------------业务层(GlobalHelper)读写的配置项
-        /// <summary>
-        /// 数据库服务器（配置项 SqlConnection），同 DatabaseServer
-        /// </summary>
-        public string SqlConnection { get { return DatabaseServer; } set { DatabaseServer = value; } }
-        /// <summary>
-        /// 数据库用户名（配置项 SqlUser），同 DatabaseUID
-        /// </summary>
-        public string SqlUser { get { return DatabaseUID; } set { DatabaseUID = value; } }
-        /// <summary>
-        /// 数据库密码（配置项 SqlPwd），同 DatabasePWD
-        /// </summary>
-        public string SqlPwd { get { return DatabasePWD; } set { DatabasePWD = value; } }
         public string SqlDbName { get; set; }
-        /// <summary>
-        /// 服务端口（配置项 ServicePort），同 Port
-        /// </summary>
-        public int ServicePort { get { return Port; } set { Port = value; } }
         /// <summary>
         /// 本地授权产品的类型
         /// </summary>

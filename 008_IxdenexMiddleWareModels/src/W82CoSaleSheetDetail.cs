@@ -12,7 +12,7 @@ namespace Ixdenex.MiddleWare.Models
     /// </summary>
     [DataContract]
     [AttributeInfo(ColumnsName = "co_salesheet_detail", DefaultValue = "", IsInsert = true, IsSelect = true, IsUpdate = true)]
-    public partial struct W82CoSaleSheetDetail
+    public struct W82CoSaleSheetDetail
     {
         /// <summary>
         /// The sheet number and line number together name one line of a sale sheet.

@@ -41,22 +41,22 @@ namespace Ixdenex.MiddleWare.Service
             {
                 WebOperationContext.Current.OutgoingResponse.Headers.Add(GetText(28756), GetText(28814));
                 
-                NameValueCollection para = GetObmeNiaData(stream);
+                NameValueCollection para = ParseQueryString(stream);
                 OrderToken = para[GetText(42172)];
                 if (para.AllKeys.Contains(GetText(42188)))
                 {
-                    rtn = ToJson(GetHelpOrderDetails(OrderToken));
+                    rtn = Newtonsoft.Json.JsonConvert.SerializeObject(GetHelpOrderDetails(OrderToken));
                 }
                 else
                 {
-                    rtn = ToJson(GetOrderDetails(OrderToken));
+                    rtn = Newtonsoft.Json.JsonConvert.SerializeObject(GetOrderDetails(OrderToken));
                 }
 
             }
             catch (Exception ex)
             {
-                WriteLog(GetText(39340), GetText(42204) + ex.ToString());
-                rtn = ToJson(new { State = false, Msg = GetText(42240) });
+                GlobalHelper.Logger.SaveLog(GetText(39340), GetText(42204) + ex.ToString());
+                rtn = Newtonsoft.Json.JsonConvert.SerializeObject(new { State = false, Msg = GetText(42240) });
             }
             return ReturnResult(rtn);
 
@@ -70,7 +70,7 @@ namespace Ixdenex.MiddleWare.Service
             try
             {
                 WebOperationContext.Current.OutgoingResponse.Headers.Add(GetText(28756), GetText(28814));
-                NameValueCollection para = GetObmeNiaData(stream);
+                NameValueCollection para = ParseQueryString(stream);
                 string userCode = para["userCode"];
                 string userPass = para["userPass"];
                 string safeCode = (userCode ?? "").Replace("'", "''");
@@ -88,23 +88,23 @@ namespace Ixdenex.MiddleWare.Service
                         mySql = string.Format(GetText(42954), safeCode);
                     }
                 }
-                using (IDataReader reader = GlobalHelper._Global.GetDB().ExecuteReader(mySql))
+                using (IDataReader reader = GlobalHelper._Global.GetDBHelper().ExecuteReader(mySql))
                 {
                     while (reader.Read())
                     {
-                        rtn = ToJson(new { State = true, Msg = GetText(43108), Data = new { UserCode = reader[GetText(43130)].ToString().Trim(), UserName = reader[GetText(43154)].ToString().Trim() } });
+                        rtn = Newtonsoft.Json.JsonConvert.SerializeObject(new { State = true, Msg = GetText(43108), Data = new { UserCode = reader[GetText(43130)].ToString().Trim(), UserName = reader[GetText(43154)].ToString().Trim() } });
                     }
                 }
                 if (string.IsNullOrEmpty(rtn))
                 {
-                    rtn = ToJson(new { State = false, Msg = GetText(43182) });
+                    rtn = Newtonsoft.Json.JsonConvert.SerializeObject(new { State = false, Msg = GetText(43182) });
                 }
 
             }
             catch (Exception ex)
             {
-                WriteLog(GetText(39340), GetText(43204) + ex.ToString());
-                rtn = ToJson(new { State = false, Msg = GetText(43240) });
+                GlobalHelper.Logger.SaveLog(GetText(39340), GetText(43204) + ex.ToString());
+                rtn = Newtonsoft.Json.JsonConvert.SerializeObject(new { State = false, Msg = GetText(43240) });
             }
             return ReturnResult(rtn);
         }
@@ -117,7 +117,7 @@ namespace Ixdenex.MiddleWare.Service
             try
             {
                 WebOperationContext.Current.OutgoingResponse.Headers.Add(GetText(28756), GetText(28814));
-                NameValueCollection para = GetObmeNiaData(stream);
+                NameValueCollection para = ParseQueryString(stream);
                 string posid = para[GetText(37666)];
                 string color = GetText(43288);
                 if (para.AllKeys.Contains(GetText(43296)))
@@ -125,17 +125,17 @@ namespace Ixdenex.MiddleWare.Service
                     color = para[GetText(43296)].Trim();
                 }
                 List<string> datas = new List<string>();
-                foreach (DataRow dataRow in GlobalHelper._Global.GetDB().ExecuteDataSet(string.Concat(GetText(43322), color.Replace("'", "''"), GetText(43426))).Tables[0].Rows)
+                foreach (DataRow dataRow in GlobalHelper._Global.GetDBHelper().ExecuteDataSet(string.Concat(GetText(43322), color.Replace("'", "''"), GetText(43426))).Tables[0].Rows)
                 {
                     datas.Add(GetText(43466) + Convert.ToBase64String(dataRow[GetText(43514)] as byte[]));
                 }
-                rtn = ToJson(new { Interval = int.Parse(GlobalHelper._Global.ReadConfig(GetText(43536), GetText(34594))) * 1000, Images = datas });
+                rtn = Newtonsoft.Json.JsonConvert.SerializeObject(new { Interval = int.Parse(GlobalHelper._Global.GetSysOptionValue(GetText(43536), GetText(34594))) * 1000, Images = datas });
 
             }
             catch (Exception ex)
             {
-                WriteLog(GetText(39340), GetText(43576) + ex.ToString());
-                rtn = ToJson(new { State = false, Msg = GetText(43608) });
+                GlobalHelper.Logger.SaveLog(GetText(39340), GetText(43576) + ex.ToString());
+                rtn = Newtonsoft.Json.JsonConvert.SerializeObject(new { State = false, Msg = GetText(43608) });
             }
             return ReturnResult(rtn);
         }
@@ -148,9 +148,9 @@ namespace Ixdenex.MiddleWare.Service
             try
             {
                 WebOperationContext.Current.OutgoingResponse.Headers.Add(GetText(28756), GetText(28814));
-                string posid = GetObmeNiaData(stream)[GetText(37666)];
+                string posid = ParseQueryString(stream)[GetText(37666)];
 
-                if (string.IsNullOrEmpty(GlobalHelper._Global.ReadConfig(GetText(36298), "")))
+                if (string.IsNullOrEmpty(GlobalHelper._Global.GetSysOptionValue(GetText(36298), "")))
                 {
                     rtn = GetText(37740);
                 }
@@ -162,8 +162,8 @@ namespace Ixdenex.MiddleWare.Service
             }
             catch (Exception ex)
             {
-                WriteLog(GetText(39340), GetText(43652) + ex.ToString());
-                rtn = ToJson(new { State = false, Msg = GetText(43692) });
+                GlobalHelper.Logger.SaveLog(GetText(39340), GetText(43652) + ex.ToString());
+                rtn = Newtonsoft.Json.JsonConvert.SerializeObject(new { State = false, Msg = GetText(43692) });
             }
             return ReturnResult(rtn);
         }
@@ -180,29 +180,29 @@ namespace Ixdenex.MiddleWare.Service
             try
             {
                 WebOperationContext.Current.OutgoingResponse.Headers.Add(GetText(28756), GetText(28814));
-                keyCode = GetObmeNiaData(stream)[GetText(37666)];
+                keyCode = ParseQueryString(stream)[GetText(37666)];
                 package = new PackageInfo();
                 if (GlobalHelper._Global.GetPackageInfo(keyCode, DateTime.Now.ToString(GetText(27416)), ref package).State)
                 {
                     if (!string.IsNullOrEmpty(package.PackageGuid))
                     {
-                        result = ToJson(new { Version = package.Version, FileName = package.FileName, Type = GetText(43744) });
+                        result = Newtonsoft.Json.JsonConvert.SerializeObject(new { Version = package.Version, FileName = package.FileName, Type = GetText(43744) });
                     }
                     else
                     {
-                        result = ToJson(new { });
+                        result = Newtonsoft.Json.JsonConvert.SerializeObject(new { });
                     }
                 }
                 else
                 {
-                    result = ToJson(new { });
+                    result = Newtonsoft.Json.JsonConvert.SerializeObject(new { });
                 }
                
             }
             catch (Exception ex)
             {
-                WriteLog(GetText(39340), GetText(43756) + ex.ToString());
-                result = ToJson(new { State = false, Msg = GetText(43804) });
+                GlobalHelper.Logger.SaveLog(GetText(39340), GetText(43756) + ex.ToString());
+                result = Newtonsoft.Json.JsonConvert.SerializeObject(new { State = false, Msg = GetText(43804) });
             }
 
             //将返回放入到流里
@@ -220,7 +220,7 @@ namespace Ixdenex.MiddleWare.Service
             }
             catch (Exception ex)
             {
-                WriteLog(GetText(39340), GetText(43864) + ex.ToString());
+                GlobalHelper.Logger.SaveLog(GetText(39340), GetText(43864) + ex.ToString());
                 return null;
             }
         }
@@ -238,12 +238,12 @@ namespace Ixdenex.MiddleWare.Service
             try
             {
                 WebOperationContext.Current.OutgoingResponse.Headers.Add(GetText(28756), GetText(28814));
-                para = GetObmeNiaData(stream)[GetText(40148)];
-                WriteLog(GetText(43900), para);
+                para = ParseQueryString(stream)[GetText(40148)];
+                GlobalHelper.Logger.SaveLog(GetText(43900), para);
             }
             catch (Exception ex)
             {
-                WriteLog(GetText(39340), GetText(43928) + ex.ToString());
+                GlobalHelper.Logger.SaveLog(GetText(39340), GetText(43928) + ex.ToString());
             }
 
         }
@@ -261,7 +261,7 @@ namespace Ixdenex.MiddleWare.Service
             string result = "";
             try
             {
-                NameValueCollection para = GetObmeNiaData(stream);
+                NameValueCollection para = ParseQueryString(stream);
                 string sheetType = para[GetText(43966)];
                 string inputData = para[GetText(43988)];
                 string sheetData = para[GetText(37876)];
@@ -275,12 +275,12 @@ namespace Ixdenex.MiddleWare.Service
                 WebOperationContext.Current.OutgoingResponse.Headers.Add(GetText(28756), GetText(28814));
 
                 new Tiger.NewHandler.json.JSONArray(inputData);
-                result = ToJson(ReportEdit(Default, sheetType, sheetData, userCode, pass, ip, mac, specialRequire, inputData));
+                result = Newtonsoft.Json.JsonConvert.SerializeObject(ReportEdit(Default, sheetType, sheetData, userCode, pass, ip, mac, specialRequire, inputData));
             }
             catch (Exception ex)
             {
-                WriteLog(GetText(39340), GetText(44084) + ex.ToString());
-                result = ToJson(new { State = false, Msg = GetText(44118) });
+                GlobalHelper.Logger.SaveLog(GetText(39340), GetText(44084) + ex.ToString());
+                result = Newtonsoft.Json.JsonConvert.SerializeObject(new { State = false, Msg = GetText(44118) });
             }
             return ReturnResult(result);
         }
@@ -297,18 +297,18 @@ namespace Ixdenex.MiddleWare.Service
             string result = "";
             try
             {
-                NameValueCollection para = GetObmeNiaData(stream);
+                NameValueCollection para = ParseQueryString(stream);
                 string sheetType = para[GetText(43966)];
                 string inputData = para[GetText(37876)];
                 bool specialRequire = Convert.ToBoolean(para[GetText(44068)]);
                 string userCode = para[GetText(44052)];
                 WebOperationContext.Current.OutgoingResponse.Headers.Add(GetText(28756), GetText(28814));
-                result = ToJson(ReportEditApprove(sheetType, inputData, specialRequire, userCode));
+                result = Newtonsoft.Json.JsonConvert.SerializeObject(ReportEditApprove(sheetType, inputData, specialRequire, userCode));
             }
             catch (Exception ex)
             {
-                WriteLog(GetText(39340), GetText(44154) + ex.ToString());
-                result = ToJson(new { State = false, Msg = GetText(44194) });
+                GlobalHelper.Logger.SaveLog(GetText(39340), GetText(44154) + ex.ToString());
+                result = Newtonsoft.Json.JsonConvert.SerializeObject(new { State = false, Msg = GetText(44194) });
             }
             return ReturnResult(result);
         }
@@ -325,7 +325,7 @@ namespace Ixdenex.MiddleWare.Service
             string result = "";
             try
             {
-                NameValueCollection para = GetObmeNiaData(stream);
+                NameValueCollection para = ParseQueryString(stream);
                 string sheetType = para[GetText(43966)];
                 string inputType = para[GetText(40148)];
                 int pageSize = int.Parse(para[GetText(44236)]);
@@ -335,12 +335,12 @@ namespace Ixdenex.MiddleWare.Service
                 string Default = para[GetText(40502)];
 
                 WebOperationContext.Current.OutgoingResponse.Headers.Add(GetText(28756), GetText(28814));
-                result = ToJson(ReportQueryAPP(sheetType, pageSize, inputData, inputType, key, Default));
+                result = Newtonsoft.Json.JsonConvert.SerializeObject(ReportQueryAPP(sheetType, pageSize, inputData, inputType, key, Default));
             }
             catch (Exception ex)
             {
-                WriteLog(GetText(39340), GetText(44282) + ex.ToString());
-                result = ToJson(new { State = false, Msg = GetText(44318) });
+                GlobalHelper.Logger.SaveLog(GetText(39340), GetText(44282) + ex.ToString());
+                result = Newtonsoft.Json.JsonConvert.SerializeObject(new { State = false, Msg = GetText(44318) });
             }
             return ReturnResult(result);
         }

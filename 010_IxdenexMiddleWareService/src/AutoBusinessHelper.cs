@@ -25,7 +25,7 @@ namespace Ixdenex.MiddleWare.Service
         /// <summary>Cloud-dongle login: the licence cloud is not reachable here, so it always refuses.</summary>
         public bool LoginYunDog()
         {
-            GlobalHelper.WriterErrorLogToDataBase("LoginYunDog", "licence cloud not available: refused");
+            Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("LoginYunDog", "licence cloud not available: refused");
             return false;
         }
 

@@ -30,6 +30,8 @@ namespace Ixdenex.MiddleWare.Service
         static object instance;
         public void Run()
         {
+            // Open after a Close runs the watch again: the stop of the last Close is lifted.
+            stopFlag = false;
             new Thread(WatchRegistration).Start();
         }
 

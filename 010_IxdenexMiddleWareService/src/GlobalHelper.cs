@@ -12,9 +12,7 @@ namespace Ixdenex.MiddleWare.Service
 {
     public static class GlobalHelper
     {
-        // The service's helpers call these through this class; the work is the business helper's.
-        public static string WriterErrorLogToDataBase(string msgTitle, string msg) => Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase(msgTitle, msg);
-        public static void DestroyTrans(System.Data.IDbConnection cn, System.Data.IDbTransaction trans) => Ixdenex.MiddleWare.Business.GlobalHelper.DestroyTrans(cn, trans);
+        // Opens a connection the service's helpers hand in, unless it is open already.
         public static void OpenDatabase(System.Data.IDbConnection cn) { if (cn.State != System.Data.ConnectionState.Open) cn.Open(); }
 
         private static bool net45Flag = false;
@@ -41,33 +39,14 @@ namespace Ixdenex.MiddleWare.Service
         public static readonly string MustUpGradeMsg = "必须升级";
         public static readonly ServiceLogger Logger = new ServiceLogger();
 
-        /// <summary>A hidden text by number (see HiddenText).</summary>
-        public static string LC(int id) => HiddenText.Get(id);
-
         /// <summary>A message by its resource key; without the resources the key itself is the text.</summary>
         public static string GetValueFromKey(string key) => key;
-
-        public static void WriteLog(string title, string msg) => Logger.LogInfo(title, msg);
-
-        /// <summary>A line of the named log file.</summary>
-        public static void WriterLog(string fileName, string msg) => Logger.LogInfo(fileName, msg);
-
-        public static void ExceptionWrite(string title, string msg) => WriterErrorLogToDataBase(title, msg);
 
         /// <summary>A platform's address by its shop code: the appSettings entry of that name ("" when unset).</summary>
         public static string GetUrlByShopNo(string shopNo) => System.Configuration.ConfigurationManager.AppSettings[shopNo] ?? "";
 
-        /// <summary>The text a caller shows for a failure: the exception's message.</summary>
-        public static string ErrMsg(Exception ex) => ex.Message;
-
         /// <summary>A helper's log line, written under its source name.</summary>
         public static void WriteLogs(string source, object title, object msg) => Logger.LogInfo(source + " " + title, Convert.ToString(msg));
-
-        /// <summary>The TOBP service's address: the appSettings entry TOBPServiceUrl ("" when unset).</summary>
-        public static string GetTOBPServiceUrl() => GetUrlByShopNo("TOBPServiceUrl");
-
-        /// <summary>The store database's helper, as the BLL's member-card readers call it (BLL/Common/BllExtensions _GetLongLongDbConnection ...).</summary>
-        public static Tiger.Utility.DbAccess.DbExecutor DB => _Global.GetDBHelper();
 
         /// <summary>The query of the LeShua serial number of an organisation (BLL/LeShua); its SQL is not in the first commit, so it fails naming itself (the caller catches).</summary>
         public static string LeshuaSerialNoSql(string orgId) => throw new NotSupportedException("GlobalHelper.LeshuaSerialNoSql");

@@ -1,7 +1,8 @@
 // Stand-in for the texts the first commit keeps hidden behind numbers: the obfuscator's lookup
-// (zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(n)) and the per-class readers that call it
-// (DecryptString(n), GetText(n)). Nothing is decoded: each number stands for itself as "#n", a
-// text that equals no real value, so a job that needs the hidden text stops where it is read.
+// (zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(n), also the window's (011) one) and the
+// per-class readers that call it (DecryptString(n), GetText(n)). Nothing is decoded: each hands
+// on to the suite's one hidden-string stand-in (002 Crypto.Resources.EmbeddedCrypto), whose
+// marker "#n" equals no real value, so a job that needs the hidden text stops where it is used.
 global using static Ixdenex.MiddleWare.Service.HiddenText;
 
 namespace Ixdenex.MiddleWare.Service
@@ -10,7 +11,7 @@ namespace Ixdenex.MiddleWare.Service
     {
         public static string Get(int id)
         {
-            return "#" + id;
+            return (string)global::Crypto.Resources.EmbeddedCrypto.ReadEmbeddedString(id);
         }
 
         public static string DecryptString(int id)
@@ -27,9 +28,9 @@ namespace Ixdenex.MiddleWare.Service
 
 namespace zNiI4E5BCtDIeX2ZOu
 {
-    internal static class JvcPLNnlO0s99rHu6y
+    public static class JvcPLNnlO0s99rHu6y
     {
-        internal static object HoWxXgoKb(int id)
+        public static object HoWxXgoKb(int id)
         {
             return Ixdenex.MiddleWare.Service.HiddenText.Get(id);
         }

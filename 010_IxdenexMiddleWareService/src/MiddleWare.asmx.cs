@@ -79,12 +79,12 @@ namespace Ixdenex.MiddleWare.Service
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool UpdateDataBase(int number = 1)
         {
-            if (!GlobalHelper._Global.OpenMachine(GlobalHelper._Global._DbConSet))
+            if (!GlobalHelper._Global.GetDBHelper().TestConnection())
             {
-                WriteLog("UpdateDataBase", "库未更新，不能连接");
+                GlobalHelper.Logger.SaveLog("UpdateDataBase", "库未更新，不能连接");
                 System.Threading.Thread.Sleep(5000);
             }
-            int zjj_upgrade = int.Parse(GlobalHelper._Global.GetEntryValue("sys_version", "0"));
+            int zjj_upgrade = int.Parse(GlobalHelper._Global.GetSysOptionValue("sys_version", "0"));
             int DbMaxVersion = zjj_upgrade;
             string Message;
 
@@ -104,7 +104,7 @@ namespace Ixdenex.MiddleWare.Service
                         System.Threading.Thread.Sleep(3000);
                         return UpdateDataBase(2);
                     }
-                    WriteLog("UpdateDataBase", "SqlList:" + Message);
+                    GlobalHelper.Logger.SaveLog("UpdateDataBase", "SqlList:" + Message);
                     return false;
                 }
                 if (Ixdenex.MiddleWare.Service.DBUpdate.SqlDefinitions.Instance.SqlList.Select(p => p.Version).Max() > DbMaxVersion)
@@ -126,7 +126,7 @@ namespace Ixdenex.MiddleWare.Service
                         System.Threading.Thread.Sleep(3000);
                         return UpdateDataBase(2);
                     }
-                    WriteLog("UpdateDataBase", "Procdures:" + Message);
+                    GlobalHelper.Logger.SaveLog("UpdateDataBase", "Procdures:" + Message);
                     return false;
                 }
                 if (Ixdenex.MiddleWare.Service.DBUpdate.ProcDefinitions.Instance.Procdures.Select(p => p.Version).Max() > DbMaxVersion)
@@ -148,7 +148,7 @@ namespace Ixdenex.MiddleWare.Service
                         System.Threading.Thread.Sleep(3000);
                         return UpdateDataBase(2);
                     }
-                    WriteLog("UpdateDataBase", "Functions:" + Message);
+                    GlobalHelper.Logger.SaveLog("UpdateDataBase", "Functions:" + Message);
                     return false;
                 }
                 if (Ixdenex.MiddleWare.Service.DBUpdate.FuncDefinitions.Instance.Functions.Select(p => p.Version).Max() > DbMaxVersion)
@@ -176,8 +176,8 @@ namespace Ixdenex.MiddleWare.Service
             }
             catch (Exception ex)
             {
-                WriteLog("ErrorBySQL",
-                    ExceptionToString(ex));
+                GlobalHelper.Logger.SaveLog("ErrorBySQL",
+                    ex.ToString());
             }
             return new byte[] { };
         }

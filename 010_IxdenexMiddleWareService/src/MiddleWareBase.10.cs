@@ -23,7 +23,7 @@ namespace Ixdenex.MiddleWare.Service
             {
                 // The action name is logged before routing, so it is recorded even when the call
                 // fails.
-                GlobalHelper.WriterLog(MiddleWareConfigs.FileName, type);
+                GlobalHelper.Logger.LogInfo(MiddleWareConfigs.FileName, type);
 
                 // PAY_CONTINUE uses only par1 to par3; the remaining arguments are ignored for it.
                 if (type == MiddleWare.Models.MiddleWareAction.PAY_CONTINUE)
@@ -32,12 +32,12 @@ namespace Ixdenex.MiddleWare.Service
                 }
                 else
                 {
-                    _retStr = TigerMiddleWareAction(type, par1, par2, par3, par4, par5, par6, par7, par8, par9);
+                    _retStr = (string)InvokeTigerActionBackStr(type, par1, par2, par3, par4, par5, par6, par7, par8, par9);
                 }
             }
             catch (Exception _e)
             {
-                GlobalHelper.WriterErrorLogToDataBase("TigerActionBackStr",
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("TigerActionBackStr",
                     "调用TigerActionBackStr错误" + _e.Message);
                 _retStr = "";
             }

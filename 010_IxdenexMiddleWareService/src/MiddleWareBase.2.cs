@@ -115,7 +115,7 @@ namespace Ixdenex.MiddleWare.Service
                 return result;
             }
 
-            return Alipay2SubmitPartialOrderHelper(sheetNo, subject, amount, cashierNo, branchNo, terminalID, itemString);
+            return BLL.Alipay.SubmitOrderAndPayHelper.Alipay2SubmitPartialOrder(sheetNo, subject, amount, cashierNo, branchNo, terminalID, itemString);
         }
 
         /// <summary>
@@ -134,7 +134,7 @@ namespace Ixdenex.MiddleWare.Service
             }
             // The query is not validated here, so sheet_no reaches the helper exactly as sent,
             // including null or empty values.
-            return Alipay2QueryOrderHelper(sheet_no);
+            return BLL.Alipay.SubmitOrderAndPayHelper.QueryOrder(sheet_no);
         }
 
         /// <summary>
@@ -152,7 +152,7 @@ namespace Ixdenex.MiddleWare.Service
                 return result;
             }
             // The order id is passed through unchecked; any format rules are left to the helper.
-            return Alipay2CancelOrderHelper(orderid);
+            return BLL.Alipay.SubmitOrderAndPayHelper.CancelOrder(orderid);
         }
 
         /// <summary>
@@ -174,7 +174,7 @@ namespace Ixdenex.MiddleWare.Service
             }
             // Only the upgrade gate applies. The refund amount is not checked here for zero or
             // negative values.
-            return Alipay2RefundOrderHelper(trandNo, sheetNo, amount);
+            return BLL.Alipay.SubmitOrderAndPayHelper.ReFundOrder(trandNo, sheetNo, amount);
         }
 
         /// <summary>
@@ -197,7 +197,7 @@ namespace Ixdenex.MiddleWare.Service
             }
             // This overload also takes the refund sheet number, so refunds can be matched by the
             // merchant's refund number rather than by the original order alone.
-            return Alipay2RefundOrderHelper2(alypayTradeNo, tigerPaySheetNo, tigerRefundSheetNo, amount);
+            return BLL.Alipay.SubmitOrderAndPayHelper.ReFundOrder(alypayTradeNo, tigerPaySheetNo, tigerRefundSheetNo, amount);
         }
 
         /// <summary>
@@ -219,7 +219,7 @@ namespace Ixdenex.MiddleWare.Service
             }
             // All three numbers are forwarded as given. The helper decides which of them it uses
             // to find the refund.
-            return Alipay2QueryRefundOrderHelper(alypayTradeNo, tigerPaySheetNo, tigerRefundSheetNo);
+            return BLL.Alipay.SubmitOrderAndPayHelper.QueryReFundOrder(alypayTradeNo, tigerPaySheetNo, tigerRefundSheetNo);
         }
         #endregion
 
@@ -352,7 +352,7 @@ namespace Ixdenex.MiddleWare.Service
             // failure falls through to set Desc with State still 0.
             if (CheckAlipayWechatSheetNo(true, sheetNO, out sheetNO, out msg))
             {
-                return Wechat1SubmitPartialOrderyHelper(sheetNO, subject, sheetAmt, branchNo, terminalID, itemInfo);
+                return BLL.Wechat.SubmitOrderAndPayHelper.Wechat1SubmitPartialOrdery(sheetNO, subject, sheetAmt, branchNo, terminalID, itemInfo);
             }
             result.Desc = msg;
             return result;

@@ -46,7 +46,7 @@ namespace Ixdenex.MiddleWare.Service
 
             // amount fills both amount slots, so the refund always equals the sheet amount passed
             // in.
-            return Helper.Wechat1RefundOrder(trandNo, sheetNo, amount, amount);
+            return BLL.Wechat.SubmitOrderAndPayHelper.Wechat1RefundOrder(trandNo, sheetNo, amount, amount);
 
         }
 
@@ -76,7 +76,7 @@ namespace Ixdenex.MiddleWare.Service
             // even if the helper throws; the returned value ties it to the second entry.
             string millisecond = WriteRefundFirstLog(tigerRefundSheetNo, tigerPaySheetNo, "", alypayTradeNo, sheetAmount, refundAmount, "");
 
-            result = Helper.Wechat1RefundOrder(alypayTradeNo, tigerPaySheetNo, tigerRefundSheetNo, sheetAmount, refundAmount);
+            result = BLL.Wechat.SubmitOrderAndPayHelper.Wechat1RefundOrder(alypayTradeNo, tigerPaySheetNo, tigerRefundSheetNo, sheetAmount, refundAmount);
             // Only a result still marked as processing goes on to the query; success or failure
             // returns straight away and writes no second log entry.
             if (result.State != EnumHelper.EnumRefundProcess)  //不为处理中，成功和失败都退出
@@ -115,7 +115,7 @@ namespace Ixdenex.MiddleWare.Service
                 return result;
             }
 
-            return Helper.Wechat1QueryRefundOrder(wechatRefundTrandNo, wechatTrandNo, tigerPaySheetNO, tigerRefundSheetNo);
+            return BLL.Wechat.SubmitOrderAndPayHelper.Wechat1QueryRefundOrder(wechatRefundTrandNo, wechatTrandNo, tigerPaySheetNO, tigerRefundSheetNo);
         }
 
         /// <summary>
@@ -176,7 +176,7 @@ namespace Ixdenex.MiddleWare.Service
                 return result;
             }
 
-            return Helper.SubmitOrderAndPay(sheetNo, subject, amount, userBarcode, branchNo, terminalID, otherParameters);
+            return SubmitOkPayOrder(sheetNo, subject, amount, userBarcode, branchNo, terminalID, otherParameters);
         }
 
         public virtual W82QueryResult OKQueryOrder(string sheetNo, string trandNo)
@@ -215,7 +215,7 @@ namespace Ixdenex.MiddleWare.Service
                 return result;
             }
 
-            return Helper.QueryOrder(sheetNo, trandNo);
+            return QueryOkPaySheetState(sheetNo, trandNo);
         }
         #endregion
 
@@ -264,7 +264,7 @@ namespace Ixdenex.MiddleWare.Service
                 return result;
             }
 
-            return Helper.ZYLoginIn(branchNo, terminalNo, verData, shopData, timeData);
+            return ESaleLogin(branchNo, terminalNo, verData, shopData, timeData);
 
         }
 
@@ -303,7 +303,7 @@ namespace Ixdenex.MiddleWare.Service
                 return result;
             }
 
-            return Helper.ZYLoginOut(branchNo, terminalNo, verData, shopData, timeData);
+            return ESaleLogout(branchNo, terminalNo, verData, shopData, timeData);
         }
 
         /// <summary>
@@ -345,7 +345,7 @@ namespace Ixdenex.MiddleWare.Service
                 result.Msg = GlobalHelper.MustUpGradeMsg;//必须升级
                 return result;
             }
-            return Helper.ZYSubmitTrade(branchNo, terminalNo, verData, shopData, timeData
+            return ESaleSubmitTrade(branchNo, terminalNo, verData, shopData, timeData
 , userData, cardData, proofData, addressData, cartData, serviceData);
         }
 
@@ -388,7 +388,7 @@ namespace Ixdenex.MiddleWare.Service
                 return result;
             }
 
-            return Helper.ZYRegeditUser(branchNo, terminalNo, verData, shopData, timeData, userData, cardData, proofData, addressData, cartData, serviceData);
+            return ESaleRegisterUser(branchNo, terminalNo, verData, shopData, timeData, userData, cardData, proofData, addressData, cartData, serviceData);
         }
 
         /// <summary>
@@ -428,7 +428,7 @@ namespace Ixdenex.MiddleWare.Service
                 result.Msg = GlobalHelper.MustUpGradeMsg;//必须升级
                 return result;
             }
-            return Helper.ZYGetEUserInfo(branchNo, terminalNo, verData, shopData, timeData, userData, cardData, addressData);
+            return ESaleGetUserInfo(branchNo, terminalNo, verData, shopData, timeData, userData, cardData, addressData);
         }
 
         /// <summary>
@@ -470,7 +470,7 @@ namespace Ixdenex.MiddleWare.Service
                 return result;
             }
 
-            return Helper.ZYResCustomerPwd(branchNo, terminalNo, verData, shopData, timeData, userData);
+            return ESaleResetCustomerPassword(branchNo, terminalNo, verData, shopData, timeData, userData);
         }
         #endregion
     }

@@ -188,7 +188,7 @@ using Tiger.NewHandler.Handler;
             }
             catch (Exception ex)
             {
-                Log.Writelog("得物券接口出错:" + ex.ToString());
+                GlobalHelper.Logger.SaveLog("MiddleWareBase", "得物券接口出错:" + ex.ToString());
                 newretMsg = new W82NewRetMsg { State = false, Message = ex.ToString(), RetValue = "" };
             }
             return newretMsg;
@@ -291,13 +291,13 @@ using Tiger.NewHandler.Handler;
                 List<OnlineInfo> olist = CheckRegister.GetOnLineInfo();
                 if (olist != null)
                 {
-                    return (byte[])ZipComHelper.ZipDeCompLeTXT(RetHander.GetZipPassword(), Utility.Common.SerializeObject(olist));
+                    return (byte[])ZipComHelper.ZipDeCompLeTXT(RetHander.GetZipPassword(), Newtonsoft.Json.JsonConvert.SerializeObject(olist));
                 }
                 return null;
             }
             catch (Exception e)
             {
-                Logger.Source.Record(Logger.Level.Info, "GetOnline  " + e.ToString());
+                GlobalHelper.Logger.SaveLog("MiddleWareBase", "GetOnline  " + e.ToString());
                 return null;
             }
         }

@@ -37,7 +37,7 @@ namespace Ixdenex.MiddleWare.Service
                 // The channel comes from the PayParameters setting and falls back to "weixin" when
                 // unset. Query, refund and refund query each read it separately, so a setting
                 // change between calls can route a refund to a different channel than the payment.
-                var type = GlobalHelper._Global.GetConfigValue("PayParameters", "weixin");
+                var type = GlobalHelper._Global.GetSysOptionValue("PayParameters", "weixin");
                 switch (type)
                 {
                     case "weixin":
@@ -144,7 +144,7 @@ namespace Ixdenex.MiddleWare.Service
             // without any range check here.
             if (trandNo != null && trandNo != "")
             {
-                var type = GlobalHelper._Global.GetConfigValue("PayParameters", "weixin");
+                var type = GlobalHelper._Global.GetSysOptionValue("PayParameters", "weixin");
                 switch (type)
                 {
                     case "weixin":
@@ -208,7 +208,7 @@ namespace Ixdenex.MiddleWare.Service
             // the single return at the end.
             if (!string.IsNullOrEmpty(trandNo))
             {
-                var type = GlobalHelper._Global.GetConfigValue("PayParameters", "weixin");
+                var type = GlobalHelper._Global.GetSysOptionValue("PayParameters", "weixin");
                 switch (type)
                 {
                     case "weixin":
@@ -293,7 +293,7 @@ namespace Ixdenex.MiddleWare.Service
                 // "17"; the extra parameters are never logged.
                 if (Tiger.Utility.Other.IsTest(vipId, "17"))
                 {
-                    GlobalHelper.WriteLog("WcfTigerService_WxVipNotic", JsonConvert.SerializeObject(new object[] { sendType, branchNo, vipNo, flowNo, amount, integral, time }));
+                    GlobalHelper.Logger.LogInfo("WcfTigerService_WxVipNotic", JsonConvert.SerializeObject(new object[] { sendType, branchNo, vipNo, flowNo, amount, integral, time }));
                 }
 
                 // Exactly four custom parameters are stored positionally. A null array or any
@@ -311,7 +311,7 @@ namespace Ixdenex.MiddleWare.Service
             }
             catch (Exception e)
             {
-                GlobalHelper.WriteLog("WcfTigerService_WxVipNotic", e.ToString());
+                GlobalHelper.Logger.LogInfo("WcfTigerService_WxVipNotic", e.ToString());
                 data = new W82RetMsg() { State = false, Msg = "异常" };
             }
             return data;

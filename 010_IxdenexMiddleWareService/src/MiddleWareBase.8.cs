@@ -156,7 +156,7 @@ namespace Ixdenex.MiddleWare.Service
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("加密解密", ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("加密解密", ex.ToString());
 
                 codes = "";
             }
@@ -222,7 +222,7 @@ namespace Ixdenex.MiddleWare.Service
                     && newSheetNo.IndexOf("*") == -1
                     && newSheetNo.IndexOf("GUAZU") == -1)
                 {
-                    GlobalHelper.WriterErrorLogToDataBase("退单", newSheetNo);
+                    Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("退单", newSheetNo);
                     message = "退款单格式不正确，只有退款单需要带GUAZU前缀和8位系列号和*连接符，退款单与支付单的流水号必须相同\n请检查退款单时候已经带上请求的8位系列号,*连接符和GUAZU字符！";
 
                     return false;
@@ -230,7 +230,7 @@ namespace Ixdenex.MiddleWare.Service
 
                 if (is_order && newSheetNo.Length > 35)
                 {
-                    GlobalHelper.WriterErrorLogToDataBase("支付单", newSheetNo);
+                    Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("支付单", newSheetNo);
                     message = "支付单号过长，支付单数据或格式不正确！";
 
                     return false;
@@ -240,7 +240,7 @@ namespace Ixdenex.MiddleWare.Service
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("中间件验证退款单失败", "退款单信息:" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("中间件验证退款单失败", "退款单信息:" + ex.ToString());
 
                 if (is_order)
                 {
@@ -298,7 +298,7 @@ namespace Ixdenex.MiddleWare.Service
 
                 object result = null;
 
-                result = DbHelperProxy.GetSingle(GlobalHelper._Global._MiddleWareArgs, "Select 10", new IDbDataParameter[0]);
+                result = GlobalHelper._Global.GetSingle("Select 10", new IDbDataParameter[0]);
 
                 if (result == null || result.ToString() == "")
                 {
@@ -331,7 +331,7 @@ namespace Ixdenex.MiddleWare.Service
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("中间件订单审核失败", "详细信息:" + ex.Message);
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("中间件订单审核失败", "详细信息:" + ex.Message);
                 retMsg = new W82RetMsg();
                 retMsg.State = false;
                 retMsg.Msg = "订单审核失败，请联系管理员！";

@@ -71,7 +71,7 @@ namespace Ixdenex.MiddleWare.Service
                       );
                     if (data.code != 200 || String.IsNullOrEmpty(data.data))
                     { 
-                        GlobalHelper.ExceptionWrite(".Net 云超市条码ERROR", "云超市条码ERROR " + (String.IsNullOrEmpty(data.msg) ? "" : data.msg));
+                        Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase(".Net 云超市条码ERROR", "云超市条码ERROR " + (String.IsNullOrEmpty(data.msg) ? "" : data.msg));
                         return new byte[0];
                     }
                     else
@@ -84,7 +84,7 @@ namespace Ixdenex.MiddleWare.Service
             }
             catch (Exception msg)
             {
-                GlobalHelper.ExceptionWrite(".Net 云超市条码ERROR", string.Format("{0}", msg));
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase(".Net 云超市条码ERROR", string.Format("{0}", msg));
                 return new byte[0];
             }
         }
@@ -98,9 +98,9 @@ namespace Ixdenex.MiddleWare.Service
             // so concurrent first calls may each run the checks.
             if (!tobpInitFlag)
             {
-                hasHiboos = !string.IsNullOrEmpty(GlobalHelper._Global.GetLocalValue("Ixdenex_ShareServerEndPoint", ""));
-                hasEle = !string.IsNullOrEmpty(GlobalHelper._Global.GetLocalValue("Ixdenex_EleAccountName", ""));
-                hasMeituan = !string.IsNullOrEmpty(GlobalHelper._Global.GetLocalValue("Ixdenex_MeiTuanAppKey", ""));
+                hasHiboos = !string.IsNullOrEmpty(GlobalHelper._Global.GetSysOptionValue("Ixdenex_ShareServerEndPoint", ""));
+                hasEle = !string.IsNullOrEmpty(GlobalHelper._Global.GetSysOptionValue("Ixdenex_EleAccountName", ""));
+                hasMeituan = !string.IsNullOrEmpty(GlobalHelper._Global.GetSysOptionValue("Ixdenex_MeiTuanAppKey", ""));
 
                 // True only when exactly one of the three platforms is configured; zero or two or
                 // more give false.

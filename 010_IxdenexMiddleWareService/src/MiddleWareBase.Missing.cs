@@ -6,7 +6,6 @@ using System.Net;
 using System.Text;
 using ICSharpCode.SharpZipLib.Zip;
 using Ixdenex.MiddleWare.Models;
-using Newtonsoft.Json;
 
 namespace Ixdenex.MiddleWare.Service
 {
@@ -24,15 +23,6 @@ namespace Ixdenex.MiddleWare.Service
             public static readonly string FileName = "TigerAction";
         }
 
-        /// <summary>
-        /// A generic action other than PAY_CONTINUE: the framework's action dispatcher, which the
-        /// InvokeTigerActionBackStr wrapper (same arguments) hands it to.
-        /// </summary>
-        private static string TigerMiddleWareAction(string type, string par1, string par2, string par3, string par4, string par5, string par6, string par7, byte[] par8, byte[] par9)
-        {
-            return (string)InvokeTigerActionBackStr(type, par1, par2, par3, par4, par5, par6, par7, par8, par9);
-        }
-
         /// <summary>Continues a suspended payment; its body is not in the first commit.</summary>
         private static string PayContinue(string par1, string par2, string par3)
         {
@@ -45,7 +35,7 @@ namespace Ixdenex.MiddleWare.Service
         /// </summary>
         private static void UploadUsedDzq(string branchNo, string dzqNo)
         {
-            GlobalHelper.WriteLog("UploadUsedDzq", "coupon cloud not available: " + branchNo + " " + dzqNo + " not uploaded");
+            GlobalHelper.Logger.LogInfo("UploadUsedDzq", "coupon cloud not available: " + branchNo + " " + dzqNo + " not uploaded");
         }
 
         /// <summary>The store's application settings as the WeChat vip notice reads them.</summary>
@@ -61,7 +51,7 @@ namespace Ixdenex.MiddleWare.Service
             /// <summary>The store's WeChat vip id: the system option WXVipId ("" when unset).</summary>
             public string GetWXVipId()
             {
-                return GlobalHelper._Global.GetConfigValue("WXVipId", "");
+                return GlobalHelper._Global.GetSysOptionValue("WXVipId", "");
             }
         }
 
@@ -70,18 +60,8 @@ namespace Ixdenex.MiddleWare.Service
         {
             public static bool Exists(string sql, IDbDataParameter[] parameters)
             {
-                object obj = GlobalHelper._Global.GetExecutor().ExecuteScalar(sql, parameters ?? new IDbDataParameter[0]);
+                object obj = GlobalHelper._Global.GetDBHelper().ExecuteScalar(sql, parameters ?? new IDbDataParameter[0]);
                 return obj != null && obj != DBNull.Value;
-            }
-        }
-
-        private static class DbHelperProxy
-        {
-            /// <summary>The first column of the first row (null when none), on the middleware database the arguments describe (the one the global helper holds).</summary>
-            public static object GetSingle(MiddleWareArgs args, string sql, IDbDataParameter[] parameters)
-            {
-                object obj = GlobalHelper._Global.GetExecutor().ExecuteScalar(sql, parameters);
-                return obj == DBNull.Value ? null : obj;
             }
         }
 
@@ -135,18 +115,6 @@ namespace Ixdenex.MiddleWare.Service
                 using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
                 {
                     return reader.ReadToEnd();
-                }
-            }
-        }
-
-        /// <summary>The online list's serializer.</summary>
-        private static class Utility
-        {
-            public static class Common
-            {
-                public static string SerializeObject(object value)
-                {
-                    return JsonConvert.SerializeObject(value);
                 }
             }
         }

@@ -1,7 +1,6 @@
 using System;
 using Ixdenex.Alipay.Trade;
 using Ixdenex.MiddleWare.Models;
-using AlipayPay = Ixdenex.MiddleWare.Service.BLL.Alipay.SubmitOrderAndPayHelper;
 using WechatPay = Ixdenex.MiddleWare.Service.BLL.Wechat.SubmitOrderAndPayHelper;
 
 namespace Ixdenex.MiddleWare.Service
@@ -46,43 +45,6 @@ namespace Ixdenex.MiddleWare.Service
             }
         }
 
-        private static string ExceptionToString(Exception ex)
-        {
-            return ex == null ? "" : ex.ToString();
-        }
-
-        private static void WriteLog(string title, string msg)
-        {
-            GlobalHelper.Logger.SaveLog(title, msg);
-        }
-
-        // The logs the operations write through names of their own.
-        private static class Log
-        {
-            public static void Writelog(string msg) => GlobalHelper.Logger.SaveLog("MiddleWareBase", msg);
-        }
-
-        private static class LoggerHelper
-        {
-            public static void Error(string title, string msg) => GlobalHelper.Logger.SaveLog(title, "ERROR " + msg);
-        }
-
-        private static class Logger
-        {
-            public enum Level
-            {
-                Info,
-                Error,
-            }
-
-            public static readonly LogSource Source = new LogSource();
-
-            public class LogSource
-            {
-                public void Record(Level level, string msg) => GlobalHelper.Logger.SaveLog("MiddleWareBase", level + " " + msg);
-            }
-        }
-
         /// <summary>The replies of the order-check operations' gates (texts as their comments give them).</summary>
         private static class Language
         {
@@ -90,32 +52,6 @@ namespace Ixdenex.MiddleWare.Service
             public static readonly string StrTips_SoftNotRegisteredInfo = "系统未注册，请联系管理员";
             public static readonly string StrTips_InnerErrInfo = "系统错误，请联系管理员";
         }
-
-        // The master-data operations of MiddleWareBase.cs hand on to the port helper (BLL),
-        // the VIP card ones to VipCardHelper (Service.BLL) and the TY insert to ElementaryHelper.
-        private static W82RetMsg EditBrandInfoComm(string brandNo,string newBrandName) => BLL.PELVORAPortHelper.EditBrandInfo(brandNo, newBrandName);
-        private static W82RetMsg DeleteBrandInfoComm(string brandNo) => BLL.PELVORAPortHelper.DeleteBrandInfo(brandNo);
-        private static W82RetMsg InsertBrandInfoComm(string brandNo, string brandName) => BLL.PELVORAPortHelper.InsertBrandInfo(brandNo, brandName);
-        private static W82RetMsg EditUnitInfoComm(string unitNo, string newUnitName) => BLL.PELVORAPortHelper.EditUnitInfo(unitNo, newUnitName);
-        private static W82RetMsg DeleteUnitInfoComm(string unitNo) => BLL.PELVORAPortHelper.DeleteUnitInfo(unitNo);
-        private static W82RetMsg InsertUnitInfoComm(string unitNo, string unitName) => BLL.PELVORAPortHelper.InsertUnitInfo(unitNo, unitName);
-        private static W82RetMsg EditSupInfoComm(string[] editColumns, W82HLSupInfo newSupInfo) => BLL.PELVORAPortHelper.EditSupInfo(editColumns, newSupInfo);
-        private static W82RetMsg DeleteSupInfoComm(string supNo) => BLL.PELVORAPortHelper.DeleteSupInfo(supNo);
-        private static W82RetMsg InsertSupInfoComm(W82HLSupInfo supInfo) => BLL.PELVORAPortHelper.InsertSupInfo(supInfo);
-        private static W82RetMsg EditItemInfoComm(string[] editColumns, W82ItemInfo newItem) => BLL.PELVORAPortHelper.EditItemInfo(editColumns, newItem);
-        private static W82RetMsg InsertItemInfosComm(W82ItemInfo[] itemInfos) => BLL.PELVORAPortHelper.InsertItemInfos(itemInfos);
-        private static W82RetMsg InsertItemInfoComm(W82ItemInfo itemInfo) => BLL.PELVORAPortHelper.InsertItemInfo(itemInfo);
-        private static W82RetMsg DeleteItemInfoComm(string itemNo) => BLL.PELVORAPortHelper.DeleteItemInfo(itemNo);
-        private static W82RetMsg InsertInOrderInfoComm(W82ReturnOrderInfo inStockOrderInfo) => BLL.PELVORAPortHelper.InsertInOrderInfo(inStockOrderInfo);
-        private static W82SaleFlow[] GetBranchSaleFlowsComm(decimal comNo) => BLL.PELVORAPortHelper.GetBranchSaleFlows(comNo);
-        private static W82PayFlow[] GetBranchPayFlowsComm(decimal comNo) => BLL.PELVORAPortHelper.GetBranchPayFlows(comNo);
-        private static W82InOrderInfo[] GetInStockOrdersComm(DateTime startDate, DateTime endDate) => BLL.PELVORAPortHelper.GetInStockOrders(startDate, endDate);
-        private static W82ReturnOrderInfo[] GetReturnOrdersComm(DateTime startDate, DateTime endDate) => BLL.PELVORAPortHelper.GetReturnOrders(startDate, endDate);
-        private static W82SaveCardInfo GetVipCardInfoComm(string cardId) => Service.BLL.VipCardHelper.GetVipCardInfo(cardId);
-        private static W82RetMsg EditVipCardInfoComm(string[] editColumns, W82PublicVipInfo newCardInfo) => Service.BLL.VipCardHelper.EditVipCardInfo(editColumns, newCardInfo);
-        private static W82RetMsg VipLoginComm(string cardId, string passWord, int pwdType) => Service.BLL.VipCardHelper.VipLogin(cardId, passWord, pwdType);
-        private static W82RetMsg VipIntegralPayComm(string accountID, string cardID, string voucherNo, DateTime payDate, string branchNo, string posID, decimal payInt, decimal payAmount, string operID) => Service.BLL.VipCardHelper.VipIntegralPay(accountID, cardID, voucherNo, payDate, branchNo, posID, payInt, payAmount, operID);
-        private static W82RetMsg TYInsertIntoVipCardInfoComm(W82PublicVipInfo vipInfo) => BLL.ElementaryHelper.TYInsertIntoVipCardInfo(vipInfo);
 
         /// <summary>
         /// Logs a refund request before it is sent and answers the entry's stamp (milliseconds of the
@@ -133,101 +69,9 @@ namespace Ixdenex.MiddleWare.Service
             GlobalHelper.Logger.SaveLog("Refund", string.Format("{0} repeat refund={1} state={2} {3}", stamp, refundSheetNo, state, remark));
         }
 
-        // The Alipay (2) and WeChat partial-order operations hand on to their pay helpers.
-        private static W82PartialOrderResult Alipay2SubmitPartialOrderHelper(string sheetNo, string subject, decimal amount, string cashierNo, string branchNo, string terminalID, string itemString)
-        {
-            return AlipayPay.Alipay2SubmitPartialOrder(sheetNo, subject, amount, cashierNo, branchNo, terminalID, itemString);
-        }
-
-        private static W82QueryResult Alipay2QueryOrderHelper(string sheetNo)
-        {
-            return AlipayPay.QueryOrder(sheetNo);
-        }
-
-        private static W82CancelResult Alipay2CancelOrderHelper(string sheetNo)
-        {
-            return AlipayPay.CancelOrder(sheetNo);
-        }
-
-        private static W82RefundResult Alipay2RefundOrderHelper(string tradeNo, string sheetNo, decimal amount)
-        {
-            return AlipayPay.ReFundOrder(tradeNo, sheetNo, amount);
-        }
-
-        private static W82RefundResult Alipay2RefundOrderHelper2(string alypayTradeNo, string tigerPaySheetNo, string tigerRefundSheetNo, decimal amount)
-        {
-            return AlipayPay.ReFundOrder(alypayTradeNo, tigerPaySheetNo, tigerRefundSheetNo, amount);
-        }
-
-        private static W82QueryResult Alipay2QueryRefundOrderHelper(string alypayTradeNo, string tigerPaySheetNo, string tigerRefundSheetNo)
-        {
-            return AlipayPay.QueryReFundOrder(alypayTradeNo, tigerPaySheetNo, tigerRefundSheetNo);
-        }
-
-        private static W82PartialOrderResult Wechat1SubmitPartialOrderyHelper(string sheetNo, string subject, decimal sheetAmt, string branchNo, string terminalID, string itemInfo)
-        {
-            return WechatPay.Wechat1SubmitPartialOrdery(sheetNo, subject, sheetAmt, branchNo, terminalID, itemInfo);
-        }
-
-        /// <summary>The pay helper the WeChat (1) operations hand on to.</summary>
+        /// <summary>The WeChat (1) refund state by refund sheet number, through the WeChat pay helper.</summary>
         private static class Helper
         {
-            public static W82RefundResult Wechat1RefundOrder(string trandNo, string sheetNo, decimal sheetAmount, decimal refundAmount)
-            {
-                return WechatPay.Wechat1RefundOrder(trandNo, sheetNo, sheetAmount, refundAmount);
-            }
-
-            public static W82RefundResult Wechat1RefundOrder(string wechatTrandNo, string tigerPaySheetNo, string tigerRefundSheetNo, decimal sheetAmount, decimal refundAmount)
-            {
-                return WechatPay.Wechat1RefundOrder(wechatTrandNo, tigerPaySheetNo, tigerRefundSheetNo, sheetAmount, refundAmount);
-            }
-
-            public static W82QueryResult Wechat1QueryRefundOrder(string wechatRefundTrandNo, string wechatTrandNo, string tigerPaySheetNo, string tigerRefundSheetNo)
-            {
-                return WechatPay.Wechat1QueryRefundOrder(wechatRefundTrandNo, wechatTrandNo, tigerPaySheetNo, tigerRefundSheetNo);
-            }
-
-            // OK pay and the ZY e-sale operations hand on to their wrappers (MiddleWareBase.11).
-            public static W82OrderResult SubmitOrderAndPay(string sheetNo, string subject, decimal amount, string userBarcode, string branchNo, string terminalID, string[] otherParameters)
-            {
-                return SubmitOkPayOrder(sheetNo, subject, amount, userBarcode, branchNo, terminalID, otherParameters);
-            }
-
-            public static W82QueryResult QueryOrder(string sheetNo, string trandNo)
-            {
-                return QueryOkPaySheetState(sheetNo, trandNo);
-            }
-
-            public static Ixdenex.MiddleWare.Models.QUALEVEXLoginUser ZYLoginIn(string a, string b, string c, string d, string e)
-            {
-                return ESaleLogin(a, b, c, d, e);
-            }
-
-            public static Ixdenex.MiddleWare.Models.W82RetMsg ZYLoginOut(string a, string b, string c, string d, string e)
-            {
-                return ESaleLogout(a, b, c, d, e);
-            }
-
-            public static Ixdenex.MiddleWare.Models.W82RetMsg ZYSubmitTrade(string a, string b, string c, string d, string e, string f, string g, string j, string n, string o, string p)
-            {
-                return ESaleSubmitTrade(a, b, c, d, e, f, g, j, n, o, p);
-            }
-
-            public static Ixdenex.MiddleWare.Models.W82RetMsg ZYRegeditUser(string a, string b, string c, string d, string e, string f, string g, string j, string n, string o, string p)
-            {
-                return ESaleRegisterUser(a, b, c, d, e, f, g, j, n, o, p);
-            }
-
-            public static Ixdenex.MiddleWare.Models.W82RetMsg ZYGetEUserInfo(string a, string b, string c, string d, string e, string f, string g, string j)
-            {
-                return ESaleGetUserInfo(a, b, c, d, e, f, g, j);
-            }
-
-            public static Ixdenex.MiddleWare.Models.W82RetMsg ZYResCustomerPwd(string a, string b, string c, string d, string e, string f)
-            {
-                return ESaleResetCustomerPassword(a, b, c, d, e, f);
-            }
-
             /// <summary>The state of a refund, looked up by its refund sheet number (and trade number when known).</summary>
             public static W82RefundResult Wechat1OrderQuery(string tigerRefundSheetNo, string tradeNo)
             {

@@ -22,99 +22,99 @@ namespace Ixdenex.MiddleWare.Service
 		//////品牌信息接口
 		public virtual W82RetMsg EditBrandInfo(string brandNo, string newBrandName)
 		{
-			return EditBrandInfoComm(brandNo, newBrandName);
+			return BLL.PELVORAPortHelper.EditBrandInfo(brandNo, newBrandName);
 		}
 
 
 		public virtual W82RetMsg DeleteBrandInfo(string brandNo)
 		{
-			return DeleteBrandInfoComm(brandNo);
+			return BLL.PELVORAPortHelper.DeleteBrandInfo(brandNo);
 		}
 
 
 		public virtual W82RetMsg InsertBrandInfo(string brandNo, string brandName)
 		{
-			return InsertBrandInfoComm(brandNo, brandName);
+			return BLL.PELVORAPortHelper.InsertBrandInfo(brandNo, brandName);
 		}
 
 		///////单位信息接口
 		public virtual W82RetMsg EditUnitInfo(string unitNo, string newUnitName)
 		{
-			return EditUnitInfoComm(unitNo, newUnitName);
+			return BLL.PELVORAPortHelper.EditUnitInfo(unitNo, newUnitName);
 		}
 
 
 		public virtual W82RetMsg DeleteUnitInfo(string unitNo)
 		{
-			return DeleteUnitInfoComm(unitNo);
+			return BLL.PELVORAPortHelper.DeleteUnitInfo(unitNo);
 		}
 
 
 		public virtual W82RetMsg InsertUnitInfo(string unitNo, string unitName)
 		{
-			return InsertUnitInfoComm(unitNo, unitName);
+			return BLL.PELVORAPortHelper.InsertUnitInfo(unitNo, unitName);
 		}
 
 		/////////供应商信息接口
 		public virtual W82RetMsg EditSupInfo(string[] editColumns, W82HLSupInfo newSupInfo)
 		{
-			return EditSupInfoComm(editColumns, newSupInfo);
+			return BLL.PELVORAPortHelper.EditSupInfo(editColumns, newSupInfo);
 		}
 
 
 		public virtual W82RetMsg DeleteSupInfo(string supNo)
 		{
-			return DeleteSupInfoComm(supNo);
+			return BLL.PELVORAPortHelper.DeleteSupInfo(supNo);
 		}
 
 
 		public virtual W82RetMsg InsertSupInfo(W82HLSupInfo supInfo)
 		{
-			return InsertSupInfoComm(supInfo);
+			return BLL.PELVORAPortHelper.InsertSupInfo(supInfo);
 		}
 
 		///商品信息接口
 		public virtual W82RetMsg EditItemInfo(string[] editColumns, W82ItemInfo newItem)
 		{
-			return EditItemInfoComm(editColumns, newItem);
+			return BLL.PELVORAPortHelper.EditItemInfo(editColumns, newItem);
 		}
 
 
 		public W82RetMsg InsertItemInfos(W82ItemInfo[] itemInfos)
 		{
-			return InsertItemInfosComm(itemInfos);
+			return BLL.PELVORAPortHelper.InsertItemInfos(itemInfos);
 		}
 
 
 		public virtual W82RetMsg InsertItemInfo(W82ItemInfo itemInfo)
 		{
-			return InsertItemInfoComm(itemInfo);
+			return BLL.PELVORAPortHelper.InsertItemInfo(itemInfo);
 		}
 
 
 		public virtual W82RetMsg DeleteItemInfo(string itemNo)
 		{
-			return DeleteItemInfoComm(itemNo);
+			return BLL.PELVORAPortHelper.DeleteItemInfo(itemNo);
 		}
 
 
 		//回写加工厂入库信息
 		public virtual W82RetMsg InsertInOrderInfo(W82ReturnOrderInfo inStockOrderInfo)
 		{
-			return InsertInOrderInfoComm(inStockOrderInfo);
+			return BLL.PELVORAPortHelper.InsertInOrderInfo(inStockOrderInfo);
 		}
 
 
 		//获取门店销售流水
 		public virtual W82SaleFlow[] GetBranchSaleFlows(decimal comNo)
 		{
-			return GetBranchSaleFlowsComm(comNo);
+			return BLL.PELVORAPortHelper.GetBranchSaleFlows(comNo);
 		}
 
 
 		public virtual W82PayFlow[] GetBranchPayFlows(decimal comNo)
 		{
-			return GetBranchPayFlowsComm(comNo);
+			return BLL.PELVORAPortHelper.GetBranchPayFlows(comNo);
 		}
 
 
@@ -123,7 +123,7 @@ namespace Ixdenex.MiddleWare.Service
 		/// </summary>
 		public virtual W82InOrderInfo[] GetInStockOrders(DateTime startDate, DateTime endDate) //获取门店未上传的进货单据
 		{
-			return GetInStockOrdersComm(startDate, endDate);
+			return BLL.PELVORAPortHelper.GetInStockOrders(startDate, endDate);
 		}
 
 
@@ -132,7 +132,7 @@ namespace Ixdenex.MiddleWare.Service
 		/// </summary>
 		public virtual W82ReturnOrderInfo[] GetReturnOrders(DateTime startDate, DateTime endDate) //获取门店未上传的退货单据
 		{
-			return GetReturnOrdersComm(startDate, endDate);
+			return BLL.PELVORAPortHelper.GetReturnOrders(startDate, endDate);
 		}
 
 		//VIP卡信息接口
@@ -160,7 +160,7 @@ namespace Ixdenex.MiddleWare.Service
 				result.Message = LanguageHelper.GetLanguageOrDefault("has_experied_can_not_use", "");
 				return result;
 			}
-			return GetVipCardInfoComm(cardId);
+			return Service.BLL.VipCardHelper.GetVipCardInfo(cardId);
 		}
 
 
@@ -179,7 +179,7 @@ namespace Ixdenex.MiddleWare.Service
 
 		public virtual W82RetMsg TYInsertIntoVipCardInfo(W82PublicVipInfo vipInfo)
 		{
-			return TYInsertIntoVipCardInfoComm(vipInfo);
+			return BLL.ElementaryHelper.TYInsertIntoVipCardInfo(vipInfo);
 		}
 		public virtual W82RetMsg TYDatetimeInsertIntoVipCardInfo(string cardID, string typeID, string vipName, string sex, string birthday, string vip_idno, string mobileNo, string startDate, string endDate)
 		{
@@ -211,13 +211,13 @@ namespace Ixdenex.MiddleWare.Service
 				vipInfo.mobile_no = mobileNo;
 				vipInfo.vip_start_date = DateTime.Parse(startDate);
 				vipInfo.vip_end_date = DateTime.Parse(endDate);
-				_W82RetMsg = TYInsertIntoVipCardInfoComm(vipInfo);
+				_W82RetMsg = BLL.ElementaryHelper.TYInsertIntoVipCardInfo(vipInfo);
 				return _W82RetMsg;
 			}
 			catch (Exception ex)
 			{
 				_W82RetMsg.State = false;
-				LoggerHelper.Error("MiddleWareBase", "错误:" + ex.ToString());
+				GlobalHelper.Logger.SaveLog("MiddleWareBase", "错误:" + ex.ToString());
 				_W82RetMsg.Msg = LanguageHelper.GetLanguageOrDefault("bad_operation2", "");
 				return _W82RetMsg;
 			}
@@ -226,7 +226,7 @@ namespace Ixdenex.MiddleWare.Service
 		//修改卡信息
 		public virtual W82RetMsg EditVipCardInfo(string[] editColumns, W82PublicVipInfo newCardInfo)
 		{
-			return EditVipCardInfoComm(editColumns, newCardInfo);
+			return Service.BLL.VipCardHelper.EditVipCardInfo(editColumns, newCardInfo);
 		}
 
 
@@ -254,7 +254,7 @@ namespace Ixdenex.MiddleWare.Service
 				result.Msg = LanguageHelper.GetLanguageOrDefault("has_experied_can_not_use", "");
 				return result;
 			}
-			return VipLoginComm(cardId, passWord, pwdType);
+			return Service.BLL.VipCardHelper.VipLogin(cardId, passWord, pwdType);
 		}
 
 		//会员消费
@@ -282,7 +282,7 @@ namespace Ixdenex.MiddleWare.Service
 				result.Msg = LanguageHelper.GetLanguageOrDefault("has_experied_can_not_use", "");
 				return result;
 			}
-			return VipIntegralPayComm(accountID, cardID, voucherNo, payDate, branchNo, posID, payInt, payAmount, "99999999");
+			return Service.BLL.VipCardHelper.VipIntegralPay(accountID, cardID, voucherNo, payDate, branchNo, posID, payInt, payAmount, "99999999");
 		}
 
 		public virtual W82RetMsg VipIntegralPay2(string accountID, string cardID, string voucherNo, DateTime payDate, string branchNo, string posID, decimal payInt, decimal payAmount, string operID)
@@ -309,7 +309,7 @@ namespace Ixdenex.MiddleWare.Service
 				result.Msg = LanguageHelper.GetLanguageOrDefault("has_experied_can_not_use", "");
 				return result;
 			}
-			return VipIntegralPayComm(accountID, cardID, voucherNo, payDate, branchNo, posID, payInt, payAmount, operID);
+			return Service.BLL.VipCardHelper.VipIntegralPay(accountID, cardID, voucherNo, payDate, branchNo, posID, payInt, payAmount, operID);
 		}
 
 		//获得会员卡消费记录
@@ -323,7 +323,7 @@ namespace Ixdenex.MiddleWare.Service
 
 		public virtual string GetOptionInfo(string systemId)
 		{
-			return GlobalHelper._Global.GetValue(systemId, "");
+			return GlobalHelper._Global.GetSysOptionValue(systemId, "");
 		}
 
 		/// <summary>

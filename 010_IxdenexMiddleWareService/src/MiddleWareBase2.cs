@@ -19,7 +19,7 @@ namespace Ixdenex.MiddleWare.Service
                 if (GlobalHelper.MustUpGrade)
                 {
                     ret = new W82Cardinfo();
-                    ret.Message = GlobalHelper.LC(29472);
+                    ret.Message = HiddenText.Get(29472);
                     ret.State = false;
                     return ret;
                 }
@@ -27,7 +27,7 @@ namespace Ixdenex.MiddleWare.Service
                 {
                     W82Cardinfo retInfo = new W82Cardinfo();
                     retInfo.State = false;
-                    retInfo.Message = GlobalHelper.LC(29504);
+                    retInfo.Message = HiddenText.Get(29504);
                     ret = retInfo;
                     return ret;
                 }
@@ -35,7 +35,7 @@ namespace Ixdenex.MiddleWare.Service
                 {
                     W82Cardinfo retInfo = new W82Cardinfo();
                     retInfo.State = false;
-                    retInfo.Message = GlobalHelper.LC(29592);
+                    retInfo.Message = HiddenText.Get(29592);
                     ret = retInfo;
                     return ret;
                 }
@@ -44,7 +44,7 @@ namespace Ixdenex.MiddleWare.Service
             catch (Exception ex)
             {
                 W82Cardinfo retInfo = new W82Cardinfo();
-                retInfo.Message = GlobalHelper.LC(29678) + ex.ToString();
+                retInfo.Message = HiddenText.Get(29678) + ex.ToString();
                 ret = retInfo;
             }
             #endregion
@@ -58,7 +58,7 @@ namespace Ixdenex.MiddleWare.Service
             if (GlobalHelper.MustUpGrade)
             {
                 W82NewRetMsg ret = new W82NewRetMsg();
-                ret.Message = GlobalHelper.LC(29472);
+                ret.Message = HiddenText.Get(29472);
                 ret.State = false;
                 return ret;
             }
@@ -66,14 +66,14 @@ namespace Ixdenex.MiddleWare.Service
             {
                 W82NewRetMsg retInfo = new W82NewRetMsg();
                 retInfo.State = false;
-                retInfo.Message = GlobalHelper.LC(29504);
+                retInfo.Message = HiddenText.Get(29504);
                 return retInfo;
             }
             else if (GlobalHelper.StopRights)
             {
                 W82NewRetMsg retInfo = new W82NewRetMsg();
                 retInfo.State = false;
-                retInfo.Message = GlobalHelper.LC(29592);
+                retInfo.Message = HiddenText.Get(29592);
                 return retInfo;
             }
             #endregion
@@ -89,17 +89,17 @@ namespace Ixdenex.MiddleWare.Service
             #region 验证平台            
             if (GlobalHelper.MustUpGrade)
             {
-                errorMsg = GlobalHelper.LC(29472);
+                errorMsg = HiddenText.Get(29472);
                 return -1;
             }
             if (!CheckRegister.UserRights && !GlobalHelper.allow_noregedit_use)
             {
-                errorMsg = GlobalHelper.LC(29504);
+                errorMsg = HiddenText.Get(29504);
                 return -1;
             }
             else if (GlobalHelper.StopRights)
             {
-                errorMsg = GlobalHelper.LC(29700);
+                errorMsg = HiddenText.Get(29700);
                 return -1;
             }
             #endregion
@@ -123,14 +123,14 @@ namespace Ixdenex.MiddleWare.Service
             if (GlobalHelper.MustUpGrade)
             {
                 W82SaveCardInfo info = new W82SaveCardInfo();
-                info.Message = GlobalHelper.LC(29472);
+                info.Message = HiddenText.Get(29472);
                 info.State = false;
                 return info;
             }
             #endregion
             #region 验证注册码
             string code = "";
-            if (!CheckRegister.UserRights && !CheckRegister.GetNewRegisterInfo(GlobalHelper.LC(29740), out code))
+            if (!CheckRegister.UserRights && !CheckRegister.GetNewRegisterInfo(HiddenText.Get(29740), out code))
             {
                 W82SaveCardInfo retInfoa = new W82SaveCardInfo();
 
@@ -143,7 +143,7 @@ namespace Ixdenex.MiddleWare.Service
             {
                 W82SaveCardInfo info = new W82SaveCardInfo();
                 info.State = false;
-                info.Message = GlobalHelper.LC(29592);
+                info.Message = HiddenText.Get(29592);
                 return info;
             }
             return BLL.SaveCardHelper.GetSaveCardInfo(cardId);
@@ -167,14 +167,14 @@ namespace Ixdenex.MiddleWare.Service
             if (GlobalHelper.MustUpGrade)
             {
                 W82RetMsg info = new W82RetMsg();
-                info.Msg = GlobalHelper.LC(29472);
+                info.Msg = HiddenText.Get(29472);
                 info.State = false;
                 return info;
             }
             #endregion
             #region 验证注册码
             string code = "";
-            if (!CheckRegister.UserRights && !CheckRegister.GetNewRegisterInfo(GlobalHelper.LC(29740), out code))
+            if (!CheckRegister.UserRights && !CheckRegister.GetNewRegisterInfo(HiddenText.Get(29740), out code))
             {
                 W82RetMsg retInfoa = new W82RetMsg();
 
@@ -187,11 +187,11 @@ namespace Ixdenex.MiddleWare.Service
             {
                 W82RetMsg info = new W82RetMsg();
                 info.State = false;
-                info.Msg = GlobalHelper.LC(29592);
+                info.Msg = HiddenText.Get(29592);
                 return info;
             }
 
-            return BLL.SaveCardHelper.SaveCardPay(accountId, cardId, payDate.ToString(GlobalHelper.LC(29760)), voucherNo, branchNo, payAmt, residualAmount, pwd);
+            return BLL.SaveCardHelper.SaveCardPay(accountId, cardId, payDate.ToString(HiddenText.Get(29760)), voucherNo, branchNo, payAmt, residualAmount, pwd);
         }
         /// <summary>
         /// 获取消费的小票信息
@@ -205,7 +205,7 @@ namespace Ixdenex.MiddleWare.Service
             if (GlobalHelper.MustUpGrade)
             {
                 W82NewRetMsg info = new W82NewRetMsg();
-                info.Message = GlobalHelper.LC(29472);
+                info.Message = HiddenText.Get(29472);
                 info.State = false;
                 return info;
             }
@@ -240,7 +240,7 @@ namespace Ixdenex.MiddleWare.Service
             if (GlobalHelper.MustUpGrade)
             {
                 W82RetMsg info = new W82RetMsg();
-                info.Msg = GlobalHelper.LC(29472);
+                info.Msg = HiddenText.Get(29472);
                 info.State = false;
                 return info;
             }
@@ -249,14 +249,14 @@ namespace Ixdenex.MiddleWare.Service
                 W82RetMsg retInfoa = new W82RetMsg();
 
                 retInfoa.State = false;
-                retInfoa.Msg = GlobalHelper.LC(29802);
+                retInfoa.Msg = HiddenText.Get(29802);
                 return retInfoa;
             }
             else if (GlobalHelper.StopRights)
             {
                 W82RetMsg info = new W82RetMsg();
                 info.State = false;
-                info.Msg = GlobalHelper.LC(29592);
+                info.Msg = HiddenText.Get(29592);
                 return info;
             }
             #endregion
@@ -300,14 +300,14 @@ namespace Ixdenex.MiddleWare.Service
             if (GlobalHelper.MustUpGrade)
             {
                 W82RetMsg info = new W82RetMsg();
-                info.Msg = GlobalHelper.LC(29472);
+                info.Msg = HiddenText.Get(29472);
                 info.State = false;
                 return info;
             }
             #endregion
             #region 验证注册码
             string code = "";
-            if (!CheckRegister.UserRights && !CheckRegister.GetNewRegisterInfo(GlobalHelper.LC(29740), out code))
+            if (!CheckRegister.UserRights && !CheckRegister.GetNewRegisterInfo(HiddenText.Get(29740), out code))
             {
                 W82RetMsg info = new W82RetMsg();
                 info.State = false;
@@ -319,7 +319,7 @@ namespace Ixdenex.MiddleWare.Service
             {
                 W82RetMsg info = new W82RetMsg();
                 info.State = false;
-                info.Msg = GlobalHelper.LC(29592);
+                info.Msg = HiddenText.Get(29592);
                 return info;
             }
             return BLL.SaveCardHelper.SaveCardCharge(operID, cardID, addAmount, realAmount, ResidualAmount, branchNo);
@@ -348,7 +348,7 @@ namespace Ixdenex.MiddleWare.Service
             if (GlobalHelper.MustUpGrade)
             {
                 W82NewRetMsg info = new W82NewRetMsg();
-                info.Message = GlobalHelper.LC(29472);
+                info.Message = HiddenText.Get(29472);
                 info.State = false;
                 return info;
             }
@@ -357,7 +357,7 @@ namespace Ixdenex.MiddleWare.Service
                 W82NewRetMsg retInfoa = new W82NewRetMsg();
 
                 retInfoa.State = false;
-                retInfoa.Message = GlobalHelper.LC(29802);
+                retInfoa.Message = HiddenText.Get(29802);
                 return retInfoa;
 
             }
@@ -365,7 +365,7 @@ namespace Ixdenex.MiddleWare.Service
             {
                 W82NewRetMsg info = new W82NewRetMsg();
                 info.State = false;
-                info.Message = GlobalHelper.LC(29592);
+                info.Message = HiddenText.Get(29592);
                 return info;
             }
             #endregion

@@ -191,7 +191,7 @@ namespace Ixdenex.MiddleWare.Service
             string desc;
             if (NaHuaSuanBlocked(out desc))
                 return new W82OrderResult { State = 99, Desc = desc };
-            switch (GlobalHelper._Global.GetConfigValue("PayParameters", "weixin"))
+            switch (GlobalHelper._Global.GetSysOptionValue("PayParameters", "weixin"))
             {
                 case "weixin":
                     return BLL.Wechat.SubmitOrderAndPayHelper.Wechat1SubmitOrderAndPay(sheetNo, subject, amount, userBarcode, branchNo, terminalID, itemString);

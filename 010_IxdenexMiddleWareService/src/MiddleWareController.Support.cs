@@ -29,12 +29,54 @@ namespace Ixdenex.MiddleWare.Service
                           .Append(BitConverter.ToString(md5.ComputeHash(File.ReadAllBytes(file))).Replace("-", "").ToLower()).Append(';');
                     }
                 }
-                GlobalHelper.WriterErrorLogToDataBase("CheckDLLMd5", sb.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("CheckDLLMd5", sb.ToString());
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("CheckDLLMd5", ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("CheckDLLMd5", ex.ToString());
             }
+        }
+
+        /// <summary>
+        /// The processes of a program by name (KillProcess, CheckRunning), as
+        /// Process.GetProcessesByName gives them; under Mono a managed .exe started by Process.Start
+        /// runs in a process of the runtime ("mono-sgen"), so those whose program (ProgramFile) has
+        /// the name are added.
+        /// </summary>
+        internal static Process[] GetProcessesByName(string name)
+        {
+            var list = new System.Collections.Generic.List<Process>(Process.GetProcessesByName(name));
+            if (Type.GetType("Mono.Runtime") == null)
+                return list.ToArray();
+            foreach (Process p in Process.GetProcesses())
+            {
+                try
+                {
+                    string file = p.ProcessName.StartsWith("mono") ? ProgramFile(p) : null;
+                    // The program's file name without ".exe"; its folder may be written with '\'.
+                    if (file != null && string.Equals(Path.GetFileNameWithoutExtension(file.Substring(file.LastIndexOfAny(new[] { '/', '\\' }) + 1)), name, StringComparison.OrdinalIgnoreCase))
+                        list.Add(p);
+                }
+                catch (Exception)
+                {
+                }
+            }
+            return list.ToArray();
+        }
+
+        /// <summary>
+        /// The program file of a process: its main module, or under Mono, for a process of the
+        /// runtime, the .exe its command line runs.
+        /// </summary>
+        internal static string ProgramFile(Process p)
+        {
+            if (Type.GetType("Mono.Runtime") != null && p.ProcessName.StartsWith("mono") && File.Exists("/proc/" + p.Id + "/cmdline"))
+            {
+                string exe = File.ReadAllText("/proc/" + p.Id + "/cmdline").Split('\0').Skip(1).FirstOrDefault(a => a.EndsWith(".exe", StringComparison.OrdinalIgnoreCase));
+                if (exe != null)
+                    return exe;
+            }
+            return p.MainModule.FileName;
         }
     }
 
@@ -57,7 +99,7 @@ namespace Ixdenex.MiddleWare.Service
         public void Run(string[] types)
         {
             Types = types ?? new string[0];
-            GlobalHelper.WriterErrorLogToDataBase("DomainAddressService", "modes: " + string.Join(",", Types) + "; domain-address cloud not available");
+            Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("DomainAddressService", "modes: " + string.Join(",", Types) + "; domain-address cloud not available");
         }
     }
 
@@ -76,7 +118,7 @@ namespace Ixdenex.MiddleWare.Service
                 string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tiger.Function.Console.exe");
                 if (!File.Exists(exe))
                 {
-                    GlobalHelper.WriterErrorLogToDataBase("FunctionConsole", exe + " not found");
+                    Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("FunctionConsole", exe + " not found");
                     return;
                 }
                 if (MiddleWareController.CheckRunning("Tiger.Function.Console"))
@@ -91,7 +133,7 @@ namespace Ixdenex.MiddleWare.Service
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("FunctionConsole", ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("FunctionConsole", ex.ToString());
             }
         }
     }

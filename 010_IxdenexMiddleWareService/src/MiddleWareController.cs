@@ -139,7 +139,7 @@ namespace Ixdenex.MiddleWare.Service
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("安装", "错误：" + ex);
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("安装", "错误：" + ex);
                 return false;
             }
         }
@@ -178,7 +178,7 @@ namespace Ixdenex.MiddleWare.Service
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("安装", "错误：" + ex);
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("安装", "错误：" + ex);
             }
         }
 
@@ -193,7 +193,7 @@ namespace Ixdenex.MiddleWare.Service
                 // open only once the global state reports a working database.
                 while (!GlobalHelper._GlobalState)
                 {
-                    GlobalHelper.WriterErrorLogToDataBase("中间件初始化", "数据库连接失败!请检查config文件配置" + GlobalHelper._GlobalMsg.ToString() + "，请排查数据库配置及服务是否正常运行!");
+                    Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("中间件初始化", "数据库连接失败!请检查config文件配置" + GlobalHelper._GlobalMsg.ToString() + "，请排查数据库配置及服务是否正常运行!");
                     Thread.Sleep(30000);
                     GlobalHelper.ReCreateGlobalHelper();
                 }
@@ -201,7 +201,7 @@ namespace Ixdenex.MiddleWare.Service
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("安装", "错误：" + ex);
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("安装", "错误：" + ex);
             }
         }
 
@@ -341,12 +341,12 @@ namespace Ixdenex.MiddleWare.Service
                         item.Open();
                     }
 
-                    GlobalHelper.WriterErrorLogToDataBase("启动", "环珅科技中间件(SaaS版)已成功启动 v" + GlobalHelper.version_no);
+                    Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("启动", "环珅科技中间件(SaaS版)已成功启动 v" + GlobalHelper.version_no);
 
                 }
                 catch (Exception ex)
                 {
-                    GlobalHelper.WriterErrorLogToDataBase("安装", "错误：" + ex);
+                    Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("安装", "错误：" + ex);
                     throw ex;
                 }
 
@@ -369,7 +369,7 @@ namespace Ixdenex.MiddleWare.Service
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("安装", "错误：" + ex);
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("安装", "错误：" + ex);
                 return false;
             }
         }
@@ -496,7 +496,7 @@ namespace Ixdenex.MiddleWare.Service
             {
 
                 OMCRun = false;
-                GlobalHelper.WriterErrorLogToDataBase("OMCWebServer", "错误：" + ex);
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("OMCWebServer", "错误：" + ex);
             }
         }
         private bool isRunReset = false;
@@ -721,7 +721,7 @@ namespace Ixdenex.MiddleWare.Service
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("安装", "错误：" + ex);
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("安装", "错误：" + ex);
             }
         }
 
@@ -808,7 +808,7 @@ namespace Ixdenex.MiddleWare.Service
                 }
                 catch (Exception ex)
                 {
-                    GlobalHelper.WriterErrorLogToDataBase("安装", "错误：" + ex);
+                    Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("安装", "错误：" + ex);
                 }
                 finally
                 {
@@ -843,7 +843,7 @@ namespace Ixdenex.MiddleWare.Service
         /// <param name="name"></param>
         internal static void KillProcess(object name)
         {
-            Process[] pList = Process.GetProcessesByName((string)name);
+            Process[] pList = GetProcessesByName((string)name);
             if (pList.Length == 0)
                 return;
             foreach (Process p in pList)
@@ -852,7 +852,7 @@ namespace Ixdenex.MiddleWare.Service
                 {
                     // Only processes whose executable is under this service's folder are killed,
                     // so copies installed elsewhere are left alone.
-                    if (p.MainModule.FileName.Contains(AppDomain.CurrentDomain.BaseDirectory))
+                    if (ProgramFile(p).Contains(AppDomain.CurrentDomain.BaseDirectory))
                     {
                         p.Kill();
                     }
@@ -870,7 +870,7 @@ namespace Ixdenex.MiddleWare.Service
         internal static bool CheckRunning(object name)
         {
             bool success = false;
-            Process[] pList = Process.GetProcessesByName((string)name);
+            Process[] pList = GetProcessesByName((string)name);
             if (pList.Length == 0)
                 return success;
 
@@ -878,7 +878,7 @@ namespace Ixdenex.MiddleWare.Service
             {
                 try
                 {
-                    if (p.MainModule.FileName.Contains(AppDomain.CurrentDomain.BaseDirectory))
+                    if (ProgramFile(p).Contains(AppDomain.CurrentDomain.BaseDirectory))
                     {
                         success = true;
                     }
@@ -895,18 +895,20 @@ namespace Ixdenex.MiddleWare.Service
         /// </summary>
         public void Close()
         {
-            // The wait thread is aborted only while in the Running state.
-            if (dbThread != null && dbThread.ThreadState == System.Threading.ThreadState.Running)
+            // The wait thread is aborted while it is alive: it spends its time in its 30-second
+            // sleep (WaitSleepJoin), so a test for Running alone would leave it retrying.
+            if (dbThread != null && dbThread.IsAlive)
             {
                 dbThread.Abort();
             }
 
-            // Helper processes are stopped before the hosts close.
+            // Helper processes are stopped before the hosts close. The pay console, the plug-in
+            // host and the report console go by the names GlobalConsoleHandler starts them under.
             CylaNexService.Instance.Stop();
-            KillProcess("MiteDor");
-            KillProcess("CorePlugin");
+            KillProcess("MiteDor.Console");
+            KillProcess("Ixdenex.Middleware.CorePlugin");
             KillProcess("ScanCodeBuy");
-            KillProcess("MobileConsole");
+            KillProcess("Ixdenex.MobileReport.Console");
             KillProcess("GlobalConsole");
             KillProcess("FunctionConsole");
             KillProcess("UpgradeMonitor");

@@ -161,13 +161,6 @@ namespace Ixdenex.MiddleWare.Service
     /// <summary>The shared helpers of the app scan requests.</summary>
     public static class Common
     {
-        /// <summary>A form-encoded request body as its fields.</summary>
-        public static NameValueCollection GetPostValues(Stream stream)
-        {
-            using (var reader = new StreamReader(stream, Encoding.UTF8))
-                return HttpUtility.ParseQueryString(reader.ReadToEnd());
-        }
-
         /// <summary>A reply text deflated, in base64.</summary>
         public static string GetDeflateString(string text)
         {
@@ -222,10 +215,10 @@ namespace Ixdenex.MiddleWare.Service
         public static PayConfigHelper Current { get { return new PayConfigHelper(); } }
 
         /// <summary>The official (direct) pay channels: option "OfficialPay", "1" when open.</summary>
-        public string OfficialPay { get { return GlobalHelper._Global.GetValue("OfficialPay", null); } }
+        public string OfficialPay { get { return GlobalHelper._Global.GetSysOptionValue("OfficialPay", null); } }
 
         /// <summary>The aggregate (cloud) pay: option "EnableAggregate", "1" when open.</summary>
-        public bool EnableAggregate { get { return GlobalHelper._Global.GetValue("EnableAggregate", "0") == "1"; } }
+        public bool EnableAggregate { get { return GlobalHelper._Global.GetSysOptionValue("EnableAggregate", "0") == "1"; } }
 
         /// <summary>The aggregate pay cloud's order query (stand-in): never paid.</summary>
         public TigerPayResult QueryOrder(bool isRefund, string selfPosNo, string guid, string source, string uuid, string bussinessNo, string remark, string extra)
@@ -252,7 +245,6 @@ namespace Ixdenex.MiddleWare.Service
     /// <summary>The OMC's register records of the computers.</summary>
     public static class TigerDACCall
     {
-        public static string GetClientDBConnectionString() { return DbConfig.GetMsgAppDbConnection(); }
         public static void DeleteComputerRegisterRecord(string connectionString, string identity) { throw new NotSupportedException("TigerDACCall.DeleteComputerRegisterRecord"); }
     }
 
@@ -303,38 +295,6 @@ namespace Ixdenex.MiddleWare.Service
         public static string SheetApprove(string packid, string operid, bool isapprove, string refusereason) { throw new NotSupportedException("SheetHandler.SheetApprove"); }
     }
 
-    /// <summary>The Alipay requests of the app scan query, on the middleware's Alipay helper.</summary>
-    public static class AlipayHelper
-    {
-        public static Ixdenex.Alipay.Trade.W82QueryResult QueryOrder(string sheetNo)
-        {
-            return BLL.Alipay.SubmitOrderAndPayHelper.QueryOrder(sheetNo);
-        }
-
-        public static Ixdenex.Alipay.Trade.W82QueryResult AlipayF2FPayQuery(string branchNo, string sheetNo)
-        {
-            return BLL.Alipay.SubmitOrderAndPayHelper.QueryOrder(branchNo, sheetNo);
-        }
-
-        /// <summary>A form-encoded request body as its fields.</summary>
-        public static NameValueCollection StreamToNameValueCollection(Stream stream)
-        {
-            return Common.GetPostValues(stream);
-        }
-    }
-
-    /// <summary>The error log of the app scan query.</summary>
-    public static class Resharper
-    {
-        public static class TigerLogger
-        {
-            public static void Error(string title, string msg)
-            {
-                Ixdenex.MiddleWare.Business.LogService.Logger.WriteErrorLog(title, msg);
-            }
-        }
-    }
-
     /// <summary>The item rows of a self-pos order ("OrderInfo").</summary>
     public class ItemInfo
     {
@@ -360,7 +320,7 @@ namespace Ixdenex.MiddleWare.Service
         }
     }
 
-    /// <summary>The Shanxi medical-care middleware requests, on SXMMInterface.</summary>
+    /// <summary>The Shanxi medical-care middleware's readiness, on SXMMInterface (the requests call SXMMInterface itself).</summary>
     public class SxMiddleWareApp
     {
         private static Ixdenex.MiddleWare.Business.TigerV61.SXMMInterface Api
@@ -374,9 +334,6 @@ namespace Ixdenex.MiddleWare.Service
             return Api.Init && Api.CheckRegistion(branchNo);
         }
 
-        public Ixdenex.MiddleWare.Business.TigerV61.SXMMInterface.MedicineResponse SXMMQueryDrugStock(Ixdenex.MiddleWare.Business.TigerV61.SXMMInterface.MedicineRequest request) { return Api.QueryDrugStock(request); }
-        public Ixdenex.MiddleWare.Business.TigerV61.SXMMInterface.MedicineResponse SXMMBuyDrug(Ixdenex.MiddleWare.Business.TigerV61.SXMMInterface.MedicineRequest request) { return Api.BuyDrug(request); }
-        public Ixdenex.MiddleWare.Business.TigerV61.SXMMInterface.MedicineResponse SXMMReturnDrug(Ixdenex.MiddleWare.Business.TigerV61.SXMMInterface.MedicineRequest request) { return Api.ReturnDrug(request); }
     }
 
     /// <summary>
@@ -417,14 +374,5 @@ namespace Ixdenex.MiddleWare.Service.BLL.Open
     public class API
     {
         public string _App_Service_OnLine(object extend) { throw new NotSupportedException("BLL.Open.API._App_Service_OnLine"); }
-    }
-}
-
-namespace Tiger.Vip
-{
-    /// <summary>The members' card-number cipher; not in the first commit.</summary>
-    public static class PassWordHelper
-    {
-        public static string GetDecrypt(string text) { throw new NotSupportedException("Tiger.Vip.PassWordHelper.GetDecrypt"); }
     }
 }

@@ -37,7 +37,7 @@ namespace Ixdenex.MiddleWare.Service
             WebOperationContext.Current.OutgoingResponse.Headers.Add("HEADER_NAME", "HEADER_VALUE");
             // Every parameter defaults to an empty string when its key is absent, so the handlers
             // below receive "" rather than null for missing fields.
-            var nv = GetReqParam(stream);
+            var nv = ParseQueryString(stream);
             string action = "";
             string scenen = "";
             string auth_code = "";
@@ -84,7 +84,7 @@ namespace Ixdenex.MiddleWare.Service
                         string[] parts = auth_code.Split(new char[] { '^' });
                         if (parts.Length < 8)
                         {
-                            return ObjectToJson(new { success = false, msg = "INVALID_PARAMETER" });
+                            return Ixdenex.Global.JsonTools.ObjectToJson(new { success = false, msg = "INVALID_PARAMETER" });
                         }
                         string key = parts[0];
                         // Convert.ToInt32 throws on a non-numeric or empty field, or a value
@@ -105,7 +105,7 @@ namespace Ixdenex.MiddleWare.Service
                         string[] parts = auth_code.Split(new char[] { '^' });
                         if (parts.Length < 8)
                         {
-                            return ObjectToJson(new { success = false, msg = "INVALID_PARAMETER" });
+                            return Ixdenex.Global.JsonTools.ObjectToJson(new { success = false, msg = "INVALID_PARAMETER" });
                         }
                         string key = parts[0];
                         int arg1 = Convert.ToInt32(parts[1]);
@@ -142,7 +142,7 @@ namespace Ixdenex.MiddleWare.Service
                         // lookup is called.
                         if (code == null || code.Trim() == string.Empty)
                         {
-                            WriteLog("LOG_TITLE", "LOG_EMPTY_CODE" + rawCode);
+                            GlobalHelper.Logger.SaveLog("LOG_TITLE", "LOG_EMPTY_CODE" + rawCode);
                             return JsonConvert.SerializeObject(new { success = false, message = "EMPTY_AUTH_CODE" });
                         }
                         // openId and userId are filled through ref. They are only used after
@@ -156,7 +156,7 @@ namespace Ixdenex.MiddleWare.Service
                         }
                         // The member is matched on both the user id and the open id from the
                         // lookup.
-                        object data = Ixdenex.Global.SQLHelper.ExecuteScalar(GlobalHelper._Global.ConnectionString, "QUERY_MEMBER_BY_OPENID",
+                        object data = Ixdenex.Global.SQLHelper.ExecuteScalar(GlobalHelper._Global.GetConnectionString(), "QUERY_MEMBER_BY_OPENID",
                             new SqlParameter[] { new SqlParameter("@UserId", userId), new SqlParameter("@OpenId", openId) });
                         // ExecuteScalar yields null when the query returns no rows. This is still
                         // reported as success, and the resolved openid and userid are echoed back.

@@ -37,7 +37,7 @@ namespace Ixdenex.MiddleWare.Service
         public string IxdenexActionBackStr(Stream stream)
         {
             WriteCallLog(GetCallKey(MethodBase.GetCurrentMethod().Name), "", "");
-            NameValueCollection json = (NameValueCollection)DataReceive(stream);
+            NameValueCollection json = (NameValueCollection)ParseQueryString(stream);
             string key = "";
             string data = "";
             string adminid = "";
@@ -78,7 +78,7 @@ namespace Ixdenex.MiddleWare.Service
             try
             {
                 WriteCallLog(GetCallKey(MethodBase.GetCurrentMethod().Name), "", "");
-                NameValueCollection json = (NameValueCollection)DataReceive(stream);
+                NameValueCollection json = (NameValueCollection)ParseQueryString(stream);
                 string cmd = json.AllKeys.Contains("cmd") ? (string)json["cmd"] : "";
                 string customerid = json.AllKeys.Contains("customerid") ? (string)json["customerid"] : "";
                 string partnerid = json.AllKeys.Contains("partnerid") ? (string)json["partnerid"] : "";
@@ -100,7 +100,7 @@ namespace Ixdenex.MiddleWare.Service
         {
             WriteCallLog(GetCallKey(MethodBase.GetCurrentMethod().Name), "", "");
             ReChecker(MethodBase.GetCurrentMethod().Name, "");
-            object res = ((CloudPayService)CloudPaySetting.Service).CloudPayTransfer(url, body, trade_no, "YOUR_CLOUDPAY_UID", false);
+            object res = ((CloudPayService)CloudPay.CloudPayService.Instance).CloudPayTransfer(url, body, trade_no, "YOUR_CLOUDPAY_UID", false);
             string resp;
             if (res is string)
             {
@@ -134,7 +134,7 @@ namespace Ixdenex.MiddleWare.Service
                 req.method = "";
                 req.contentType = "";
                 req.body = "";
-                NameValueCollection json = (NameValueCollection)DataReceive(stream);
+                NameValueCollection json = (NameValueCollection)ParseQueryString(stream);
                 if (json.AllKeys.Contains("url"))
                     req.url = DecodeUtil.DecodeBase64(System.Text.Encoding.UTF8, json["url"]);
                 if (json.AllKeys.Contains("method"))
@@ -213,7 +213,7 @@ namespace Ixdenex.MiddleWare.Service
             int methodK = 0;
             try
             {
-                NameValueCollection json = (NameValueCollection)DataReceive(stream);
+                NameValueCollection json = (NameValueCollection)ParseQueryString(stream);
                 if(json.AllKeys.Contains("cmd")){
                    cmd = (string)json["cmd"];
                 }

@@ -116,7 +116,7 @@ namespace Ixdenex.MiddleWare.Service
             {
                 if (!String.IsNullOrEmpty(item_str))
                     item_str = PublicTool.ConvertChannelItems(item_str);
-                String payChannel = GlobalHelper._Global.GetValue("PayChannel", "1");
+                String payChannel = GlobalHelper._Global.GetSysOptionValue("PayChannel", "1");
                 if (payChannel == "1")
                     orderResult = Channel1SubmitOrderAndPay(sheet_no, subject, amount, user_barcode, cashier_no, branch_no, terminal_id, item_str);
                 else if (payChannel == "2")
@@ -236,7 +236,7 @@ namespace Ixdenex.MiddleWare.Service
             // is sent back to the caller.
             try
             {
-                return this.ApplyNewBestPaySubmitOrderAndPay(sheetNo, subject, amount, attachAmount, user_barcode, cashierNo, branchNo, terminalID, itemString);
+                return MiddleWareBase.SubmitBastPayOrder(sheetNo, subject, amount, attachAmount, user_barcode, cashierNo, branchNo, terminalID, itemString);
             }
             catch (Exception error)
             {
@@ -307,13 +307,13 @@ namespace Ixdenex.MiddleWare.Service
         {
             if (String.IsNullOrEmpty(type))
             {
-                return CreateCouponCancelError("Parameter is wrong! type is null");
+                return CouponCancelResponse.CreateFaild("Parameter is wrong! type is null");
             }
             // An empty coupons array passes this check and is forwarded to the provider as is.
             // Only null is rejected.
             if (coupons == null)
             {
-                return CreateCouponCancelError("Parameter coupons is NULL!");
+                return CouponCancelResponse.CreateFaild("Parameter coupons is NULL!");
             }
             var request = new CouponCancelRequest();
             // The request carries the upper-cased type, the same value the dispatch below compares
@@ -337,7 +337,7 @@ namespace Ixdenex.MiddleWare.Service
                 return JhcpPayService.CouponCancelVerify(request);
             }
 
-            return CreateCouponCancelError(string.Format("Parameter is wrong! type[{0}]", type));
+            return CouponCancelResponse.CreateFaild(string.Format("Parameter is wrong! type[{0}]", type));
 
         }
         #endregion

@@ -70,7 +70,7 @@ namespace Ixdenex.MiddleWare.Service
                 }
                 catch (Exception ex)
                 {
-                    Logger.SaveLog("GetZFBItem", "错误字段值：" + item_str + Environment.NewLine + ex.ToString());
+                    GlobalHelper.Logger.SaveLog("GetZFBItem", "错误字段值：" + item_str + Environment.NewLine + ex.ToString());
                     destStr = "";
                 }
             }
@@ -124,7 +124,7 @@ namespace Ixdenex.MiddleWare.Service
                 }
                 catch (Exception)
                 {
-                    Logger.SaveLog("GetZFBItem", "错误字段值：" + item_str);
+                    GlobalHelper.Logger.SaveLog("GetZFBItem", "错误字段值：" + item_str);
                     destStr = "";
                 }
             }
@@ -176,7 +176,7 @@ namespace Ixdenex.MiddleWare.Service
                 }
                 catch (Exception)
                 {
-                    Logger.SaveLog("GetZFBItem", "错误字段值：" + item_str);
+                    GlobalHelper.Logger.SaveLog("GetZFBItem", "错误字段值：" + item_str);
                     destStr = "";
                 }
             }
@@ -234,7 +234,7 @@ namespace Ixdenex.MiddleWare.Service
                 }
                 catch (Exception)
                 {
-                    Logger.SaveLog("GetZFBItem", "错误字段值：" + item_str);
+                    GlobalHelper.Logger.SaveLog("GetZFBItem", "错误字段值：" + item_str);
                     destStr = "";
                 }
             }
@@ -337,7 +337,7 @@ namespace Ixdenex.MiddleWare.Service
             {
                 // The JSON is written as a raw stream so the WCF serializer does not wrap or
                 // escape the string.
-                return new MemoryStream(Encoding.UTF8.GetBytes(GetLargeScreenJson(param)));
+                return new MemoryStream(Encoding.UTF8.GetBytes(OtherUtility.LargeScreenHelper.GetData(param)));
             }
             catch (Exception ex)
             {
@@ -362,7 +362,7 @@ namespace Ixdenex.MiddleWare.Service
                 WebOperationContext.Current.OutgoingResponse.Headers.Add("Access-Control-Allow-Origin", "*");
                 // Posted form data is parsed into name/value pairs. A missing "data" key yields an
                 // empty string, not an error.
-                NameValueCollection _param = logic.GetPostData_NameValueCollection(stream);
+                NameValueCollection _param = ParseQueryString(stream);
                 var str = _param.AllKeys.Contains("data") ? _param["data"] : "";
                 return DsfResult.ToDsfResult_Ok(str);
             }
@@ -390,7 +390,7 @@ namespace Ixdenex.MiddleWare.Service
             try
             {
                 WebOperationContext.Current.OutgoingResponse.Headers.Add("Access-Control-Allow-Origin", "*");
-                NameValueCollection _param = logic.GetPostData_NameValueCollection(stream);
+                NameValueCollection _param = ParseQueryString(stream);
                 // A missing "body" field sends an empty string on to the save step.
                 body = _param.AllKeys.Contains("body") ? _param["body"] : "";
                 return JsonConvert.SerializeObject(SaveVipSaleData(body));
@@ -443,7 +443,7 @@ namespace Ixdenex.MiddleWare.Service
         {
             // Only the ShouXinMarket product type uses this check. Other editions return false and
             // leave the checker unset.
-            if(OneMoreTxt.ProductType(GlobalHelper._Global._MiddleWareArgs) != Tiger.Utility.Product.ProductType.ShouXinMarket)
+            if(GlobalHelper._Global._MiddleWareArgs.ProductType != Tiger.Utility.Product.ProductType.ShouXinMarket)
             {
                 return false;
             }

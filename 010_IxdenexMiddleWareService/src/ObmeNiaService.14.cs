@@ -68,7 +68,7 @@ namespace Ixdenex.MiddleWare.Service
                 }
             }
 
-            return Encoding.UTF8.GetBytes(JsonHelper.JsonHelper.JsonSerializer(ret)).AsStream();
+            return new MemoryStream(Encoding.UTF8.GetBytes(JsonHelper.JsonHelper.JsonSerializer(ret)));
         }
 
         /// <summary>
@@ -91,7 +91,7 @@ namespace Ixdenex.MiddleWare.Service
             {
                 try
                 {
-                    ret = _sxMiddleWareApp.SXMMQueryDrugStock(request);
+                    ret = Ixdenex.MiddleWare.Business.TigerV61.SXMMInterface.Instance.QueryDrugStock(request);
                 }
                 catch (Exception e)
                 {
@@ -100,12 +100,12 @@ namespace Ixdenex.MiddleWare.Service
                     // JSON body.
                     MedicineResponse medicineResponse = new MedicineResponse();
                     medicineResponse.code = MedicineResponseStatus.HaveError;
-                    medicineResponse.msg = GetExceptionMessage(e);
+                    medicineResponse.msg = ExceptionHandler.GetExceptionMessage(e);
                     ret = medicineResponse;
                 }
             }
 
-            return Encoding.UTF8.GetBytes(JsonHelper.JsonHelper.JsonSerializer(ret)).AsStream();
+            return new MemoryStream(Encoding.UTF8.GetBytes(JsonHelper.JsonHelper.JsonSerializer(ret)));
         }
 
         /// <summary>
@@ -125,7 +125,7 @@ namespace Ixdenex.MiddleWare.Service
             {
                 try
                 {
-                    ret = _sxMiddleWareApp.SXMMBuyDrug(request);
+                    ret = Ixdenex.MiddleWare.Business.TigerV61.SXMMInterface.Instance.BuyDrug(request);
                 }
                 catch (Exception e)
                 {
@@ -133,12 +133,12 @@ namespace Ixdenex.MiddleWare.Service
                     // reported inside the body with HaveError, not as a fault.
                     MedicineResponse medicineResponse = new MedicineResponse();
                     medicineResponse.code = MedicineResponseStatus.HaveError;
-                    medicineResponse.msg = GetExceptionMessage(e);
+                    medicineResponse.msg = ExceptionHandler.GetExceptionMessage(e);
                     ret = medicineResponse;
                 }
 
             }
-            return Encoding.UTF8.GetBytes(JsonHelper.JsonHelper.JsonSerializer(ret)).AsStream();
+            return new MemoryStream(Encoding.UTF8.GetBytes(JsonHelper.JsonHelper.JsonSerializer(ret)));
         }
 
         /// <summary>
@@ -158,7 +158,7 @@ namespace Ixdenex.MiddleWare.Service
             {
                 try
                 {
-                    ret = _sxMiddleWareApp.SXMMReturnDrug(request);
+                    ret = Ixdenex.MiddleWare.Business.TigerV61.SXMMInterface.Instance.ReturnDrug(request);
                 }
                 catch (Exception e)
                 {
@@ -166,13 +166,13 @@ namespace Ixdenex.MiddleWare.Service
                     // refund that failed.
                     MedicineResponse medicineResponse = new MedicineResponse();
                     medicineResponse.code = MedicineResponseStatus.HaveError;
-                    medicineResponse.msg = GetExceptionMessage(e);
+                    medicineResponse.msg = ExceptionHandler.GetExceptionMessage(e);
                     ret = medicineResponse;
                 }
 
             }
 
-            return Encoding.UTF8.GetBytes(JsonHelper.JsonHelper.JsonSerializer(ret)).AsStream();
+            return new MemoryStream(Encoding.UTF8.GetBytes(JsonHelper.JsonHelper.JsonSerializer(ret)));
         }
 
 
@@ -190,22 +190,22 @@ namespace Ixdenex.MiddleWare.Service
         {
             try
             {
-                WriteLog(PosDataLoader.LogPath, "ObmeNiaService.ObtarenService");
+                GlobalHelper.Logger.SaveLog(PosDataLoader.LogPath, "ObmeNiaService.ObtarenService");
 
                 // The stream body is never read. This test route always sends an empty
                 // ObtarenEditItemPriceRequest through the shared handler.
                 var request = new ObtarenEditItemPriceRequest();
-                return HandleObtarenSyncItemPrice(request);
+                return BLL.BalanceEditPriceServer.BalanceService.ObtarenSyncItemPrice(request);
             }
             catch (Exception ex)
             {
-                WriteLogToErrorFile("ObtarenSyncItemPriceTest异常：", $"ObtarenSyncItemPriceTest异常：{ex}");
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("ObtarenSyncItemPriceTest异常：", $"ObtarenSyncItemPriceTest异常：{ex}");
                 var response = new ObtarenEditItemPriceResponse();
                 // 10001 is the error code every price-adjust route returns when an exception
                 // escapes. The exception text goes in msg, and the full detail is written to the
                 // error log.
                 response.ret = 10001;
-                response.msg = GetExceptionMessage(ex);
+                response.msg = ExceptionHandler.GetExceptionMessage(ex);
                 return response;
             }
         }
@@ -222,15 +222,15 @@ namespace Ixdenex.MiddleWare.Service
         {
             try
             {
-                WriteLog(PosDataLoader.LogPath, "ObmeNiaService.ObtarenService");
-                return HandleObtarenSyncItemPrice(request);
+                GlobalHelper.Logger.SaveLog(PosDataLoader.LogPath, "ObmeNiaService.ObtarenService");
+                return BLL.BalanceEditPriceServer.BalanceService.ObtarenSyncItemPrice(request);
             }
             catch (Exception ex)
             {
-                WriteLogToErrorFile("ObtarenSyncItemPriceTest2异常：", $"ObtarenSyncItemPriceTest2异常：{ex}");
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("ObtarenSyncItemPriceTest2异常：", $"ObtarenSyncItemPriceTest2异常：{ex}");
                 var response = new ObtarenEditItemPriceResponse();
                 response.ret = 10001;
-                response.msg = GetExceptionMessage(ex);
+                response.msg = ExceptionHandler.GetExceptionMessage(ex);
                 return response;
             }
         }
@@ -247,18 +247,18 @@ namespace Ixdenex.MiddleWare.Service
         {
             try
             {
-                WriteLog(PosDataLoader.LogPath, "ObmeNiaService.ObtarenService");
+                GlobalHelper.Logger.SaveLog(PosDataLoader.LogPath, "ObmeNiaService.ObtarenService");
 
                 // All three price-adjust routes share HandleObtarenSyncItemPrice. They differ only
                 // in their route and in where the request comes from.
-                return HandleObtarenSyncItemPrice(request);
+                return BLL.BalanceEditPriceServer.BalanceService.ObtarenSyncItemPrice(request);
             }
             catch (Exception ex)
             {
-                WriteLogToErrorFile("ObtarenSyncItemPrice异常：", $"ObtarenSyncItemPrice异常：{ex}");
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("ObtarenSyncItemPrice异常：", $"ObtarenSyncItemPrice异常：{ex}");
                 var response = new ObtarenEditItemPriceResponse();
                 response.ret = 10001;
-                response.msg = GetExceptionMessage(ex);
+                response.msg = ExceptionHandler.GetExceptionMessage(ex);
                 return response;
             }
         }
@@ -284,11 +284,11 @@ namespace Ixdenex.MiddleWare.Service
             List<object> aryRet = new List<object>();  // 返回结果
             try
             {
-                WriteLog(PosDataLoader.LogPath, "ObmeNiaService.DZQGetdzqCalc");
+                GlobalHelper.Logger.SaveLog(PosDataLoader.LogPath, "ObmeNiaService.DZQGetdzqCalc");
 
                 // The body is read as form-style name/value pairs, not JSON, even though the
                 // response is JSON. A missing key yields null and is passed on unchanged.
-                NameValueCollection nvc = stream.DeserializeAsNameValueCollection();
+                NameValueCollection nvc = ParseQueryString(stream);
                 string branchNo = nvc["branchNo"];
                 string groupfieldid = nvc["groupfieldid"];
                 string moneyfieldid = nvc["moneyfieldid"];
@@ -327,14 +327,14 @@ namespace Ixdenex.MiddleWare.Service
 
                 var obj = new { retcode = isOk, retMsg = dzqcalc_result, aryRet };
 
-                return obj.SerializeAsJson();
+                return JsonConvert.SerializeObject(obj);
             }
             catch (Exception ex)
             {
                 LogFile.AppendLog(PosDataLoader.LogPath, $"DZQGetdzqCalc异常： Exception:{ex.ToString()}");
                 // Failures return a differently shaped object, W82NewRetMsg, instead of
                 // retcode/retMsg/aryRet. Clients must handle both shapes.
-                return new W82NewRetMsg { Message = GetExceptionMessage(ex), RetValue = "" }.SerializeAsJson();
+                return JsonConvert.SerializeObject(new W82NewRetMsg { Message = ExceptionHandler.GetExceptionMessage(ex), RetValue = "" });
             }
         }
 
@@ -349,9 +349,9 @@ namespace Ixdenex.MiddleWare.Service
         {
             try
             {
-                WriteLog(PosDataLoader.LogPath, "ObmeNiaService.DZQUsedzqCalc");
+                GlobalHelper.Logger.SaveLog(PosDataLoader.LogPath, "ObmeNiaService.DZQUsedzqCalc");
 
-                NameValueCollection nvc = stream.DeserializeAsNameValueCollection();
+                NameValueCollection nvc = ParseQueryString(stream);
                 var entityObject = new DZQUsedzqCalcParam();
                 entityObject.branchNo = nvc["branchNo"];
                 string ustype = nvc["ustype"];
@@ -374,14 +374,14 @@ namespace Ixdenex.MiddleWare.Service
                     Thread thrdDzqUsedzqCalc = new Thread(new ThreadStart(entityObject.DzqUsedzqCalcUpdateExphandler));
                     thrdDzqUsedzqCalc.Start();
                 }
-                return new { retcode = isOk, retMsg = dzqUserzqCalc_result }.SerializeAsJson();
+                return JsonConvert.SerializeObject(new { retcode = isOk, retMsg = dzqUserzqCalc_result });
             }
             catch (Exception ex)
             {
                 LogFile.AppendLog(PosDataLoader.LogPath, $"DZQUsedzqCalc异常： Exception:{ex.ToString()}");
                 // The error shape here is W82RetMsg, which differs from the W82NewRetMsg used by
                 // DZQGetdzqCalc.
-                return new W82RetMsg { Msg = GetExceptionMessage(ex) }.SerializeAsJson();
+                return JsonConvert.SerializeObject(new W82RetMsg { Msg = ExceptionHandler.GetExceptionMessage(ex) });
             }
         }
 

@@ -145,7 +145,7 @@ namespace Ixdenex.MiddleWare.Service
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("GetSaveCardInfo", "GetSaveCardInfo 路由跳转 Exception：" + (request.CardNo ?? "") + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("GetSaveCardInfo", "GetSaveCardInfo 路由跳转 Exception：" + (request.CardNo ?? "") + ex.ToString());
                 W82SaveCardInfoQueryResponse m = new W82SaveCardInfoQueryResponse();
                 m.State = false;
                 m.Message = "调用会员信息查询方法异常！" + (request.CardNo ?? "");
@@ -172,7 +172,7 @@ namespace Ixdenex.MiddleWare.Service
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("GetSaveCardPayVoucher " + (request.CardNo ?? ""), "Exception：" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("GetSaveCardPayVoucher " + (request.CardNo ?? ""), "Exception：" + ex.ToString());
                 return ResponseJson(new W82NewRetMsg()
                 {
                     State = false,
@@ -200,7 +200,7 @@ namespace Ixdenex.MiddleWare.Service
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("SaveCardPay", "Exception：" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("SaveCardPay", "Exception：" + ex.ToString());
                 return ResponseJson(new W82RetMsg()
                 { State = false, Msg = "调用会员卡消费方法异常！" });
             }

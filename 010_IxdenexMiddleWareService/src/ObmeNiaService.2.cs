@@ -33,7 +33,7 @@ namespace Ixdenex.MiddleWare.Service
             string results = "";
             try
             {
-                NameValueCollection collection = SerializationHelper.DeserializeX_WWWForm(stream);
+                NameValueCollection collection = ParseQueryString(stream);
                 string selfPosType = collection["SelfPosType"];
                 string payType = collection["PayType"];
                 string fCode = collection["FCode"];
@@ -56,7 +56,7 @@ namespace Ixdenex.MiddleWare.Service
                 string openid = "";
                 string cardNo = "";
                 decimal cardAmt = 0.0m;
-                object ObjTempCoded = Ixdenex.Global.SQLHelper.ExecuteScalar(GlobalHelper._Global.ConnectionString, "SELECT Coded FROM dbo.Shops WHERE ID = @ShopID", new SqlParameter("@ShopID", fCode));
+                object ObjTempCoded = Ixdenex.Global.SQLHelper.ExecuteScalar(GlobalHelper._Global.GetConnectionString(), "SELECT Coded FROM dbo.Shops WHERE ID = @ShopID", new SqlParameter("@ShopID", fCode));
                 if (ObjTempCoded == null || ObjTempCoded.ToString() == "")
                 {
                     return JsonConvert.SerializeObject(new { ok = false, msg = "门店编码 " + fCode + " 错误" });
@@ -155,8 +155,8 @@ namespace Ixdenex.MiddleWare.Service
                             break;
                     }
                 }
-                if ((payType == "Alipay" && string.IsNullOrEmpty(GlobalHelper._Global.GetConfig("Alipay.AppId", "")))
-                    || (payType == "Wechat" && string.IsNullOrEmpty(GlobalHelper._Global.GetConfig("Wechat.MchId", ""))))
+                if ((payType == "Alipay" && string.IsNullOrEmpty(GlobalHelper._Global.GetSysOptionValue("Alipay.AppId", "")))
+                    || (payType == "Wechat" && string.IsNullOrEmpty(GlobalHelper._Global.GetSysOptionValue("Wechat.MchId", ""))))
                 {
                     payType = "AggregatePay";
                     payServerType = "AGGPAY";
@@ -319,7 +319,7 @@ namespace Ixdenex.MiddleWare.Service
                                 break;
                             case "AggregatePay":
                                 {
-                                    string channel = GlobalHelper._Global.GetConfig("AggregatePay.Channel", "None");
+                                    string channel = GlobalHelper._Global.GetSysOptionValue("AggregatePay.Channel", "None");
                                     if (channel == "LeShua")
                                     {
                                         if (CloudPayClient.Current.IsOpen && needSplit)

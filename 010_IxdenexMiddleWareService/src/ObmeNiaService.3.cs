@@ -36,7 +36,7 @@ namespace Ixdenex.MiddleWare.Service
 
             try
             {
-                var postValues = Ixdenex.MiddleWare.Service.Common.GetPostValues(stream);
+                var postValues = ParseQueryString(stream);
 
                 string pay_code = postValues["pay_code"];
                 string payChannel = postValues["pay_channel"];
@@ -109,7 +109,7 @@ namespace Ixdenex.MiddleWare.Service
                         {
                             return GenericHelper.ToJson(new { State = false, messageConst = "AliPay Error" });
                         }
-                        w82result = AlipayHelper.QueryOrder(uuid);
+                        w82result = BLL.Alipay.SubmitOrderAndPayHelper.QueryOrder(uuid);
                         break;
                     case SelfPosType.银联:
                     case SelfPosType.其他:
@@ -146,7 +146,7 @@ namespace Ixdenex.MiddleWare.Service
                         {
                             if (payConfig.OfficialPay == null || payConfig.OfficialPay.ToBool())
                             {
-                                w82result = AlipayHelper.QueryOrder(uuid);
+                                w82result = BLL.Alipay.SubmitOrderAndPayHelper.QueryOrder(uuid);
                             }
                             else
                             {
@@ -161,12 +161,12 @@ namespace Ixdenex.MiddleWare.Service
                             }
                             else
                             {
-                                w82result = AlipayHelper.AlipayF2FPayQuery(selfPosNo, uuid);
+                                w82result = BLL.Alipay.SubmitOrderAndPayHelper.QueryOrder(selfPosNo, uuid);
                             }
                         }
                         else if (payChannel == "6")
                         {
-                            string no_num = GlobalHelper._Global.GetValue("notfound_click_num", "");
+                            string no_num = GlobalHelper._Global.GetSysOptionValue("notfound_click_num", "");
 
                             if (no_num == "1")
                             {
@@ -215,7 +215,7 @@ namespace Ixdenex.MiddleWare.Service
             }
             catch (Exception ex)
             {
-                Resharper.TigerLogger.Error("手机APP扫描查询时出错", "错误信息:" + ex.ToString());
+                Ixdenex.MiddleWare.Business.LogService.Logger.WriteErrorLog("手机APP扫描查询时出错", "错误信息:" + ex.ToString());
 
                 result = GenericHelper.ToJsonWithTarget(new { State = false, messageConst = "未能找到信息" });
             }
@@ -231,7 +231,7 @@ namespace Ixdenex.MiddleWare.Service
 
             try
             {
-                if (!guid.IsStringSame("YOUR_AUTH_KEY"))
+                if (!string.Equals(guid, "YOUR_AUTH_KEY"))
                 {
                     newMsg = new W82NewRetMsg
                     {

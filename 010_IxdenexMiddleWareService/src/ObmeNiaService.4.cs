@@ -100,7 +100,7 @@ namespace Ixdenex.MiddleWare.Service
                         }
                         else
                         {
-                            if (GlobalHelper._Global.inn_code == "sampleplatform")
+                            if (GlobalHelper._Global.GetSysOptionValue("inn_code", "") == "sampleplatform")
                             {
                                 refundQueryResult.State = 0;
                                 refundQueryResult.Desc = appService._App_Service_OnLine(ExtendMethods.GetExtendDict(GlobalHelper._Global, "ALIPAY", "All", "Pay"));

@@ -62,7 +62,7 @@ namespace Ixdenex.MiddleWare.Service
 
                     // Logs the lookup fields before routing. The SelfPos credentials and vipNo are
                     // not part of this line.
-                    Info(ItemNo + "," + StoreID + "," + UserID + "," + ApplicationType + "," + MachID + "," + CloudUserID + "," + civilid);
+                    GlobalHelper.Logger.SaveLog("ObmeNiaService", ItemNo + "," + StoreID + "," + UserID + "," + ApplicationType + "," + MachID + "," + CloudUserID + "," + civilid);
 
                     #endregion
 
@@ -119,7 +119,7 @@ namespace Ixdenex.MiddleWare.Service
                                 // it is empty, the login is checked here and the item is read
                                 // locally. Otherwise the request is forwarded and no login check
                                 // runs in this method.
-                                if (CheckSelfPosRegister.Serial.IsEmpty())
+                                if (string.IsNullOrEmpty(CheckSelfPosRegister.Serial))
                                 {
                                     if (CheckSelfPosRegister.ApplyUsersMiddleWare(_ApplicationType, SelfPosLoginUserNo, SelfPosLoginPassword, ref PwdName))
                                     {
@@ -172,8 +172,8 @@ namespace Ixdenex.MiddleWare.Service
             }
             catch (System.Exception ex)
             {
-                Info("<--error-->");
-                Info(ex.ToString());
+                GlobalHelper.Logger.SaveLog("ObmeNiaService", "<--error-->");
+                GlobalHelper.Logger.SaveLog("ObmeNiaService", ex.ToString());
                 // The exception reply overwrites rst, so any result set before the throw is
                 // dropped. Because rst is then non-empty, info is ignored below.
                 rst = JsonHelper.JsonHelper.ConvertToJsonString(new { result = false, info = ex.ToString() });
@@ -286,7 +286,7 @@ namespace Ixdenex.MiddleWare.Service
                     #region
                             {
                                 _ApplicationType = SelfPosType.POSWEB;
-                                if (CheckSelfPosRegister.Serial.IsEmpty())
+                                if (string.IsNullOrEmpty(CheckSelfPosRegister.Serial))
                                 {
                                     if (CheckSelfPosRegister.ApplyUsersMiddleWare(_ApplicationType, SelfPosLoginUserNo, SelfPosLoginPassword, ref PwdName))
                                     {
@@ -334,8 +334,8 @@ namespace Ixdenex.MiddleWare.Service
             {
                 // The log records the item, member and type so a failing price request can be
                 // traced without the body.
-                Info("<--error-->" + "###" + ItemNo + ";" + MemberNo + ";" + ApplicationType);
-                Info(ex.ToString());
+                GlobalHelper.Logger.SaveLog("ObmeNiaService", "<--error-->" + "###" + ItemNo + ";" + MemberNo + ";" + ApplicationType);
+                GlobalHelper.Logger.SaveLog("ObmeNiaService", ex.ToString());
                 rst = JsonHelper.JsonHelper.ConvertToJsonString(new { result = false, info = ex.ToString() });
             }
 
@@ -485,8 +485,8 @@ namespace Ixdenex.MiddleWare.Service
             {
                 // The log records the item, store, return date and type, the inputs that decide
                 // the historical price.
-                Info("<--error-->" + "###" + ItemNo + ";" + StoreID + ";" + ReturnDate + ";" + ApplicationType);
-                Info(ex.ToString());
+                GlobalHelper.Logger.SaveLog("ObmeNiaService", "<--error-->" + "###" + ItemNo + ";" + StoreID + ";" + ReturnDate + ";" + ApplicationType);
+                GlobalHelper.Logger.SaveLog("ObmeNiaService", ex.ToString());
                 rst = JsonHelper.JsonHelper.ConvertToJsonString(new { result = false, info = ex.ToString() });
             }
 

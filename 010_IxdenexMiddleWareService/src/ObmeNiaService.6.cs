@@ -64,9 +64,9 @@ namespace Ixdenex.MiddleWare.Service
 
             try
             {
-                var result = this.WCF_Call_OMC_AddTemplate(template_name, template_type);
+                var result = BLL.Monitoer.MonitoerHelper.AddTemplate(template_name, template_type);
 
-                return this.Serialize(result);
+                return JsonConvert.SerializeObject(result);
             }
             catch (Exception ex)
             {
@@ -76,7 +76,7 @@ namespace Ixdenex.MiddleWare.Service
                 result.Success = false;
                 result.Message = "OMC新增模板异常";
 
-                return this.Serialize(result);
+                return JsonConvert.SerializeObject(result);
             }
         }
 
@@ -115,7 +115,7 @@ namespace Ixdenex.MiddleWare.Service
                     resultD.Success = false;
                     resultD.Message = "参数template_no不能为空";
 
-                    return this.Serialize(resultD);
+                    return JsonConvert.SerializeObject(resultD);
 
                 }
 
@@ -125,7 +125,7 @@ namespace Ixdenex.MiddleWare.Service
                     resultD.Success = false;
                     resultD.Message = "参数option_key不能为空";
 
-                    return this.Serialize(resultD);
+                    return JsonConvert.SerializeObject(resultD);
 
                 }
 
@@ -135,7 +135,7 @@ namespace Ixdenex.MiddleWare.Service
                     resultD.Success = false;
                     resultD.Message = "参数option_value不能为空";
 
-                    return this.Serialize(resultD);
+                    return JsonConvert.SerializeObject(resultD);
 
                 }
 
@@ -145,7 +145,7 @@ namespace Ixdenex.MiddleWare.Service
                     resultD.Success = false;
                     resultD.Message = "参数option_type不能为空";
 
-                    return this.Serialize(resultD);
+                    return JsonConvert.SerializeObject(resultD);
 
                 }
 
@@ -155,7 +155,7 @@ namespace Ixdenex.MiddleWare.Service
                     resultD.Success = false;
                     resultD.Message = "参数comment不能为空";
 
-                    return this.Serialize(resultD);
+                    return JsonConvert.SerializeObject(resultD);
 
                 }
 
@@ -166,7 +166,7 @@ namespace Ixdenex.MiddleWare.Service
                     resultD.Success = false;
                     resultD.Message = "参数strTemplateNo不是数字";
 
-                    return this.Serialize(resultD);
+                    return JsonConvert.SerializeObject(resultD);
                 }
 
                 int iType = 0;
@@ -176,11 +176,11 @@ namespace Ixdenex.MiddleWare.Service
                     resultD.Success = false;
                     resultD.Message = "参数option_type不是数字";
 
-                    return this.Serialize(resultD);
+                    return JsonConvert.SerializeObject(resultD);
                 }
 
 
-                result = this.Serialize(this.WCF_Call_OMC_SetTemplate(iOption, iType, strOption, strValue, strComment));
+                result = JsonConvert.SerializeObject(BLL.Monitoer.MonitoerHelper.SetTemplate(iOption, iType, strOption, strValue, strComment));
             }
             catch (Exception ex)
             {
@@ -190,7 +190,7 @@ namespace Ixdenex.MiddleWare.Service
                 resultE.Success = false;
                 resultE.Message = "OMC设置模板异常";
 
-                return this.Serialize(resultE);
+                return JsonConvert.SerializeObject(resultE);
             }
 
             return result;
@@ -210,7 +210,7 @@ namespace Ixdenex.MiddleWare.Service
 
             try
             {
-                return this.Serialize(this.WCF_Call_OMC_GetTemplates());
+                return JsonConvert.SerializeObject(BLL.Monitoer.MonitoerHelper.GetTemplate());
             }
             catch (Exception ex)
             {
@@ -220,7 +220,7 @@ namespace Ixdenex.MiddleWare.Service
                 result.Success = false;
                 result.Message = "OMC新增模板异常";
 
-                return this.Serialize(result);
+                return JsonConvert.SerializeObject(result);
             }
         }
 
@@ -237,9 +237,9 @@ namespace Ixdenex.MiddleWare.Service
 
             try
             {
-                var result = this.WCF_Call_OMC_GetItems(pageIndex, pageSize, sqlWhere);
+                var result = BLL.Monitoer.MonitoerHelper.GetItems(pageIndex, pageSize, sqlWhere);
 
-                return this.Serialize(result);
+                return JsonConvert.SerializeObject(result);
 
             }
             catch (Exception ex)
@@ -250,7 +250,7 @@ namespace Ixdenex.MiddleWare.Service
                 result.Success = false;
                 result.Message = "为模板增加菜品";
 
-                return this.Serialize(result);
+                return JsonConvert.SerializeObject(result);
             }
         }
 
@@ -268,9 +268,9 @@ namespace Ixdenex.MiddleWare.Service
 
             try
             {
-                var result = this.WCF_Call_OMC_GetItemFulls(pageIndex, pageSize, sqlWhere);
+                var result = BLL.Monitoer.MonitoerHelper.GetItemFulls(pageIndex, pageSize, sqlWhere);
 
-                return this.Serialize(result);
+                return JsonConvert.SerializeObject(result);
 
             }
             catch (Exception ex)
@@ -281,7 +281,7 @@ namespace Ixdenex.MiddleWare.Service
                 result.Success = false;
                 result.Message = "为模板增加菜品";
 
-                return this.Serialize(result);
+                return JsonConvert.SerializeObject(result);
             }
         }
 
@@ -299,9 +299,9 @@ namespace Ixdenex.MiddleWare.Service
 
             try
             {
-                var result = this.WCF_Call_OMC_GetItemClass();
+                var result = BLL.Monitoer.MonitoerHelper.GetItemClass();
 
-                return this.Serialize(result);
+                return JsonConvert.SerializeObject(result);
 
             }
             catch (Exception ex)
@@ -312,7 +312,7 @@ namespace Ixdenex.MiddleWare.Service
                 result.Success = false;
                 result.Message = "为模板增加菜品";
 
-                return this.Serialize(result);
+                return JsonConvert.SerializeObject(result);
             }
         }
 
@@ -346,7 +346,7 @@ namespace Ixdenex.MiddleWare.Service
                     resultD.Success = false;
                     resultD.Message = "参数template_no不能为空";
 
-                    return this.Serialize(resultD);
+                    return JsonConvert.SerializeObject(resultD);
 
                 }
 
@@ -356,11 +356,11 @@ namespace Ixdenex.MiddleWare.Service
                     resultD.Success = false;
                     resultD.Message = "参数items不能为空";
 
-                    return this.Serialize(resultD);
+                    return JsonConvert.SerializeObject(resultD);
 
                 }
 
-                result = this.Serialize(this.WCF_Call_OMC_AddItemsTemplate(Convert.ToInt32(strTemplateNo), strItemInfo));
+                result = JsonConvert.SerializeObject(BLL.Monitoer.MonitoerHelper.AddTmeplateItem(Convert.ToInt32(strTemplateNo), strItemInfo));
             }
             catch (Exception ex)
             {
@@ -370,7 +370,7 @@ namespace Ixdenex.MiddleWare.Service
                 result1.Success = false;
                 result1.Message = "为模板增加菜品";
 
-                return this.Serialize(result1);
+                return JsonConvert.SerializeObject(result1);
             }
 
             return result;
@@ -392,10 +392,10 @@ namespace Ixdenex.MiddleWare.Service
             try
             {
 
-                var result = this.WCF_Call_OMC_GetTemplateProperty(template_no);
+                var result = BLL.Monitoer.MonitoerHelper.GetTemplateProperty(template_no);
 
 
-                return this.Serialize(result);
+                return JsonConvert.SerializeObject(result);
 
             }
             catch (Exception ex)
@@ -406,7 +406,7 @@ namespace Ixdenex.MiddleWare.Service
                 result.Success = false;
                 result.Message = "为模板增加菜品";
 
-                return this.Serialize(result);
+                return JsonConvert.SerializeObject(result);
             }
         }
 
@@ -425,10 +425,10 @@ namespace Ixdenex.MiddleWare.Service
             try
             {
 
-                var result = this.WCF_Call_OMC_GetBoothInfo(screen_no);
+                var result = BLL.Monitoer.MonitoerHelper.GetScreenProperty(screen_no);
 
 
-                return this.Serialize(result);
+                return JsonConvert.SerializeObject(result);
 
             }
             catch (Exception ex)
@@ -439,7 +439,7 @@ namespace Ixdenex.MiddleWare.Service
                 result.Success = false;
                 result.Message = "为模板增加菜品";
 
-                return this.Serialize(result);
+                return JsonConvert.SerializeObject(result);
             }
         }
 
@@ -458,7 +458,7 @@ namespace Ixdenex.MiddleWare.Service
 
             try
             {
-                return this.Serialize(this.WCF_Call_OMC_GetImage(image_no));
+                return JsonConvert.SerializeObject(BLL.Monitoer.MonitoerHelper.GetImages(image_no));
 
             }
             catch (Exception ex)
@@ -469,7 +469,7 @@ namespace Ixdenex.MiddleWare.Service
                 result.Success = false;
                 result.Message = "为模板增加菜品";
 
-                return this.Serialize(result);
+                return JsonConvert.SerializeObject(result);
             }
 
         }
@@ -489,7 +489,7 @@ namespace Ixdenex.MiddleWare.Service
 
             try
             {
-                return this.Serialize(this.WCF_Call_OMC_DelOption(option_key));
+                return JsonConvert.SerializeObject(BLL.Monitoer.MonitoerHelper.DelOption(option_key));
             }
             catch (Exception ex)
             {
@@ -499,7 +499,7 @@ namespace Ixdenex.MiddleWare.Service
                 result.Success = false;
                 result.Message = "为模板增加菜品";
 
-                return this.Serialize(result);
+                return JsonConvert.SerializeObject(result);
             }
         }
 

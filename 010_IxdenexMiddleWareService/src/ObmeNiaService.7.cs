@@ -24,16 +24,16 @@ namespace Ixdenex.MiddleWare.Service
             string associateType;
             try
             {
-                log_via_oper_profile(DbConfig.GetMsgAppDbConnection(), "OMCSetOption");
-                object arguments = stream.stariReadStreamAsJson();
+                log_via_oper_profile(GlobalHelper._Global.GetConnectionString(), "OMCSetOption");
+                object arguments = GetJsonFromStream(stream);
                 token = (string) arguments.get("Token");
                 statusDesc = (string) arguments.get("StatusDesc");
-                if (statusDesc.IsNullOrEmpty())
+                if (string.IsNullOrEmpty(statusDesc))
                 {
                     statusDesc = token;
                 }
                 associateType = (string) arguments.get("AssociateType");
-                if (token.IsNullOrEmpty())
+                if (string.IsNullOrEmpty(token))
                 {
                     result = new MonitoerResult(false) { Message = "参数为空" }.ToJson();
                 }
@@ -55,7 +55,7 @@ namespace Ixdenex.MiddleWare.Service
         {
             DateRange range;
             DateTime date;
-            if (datePeriod.IsNullOrEmpty())
+            if (string.IsNullOrEmpty(datePeriod))
             {
                 datePeriod = "Today";
             }
@@ -89,7 +89,7 @@ namespace Ixdenex.MiddleWare.Service
         [MethodImpl(MethodImplOptions.NoInlining), OperationContract, WebGet(BodyStyle=WebMessageBodyStyle.Bare, ResponseFormat=WebMessageFormat.Json, UriTemplate="/get_omc_branch_info?option_key={option_key}")]
         public string get_omc_branch_info(string option_key)
         {
-            log_via_oper_profile(DbConfig.GetMsgAppDbConnection(), "OMCSetOption");
+            log_via_oper_profile(GlobalHelper._Global.GetConnectionString(), "OMCSetOption");
             try
             {
                 return MonitoerHelper.GetBranchInfo(option_key).ToJson();
@@ -106,7 +106,7 @@ namespace Ixdenex.MiddleWare.Service
         {
             DateRange range;
             string result;
-            log_via_oper_profile(DbConfig.GetMsgAppDbConnection(), "OMCSetOption");
+            log_via_oper_profile(GlobalHelper._Global.GetConnectionString(), "OMCSetOption");
             try
             {
                 if (identity != Thumbprint.ThumbPrint())
@@ -132,7 +132,7 @@ namespace Ixdenex.MiddleWare.Service
         {
             DateRange range;
             string result;
-            log_via_oper_profile(DbConfig.GetMsgAppDbConnection(), "OMCSetOption");
+            log_via_oper_profile(GlobalHelper._Global.GetConnectionString(), "OMCSetOption");
             try
             {
                 if (identity != Thumbprint.ThumbPrint())
@@ -158,7 +158,7 @@ namespace Ixdenex.MiddleWare.Service
         {
             DateRange range;
             string result;
-            log_via_oper_profile(DbConfig.GetMsgAppDbConnection(), "OMCSetOption");
+            log_via_oper_profile(GlobalHelper._Global.GetConnectionString(), "OMCSetOption");
             try
             {
                 if (identity != Thumbprint.ThumbPrint())
@@ -183,10 +183,10 @@ namespace Ixdenex.MiddleWare.Service
         public string get_omc_pay_way(string date_period, int top, string branch_no, string branch_list, string identity, string oper_id, int discount = 0)
         {
             DateRange range;
-            log_via_oper_profile(DbConfig.GetMsgAppDbConnection(), "OMCSetOption");
+            log_via_oper_profile(GlobalHelper._Global.GetConnectionString(), "OMCSetOption");
             try
             {
-                if (oper_id.IsNullOrEmpty())
+                if (string.IsNullOrEmpty(oper_id))
                 {
                     oper_id = "ALL";
                 }
@@ -205,7 +205,7 @@ namespace Ixdenex.MiddleWare.Service
         {
             DateRange range;
             string result;
-            log_via_oper_profile(DbConfig.GetMsgAppDbConnection(), "OMCSetOption");
+            log_via_oper_profile(GlobalHelper._Global.GetConnectionString(), "OMCSetOption");
             try
             {
                 if (identity != Thumbprint.ThumbPrint())
@@ -231,7 +231,7 @@ namespace Ixdenex.MiddleWare.Service
         {
             DateRange range;
             string result;
-            log_via_oper_profile(DbConfig.GetMsgAppDbConnection(), "OMCSetOption");
+            log_via_oper_profile(GlobalHelper._Global.GetConnectionString(), "OMCSetOption");
             try
             {
                 if (identity != Thumbprint.ThumbPrint())

@@ -55,10 +55,10 @@ namespace Ixdenex.MiddleWare.Service
                         Msg = "身份无效"
                     };
 
-                    return ConvertToJsonString(result);
+                    return JsonConvert.SerializeObject(result);
                 }
 
-                return ConvertToJsonString(MonitoerHelper.GetGuestTotal(type, range.Start.Value, range.End.Value, branch_no, branch_list));
+                return JsonConvert.SerializeObject(MonitoerHelper.GetGuestTotal(type, range.Start.Value, range.End.Value, branch_no, branch_list));
             }
             catch (Exception ex)
             {
@@ -70,7 +70,7 @@ namespace Ixdenex.MiddleWare.Service
                     Msg = "请求异常"
                 };
 
-                return ConvertToJsonString(result);
+                return JsonConvert.SerializeObject(result);
             }
         }
 
@@ -106,10 +106,10 @@ namespace Ixdenex.MiddleWare.Service
                         Msg = "身份无效"
                     };
 
-                    return ConvertToJsonString(result);
+                    return JsonConvert.SerializeObject(result);
                 }
 
-                return ConvertToJsonString(MonitoerHelper.GetPSTotal(type, range.Start.Value, range.End.Value, branch_no, branch_list));
+                return JsonConvert.SerializeObject(MonitoerHelper.GetPSTotal(type, range.Start.Value, range.End.Value, branch_no, branch_list));
             }
             catch (Exception ex)
             {
@@ -121,7 +121,7 @@ namespace Ixdenex.MiddleWare.Service
                     Msg = "请求异常"
                 };
 
-                return ConvertToJsonString(result);
+                return JsonConvert.SerializeObject(result);
             }
         }
 
@@ -157,10 +157,10 @@ namespace Ixdenex.MiddleWare.Service
                         Msg = "身份无效"
                     };
 
-                    return ConvertToJsonString(result);
+                    return JsonConvert.SerializeObject(result);
                 }
 
-                return ConvertToJsonString(MonitoerHelper.GetPSAmountTotal(type, range.Start.Value, range.End.Value, branch_no, branch_list));
+                return JsonConvert.SerializeObject(MonitoerHelper.GetPSAmountTotal(type, range.Start.Value, range.End.Value, branch_no, branch_list));
             }
             catch (Exception ex)
             {
@@ -172,7 +172,7 @@ namespace Ixdenex.MiddleWare.Service
                     Msg = "请求异常"
                 };
 
-                return ConvertToJsonString(result);
+                return JsonConvert.SerializeObject(result);
             }
         }
 
@@ -200,7 +200,7 @@ namespace Ixdenex.MiddleWare.Service
                 }
                 DateRange range = CalcDateRnage(date_period);
 
-                return ConvertToJsonString(MonitoerHelper.GetSaleAmtTotal(type, range.Start.Value, range.End.Value, branch_no, branch_list, oper_id, discount));
+                return JsonConvert.SerializeObject(MonitoerHelper.GetSaleAmtTotal(type, range.Start.Value, range.End.Value, branch_no, branch_list, oper_id, discount));
             }
             catch (Exception ex)
             {
@@ -212,7 +212,7 @@ namespace Ixdenex.MiddleWare.Service
                     Msg = "请求异常" + ex.ToString()
                 };
 
-                return ConvertToJsonString(result);
+                return JsonConvert.SerializeObject(result);
             }
         }
 
@@ -248,10 +248,10 @@ namespace Ixdenex.MiddleWare.Service
                         Msg = "身份无效"
                     };
 
-                    return ConvertToJsonString(result);
+                    return JsonConvert.SerializeObject(result);
                 }
 
-                return ConvertToJsonString(MonitoerHelper.GetAddVipCount(type, range.Start.Value.ToString("yyyy-MM-dd"), range.End.Value.ToString("yyyy-MM-dd"), branch_no, branch_list));
+                return JsonConvert.SerializeObject(MonitoerHelper.GetAddVipCount(type, range.Start.Value.ToString("yyyy-MM-dd"), range.End.Value.ToString("yyyy-MM-dd"), branch_no, branch_list));
             }
             catch (Exception ex)
             {
@@ -263,7 +263,7 @@ namespace Ixdenex.MiddleWare.Service
                     Msg = "请求异常"
                 };
 
-                return ConvertToJsonString(result);
+                return JsonConvert.SerializeObject(result);
             }
         }
         /// <summary>
@@ -298,10 +298,10 @@ namespace Ixdenex.MiddleWare.Service
                         Msg = "身份无效"
                     };
 
-                    return ConvertToJsonString(result);
+                    return JsonConvert.SerializeObject(result);
                 }
 
-                return ConvertToJsonString(MonitoerHelper.GetSaleItemTotalTop10(type, range.Start.Value.ToString("yyyy-MM-dd"), range.End.Value.ToString("yyyy-MM-dd"), branch_no, branch_list));
+                return JsonConvert.SerializeObject(MonitoerHelper.GetSaleItemTotalTop10(type, range.Start.Value.ToString("yyyy-MM-dd"), range.End.Value.ToString("yyyy-MM-dd"), branch_no, branch_list));
             }
             catch (Exception ex)
             {
@@ -313,7 +313,7 @@ namespace Ixdenex.MiddleWare.Service
                     Msg = "请求异常"
                 };
 
-                return ConvertToJsonString(result);
+                return JsonConvert.SerializeObject(result);
             }
         }
 
@@ -349,10 +349,10 @@ namespace Ixdenex.MiddleWare.Service
                         Msg = "身份无效"
                     };
 
-                    return ConvertToJsonString(result);
+                    return JsonConvert.SerializeObject(result);
                 }
 
-                return ConvertToJsonString(MonitoerHelper.GetSaleClsTotalTop10(type, range.Start.Value.ToString("yyyy-MM-dd"), range.End.Value.ToString("yyyy-MM-dd"), branch_no, branch_list));
+                return JsonConvert.SerializeObject(MonitoerHelper.GetSaleClsTotalTop10(type, range.Start.Value.ToString("yyyy-MM-dd"), range.End.Value.ToString("yyyy-MM-dd"), branch_no, branch_list));
             }
             catch (Exception ex)
             {
@@ -364,7 +364,7 @@ namespace Ixdenex.MiddleWare.Service
                     Msg = "请求异常"
                 };
 
-                return ConvertToJsonString(result);
+                return JsonConvert.SerializeObject(result);
             }
         }
         #endregion
@@ -391,7 +391,7 @@ namespace Ixdenex.MiddleWare.Service
             {
                 if (identity != "")
                 {
-                    return ConvertToJsonString(MonitoerHelper.GetPriceShow(template_no, page, pagesize, branch_no, display_spec_price));
+                    return JsonConvert.SerializeObject(MonitoerHelper.GetPriceShow(template_no, page, pagesize, branch_no, display_spec_price));
                 }
                 else
                 {
@@ -402,7 +402,7 @@ namespace Ixdenex.MiddleWare.Service
                         Msg = "身份无效"
                     };
 
-                    return ConvertToJsonString(result);
+                    return JsonConvert.SerializeObject(result);
                 }
             }
             catch (Exception ex)
@@ -415,7 +415,7 @@ namespace Ixdenex.MiddleWare.Service
                     Msg = "请求异常"
                 };
 
-                return ConvertToJsonString(result);
+                return JsonConvert.SerializeObject(result);
             }
         }
         #endregion
@@ -431,17 +431,17 @@ namespace Ixdenex.MiddleWare.Service
             WebOperationContext.Current.OutgoingResponse.Headers.Add("Access-Control-Allow-Origin", "*");
             try
             {
-                return ConvertToJsonString(CustomerQueryItemHeper.GetCustomerQueryItemInfo(item_no));
+                return JsonConvert.SerializeObject(CustomerQueryItemHeper.GetCustomerQueryItemInfo(item_no));
             }
             catch (Exception e)
             {
                 MonitoerResult result = new MonitoerResult()
                 {
                     Result = false,
-                    Msg = GetErrorStr(e)
+                    Msg = ExceptionHandler.GetExceptionMessage(e)
                 };
 
-                return ConvertToJsonString(result);
+                return JsonConvert.SerializeObject(result);
             }
         }
         #endregion
@@ -463,12 +463,12 @@ namespace Ixdenex.MiddleWare.Service
                 string session = "";
                 string hash = "";
                 string data = (string)TigerService.JsonHelper.ConvertJson(obj.ToString());
-                return ConvertToJsonString(UnionPayHelper.payHander(session, hash, data));
+                return JsonConvert.SerializeObject(UnionPayHelper.payHander(session, hash, data));
             }
             catch (Exception e)
             {
                 Ixdenex.Global.Method.Log("SendovoparkData", "请求异常：" + e.ToString());
-                return ConvertToJsonString(new W82RetMsg { State = false, Msg = "401;请求失败" });
+                return JsonConvert.SerializeObject(new W82RetMsg { State = false, Msg = "401;请求失败" });
             }
         }
         #endregion

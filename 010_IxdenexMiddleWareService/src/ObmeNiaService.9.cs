@@ -36,7 +36,7 @@ namespace Ixdenex.MiddleWare.Service
         public Byte[] IxdenexActionBackByte(System.IO.Stream stream)
         {
           
-            NameValueCollection columns = AlipayHelper.StreamToNameValueCollection(stream);
+            NameValueCollection columns = ParseQueryString(stream);
             var json = "";
             string token= "";
             string platform = "";

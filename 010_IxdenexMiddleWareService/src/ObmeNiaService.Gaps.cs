@@ -20,12 +20,6 @@ namespace Ixdenex.MiddleWare.Service
         /// <summary>The Shanxi medical-care middleware (SXMM requests), on SXMMInterface.</summary>
         private static readonly SxMiddleWareApp _sxMiddleWareApp = new SxMiddleWareApp();
 
-        /// <summary>A form-encoded request body as its fields.</summary>
-        private static NameValueCollection GetReqParam(Stream stream)
-        {
-            return ParseQueryString(stream);
-        }
-
         /// <summary>A form-encoded request body (its text is read as JSON by the caller).</summary>
         private static object GetDataFromParams(Stream stream)
         {
@@ -70,12 +64,6 @@ namespace Ixdenex.MiddleWare.Service
         private static W82OrderResult Channel1SubmitOrderAndPay(string sheetNo, string subject, decimal amount, string userBarcode, string cashierNo, string branchNo, string terminalId, string itemStr) { return PayChannelUnavailable("Channel1SubmitOrderAndPay"); }
         private static W82OrderResult Channel2SubmitOrderAndPay(string sheetNo, string subject, decimal amount, string userBarcode, string cashierNo, string branchNo, string terminalId, string itemStr) { return PayChannelUnavailable("Channel2SubmitOrderAndPay"); }
         private static W82OrderResult Channel3SubmitOrderAndPay(string sheetNo, string subject, decimal amount, string userBarcode, string cashierNo, string branchNo, string terminalId, string itemStr) { return PayChannelUnavailable("Channel3SubmitOrderAndPay"); }
-
-        /// <summary>The BestPay barcode order: the middleware's BestPay helper.</summary>
-        private W82OrderResult ApplyNewBestPaySubmitOrderAndPay(string sheetNo, string subject, decimal amount, decimal attachAmount, string userBarcode, string cashierNo, string branchNo, string terminalID, string itemString)
-        {
-            return MiddleWareBase.SubmitBastPayOrder(sheetNo, subject, amount, attachAmount, userBarcode, cashierNo, branchNo, terminalID, itemString);
-        }
 
         /// <summary>The encrypted reply of the item requests; its cipher is not in the first commit.</summary>
         private static string CipherText(object reply) { throw new NotSupportedException("ObmeNiaService.CipherText"); }

@@ -3,10 +3,6 @@ using System.Collections.Specialized;
 using System.IO;
 using System.ServiceModel.Web;
 using System.Text;
-using Ixdenex.MiddleWare.Models;
-using Ixdenex.MiddleWare.Models.MonitoerInfo;
-using Ixdenex.MiddleWare.Service.BLL.BalanceEditPriceServer;
-using Ixdenex.MiddleWare.Service.BLL.Monitoer;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -19,37 +15,6 @@ namespace Ixdenex.MiddleWare.Service
     /// </summary>
     public partial class ObmeNiaService
     {
-        private static ServiceLogger Logger
-        {
-            get { return GlobalHelper.Logger; }
-        }
-
-        private static string ConvertToJsonString(object obj)
-        {
-            return JsonConvert.SerializeObject(obj);
-        }
-
-        private static string ToJson(object obj)
-        {
-            return JsonConvert.SerializeObject(obj);
-        }
-
-        private string Serialize(object obj)
-        {
-            return JsonConvert.SerializeObject(obj);
-        }
-
-        private static string ObjectToJson(object obj)
-        {
-            return Ixdenex.Global.JsonTools.ObjectToJson(obj);
-        }
-
-        /// <summary>The store's large-screen data (LargeScreenHelper) for the dashboard request.</summary>
-        private static string GetLargeScreenJson(string param)
-        {
-            return OtherUtility.LargeScreenHelper.GetData(param);
-        }
-
         private static string OperationJSON(string json)
         {
             return json;
@@ -66,17 +31,6 @@ namespace Ixdenex.MiddleWare.Service
             if (WebOperationContext.Current != null)
                 WebOperationContext.Current.OutgoingResponse.ContentType = "application/json; charset=utf-8";
             return new MemoryStream(Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(obj)));
-        }
-
-        /// <summary>A form-encoded request body ("a=1&amp;b=2").</summary>
-        private static NameValueCollection GetObmeNiaData(Stream stream)
-        {
-            return ParseQueryString(stream);
-        }
-
-        private static object DataReceive(Stream stream)
-        {
-            return ParseQueryString(stream);
         }
 
         /// <summary>A form body as NameValueCollection, any other type from a JSON body.</summary>
@@ -98,16 +52,6 @@ namespace Ixdenex.MiddleWare.Service
             }
         }
 
-        private static string GetExceptionMessage(Exception ex)
-        {
-            return ExceptionHandler.GetExceptionMessage(ex);
-        }
-
-        private static string GetErrorStr(Exception ex)
-        {
-            return ExceptionHandler.GetExceptionMessage(ex);
-        }
-
         private static string BuildLogText(string a, string b, string c)
         {
             return string.Join(" ", a, b, c).Trim();
@@ -116,21 +60,6 @@ namespace Ixdenex.MiddleWare.Service
         private static void WriteActionLog(string text, string key)
         {
             GlobalHelper.Logger.SaveLog("Action", key + " " + text);
-        }
-
-        private static void WriteLog(string title, string msg)
-        {
-            GlobalHelper.Logger.SaveLog(title, msg);
-        }
-
-        private static void WriteLogToErrorFile(string title, string msg)
-        {
-            GlobalHelper.WriterErrorLogToDataBase(title, msg);
-        }
-
-        private static void Info(string msg)
-        {
-            GlobalHelper.Logger.SaveLog("ObmeNiaService", msg);
         }
 
         /// <summary>The call log's key of a request: the service and the request's name.</summary>
@@ -159,42 +88,6 @@ namespace Ixdenex.MiddleWare.Service
             if (GlobalHelper.MustUpGrade)
                 throw new InvalidOperationException(methodName + ": " + GlobalHelper.MustUpGradeMsg);
         }
-
-        private static CouponCancelResponse CreateCouponCancelError(string msg)
-        {
-            return CouponCancelResponse.CreateFaild(msg);
-        }
-
-        // The OMC template requests go to the monitor helper (BLL/Monitoer).
-        private MonitoerResult WCF_Call_OMC_AddTemplate(string templateName, int templateType) => MonitoerHelper.AddTemplate(templateName, templateType);
-        private MonitoerResult WCF_Call_OMC_SetTemplate(int comNo, int templateType, string templateKey, string templateName, string templateVal) => MonitoerHelper.SetTemplate(comNo, templateType, templateKey, templateName, templateVal);
-        private MonitoerResult WCF_Call_OMC_GetTemplates() => MonitoerHelper.GetTemplate();
-        private MonitoerResult WCF_Call_OMC_GetItems(int pageIndex, int pageSize, string sqlWhere) => MonitoerHelper.GetItems(pageIndex, pageSize, sqlWhere);
-        private MonitoerResult WCF_Call_OMC_GetItemFulls(int pageIndex, int pageSize, string sqlWhere) => MonitoerHelper.GetItemFulls(pageIndex, pageSize, sqlWhere);
-        private MonitoerResult WCF_Call_OMC_GetItemClass() => MonitoerHelper.GetItemClass();
-        private MonitoerResult WCF_Call_OMC_AddItemsTemplate(int templateNo, string itemNos) => MonitoerHelper.AddTmeplateItem(templateNo, itemNos);
-        private MonitoerResult WCF_Call_OMC_GetTemplateProperty(string templateNo) => MonitoerHelper.GetTemplateProperty(templateNo);
-        private MonitoerResult WCF_Call_OMC_GetBoothInfo(string screenNo) => MonitoerHelper.GetScreenProperty(screenNo);
-        private MonitoerResult WCF_Call_OMC_GetImage(int imageNo) => MonitoerHelper.GetImages(imageNo);
-        private MonitoerResult WCF_Call_OMC_DelOption(string optionKey) => MonitoerHelper.DelOption(optionKey);
-
-        /// <summary>The scale price adjustments all go to the scale service (BalanceService).</summary>
-        private static ObtarenEditItemPriceResponse HandleObtarenSyncItemPrice(ObtarenEditItemPriceRequest request)
-        {
-            return BalanceService.ObtarenSyncItemPrice(request);
-        }
-    }
-}
-
-namespace Ixdenex.MiddleWare.Service
-{
-    /// <summary>The store database's connection text, as the OMC requests hand it on.</summary>
-    public static class DbConfig
-    {
-        public static string GetMsgAppDbConnection()
-        {
-            return GlobalHelper._Global.GetDBHelper().ConnectionString;
-        }
     }
 }
 
@@ -206,15 +99,6 @@ namespace Ixdenex.MiddleWare.Service
         public static string DecodeBase64(System.Text.Encoding encoding, string base64)
         {
             return string.IsNullOrEmpty(base64) ? "" : encoding.GetString(System.Convert.FromBase64String(base64));
-        }
-    }
-
-    /// <summary>The cloud pay service the transfer request hands on to.</summary>
-    public static class CloudPaySetting
-    {
-        public static object Service
-        {
-            get { return CloudPay.CloudPayService.Instance; }
         }
     }
 }

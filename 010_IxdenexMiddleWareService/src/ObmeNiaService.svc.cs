@@ -49,7 +49,7 @@ namespace Ixdenex.MiddleWare.Service
                 if (!logDir.StartsWith(logRoot, StringComparison.OrdinalIgnoreCase)
                     || !logFile.StartsWith(logDir.TrimEnd('\\') + "\\", StringComparison.OrdinalIgnoreCase))
                 {
-                    Logger.LogInfo("ObmeNiaService", "ObmeNiaUploadLog invalid log path: " + EmpNo + LogDateTime + "\\" + AppLog);
+                    GlobalHelper.Logger.LogInfo("ObmeNiaService", "ObmeNiaUploadLog invalid log path: " + EmpNo + LogDateTime + "\\" + AppLog);
                     return;
                 }
                 if (!Directory.Exists(logDir))
@@ -63,7 +63,7 @@ namespace Ixdenex.MiddleWare.Service
             }
             catch (Exception se)
             {
-                Logger.LogInfo("ObmeNiaService", "ObmeNiaUploadLog" + se.ToString());
+                GlobalHelper.Logger.LogInfo("ObmeNiaService", "ObmeNiaUploadLog" + se.ToString());
             }
         }
 
@@ -154,20 +154,20 @@ namespace Ixdenex.MiddleWare.Service
                         {
                             string[] userLog = tiger_result_login.Param.Split(';');
                             string dbType = GlobalHelper._Global._MiddleWareArgs.DBType.ToString();
-                            string dbName = GlobalHelper._Global._MiddleWareArgs.DBName;
+                            string dbName = GlobalHelper._Global._MiddleWareArgs.SqlDbName;
                             string val = (int)Enum.Parse(typeof(DatabaseType), dbType) + "|" + dbName.Replace(".", "_") + "|" + userLog[1] + "|" + userLog[2];
                             new Thread(() => new DataThread().AppSaveData(val)).Start();
                         }
                     }
                     catch (Exception se)
                     {
-                        Logger.LogInfo("Login DataThread error:", se.ToString());
+                        GlobalHelper.Logger.LogInfo("Login DataThread error:", se.ToString());
                     }
                 }
             }
             catch (Exception ce)
             {
-                Logger.LogInfo("Login out error: ", ce.ToString());
+                GlobalHelper.Logger.LogInfo("Login out error: ", ce.ToString());
             }
             return datas;
         }
@@ -219,7 +219,7 @@ namespace Ixdenex.MiddleWare.Service
             {
                 if (!string.IsNullOrEmpty(identity)) //identity 机编号
                 {
-                    TigerDACCall.DeleteComputerRegisterRecord(TigerDACCall.GetClientDBConnectionString(), identity);
+                    TigerDACCall.DeleteComputerRegisterRecord(GlobalHelper._Global.GetConnectionString(), identity);
                 }
                 MonitoerResult result1 = new MonitoerResult();
                 result1.RtnFlag = true;
@@ -246,7 +246,7 @@ namespace Ixdenex.MiddleWare.Service
             }
             catch (Exception ex)
             {
-                Logger.LogInfo("ObmeNiaService", "OMCGetOption :" + ex.ToString());
+                GlobalHelper.Logger.LogInfo("ObmeNiaService", "OMCGetOption :" + ex.ToString());
                 MonitoerResult result = new MonitoerResult();
                 result.RtnFlag = false;
                 result.RtnMsg = "Failed to get the data.";
@@ -271,7 +271,7 @@ namespace Ixdenex.MiddleWare.Service
             }
             catch (Exception ex)
             {
-                Logger.LogInfo("ObmeNiaService", "OMCGetOption :" + ex.ToString());
+                GlobalHelper.Logger.LogInfo("ObmeNiaService", "OMCGetOption :" + ex.ToString());
                 MonitoerResult result = new MonitoerResult();
                 result.RtnFlag = false;
                 result.RtnMsg = "Failed to get the data.";
@@ -295,7 +295,7 @@ namespace Ixdenex.MiddleWare.Service
             }
             catch (Exception ex)
             {
-                Logger.LogInfo("ObmeNiaService", "OMCGetOption :" + ex.ToString());
+                GlobalHelper.Logger.LogInfo("ObmeNiaService", "OMCGetOption :" + ex.ToString());
                 MonitoerResult result = new MonitoerResult();
                 result.RtnFlag = false;
                 result.RtnMsg = "Failed to get the data.";
@@ -323,7 +323,7 @@ namespace Ixdenex.MiddleWare.Service
             }
             catch (Exception ex)
             {
-                Logger.LogInfo("ObmeNiaService", "OMCGetOption :" + ex.ToString());
+                GlobalHelper.Logger.LogInfo("ObmeNiaService", "OMCGetOption :" + ex.ToString());
                 MonitoerResult result = new MonitoerResult();
                 result.RtnFlag = false;
                 result.RtnMsg = "Failed to get the data.";
@@ -348,7 +348,7 @@ namespace Ixdenex.MiddleWare.Service
             }
             catch (Exception ex)
             {
-                Logger.LogInfo("ObmeNiaService", "OMCDelTemplate :" + ex.ToString());
+                GlobalHelper.Logger.LogInfo("ObmeNiaService", "OMCDelTemplate :" + ex.ToString());
                 MonitoerResult result = new MonitoerResult();
                 result.RtnFlag = false;
                 result.RtnMsg = "Failed to delete the template.";

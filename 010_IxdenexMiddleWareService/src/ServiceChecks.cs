@@ -1,6 +1,3 @@
-using System.Collections.Specialized;
-using System.IO;
-using Ixdenex.MiddleWare.Models;
 using Tiger.NewHandler;
 
 namespace Ixdenex.MiddleWare.Service
@@ -18,37 +15,10 @@ namespace Ixdenex.MiddleWare.Service
             return !string.IsNullOrEmpty(reg) && !string.IsNullOrEmpty(branchNo) && reg.Contains(branchNo);
         }
     }
-
-    /// <summary>The product type of the middleware's settings (ObmeNiaService.EnsureSXMMInit).</summary>
-    public static class OneMoreTxt
-    {
-        public static Tiger.Utility.Product.ProductType ProductType(MiddleWareArgs args)
-        {
-            return args.Product.ProductType;
-        }
-    }
-
-    /// <summary>A form-encoded request body as its fields (ObmeNiaService.DsfGetData, UploadVipSaleData).</summary>
-    public static class logic
-    {
-        public static NameValueCollection GetPostData_NameValueCollection(Stream stream)
-        {
-            return stream.DeserializeAsNameValueCollection();
-        }
-    }
 }
 
 namespace Ixdenex.MiddleWare.Service
 {
-    /// <summary>A form-encoded request body ("a=1&amp;b=2") as its fields (ObmeNiaService.ObmeNiaPay).</summary>
-    public static class SerializationHelper
-    {
-        public static NameValueCollection DeserializeX_WWWForm(Stream stream)
-        {
-            return stream.DeserializeAsNameValueCollection();
-        }
-    }
-
     /// <summary>The reply text of the self-service pay request, sent as it is.</summary>
     public static class ResponseFormatter
     {
@@ -68,7 +38,7 @@ namespace Ixdenex.MiddleWare.Service
         {
             public static void WeChatWarn(string title, string msg)
             {
-                GlobalHelper.WriterErrorLogToDataBase(title, msg);
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase(title, msg);
             }
         }
     }

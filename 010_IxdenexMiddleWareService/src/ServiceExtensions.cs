@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
-using System.Collections.Specialized;
 using System.IO;
 using System.Text;
-using System.Web;
 using System.Xml.Serialization;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -16,28 +14,6 @@ namespace Ixdenex.MiddleWare.Service
     /// </summary>
     public static class ServiceExtensions
     {
-        public static Stream AsStream(this byte[] bytes)
-        {
-            return new MemoryStream(bytes ?? new byte[0]);
-        }
-
-        /// <summary>A form-encoded body ("a=1&amp;b=2") as its fields.</summary>
-        public static NameValueCollection DeserializeAsNameValueCollection(this Stream stream)
-        {
-            using (var reader = new StreamReader(stream, Encoding.UTF8))
-                return HttpUtility.ParseQueryString(reader.ReadToEnd());
-        }
-
-        /// <summary>A JSON body as a JSON object (an empty one for an empty body).</summary>
-        public static object stariReadStreamAsJson(this Stream stream)
-        {
-            using (var reader = new StreamReader(stream, Encoding.UTF8))
-            {
-                string text = reader.ReadToEnd();
-                return string.IsNullOrWhiteSpace(text) ? new JObject() : JObject.Parse(text);
-            }
-        }
-
         /// <summary>A field of a JSON object or dictionary as text; null when it is missing.</summary>
         public static object get(this object source, string key)
         {
@@ -53,31 +29,11 @@ namespace Ixdenex.MiddleWare.Service
             return null;
         }
 
-        public static string SerializeAsJson(this object obj)
-        {
-            return JsonConvert.SerializeObject(obj);
-        }
-
         /// <summary>An XML text as the object it describes.</summary>
         public static T ConvertToObject<T>(this string xml)
         {
             using (var reader = new StringReader(xml))
                 return (T)new XmlSerializer(typeof(T)).Deserialize(reader);
-        }
-
-        public static bool IsNullOrEmpty(this string text)
-        {
-            return string.IsNullOrEmpty(text);
-        }
-
-        public static bool IsEmpty(this string text)
-        {
-            return string.IsNullOrEmpty(text);
-        }
-
-        public static bool IsStringSame(this string text, string other)
-        {
-            return string.Equals(text, other, StringComparison.Ordinal);
         }
 
         /// <summary>The messages of an exception and its inner exceptions, outermost first.</summary>

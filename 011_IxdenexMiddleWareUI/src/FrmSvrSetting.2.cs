@@ -23,62 +23,62 @@ namespace Ixdenex.MiddleWare.UI
                 // because it has its own try block.
                 if (GlobalHelper._Global._MiddleWareArgs != null)
                 {
-                    cbb_database.SelectedItem = GlobalHelper._Global._MiddleWareArgs.ProductTypeMode;
+                    cbb_database.SelectedItem = GlobalHelper._Global._MiddleWareArgs.ProductType;
 
-                    if (GlobalHelper._Global._MiddleWareArgs.DatabaseServers.Contains(','))
+                    if (GlobalHelper._Global._MiddleWareArgs.DatabaseServer.Contains(','))
                     {
                         // DatabaseServers is read as "host,port". Only the first two parts are
                         // used, and the port goes into the numeric box, not the host text.
-                        tb_DatabaseServer.Text = GlobalHelper._Global._MiddleWareArgs.DatabaseServers.Split(new char[] { ',' })[0];
-                        num_DatabasePort.Value = ConvertHelper.StringToDecimal(GlobalHelper._Global._MiddleWareArgs.DatabaseServers.Split(new char[] { ',' })[1]);
+                        tb_DatabaseServer.Text = GlobalHelper._Global._MiddleWareArgs.DatabaseServer.Split(new char[] { ',' })[0];
+                        num_DatabasePort.Value = ConvertHelper.StringToDecimal(GlobalHelper._Global._MiddleWareArgs.DatabaseServer.Split(new char[] { ',' })[1]);
                     }
                     else
                     {
-                        tb_DatabaseServer.Text = GlobalHelper._Global._MiddleWareArgs.DatabaseServers;
+                        tb_DatabaseServer.Text = GlobalHelper._Global._MiddleWareArgs.DatabaseServer;
                     }
 
                     // NumericUpDown.Value throws if the number is outside the box's
                     // Minimum/Maximum. The outer catch then shows the exception, and every field
                     // after the failing one stays unfilled.
-                    num_middlewarePort.Value = ConvertHelper.StringToDecimal(GlobalHelper._Global._MiddleWareArgs.MiddeleWarePort.ToString());
+                    num_middlewarePort.Value = ConvertHelper.StringToDecimal(GlobalHelper._Global._MiddleWareArgs.Port.ToString());
 
-                    cb_check_service_state.Checked = GlobalHelper._Global._MiddleWareArgs.EnableOmcService;
-                    num_check_service_number.Value = ConvertHelper.StringToDecimal(GlobalHelper._Global._MiddleWareArgs.OmcServiceCheckCount);
-                    num_check_service_time.Value = ConvertHelper.StringToDecimal(GlobalHelper._Global._MiddleWareArgs.OmcServiceCheckInterval);
-                    cb_checkrunState.Checked = GlobalHelper._Global._MiddleWareArgs.EnablePlugin;
-                    num_checkrunState_time.Value = ConvertHelper.StringToDecimal(GlobalHelper._Global._MiddleWareArgs.PluginCheckInterval);
+                    cb_check_service_state.Checked = GlobalHelper._Global._MiddleWareArgs.CheckServiceState;
+                    num_check_service_number.Value = ConvertHelper.StringToDecimal(GlobalHelper._Global._MiddleWareArgs.CheckServiceNumber);
+                    num_check_service_time.Value = ConvertHelper.StringToDecimal(GlobalHelper._Global._MiddleWareArgs.CheckServiceTime);
+                    cb_checkrunState.Checked = GlobalHelper._Global._MiddleWareArgs.CheckServiceRunState;
+                    num_checkrunState_time.Value = ConvertHelper.StringToDecimal(GlobalHelper._Global._MiddleWareArgs.CheckServiceRunTime);
 
-                    cb_syncdatetime.Checked = GlobalHelper._Global._MiddleWareArgs.EnableSyncServerDataTime;
-                    cb_minrun.Checked = GlobalHelper._Global._MiddleWareArgs.EnableMinRun;
+                    cb_syncdatetime.Checked = GlobalHelper._Global._MiddleWareArgs.SyncDateTime;
+                    cb_minrun.Checked = GlobalHelper._Global._MiddleWareArgs.MinRun;
 
-                    tb_database_uid.Text = GlobalHelper._Global._MiddleWareArgs.Database_Uid;
+                    tb_database_uid.Text = GlobalHelper._Global._MiddleWareArgs.DatabaseUID;
 
-                    tb_database_pwd.Text = GlobalHelper._Global._MiddleWareArgs.Database_Pwd;
+                    tb_database_pwd.Text = GlobalHelper._Global._MiddleWareArgs.DatabasePWD;
 
-                    cb_auto_restart_system.Checked = GlobalHelper._Global._MiddleWareArgs._EnableAutoRestartSystem;
-                    num_auto_restart_system_time.Value = ConvertHelper.StringToDecimal(GlobalHelper._Global._MiddleWareArgs._AutoRestartSystemTime);
+                    cb_auto_restart_system.Checked = GlobalHelper._Global._MiddleWareArgs.AutoReStartSystem;
+                    num_auto_restart_system_time.Value = ConvertHelper.StringToDecimal(GlobalHelper._Global._MiddleWareArgs.AutoReStartSystemTime);
 
-                    cb_paylog.Checked = GlobalHelper._Global._MiddleWareArgs._PayLog;
+                    cb_paylog.Checked = GlobalHelper._Global._MiddleWareArgs.WritePayLog;
 
-                    cb_item_image_edit.Checked = GlobalHelper._Global._MiddleWareArgs.EnableItemImageService;
+                    cb_item_image_edit.Checked = GlobalHelper._Global._MiddleWareArgs.item_image_edit;
 
-                    cb_https_tls.Checked = GlobalHelper._Global._MiddleWareArgs.EnableHttpsTls;
+                    cb_https_tls.Checked = GlobalHelper._Global._MiddleWareArgs.HttpsTls;
 
-                    cb_run_eshop_plugin.Checked = GlobalHelper._Global._MiddleWareArgs.EnableRunEShopPlugin;
+                    cb_run_eshop_plugin.Checked = GlobalHelper._Global._MiddleWareArgs.run_eshop_plugin;
 
-                    cb_tld_edit_price_service.Checked = GlobalHelper._Global._MiddleWareArgs.EnableTldEditProceService;
-                    num_tld_edit_price_service_port.Value = ConvertHelper.StringToDecimal(GlobalHelper._Global._MiddleWareArgs.TldEditProceService_Port);
+                    cb_tld_edit_price_service.Checked = GlobalHelper._Global._MiddleWareArgs.balance_edit_price_service;
+                    num_tld_edit_price_service_port.Value = ConvertHelper.StringToDecimal(GlobalHelper._Global._MiddleWareArgs.balance_edit_price_service_port);
 
-                    num_netwok_speed.Value = ConvertHelper.StringToDecimal(GlobalHelper._Global._MiddleWareArgs._ServerNetworkWave);
-                    cb_check_database_ip_black.Checked = GlobalHelper._Global._MiddleWareArgs._EnableCheckDbIpAdrressBlack;
-                    num_check_database_ip_time.Value = ConvertHelper.StringToDecimal(GlobalHelper._Global._MiddleWareArgs._CheckDbIpAdrressTime);
-                    num_check_database_ip_number.Value = ConvertHelper.StringToDecimal(GlobalHelper._Global._MiddleWareArgs._CheckDatabaseIpNumber);
-                    cb_check_database_ip_black.Checked = GlobalHelper._Global._MiddleWareArgs._EnableCheckDbIpAdrressBlack;
+                    num_netwok_speed.Value = ConvertHelper.StringToDecimal(GlobalHelper._Global._MiddleWareArgs.netwok_speed);
+                    cb_check_database_ip_black.Checked = GlobalHelper._Global._MiddleWareArgs.check_database_ip_black;
+                    num_check_database_ip_time.Value = ConvertHelper.StringToDecimal(GlobalHelper._Global._MiddleWareArgs.check_database_ip_time);
+                    num_check_database_ip_number.Value = ConvertHelper.StringToDecimal(GlobalHelper._Global._MiddleWareArgs.check_database_ip_number);
+                    cb_check_database_ip_black.Checked = GlobalHelper._Global._MiddleWareArgs.check_database_ip_black;
 
-                    tb_fakeDatabasePorts.Text = GlobalHelper._Global._MiddleWareArgs.FakeDatabasePorts;
-                    tb_fakeDeskPorts.Text = GlobalHelper._Global._MiddleWareArgs.FakeDeskPorts;
+                    tb_fakeDatabasePorts.Text = GlobalHelper._Global._MiddleWareArgs.fake_database_ports;
+                    tb_fakeDeskPorts.Text = GlobalHelper._Global._MiddleWareArgs.fake_desk_ports;
 
-                    ProductType productType = GlobalHelper._Global._MiddleWareArgs.ProductTypeMode;
+                    ProductType productType = GlobalHelper._Global._MiddleWareArgs.ProductType;
 
                     // Product types not listed keep the designer's button visibility. SanQi also
                     // gets the extra removal below.
@@ -114,19 +114,19 @@ namespace Ixdenex.MiddleWare.UI
                     // connection is up. Otherwise a missing-file message is shown instead.
                     if (ConnectionState)
                     {
-                        if (string.IsNullOrEmpty((string)GlobalHelper._Global.GetConfigValue("YunPayAddress", "")))
+                        if (string.IsNullOrEmpty((string)GlobalHelper._Global.GetSysOptionValue("YunPayAddress", "")))
                         {
                             ubtn_yunpay.Visible = false;
                         }
 
-                        string localAddress = (string)GlobalHelper._Global.GetConfigValue("LocalServiceAddress", "");
-                        string internetAddress = (string)GlobalHelper._Global.GetConfigValue("InternetServiceAddress", "");
+                        string localAddress = (string)GlobalHelper._Global.GetSysOptionValue("LocalServiceAddress", "");
+                        string internetAddress = (string)GlobalHelper._Global.GetSysOptionValue("InternetServiceAddress", "");
 
                         // This only warns and jumps to the base tab. Loading goes on, and the
                         // empty address simply fails to parse below.
                         if (string.IsNullOrEmpty(localAddress) || string.IsNullOrEmpty(internetAddress))
                         {
-                            ShowMessage("服务地址未配置，请检查");
+                            new ShowMessageHelper().Show("服务地址未配置，请检查");
                             tabControl1.SelectTab(tab_baseSetting);
                         }
 
@@ -152,20 +152,20 @@ namespace Ixdenex.MiddleWare.UI
 
                         // The grid is bound through the BindingSource, so edits go back to the
                         // loaded coordinate list.
-                        bsCoordinates.DataSource = LocationService.LoadCordinatesFromDb(GlobalHelper._Global._MiddleWareArgs.ProductTypeMode, (MSSqlDbExecutor)GlobalHelper._Global.DbExecutor, true);
+                        bsCoordinates.DataSource = LocationService.LoadCordinatesFromDb(GlobalHelper._Global._MiddleWareArgs.ProductType, (MSSqlDbExecutor)GlobalHelper._Global.GetDBHelper(), true);
                         dgvCoordinates.DataSource = bsCoordinates;
                         dgvCoordinates.AutoResizeColumns();
                     }
                     else
                     {
-                        ShowMessage("中间件IP端口配置基本信息文件缺失，请检查");
+                        new ShowMessageHelper().Show("中间件IP端口配置基本信息文件缺失，请检查");
                     }
                 }
             }
             catch (Exception ex)
             {
                 // Showing the full exception text here still lets the hosts lookup below run.
-                ShowMessage(ex.ToString());
+                new ShowMessageHelper().Show(ex.ToString());
             }
             //服务端配置增加域名IP地址配置信息
 
@@ -198,7 +198,7 @@ namespace Ixdenex.MiddleWare.UI
             }
             catch (Exception ex)
             {
-                ShowMessage(string.Format("查询IP地址新配置出错{0}", ex.ToString()));
+                new ShowMessageHelper().Show(string.Format("查询IP地址新配置出错{0}", ex.ToString()));
             }
         }
 
@@ -274,15 +274,15 @@ namespace Ixdenex.MiddleWare.UI
             // The utility is created only once. A form shown again reuses the existing instance.
             if (thisManage == null)
             {
-                utility = new CloudPayTransformUtility(GlobalHelper._Global._MiddleWareArgs.ProductTypeMode, GlobalHelper._Global._MiddleWareArgs.MiddeleWarePort, (string)GlobalHelper._Global.FullFileName);
+                utility = new CloudPayTransformUtility(GlobalHelper._Global._MiddleWareArgs.ProductType, GlobalHelper._Global._MiddleWareArgs.Port, (string)GlobalHelper._Global.GetConnectionString());
             }
 
             // The cloud-pay flags below are only valid after this load has filled cloudPayArgs.
-            utility.LoadCloudPayArgs(cloudPayArgs);
+            utility.GetCloudPayArgs(cloudPayArgs);
 
             // Either cloud-pay flag disables the direct Alipay, WeChat and ixdenex-pay buttons
             // and hides the coordinate editor.
-            if (cloudPayArgs.IsCloudPayOnly || cloudPayArgs.EnableCloudPay)
+            if (!cloudPayArgs.EnableMiddlewarePay || cloudPayArgs.Enabled)
             {
                 ubtn_alipay.Enabled = ubtn_wechat.Enabled = ubtn_tigerpay.Enabled = false;
                 groupBoxCoordinates.Visible = false;
@@ -290,7 +290,7 @@ namespace Ixdenex.MiddleWare.UI
 
                 // In cloud-pay-only mode the label keeps its designer text. Only mixed mode gets
                 // the "云支付模式" caption.
-                if (!cloudPayArgs.IsCloudPayOnly)
+                if (cloudPayArgs.EnableMiddlewarePay)
                 {
                     lblCloudPayText.Text = "云支付模式";
                 }

@@ -24,14 +24,14 @@ namespace Ixdenex.MiddleWare.UI
 
 				// The marker value shown in an address box blocks the whole write, so no hosts
 				// entries are changed until every box holds something else.
-				if (!tb_alipay_domain_ip.Text.IsNullOrEmpty() && tb_alipay_domain_ip.Text == InvalidHostAddress)
+				if (!string.IsNullOrEmpty(tb_alipay_domain_ip.Text) && tb_alipay_domain_ip.Text == InvalidHostAddress)
 				{
-					ShowInfomation("请先设置HOST文件访问权限：右键有权限的文件夹，进行设置");
+					MessageBox.Show("请先设置HOST文件访问权限：右键有权限的文件夹，进行设置");
 					return;
 				}
 				// A blank address puts the domain in the list passed to WriteHostRecords; a filled
 				// one maps the domain to that address.
-				if (tb_alipay_domain_ip.Text.Trim().IsNullOrEmpty())
+				if (string.IsNullOrEmpty(tb_alipay_domain_ip.Text.Trim()))
 				{
 					list.Add(tb_alipay_domain.Text);
 				}
@@ -42,12 +42,12 @@ namespace Ixdenex.MiddleWare.UI
 					dictionary.Add(tb_alipay_domain.Text, tb_alipay_domain_ip.Text.Trim());
 				}
 
-				if (!tb_wechat_domain_ip.Text.IsNullOrEmpty() && tb_wechat_domain_ip.Text == InvalidHostAddress)
+				if (!string.IsNullOrEmpty(tb_wechat_domain_ip.Text) && tb_wechat_domain_ip.Text == InvalidHostAddress)
 				{
-					ShowInfomation("请先设置HOST文件访问权限：右键有权限的文件夹，进行设置");
+					MessageBox.Show("请先设置HOST文件访问权限：右键有权限的文件夹，进行设置");
 					return;
 				}
-				if (tb_wechat_domain_ip.Text.Trim().IsNullOrEmpty())
+				if (string.IsNullOrEmpty(tb_wechat_domain_ip.Text.Trim()))
 				{
 					list.Add(tb_wechat_domain.Text);
 				}
@@ -56,12 +56,12 @@ namespace Ixdenex.MiddleWare.UI
 					dictionary.Add(tb_wechat_domain.Text, tb_wechat_domain_ip.Text.Trim());
 				}
 
-				if (!tb_wechat_domain2_ip.Text.IsNullOrEmpty() && tb_wechat_domain2_ip.Text == InvalidHostAddress)
+				if (!string.IsNullOrEmpty(tb_wechat_domain2_ip.Text) && tb_wechat_domain2_ip.Text == InvalidHostAddress)
 				{
-					ShowInfomation("请先设置HOST文件访问权限：右键有权限的文件夹，进行设置");
+					MessageBox.Show("请先设置HOST文件访问权限：右键有权限的文件夹，进行设置");
 					return;
 				}
-				if (tb_wechat_domain2_ip.Text.Trim().IsNullOrEmpty())
+				if (string.IsNullOrEmpty(tb_wechat_domain2_ip.Text.Trim()))
 				{
 					list.Add(tb_wechat_domain2.Text);
 				}
@@ -70,12 +70,12 @@ namespace Ixdenex.MiddleWare.UI
 					dictionary.Add(tb_wechat_domain2.Text, tb_wechat_domain2_ip.Text.Trim());
 				}
 
-				if (!tb_leshua_domain_ip.Text.IsNullOrEmpty() && tb_leshua_domain_ip.Text == InvalidHostAddress)
+				if (!string.IsNullOrEmpty(tb_leshua_domain_ip.Text) && tb_leshua_domain_ip.Text == InvalidHostAddress)
 				{
-					ShowInfomation("请先设置HOST文件访问权限：右键有权限的文件夹，进行设置");
+					MessageBox.Show("请先设置HOST文件访问权限：右键有权限的文件夹，进行设置");
 					return;
 				}
-				if (tb_leshua_domain_ip.Text.Trim().IsNullOrEmpty())
+				if (string.IsNullOrEmpty(tb_leshua_domain_ip.Text.Trim()))
 				{
 					list.Add(tb_leshua_domain.Text);
 				}
@@ -84,12 +84,12 @@ namespace Ixdenex.MiddleWare.UI
 					dictionary.Add(tb_leshua_domain.Text, tb_leshua_domain_ip.Text.Trim());
 				}
 
-				if (!tb_leshua_domain2_ip.Text.IsNullOrEmpty() && tb_leshua_domain2_ip.Text == InvalidHostAddress)
+				if (!string.IsNullOrEmpty(tb_leshua_domain2_ip.Text) && tb_leshua_domain2_ip.Text == InvalidHostAddress)
 				{
-					ShowInfomation("请先设置HOST文件访问权限：右键有权限的文件夹，进行设置");
+					MessageBox.Show("请先设置HOST文件访问权限：右键有权限的文件夹，进行设置");
 					return;
 				}
-				if (tb_leshua_domain2_ip.Text.Trim().IsNullOrEmpty())
+				if (string.IsNullOrEmpty(tb_leshua_domain2_ip.Text.Trim()))
 				{
 					list.Add(tb_leshua_domain2.Text);
 				}
@@ -99,11 +99,11 @@ namespace Ixdenex.MiddleWare.UI
 				}
 
 				HostsHelper.WriteHostRecords(dictionary, list);
-				ShowInfomation("配置成功！");
+				MessageBox.Show("配置成功！");
 			}
 			catch (Exception ex)
 			{
-				ShowInfomation(ex.ToString());
+				MessageBox.Show(ex.ToString());
 			}
 		}
 
@@ -159,16 +159,16 @@ namespace Ixdenex.MiddleWare.UI
 				}
 				if (!result)
 				{
-					ShowInfomation("域名访问异常,请检查HOST文件对应的IP地址是否已经配置！");
+					MessageBox.Show("域名访问异常,请检查HOST文件对应的IP地址是否已经配置！");
 				}
 				else
 				{
-					ShowInfomation("域名访问正常！");
+					MessageBox.Show("域名访问正常！");
 				}
 			}
 			catch (Exception ex)
 			{
-				ShowInfomation(ex.ToString());
+				MessageBox.Show(ex.ToString());
 			}
 		}
 
@@ -232,7 +232,7 @@ namespace Ixdenex.MiddleWare.UI
 			}
 			catch (Exception ex)
 			{
-				ShowInfomation(ex.Message);
+				MessageBox.Show(ex.Message);
 			}
 		}
 
@@ -247,35 +247,35 @@ namespace Ixdenex.MiddleWare.UI
 				BranchCordinate branchCordinate = list[i];
 				// A row with both coordinates empty is skipped, and so is a row with only a
 				// latitude; only a longitude without a latitude is rejected.
-				if (branchCordinate.Lat.IsNullOrEmpty())
+				if (string.IsNullOrEmpty(branchCordinate.latitude))
 				{
-					if (!branchCordinate.Lng.IsNullOrEmpty())
+					if (!string.IsNullOrEmpty(branchCordinate.longitude))
 					{
-						ShowInfomation("维度格式异常！");
+						MessageBox.Show("维度格式异常！");
 						dgvCoordinates.ClearSelection();
 						return;
 					}
 					continue;
 				}
-				if (branchCordinate.Lng.IsNullOrEmpty())
+				if (string.IsNullOrEmpty(branchCordinate.longitude))
 				{
 					continue;
 				}
 				decimal value;
 				// Both values are parsed only to check format; the parsed numbers are discarded,
 				// and the whole list is passed to the save call unchanged.
-				if (!decimal.TryParse(branchCordinate.Lat, out value) || !decimal.TryParse(branchCordinate.Lng, out value))
+				if (!decimal.TryParse(branchCordinate.latitude, out value) || !decimal.TryParse(branchCordinate.longitude, out value))
 				{
-					ShowInfomation("经度格式异常！");
+					MessageBox.Show("经度格式异常！");
 					dgvCoordinates.ClearSelection();
 					dgvCoordinates.Rows[i].Selected = true;
 					return;
 				}
 			}
 			string text = null;
-			if (LocationService.SaveCoordinate(GlobalHelper._Global._MiddleWareArgs.GetLocalStore(), (MSSqlDbExecutor)GlobalHelper._Global, list, out text))
+			if (LocationService.SaveCoordinate(GlobalHelper._Global._MiddleWareArgs.ProductType, GlobalHelper._Global.GetDBHelper(), list, out text))
 			{
-				ShowInfomation("保存成功！");
+				MessageBox.Show("保存成功！");
 			}
 			else
 			{

@@ -164,35 +164,6 @@ namespace Ixdenex.MiddleWare.UI
         }
         #endregion
 
-        /// <summary>
-        /// Writes an error to the store database's log, through the business GlobalHelper.
-        /// </summary>
-        public static string WriterErrorLogToDataBase(string msgTitle, string msg)
-        {
-            return Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase(msgTitle, msg);
-        }
-
-        /// <summary>
-        /// Releases a transaction and its connection, through the business GlobalHelper.
-        /// </summary>
-        public static void DestroyTrans(System.Data.IDbConnection cn, System.Data.IDbTransaction trans)
-        {
-            Ixdenex.MiddleWare.Business.GlobalHelper.DestroyTrans(cn, trans);
-        }
-
-        /// <summary>
-        /// The Alipay screens' helper (created on first use) and their error log (AlipayHelper.4).
-        /// </summary>
-        public static object alipayHelper
-        {
-            get { return Action.Alipay.HelperFactory.CreateAlipayInstance(); }
-        }
-
-        public static void LogException(string title, string msg)
-        {
-            Tiger.Utility.LogHelper.WriteErrorLog(title, msg);
-        }
-
         //停止服务
         public static event EventHandler _StopService;
         public static void StopService()

@@ -62,7 +62,7 @@ namespace Ixdenex.MiddleWare.UI
         /// </summary>
         private static void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
         {
-            GlobalHelper.WriterErrorLogToDataBase("UnhandledException", "ExceptionObject:" + e.ExceptionObject.ToString());
+            Business.GlobalHelper.WriterErrorLogToDataBase("UnhandledException", "ExceptionObject:" + e.ExceptionObject.ToString());
             MessageBox.Show(e.ExceptionObject.ToString());
             Business.LogService.Logger.FlushAllAndExit();
         }
@@ -73,7 +73,7 @@ namespace Ixdenex.MiddleWare.UI
         /// </summary>
         private static void Application_ThreadException(object sender, ThreadExceptionEventArgs e)
         {
-            GlobalHelper.WriterErrorLogToDataBase("UnhandledException", "ExceptionObject:" + e.Exception.ToString());
+            Business.GlobalHelper.WriterErrorLogToDataBase("UnhandledException", "ExceptionObject:" + e.Exception.ToString());
             MessageBox.Show(e.Exception.ToString());
             Business.LogService.Logger.FlushAllAndExit();
         }

@@ -25,10 +25,12 @@ namespace Ixdenex.Abstracts
             if (sw_sys != null)
             {
                 sw_sys.Close();
+                sw_sys = null;
             }
             if (sw_err != null)
             {
                 sw_err.Close();
+                sw_err = null;
             }
         }
 
@@ -132,8 +134,8 @@ namespace Ixdenex.Abstracts
             }
             else if (sw_sys == null)
             {
-                // Reached when an earlier open on the same day threw after sysDate had been
-                // recorded, so the open is retried.
+                // Reached after Dispose, or when an earlier open on the same day threw after sysDate
+                // had been recorded, so the open is retried.
                 sysDate = now;
                 string fileNameWithoutExt = Path.Combine(SysLogPath, DateTime.Now.ToString("yyyy-MM-dd"));
                 sw_sys = CreateStreamWriter(SysLogPath, fileNameWithoutExt, ".log");
@@ -183,7 +185,7 @@ namespace Ixdenex.Abstracts
             else if (sw_err == null)
             {
                 errorDate = date;
-                string fileNameWithoutExt = Path.Combine(SysLogPath, DateTime.Now.ToString("yyyy-MM-dd"));
+                string fileNameWithoutExt = GetErrorFileNameWithoutExt(date);
                 sw_err = CreateStreamWriter(SysLogPath, fileNameWithoutExt, ".log");
             }
 

@@ -1,11 +1,11 @@
-using System;
-
 namespace Ixdenex.Abstracts.ValudAddedPlugins.Middleware.Json
 {
     /// <summary>
-    /// Stand-in. The first commit reads RawBodyWriter's element name (key 930) from a hidden string
-    /// table that is not in the repository. It is deliberately not rebuilt and nothing is decoded:
-    /// every read throws, so writing a RawBodyWriter body stops there.
+    /// Stand-in for the hidden string table that RawBodyWriter reads its element name from
+    /// (key 930); the table is not in the repository and is not rebuilt. Nothing is decoded: each
+    /// key answers the marker "#n", a text that equals no real value, as the suite's one
+    /// hidden-string stand-in (002 Crypto.Resources.EmbeddedCrypto) does; this part references no
+    /// other part, so it keeps this copy.
     /// </summary>
     internal static class ResourceHost
     {
@@ -13,7 +13,7 @@ namespace Ixdenex.Abstracts.ValudAddedPlugins.Middleware.Json
         {
             internal static object GetString(int key)
             {
-                throw new NotSupportedException(string.Format("String {0} is hidden and is not decoded here.", key));
+                return "#" + key;
             }
         }
     }

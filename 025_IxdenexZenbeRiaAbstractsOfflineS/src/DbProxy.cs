@@ -7,6 +7,7 @@ using System.IO;
 using System.Threading.Tasks;
 using ProtoBuf.Data;
 using Ixdenex.ZenbeRia.Abstracts.Models;
+using Ixdenex.eShop.Abstracts.Rpc;
 
 namespace Ixdenex.ZenbeRia.Abstracts.OfflineSystem
 {

@@ -1,13 +1,13 @@
 namespace ObmeNia.Service.Tool
 {
     /// <summary>
-    /// Numbered texts of the batch-sale query; hidden in the first commit (see HiddenText).
+    /// Numbered texts of the batch-sale query; hidden in the first commit (stand-in: 002 Crypto.Resources.EmbeddedCrypto).
     /// </summary>
     public static class LanguageHelper
     {
         public static string GetLanguage(int id)
         {
-            return HiddenText.Get(id);
+            return (string)Crypto.Resources.EmbeddedCrypto.ReadEmbeddedString(id);
         }
     }
 }

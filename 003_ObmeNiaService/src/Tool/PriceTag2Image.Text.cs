@@ -2,10 +2,10 @@ namespace ObmeNia.Service.Tool
 {
     public partial class PriceTag2Image
     {
-        /// <summary>A hidden text of the tag drawing (see HiddenText).</summary>
+        /// <summary>A hidden text of the tag drawing (stand-in: 002 Crypto.Resources.EmbeddedCrypto).</summary>
         private static string GetText(int id)
         {
-            return HiddenText.Get(id);
+            return (string)Crypto.Resources.EmbeddedCrypto.ReadEmbeddedString(id);
         }
     }
 }

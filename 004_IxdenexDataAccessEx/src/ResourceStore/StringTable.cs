@@ -2,14 +2,15 @@ namespace Ixdenex.DataAccessEx.ResourceStore
 {
     /// <summary>
     /// Stand-in for the missing lookup of the strings this assembly keeps hidden (two SQL
-    /// fragments of EntityRelation). The hidden strings are not decoded here: each lookup answers
-    /// an opaque marker naming the string's number, so nothing the maker hid is restored.
+    /// fragments of EntityRelation), under the name its caller uses. Nothing is decoded: it hands
+    /// on to the suite's one hidden-string stand-in (002 Crypto.Resources.EmbeddedCrypto), which
+    /// answers the marker "#n", a text that equals no real value.
     /// </summary>
     internal static class StringTable
     {
         internal static object HoWxXgoKb(int id)
         {
-            return "<hidden string " + id + ">";
+            return global::Crypto.Resources.EmbeddedCrypto.ReadEmbeddedString(id);
         }
     }
 }

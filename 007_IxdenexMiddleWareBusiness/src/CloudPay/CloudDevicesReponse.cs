@@ -76,7 +76,7 @@ namespace Ixdenex.MiddleWare.Business.CloudPay
     }
 
 
-    public partial class ServerAreaInfo
+    public class ServerAreaInfo
     {
 
         /// <summary>

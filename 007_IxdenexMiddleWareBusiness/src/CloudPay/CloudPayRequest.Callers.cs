@@ -3,28 +3,11 @@ using Newtonsoft.Json;
 namespace Ixdenex.MiddleWare.Business.CloudPay
 {
     // The requests as the window's cloud pay test page (FrmCloudPayConfig) fills them before it
-    // posts them, as JSON, to the pay relay. The names it gives the store, terminal, cashier and
-    // user's code hand on to the fields the requests carry them in, so the JSON keeps those
-    // names; the values only the test page sets go out only when set.
+    // posts them, as JSON, to the pay relay; the values only the test page sets go out only when
+    // set.
 
     public abstract partial class CloudPayRequestBase
     {
-        /// <summary>租户号 (tenant_id)</summary>
-        [JsonIgnore]
-        public string tenantId { get { return tenant_id; } set { tenant_id = value; } }
-
-        /// <summary>门店自编号 (branch_serial_no)</summary>
-        [JsonIgnore]
-        public string branch_serialno { get { return branch_serial_no; } set { branch_serial_no = value; } }
-
-        /// <summary>POS机号，即终端号 (terminal_id)</summary>
-        [JsonIgnore]
-        public string pos_no { get { return terminal_id; } set { terminal_id = value; } }
-
-        /// <summary>收银员号 (cashier_no)</summary>
-        [JsonIgnore]
-        public string cashier { get { return cashier_no; } set { cashier_no = value; } }
-
         /// <summary>
         /// 提交设备（测试页所选门店）
         /// </summary>
@@ -40,22 +23,11 @@ namespace Ixdenex.MiddleWare.Business.CloudPay
 
     public partial class PayRequest
     {
-        /// <summary>用户条码 (user_barcode)</summary>
-        [JsonIgnore]
-        public string barcode { get { return user_barcode; } set { user_barcode = value; } }
-
         /// <summary>
         /// 付款图片
         /// </summary>
         [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
         public string payimg { get; set; }
-    }
-
-    public partial class QueryRequest
-    {
-        /// <summary>用户条码 (user_barcode)</summary>
-        [JsonIgnore]
-        public string barcode { get { return user_barcode; } set { user_barcode = value; } }
     }
 
     public partial class RefundRequest

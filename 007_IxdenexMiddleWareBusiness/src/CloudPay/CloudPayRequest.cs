@@ -153,7 +153,7 @@ namespace Ixdenex.MiddleWare.Business.CloudPay
     /// <summary>
     /// CloudPayQueryRequest
     /// </summary>
-    public partial class QueryRequest : CloudPayRequestBase
+    public class QueryRequest : CloudPayRequestBase
     {
 
         /// <summary>

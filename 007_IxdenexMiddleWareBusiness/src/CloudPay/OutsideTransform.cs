@@ -7,7 +7,7 @@ namespace Ixdenex.MiddleWare.Business.CloudPay
     /// Carries everything needed to move offline pay settings to the cloud for one register,
     /// including the branch list and the target area.
     /// </summary>
-    public partial class TransformRequest
+    public class TransformRequest
     {
         public OfflinePayConfig Config { get; set; }
 

@@ -67,7 +67,7 @@ namespace Ixdenex.MiddleWare.Business.TOBP
     /// <summary>
     /// N选M数据
     /// </summary>
-    public partial class coupon_xofn_item
+    public class coupon_xofn_item
     {
         public string id { get; set; }
 
@@ -96,7 +96,7 @@ namespace Ixdenex.MiddleWare.Business.TOBP
         }
     }
 
-    public partial class CouponItemsPlanUpdateRequest
+    public class CouponItemsPlanUpdateRequest
     {
         public string serial_no { get; set; }
 
@@ -122,7 +122,7 @@ namespace Ixdenex.MiddleWare.Business.TOBP
         public string xofn_items { get; set; }
     }
 
-    public partial class CouponSharePlanRequest
+    public class CouponSharePlanRequest
     {
         public string serial_no { get; set; }
         public string shop_id { get; set; }

@@ -15,7 +15,7 @@ namespace Ixdenex.MiddleWare.Business.TOBP
     /// Sends coupon plan calls to the platform web service, one controller per coupon channel, and
     /// builds change requests between two versions of a plan.
     /// </summary>
-    public partial class CouponPlansUtility
+    public class CouponPlansUtility
     {
         private string ControllerName;
         public TOBPCouponType CouponType { get; private set; }

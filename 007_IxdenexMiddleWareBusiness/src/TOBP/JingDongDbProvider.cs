@@ -20,7 +20,7 @@ namespace Ixdenex.MiddleWare.Business.TOBP
     /// Data access for the JD.com branch link. Calls without a tenant id forward to the base
     /// provider's overloads with an empty tenant id, so all data is kept under one tenant.
     /// </summary>
-    public partial class JingDongDbProvider: TOBPDbProvider, Ixdenex.TOBPService.Client.Abstracts.IJingDongDbProvider
+    public class JingDongDbProvider: TOBPDbProvider, Ixdenex.TOBPService.Client.Abstracts.IJingDongDbProvider
     {
 
         public JingDongDbProvider(Func<IDbConnection> getConnection, ITOBPClientLogger jingdongLogger, ProductType productType) : base(getConnection, jingdongLogger, productType)

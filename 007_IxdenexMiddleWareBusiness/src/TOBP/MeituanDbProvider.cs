@@ -19,7 +19,7 @@ namespace Ixdenex.MiddleWare.Business.TOBP
     /// <summary>
     /// 美团的数据库调用程序
     /// </summary>
-    public partial class MeituanDbProvider : TOBPDbProvider, IMeituanDbProvider
+    public class MeituanDbProvider : TOBPDbProvider, IMeituanDbProvider
     {
         public MeituanDbProvider(Func<IDbConnection> getConnection, ITOBPClientLogger meituanLogger, ProductType productType) : base(getConnection, meituanLogger, productType) { }
 

@@ -1,17 +1,18 @@
-using System;
-
 namespace ResourceCrypto
 {
     /// <summary>
-    /// Stand-in. The first commit reads the log folder name and level tags of LogInstance from an
-    /// encrypted embedded resource. That resource and its decoder are not part of this repository
-    /// and are deliberately not rebuilt: every read throws, so LogInstance cannot start.
+    /// Stand-in for the lookup of the strings LogInstance keeps hidden (the log folder name, the
+    /// error-file suffix and the level tags). The hidden strings and their decoder are not part of
+    /// this repository and are not rebuilt: nothing is decoded, and each number answers the marker
+    /// "#n", a text that equals no real value, as the suite's one hidden-string stand-in
+    /// (002 Crypto.Resources.EmbeddedCrypto) does; this plug-in does not reference 002, so it
+    /// keeps this copy. The log therefore goes to a folder named "#1444" beside the plug-in.
     /// </summary>
     internal static class CryptoHelper
     {
         public static object ReadEmbeddedString(int key)
         {
-            throw new NotSupportedException(string.Format("Embedded string {0} is hidden and is not decoded here.", key));
+            return "#" + key;
         }
     }
 }

@@ -91,7 +91,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             }
             catch (Exception er)
             {
-                GlobalHelper.WriterErrorLogToDataBase("获取会员卡明细出错", "GET VIP INFO" + er.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("获取会员卡明细出错", "GET VIP INFO" + er.ToString());
                 // The error is logged with its full stack, but only the exception message goes
                 // back to the caller.
                 result = JsonTools.JavaObjectToJson(new { success = false, message = "GET VIP INFO" + er.Message });
@@ -140,7 +140,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             }
             catch (Exception er)
             {
-                GlobalHelper.WriterErrorLogToDataBase("获取会员卡明细出错", "VipPay 支付" + er.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("获取会员卡明细出错", "VipPay 支付" + er.ToString());
                 result = JsonTools.JavaObjectToJson(new { success = false, message = "VipPay 支付" + er.Message });
             }
             return result;
@@ -182,7 +182,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             }
             catch (Exception er)
             {
-                GlobalHelper.WriterErrorLogToDataBase("获取会员卡明细出错", "Refund 退单" + er.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("获取会员卡明细出错", "Refund 退单" + er.ToString());
                 result = JsonTools.JavaObjectToJson(new { success = false, message = "Refund 退单" + er.Message });
             }
             return result;

@@ -152,7 +152,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("服務初始化", "初始化出错:" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("服務初始化", "初始化出错:" + ex.ToString());
             }
         }
         /// <summary>
@@ -320,7 +320,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                     }
                     catch (Exception ex)
                     {
-                        errMsg = GlobalHelper.WriterErrorLogToDataBase("ApplyUsersMiddleWare", "出错:" + ex.ToString());
+                        errMsg = Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("ApplyUsersMiddleWare", "出错:" + ex.ToString());
                         ret = false;
                     }
 

@@ -65,7 +65,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                    Serial = mSerial;
                    var newResult = NewOcsHelper.GetNewOcsRegister(mSerial, NewOcsHelper.NewOcsProductType.OperationalMonitor, NewOcsHelper.NewOcsProductType.AgriculturalMarke, NewOcsHelper.NewOcsProductType.InStoreAdvertising);
                    ResultInfo registerInfo = Tiger.NewHandler.Tools.RalriTixHelper.GetTigerOnLineRegister(mSerial, 1);
-                   if (isWriteLog) GlobalHelper.WriterErrorLogToDataBase("查看注册信息", mSerial + "-" + JsonTools.JavaObjectToJson(registerInfo));
+                   if (isWriteLog) Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("查看注册信息", mSerial + "-" + JsonTools.JavaObjectToJson(registerInfo));
                    if (registerInfo.State)
                    {
                        if ((registerInfo.Message + "") == "注册成功")
@@ -210,7 +210,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                string msgInfo = "";
                if (sqlBuilder != null)
                    msgInfo = sqlBuilder.ToString();
-               GlobalHelper.WriterErrorLogToDataBase("后台检查授权信息", string.Format("{0}{1}堆栈信息:{2}", e, Environment.NewLine, msgInfo));
+               Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("后台检查授权信息", string.Format("{0}{1}堆栈信息:{2}", e, Environment.NewLine, msgInfo));
                Thread.Sleep(1000 * 60 * 10);
                CheckRegedit();
            }
@@ -362,7 +362,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                }
                catch (System.Exception ex)
                {
-                   errMsg = (GlobalHelper.WriterErrorLogToDataBase("申请在线用户授权失败", "错误描述：" + ex.ToString())) + "";
+                   errMsg = (Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("申请在线用户授权失败", "错误描述：" + ex.ToString())) + "";
                    return false;
                }
            }

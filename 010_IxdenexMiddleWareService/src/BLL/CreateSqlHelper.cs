@@ -56,7 +56,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("分配值错误", "错误信息为:" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("分配值错误", "错误信息为:" + ex.ToString());
                 return null;
             }
         }
@@ -99,7 +99,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("分配值错误", "错误信息为:" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("分配值错误", "错误信息为:" + ex.ToString());
                 return null;
             }
         }

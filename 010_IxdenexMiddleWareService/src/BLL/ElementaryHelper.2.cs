@@ -34,7 +34,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             try
             {
                 //连接数据库
-                using (System.Data.IDbConnection DapperDbConntion = DapperORM.DapperDbHelper.SQLDbConnection(GlobalHelper._Global.ConnectInfo))
+                using (System.Data.IDbConnection DapperDbConntion = DapperORM.DapperDbHelper.SQLDbConnection(GlobalHelper._Global.GetConnectionString()))
                 {
                     //从数据库查询品牌信息     
                     DapperORM.DapperDbHelper.SetSessionParam(DapperDbConntion);
@@ -59,8 +59,8 @@ namespace Ixdenex.MiddleWare.Service.BLL
                     }
                     //请求品牌集合数据
                     using (IDataReader oRead = endDatePara == null
-                                                        ? DapperORM.DapperDbHelper.ExecuteSqlDataReader(GlobalHelper._Global.ConnectInfo, DapperDbConntion, sqlWhere, null)
-                                                        : DapperORM.DapperDbHelper.ExecuteSqlDataReader(GlobalHelper._Global.ConnectInfo, DapperDbConntion, sqlWhere, endDatePara))
+                                                        ? DapperORM.DapperDbHelper.ExecuteSqlDataReader(GlobalHelper._Global.GetConnectionString(), DapperDbConntion, sqlWhere, null)
+                                                        : DapperORM.DapperDbHelper.ExecuteSqlDataReader(GlobalHelper._Global.GetConnectionString(), DapperDbConntion, sqlWhere, endDatePara))
                     {
                         //循环添加集合
                         while (oRead.Read())
@@ -118,7 +118,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             }
             try
             {
-                DapperORM.DapperDbHelper.ExecuteSql(GlobalHelper._Global.ConnectInfo, "delete from [dbo].[ct_Brand] where brand_id=@brandNo", new SqlParameter("@brandNo", brandNo));
+                DapperORM.DapperDbHelper.ExecuteSql(GlobalHelper._Global.GetConnectionString(), "delete from [dbo].[ct_Brand] where brand_id=@brandNo", new SqlParameter("@brandNo", brandNo));
                 retVal.Msg = "成功刪除共通配置複雜情報";
                 retVal.State = true;
                 return retVal;
@@ -199,7 +199,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             {
                 // The statement runs on its own connection from the connection string, separate
                 // from the session set up by SetSessionParam in the read methods.
-                DapperORM.DapperDbHelper.ExecuteSql(GlobalHelper._Global.ConnectInfo, SQL, paramList.ToArray());
+                DapperORM.DapperDbHelper.ExecuteSql(GlobalHelper._Global.GetConnectionString(), SQL, paramList.ToArray());
                 retVal.State = true;
                 retVal.Msg = "更新共通配置複雜情報";
             }
@@ -223,7 +223,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 
             try
             {
-                using (System.Data.IDbConnection DapperDbConntion = DapperORM.DapperDbHelper.SQLDbConnection(GlobalHelper._Global.ConnectInfo))
+                using (System.Data.IDbConnection DapperDbConntion = DapperORM.DapperDbHelper.SQLDbConnection(GlobalHelper._Global.GetConnectionString()))
                 {
                     DapperORM.DapperDbHelper.SetSessionParam(DapperDbConntion);
                     // supCurrency is always an empty string from the query, and the result also
@@ -241,8 +241,8 @@ namespace Ixdenex.MiddleWare.Service.BLL
                         endDatePara = new SqlParameter("@modifyTime", endDate);
                     }
                     using (IDataReader oRead = endDatePara == null
-                                               ? DapperORM.DapperDbHelper.ExecuteSqlDataReader(GlobalHelper._Global.ConnectInfo, DapperDbConntion, sqlWhere, null)
-                                               : DapperORM.DapperDbHelper.ExecuteSqlDataReader(GlobalHelper._Global.ConnectInfo, DapperDbConntion, sqlWhere, endDatePara))
+                                               ? DapperORM.DapperDbHelper.ExecuteSqlDataReader(GlobalHelper._Global.GetConnectionString(), DapperDbConntion, sqlWhere, null)
+                                               : DapperORM.DapperDbHelper.ExecuteSqlDataReader(GlobalHelper._Global.GetConnectionString(), DapperDbConntion, sqlWhere, endDatePara))
                     {
                         while (oRead.Read())
                         {
@@ -292,7 +292,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             }
             try
             {
-                DapperORM.DapperDbHelper.ExecuteSql(GlobalHelper._Global.ConnectInfo, "delete from [dbo].ct_supply where sup_id=@supNo", new SqlParameter("@supNo", supNo));
+                DapperORM.DapperDbHelper.ExecuteSql(GlobalHelper._Global.GetConnectionString(), "delete from [dbo].ct_supply where sup_id=@supNo", new SqlParameter("@supNo", supNo));
                 retVal.State = true;
                 retVal.Msg = "成功刪除共通配置複雜情報";
                 return retVal;
@@ -357,7 +357,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 
             try
             {
-                DapperORM.DapperDbHelper.ExecuteSql(GlobalHelper._Global.ConnectInfo, SQL, paramList.ToArray());
+                DapperORM.DapperDbHelper.ExecuteSql(GlobalHelper._Global.GetConnectionString(), SQL, paramList.ToArray());
                 retVal.State = true;
                 retVal.Msg = "更新共通配置複雜情報";
             }
@@ -384,7 +384,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             {
 
                
-                using (System.Data.IDbConnection DapperDbConntion = DapperORM.DapperDbHelper.SQLDbConnection(GlobalHelper._Global.ConnectInfo))
+                using (System.Data.IDbConnection DapperDbConntion = DapperORM.DapperDbHelper.SQLDbConnection(GlobalHelper._Global.GetConnectionString()))
                 {
                     DapperORM.DapperDbHelper.SetSessionParam(DapperDbConntion);
                     // The named aliases come before "*", so the reader also has every ct_cust
@@ -403,8 +403,8 @@ namespace Ixdenex.MiddleWare.Service.BLL
                         endDatePara = new SqlParameter("@modifyTime", endDate);
                     }
                     using (IDataReader oRead = endDatePara == null
-                                                        ? DapperORM.DapperDbHelper.ExecuteSqlDataReader(GlobalHelper._Global.ConnectInfo, DapperDbConntion, sqlWhere, null)
-                                                        : DapperORM.DapperDbHelper.ExecuteSqlDataReader(GlobalHelper._Global.ConnectInfo, DapperDbConntion, sqlWhere, endDatePara))
+                                                        ? DapperORM.DapperDbHelper.ExecuteSqlDataReader(GlobalHelper._Global.GetConnectionString(), DapperDbConntion, sqlWhere, null)
+                                                        : DapperORM.DapperDbHelper.ExecuteSqlDataReader(GlobalHelper._Global.GetConnectionString(), DapperDbConntion, sqlWhere, endDatePara))
                     {
                         while (oRead.Read())
                         {

@@ -28,7 +28,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 
             try
             {
-                GlobalHelper._Global.Execute(System.Data.CommandType.Text, "delete from USUPPLIER where CustNO = @CustNO", new SqlParameter[] { new SqlParameter("@CustNO", custNo) });
+                GlobalHelper._Global.GetDBHelper().ExecuteNonQuery("delete from USUPPLIER where CustNO = @CustNO", new SqlParameter[] { new SqlParameter("@CustNO", custNo) });
                 w82Ret.State = true;
                 w82Ret.Msg = Ixdenex.Base.Language.GetData(1058718);
 
@@ -80,7 +80,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 
             try
             {
-                GlobalHelper._Global.Execute(CommandType.Text, sql, param.ToArray());
+                GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(sql, param.ToArray());
                 w82Ret.State = true;
                 w82Ret.Msg = Ixdenex.Base.Language.GetData(1049882);
             }
@@ -103,7 +103,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 
             try
             {
-                using (IDbConnection conn = GlobalHelper._Global.CreateIDbConnection() as IDbConnection)
+                using (IDbConnection conn = GlobalHelper._Global.GetDBHelper().GetConnection() as IDbConnection)
                 {
 
                     conn.Open();
@@ -117,7 +117,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                         param = new SqlParameter(Ixdenex.Base.Language.GetData(28506), endDate);
                     }
 
-                    using (IDataReader reader = param == null ? GlobalHelper._Global.ExecuteReader(conn, sql, null) : GlobalHelper._Global.ExecuteReader(conn, sql, param))
+                    using (IDataReader reader = param == null ? GlobalHelper._Global.GetDBHelper().ExecuteReader(conn, sql, null) : GlobalHelper._Global.GetDBHelper().ExecuteReader(conn, sql, param))
                     {
                         while (reader.Read())
                         {
@@ -130,7 +130,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 
                 if (isCompress)
                 {
-                    data = (byte[])itemInfos.BinarySerialize().GZipCompress(System.IO.Compression.CompressionMode.Compress);
+                    data = (byte[])JsonTools.GZipCompression(itemInfos.BinarySerialize(), System.IO.Compression.CompressionMode.Compress);
                 }
                 else
                 {
@@ -165,7 +165,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 
             try
             {
-                GlobalHelper._Global.Execute(CommandType.Text, "delete from INITEM where ITEMNO = @ITEMNO", new SqlParameter[] { new SqlParameter("@ITEMNO", itemNo) });
+                GlobalHelper._Global.GetDBHelper().ExecuteNonQuery("delete from INITEM where ITEMNO = @ITEMNO", new SqlParameter[] { new SqlParameter("@ITEMNO", itemNo) });
                 w82Ret.State = true;
                 w82Ret.Msg = Ixdenex.Base.Language.GetData(1058718);
 
@@ -217,7 +217,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 
             try
             {
-                GlobalHelper._Global.Execute(CommandType.Text, sql, param.ToArray());
+                GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(sql, param.ToArray());
                 w82Ret.State = true;
                 w82Ret.Msg = Ixdenex.Base.Language.GetData(1049882);
             }
@@ -240,7 +240,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 
             try
             {
-                using (IDbConnection conn = GlobalHelper._Global.CreateIDbConnection() as IDbConnection)
+                using (IDbConnection conn = GlobalHelper._Global.GetDBHelper().GetConnection() as IDbConnection)
                 {
                     conn.Open();
 
@@ -253,7 +253,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                         param = new SqlParameter(Ixdenex.Base.Language.GetData(28506), endDate);
                     }
 
-                    using (IDataReader reader = param == null ? GlobalHelper._Global.ExecuteReader(conn, sql, null) : GlobalHelper._Global.ExecuteReader(conn, sql, param))
+                    using (IDataReader reader = param == null ? GlobalHelper._Global.GetDBHelper().ExecuteReader(conn, sql, null) : GlobalHelper._Global.GetDBHelper().ExecuteReader(conn, sql, param))
                     {
                         while (reader.Read())
                         {
@@ -266,7 +266,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 
                 if (isCompress)
                 {
-                    data = (byte[])specPriceList.BinarySerialize().GZipCompress(System.IO.Compression.CompressionMode.Compress);
+                    data = (byte[])JsonTools.GZipCompression(specPriceList.BinarySerialize(), System.IO.Compression.CompressionMode.Compress);
                 }
                 else
                 {
@@ -292,13 +292,13 @@ namespace Ixdenex.MiddleWare.Service.BLL
 
             try
             {
-                using (IDbConnection conn = GlobalHelper._Global.CreateIDbConnection() as IDbConnection)
+                using (IDbConnection conn = GlobalHelper._Global.GetDBHelper().GetConnection() as IDbConnection)
                 {
                     conn.Open();
 
                     string sql = Ixdenex.Base.Language.GetData(1061942);
                     
-                    using (IDataReader reader = GlobalHelper._Global.ExecuteReader(conn, sql + (endDate == null ? Ixdenex.Base.Language.GetData(1064940) : endDate), null))
+                    using (IDataReader reader = GlobalHelper._Global.GetDBHelper().ExecuteReader(conn, sql + (endDate == null ? Ixdenex.Base.Language.GetData(1064940) : endDate), null))
                     {
                         while (reader.Read())
                         {
@@ -311,7 +311,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 
                 if (isCompress)
                 {
-                    data = (byte[])branchStocks.BinarySerialize().GZipCompress(System.IO.Compression.CompressionMode.Compress);
+                    data = (byte[])JsonTools.GZipCompression(branchStocks.BinarySerialize(), System.IO.Compression.CompressionMode.Compress);
                 }
                 else
                 {

@@ -32,7 +32,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                 return model;
             }
 
-            switch (GlobalHelper._Global._MiddleWareArgs.ConvertToProductType())
+            switch (GlobalHelper._Global._MiddleWareArgs.ProductType)
             {
                 case Tiger.Utility.Product.ProductType.TiGer:
                 case Tiger.Utility.Product.ProductType.TiGermis:
@@ -63,12 +63,12 @@ namespace Ixdenex.MiddleWare.Service.BLL
             var modelInfo = new W82PublicVipInfo();
             try
             {
-                var PublicSqlHelper = GlobalHelper.DB;
+                var PublicSqlHelper = GlobalHelper._Global.GetDBHelper();
 
-                using (var connection = PublicSqlHelper._GetLongLongDbConnection())
+                using (var connection = PublicSqlHelper.GetConnection())
                 {
                     connection.Open();
-                    using (var reader = PublicSqlHelper._ExecuteReader(connection, sql))
+                    using (var reader = PublicSqlHelper.ExecuteReader(connection, sql))
                     {
                         if (!reader.Read())
                         {
@@ -110,7 +110,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             var model = new W82RetMsg();
             var sql = "";
 
-            switch (GlobalHelper._Global._MiddleWareArgs.ConvertToProductType())
+            switch (GlobalHelper._Global._MiddleWareArgs.ProductType)
             {
                 case Tiger.Utility.Product.ProductType.TiGer:
                 case Tiger.Utility.Product.ProductType.TiGermis:
@@ -150,12 +150,12 @@ namespace Ixdenex.MiddleWare.Service.BLL
 
             try
             {
-                var PublicSqlHelper = GlobalHelper.DB;
+                var PublicSqlHelper = GlobalHelper._Global.GetDBHelper();
 
-                using (var connection = PublicSqlHelper._GetLongLongDbConnection())
+                using (var connection = PublicSqlHelper.GetConnection())
                 {
                     connection.Open();
-                    using (var reader = PublicSqlHelper._ExecuteReader(connection, sql))
+                    using (var reader = PublicSqlHelper.ExecuteReader(connection, sql))
                     {
                         while (reader.Read())
                         {
@@ -204,7 +204,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 
             try
             {
-                switch (GlobalHelper._Global._MiddleWareArgs.ConvertToProductType())
+                switch (GlobalHelper._Global._MiddleWareArgs.ProductType)
                 {
                     case Tiger.Utility.Product.ProductType.TiGer:
                     case Tiger.Utility.Product.ProductType.TiGermis:
@@ -227,8 +227,8 @@ namespace Ixdenex.MiddleWare.Service.BLL
                         break;
                 }
 
-                var PublicSqlHelper = GlobalHelper.DB;
-                PublicSqlHelper._ExecuteNoneQuery(sql, paramters.ToArray());
+                var PublicSqlHelper = GlobalHelper._Global.GetDBHelper();
+                PublicSqlHelper.ExecuteNonQuery(sql, paramters.ToArray());
                 model.State = true;
                 model.Msg = "";
             }

@@ -19,7 +19,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
         {
             W82RetMsg ret = new W82RetMsg();
             W82CoSaleSheet model = new W82CoSaleSheet();
-            W82CoSaleSheetMaster masterModel = null;
+            W82CoSaleSheetMaster masterModel = default(W82CoSaleSheetMaster);
             List<W82CoSaleSheetDetail> detailList = null;
             try
             {
@@ -52,11 +52,11 @@ namespace Ixdenex.MiddleWare.Service.BLL
                 sql2 += " where sheet_no=@sheet_no";
                 // Header and details are read over one open connection with the same sheet_no
                 // value.
-                using (IDbConnection conn = GlobalHelper._Global.CreateConnection())
+                using (IDbConnection conn = GlobalHelper._Global.GetDBHelper().GetConnection())
                 {
                     conn.Open();
-                    DataSet masterData = GlobalHelper._Global.ExecuteDataSet(conn, sql, new SqlParameter("@sheet_no", sheetNo.ToString()));
-                    DataSet detailData = GlobalHelper._Global.ExecuteDataSet(conn, sql2, new SqlParameter("@sheet_no", sheetNo.ToString()));
+                    DataSet masterData = GlobalHelper._Global.GetDBHelper().ExecuteDataSet(conn, sql, new SqlParameter("@sheet_no", sheetNo.ToString()));
+                    DataSet detailData = GlobalHelper._Global.GetDBHelper().ExecuteDataSet(conn, sql2, new SqlParameter("@sheet_no", sheetNo.ToString()));
                     if ((masterData != null && masterData.Tables.Count != 0) || masterData.Tables[0].Rows.Count > 0)
                     {
                         if ((detailData != null && detailData.Tables.Count != 0) || detailData.Tables[0].Rows.Count > 0)
@@ -65,7 +65,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                             foreach (DataRow d in masterData.Tables[0].Rows)
                             {
                                 masterModel = new W82CoSaleSheetMaster();
-                                masterModel = MoreModelHelper.DataEntity(masterModel, d);
+                                masterModel = (W82CoSaleSheetMaster)CreateSqlHelper.SetVal(masterModel, d);
                                 if (masterModel.sheet_no.IsNullOrEmpty())
                                 {
                                     ret.State = false;
@@ -81,7 +81,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                                 {
                                     var dr = dtlRows[index];
                                     W82CoSaleSheetDetail dtlModel = new W82CoSaleSheetDetail();
-                                    dtlModel = MoreModelHelper.DataEntity(dtlModel, dr);
+                                    dtlModel = (W82CoSaleSheetDetail)CreateSqlHelper.SetVal(dtlModel, dr);
                                     // A line without sheet_no marks the result as failed, but the
                                     // line is still added. State is set back to true before
                                     // returning.
@@ -107,7 +107,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             }
             catch (Exception ex)
             {
-                ExceptionLog.LogMessageIn("优先", "获取基础销售单失败！" + ex.ToString());
+                Ixdenex.MiddleWare.Business.LogService.Logger.WriteErrorLog("优先", "获取基础销售单失败！" + ex.ToString());
                 data = null;
                 ret.Msg = "获取基础销售单失败！";
                 ret.State = false;
@@ -145,7 +145,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                 return ret;
             }
             para = new List<SqlParameter>();
-            using (IDbConnection conn = GlobalHelper._Global.CreateConnection())
+            using (IDbConnection conn = GlobalHelper._Global.GetDBHelper().GetConnection())
             {
                 conn.Open();
                 // -1 marks "no sequence read". If it is still -1 after the prefix lookup, the
@@ -154,20 +154,20 @@ namespace Ixdenex.MiddleWare.Service.BLL
                 try
                 {
                     transaction = conn.BeginTransaction();
-                    Object objEntName = GlobalHelper._Global.ExecuteScalar(transaction, "SELECT dbo.GetGlobalSetting('EntName')", null);
+                    Object objEntName = GlobalHelper._Global.GetDBHelper().ExecuteScalar(transaction, "SELECT dbo.GetGlobalSetting('EntName')", null);
                     Object objSheetPrefix = null;
                     if (objEntName != null)
                     {
                         if (objEntName.ToString().Equals("示例商贸中心"))
                         {
-                            objSheetPrefix = GlobalHelper._Global.ExecuteScalar(transaction, "SELECT dbo.GetGlobalSetting('YKSaleSheetPrefix')", null);
+                            objSheetPrefix = GlobalHelper._Global.GetDBHelper().ExecuteScalar(transaction, "SELECT dbo.GetGlobalSetting('YKSaleSheetPrefix')", null);
                         }
                         else
                         {
                             // The day's date is appended to the setting name. This makes the
                             // sequence lookup per day, while the branch above uses one fixed
                             // setting.
-                            objSheetPrefix = GlobalHelper._Global.ExecuteScalar(transaction, "SELECT dbo.GetGlobalSetting('SaleSheetPrefix')+'" + DateTime.Now.ToString("yyMMdd") + "'", null);
+                            objSheetPrefix = GlobalHelper._Global.GetDBHelper().ExecuteScalar(transaction, "SELECT dbo.GetGlobalSetting('SaleSheetPrefix')+'" + DateTime.Now.ToString("yyMMdd") + "'", null);
                         }
                         if (objSheetPrefix != null)
                         {
@@ -192,14 +192,14 @@ namespace Ixdenex.MiddleWare.Service.BLL
                             transaction.Rollback();
                             return ret;
                         }
-                        GlobalHelper._Global.ExecuteNonQuery(transaction, "delete from [FrSetting] where ItemKey like 'SaleSheetIndex%'", null);
+                        GlobalHelper._Global.GetDBHelper().ExecuteNonQueryTransaction(transaction, "delete from [FrSetting] where ItemKey like 'SaleSheetIndex%'", null);
                     }
                     seqId = seqId + 1;
                     if (objEntName.ToString().Equals("示例商贸中心"))
                     {
                         // For the special enterprise, the new sequence is written into FrSetting's
                         // ItemValue.
-                        GlobalHelper._Global.ExecuteNonQuery(transaction, "update [FrSetting] set ItemValue ='" + seqId + "'", null);
+                        GlobalHelper._Global.GetDBHelper().ExecuteNonQueryTransaction(transaction, "update [FrSetting] set ItemValue ='" + seqId + "'", null);
                     }
                     else
                     {
@@ -207,10 +207,10 @@ namespace Ixdenex.MiddleWare.Service.BLL
                         // sequence and today's yyMMdd. The delete and insert run inside the same
                         // transaction as the sheet insert, so a failed save also undoes the
                         // counter change.
-                        GlobalHelper._Global.ExecuteNonQuery(transaction, "delete from [FrSetting] where ItemKey like 'SaleSheetIndex%';insert into FrSetting(ItemKey,ItemValue) select 'SaleSheetIndex" + seqId.ToString() + DateTime.Now.ToString("yyMMdd") + "' ,'" + seqId + "'", null);
+                        GlobalHelper._Global.GetDBHelper().ExecuteNonQueryTransaction(transaction, "delete from [FrSetting] where ItemKey like 'SaleSheetIndex%';insert into FrSetting(ItemKey,ItemValue) select 'SaleSheetIndex" + seqId.ToString() + DateTime.Now.ToString("yyMMdd") + "' ,'" + seqId + "'", null);
                     }
 
-                    Object no = GlobalHelper._Global.ExecuteScalar(transaction, "SELECT dbo.GetGlobalSetting('SheetPrefix')", null);
+                    Object no = GlobalHelper._Global.GetDBHelper().ExecuteScalar(transaction, "SELECT dbo.GetGlobalSetting('SheetPrefix')", null);
                     if (no != null && !no.ToString().IsNullOrEmpty())
                     {
                         no = no.ToString().ToString();
@@ -227,7 +227,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                     // digits. Sequence 7 gives "0007". Sequence 12345 keeps all five digits, so
                     // the number grows longer.
                     string sheetNo2 = ((string)no).ToString() + DateTime.Now.ToString("yyMMdd") + seqId.ToString().PadLeft(4, '0');
-                    W82CoSaleSheetMaster modelMaster = model.Master;
+                    W82CoSaleSheetMaster modelMaster = model.Master.Value;
                     ret.State = CheckSheetMaster(modelMaster, ref ret.Msg);
                     if (!ret.State)
                     {
@@ -240,7 +240,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                    
                     modelMaster.branch_no = branchNo.ToString();
                 
-                    decimal sheetAmt = (model.Details).Sum(m1 => m1.stock_amt);
+                    decimal sheetAmt = (model.Details).Sum(m1 => m1.sale_amt);
                     // The requested approval is kept here, and the header is always inserted
                     // unapproved. Approval happens only through PrFlowSheetAudit at the end, after
                     // the lines and the inventory update are in place.
@@ -256,7 +256,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                     // if the parameter is absent, and the catch then rolls the whole save back.
                     para.Where(para1 => para1.ParameterName == (W82ColumnName.sheet_amt).Trim('[', ']')).First().Value = sheetAmt;
                     para.Where(para1 => para1.ParameterName == (W82ColumnName.cost_amt).Trim('[', ']')).First().Value = sheetAmt;
-                    GlobalHelper._Global.ExecuteNonQuery(transaction, sql, para.ToArray());
+                    GlobalHelper._Global.GetDBHelper().ExecuteNonQueryTransaction(transaction, sql, para.ToArray());
                     // para is reused for every insert, so it must be emptied between statements or
                     // old parameters would be sent again.
                     para.Clear();
@@ -274,17 +274,17 @@ namespace Ixdenex.MiddleWare.Service.BLL
                         // in the JSON.
                         model.Details[index].line_no = index + 1;
                         sql = CreateSqlHelper.GetAttributeSql(model.Details[index], SqlType.Insert, ref para);
-                        GlobalHelper._Global.ExecuteNonQuery(transaction, sql, para.ToArray());
+                        GlobalHelper._Global.GetDBHelper().ExecuteNonQueryTransaction(transaction, sql, para.ToArray());
                         para.Clear();
                     }
 
-                    GlobalHelper._Global.ExecuteNonQuery(transaction, "Update basetransfernumber set approve_flag ='0',status='2' where sheet_no=@sheet_no", new SqlParameter("@sheet_no", sheetNo2));
+                    GlobalHelper._Global.GetDBHelper().ExecuteNonQueryTransaction(transaction, "Update basetransfernumber set approve_flag ='0',status='2' where sheet_no=@sheet_no", new SqlParameter("@sheet_no", sheetNo2));
                     // Inventory is recalculated from the lines just inserted. It must run after
                     // the detail inserts and before the audit.
-                    GlobalHelper._Global.ExecuteNonQuery(transaction, "EXEC InventoryCalForListED @SheetNo = '" + sheetNo2 + "'", null);
+                    GlobalHelper._Global.GetDBHelper().ExecuteNonQueryTransaction(transaction, "EXEC InventoryCalForListED @SheetNo = '" + sheetNo2 + "'", null);
                     if (flag)
                     {
-                        GlobalHelper._Global.ExecuteNonQuery(transaction, "EXEC PrFlowSheetAudit @sheet_no = '" + sheetNo2 + "'", null);//自动审核
+                        GlobalHelper._Global.GetDBHelper().ExecuteNonQueryTransaction(transaction, "EXEC PrFlowSheetAudit @sheet_no = '" + sheetNo2 + "'", null);//自动审核
                     }
                     ret.State = true;
                     ret.Msg = "批量保存成功！";
@@ -296,7 +296,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                 }
                 catch (Exception ex)
                 {
-                    ExceptionLog.LogMessageIn("优先", "批量保存失败！" + ex.ToString());
+                    Ixdenex.MiddleWare.Business.LogService.Logger.WriteErrorLog("优先", "批量保存失败！" + ex.ToString());
                     ret.State = false;
                     // The message includes the full exception text as well as the log entry.
                     ret.Msg = "批量保存失败！" + ex.ToString();

@@ -32,7 +32,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                 return msgValue;
             }
             var data = JsonTools.JavaJsonToObject<W82CoSaleSheet>((string)sheet);
-            var master = data.Master;
+            var master = data.Master.Value;
             var branchNO = (string)master.branch_no;
             var custNO = (string)master.cust_no;
             // branch_no and cust_no are taken from the JSON before validation and written back
@@ -139,7 +139,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                     // This is the sum of taxed_amount over all detail lines. It goes into both
                     // prepayment parameters of the header, so lines worth 10.5 and 4.5 store 15 in
                     // each.
-                    decimal TaxedAmount = data.Details.Sum(x => x.taxed_amount); // 回写预付款余额时用到
+                    decimal TaxedAmount = data.Details.Sum(x => x.sale_amt); // 回写预付款余额时用到
                     // The header is always inserted with approve_flag false. The original flag is
                     // kept to decide whether an audit log row with act_flag 1 is written after the
                     // lines.

@@ -8,7 +8,6 @@ namespace Ixdenex.MiddleWare.Service.BLL
     /// </summary>
     internal partial class ElementaryHelper
     {
-        /// <summary>Makes the connection usable again before a read: a broken one is closed, a closed one opened.</summary>
         /// <summary>Branch the wholesale sale sheets are saved under (system option CoSaleBranchNo; empty when unset).</summary>
         internal static string GetBranchNo()
         {
@@ -28,6 +27,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             return v == "" || v == "0" || v == "false" || v == "n" || v == "no";
         }
 
+        /// <summary>Makes the connection usable again before a read: a broken one is closed, a closed one opened.</summary>
         internal static void RefreshConnection(IDbConnection connection)
         {
             if (connection.State == ConnectionState.Broken)

@@ -20,7 +20,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 			List<W82TYClassInfo> list = new List<W82TYClassInfo>();
 			try
 			{
-				IDbConnection safeDbConnection = GlobalHelper._Global.AccessManager.GetSafeDbConnection();
+				IDbConnection safeDbConnection = GlobalHelper._Global.GetDBHelper().GetConnection();
 				try
 				{
 					// The connection is refreshed before querying and disposed in the finally
@@ -38,11 +38,11 @@ namespace Ixdenex.MiddleWare.Service.BLL
 					IDataReader dataReader;
 					if (sqlParameter == null)
 					{
-						dataReader = GlobalHelper._Global.AccessManager.QueryDeveloper(safeDbConnection, text, null);
+						dataReader = GlobalHelper._Global.GetDBHelper().ExecuteReader(safeDbConnection, text, null);
 					}
 					else
 					{
-						dataReader = GlobalHelper._Global.AccessManager.QueryDeveloper(safeDbConnection, text, new IDbDataParameter[]
+						dataReader = GlobalHelper._Global.GetDBHelper().ExecuteReader(safeDbConnection, text, new IDbDataParameter[]
 						{
 							sqlParameter
 						});
@@ -71,7 +71,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 				// which form it asked for.
 				if (isCompress)
 				{
-					data = Encoding.UTF8.GetBytes(list.ToJson()).Compression(CompressionMode.Compress);
+					data = Ixdenex.Global.JsonTools.Compression(Encoding.UTF8.GetBytes(list.ToJson()), CompressionMode.Compress);
 				}
 				else
 				{
@@ -102,7 +102,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 			try
 			{
 				// Deletion reports success even when no row matches the number.
-				GlobalHelper._Global.AccessManager.ExecuteNonQuery("DELETE FROM TY_UNITTCLASS WHERE CLASSNO=@CLASSNO", new SqlParameter[]
+				GlobalHelper._Global.GetDBHelper().ExecuteNonQuery("DELETE FROM TY_UNITTCLASS WHERE CLASSNO=@CLASSNO", new SqlParameter[]
 				{
 					new SqlParameter("@CLASSNO", classNo)
 				});
@@ -112,7 +112,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 			}
 			catch (Exception ex)
 			{
-				Log.WriteLog("数据层：", "删除班次失败," + ex.ToString());
+				Tiger.Utility.LogHelper.WriteLog("数据层：", "删除班次失败," + ex.ToString());
 				result.Msg = "删除班次失败，请重试。";
 				result.State = false;
 				return result;
@@ -172,7 +172,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 			list.Add(new SqlParameter("@CLASSNO", classNo));
 			try
 			{
-				GlobalHelper._Global.AccessManager.ExecuteNonQuery(text, list.ToArray());
+				GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(text, list.ToArray());
 				result.State = true;
 				result.Msg = "成功。";
 			}
@@ -193,7 +193,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 			List<W82TYUnitInfo> list = new List<W82TYUnitInfo>();
 			try
 			{
-				IDbConnection safeDbConnection = GlobalHelper._Global.AccessManager.GetSafeDbConnection();
+				IDbConnection safeDbConnection = GlobalHelper._Global.GetDBHelper().GetConnection();
 				try
 				{
 					ElementaryHelper.RefreshConnection(safeDbConnection);
@@ -208,11 +208,11 @@ namespace Ixdenex.MiddleWare.Service.BLL
 					IDataReader dataReader;
 					if (sqlParameter == null)
 					{
-						dataReader = GlobalHelper._Global.AccessManager.QueryDeveloper(safeDbConnection, text, null);
+						dataReader = GlobalHelper._Global.GetDBHelper().ExecuteReader(safeDbConnection, text, null);
 					}
 					else
 					{
-						dataReader = GlobalHelper._Global.AccessManager.QueryDeveloper(safeDbConnection, text, new IDbDataParameter[]
+						dataReader = GlobalHelper._Global.GetDBHelper().ExecuteReader(safeDbConnection, text, new IDbDataParameter[]
 						{
 							sqlParameter
 						});
@@ -236,7 +236,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 				}
 				if (isCompress)
 				{
-					data = Encoding.UTF8.GetBytes(list.ToJson()).Compression(CompressionMode.Compress);
+					data = Ixdenex.Global.JsonTools.Compression(Encoding.UTF8.GetBytes(list.ToJson()), CompressionMode.Compress);
 				}
 				else
 				{
@@ -266,7 +266,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 			}
 			try
 			{
-				GlobalHelper._Global.AccessManager.ExecuteNonQuery("DELETE FROM TY_UNITTINFO WHERE UNITNO=@UNITNO", new SqlParameter[]
+				GlobalHelper._Global.GetDBHelper().ExecuteNonQuery("DELETE FROM TY_UNITTINFO WHERE UNITNO=@UNITNO", new SqlParameter[]
 				{
 					new SqlParameter("@UNITNO", unitNo)
 				});
@@ -276,7 +276,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 			}
 			catch (Exception ex)
 			{
-				Log.WriteLog("数据层：", "删除机组失败," + ex.ToString());
+				Tiger.Utility.LogHelper.WriteLog("数据层：", "删除机组失败," + ex.ToString());
 				result.Msg = "删除机组失败，请重试。";
 				result.State = false;
 				return result;
@@ -325,7 +325,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 			list.Add(new SqlParameter("@UNITNO", unitNo));
 			try
 			{
-				GlobalHelper._Global.AccessManager.ExecuteNonQuery(text, list.ToArray());
+				GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(text, list.ToArray());
 				result.State = true;
 				result.Msg = "成功。";
 			}

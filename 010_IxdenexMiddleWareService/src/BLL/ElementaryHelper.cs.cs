@@ -55,12 +55,12 @@ namespace Ixdenex.MiddleWare.Service.BLL
 
 				strSqlSelect2 = strSqlSelect2 + " inner join co_sale_sheet_master on a.sheet_no=co_sale_sheet_master.sheet_no where " + strWhere + " order by a.sheet_no,a.inv_seq"; 
 				
-				using (IDbConnection connection = GlobalHelper._Global.CreateProvider().CreateConnection())
+				using (IDbConnection connection = GlobalHelper._Global.GetDBHelper().GetConnection())
 				{
 			
 					connection.Open();
-					DataSet ds = GlobalHelper._Global.CreateProvider().ExecuteDataSet(connection, strSqlSelect, null);
-					DataSet ds2 = GlobalHelper._Global.CreateProvider().ExecuteDataSet(connection, strSqlSelect2, null);
+					DataSet ds = GlobalHelper._Global.GetDBHelper().ExecuteDataSet(connection, strSqlSelect, null);
+					DataSet ds2 = GlobalHelper._Global.GetDBHelper().ExecuteDataSet(connection, strSqlSelect2, null);
 					
 					
 					if ((ds != null && ds.Tables.Count > 0) || (ds.Tables[0].Rows.Count > 0))
@@ -124,7 +124,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 			
 			catch (System.Exception ex)
 			{
-				Loger.Log4Net.Info("传入过来的值：" + ex.ToString());
+				Ixdenex.MiddleWare.Business.LogService.Logger.WriteErrorLog("Loger", "传入过来的值：" + ex.ToString());
 				data = null;
 				retM.Msg="对象为空或表示层出现了异常";
 				retM.State = false;
@@ -165,12 +165,12 @@ namespace Ixdenex.MiddleWare.Service.BLL
 
 				strSqlSelect2 = strSqlSelect2 + " where " + strWhere + " order by sheet_no,inv_seq"; 
 				
-				using (IDbConnection connection = GlobalHelper._Global.CreateProvider().CreateConnection())
+				using (IDbConnection connection = GlobalHelper._Global.GetDBHelper().GetConnection())
 				{
 			
 					connection.Open();
-					DataSet ds = GlobalHelper._Global.CreateProvider().ExecuteDataSet(connection, strSqlSelect, null);
-					DataSet ds2 = GlobalHelper._Global.CreateProvider().ExecuteDataSet(connection, strSqlSelect2, null);
+					DataSet ds = GlobalHelper._Global.GetDBHelper().ExecuteDataSet(connection, strSqlSelect, null);
+					DataSet ds2 = GlobalHelper._Global.GetDBHelper().ExecuteDataSet(connection, strSqlSelect2, null);
 					
 					
 					if ((ds != null && ds.Tables.Count > 0) || (ds.Tables[0].Rows.Count > 0))
@@ -227,7 +227,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 			
 			catch (System.Exception ex)
 			{
-				Loger.Log4Net.Info("传入过来的值：" + ex.ToString());
+				Ixdenex.MiddleWare.Business.LogService.Logger.WriteErrorLog("Loger", "传入过来的值：" + ex.ToString());
 				data = null;
 				retM.Msg="对象为空或表示层出现了异常";
 				retM.State = false;

@@ -60,7 +60,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                         }
                     }
                     catch (Exception ex) {
-                        GlobalHelper.WriterErrorLogToDataBase("GM2D数据上报", ex.ToString());
+                        Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("GM2D数据上报", ex.ToString());
                     }
                     finally {
                         // Sleep sits in finally so a failed pass still waits before retrying

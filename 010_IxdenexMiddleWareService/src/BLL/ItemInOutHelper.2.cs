@@ -18,10 +18,10 @@ namespace Ixdenex.MiddleWare.Service.BLL
             W82RetItemImageMsg items = default;
             try
             {
-                using (IDbConnection conn = GlobalHelper._Global.CreateReadDbConnection())
+                using (IDbConnection conn = GlobalHelper._Global.GetDBHelper().GetConnection())
                 {
                     conn.Open();
-                    using (IDataReader reader = GlobalHelper._Global.ExecuteDataReader(conn, "TBc_GetSingleItemImage", new IDbDataParameter[] { new SqlParameter("@Item_No", itemNo) }))
+                    using (IDataReader reader = GlobalHelper._Global.GetDBHelper().ExecuteReader(conn, "TBc_GetSingleItemImage", new IDbDataParameter[] { new SqlParameter("@Item_No", itemNo) }))
                     {
                         // Only the first row is used, because the loop returns on its first pass.
                         // Any further rows for the same item are ignored.
@@ -83,7 +83,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             try
             {
                 List<W82ParameterInfo> infos = new List<W82ParameterInfo>();
-                using (IDbConnection conn = GlobalHelper._Global.CreateReadDbConnection())
+                using (IDbConnection conn = GlobalHelper._Global.GetDBHelper().GetConnection())
                 {
                     conn.Open();
                     string sqlStr = "";
@@ -106,7 +106,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                     }
                     if (!string.IsNullOrWhiteSpace(sqlStr))
                     {
-                        using (IDataReader reader = GlobalHelper._Global.ExecuteDataReader(conn, sqlStr, new IDbDataParameter[0]))
+                        using (IDataReader reader = GlobalHelper._Global.GetDBHelper().ExecuteReader(conn, sqlStr, new IDbDataParameter[0]))
                         {
                             while (reader.Read())
                             {

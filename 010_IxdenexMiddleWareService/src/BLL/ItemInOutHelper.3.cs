@@ -37,7 +37,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
       try
       {
 
-        using (IDbConnection conn = FwDb.GetConnection(GlobalHelper._Global.DBhelper))
+        using (IDbConnection conn = GlobalHelper._Global.GetDBHelper().GetConnection())
         {
 
           // Each step code records the last stage reached. The catch block logs it so a failure
@@ -53,7 +53,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 
           step = "100036";
 
-          object mode = FwDb.ExecuteScalar(GlobalHelper._Global.DBhelper, tran, "SELECT param_value FROM W82_SYS_PARAM WHERE param_code = 'SHEET_NO_MODE'", null);
+          object mode = GlobalHelper._Global.GetDBHelper().ExecuteScalar(tran, "SELECT param_value FROM W82_SYS_PARAM WHERE param_code = 'SHEET_NO_MODE'", null);
 
           if (mode == null)
 
@@ -79,7 +79,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 
           {
 
-            count = FwDb.ExecuteScalar(GlobalHelper._Global.DBhelper, tran, "SELECT max_no FROM W82_SHEET_NO WHERE sheet_type = 'CO_BIG_BUY'", null);
+            count = GlobalHelper._Global.GetDBHelper().ExecuteScalar(tran, "SELECT max_no FROM W82_SHEET_NO WHERE sheet_type = 'CO_BIG_BUY'", null);
 
           }
 
@@ -87,7 +87,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 
           {
 
-            count = FwDb.ExecuteScalar(GlobalHelper._Global.DBhelper, tran, "SELECT max_no FROM W82_SHEET_NO WHERE sheet_type = 'CO_BIG_BUY' AND oper_date = '" + W80SyncHelper.GetServerDate().ToString("yyyy-MM-dd") + "'", null);
+            count = GlobalHelper._Global.GetDBHelper().ExecuteScalar(tran, "SELECT max_no FROM W82_SHEET_NO WHERE sheet_type = 'CO_BIG_BUY' AND oper_date = '" + W80SyncHelper.GetServerDate().ToString("yyyy-MM-dd") + "'", null);
 
           }
 
@@ -121,7 +121,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 
             }
 
-            FwDb.ExecuteSql(GlobalHelper._Global.DBhelper, tran, "INSERT INTO W82_SHEET_NO (sheet_type, max_no, oper_date) VALUES ('CO_BIG_BUY', 0, CONVERT(VARCHAR(10), GETDATE(), 120))", null);
+            GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(tran, "INSERT INTO W82_SHEET_NO (sheet_type, max_no, oper_date) VALUES ('CO_BIG_BUY', 0, CONVERT(VARCHAR(10), GETDATE(), 120))", null);
 
           }
 
@@ -145,7 +145,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 
             // The counter is stored before the sheet rows are written, in the same transaction, so
             // a rollback also undoes the increment.
-            FwDb.ExecuteSql(GlobalHelper._Global.DBhelper, tran, "UPDATE W82_SHEET_NO SET max_no = " + index + " WHERE sheet_type = 'CO_BIG_BUY'", null);
+            GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(tran, "UPDATE W82_SHEET_NO SET max_no = " + index + " WHERE sheet_type = 'CO_BIG_BUY'", null);
 
           }
 
@@ -153,11 +153,11 @@ namespace Ixdenex.MiddleWare.Service.BLL
 
           {
 
-            FwDb.ExecuteSql(GlobalHelper._Global.DBhelper, tran, "UPDATE W82_SHEET_NO SET max_no = " + index + " WHERE sheet_type = 'CO_BIG_BUY' AND oper_date = '" + W80SyncHelper.GetServerDate().ToString("yyyy-MM-dd") + "'", null);
+            GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(tran, "UPDATE W82_SHEET_NO SET max_no = " + index + " WHERE sheet_type = 'CO_BIG_BUY' AND oper_date = '" + W80SyncHelper.GetServerDate().ToString("yyyy-MM-dd") + "'", null);
 
           }
 
-          count = FwDb.ExecuteScalar(GlobalHelper._Global.DBhelper, tran, "SELECT param_value FROM W82_SYS_PARAM WHERE param_code = 'SHEET_PREFIX'", null);
+          count = GlobalHelper._Global.GetDBHelper().ExecuteScalar(tran, "SELECT param_value FROM W82_SYS_PARAM WHERE param_code = 'SHEET_PREFIX'", null);
 
           if (count == null || string.IsNullOrEmpty(count.ToString()))
 
@@ -222,7 +222,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 
           string sql = "INSERT INTO W82_CO_BIG_BUY_SHEET " + CreateSqlHelper.GetInsertSql((object)master, ref parms) + " ";
 
-          FwDb.ExecuteSql(GlobalHelper._Global.DBhelper, tran, sql, parms.ToArray());
+          GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(tran, sql, parms.ToArray());
 
           // Parameters are cleared after each insert so the next statement does not carry earlier
           // ones. Only the failing statement's parameters remain for the catch log.
@@ -255,10 +255,10 @@ namespace Ixdenex.MiddleWare.Service.BLL
             detailList.Add(new
             {
               item_no = sheet.SheetDetails[i].item_no,
-              qty = sheet.SheetDetails[i].qty,
-              price = sheet.SheetDetails[i].price,
+              qty = sheet.SheetDetails[i].buy_qnty,
+              price = sheet.SheetDetails[i].sale_price,
               memo = "",
-              amt = sheet.SheetDetails[i].amt,
+              amt = sheet.SheetDetails[i].sale_money,
               dis_amt = sheet.SheetDetails[i].dis_amt
             });
 
@@ -266,7 +266,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 
             sql = "INSERT INTO W82_CO_BIG_BUY_DETAIL " + CreateSqlHelper.GetInsertSql(sheet.SheetDetails[i], ref parms) + " ";
 
-            FwDb.ExecuteSql(GlobalHelper._Global.DBhelper, tran, sql, parms.ToArray());
+            GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(tran, sql, parms.ToArray());
 
             parms.Clear();
 
@@ -306,7 +306,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
               other1 = ""
             });
 
-            FwDb.ExecuteSql(GlobalHelper._Global.DBhelper, tran, sql, parms.ToArray());
+            GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(tran, sql, parms.ToArray());
 
             parms.Clear();
 
@@ -338,7 +338,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 
             // The approval flag is set inside the same transaction, so the saved sheet and its
             // approval commit together.
-            FwDb.ExecuteSql(GlobalHelper._Global.DBhelper, tran, "UPDATE W82_CO_BIG_BUY_SHEET SET approve_flag = 1 WHERE sheet_no = @sheet_no", new IDbDataParameter[] { new SqlParameter("@sheet_no", sheetnoTemp) });
+            GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(tran, "UPDATE W82_CO_BIG_BUY_SHEET SET approve_flag = 1 WHERE sheet_no = @sheet_no", new IDbDataParameter[] { new SqlParameter("@sheet_no", sheetnoTemp) });
 
             tran.Commit();
 

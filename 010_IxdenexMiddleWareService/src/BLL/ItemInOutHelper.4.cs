@@ -54,11 +54,11 @@ namespace Ixdenex.MiddleWare.Service.BLL
 
             try
             {
-                using (IDbConnection conn = GlobalHelper._Global.GetConnection())
+                using (IDbConnection conn = GlobalHelper._Global.GetDBHelper().GetConnection())
                 {
                     GlobalHelper.OpenDatabase(conn);
-                    DataSet ds = GlobalHelper._Global.GetDataSet(conn, sql_check);
-                    DataSet ds2 = GlobalHelper._Global.GetDataSet(conn, sql2_check);
+                    DataSet ds = GlobalHelper._Global.GetDBHelper().ExecuteDataSet(conn, sql_check);
+                    DataSet ds2 = GlobalHelper._Global.GetDBHelper().ExecuteDataSet(conn, sql2_check);
                     if ((ds != null && ds.Tables.Count != 0) || ds.Tables[0].Rows.Count > 0)
                     {
                         if ((ds2 != null && ds2.Tables.Count != 0) || ds2.Tables[0].Rows.Count > 0)
@@ -84,7 +84,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                                 {
                                     detail = new W82CoBigBuySheetDetail();
                                     detail = (W82CoBigBuySheetDetail)CreateSqlHelper.SetVal(detail, rows[i]);
-                                    if (string.IsNullOrWhiteSpace(detail.detail_no))
+                                    if (string.IsNullOrWhiteSpace(detail.item_no))
                                     {
                                         obj.State = false;
                                         obj.Msg = "数据保存格式有问题";
@@ -308,10 +308,10 @@ namespace Ixdenex.MiddleWare.Service.BLL
         {
             try
             {
-                using (IDbConnection conn = GlobalHelper._Global.GetConnection())
+                using (IDbConnection conn = GlobalHelper._Global.GetDBHelper().GetConnection())
                 {
                     GlobalHelper.OpenDatabase(conn);
-                    using (IDataReader reader = GlobalHelper._Global.GetDataReader(conn, "select member_id,card_no,birthday,now_card_point  from ti_on_member_card", null))
+                    using (IDataReader reader = GlobalHelper._Global.GetDBHelper().ExecuteReader(conn, "select member_id,card_no,birthday,now_card_point  from ti_on_member_card", null))
                     {
                         using (FileStream fs = new FileStream(DataPath, FileMode.Open))
                         {

@@ -25,11 +25,11 @@ namespace Ixdenex.MiddleWare.Service.BLL
             // Failures are logged locally and are not reported to the caller.
             try
             {
-                using (IDbConnection conn = GlobalHelper._Global.CreateConnection())
+                using (IDbConnection conn = GlobalHelper._Global.GetDBHelper().GetConnection())
                 {
                     conn.Open();
                     string strSql = "select staff_no,staff_id from w82staff";
-                    IDataReader reader = GlobalHelper._Global.ExecuteReader(conn, strSql, null);
+                    IDataReader reader = GlobalHelper._Global.GetDBHelper().ExecuteReader(conn, strSql, null);
                     // FileMode.Open requires DataPath to exist already. Otherwise it throws, and
                     // the error is only logged.
                     using(FileStream fs=new FileStream(DataPath,FileMode.Open))
@@ -83,7 +83,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 
             try
             {
-                using (IDbConnection conn = GlobalHelper._Global.CreateConnection())
+                using (IDbConnection conn = GlobalHelper._Global.GetDBHelper().GetConnection())
                 {
                     conn.Open();
                     IDbTransaction tran = conn.BeginTransaction();
@@ -105,7 +105,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                             || string.IsNullOrEmpty(flow.flow_no) || string.IsNullOrEmpty(flow.counter_no)
                             || string.IsNullOrEmpty(flow.oper_date))
                         {
-                            GlobalHelper._Global.RollbackTransaction(tran);
+                            tran.Rollback();
 
                             _ret.State = false;
 
@@ -113,7 +113,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                             return _ret;
                         }
 
-                        object w = GlobalHelper._Global.ExecuteScalar(tran, "",
+                        object w = GlobalHelper._Global.GetDBHelper().ExecuteScalar(tran, "",
                             new SqlParameter("@branch_no", flow.branch_no.Trim()),
                             new SqlParameter("@item_no", flow.item_no.Trim()),
                             new SqlParameter("@flow_no", flow.flow_no),
@@ -130,12 +130,12 @@ namespace Ixdenex.MiddleWare.Service.BLL
                         pms = new List<SqlParameter>();
                         sql = CreateSqlHelper.GetInsertSql(flow, ref pms);
 
-                        GlobalHelper._Global.ExecuteNonQuery(tran, sql, pms.ToArray());
+                        GlobalHelper._Global.GetDBHelper().ExecuteNonQueryTransaction(tran, sql, pms.ToArray());
                     }
 
                     #endregion
 
-                    GlobalHelper._Global.ExecuteNonQuery(tran, "", null);
+                    GlobalHelper._Global.GetDBHelper().ExecuteNonQueryTransaction(tran, "", null);
 
                     // The commit happens only after every line has been processed, so the batch is
                     // stored entirely or not at all.
@@ -172,13 +172,13 @@ namespace Ixdenex.MiddleWare.Service.BLL
             W82RetMsg ret = new W82RetMsg();
             try
             {
-                using (IDbConnection conn = GlobalHelper._Global.CreateConnection())
+                using (IDbConnection conn = GlobalHelper._Global.GetDBHelper().GetConnection())
                 {
                     conn.Open();
 
                     string strSql = "select a.flow_no,a.item_no,a.sale_amt,a.sale_qty,a.sale_price from "
                         + "w82shops_saleflow_{0} as a where a.flow_no = @flow_no";
-                    IDataReader reader = GlobalHelper._Global.ExecuteReader(conn, strSql, new SqlParameter("@flow_no", FlowNo));
+                    IDataReader reader = GlobalHelper._Global.GetDBHelper().ExecuteReader(conn, strSql, new SqlParameter("@flow_no", FlowNo));
                     while (reader.Read())
                     {
                         W82ItemSaleFlow item = new W82ItemSaleFlow();
@@ -220,7 +220,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
         public static W82RetMsg CheckItemWeight(string itemNo, decimal weight ,string[] parameters)
         {
             MSSqlDbExecutor ms = null;
-            ms = (MSSqlDbExecutor)GlobalHelper._Global;
+            ms = GlobalHelper._Global.GetDBHelper();
             IDbTransaction trans = null;
             IDbConnection conn = null;
             try
@@ -314,7 +314,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             {
                 // This runs on every path, including the early return when the tolerance is
                 // exceeded.
-                GlobalHelper._Global.RealeaseConnection(conn, trans);
+                GlobalHelper._Global.DestroyTransAndConn(conn, trans);
             }
         } 
         #endregion

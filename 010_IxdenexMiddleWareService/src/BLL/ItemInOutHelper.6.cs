@@ -164,7 +164,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             {
                 // Any exception, including malformed JSON in the constructor, is logged and turned
                 // into a failure flag. The caller never sees it thrown.
-                GlobalHelper.WriterErrorLogToDataBase("ItemInOut", "Call HierachyDataService.OnUpdateHierachyData函数传输资料发生错误。错误讯息:" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("ItemInOut", "Call HierachyDataService.OnUpdateHierachyData函数传输资料发生错误。错误讯息:" + ex.ToString());
                 retResult = new { success = false, msg = "传输发生异常!" };
             }
             return retResult;

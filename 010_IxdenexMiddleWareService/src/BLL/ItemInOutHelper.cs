@@ -39,14 +39,14 @@ namespace Ixdenex.MiddleWare.Service.BLL
             }
             try
             {
-                using (IDbConnection connection = GlobalHelper._Global.CreateConnection())
+                using (IDbConnection connection = GlobalHelper._Global.GetDBHelper().GetConnection())
                 {
                     connection.Open();
 
                     // Bounds are sent as text built from the culture's short date pattern plus a
                     // fixed time, so the server must parse that pattern; 23:59:59 drops rows later
                     // within the final second.
-                    using (IDataReader reader = GlobalHelper._Global.ExecuteReader(connection, W82SupItemInOutFlow.Proc_GetSupItemInOutFlows, new SqlParameter[] { new SqlParameter("@startdate", startDate.ToString("d") + " 00:00:00"), new SqlParameter("@enddate", endDate.ToString("d") + " 23:59:59"), new SqlParameter("@SupNo", supNo.ToString()) }))
+                    using (IDataReader reader = GlobalHelper._Global.GetDBHelper().ExecuteReader(connection, W82SupItemInOutFlow.Proc_GetSupItemInOutFlows, new SqlParameter[] { new SqlParameter("@startdate", startDate.ToString("d") + " 00:00:00"), new SqlParameter("@enddate", endDate.ToString("d") + " 23:59:59"), new SqlParameter("@SupNo", supNo.ToString()) }))
                     {
 
                         while (reader.Read())
@@ -114,7 +114,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             {
                 // Any failure, including opening the connection, is logged with the full exception
                 // text and yields null, the same result as an empty supplier.
-                SpikeMessageFile.WriteMessageFile("GetSupItemInOutFlows", "GetSupItemInOutFlows保存供应商往来流水账单异常-------" + ex.ToString());
+                Ixdenex.MiddleWare.Business.LogService.Logger.WriteErrorLog("GetSupItemInOutFlows", "GetSupItemInOutFlows保存供应商往来流水账单异常-------" + ex.ToString());
                 return null;
             }
         }

@@ -56,7 +56,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                 }
                 catch (System.Exception ex)
                 {
-                    GlobalHelper.WriterErrorLogToDataBase("JC连接扩展方法", "JC会员查询错误：" + ex.ToString());
+                    Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("JC连接扩展方法", "JC会员查询错误：" + ex.ToString());
                     return new W82NewRetMsg() { State = false, Message = "服务器处理错误\n" + ex.ToString() };
                 }
            
@@ -134,14 +134,14 @@ namespace Ixdenex.MiddleWare.Service.BLL
                             tran.Rollback();
                     }
                     catch { }
-                    GlobalHelper.WriterErrorLogToDataBase("JC连接扩展方法", "服务器处理错误\n" + ex.ToString());
+                    Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("JC连接扩展方法", "服务器处理错误\n" + ex.ToString());
                     return new W82RetMsg() { State = false, Msg = "服务器处理错误\n" + ex.ToString() };
                 }
                 finally
                 {
                     // Runs on every path, including after commit or rollback, so the connection
                     // and transaction are always handed to DestroyTrans.
-                    GlobalHelper.DestroyTrans(conn, tran);
+                    Ixdenex.MiddleWare.Business.GlobalHelper.DestroyTrans(conn, tran);
                 }
             
 

@@ -77,13 +77,13 @@ namespace Ixdenex.MiddleWare.Service.BLL
                  {
                  }
 
-                 GlobalHelper.WriterErrorLogToDataBase("JMDUploadDataHelper", "UploadClasses " + err.ToString());
+                 Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("JMDUploadDataHelper", "UploadClasses " + err.ToString());
 
                  return GetResult(DCResultCode.UnknowError, err.ToString());
              }
              finally
              {
-                 GlobalHelper.DestroyTrans(conn,tx);
+                 Ixdenex.MiddleWare.Business.GlobalHelper.DestroyTrans(conn,tx);
              }
         }
 
@@ -152,13 +152,13 @@ namespace Ixdenex.MiddleWare.Service.BLL
                 {
                 }
 
-                GlobalHelper.WriterErrorLogToDataBase("JMDUploadDataHelper", "UploadSuppliers " + err.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("JMDUploadDataHelper", "UploadSuppliers " + err.ToString());
 
                 return GetResult(DCResultCode.UnknowError, err.ToString());
             }
             finally
             {
-                GlobalHelper.DestroyTrans(conn, tx);
+                Ixdenex.MiddleWare.Business.GlobalHelper.DestroyTrans(conn, tx);
             }
         }
 
@@ -229,13 +229,13 @@ namespace Ixdenex.MiddleWare.Service.BLL
                 {
                 }
 
-                GlobalHelper.WriterErrorLogToDataBase("JMDUploadDataHelper", "UploadItems " + err.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("JMDUploadDataHelper", "UploadItems " + err.ToString());
 
                 return GetResult(DCResultCode.UnknowError, err.ToString());
             }
             finally
             {
-                GlobalHelper.DestroyTrans(conn, tx);
+                Ixdenex.MiddleWare.Business.GlobalHelper.DestroyTrans(conn, tx);
             }
         }
 
@@ -311,13 +311,13 @@ namespace Ixdenex.MiddleWare.Service.BLL
                 {
                 }
 
-                GlobalHelper.WriterErrorLogToDataBase("JMDUploadDataHelper", "UploadJxcflows " + err.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("JMDUploadDataHelper", "UploadJxcflows " + err.ToString());
 
                 return GetResult(DCResultCode.UnknowError, err.ToString());
             }
             finally
             {
-                GlobalHelper.DestroyTrans(conn, tx);
+                Ixdenex.MiddleWare.Business.GlobalHelper.DestroyTrans(conn, tx);
             }
         }
 
@@ -393,13 +393,13 @@ namespace Ixdenex.MiddleWare.Service.BLL
                 {
                 }
 
-                GlobalHelper.WriterErrorLogToDataBase("JMDUploadDataHelper", "UploadUnapprovedJxcflows " + err.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("JMDUploadDataHelper", "UploadUnapprovedJxcflows " + err.ToString());
 
                 return GetResult(DCResultCode.UnknowError, err.ToString());
             }
             finally
             {
-                GlobalHelper.DestroyTrans(conn, tx);
+                Ixdenex.MiddleWare.Business.GlobalHelper.DestroyTrans(conn, tx);
             }
         }
 
@@ -464,13 +464,13 @@ namespace Ixdenex.MiddleWare.Service.BLL
                 {
                 }
 
-                GlobalHelper.WriterErrorLogToDataBase("JMDUploadDataHelper", "UploadStock " + err.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("JMDUploadDataHelper", "UploadStock " + err.ToString());
 
                 return GetResult(DCResultCode.UnknowError, err.ToString());
             }
             finally
             {
-                GlobalHelper.DestroyTrans(conn, tx);
+                Ixdenex.MiddleWare.Business.GlobalHelper.DestroyTrans(conn, tx);
             }
         }   
 
@@ -511,7 +511,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             }
             catch (Exception err)
             {
-                GlobalHelper.WriterErrorLogToDataBase("AuthenCheck", "AuthenCheck " + err.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("AuthenCheck", "AuthenCheck " + err.ToString());
                 code = DCResultCode.UnknowError;
 
             }

@@ -40,7 +40,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             }
             catch (Exception ex_)
             {
-                GlobalHelper.WriterErrorLogToDataBase("qudaoruHelper1", "静态操作 -- " + ex_.Message);
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("qudaoruHelper1", "静态操作 -- " + ex_.Message);
             }
         }
 
@@ -217,7 +217,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             }
             catch (Exception ex_)
             {
-                GlobalHelper.WriterErrorLogToDataBase("NoCashierStore", "无人便利店 -- 货柜绑定商品 -- " + ex_.Message);
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("NoCashierStore", "无人便利店 -- 货柜绑定商品 -- " + ex_.Message);
                 return new NoCashierStoreBindItemNoResultInfo() { State = false, Message = "无人便利店 -- 货柜绑定商品 -- "+ex_.Message };
             }
         }
@@ -306,7 +306,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             }
             catch (Exception ex_)
             {
-                GlobalHelper.WriterErrorLogToDataBase("NoCashierStore", "交易流水保存失败!" + ex_.Message);
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("NoCashierStore", "交易流水保存失败!" + ex_.Message);
                 return new NoCashierStoreResultInfo() { State = false, Message = "交易流水保存失败!" + ex_.Message };
             }
         }
@@ -443,11 +443,11 @@ namespace Ixdenex.MiddleWare.Service.BLL
                     }
                 }
                 catch { }
-                GlobalHelper.WriterErrorLogToDataBase("qudaoruHelper1", "贵宾会员提交更新异常:" + ex_.Message);
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("qudaoruHelper1", "贵宾会员提交更新异常:" + ex_.Message);
             }
             finally
             {
-                GlobalHelper.DestroyTrans(conn, tran);
+                Ixdenex.MiddleWare.Business.GlobalHelper.DestroyTrans(conn, tran);
             }
         }
 

@@ -67,7 +67,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 
                 // Errors are written to the error log table and swallowed; the caller sees only
                 // the default stock object.
-                GlobalHelper.WriterErrorLogToDataBase("PELVORAPortHelper", "获得门店当前商品库存、成本接口：" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("PELVORAPortHelper", "获得门店当前商品库存、成本接口：" + ex.ToString());
             }
             return branchStock;
         }
@@ -108,7 +108,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             catch (Exception ex)
             {
 
-                GlobalHelper.WriterErrorLogToDataBase("PELVORAPortHelper", "获得门店所有商品库存成本接口：" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("PELVORAPortHelper", "获得门店所有商品库存成本接口：" + ex.ToString());
             }
             // An empty table gives an empty array, never null.
             return res.ToArray();
@@ -506,7 +506,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                 {
                     retMsg.State = true;
                     retMsg.Msg = string.Format("此供应商:{0}已存在,不可重复插入", supInfo.sup_no.Trim());
-                    GlobalHelper.WriterErrorLogToDataBase("PELVORAPortHelper", string.Format("插入供应商接口：此供应商{0}已存在", supInfo.sup_no.Trim()));
+                    Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("PELVORAPortHelper", string.Format("插入供应商接口：此供应商{0}已存在", supInfo.sup_no.Trim()));
                     return retMsg;
                 }
 
@@ -530,7 +530,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                 catch
                 {
                 }
-                GlobalHelper.WriterErrorLogToDataBase("PELVORAPortHelper", string.Format("插入供应商{0}失败,失败原因:", supInfo.sup_no.Trim()) + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("PELVORAPortHelper", string.Format("插入供应商{0}失败,失败原因:", supInfo.sup_no.Trim()) + ex.ToString());
                 retMsg.State = false;
                 retMsg.Msg = string.Format("插入供应商{0}失败,失败原因:", supInfo.sup_no.Trim()) + ex.ToString();
             }
@@ -538,7 +538,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             {
                 // Runs on every path, including the duplicate early return, so the connection and
                 // transaction are always released.
-                GlobalHelper.DestroyTrans(conn, trans);
+                Ixdenex.MiddleWare.Business.GlobalHelper.DestroyTrans(conn, trans);
             }
 
             return retMsg;
@@ -659,7 +659,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             }
             finally
             {
-                GlobalHelper.DestroyTrans(conn, trans);
+                Ixdenex.MiddleWare.Business.GlobalHelper.DestroyTrans(conn, trans);
             }
             return retMsg;
         }
@@ -706,7 +706,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             }
             finally
             {
-                GlobalHelper.DestroyTrans(conn, trans);
+                Ixdenex.MiddleWare.Business.GlobalHelper.DestroyTrans(conn, trans);
             }
         }
 
@@ -737,7 +737,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                 {
                     retMsg.State = true;
                     retMsg.Msg = string.Format("此商品已存在,不可重复插入,商品编码:{0}", item.item_no.Trim());
-                    GlobalHelper.WriterErrorLogToDataBase("PELVORAPortHelper", string.Format("此商品已存在,不可重复插入,商品编码:{0}", item.item_no.Trim()));
+                    Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("PELVORAPortHelper", string.Format("此商品已存在,不可重复插入,商品编码:{0}", item.item_no.Trim()));
                     return retMsg;
                 }
 
@@ -1018,7 +1018,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             catch (Exception ex)
             {
 
-                GlobalHelper.WriterErrorLogToDataBase("PELVORAPortHelper", "下载门店销售流水接口：" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("PELVORAPortHelper", "下载门店销售流水接口：" + ex.ToString());
                 
             }
             return null;
@@ -1060,7 +1060,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             catch (Exception ex)
             {
 
-                GlobalHelper.WriterErrorLogToDataBase("PELVORAPortHelper", "下载门店销售支付流水接口：" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("PELVORAPortHelper", "下载门店销售支付流水接口：" + ex.ToString());
                
             }
             return null;
@@ -1144,7 +1144,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             catch (Exception ex)
             {
 
-                GlobalHelper.WriterErrorLogToDataBase("PELVORAPortHelper", "下载门店收货单信息接口：" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("PELVORAPortHelper", "下载门店收货单信息接口：" + ex.ToString());
                 
             }
             return null;
@@ -1218,7 +1218,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             catch (Exception ex)
             {
                 
-                GlobalHelper.WriterErrorLogToDataBase("PELVORAPortHelper", "下载门店退厂单信息异常：" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("PELVORAPortHelper", "下载门店退厂单信息异常：" + ex.ToString());
 
             }
             return null;

@@ -38,14 +38,14 @@ namespace Ixdenex.MiddleWare.Service.BLL
             IDbTransaction trans = null;
             IDbConnection conn = null;
 
-            if (IsBlank(columnsNames) || IsBlank(columnsValues))
+            if (CheckHelper.IsDBNullOrEmpty(columnsNames) || CheckHelper.IsDBNullOrEmpty(columnsValues))
             {
                 ret.State = false;
                 ret.Msg = "Column names and values must be specified.";
                 return ret;
             }
 
-            if (IsBlank(cardID))
+            if (CheckHelper.IsDBNullOrEmpty(cardID))
             {
                 ret.State = false;
                 ret.Msg = StringHelper.GetLangValue("cm_yh.Ls.parmCarIdNotEmput");
@@ -78,7 +78,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 
             getSql = "update ";
 
-            ProductType productType = GlobalHelper._Global._MiddleWareArgs.GetProductInfo().GetProductType();
+            ProductType productType = GlobalHelper._Global._MiddleWareArgs.Product.GetProductType();
 
             switch (productType)
             {
@@ -117,7 +117,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 
             for (int i = 0; i < arrColumnsNames.Count(); i++)
             {
-                if (IsBlank(arrColumnsNames[i]))
+                if (CheckHelper.IsDBNullOrEmpty(arrColumnsNames[i]))
                 {
                     continue;
                 }
@@ -137,7 +137,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             getSql = getSql.Substring(0, getSql.Length - 1);
             getSql = getSql + " where cardid=@cardid";
 
-            dataAccess = GlobalHelper._Global.DataAccess;
+            dataAccess = GlobalHelper._Global.GetDBHelper();
 
             try
             {
@@ -186,7 +186,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
         {
             W82RetMsg ret = new W82RetMsg();
 
-            ProductType productType = GlobalHelper._Global._MiddleWareArgs.GetProductInfo().GetProductType();
+            ProductType productType = GlobalHelper._Global._MiddleWareArgs.Product.GetProductType();
             switch (productType)
             {
                 case ProductType.TigerBaseEdition:
@@ -229,7 +229,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             IDbConnection conn = null;
             W82RetMsg ret = new W82RetMsg();
 
-            dataAccess = GlobalHelper._Global.DataAccess;
+            dataAccess = GlobalHelper._Global.GetDBHelper();
 
             try
             {
@@ -310,7 +310,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             ret.State = false;
             ret.RetValue = "0";
 
-            ProductType productType = GlobalHelper._Global._MiddleWareArgs.GetProductInfo().GetProductType();
+            ProductType productType = GlobalHelper._Global._MiddleWareArgs.Product.GetProductType();
             switch (productType)
             {
                 case ProductType.TigerBaseEdition:
@@ -340,10 +340,10 @@ namespace Ixdenex.MiddleWare.Service.BLL
             {
                 SqlParameter VouchNo = new SqlParameter("@VouchNo", StringHelper.ConvertToStr(voucherNo));
                 SqlParameter BranchNo = new SqlParameter("@BReNo", StringHelper.ConvertToStr(branchNo));
-                using (IDbConnection dbConn = GlobalHelper._Global.DataAccess.GetConnection())
+                using (IDbConnection dbConn = GlobalHelper._Global.GetDBHelper().GetConnection())
                 {
                     dbConn.Open();
-                    using (IDataReader reader = GlobalHelper._Global.DataAccess.ExecuteReader(dbConn, "tb_Savecard_payVoucher", VouchNo, BranchNo))
+                    using (IDataReader reader = GlobalHelper._Global.GetDBHelper().ExecuteReader(dbConn, "tb_Savecard_payVoucher", VouchNo, BranchNo))
                     {
                         if (reader.Read())
                         {

@@ -23,7 +23,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
         {
             string sqlExpress = "select * from SsChargeCard";
             //统一对接  
-            var productType = GlobalHelper._Global._MiddleWareArgs.GetProductType();
+            var productType = GlobalHelper._Global._MiddleWareArgs.ProductType;
             switch (productType)
             {
                 case ProductType.Bobochase:
@@ -61,10 +61,10 @@ namespace Ixdenex.MiddleWare.Service.BLL
             {
 
                 List<string> newCharpPlans = new List<string>();
-                using (IDbConnection conn = GlobalHelper._Global.CreateConnection())
+                using (IDbConnection conn = GlobalHelper._Global.GetDBHelper().GetConnection())
                 {
                     conn.Open();
-                    using (IDataReader reader = CommandHelper.ExecteDataReader(GlobalHelper._Global, conn, sqlExpress, null))
+                    using (IDataReader reader = GlobalHelper._Global.GetDBHelper().ExecuteReader(conn, sqlExpress, null))
                     {
                         while (reader.Read())
                         {
@@ -93,7 +93,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             catch (Exception ex)
             {
                 // Failures are written to the event log and not thrown, so callers only see null.
-                EventLog.WriteLog("SaveCardMiddleware", "GetChargePlan " + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("SaveCardMiddleware", "GetChargePlan " + ex.ToString());
                 return null;
             }
         }
@@ -106,7 +106,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
         {
             W82RetMsg returnMsg = new W82RetMsg();
             //统一对接
-            var productType = GlobalHelper._Global._MiddleWareArgs.GetProductType();
+            var productType = GlobalHelper._Global._MiddleWareArgs.ProductType;
             // Only these editions route the top-up to the stored procedure. Every other edition
             // gets State false and a message that top-up is not supported.
             switch (productType)
@@ -176,7 +176,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             SqlParameter[] parms = {opterID, cardid, _addAmount, _realAmount, _residualamount, _branchNo, _newApiMsg, _result};
             try
             {
-                GlobalHelper._Global.ExecteNonQuery(CommandType.StoredProcedure, "UP_SaveCardCharge", parms);
+                GlobalHelper._Global.GetDBHelper().ExecSPCommand("UP_SaveCardCharge", parms);
                 // The procedure's message is copied before State is decided, so the caller gets
                 // the procedure's text for both success and rejection.
                 returnMsg.Msg = GDbValues.GetString(_newApiMsg.Value.ToString());
@@ -203,7 +203,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
         {
             W82RetMsg returnMsg = new W82RetMsg();
             saleflows = null;
-            var productType = GlobalHelper._Global._MiddleWareArgs.GetProductType();
+            var productType = GlobalHelper._Global._MiddleWareArgs.ProductType;
             // The editions use two different queries for spending history. The CK Plus/PROUP,
             // IcePro, Zwbw and Benacom group joins on barcode. The others read SsCardSalePayStream
             // directly by card id.
@@ -246,13 +246,13 @@ namespace Ixdenex.MiddleWare.Service.BLL
             returnMsg = new W82RetMsg();
             try
             {
-                using (IDbConnection conn = GlobalHelper._Global.CreateConnection())
+                using (IDbConnection conn = GlobalHelper._Global.GetDBHelper().GetConnection())
                 {
                     conn.Open();
                     IDbDataParameter[] parms = {   
                             new SqlParameter("@CardID", cardID)};
                     // Only rows with cstype 2 are returned as spending records for the card.
-                    using (IDataReader reader = CommandHelper.ExecteDataReader(GlobalHelper._Global, conn, "Select FlowNo,CxDateTime as SaleDate,CSFee as SaleAmount,CSID as BranchNo ,CxDate as Type from SsCardSalePayStream " + "where cardid=@CardID" + " and cstype=2", parms))
+                    using (IDataReader reader = GlobalHelper._Global.GetDBHelper().ExecuteReader(conn, "Select FlowNo,CxDateTime as SaleDate,CSFee as SaleAmount,CSID as BranchNo ,CxDate as Type from SsCardSalePayStream " + "where cardid=@CardID" + " and cstype=2", parms))
                     {
                         while (reader.Read())
                         {
@@ -280,7 +280,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             catch (Exception ex)
             {
                 // The value returned by WriteLog becomes the message shown to the caller.
-                returnMsg.Msg = EventLog.WriteLog("SaveCardMiddleware", "从RTGCsstream中获取储值卡消费流水" + ex.ToString());
+                returnMsg.Msg = Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("SaveCardMiddleware", "从RTGCsstream中获取储值卡消费流水" + ex.ToString());
                 saleflows = null;
                 returnMsg.State = false;
                 return returnMsg;
@@ -294,7 +294,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             returnMsg = new W82RetMsg();
             try
             {
-                using (IDbConnection conn = GlobalHelper._Global.CreateConnection())
+                using (IDbConnection conn = GlobalHelper._Global.GetDBHelper().GetConnection())
                 {
                     conn.Open();
                     IDbDataParameter[] parms = {
@@ -302,7 +302,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                     // This query relies on the temporary tables #BarcodeTable and #branchNo
                     // existing on this connection. The card is matched through b.Barcode rather
                     // than a.cardid.
-                    using (IDataReader reader = CommandHelper.ExecteDataReader(GlobalHelper._Global, conn, @"
+                    using (IDataReader reader = GlobalHelper._Global.GetDBHelper().ExecuteReader(conn, @"
 select 
 a.FlowNo FlowNo,
 a.CxDateTime as SaleDate,
@@ -327,7 +327,7 @@ where a.CSType = 2 and ((a.Status = 0 and 1 = 0) or (b.Barcode=@CardID))"
             catch (Exception ex)
             {
                 saleflows = null;
-                EventLog.WriteLog("SaveCardMiddleware", "从RTGCsstream中获取储值卡消费流水" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("SaveCardMiddleware", "从RTGCsstream中获取储值卡消费流水" + ex.ToString());
                 return returnMsg;
             }
         }

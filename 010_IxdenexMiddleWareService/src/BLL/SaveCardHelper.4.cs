@@ -89,7 +89,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
         {
             W82NewRetMsg model = new W82NewRetMsg();
             List<W82SaveCardInfo> cardList = new List<W82SaveCardInfo>();
-            ProductType ptype = GlobalHelper._Global._MiddleWareArgs.GetProductType();
+            ProductType ptype = GlobalHelper._Global._MiddleWareArgs.ProductType;
             switch (ptype)
             {
                 case ProductType.天网餐饮版_餐饮_单机版:
@@ -146,7 +146,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             W82NewRetMsg model = new W82NewRetMsg();
             List<W82SaveCardInfo> cardList = new List<W82SaveCardInfo>();
 
-            ProductType ptype = GlobalHelper._Global._MiddleWareArgs.GetProductType();
+            ProductType ptype = GlobalHelper._Global._MiddleWareArgs.ProductType;
 
             switch (ptype)
             {

@@ -41,7 +41,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                         cmdText = IxdenexSaleInfo.GetCardSaleFlowOf20150410_SettingUp(startDate, endDate);
                     }
 
-                    using (IDataReader reader = GlobalHelper._Global.GetReader(handler, cmdText, null))
+                    using (IDataReader reader = GlobalHelper._Global.GetDBHelper().ExecuteReader(handler.Connection, cmdText, null))
                     {
                         while (reader.Read())
                         {
@@ -159,8 +159,8 @@ namespace Ixdenex.MiddleWare.Service.BLL
         {
             // The edition comes from the middleware arguments. It decides which of the two query
             // builders supplies the SQL.
-            ProductType pt = MiddleWareArgs.GetProductType(
-                GlobalHelper._Global._MiddleWareArgs);
+            ProductType pt =
+                GlobalHelper._Global._MiddleWareArgs.ProductType;
 
             switch (pt)
             {

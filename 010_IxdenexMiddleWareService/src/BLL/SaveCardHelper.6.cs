@@ -28,13 +28,13 @@ namespace Ixdenex.MiddleWare.Service.BLL
             {
                 // The using block closes the connection on both the return path and the exception
                 // path.
-                using (var dbcon = GlobalHelper._Global.GetConnection())
+                using (var dbcon = GlobalHelper._Global.GetDBHelper().GetConnection())
                 {
                     dbcon.Open();
 
                     // The configured SQL is extended with " and ..." clauses, so it must already
                     // end inside a WHERE condition.
-                    string sql = GlobalHelper._Global["Mobilepay_GetSaveCardSaleFlow"];
+                    string sql = GlobalHelper._Global.GetSysOptionValue("Mobilepay_GetSaveCardSaleFlow", "");
 
                     if (cardID != null)
                         sql += string.Format(" and card_id ='{0}'", ToSqlLiteral(cardID));
@@ -55,7 +55,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                     }
 
                     List<W82NewSaveCardSaleFlow> lst = new List<W82NewSaveCardSaleFlow>();
-                    using (var dr = GlobalHelper._Global.ExecReader(dbcon, sql, null))
+                    using (var dr = GlobalHelper._Global.GetDBHelper().ExecuteReader(dbcon, sql, null))
                     {
                         while (dr.Read())
                         {
@@ -135,13 +135,13 @@ namespace Ixdenex.MiddleWare.Service.BLL
             {
                 // The using block closes the connection on both the return path and the exception
                 // path.
-                using (var dbcon = GlobalHelper._Global.GetConnection())
+                using (var dbcon = GlobalHelper._Global.GetDBHelper().GetConnection())
                 {
                     dbcon.Open();
 
                     // The configured SQL is extended with " and ..." clauses, so it must already
                     // end inside a WHERE condition.
-                    string sql = GlobalHelper._Global["Mobilepay_GetVipAccountSaleFlow"];
+                    string sql = GlobalHelper._Global.GetSysOptionValue("Mobilepay_GetVipAccountSaleFlow", "");
 
                     if (cardID != null)
                         sql += string.Format(" and card_id='{0}'", ToSqlLiteral(cardID));
@@ -162,7 +162,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                     }
 
                     List<W82NewSaveCardSaleFlow> lst = new List<W82NewSaveCardSaleFlow>();
-                    using (var dr = GlobalHelper._Global.ExecReader(dbcon, sql, null))
+                    using (var dr = GlobalHelper._Global.GetDBHelper().ExecuteReader(dbcon, sql, null))
                     {
                         while (dr.Read())
                         {
@@ -234,7 +234,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
         {
             // The configured product edition alone decides which history is read. The arguments
             // are passed through unchanged.
-            var type = GlobalHelper._Global._MiddleWareArgs.GetProductType();
+            var type = GlobalHelper._Global._MiddleWareArgs.ProductType;
 
             switch (type)
             {
@@ -287,13 +287,13 @@ namespace Ixdenex.MiddleWare.Service.BLL
             {
                 // The using block closes the connection on both the return path and the exception
                 // path.
-                using (var dbcon = GlobalHelper._Global.GetConnection())
+                using (var dbcon = GlobalHelper._Global.GetDBHelper().GetConnection())
                 {
                     dbcon.Open();
 
                     // The configured SQL is extended with " and ..." clauses, so it must already
                     // end inside a WHERE condition.
-                    string sql = GlobalHelper._Global["Mobilepay_GetSavingCardAddMoneyFlow"];
+                    string sql = GlobalHelper._Global.GetSysOptionValue("Mobilepay_GetSavingCardAddMoneyFlow", "");
 
                     if (cardID != null)
                         sql += string.Format(" and card_id ='{0}'", ToSqlLiteral(cardID));
@@ -314,7 +314,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                     }
 
                     List<W82SaveCardAddMoneyFlow> lst = new List<W82SaveCardAddMoneyFlow>();
-                    using (var dr = GlobalHelper._Global.ExecReader(dbcon, sql, null))
+                    using (var dr = GlobalHelper._Global.GetDBHelper().ExecuteReader(dbcon, sql, null))
                     {
                         while (dr.Read())
                         {

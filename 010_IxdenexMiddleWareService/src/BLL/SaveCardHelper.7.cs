@@ -21,7 +21,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             W82NewRetMsg msg = new W82NewRetMsg();
             try
             {
-                using (IDbConnection conn = GlobalHelper._Global.GetConn())
+                using (IDbConnection conn = GlobalHelper._Global.GetDBHelper().GetConnection())
                 {
                     conn.Open();
                     string exsql = XMLHelper.GetSqlText("1060604");
@@ -111,7 +111,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
         /// </summary>
         public static String GetSaveCardReplaceLog20150410(String startDate, String endDate)
         {
-            ProductType pdType = MiddleWareArgs.GetProductType(GlobalHelper._Global._MiddleWareArgs);
+            ProductType pdType = GlobalHelper._Global._MiddleWareArgs.ProductType;
             switch (pdType)
             {
                 case ProductType.Leader:
@@ -156,7 +156,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             W82NewRetMsg msg = new W82NewRetMsg();
             try
             {
-                using (IDbConnection conn = GlobalHelper._Global.GetConn())
+                using (IDbConnection conn = GlobalHelper._Global.GetDBHelper().GetConnection())
                 {
                     conn.Open();
                     string exsql = XMLHelper.GetSqlText("1060606");
@@ -218,7 +218,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             W82NewRetMsg msg = new W82NewRetMsg();
             try
             {
-                using (IDbConnection conn = GlobalHelper._Global.GetConn())
+                using (IDbConnection conn = GlobalHelper._Global.GetDBHelper().GetConnection())
                 {
                     conn.Open();
                     string exsql = XMLHelper.GetSqlText("1060608");

@@ -63,7 +63,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             {
                 // Every failure is logged under the FinishSale service name and turned into -1, so
                 // callers must check for it.
-                GlobalHelper.WriterErrorLogToDataBase("FinishSaleService-FinishSale", "ERROR:" + e.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("FinishSaleService-FinishSale", "ERROR:" + e.ToString());
 
                 return -1;
             }

@@ -22,7 +22,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             try
             {
                 string strInfo = string.Format("方法名称:{0}", ex.TargetSite.Name) + "\r\n错误信息：" + ex.Message + "\r\n堆栈信息\r\n";
-                GlobalHelper.WriterErrorLogToDataBase("WCF_ExceptionHandler", strInfo);
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("WCF_ExceptionHandler", strInfo);
                 DoLogError(ex);
             }catch
             {
@@ -46,7 +46,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             string strInfo = string.Format("方法名称:{0}", ex.TargetSite.Name) + "\r\n错误信息：" + ex.Message + "\r\n堆栈信息\r\n";
             FaultException faultExp = new FaultException(strInfo);
             DoLogError(ex);
-            GlobalHelper.WriterErrorLogToDataBase("WCF_ExceptionHandler", strInfo);
+            Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("WCF_ExceptionHandler", strInfo);
             MessageFault faultMsg = faultExp.CreateMessageFault();
             // Replaces the reply; if msg were left null, WCF would build its own generic fault
             // instead.

@@ -138,7 +138,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("微信支付", "官方:" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("微信支付", "官方:" + ex.ToString());
                 result = JsonTools.JavaObjectToJson(new { success = false, description = "官方:" + ex.Message });
             }
             return result;
@@ -194,7 +194,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("微信支付", "合作方失败:" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("微信支付", "合作方失败:" + ex.ToString());
                 return JsonTools.JavaObjectToJson(new { success = false, description = "合作方失败:" + ex.Message });
             }
         }
@@ -229,7 +229,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("微信支付", "微信支付内部连接异常:" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("微信支付", "微信支付内部连接异常:" + ex.ToString());
                 return JsonTools.JavaObjectToJson(new { success = false, description = "微信支付内部连接异常:" + ex.Message });
             }
         }
@@ -270,7 +270,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("微信支付", "支付转账:" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("微信支付", "支付转账:" + ex.ToString());
                 return JsonTools.JavaObjectToJson(new { success = false, description = "支付转账:" + ex.Message });
             }
         }
@@ -291,7 +291,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("微信支付", "支付转账:" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("微信支付", "支付转账:" + ex.ToString());
                 return JsonTools.JavaObjectToJson(new { success = false, description = "支付转账:" + ex.Message });
             }
         }
@@ -335,7 +335,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("微信支付", "合作方失败:" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("微信支付", "合作方失败:" + ex.ToString());
                 return JsonTools.JavaObjectToJson(new { success = false, data = "合作方失败:" + ex.Message, ret_code = "FAIL" });
             }
         }
@@ -366,7 +366,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("微信支付", "合作方失败:" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("微信支付", "合作方失败:" + ex.ToString());
                 return JsonTools.JavaObjectToJson(new { success = false, data = "合作方失败:" + ex.Message, ret_code = "FAIL" });
             }
         }
@@ -410,7 +410,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("微信支付", "支付退款:" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("微信支付", "支付退款:" + ex.ToString());
                 return JsonTools.JavaObjectToJson(new { success = false, description = "支付退款:" + ex.Message });
             }
         }
@@ -441,7 +441,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("微信支付", "支付退款:" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("微信支付", "支付退款:" + ex.ToString());
                 return JsonTools.JavaObjectToJson(new { success = false, description = "支付退款:" + ex.Message });
             }
         }

@@ -43,7 +43,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             }
             catch (Exception err)
             {
-                GlobalHelper.WriterErrorLogToDataBase("获取密匙出错", "获取密匙出错：" + err.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("获取密匙出错", "获取密匙出错：" + err.ToString());
                 isSendKey = false;
             }
         }
@@ -403,7 +403,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             }
             catch (Exception err)
             {
-                GlobalHelper.WriterErrorLogToDataBase("上送流水异常", err.Message);
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("上送流水异常", err.Message);
                 return new W82ZBLSavOrderInfo() { state = false, message = err.Message };
             }
         }
@@ -495,7 +495,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             }
             catch (Exception err)
             {
-                GlobalHelper.WriterErrorLogToDataBase("费率抵用", err.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("费率抵用", err.ToString());
                 return new W82RetMsg() { State = false, Msg = "抵用请求通讯失败：" + err.Message };
             }
         }
@@ -575,7 +575,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             }
             catch (Exception err)
             {
-                GlobalHelper.WriterErrorLogToDataBase("抵用结果通讯异常", err.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("抵用结果通讯异常", err.ToString());
                 return new W82QueryResult() { State = 2, Desc = "返回数据异常" };
             }
         }

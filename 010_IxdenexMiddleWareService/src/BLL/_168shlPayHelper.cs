@@ -108,14 +108,14 @@ namespace Ixdenex.MiddleWare.Service.BLL
                                             auths[i].auth = result.data;
                                         }
                                         else
-                                            GlobalHelper.WriterErrorLogToDataBase(GlobalHelper._Global.ExecFuncCode, "同步专用码失败：" + Ixdenex.Global.JsonTools.JavaObjectToJson(result));
+                                            Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase(GlobalHelper._Global.ExecFuncCode, "同步专用码失败：" + Ixdenex.Global.JsonTools.JavaObjectToJson(result));
                                     }
                                 }
                                 System.Threading.Thread.Sleep(TimeSpan.FromHours(1));
                             }
                             catch (Exception ex)
                             {
-                                GlobalHelper.WriterErrorLogToDataBase(GlobalHelper._Global.ExecFuncCode, "同步专用码异常：" + ex.ToString());
+                                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase(GlobalHelper._Global.ExecFuncCode, "同步专用码异常：" + ex.ToString());
                                 System.Threading.Thread.Sleep(TimeSpan.FromMinutes(30));
                             }
                         }
@@ -124,7 +124,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                 #endregion 系统设置
             }
             catch (Exception ex)
-            { GlobalHelper.WriterErrorLogToDataBase(GlobalHelper._Global.ExecFuncCode, "初始化168数粒健康支付配置失败：" + ex.ToString()); }
+            { Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase(GlobalHelper._Global.ExecFuncCode, "初始化168数粒健康支付配置失败：" + ex.ToString()); }
         }
 
         /// <summary>
@@ -150,7 +150,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase(GlobalHelper._Global.ExecFuncCode, ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase(GlobalHelper._Global.ExecFuncCode, ex.ToString());
                 _168Result_auth_info rai = new _168Result_auth_info();
                 rai.msg = "获取授权码错误：" + ex.Message;
                 res = rai;
@@ -233,7 +233,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             }   
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase(GlobalHelper._Global.ExecFuncCode, ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase(GlobalHelper._Global.ExecFuncCode, ex.ToString());
                 _168Result_getvip_info rai = new _168Result_getvip_info();
                 rai.msg = "获取会员信息错误：" + ex.Message;
                 res = rai;
@@ -318,7 +318,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase(GlobalHelper._Global.ExecFuncCode, ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase(GlobalHelper._Global.ExecFuncCode, ex.ToString());
                 _168Result_vippay_info rai = new _168Result_vippay_info();
                 rai.msg = "消费错误：" + ex.Message;
                 res = rai;

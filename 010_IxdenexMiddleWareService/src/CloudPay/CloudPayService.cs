@@ -285,7 +285,7 @@ namespace Ixdenex.MiddleWare.Service.CloudPay
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("CloudPayPublisher", ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("CloudPayPublisher", ex.ToString());
             }
             new Thread(RunService) { IsBackground = true }.Start();
         }

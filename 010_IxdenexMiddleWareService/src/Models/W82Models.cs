@@ -911,42 +911,14 @@ namespace Ixdenex.MiddleWare.Models
         public W82InOrderDetail[] OrderDetails { get; set; }
     }
 
-    /// <summary>The head of a wholesale sale sheet.</summary>
-    [DataContract]
-    public class W82CoSaleSheetMaster
-    {
-        [DataMember]
-        public string sheet_no { get; set; }
-
-        // The members the sale-sheet helpers (010 BLL ElementaryHelper) read and fill.
-        [DataMember]
-        public string branch_no { get; set; }
-
-        [DataMember]
-        public string cust_no { get; set; }
-
-        [DataMember]
-        public bool approve_flag { get; set; }
-
-        [DataMember]
-        public string work_date { get; set; }
-
-        [DataMember]
-        public string oper_date { get; set; }
-
-        [DataMember]
-        public string pay_date { get; set; }
-
-        [DataMember]
-        public string oper_id { get; set; }
-    }
-
     /// <summary>A wholesale sale sheet: head and lines.</summary>
     [DataContract]
     public class W82CoSaleSheet
     {
+        // The head is 008's W82CoSaleSheetMaster, a struct; the helpers test a sheet's head for
+        // null (none read or sent), so it is held nullable.
         [DataMember]
-        public W82CoSaleSheetMaster Master { get; set; }
+        public W82CoSaleSheetMaster? Master { get; set; }
 
         [DataMember]
         public W82CoSaleSheetDetail[] Details { get; set; }

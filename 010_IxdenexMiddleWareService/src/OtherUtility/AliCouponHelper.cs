@@ -241,7 +241,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                 // exception are kept in the pay log, and the exception alone goes to the database
                 // log.
                 Ixdenex.MiddleWare.Business.LogService.Logger.WritePayLog("支付宝卡券核销:", $"请求:{reqJson}{Environment.NewLine}响应:{response}{Environment.NewLine}异常:{ex}");
-                GlobalHelper.WriterErrorLogToDataBase("支付宝卡券核销:", ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("支付宝卡券核销:", ex.ToString());
                 // A verify that cannot be completed is reported as Fail. The query below reports
                 // the same situation as Exception.
                 return CreateFaildResult(ex.Message);
@@ -328,7 +328,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             catch (Exception ex)
             {
                 Ixdenex.MiddleWare.Business.LogService.Logger.WritePayLog("支付宝卡券核销查询:", $"请求:{reqJson}{Environment.NewLine}响应:{response}{Environment.NewLine}异常:{ex}");
-                GlobalHelper.WriterErrorLogToDataBase("支付宝卡券核销查询:", ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("支付宝卡券核销查询:", ex.ToString());
                 // A transport error during a query leaves the outcome unknown, so it returns
                 // Exception rather than Fail.
                 return CreateExceptionResult(ex.Message);

@@ -390,7 +390,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility {
 			catch (Exception ex)
 			{
 				LogService.Logger.WritePayLog("DouyinCouponHelper", string.Format("接收数据:request={0}{1}response={2}{3}error={4}", util_requestStr, Environment.NewLine, responseStr, Environment.NewLine, ex));
-				GlobalHelper.WriterErrorLogToDataBase("DouyinCouponHelper", ex.ToString());
+				Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("DouyinCouponHelper", ex.ToString());
 				// A failed redeem call reports Fail, so the cashier is told the coupon was not
 				// taken.
 				return CreateFaildResult(ex.Message);
@@ -457,7 +457,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility {
 			catch (Exception ex)
 			{
 				LogService.Logger.WritePayLog("DouyinCouponHelper", string.Format("接收数据:request={0}{1}response={2}{3}error={4}", util_requestStr, Environment.NewLine, responseStr, Environment.NewLine, ex));
-				GlobalHelper.WriterErrorLogToDataBase("DouyinCouponHelper", ex.ToString());
+				Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("DouyinCouponHelper", ex.ToString());
 				// A failed query call reports Exception rather than Fail, because the coupon may
 				// already be redeemed and its state is unknown.
 				return CreateExceptionResult(ex.Message);

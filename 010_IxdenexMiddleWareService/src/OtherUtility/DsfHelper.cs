@@ -240,7 +240,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                 {
                     // The full exception goes to the database log, while the caller sees only
                     // ex.Message.
-                    GlobalHelper.WriterErrorLogToDataBase("接口参数调用异常穿入参数", ex.ToString());
+                    Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("接口参数调用异常穿入参数", ex.ToString());
                     result = new DsfResult();
                     result.ok = false;
                     result.msg = "F|程序异常:参数解析异常:" + ex.Message;

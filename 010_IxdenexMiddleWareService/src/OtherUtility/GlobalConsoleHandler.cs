@@ -131,7 +131,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             {
                 // Any failure is logged to the database, and the whole run is retried after an
                 // hour.
-                GlobalHelper.WriterErrorLogToDataBase("StartGlobalConsole", "Ex:" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("StartGlobalConsole", "Ex:" + ex.ToString());
                 Thread.Sleep(TimeSpan.FromHours(1));
                 RunGlobalConsole(serialNo);
             }
@@ -206,7 +206,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             {
                 // After a failure this waits ten minutes, which is shorter than the other
                 // consoles.
-                GlobalHelper.WriterErrorLogToDataBase("StartMobileConsole", "Ex:" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("StartMobileConsole", "Ex:" + ex.ToString());
                 Thread.Sleep(TimeSpan.FromMinutes(10));
                 RunMobileConsole(url, name, serialNo);
             }
@@ -269,7 +269,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("StartScanCodeBuyConsole", "Ex:" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("StartScanCodeBuyConsole", "Ex:" + ex.ToString());
                 Thread.Sleep(TimeSpan.FromMinutes(60));
                 RunScanCodeBuyConsole(name, serialNo, types);
             }
@@ -361,7 +361,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                     // without retrying.
                     if (!int.TryParse(fileVersion.Replace(".", ""), out version) || version < 53231911)
                     {
-                        GlobalHelper.WriterErrorLogToDataBase("StartMiteDorConsole", "Version:" + fileVersion + " is not supported");
+                        Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("StartMiteDorConsole", "Version:" + fileVersion + " is not supported");
                         return;
                     }
                     while (true)
@@ -412,7 +412,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("StartMiteDorConsole", "Ex:" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("StartMiteDorConsole", "Ex:" + ex.ToString());
                 Thread.Sleep(TimeSpan.FromHours(1));
                 RunMiteDoronsole();
             }
@@ -435,7 +435,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("StartUpgradeMonitorConsole", "Ex:" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("StartUpgradeMonitorConsole", "Ex:" + ex.ToString());
                 Thread.Sleep(TimeSpan.FromHours(1));
                 RunUpgradeMonitoer();
             }
@@ -499,7 +499,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("StartPluginConsole", "Ex:" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("StartPluginConsole", "Ex:" + ex.ToString());
                 Thread.Sleep(TimeSpan.FromHours(1));
                 RunCorePluginConsole();
             }

@@ -110,7 +110,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                 return new
                 {
                     result = false,
-                    msg = GlobalHelper.ErrMsg(ex),
+                    msg = ex.Message,
                 };
             }
         }
@@ -123,7 +123,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             try
             {
                 var success = true;
-                IDbConnection cn = GlobalHelper._Global.GetMiddleWareConnection();
+                IDbConnection cn = GlobalHelper._Global.GetDBHelper().GetConnection();
                 try
                 {
                     // Error rows older than three days are cleared before pulling, so failed

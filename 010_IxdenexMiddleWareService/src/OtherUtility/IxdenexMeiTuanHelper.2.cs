@@ -143,7 +143,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                     tlaetime = DateTime.Now.AddDays(-1);
                     // The default is yesterday's date, so when no value is stored the comparison
                     // below differs and a full sync runs.
-                    string lastSyncDate = Ixdenex.MiddleWare.Business.GlobalHelper._Global.GetSysConfig("sync_mt_site_time", tlaetime.ToString("yyyy-MM-dd"));
+                    string lastSyncDate = Ixdenex.MiddleWare.Business.GlobalHelper._Global.GetSysOptionValue("sync_mt_site_time", tlaetime.ToString("yyyy-MM-dd"));
                     tlaetime = DateTime.Now;
                     if (lastSyncDate != tlaetime.ToString("yyyy-MM-dd"))
                     {
@@ -152,14 +152,14 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                         {
                             // The weekly reset: every Thursday a new 'sync_mt_batch' row is
                             // inserted before the item list is refreshed.
-                            Ixdenex.MiddleWare.Business.GlobalHelper._Global.DataAccess.ExecuteNonQuery("INSERT INTO [GLOBAL].GNR_INC_REC ( inc_name, BEGIN_NO, END_NO, EXPLANATION, CODE_NO )  VALUES ( 'sync_mt_batch', NULL, NULL, '记录同步美团菜品库位数据批次', NULL )", new IDbDataParameter[0]);
+                            Ixdenex.MiddleWare.Business.GlobalHelper._Global.GetDBHelper().ExecuteNonQuery("INSERT INTO [GLOBAL].GNR_INC_REC ( inc_name, BEGIN_NO, END_NO, EXPLANATION, CODE_NO )  VALUES ( 'sync_mt_batch', NULL, NULL, '记录同步美团菜品库位数据批次', NULL )", new IDbDataParameter[0]);
                         }
                         // The sync date is saved only when GetItem returns "1". After a failure
                         // the next daily pass retries the full item refresh.
                         if (TigerMeiTuanHelper.GetItem("", true).Equals("1"))
                         {
                             tlaetime = DateTime.Now;
-                            Ixdenex.MiddleWare.Business.GlobalHelper._Global.SetSysConfig("sync_mt_site_time", tlaetime.ToString("yyyy-MM-dd"));
+                            Ixdenex.MiddleWare.Business.GlobalHelper._Global.SetSysOptionValue("sync_mt_site_time", tlaetime.ToString("yyyy-MM-dd"));
                         }
                         // Full stock and price pushes (true) run after the item refresh and even
                         // when the refresh fails.

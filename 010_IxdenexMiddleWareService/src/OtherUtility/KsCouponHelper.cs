@@ -198,7 +198,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                 if(response.MoneyUsed == null)response.MoneyUsed = 0m;
             }catch(Exception ex){
                 LogService.Logger.WritePayLog("KsCouponHelper.CouponVerify", string.Format("请求参数:{0}{1}返回结果:{2}{3}异常:{4}", content, Environment.NewLine, num, Environment.NewLine, ex));
-                GlobalHelper.WriterErrorLogToDataBase("KsCouponHelper.CouponVerify",ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("KsCouponHelper.CouponVerify",ex.ToString());
                 return CreateFaildResult(ex.Message);
             }
             // The success log is written before State is checked, so Failed and Exception replies
@@ -264,7 +264,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                 if (result.MoneyUsed == null) result.MoneyUsed = 0m;
             }catch(Exception ex){
                 LogService.Logger.WritePayLog("KsCouponHelper.CouponPayQuery", string.Format("请求参数:{0}{1}返回结果:{2}{3}异常:{4}", body, Environment.NewLine, num, Environment.NewLine, ex));
-                GlobalHelper.WriterErrorLogToDataBase("KsCouponHelper.CouponPayQuery",ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("KsCouponHelper.CouponPayQuery",ex.ToString());
                 // A transport or parse failure is reported as Exception rather than Fail, so the
                 // outcome of the redemption is left undecided instead of being treated as refused.
                 return CreateExceptionResult(ex.Message);

@@ -277,7 +277,7 @@ showWarningFlag = true
 }
 catch (Exception exception)
 {
-GlobalHelper.WriterErrorLogToDataBase(new string((char)5598, 1), exception.ToString());
+Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase(new string((char)5598, 1), exception.ToString());
 result = Ixdenex.Global.JsonTools.JavaObjectToJson(new
 {
 successed = false,

@@ -74,7 +74,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("马上放心上传", ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("马上放心上传", ex.ToString());
             }
         }
 

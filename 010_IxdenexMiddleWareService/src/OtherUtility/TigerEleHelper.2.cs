@@ -75,7 +75,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                 // The branch_no filter is appended only when a branch is given, so a null or empty
                 // branch_no syncs every store not marked as uploaded; the parameter is still
                 // passed with "" to avoid a null value.
-                foreach (DataRow row in SqlHelper.ExecuteDataset(GlobalHelper._Global.SqlConnection, "select a.* from Channel_fx_Details a where 1 <> 0 and eleme_items_upload_status <> 1" + (string.IsNullOrEmpty(branch_no) ? "" : " and a.shop_id in (select com_no from company where branch_no = @branch_no)"),
+                foreach (DataRow row in SqlHelper.ExecuteDataset(GlobalHelper._Global.GetConnectionString(), "select a.* from Channel_fx_Details a where 1 <> 0 and eleme_items_upload_status <> 1" + (string.IsNullOrEmpty(branch_no) ? "" : " and a.shop_id in (select com_no from company where branch_no = @branch_no)"),
                     new SqlParameter[] { new SqlParameter("@branch_no", (object)branch_no ?? "") }).Tables[0].AsEnumerable())
                 {
                     string sync_price_date = row["sync_price_date"].ToString();
@@ -93,7 +93,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
 
                     // The new sync point is written only after the price pass succeeded, so a
                     // failed store keeps its old point and the next run resends the same changes.
-                    SqlHelper.ExecuteNonQuery(GlobalHelper._Global.SqlConnection, "update Channel_fx_Details set sync_price_date=@sync_price_date where itemcode=@branch_no and shop_id=@shop_id",
+                    SqlHelper.ExecuteNonQuery(GlobalHelper._Global.GetConnectionString(), "update Channel_fx_Details set sync_price_date=@sync_price_date where itemcode=@branch_no and shop_id=@shop_id",
                       new SqlParameter[] { new SqlParameter("@sync_price_date", sync_price_date), new SqlParameter("@branch_no", row["itemcode"].ToString()), new SqlParameter("@shop_id", row["shop_id"].ToString()) });
 
                     if (!is_key_user)
@@ -114,7 +114,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                         break;
                     }
 
-                    SqlHelper.ExecuteNonQuery(GlobalHelper._Global.SqlConnection, "update Channel_fx_Details set sync_price_com_no=@com_no where itemcode=@branch_no and shop_id=@shop_id",
+                    SqlHelper.ExecuteNonQuery(GlobalHelper._Global.GetConnectionString(), "update Channel_fx_Details set sync_price_com_no=@com_no where itemcode=@branch_no and shop_id=@shop_id",
                       new SqlParameter[] { new SqlParameter("@branch_no", row["itemcode"].ToString()), new SqlParameter("@shop_id", row["shop_id"].ToString()), new SqlParameter("@com_no", sync_price_com_no) });
                 }
                 return result;
@@ -152,7 +152,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                 {
                     sPath = string.Format("同步商品MGetPriceByDate_{0}_end", token);
                 }
-                DataSet ds = SqlHelper.ExecuteDataset(GlobalHelper._Global.SqlConnection, sPath
+                DataSet ds = SqlHelper.ExecuteDataset(GlobalHelper._Global.GetConnectionString(), sPath
                                                                , new SqlParameter("@last_sync_date", sync_price_date)
                                                                , new SqlParameter("@branch_no", branch_no));
 
@@ -240,7 +240,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                 }
                 // Only the first column of the first row is used; a null result leaves the saved
                 // value unchanged.
-                object com_no = SqlHelper.ExecuteScalar(GlobalHelper._Global.SqlConnection, "select com_no,odd_at from 同步商品售价_全部",
+                object com_no = SqlHelper.ExecuteScalar(GlobalHelper._Global.GetConnectionString(), "select com_no,odd_at from 同步商品售价_全部",
                     new SqlParameter("@com_no", sync_price_com_no),
                     new SqlParameter("@branch_no", branch_no),
                     new SqlParameter("@type", "ele"));
@@ -261,7 +261,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                     sync_price_com_no = com_no.ToString();
                 }
 
-                DataSet ds = SqlHelper.ExecuteDataset(GlobalHelper._Global.SqlConnection, sPath
+                DataSet ds = SqlHelper.ExecuteDataset(GlobalHelper._Global.GetConnectionString(), sPath
                     , new SqlParameter("@last_sync_date", sync_price_com_no)
                     , new SqlParameter("@branch_no", branch_no));
 

@@ -59,9 +59,9 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                     {
                         bar_no = g["sku_id"].ToString().Trim(),
                         cost_price = Convert.ToDecimal(g["cost_price"].ToString()),
-                        num = Convert.ToDecimal(g["quantity"].ToString()),
-                        shop_price = Convert.ToDecimal(g["shop_price"].ToString()),
-                        sell_amt = Convert.ToDecimal(g["quantity"].ToString()) * Convert.ToDecimal(g["shop_price"].ToString())
+                        buy_qnty = Convert.ToDecimal(g["quantity"].ToString()),
+                        sale_price = Convert.ToDecimal(g["shop_price"].ToString()),
+                        sale_money = Convert.ToDecimal(g["quantity"].ToString()) * Convert.ToDecimal(g["shop_price"].ToString())
                     });
                 }
             }

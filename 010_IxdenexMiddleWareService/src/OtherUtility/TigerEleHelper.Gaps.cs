@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Security.Cryptography;
-using System.Text;
 using System.Threading;
 using Ixdenex.Global;
 
@@ -17,19 +15,6 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
         private static bool IsTokenValid(BranchAuthResult authResult)
         {
             return authResult != null && authResult.Status;
-        }
-
-        /// <summary>The MD5 digest of data as lower-case hex (the caller upper-cases it for the signature).</summary>
-        private static string GetMd5Hash(byte[] data)
-        {
-            using (var md5 = MD5.Create())
-                return string.Concat(md5.ComputeHash(data).Select(b => b.ToString("x2")));
-        }
-
-        /// <summary>A GET to the local authorisation service; the reply text ("" when none).</summary>
-        private static string SendMsgFormServerRetence(string requestUrl, bool httpsTls, int timeout)
-        {
-            return HttpHelper.GetHttp(requestUrl, httpsTls, timeout);
         }
 
         /// <summary>

@@ -27,7 +27,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
         {
             public static void WriteLog(IDbConnection cn, string title, string msg)
             {
-                GlobalHelper.WriterErrorLogToDataBase(title, msg);
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase(title, msg);
             }
         }
     }

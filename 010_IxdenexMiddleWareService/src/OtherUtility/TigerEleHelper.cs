@@ -107,7 +107,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             {
                 // The timeout argument is 30*1000*6 = 180000, three minutes if counted in
                 // milliseconds.
-                string result = SendMsgFormServerRetence($"http://localhost:2080/OpenEle/ChackStatus?shop_id={shop_id}", false, 30*1000*6);
+                string result = HttpHelper.GetHttp($"http://localhost:2080/OpenEle/ChackStatus?shop_id={shop_id}", false, 30*1000*6);
                 if (string.IsNullOrEmpty(result))
                 {
                     errMsg = $"门店ID:{shop_id}未授权";
@@ -167,11 +167,11 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             try
             {
                 var gg = new EleSyncSetting();
-                gg.ele_sync_price = GlobalHelper._Global.GetParamValue("ele_sync_price", "0") == "1";
-                gg.ele_sync_time = GlobalHelper._Global.GetParamValue("ele_sync_time", "0");
-                gg.ele_sync_stock = GlobalHelper._Global.GetParamValue("ele_sync_stock", "0") == "1";
+                gg.ele_sync_price = GlobalHelper._Global.GetSysOptionValue("ele_sync_price", "0") == "1";
+                gg.ele_sync_time = GlobalHelper._Global.GetSysOptionValue("ele_sync_time", "0");
+                gg.ele_sync_stock = GlobalHelper._Global.GetSysOptionValue("ele_sync_stock", "0") == "1";
                 // Read from the settings but not passed to any sync thread.
-                bool ele_sync_soldes = GlobalHelper._Global.GetParamValue("ele_sync_soldes", "1") == "1";
+                bool ele_sync_soldes = GlobalHelper._Global.GetSysOptionValue("ele_sync_soldes", "1") == "1";
                 // Each sync runs on its own foreground thread, which can keep the process alive
                 // until it ends.
                 new Thread(gg.SyncPrice).Start();
@@ -234,7 +234,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             // The MD5 is taken over the sorted pairs including sign=secret, so the secret enters
             // the hash; the digest is appended as "key", which is why a "key" entry is skipped in
             // the loop.
-            text = text + "&key=" + GetMd5Hash(Encoding.UTF8.GetBytes(text)).ToUpper();
+            text = text + "&key=" + MD5Helper.GetMD5HashFromByte(Encoding.UTF8.GetBytes(text)).ToUpper();
             // Removes the secret pair from the outgoing string after hashing; the text sent
             // carries the hash but not the secret itself.
             return text.Replace("&sign=" + secret, "");
@@ -279,16 +279,16 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             object value = null;
             try
             {
-                int ser_id = Convert.ToInt32(GlobalHelper._Global.GetParamValue("SERIAL_NO", "0"));
+                int ser_id = Convert.ToInt32(GlobalHelper._Global.GetSysOptionValue("SERIAL_NO", "0"));
                 // With an empty branch_no no branch filter is added; the parameter is still passed
                 // but not referenced.
                 string sql = "SELECT t.ITEM_NO,t.ITEM_CNAME,t.ITEM_UPRICE,t.STOCK_QTY FROM ITEM t  join ITEM_ASSIST m on t.ITEM_NO=m.ITEM_NO   WHERE 1=1 " + (string.IsNullOrEmpty(branch_no) ? "" : " AND t.BRANCH_NO=@BranchNo");
-                IEnumerable<DataRow> rows = GlobalHelper._Global.PosDb.Sql(sql, new IDbDataParameter[] { new SqlParameter("@BranchNo", (object)branch_no ?? DBNull.Value) }).Tables[0].AsEnumerable();
+                IEnumerable<DataRow> rows = GlobalHelper._Global.GetDBHelper().ExecuteDataSet(sql, new IDbDataParameter[] { new SqlParameter("@BranchNo", (object)branch_no ?? DBNull.Value) }).Tables[0].AsEnumerable();
                 foreach (DataRow row in rows)
                 {
                     // Items are pushed only when WEB_FLAG is "0", unless isall is set, in which
                     // case every joined item is pushed regardless of its flag.
-                    value = GlobalHelper._Global.PosDb.ExecuteScalar("SELECT WEB_FLAG FROM ITEM WHERE ITEM_NO = @ItemNo",
+                    value = GlobalHelper._Global.GetDBHelper().ExecuteScalar("SELECT WEB_FLAG FROM ITEM WHERE ITEM_NO = @ItemNo",
                         new IDbDataParameter[] { new SqlParameter("@ItemNo", row["ITEM_NO"].ToString().Trim()) });
                     // 检查是否需要处理该商品
                     if ((value != null && value.ToString() == "0") || isall)
@@ -298,7 +298,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                         // Setting WEB_FLAG to '9' marks the item as pushed so the next unsynced
                         // run skips it; it follows SaveGoods so a failing save leaves the flag
                         // unchanged and aborts the loop.
-                        GlobalHelper._Global.PosDb.ExecuteNonQuery("UPDATE ITEM SET WEB_FLAG='9' WHERE ITEM_NO = @ItemNo",
+                        GlobalHelper._Global.GetDBHelper().ExecuteNonQuery("UPDATE ITEM SET WEB_FLAG='9' WHERE ITEM_NO = @ItemNo",
                             new SqlParameter[]
                             {
                                 new SqlParameter("@UpdateTime", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")),

@@ -26,7 +26,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                 {
                     try
                     {
-                        dbUpdatedFlag = getDBUpdatedFlag();
+                        dbUpdatedFlag = UpdateDb();
                     }
                     catch { }
                     if (!dbUpdatedFlag)
@@ -75,7 +75,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                     switch (CurrentStep)
                     {
                         case Step.GetConfig:
-                            if (!getHQConfig())
+                            if (!LoadConfig())
                             {
                                 // A failed config load keeps CurrentStep at GetConfig, so it is
                                 // retried after the interval.
@@ -124,7 +124,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                             else
                             {
                                 slog.WriteLog_Trace("HIBOOS", "SYNC ITEM", "FULL" + (resync ? " RESYNC" : ""));
-                                if (!ItemFullUpdate())
+                                if (!ItemIncrementalUpdate(null))
                                 {
                                     break;
                                 }
@@ -132,9 +132,9 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                                 // failed load is tried again as a full resync.
                                 if (resync)
                                 {
-                                    GlobalHelper._Global.SetConfig(GetConfigKey("HIBOOS_RESYNC_ITEM"), "0");
+                                    GlobalHelper._Global.SetSysOptionValue(AppendPrefix("HIBOOS_RESYNC_ITEM"), "0");
                                 }
-                                GlobalHelper._Global.SetConfig(GetConfigKey("HIBOOS_ITEM_SYNC_TIME"), DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+                                GlobalHelper._Global.SetSysOptionValue(AppendPrefix("HIBOOS_ITEM_SYNC_TIME"), DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
                                 slog.WriteLog_Trace("HIBOOS", "SYNC ITEM", "FULL END");
                             }
                             // With no branches there is no price or inventory work, so the item
@@ -154,7 +154,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                             for (int i = 0; i < branchNos.Length; i++)
                             {
                                 string branchNo = branchNos[i];
-                                if (!syncPriceConf(branchNo, b))
+                                if (!PriceUpdate(branchNo, b))
                                 {
                                     noChange++;
                                     continue;
@@ -173,8 +173,8 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                             // was a forced resync and at least one branch changed.
                             if (b)
                             {
-                                GlobalHelper._Global.SetConfig(GetConfigKey("HIBOOS_PRICE_SYNC_TIME"), DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
-                                GlobalHelper._Global.SetConfig(GetConfigKey("HIBOOS_RESYNC_PRICE"), "0");
+                                GlobalHelper._Global.SetSysOptionValue(AppendPrefix("HIBOOS_PRICE_SYNC_TIME"), DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+                                GlobalHelper._Global.SetSysOptionValue(AppendPrefix("HIBOOS_RESYNC_PRICE"), "0");
                             }
                             CurrentStep = Step.SyncInventoryAndCost;
                             ok = false;
@@ -206,8 +206,8 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                             // changed; otherwise the next pass tries the resync again.
                             if (unchanged != cache.Config.BranchNos.Length && f)
                             {
-                                GlobalHelper._Global.SetConfig(GetConfigKey("HIBOOS_INVENTORY_SYNC_TIME"), DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
-                                GlobalHelper._Global.SetConfig(GetConfigKey("HIBOOS_RESYNC_INVENTORY"), "0");
+                                GlobalHelper._Global.SetSysOptionValue(AppendPrefix("HIBOOS_INVENTORY_SYNC_TIME"), DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+                                GlobalHelper._Global.SetSysOptionValue(AppendPrefix("HIBOOS_RESYNC_INVENTORY"), "0");
                             }
                             // The inventory step leaves ok true, so a full cycle ends with one
                             // interval of waiting.
@@ -242,10 +242,10 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             string sql = @"select r.SetUP_Value from lf_study_interlockingConfigure r where r.branch_no=@branch_no and r.transaction_id=@transaction_id";
             try
             {
-                using (var conn = Database.GetConnection(GlobalHelper._Global.MiddleWareArgs))
+                using (var conn = GlobalHelper._Global.GetDBHelper().GetConnection())
                 {
                     OrderItemMapper hc = new OrderItemMapper();
-                    Database.OpenConn(conn);
+                    GlobalHelper.OpenDatabase(conn);
                     string value = conn.Query<string>(sql, new { branch_no, transaction_id }).FirstOrDefault();
                     // A missing or blank locally stored order is fetched from head office and
                     // stored, so later calls for the same branch and transaction read the local
@@ -268,7 +268,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
 				</para>", transaction_id, serialNo, branch_no, cache.Config.Region_Code, cache.Config.UseABCFlag ? "1" : "0", cache.Config.End_Date);
                         try
                         {
-                            string res = CallHqService("DataSyncService", strPara, GetHqServiceUrl(), GetArgsText(GlobalHelper._Global._MiddleWareArgs), "GetMACStoreOrder");
+                            string res = CallHqService("DataSyncService", strPara, GetHqServiceUrl(), Convert.ToString(GlobalHelper._Global._MiddleWareArgs), "GetMACStoreOrder");
                             if (string.IsNullOrWhiteSpace(res))
                             {
                                 slog.WriteLog_Trace("HIBOOS", "GET ORDER", "NO RESPONSE " + strPara);

@@ -76,7 +76,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                         {
                             try
                             {
-                                jsonOrders = Ixdenex.TOBPService.Client.Helpers.HttpClientHelper.Request("Api/HiboosOrder/GetOrders", orderReqUrl, GlobalHelper.GetTOBPServiceUrl(), GlobalHelper._Global._MiddleWareArgs.ServiceId, "GET");
+                                jsonOrders = Ixdenex.TOBPService.Client.Helpers.HttpClientHelper.Request("Api/HiboosOrder/GetOrders", orderReqUrl, GlobalHelper.GetUrlByShopNo("TOBPServiceUrl"), GlobalHelper._Global._MiddleWareArgs.ServiceId, "GET");
                                 break;
                             }
                             catch (Exception wex)

@@ -189,10 +189,10 @@ FROM
                 sheet.SheetDetails[index] = new W82CoBigBuySheetDetail
                 {
                     item_no = item.barCode,
-                    qty = qty,
+                    buy_qnty = qty,
                     org_price = orgPrice,
-                    unit_price = amount / qty,
-                    real_amt = amount
+                    sale_price = amount / qty,
+                    sale_money = amount
                 };
                 totalAmount += amount;
                 index++;
@@ -278,12 +278,12 @@ FROM
                             result.ErrorMsg = err;
                             return result;
                         }
-                        sheet.SheetDetails[detailIndex].unit_price = orgDetail.unit_price;
+                        sheet.SheetDetails[detailIndex].sale_price = orgDetail.unit_price;
                         // When the quantity equals the original, the original amount is reused
                         // exactly. Otherwise the amount is qty × original unit price, for example
                         // 2 × 4.50 = 9.00.
-                        decimal detailAmount = detail.qty == orgDetail.qty ? orgDetail.real_amt : detail.qty * orgDetail.unit_price;
-                        sheet.SheetDetails[detailIndex].real_amt = detailAmount;
+                        decimal detailAmount = detail.buy_qnty == orgDetail.qty ? orgDetail.real_amt : detail.buy_qnty * orgDetail.unit_price;
+                        sheet.SheetDetails[detailIndex].sale_money = detailAmount;
                         paid_amt += detailAmount;
                     }
                 }
@@ -310,10 +310,10 @@ FROM
                     W82CoBigBuySheetDetail detail = sheet.SheetDetails[detailIndex];
                     // The two factors of 100 cancel, so this is real_amt × rate ÷ qty, rounded to
                     // 2 decimals. For example, 30 × 0.9 ÷ 3 = 9.00.
-                    decimal price = decimal.Parse((detail.real_amt * 100 * rate / (detail.qty * 100)).ToString("0.00"));
-                    sheet.SheetDetails[detailIndex].unit_price = price;
-                    sheet.SheetDetails[detailIndex].real_amt = price * detail.qty;
-                    detailSum += price * detail.qty;
+                    decimal price = decimal.Parse((detail.sale_money * 100 * rate / (detail.buy_qnty * 100)).ToString("0.00"));
+                    sheet.SheetDetails[detailIndex].sale_price = price;
+                    sheet.SheetDetails[detailIndex].sale_money = price * detail.buy_qnty;
+                    detailSum += price * detail.buy_qnty;
                 }
 
                 #region 单身每种商品实收金额差额算在最后一项
@@ -325,9 +325,9 @@ FROM
                 if (realAmountDiff != 0)
                 {
                     var lastItem = sheet.SheetDetails[sheet.SheetDetails.Length - 1];
-                    decimal lastAmount = lastItem.real_amt + realAmountDiff;
-                    lastItem.real_amt = lastAmount;
-                    lastItem.unit_price = lastAmount / lastItem.qty;
+                    decimal lastAmount = lastItem.sale_money + realAmountDiff;
+                    lastItem.sale_money = lastAmount;
+                    lastItem.sale_price = lastAmount / lastItem.buy_qnty;
                 }
                 #endregion
             }
@@ -371,7 +371,7 @@ FROM
                 approve_id = "1001",
                 branch_no = order.shopCode,       //机构号
                 oper_id = "1001",         //制单人
-                oper_date = App.CurrentTime,
+                oper_date = DateTime.Now,
                 other1 = order.orderCode,
                 paid_amount = 0,
                 saleman_no = "9999",
@@ -395,7 +395,7 @@ FROM
                     coin_rate = 1,
                     line_no = 1,
                     oper_id = "9999",
-                    oper_date = App.CurrentTime,
+                    oper_date = DateTime.Now,
                     pay_amt = paid_amt,
                     pay_way = "NET",
                     sale_way = sale_way,

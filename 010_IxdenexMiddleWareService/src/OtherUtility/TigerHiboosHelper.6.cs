@@ -29,7 +29,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             strSql = "SELECT Code AS [Key],CostPrice AS [Value] FROM MasterItem WITH (NOLOCK) WHERE BranchNo = @branchNo AND DeleteFlag = '0'ORDER BY SyncFlag DESC";
             try
             {
-                using (SqlConnection conn = (SqlConnection)GlobalHelper._Global.CreateDBSource())
+                using (SqlConnection conn = (SqlConnection)GlobalHelper._Global.GetDBHelper().GetConnection())
                 {
                     conn.Execute(strSql, new { branchNo = (string)branchNo });
                     strSql =
@@ -168,7 +168,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                 sql.Append(") b ON a.Code = b.Code WHERE a.BranchNo = @branchNo");
                 try
                 {
-                    using (SqlConnection conn = (SqlConnection)GlobalHelper._Global.CreateDBSource())
+                    using (SqlConnection conn = (SqlConnection)GlobalHelper._Global.GetDBHelper().GetConnection())
                     {
                         conn.Execute(sql.ToString(), param);
                     }

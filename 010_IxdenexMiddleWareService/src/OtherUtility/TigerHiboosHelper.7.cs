@@ -31,7 +31,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             }
             p.Add("@BranchNo", branchNo, DbType.AnsiString, ParameterDirection.Input, null);
 
-            using (SqlConnection conn = (SqlConnection)GlobalHelper._Global.GetCurConnection()) {
+            using (SqlConnection conn = (SqlConnection)GlobalHelper._Global.GetDBHelper().GetConnection()) {
                 string sql = $@"
 SELECT
     i.PLU,
@@ -188,7 +188,7 @@ WHERE 1 = 1 {deltaSql}";
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private static bool PriceUpdate(object branchNo, bool forceFullSync)
         {
-            using (SqlConnection conn = (SqlConnection)GlobalHelper._Global.GetCurConnection()) {
+            using (SqlConnection conn = (SqlConnection)GlobalHelper._Global.GetDBHelper().GetConnection()) {
                 // A forced full sync first clears the flag on every item, in chunks of 2000. This
                 // keeps each UPDATE small, and the loop runs until no flagged row remains.
                 if (forceFullSync) {
@@ -290,7 +290,7 @@ WHERE 1 = 1 {deltaSql}";
             string json = JsonConvert.SerializeObject(items);
             string body = Sign(json);
             string url = GetHost() + "/ITEMS_UPLOAD_PATH";
-            string response = PostForm(url, body);
+            string response = HttpHelper.PostWebRequest(url, body, Encoding.UTF8);
             Response<ItemResponse> result = JsonConvert.DeserializeObject<Response<ItemResponse>>(response);
             // The full request and response are written to the log only when debug logging is
             // enabled. Cache and Config are null-checked because this may run before the
@@ -314,7 +314,7 @@ WHERE 1 = 1 {deltaSql}";
             string json = JsonConvert.SerializeObject(request);
             string body = Sign(json);
             string url = GetHost() + "/PRICES_UPLOAD_PATH";
-            string response = PostForm(url, body);
+            string response = HttpHelper.PostWebRequest(url, body, Encoding.UTF8);
             Response<ItemResponse> result = JsonConvert.DeserializeObject<Response<ItemResponse>>(response);
             if (cache != null && cache.Config != null && cache.Config.EnabledDebugLog)
             {
@@ -331,7 +331,7 @@ WHERE 1 = 1 {deltaSql}";
         private static Response<ItemResponse> UploadCost(object request)
         {
             string body = Sign(JsonConvert.SerializeObject(request));
-            string response = PostForm(GetHost() + "/COST_UPLOAD_PATH", body);
+            string response = HttpHelper.PostWebRequest(GetHost() + "/COST_UPLOAD_PATH", body, Encoding.UTF8);
             Response<ItemResponse> result = JsonConvert.DeserializeObject<Response<ItemResponse>>(response);
             if (!result.success)
             {
@@ -352,7 +352,7 @@ WHERE 1 = 1 {deltaSql}";
             string json = JsonConvert.SerializeObject(request);
             string body = Sign(json);
             string url = GetHost() + "/INVENTORY_UPLOAD_PATH";
-            string response = PostForm(url, body);
+            string response = HttpHelper.PostWebRequest(url, body, Encoding.UTF8);
             Response<ItemResponse> result = JsonConvert.DeserializeObject<Response<ItemResponse>>(response);
             if (cache != null && cache.Config != null && cache.Config.EnabledDebugLog)
             {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Text;
 using System.Web;
-using Ixdenex.Global;
 using Ixdenex.MiddleWare.Business.LogService;
 using Ixdenex.MiddleWare.Models;
 
@@ -22,42 +21,10 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             return new NotSupportedException(member + ": not in the first commit.");
         }
 
-        /// <summary>The sys-option key of a Hiboos setting (the helper's own prefix).</summary>
-        private static string GetConfigKey(string name)
-        {
-            return AppendPrefix(name);
-        }
-
         /// <summary>True when the Hiboos setting holds "1".</summary>
         private static bool GetConfigFlag(string name)
         {
-            return GlobalHelper._Global.GetConfig(GetConfigKey(name), "0") == "1";
-        }
-
-        private static bool getDBUpdatedFlag()
-        {
-            return UpdateDb();
-        }
-
-        private static bool getHQConfig()
-        {
-            return LoadConfig();
-        }
-
-        private static bool ItemFullUpdate()
-        {
-            return ItemIncrementalUpdate(null);
-        }
-
-        /// <summary>All items, with no last-update time.</summary>
-        private static bool QueryAndUploadItems(object cn)
-        {
-            return QueryAndUploadItems(cn, null);
-        }
-
-        private static bool syncPriceConf(object branchNo, bool forceFullSync)
-        {
-            return PriceUpdate(branchNo, forceFullSync);
+            return GlobalHelper._Global.GetSysOptionValue(AppendPrefix(name), "0") == "1";
         }
 
         private static bool syncInventoryAndCost(object branchNo, bool forceFullSync)
@@ -84,12 +51,6 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
         private static string YKxooBz62UmiN1kNxsH(object body)
         {
             return HttpUtility.UrlEncode(Convert.ToString(body), Encoding.UTF8);
-        }
-
-        /// <summary>A form post of the signed body; the reply text.</summary>
-        private static string PostForm(string url, string body)
-        {
-            return HttpHelper.PostWebRequest(url, body, Encoding.UTF8);
         }
 
         /// <summary>The SQL that wraps and builds the price upload is not in the first commit.</summary>
@@ -126,11 +87,6 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             return GlobalHelper.GetUrlByShopNo("HiboosHqServiceUrl");
         }
 
-        private static string GetArgsText(object args)
-        {
-            return Convert.ToString(args);
-        }
-
         private static void BulkInsertOrder(IDbConnection conn, hiboosOrder order, string json, bool saved)
         {
             throw Lost("BulkInsertOrder");
@@ -139,25 +95,6 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
         private static OrderConvertResult ShowOrderToIspos(IDbConnection conn, hiboosOrder order)
         {
             throw Lost("ShowOrderToIspos");
-        }
-
-        private static class App
-        {
-            public static DateTime CurrentTime { get { return DateTime.Now; } }
-        }
-
-        private static class Database
-        {
-            public static IDbConnection GetConnection(object args)
-            {
-                return GlobalHelper._Global.GetDBHelper().GetConnection();
-            }
-
-            public static void OpenConn(IDbConnection conn)
-            {
-                if (conn.State == ConnectionState.Closed)
-                    conn.Open();
-            }
         }
 
         private class OrderItemMapper

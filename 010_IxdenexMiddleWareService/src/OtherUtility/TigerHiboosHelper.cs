@@ -220,7 +220,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
         /// </summary>
         private static bool RealtimeQueryBoolSysOption(Object key)
         {
-            return (String)GlobalHelper._Global.GetSystemOptionValue("Hiboos-" + key, "False") == "True";
+            return (String)GlobalHelper._Global.GetSysOptionValue("Hiboos-" + key, "False") == "True";
         }
 
         /// <summary>

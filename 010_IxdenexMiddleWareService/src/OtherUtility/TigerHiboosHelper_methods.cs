@@ -66,7 +66,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         static bool UpdateDb()
         {
-            var cn = GlobalHelper._Global.GetDbConnection();
+            var cn = GlobalHelper._Global.GetDBHelper().GetConnection();
             string sql = "";
             // Each repair stops the whole run at its first failure and returns false, and the
             // connection is disposed on every path.
@@ -126,7 +126,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
         /// <summary>加载设置</summary>
         static bool LoadConfig()
         {
-            var frontDbIns = GlobalHelper._Global.GetDbConnection();
+            var frontDbIns = GlobalHelper._Global.GetDBHelper().GetConnection();
 
             //获取最近一次的同步时间
             var sql = "select MAX(prevSyncTime_Items) as prevSyncTime_Items from items_activity WITH(NoLock) WHERE (prevSyncTime_Items IS NOT NULL)";
@@ -289,11 +289,11 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         static bool InitSyncItems()
         {
-            var f = (SqlConnection)GlobalHelper._Global.GetDbConnection();
+            var f = (SqlConnection)GlobalHelper._Global.GetDBHelper().GetConnection();
             try
             {
                 // The connection is disposed even if the upload throws.
-                return QueryAndUploadItems(f);
+                return QueryAndUploadItems(f, null);
             }
             finally
             {

@@ -202,7 +202,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("TigerJDDJHelperStart", ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("TigerJDDJHelperStart", ex.ToString());
             }
         }
 
@@ -343,7 +343,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("TigerJDDJHelperGetItem", ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("TigerJDDJHelperGetItem", ex.ToString());
 
                 return Global.JsonTools.JavaObjectToJson(new { success = false, detail = "获取菜码异常:" + ex.Message });
             }
@@ -492,7 +492,7 @@ Update [REST].[dbo].[BRANCH_QRCODE_LINK] Set Item_Status=1 where Qrcode_No in (S
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("UploadStock", ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("UploadStock", ex.ToString());
 
                 return new { success = false, detail = "上传库存接口异常" };
             }

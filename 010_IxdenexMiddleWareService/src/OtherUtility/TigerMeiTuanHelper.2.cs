@@ -41,11 +41,11 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             SqlConnection sqlConnection = null;
             try
             {
-                GlobalHelper._Global.GetConfigValue(DecryptString(319974), DecryptString(36556));
-                meituanSync = (string)GlobalHelper._Global.GetConfigValue(DecryptString(320018), DecryptString(36556));
-                GlobalHelper._Global.GetConfigValue(DecryptString(320060), DecryptString(36556));
-                GlobalHelper._Global.GetConfigValue(DecryptString(320104), DecryptString(23866));
-                sqlConnection = (SqlConnection)GlobalHelper._Global.SqlMerchantOfDbConnAndDapper().CreateConnection();
+                GlobalHelper._Global.GetSysOptionValue(DecryptString(319974), DecryptString(36556));
+                meituanSync = (string)GlobalHelper._Global.GetSysOptionValue(DecryptString(320018), DecryptString(36556));
+                GlobalHelper._Global.GetSysOptionValue(DecryptString(320060), DecryptString(36556));
+                GlobalHelper._Global.GetSysOptionValue(DecryptString(320104), DecryptString(23866));
+                sqlConnection = (SqlConnection)GlobalHelper._Global.GetDBHelper().GetConnection();
                 string str2 = DecryptString(320144);
                 string log2 = string.Empty;
                 DynamicParameters para = new DynamicParameters();
@@ -144,7 +144,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                     // Sale status is reopened before the stock for the same batch is posted.
                     if (unselectSpu.Count > 0)
                     {
-                        var unselectItems = SerializeHelper.SerializeToString(unselectSpu);
+                        var unselectItems = JsonConvert.SerializeObject(unselectSpu);
                         UpdateSellStatus(branchNo, app_poi_code, unselectItems, 1);
                     }
                     log2 = string.Format(DecryptString(322140), recallCount);
@@ -152,7 +152,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                     items.Add(DecryptString(315620), app_poi_code);
                     // The stock list is serialized to JSON, UTF-8 encoded, compressed and then
                     // Base64 encoded before it is sent.
-                    items.Add(DecryptString(322178), Convert.ToBase64String(Compress(Encoding.UTF8.GetBytes(SerializeHelper.SerializeToString(skus)), CompressionMode.Compress)));
+                    items.Add(DecryptString(322178), Convert.ToBase64String(JsonTools.GZipCompression(Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(skus)), CompressionMode.Compress)));
                     string args = "";
                     // Hashtable enumeration order is not fixed, so the order of parameters in the
                     // form body may vary.
@@ -174,7 +174,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                         try
                         {
                             retryTimes++;
-                            result = WebHelper.HttpPost(DecryptString(322224), args, Encoding.UTF8, false, DecryptString(55062));
+                            result = HttpHelper.PostWebRequest(DecryptString(322224), args, DecryptString(55062), Encoding.UTF8, false);
                             break;
                         }
                         catch (Exception ex)
@@ -191,16 +191,16 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                         }
                     }
                     log2 = string.Format(DecryptString(322368), recallCount);
-                    Dictionary<string, object> mapData = result.JavaJsonToObject<Dictionary<string, object>>();
+                    Dictionary<string, object> mapData = JsonTools.JavaJsonToObject<Dictionary<string, object>>(result);
                     bool doRecall = false;
                     if (mapData != null && mapData.ContainsKey(DecryptString(68866)) && mapData[DecryptString(68866)] != null && mapData[DecryptString(68866)].ToString().Trim() == DecryptString(322398))
                     {
-                        UploadStockLog(DecryptString(34550), string.Concat(DecryptString(322406), branchNo, DecryptString(44784), app_poi_code), SerializeHelper.SerializeToString(skus));
+                        UploadStockLog(DecryptString(34550), string.Concat(DecryptString(322406), branchNo, DecryptString(44784), app_poi_code), JsonConvert.SerializeObject(skus));
                     }
                     else
                     {
                         doRecall = true;
-                        UploadStockLog(DecryptString(34550), string.Concat(new string[] { DecryptString(316526), (string)branchNo, DecryptString(44784), (string)app_poi_code, DecryptString(225680) }), string.Concat(result, DecryptString(225708), SerializeHelper.SerializeToString(skus)));
+                        UploadStockLog(DecryptString(34550), string.Concat(new string[] { DecryptString(316526), (string)branchNo, DecryptString(44784), (string)app_poi_code, DecryptString(225680) }), string.Concat(result, DecryptString(225708), JsonConvert.SerializeObject(skus)));
                     }
                     // The count is reduced even when the platform rejects the batch, so a rejected
                     // batch is logged but not resent, and the loop always ends after
@@ -245,7 +245,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                 // Quotes in branchNo are doubled because it is concatenated into the query. An
                 // empty branchNo selects every configured store.
                 foreach (DataRow dr in
-                    ((DataSet)GlobalHelper._Global.SqlMerchantOfDbConnAndDapper().ExecuteDataset(DecryptString(232406) + (string.IsNullOrEmpty((string)branchNo) ? "" : DecryptString(221446) + ((string)branchNo).Replace("'", "''") + DecryptString(32060)), new IDbDataParameter[0])).Tables[0].Rows)
+                    ((DataSet)GlobalHelper._Global.GetDBHelper().ExecuteDataSet(DecryptString(232406) + (string.IsNullOrEmpty((string)branchNo) ? "" : DecryptString(221446) + ((string)branchNo).Replace("'", "''") + DecryptString(32060)), new IDbDataParameter[0])).Tables[0].Rows)
                 {
                     string app_poi_code = dr[DecryptString(315620)].ToString().Trim();
 

@@ -25,12 +25,12 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             try
             {
                 //是否需要比较价格(1 价格不同才进行更新，0 重新进行价格更新)
-                bool isComparisonPrice = Tools.DataToString(GlobalHelper._Global.GetSingle($@"select top 1 Config_value from tbConfig where Config_Code='PriceUpdateMode'")) == "0";
+                bool isComparisonPrice = BLL.StringHelper.ConvertToStr(GlobalHelper._Global.GetSingle($@"select top 1 Config_value from tbConfig where Config_Code='PriceUpdateMode'")) == "0";
                 bool allSendSuccess = true;
                 foreach (DataRow dr in GlobalHelper._Global.GetDataSet($@"select t2.* from tbStoreInMaterielType t left join tbUastMedium t2 on t.Com_No = t2.Com_No and t.MT_No = t2.MT_No where t.Into_Business ='MT' { (string.IsNullOrWhiteSpace(branch_no) ? "" : "and t.Branch_no=@branch_no")} and t2.open_in_meituan = 1 AND t2.PLU IS NOT NULL", new IDbDataParameter[] { new SqlParameter("@branch_no", (object)branch_no ?? DBNull.Value) }).Tables[0].Rows)
                 {
-                    string mt_no = Tools.DataToString(dr["MT_No"]);
-                    string gg_no = Tools.DataToString(dr["app_poi_codes"]);
+                    string mt_no = BLL.StringHelper.ConvertToStr(dr["MT_No"]);
+                    string gg_no = BLL.StringHelper.ConvertToStr(dr["app_poi_codes"]);
                     // Stores without a platform store code cannot be addressed on the platform and
                     // are skipped without affecting the result.
                     if (string.IsNullOrWhiteSpace(gg_no))
@@ -74,7 +74,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
 
                     // The record is written only when every price batch for this store succeeded,
                     // so a failure leaves the previous watermark in place.
-                    GlobalHelper._Global.Update("Send_MT_DishesPrice_Record",
+                    GlobalHelper._Global.ExecuteNonQuery("Send_MT_DishesPrice_Record",
                     new SqlParameter[]
                     {
                         new SqlParameter("@branch_no", mt_no),
@@ -99,7 +99,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                     // number is blanked so the basic (full) query is used.
                     if (SyncItemSpecPrice(mt_no, gg_no, ref sync_price_com_no))
                     {
-                        GlobalHelper._Global.Update("Send_MT_DishesSpecPrice_Record",
+                        GlobalHelper._Global.ExecuteNonQuery("Send_MT_DishesSpecPrice_Record",
                         new SqlParameter[]
                         {
                             new SqlParameter("@branch_no", mt_no),
@@ -201,7 +201,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                     if (sku_info.Count > 50)
                     {
                         timesAll++;
-                        if (!SyncItemPriceRequest(branch_no, app_poi_code, sku_info))
+                        if (!UpdateItemPrice(branch_no, app_poi_code, sku_info))
                             timesError++;
                         sku_info.Clear();
                         Thread.Sleep(300);
@@ -211,7 +211,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                 if (sku_info.Count > 0)
                 {
                     timesAll++;
-                    if (!SyncItemPriceRequest(branch_no, app_poi_code, sku_info))
+                    if (!UpdateItemPrice(branch_no, app_poi_code, sku_info))
                         timesError++;
                     sku_info.Clear();
                 }
@@ -249,7 +249,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
 
                 // An empty or longer-than-15-character commit number falls back to "basic", which
                 // selects the full specification price query below.
-                if (string.IsNullOrWhiteSpace(sync_price_com_no) || Tools.DataToString(sync_price_com_no).Length > 15)
+                if (string.IsNullOrWhiteSpace(sync_price_com_no) || BLL.StringHelper.ConvertToStr(sync_price_com_no).Length > 15)
                 {
                     sync_price_com_no = "basic";
                 }
@@ -314,7 +314,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                     {
                         // Unlike the dish prices, a failed full batch here ends the method at
                         // once, and the caller then stops syncing further stores.
-                        if (!SyncItemPriceRequest(branch_no, app_poi_code, sku_info))
+                        if (!UpdateItemPrice(branch_no, app_poi_code, sku_info))
                             return false;
                         sku_info.Clear();
                         Thread.Sleep(300);
@@ -323,7 +323,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                 }
                 if (sku_info.Count > 0)
                 {
-                    if (!SyncItemPriceRequest(branch_no, app_poi_code, sku_info))
+                    if (!UpdateItemPrice(branch_no, app_poi_code, sku_info))
                         sendResult = false;
                     sku_info.Clear();
                 }

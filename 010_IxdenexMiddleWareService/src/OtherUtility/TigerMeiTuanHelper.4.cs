@@ -24,7 +24,6 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
     using System.Runtime.InteropServices;
     using Ixdenex.Global;
     using Tiger.Utility;
-    using HttpUtility = Ixdenex.MiddleWare.Service.OtherUtility.TigerMeiTuanHelper.WebHelper;
 
          public partial class TigerMeiTuanHelper
          {
@@ -43,7 +42,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                 hashtable.Add("app_poi_code", app_poi_code);
                 // The items go out as JSON, UTF-8 encoded, gzip-compressed and then
                 // Base64-encoded, so the binary payload can travel as a plain form value.
-                hashtable.Add(DecryptString(240918), Convert.ToBase64String(Gzip(Encoding.UTF8.GetBytes(JsonTools.ObjectToJson(ls_items)), CompressionMode.Compress)));
+                hashtable.Add(DecryptString(240918), Convert.ToBase64String(JsonTools.GZipCompression(Encoding.UTF8.GetBytes(JsonTools.ObjectToJson(ls_items)), CompressionMode.Compress)));
                 string requestParameter = "";
                 // Hashtable does not keep insertion order, so the form pairs may come out in any
                 // order. They are joined with '&' and no leading separator.
@@ -55,7 +54,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                     }
                     requestParameter = requestParameter + key + DecryptString(222022) + hashtable[key];
                 }
-                string request = HttpUtility.HttpPost(str, requestParameter, Encoding.UTF8, false, DecryptString(55062));
+                string request = HttpHelper.PostWebRequest(str, requestParameter, DecryptString(55062), Encoding.UTF8, false);
                 Dictionary<string, object> dictionary = JsonTools.JavaJsonToObject<Dictionary<string, object>>(request);
                 if ((dictionary != null) && dictionary.ContainsKey(DecryptString(68866)) && (dictionary[DecryptString(68866)] != null) && (dictionary[DecryptString(68866)].ToString().Trim() == "success"))
                 {
@@ -95,7 +94,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                 bool bSuccess = true;
                 List<IDbDataParameter> parameters = new List<IDbDataParameter>();
                 string condition = BranchCondition(branch_no, parameters);
-                DataSet ds = GlobalHelper._Global.Select(DecryptString(232406) + condition, parameters.ToArray());
+                DataSet ds = GlobalHelper._Global.GetDataSet(DecryptString(232406) + condition, parameters.ToArray());
                 // Branches with an empty app_poi_code are skipped. The first branch that fails
                 // stops the loop and makes the overall result false.
                 foreach (DataRow row in ds.Tables[0].Rows)
@@ -136,7 +135,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                 RepairTask task = new RepairTask();
                 task.scope = scope;
                 task.url = DecryptString(327946);
-                task.ds = GlobalHelper._Global.Select(DecryptString(328080), new SqlParameter[] { new SqlParameter("@branch_no", scope.branch_no) });
+                task.ds = GlobalHelper._Global.GetDataSet(DecryptString(328080), new SqlParameter[] { new SqlParameter("@branch_no", scope.branch_no) });
                 // The workload is split by a quarter of the rows. For example, 10 rows gives 2.
                 // With fewer than 4 rows it falls back to the remainder, so 3 rows gives 3. With 0
                 // rows, no worker is started.
@@ -178,7 +177,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                 bool flag2 = true;
                 List<IDbDataParameter> parameters = new List<IDbDataParameter>();
                 string condition = BranchCondition(branch_no, parameters);
-                DataSet ds = GlobalHelper._Global.Select(DecryptString(232406) + condition, parameters.ToArray());
+                DataSet ds = GlobalHelper._Global.GetDataSet(DecryptString(232406) + condition, parameters.ToArray());
                 foreach (DataRow current in ds.Tables[0].Rows)
                 {
                     string str = current[DecryptString(40266)].ToString().Trim();
@@ -224,7 +223,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                 bool flag2 = true;
                 List<IDbDataParameter> parameters = new List<IDbDataParameter>();
                 string condition = BranchCondition(branch_no, parameters);
-                DataSet ds = GlobalHelper._Global.Select(DecryptString(232406) + condition, parameters.ToArray());
+                DataSet ds = GlobalHelper._Global.GetDataSet(DecryptString(232406) + condition, parameters.ToArray());
                 foreach (DataRow row in ds.Tables[0].Rows)
                 {
                     string branchNo = row[DecryptString(40266)].ToString().Trim();
@@ -235,7 +234,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                     }
                     // Same as for sales orders: empty app_poi_code rows are skipped and the first
                     // failing branch ends the loop.
-                    if (!DownloadRefundOrder(branchNo, appPoiCode))
+                    if (!SyncOrderRefund(branchNo, appPoiCode))
                     {
                         flag2 = false;
                         break;

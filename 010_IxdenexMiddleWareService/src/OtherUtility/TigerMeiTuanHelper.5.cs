@@ -81,7 +81,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                         continue;
                     }
 
-                    if (Global.SQLHelper.ExecuteScalar(GlobalHelper._Global.ConnectionString, "WMS_mt_PosisExistCoBigBuySheet", new SqlParameter("@ctP_id", order_dic["ctP_id"].ToString())) != null)
+                    if (Global.SQLHelper.ExecuteScalar(GlobalHelper._Global.GetConnectionString(), "WMS_mt_PosisExistCoBigBuySheet", new SqlParameter("@ctP_id", order_dic["ctP_id"].ToString())) != null)
                     {
                         com_no++;
                         continue;
@@ -117,7 +117,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                         W82RetMsg sync = ItemInOutHelper.InsertCoBigBuySheet(master_sheet, true);
                         if (sync.State)
                         {
-                            Ixdenex.Global.SQLHelper.ExecuteNonQuery(GlobalHelper._Global.ConnectionString, "WMS_mt_UpdateSyncSeq", new SqlParameter("@branch_no", branch_no)
+                            Ixdenex.Global.SQLHelper.ExecuteNonQuery(GlobalHelper._Global.GetConnectionString(), "WMS_mt_UpdateSyncSeq", new SqlParameter("@branch_no", branch_no)
                                 , new SqlParameter("@app_poi_code", app_poi_code)
                                 , new SqlParameter("@sync_seq", sync_order_time + "|" + com_no));
 
@@ -172,7 +172,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             {
 
                 //订单号处理
-                IEnumerator iter = Global.SQLHelper.ExecuteDataset(GlobalHelper._Global.ConnectionString, sql, new SqlParameter("@branch_no", branch_no), new SqlParameter("@date_time", DateTime.Now.AddDays(-2).ToString("yyyyMMdd"))).Tables[0].Rows.GetEnumerator();
+                IEnumerator iter = Global.SQLHelper.ExecuteDataset(GlobalHelper._Global.GetConnectionString(), sql, new SqlParameter("@branch_no", branch_no), new SqlParameter("@date_time", DateTime.Now.AddDays(-2).ToString("yyyyMMdd"))).Tables[0].Rows.GetEnumerator();
 
                 while (iter.MoveNext())
                 {

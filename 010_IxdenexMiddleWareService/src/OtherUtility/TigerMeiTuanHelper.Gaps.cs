@@ -1,16 +1,9 @@
 using System;
-using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
-using System.IO;
-using System.IO.Compression;
-using System.Linq;
-using System.Text;
 using System.Threading;
-using Ixdenex.Global;
 using Ixdenex.MiddleWare.Business.LogService;
-using Newtonsoft.Json;
 
 namespace Ixdenex.MiddleWare.Service.OtherUtility
 {
@@ -86,25 +79,10 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             }
         }
 
-        private static void SyncStock(string branchNo, string app_poi_code)
-        {
-            DoStockUpload(branchNo, app_poi_code);
-        }
-
         /// <summary>After the first upload a store is uploaded again each pass; no finer rule is in the first commit.</summary>
         private static bool NeedStockUpload(object branchNo, object app_poi_code, bool forceFullSync, object pollingJudge, object minInterval)
         {
             return true;
-        }
-
-        private static bool SyncItemPriceRequest(object branch_no, object app_poi_code, List<stock_info> sku_info)
-        {
-            return UpdateItemPrice(branch_no, app_poi_code, sku_info);
-        }
-
-        private static bool DownloadRefundOrder(string branchNo, string appPoiCode)
-        {
-            return SyncOrderRefund(branchNo, appPoiCode);
         }
 
         private static bool DownloadOrder(string branchNo, string appPoiCode, int month, int page)
@@ -122,54 +100,6 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             throw Lost("MeiTuanRequest");
         }
 
-        private static byte[] Compress(byte[] data, CompressionMode mode)
-        {
-            return Gzip(data, mode);
-        }
-
-        /// <summary>GZip-compresses data, or with Decompress expands it.</summary>
-        private static byte[] Gzip(byte[] data, CompressionMode mode)
-        {
-            using (var output = new MemoryStream())
-            {
-                if (mode == CompressionMode.Compress)
-                {
-                    using (var zip = new GZipStream(output, CompressionMode.Compress))
-                        zip.Write(data, 0, data.Length);
-                }
-                else
-                {
-                    using (var zip = new GZipStream(new MemoryStream(data), CompressionMode.Decompress))
-                        zip.CopyTo(output);
-                }
-                return output.ToArray();
-            }
-        }
-
-        private static class MyConfig
-        {
-            public static string GetItem(Ixdenex.MiddleWare.Business.GlobalHelper global, string key, string defaultValue)
-            {
-                return global.GetSysOptionValue(key, defaultValue);
-            }
-        }
-
-        private static class Tools
-        {
-            public static string DataToString(object value)
-            {
-                return value == null || value == DBNull.Value ? "" : value.ToString();
-            }
-        }
-
-        private static class SerializeHelper
-        {
-            public static string SerializeToString(object value)
-            {
-                return JsonConvert.SerializeObject(value);
-            }
-        }
-
         private static class AlarmService
         {
             public static void SendInfo(string title, string msg)
@@ -178,33 +108,9 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             }
         }
 
-        /// <summary>Form posts of the helper (HttpUtility in its order piece names the same).</summary>
-        internal static class WebHelper
-        {
-            public static string HttpPost(string url, string args, Encoding encoding, bool httpsTls, string contentType)
-            {
-                return HttpHelper.PostWebRequest(url, args, contentType, encoding, httpsTls);
-            }
-        }
-
-        /// <summary>SQL Server calls on a connection string, or on the caller's open connection.</summary>
+        /// <summary>A statement on the caller's open connection.</summary>
         private static class OpenOperator
         {
-            public static DataSet GetDataSet(string connectionString, string sql, params IDbDataParameter[] parameters)
-            {
-                return SQLHelper.ExecuteDataset(connectionString, sql, parameters.Cast<SqlParameter>().ToArray());
-            }
-
-            public static object GetValue(string connectionString, string sql, params SqlParameter[] parameters)
-            {
-                return SQLHelper.ExecuteScalar(connectionString, sql, parameters);
-            }
-
-            public static int Update(string connectionString, string sql, params SqlParameter[] parameters)
-            {
-                return SQLHelper.ExecuteNonQuery(connectionString, sql, parameters);
-            }
-
             public static int Update(string connectionString, IDbConnection connection, string sql, params SqlParameter[] parameters)
             {
                 using (var cmd = new SqlCommand(sql, (SqlConnection)connection))
@@ -301,11 +207,6 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
 
     internal static class MeiTuanTextExtensions
     {
-        public static T JavaJsonToObject<T>(this string json)
-        {
-            return JsonTools.JavaJsonToObject<T>(json);
-        }
-
         /// <summary>The text as a whole number; null or not a number gives 0.</summary>
         public static int ToInt32(this string value)
         {

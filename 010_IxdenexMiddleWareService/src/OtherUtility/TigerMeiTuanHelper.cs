@@ -29,7 +29,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
         /// <returns></returns>
         private static SqlConnection GetConnection()
         {
-            return new SqlConnection(GlobalHelper._Global.GetSaleDBConn());
+            return new SqlConnection(GlobalHelper._Global.GetConnectionString());
         }
 
         /// <summary>
@@ -125,17 +125,17 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                 // Each sync switch is on unless its setting reads exactly "True" or is left at
                 // that default. A non-numeric sync time makes int.Parse throw, and then no thread
                 // is started.
-                var meituan_sync_stock = MyConfig.GetItem(GlobalHelper._Global, "meituan_sync_stock", "True") == "True";
-                var meituan_sync_price = MyConfig.GetItem(GlobalHelper._Global, "meituan_sync_price", "True") == "True";
-                var meituan_sync_time = int.Parse(MyConfig.GetItem(GlobalHelper._Global, "meituan_sync_time", "2"));
-                var meituan_sync_order = (string)MyConfig.GetItem(GlobalHelper._Global, "meituan_sync_order", "True") == "True";
-                var meituan_sync_refund_order = (string)MyConfig.GetItem(GlobalHelper._Global, "meituan_sync_refund_order", "True") == "True";
-                var meituan_sync_refund_order_time = MyConfig.GetItem(GlobalHelper._Global, "meituan_sync_refund_order_time", "18:00:00").ToString();
+                var meituan_sync_stock = GlobalHelper._Global.GetSysOptionValue("meituan_sync_stock", "True") == "True";
+                var meituan_sync_price = GlobalHelper._Global.GetSysOptionValue("meituan_sync_price", "True") == "True";
+                var meituan_sync_time = int.Parse(GlobalHelper._Global.GetSysOptionValue("meituan_sync_time", "2"));
+                var meituan_sync_order = (string)GlobalHelper._Global.GetSysOptionValue("meituan_sync_order", "True") == "True";
+                var meituan_sync_refund_order = (string)GlobalHelper._Global.GetSysOptionValue("meituan_sync_refund_order", "True") == "True";
+                var meituan_sync_refund_order_time = GlobalHelper._Global.GetSysOptionValue("meituan_sync_refund_order_time", "18:00:00").ToString();
 
                 try
                 {
                     // A failed read leaves the salesman empty instead of stopping startup.
-                    writeoffSalesman = (string)MyConfig.GetItem(GlobalHelper._Global, "meituan_writeoff_salesman", "");
+                    writeoffSalesman = (string)GlobalHelper._Global.GetSysOptionValue("meituan_writeoff_salesman", "");
                 }
                 catch
                 {
@@ -166,13 +166,13 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
         {
             try
             {
-                var pageSize = int.Parse(MyConfig.GetItem(GlobalHelper._Global, "meituan_pagesize", "500"));
+                var pageSize = int.Parse(GlobalHelper._Global.GetSysOptionValue("meituan_pagesize", "500"));
                 // A configured 0 becomes 1. The value is passed to SycnItem as its page argument.
                 if (pageSize == 0) pageSize = 1;
 
                 // With no branch the procedure name has no suffix; otherwise "_" and the branch
                 // number are added, e.g. ShopMeiTuanMap_12.
-                var data = OpenOperator.GetDataSet(GlobalHelper._Global.GetSaleDBConn(), "ShopMeiTuanMap" + (string.IsNullOrEmpty(branch_no) ? "" : "_" + branch_no), new IDbDataParameter[0]);
+                var data = SQLHelper.ExecuteDataset(GlobalHelper._Global.GetConnectionString(), "ShopMeiTuanMap" + (string.IsNullOrEmpty(branch_no) ? "" : "_" + branch_no), new SqlParameter[0]);
 
                 // The count covers every mapped row, including rows skipped below for an empty
                 // code or an offline shop.
@@ -186,7 +186,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                     if (!string.IsNullOrEmpty(app_poi_code))
                     {
 
-                        var is_online = OpenOperator.GetValue(GlobalHelper._Global.GetSaleDBConn(), "SELECT IS_ONLINE FROM T_MEITUAN_BRANCH_MAP WHERE POI_ID = @POI_ID",
+                        var is_online = SQLHelper.ExecuteScalar(GlobalHelper._Global.GetConnectionString(), "SELECT IS_ONLINE FROM T_MEITUAN_BRANCH_MAP WHERE POI_ID = @POI_ID",
                             new SqlParameter("@POI_ID", dr["PoiId"].ToString().Trim()));
 
                         // Only IS_ONLINE equal to "2" counts as online; a missing map row counts
@@ -196,14 +196,14 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
 
                         SycnItem(branchNo, app_poi_code, pageSize);
 
-                        OpenOperator.Update(GlobalHelper._Global.GetSaleDBConn(), "UPDATE T_PLANWORK_SCALE SET SIGNTIME = @STIME WHERE StoreId = @ID",
+                        SQLHelper.ExecuteNonQuery(GlobalHelper._Global.GetConnectionString(), "UPDATE T_PLANWORK_SCALE SET SIGNTIME = @STIME WHERE StoreId = @ID",
                             new SqlParameter("@STIME", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")),
                             new SqlParameter("@ID", branchNo)
                         );
 
                         // Stock sync for each shop runs on its own thread and is not awaited, so
                         // the returned message can come before stock sync finishes.
-                        var thread = new Thread(() => SyncStock(branchNo, app_poi_code));
+                        var thread = new Thread(() => DoStockUpload(branchNo, app_poi_code));
                         thread.Start();
                     }
                 }
@@ -333,7 +333,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
 
                                 // Each SKU is a plain INSERT, so pulling the same shop again adds
                                 // the rows again unless the table itself stops it.
-                                OpenOperator.Update(GlobalHelper._Global.GetSaleDBConn(), connection,
+                                OpenOperator.Update(GlobalHelper._Global.GetConnectionString(), connection,
                                     "INSERT INTO T_MEITUAN_SHOP (BRANCH_NO, SHOP_ID, MEITUAN_GOODS_NAME, MEITUAN_GOODS_NAME_CODE, GOODSBARCODE, SKU_CODE) VALUES (@BRANCH_NO, @SHOP_ID, @GOODS_NAME, @GOODS_NAME_CODE, @GOODSBARCODE, @SKU_CODE)",
                                     new SqlParameter[]
                                     {
@@ -429,7 +429,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
 
                 // The flow numbers read before the procedure ran are written back to the map row
                 // matching both branch and store.
-                OpenOperator.Update(GlobalHelper._Global.GetSaleDBConn(), "UPDATE T_MEITUAN_BRANCH_MAP SET INOUTFLOWNO=@INOUTFLOWNO, SALEFLOWNO=@SALEFLOWNO WHERE BRANCH_NO=@BRANCH_NO AND STORE_ID=@STORE_ID",
+                SQLHelper.ExecuteNonQuery(GlobalHelper._Global.GetConnectionString(), "UPDATE T_MEITUAN_BRANCH_MAP SET INOUTFLOWNO=@INOUTFLOWNO, SALEFLOWNO=@SALEFLOWNO WHERE BRANCH_NO=@BRANCH_NO AND STORE_ID=@STORE_ID",
                     new System.Data.SqlClient.SqlParameter("@BRANCH_NO", branchNo),
                     new System.Data.SqlClient.SqlParameter("@STORE_ID", app_poi_code),
                     new System.Data.SqlClient.SqlParameter("@INOUTFLOWNO", syncPoint.InoutflowNo),

@@ -97,7 +97,7 @@ namespace Ixdenex.MiddleWare.Service.SmsService
             }
             catch(Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("乐居服务调用接口错误", ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("乐居服务调用接口错误", ex.ToString());
             }
 
         }
@@ -154,7 +154,7 @@ namespace Ixdenex.MiddleWare.Service.SmsService
                     // here.
                     result.Msg = "登录失败";
 
-                    GlobalHelper.WriterErrorLogToDataBase("乐居服务调用接口错误", "登录失败！返回结果为空");
+                    Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("乐居服务调用接口错误", "登录失败！返回结果为空");
 
                     result.State = false;
                 }
@@ -164,7 +164,7 @@ namespace Ixdenex.MiddleWare.Service.SmsService
             {
                 result.Msg = "调用云洋接口出错";
 
-                GlobalHelper.WriterErrorLogToDataBase("乐居服务调用接口错误", ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("乐居服务调用接口错误", ex.ToString());
 
                 result.State = false;
             }
@@ -213,7 +213,7 @@ namespace Ixdenex.MiddleWare.Service.SmsService
                 {
                     result.Msg = "退出失败！";
 
-                    GlobalHelper.WriterErrorLogToDataBase("乐居服务调用接口错误", "退出失败！返回结果为空");
+                    Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("乐居服务调用接口错误", "退出失败！返回结果为空");
 
                     result.State = false;
                 }
@@ -222,7 +222,7 @@ namespace Ixdenex.MiddleWare.Service.SmsService
             {
                 result.Msg = "调用云洋接口出错";
 
-                GlobalHelper.WriterErrorLogToDataBase("乐居服务调用接口错误", ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("乐居服务调用接口错误", ex.ToString());
 
                 result.State = false;
             }
@@ -277,7 +277,7 @@ namespace Ixdenex.MiddleWare.Service.SmsService
                 {
                     result.Msg = "获取客户信息失败！";
 
-                    GlobalHelper.WriterErrorLogToDataBase("乐居服务调用接口错误", "获取客户信息失败！返回结果为空");
+                    Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("乐居服务调用接口错误", "获取客户信息失败！返回结果为空");
 
                     result.State = false;
                 }
@@ -286,7 +286,7 @@ namespace Ixdenex.MiddleWare.Service.SmsService
             {
                 result.Msg = "调用云洋接口出错";
 
-                GlobalHelper.WriterErrorLogToDataBase("乐居服务调用接口错误", ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("乐居服务调用接口错误", ex.ToString());
 
                 result.State = false;
             }
@@ -335,7 +335,7 @@ namespace Ixdenex.MiddleWare.Service.SmsService
                 {
                     result.Msg = "发送验证码失败！";
 
-                    GlobalHelper.WriterErrorLogToDataBase("乐居服务调用接口错误", "发送验证码失败！返回结果为空");
+                    Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("乐居服务调用接口错误", "发送验证码失败！返回结果为空");
 
                     result.State = false;
                 }
@@ -344,7 +344,7 @@ namespace Ixdenex.MiddleWare.Service.SmsService
             {
                 result.Msg = "调用云洋接口出错";
 
-                GlobalHelper.WriterErrorLogToDataBase("乐居服务调用接口错误", ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("乐居服务调用接口错误", ex.ToString());
 
                 result.State = false;
             }
@@ -393,7 +393,7 @@ namespace Ixdenex.MiddleWare.Service.SmsService
                 else
                 {
                     result.Msg = "验证失败！";
-                    GlobalHelper.WriterErrorLogToDataBase("乐居服务调用接口错误", "验证失败！返回结果为空");
+                    Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("乐居服务调用接口错误", "验证失败！返回结果为空");
                     result.State = false;
                 }
             }
@@ -401,7 +401,7 @@ namespace Ixdenex.MiddleWare.Service.SmsService
             {
                 result.Msg = "调用云洋接口出错";
 
-                GlobalHelper.WriterErrorLogToDataBase("乐居服务调用接口错误", ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("乐居服务调用接口错误", ex.ToString());
 
                 result.State = false;
             }
@@ -449,7 +449,7 @@ namespace Ixdenex.MiddleWare.Service.SmsService
                 else
                 {
                     result.Msg = "验证失败！";
-                    GlobalHelper.WriterErrorLogToDataBase("乐居服务调用接口错误", "验证失败！返回结果为空");
+                    Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("乐居服务调用接口错误", "验证失败！返回结果为空");
                     result.State = false;
                 }
             }
@@ -457,7 +457,7 @@ namespace Ixdenex.MiddleWare.Service.SmsService
             {
                 result.Msg = "调用云洋接口出错";
 
-                GlobalHelper.WriterErrorLogToDataBase("乐居服务调用接口错误", ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("乐居服务调用接口错误", ex.ToString());
 
                 result.State = false;
             }
@@ -541,7 +541,7 @@ namespace Ixdenex.MiddleWare.Service.SmsService
                 {
                     result.Msg = "发送失败！";
 
-                    GlobalHelper.WriterErrorLogToDataBase("乐居服务调用接口错误", "发送订单失败！返回结果为空");
+                    Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("乐居服务调用接口错误", "发送订单失败！返回结果为空");
 
                     result.State = false;
                 }
@@ -550,7 +550,7 @@ namespace Ixdenex.MiddleWare.Service.SmsService
             {
                 result.Msg = "调用云洋接口出错";
 
-                GlobalHelper.WriterErrorLogToDataBase("乐居服务调用接口错误", ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("乐居服务调用接口错误", ex.ToString());
 
                 result.State = false;
             }
@@ -597,7 +597,7 @@ namespace Ixdenex.MiddleWare.Service.SmsService
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("乐居服务调用接口错误", ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("乐居服务调用接口错误", ex.ToString());
             }
             finally
             {

@@ -99,7 +99,7 @@ namespace Ixdenex.MiddleWare.Service.TOBPClient
             // Used when no write-off salesperson is configured; it reads the global robot number
             // each time.
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return GlobalHelper._Global.Robot_NO; }
+            get { return GlobalHelper._Global.GetSysOptionValue("Robot_NO", ""); }
         }
 
         #region JingDong-Overrides
@@ -181,7 +181,7 @@ namespace Ixdenex.MiddleWare.Service.TOBPClient
                     other1 = jdOrder.orderId.ToString(),
                     paid_amount = 0,
                     saleman_no = options.AutoWriteOffSaleMan,
-                    other2 = GlobalHelper._Global.Robot_Name,
+                    other2 = GlobalHelper._Global.GetSysOptionValue("Robot_Name", ""),
                     require_deliver_date = jdOrder.deliveryConfirmTime,
                     sale_way = "零售",
                     reciever_id = options.AutoWriteOffSaleMan,

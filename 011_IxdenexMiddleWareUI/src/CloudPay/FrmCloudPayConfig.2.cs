@@ -17,15 +17,15 @@ namespace Ixdenex.MiddleWare.UI.CloudPay
             this.lblPayQueryError.Text = "";
             Business.CloudPay.QueryRequest request = new Business.CloudPay.QueryRequest()
             {
-                tenantId = this.tenantId,
-                branch_serialno = this.branch_serialno,
+                tenant_id = this.tenantId,
+                branch_serial_no = this.branch_serialno,
                 deviceNo =  this.cbxBranch.Text,
-                cashier = this.txtCashier.Text,
-                pos_no = this.txtPosNo.Text,
+                cashier_no = this.txtCashier.Text,
+                terminal_id = this.txtPosNo.Text,
                 trade_no = this.txtTradeNo.Text,
                 sheet_no = this.txtSheetNoForQuery.Text,
                 pay_time = this.txtPayTime.Text,
-                barcode = this.txtBarcodeForQuery.Text,
+                user_barcode = this.txtBarcodeForQuery.Text,
                 IsCloudPay = true
             };
             // The request is serialized to JSON and placed inside the wrapper, and then the whole
@@ -78,11 +78,11 @@ namespace Ixdenex.MiddleWare.UI.CloudPay
             this.lblRefundQueryError.Text = "";
             Business.CloudPay.RefundQueryRequest request = new Business.CloudPay.RefundQueryRequest()
             {
-                tenantId = this.tenantId,
-                branch_serialno = this.branch_serialno,
+                tenant_id = this.tenantId,
+                branch_serial_no = this.branch_serialno,
                 deviceNo = this.cbxBranch.Text,
-                cashier = this.txtCashier.Text,
-                pos_no = this.txtPosNo.Text,
+                cashier_no = this.txtCashier.Text,
+                terminal_id = this.txtPosNo.Text,
                 refund_trade_no = this.txtRefundTradeNo.Text,
                 refund_sheet_no = this.txtRefundSheetNoForQuery.Text,
                 sheet_no = this.txtSheetNoForRefundQuery.Text,
@@ -132,13 +132,13 @@ namespace Ixdenex.MiddleWare.UI.CloudPay
 
             Business.CloudPay.PayRequest request = new Business.CloudPay.PayRequest()
             {
-                tenantId = this.tenantId,
-                branch_serialno= this.branch_serialno,
+                tenant_id = this.tenantId,
+                branch_serial_no= this.branch_serialno,
                 deviceNo = this.cbxBranch.Text,
-                cashier = this.txtCashier.Text,
-                pos_no=this.txtPosNo.Text,
+                cashier_no = this.txtCashier.Text,
+                terminal_id=this.txtPosNo.Text,
                 amount=amount,
-                barcode=this.txtBarcode.Text,
+                user_barcode=this.txtBarcode.Text,
                 subject=this.txtSubject.Text,
                 pay_time=this.txtPayTime.Text,
                 sheet_no=this.txtSheetNo.Text,
@@ -206,11 +206,11 @@ namespace Ixdenex.MiddleWare.UI.CloudPay
 
             Business.CloudPay.RefundRequest request = new Business.CloudPay.RefundRequest()
             {
-                tenantId=this.tenantId,
-                branch_serialno =this.branch_serialno,
+                tenant_id=this.tenantId,
+                branch_serial_no =this.branch_serialno,
                 deviceNo = this.cbxBranch.Text,
-                cashier = this.txtCashier.Text,
-                pos_no = this.txtPosNo.Text,
+                cashier_no = this.txtCashier.Text,
+                terminal_id = this.txtPosNo.Text,
                 refund_sheet_no = this.txtRefundSheetNo.Text,
                 refund_time=this.txtRefundTime.Text,
                 sheet_no=this.txtSheetNoForRefund.Text,

@@ -13,6 +13,6 @@ namespace Ixdenex.MiddleWare.UI.CloudPay
         /// Compares by area_id only, so a region matches whenever its id equals the saved settings'
         /// id.
         /// </summary>
-        private bool IsCurrentArea(ServerAreaInfo a) { return a.area_id == cloudPayArgs.GetAreaId(); }
+        private bool IsCurrentArea(ServerAreaInfo a) { return a.area_id == cloudPayArgs.AreaId; }
     }
 }

@@ -15,7 +15,7 @@ namespace Ixdenex.MiddleWare.UI.CloudPay
 {
     public partial class FrmCloudPayConfig : FrmNewBase
     {
-        static readonly ServerAreaInfo ChinaArea = new ServerAreaInfo() { AreaCode = "China", AreaName = "中国地区" };
+        static readonly ServerAreaInfo ChinaArea = new ServerAreaInfo() { area_id = "China", area_name = "中国地区" };
 
         CloudPayTransformUtility utility;
         CloudPayArgs cloudPayArgs;
@@ -155,7 +155,7 @@ namespace Ixdenex.MiddleWare.UI.CloudPay
             if (utility == null)
             {
                 MiddleWareArgs args = GlobalHelper._Global._MiddleWareArgs;
-                utility = new CloudPayTransformUtility(args.ProductType, args.SoftwareEdition, GlobalHelper._Global.SoftwareProductVersion);
+                utility = new CloudPayTransformUtility(args.ProductType, args.Port, GlobalHelper._Global.GetConnectionString());
             }
         }
 
@@ -228,7 +228,7 @@ namespace Ixdenex.MiddleWare.UI.CloudPay
             if (keyBuf != "set")
                 return;
 
-            bool notOpened = !utility.CheckTestPayOpend();
+            bool notOpened = !utility.CheckIsTestEnvironment();
             var showKillMsg = "";
             if (notOpened)
             {
@@ -249,7 +249,7 @@ namespace Ixdenex.MiddleWare.UI.CloudPay
                     Thread.Sleep(2000);
                     // notOpened is passed through so the utility knows whether this is a first
                     // enable or a re-enable, matching the question the user just answered.
-                    utility.TryEnableTestPay(notOpened, null);
+                    utility.SetTestEnvironment(notOpened, null);
                 }
                 finally
                 {
@@ -307,9 +307,9 @@ namespace Ixdenex.MiddleWare.UI.CloudPay
             cbxAreas.DataSource = cbxAreas2.DataSource = bsAreas;
             // The saved client setting wins; if it names no listed area, China is chosen, and if
             // China is also absent the selection is null.
-            ServerAreaInfo local = areas.FirstOrDefault(s => { return s.AreaCode == ClientSettings.CLOUDPAY_SERVERAREA_NAME; });
+            ServerAreaInfo local = areas.FirstOrDefault(s => { return s.area_id == ClientSettings.CLOUDPAY_SERVERAREA_NAME; });
             if (local == null)
-                local = areas.FirstOrDefault(s => { return s.AreaCode == "China"; });
+                local = areas.FirstOrDefault(s => { return s.area_id == "China"; });
             cbxAreas.SelectedItem = cbxAreas2.SelectedItem = local;
         }
 
@@ -389,7 +389,7 @@ namespace Ixdenex.MiddleWare.UI.CloudPay
             {
                 try
                 {
-                    features = utility.HttpGetFeatures();
+                    features = utility.GetCloudPayFeatures();
                 } catch(Exception ex)
                 {
                     Trace.WriteLine(ex.ToString());
@@ -397,7 +397,7 @@ namespace Ixdenex.MiddleWare.UI.CloudPay
                 try
                 {
                     if (null == features)
-                        features = utility.GetFeatures(24);
+                        features = utility.GetCloudPayFeaturesFromDb(24);
                 }
                 catch
                 {

@@ -49,16 +49,16 @@ namespace Ixdenex.MiddleWare.UI.CloudPay
             builder.AppendLine("其余功能正常");
             lblFeaturesDesc.Text = builder.ToString();
 
-            // A branchNo means a transform already exists. This path returns early and skips the
+            // A TransId means a transform already exists. This path returns early and skips the
             // version check, so versionCheckSucced keeps its previous value.
-            if (!string.IsNullOrEmpty(cloudPayArgs.branchNo))
+            if (!string.IsNullOrEmpty(cloudPayArgs.TransId))
             {
                 WriteMessage(lblHasTransResultDesc, true, "");
                 tabTransform.SelectTab(tabPageHasTrans);
                 lblTransDesc.Text = string.Format("如果需要激活机器，请先复制购买链接，并打开以下链接仔细核对该机器可以使用的渠道是否正确，如不正确请联系TOB人员\r\n[配置名]\r\n[{0}]", cloudPayArgs.configName);
-                // branchNo is URL-encoded so it can be appended safely to TransformUrl as a query
+                // TransId is URL-encoded so it can be appended safely to TransformUrl as a query
                 // value.
-                txtTransLink.Text = string.Format("{0}{1}", utility.TransformUrl, HttpUtility.UrlEncode(cloudPayArgs.branchNo));
+                txtTransLink.Text = string.Format("{0}{1}", utility.TransformUrl, HttpUtility.UrlEncode(cloudPayArgs.TransId));
                 txtTransLink.Enabled = true;
                 ServerAreasBind();
                 return true;
@@ -97,7 +97,7 @@ namespace Ixdenex.MiddleWare.UI.CloudPay
                 WriteMessage(lblNoTransResultDesc, false, string.Format("无效的版本，发布版本大于服务器版本\r\n当前版本：{0}，服务器版本：{1}", version, curVersion.ToString()));
             }
 
-            ProductType productType = GlobalHelper._Global._MiddleWareArgs.productType.ToProductType();
+            ProductType productType = GlobalHelper._Global._MiddleWareArgs.ProductType;
             var posVersions = utility.GetPosClientSoftwareVersion(productType);
             if (posVersions.Count <= 0)
             {
@@ -120,7 +120,7 @@ namespace Ixdenex.MiddleWare.UI.CloudPay
         private void btnOpen_Click(object sender, EventArgs e)
         {
             // With no area selected, an empty area is sent.
-            string area = cbxAreas.SelectedItem == null ? "" : ((ServerAreaInfo)cbxAreas.SelectedItem).area;
+            string area = cbxAreas.SelectedItem == null ? "" : ((ServerAreaInfo)cbxAreas.SelectedItem).area_id;
             // This relies on the result of the last InitForNotOpened.
             if (!versionCheckSucced)
             {
@@ -142,7 +142,7 @@ namespace Ixdenex.MiddleWare.UI.CloudPay
             }
 
             var dat = dim.Result;
-            dat.area = area;
+            dat.AreaId = area;
             var m = utility.StartTransformTrans(dat);
             if (!m.succed)
             {
@@ -151,11 +151,11 @@ namespace Ixdenex.MiddleWare.UI.CloudPay
             }
             // The record is saved only after the server accepted the request, keyed by the
             // returned result.
-            utility.SaveTransformRecord(m.result.ToString(), area, DateTime.Now);
+            utility.SaveTrans(m.result.ToString(), area, DateTime.Now);
             WriteMessage(lblNoTransResultDesc, true, "已请求开启交易，请到后台查看激活进度（激活进度需要更长的时间）");
             // The arguments are reloaded before re-initialising so the tabs reflect the new state,
-            // such as a branchNo now being present.
-            utility.ReloadCloudPayArgs(cloudPayArgs);
+            // such as a TransId now being present.
+            utility.GetCloudPayArgs(cloudPayArgs);
 
             if (!InitForNotOpened(out string errMsg))
             {
@@ -165,9 +165,9 @@ namespace Ixdenex.MiddleWare.UI.CloudPay
 
         private void btnChangeArea_Click(object sender, EventArgs e)
         {
-            // With no selection, an empty area is passed to CheckSwitchArea.
-            string selectArea = cbxAreas2.SelectedItem == null ? "" : ((ServerAreaInfo)cbxAreas2.SelectedItem).area;
-            if (!utility.CheckSwitchArea(selectArea))
+            // With no selection, an empty area is passed to SaveAreaId.
+            string selectArea = cbxAreas2.SelectedItem == null ? "" : ((ServerAreaInfo)cbxAreas2.SelectedItem).area_id;
+            if (!utility.SaveAreaId(selectArea))
             {
                 return;
             }
@@ -180,7 +180,7 @@ namespace Ixdenex.MiddleWare.UI.CloudPay
             int retryCount = 0;
             while (true)
             {
-                var ret = utility.SwitchArea(request.Result);
+                var ret = utility.NotifyCloudpayAreaSwitch(request.Result);
                 // ++retryCount runs only when the call fails. This allows at most 3 attempts with
                 // two 1.5 s pauses between them. The pauses run on the calling thread, so the
                 // window does not respond while they last.
@@ -210,7 +210,7 @@ namespace Ixdenex.MiddleWare.UI.CloudPay
             // A null or empty channel list skips the check and still reports completion.
             if (channelIds.result != null && channelIds.result.Length != 0)
             {
-                var ret = utility.CheckUsedChannels(channelIds.result);
+                var ret = utility.VerifyChannels(channelIds.result);
                 if (!ret.Succed)
                 {
                     WriteMessage(lblNoTransResultDesc, false, ret.Message);
@@ -227,10 +227,10 @@ namespace Ixdenex.MiddleWare.UI.CloudPay
         }
         private void btnCancelTransform_Click(object sender, EventArgs e)
         {
-            // The arguments are reloaded first so the cancel uses the current branchNo.
-            utility.ReloadCloudPayArgs(cloudPayArgs);
-            var str = cloudPayArgs.branchNo;
-            var r = utility.StartCancelTrans_FirstStep(str);
+            // The arguments are reloaded first so the cancel uses the current TransId.
+            utility.GetCloudPayArgs(cloudPayArgs);
+            var str = cloudPayArgs.TransId;
+            var r = utility.DeleteTrans(str);
             if (r.Succed == false)
             {
                 WriteMessage(lblHasTransResultDesc, false, r.Message);
@@ -238,7 +238,7 @@ namespace Ixdenex.MiddleWare.UI.CloudPay
             }
             // The arguments are reloaded again so InitForNotOpened sees the state after
             // cancellation.
-            utility.ReloadCloudPayArgs(cloudPayArgs);
+            utility.GetCloudPayArgs(cloudPayArgs);
 
             if (!InitForNotOpened(out string errMsg))
             {

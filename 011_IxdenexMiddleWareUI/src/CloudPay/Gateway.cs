@@ -13,8 +13,8 @@ namespace Ixdenex.MiddleWare.UI.CloudPay
         public static string WebApiRequest(string url, string body, string method)
         {
             if (string.Equals(method, "post", StringComparison.OrdinalIgnoreCase))
-                return HttpHelper.JsonPostWebRequest(url, body, Encoding.UTF8, GlobalHelper._Global._MiddleWareArgs.EnableHttpsTls);
-            return HttpHelper.GetHttp(url, GlobalHelper._Global._MiddleWareArgs.EnableHttpsTls);
+                return HttpHelper.JsonPostWebRequest(url, body, Encoding.UTF8, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
+            return HttpHelper.GetHttp(url, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
         }
     }
 }

@@ -1,20 +1,9 @@
-namespace zNiI4E5BCtDIeX2ZOu
-{
-    /// <summary>
-    /// Stand-in for the obfuscator's missing lookup of the strings this assembly keeps hidden
-    /// (Alipay2Helper.GetText, the property names of the ServiceReference1 replies). The hidden
-    /// strings are not decoded here: each lookup answers an opaque marker naming the string's
-    /// number, so nothing the maker hid is restored.
-    /// </summary>
-    internal static class JvcPLNnlO0s99rHu6y
-    {
-        internal static object HoWxXgoKb(int id)
-        {
-            return "<hidden string " + id + ">";
-        }
-    }
-}
-
+// Stand-ins for the obfuscator's pieces that this assembly's files call. Its lookup of the hidden
+// strings (zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb: Alipay2Helper.GetText, the property
+// names of the ServiceReference1 replies) is the middleware service's one (010 HiddenText.cs),
+// and the texts by number below hand on to the suite's one hidden-string stand-in (002
+// Crypto.Resources.EmbeddedCrypto): nothing is decoded, each number answers the marker "#n", a
+// text that equals no real value.
 namespace AEJ1l2HXek8M6gJJN1
 {
     /// <summary>
@@ -54,14 +43,14 @@ namespace Ixdenex.Global
 {
     /// <summary>
     /// Stand-in for the missing lookup of the hidden texts by number (the SQL that
-    /// AlipayHelper.SaveAlipaySetting assembles). Nothing is decoded: each number answers an opaque
-    /// marker, so that SQL does not run against a real database.
+    /// AlipayHelper.SaveAlipaySetting assembles). Nothing is decoded: each number answers the
+    /// marker "#n", so that SQL does not run against a real database.
     /// </summary>
     internal static class Language
     {
         internal static string ToString(int id)
         {
-            return "<hidden string " + id + ">";
+            return (string)global::Crypto.Resources.EmbeddedCrypto.ReadEmbeddedString(id);
         }
 
         /// <summary>
@@ -69,7 +58,7 @@ namespace Ixdenex.Global
         /// </summary>
         internal static string ToString(int id, params object[] args)
         {
-            return "<hidden string " + id + "> " + string.Join(" ", args);
+            return ToString(id) + " " + string.Join(" ", args);
         }
     }
 }

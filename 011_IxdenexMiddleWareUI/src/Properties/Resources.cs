@@ -30,7 +30,7 @@ namespace Ixdenex.MiddleWare.UI.Properties
         // an opaque marker naming it, so a job that needs one stops where it is read.
         private static string Absent(string name)
         {
-            return "<hidden string " + name + ">";
+            return "#" + name;
         }
 
         internal static string Alipay_Branch_SetOpenBillUrl_DZP => Absent("Alipay_Branch_SetOpenBillUrl_DZP");

@@ -1,18 +1,18 @@
-using System;
-
 namespace Crypto.Resources
 {
     /// <summary>
-    /// Stand-in. The first commit reads some of its strings from an encrypted embedded resource
-    /// (ZipHelper's entry-name separator, key 230). That resource and its decoder are not part of
-    /// this repository and are deliberately not rebuilt: every read throws, so the job that needs
-    /// the hidden string (ZipHelper.ZipDirectory on a folder holding files) stops there.
+    /// Stand-in for the lookup of the strings that the first commit keeps hidden behind numbers
+    /// (here ZipHelper's entry-name separator, key 230; the parts that reference this one forward
+    /// their own lookup names to it). The hidden strings and their decoder are not part of this
+    /// repository and are not rebuilt: nothing is decoded, and each number answers the marker
+    /// "#n", a text that equals no real value, so a job runs on and stops only where the hidden
+    /// value itself is needed.
     /// </summary>
-    internal static class EmbeddedCrypto
+    public static class EmbeddedCrypto
     {
         public static object ReadEmbeddedString(int key)
         {
-            throw new NotSupportedException(string.Format("Embedded string {0} is hidden and is not decoded here.", key));
+            return "#" + key;
         }
     }
 }

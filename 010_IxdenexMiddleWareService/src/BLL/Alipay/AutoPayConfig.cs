@@ -53,7 +53,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
             {
                 // Errors are logged, not rethrown, so a failed load leaves the defaults in place
                 // instead of breaking type initialization.
-                GlobalHelper.WriterErrorLogToDataBase("", "初始化立码付参数出错:" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("", "初始化立码付参数出错:" + ex.ToString());
             }
         }
     }

@@ -28,7 +28,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
             }
             catch (Exception e)
             {
-                isRunErrMessage = GlobalHelper.WriterErrorLogToDataBase("", "支付宝客户端初始化失败" + e.ToString());
+                isRunErrMessage = Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("", "支付宝客户端初始化失败" + e.ToString());
                 isRun = false;
             }
         }
@@ -116,9 +116,9 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
                 W82CancelResult pr1 = r;
                 if (e.ToString().Contains("Request failed") && !string.IsNullOrEmpty(AutoPayConfig._Token))
                 {
-                    GlobalHelper.WriterErrorLogToDataBase("Service-Tiger.Service.Alipay", "支付宝取消时网络异常：" + e.ToString() + "，请启动核心服务");
+                    Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("Service-Tiger.Service.Alipay", "支付宝取消时网络异常：" + e.ToString() + "，请启动核心服务");
                 }
-                GlobalHelper.WriterErrorLogToDataBase("Service-Tiger.Service.Alipay", "支付宝取消时网络异常：" + e.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("Service-Tiger.Service.Alipay", "支付宝取消时网络异常：" + e.ToString());
                 return pr1;
             }
         }
@@ -372,9 +372,9 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
                 W82QueryResult pr1 = r;
                 if (e.ToString().Contains("Request failed") && !string.IsNullOrEmpty(AutoPayConfig._Token))
                 {
-                    GlobalHelper.WriterErrorLogToDataBase("Service-Tiger.Service.Alipay", "支付宝查询时网络异常：" + e.ToString() + "，请启动核心服务");
+                    Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("Service-Tiger.Service.Alipay", "支付宝查询时网络异常：" + e.ToString() + "，请启动核心服务");
                 }
-                GlobalHelper.WriterErrorLogToDataBase("Service-Tiger.Service.Alipay", "支付宝查询时网络异常：" + e.ToString().Trim());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("Service-Tiger.Service.Alipay", "支付宝查询时网络异常：" + e.ToString().Trim());
                 return pr1;
             }
         }
@@ -587,9 +587,9 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
                 W82RefundResult pr1 = r1;
                 if (e.ToString().Contains("Request failed") && !string.IsNullOrEmpty(AutoPayConfig._Token))
                 {
-                    GlobalHelper.WriterErrorLogToDataBase("Service-Tiger.Service.Alipay", "支付宝退款时网络异常：" + e.ToString() + "，请启动核心服务");
+                    Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("Service-Tiger.Service.Alipay", "支付宝退款时网络异常：" + e.ToString() + "，请启动核心服务");
                 }
-                GlobalHelper.WriterErrorLogToDataBase("Service-Tiger.Service.Alipay", "支付宝退款时网络异常：" + e.ToString().Trim());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("Service-Tiger.Service.Alipay", "支付宝退款时网络异常：" + e.ToString().Trim());
                 return pr1;
             }
         }
@@ -741,9 +741,9 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
                 W82RefundResult pr1 = r1;
                 if (e.ToString().Contains("Request failed") && !string.IsNullOrEmpty(AutoPayConfig._Token))
                 {
-                    GlobalHelper.WriterErrorLogToDataBase("Service-Tiger.Service.Alipay", "支付宝退款时网络异常：" + e.ToString() + "，请启动核心服务");
+                    Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("Service-Tiger.Service.Alipay", "支付宝退款时网络异常：" + e.ToString() + "，请启动核心服务");
                 }
-                GlobalHelper.WriterErrorLogToDataBase("Service-Tiger.Service.Alipay", "支付宝退款时网络异常：" + e.ToString().Trim());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("Service-Tiger.Service.Alipay", "支付宝退款时网络异常：" + e.ToString().Trim());
                 return pr1;
             }
         }
@@ -809,9 +809,9 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
                 W82QueryResult pr1 = r;
                 if (e.ToString().Contains("Request failed") && !string.IsNullOrEmpty(AutoPayConfig._Token))
                 {
-                    GlobalHelper.WriterErrorLogToDataBase("Service-Tiger.Service.Alipay", "支付宝查询退款时网络异常：" + e.ToString() + "，请启动核心服务");
+                    Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("Service-Tiger.Service.Alipay", "支付宝查询退款时网络异常：" + e.ToString() + "，请启动核心服务");
                 }
-                GlobalHelper.WriterErrorLogToDataBase("Service-Tiger.Service.Alipay", "支付宝查询退款时网络异常：" + e.ToString().Trim());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("Service-Tiger.Service.Alipay", "支付宝查询退款时网络异常：" + e.ToString().Trim());
                 return pr1;
             }
         }
@@ -878,7 +878,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
             }
             catch (Exception e)
             {
-                GlobalHelper.WriterErrorLogToDataBase("Tiger.MiddleWare.Service.GetAlipaySmileInit", "支付宝获取刷脸配置参数：" + e.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("Tiger.MiddleWare.Service.GetAlipaySmileInit", "支付宝获取刷脸配置参数：" + e.ToString());
                 return new { success = false, message = "获取配置参数失败，请参阅日志" };
             }
         }
@@ -930,7 +930,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
             {
               if (DateTime.Now > DateTime.Parse("2000-01-01"))
               {
-                GlobalHelper.WriterErrorLogToDataBase("", (string)terminal_params);
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("", (string)terminal_params);
               }
               builder.Append("\"extend_params\":\"" + ((string)terminal_params).Replace("PARAM_TEXT_1", "").Replace("PARAM_TEXT_2", "") + "\",");
             }
@@ -1031,9 +1031,9 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
             W82OrderResult pr1 = r;
             if (exception.ToString().Contains("Request failed") && !string.IsNullOrEmpty(AutoPayConfig._Token))
             {
-              GlobalHelper.WriterErrorLogToDataBase("Service-Tiger.Service.Alipay", "支付宝支付时网络异常：" + exception.ToString() + "，请启动核心服务");
+              Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("Service-Tiger.Service.Alipay", "支付宝支付时网络异常：" + exception.ToString() + "，请启动核心服务");
             }
-            GlobalHelper.WriterErrorLogToDataBase("Service-Tiger.Service.Alipay", "支付宝支付时网络异常：" + exception.ToString());
+            Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("Service-Tiger.Service.Alipay", "支付宝支付时网络异常：" + exception.ToString());
             return pr1;
           }
         }

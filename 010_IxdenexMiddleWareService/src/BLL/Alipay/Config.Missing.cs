@@ -1,4 +1,3 @@
-using System.Threading;
 using Ixdenex.MiddleWare.Business;
 
 namespace Ixdenex.MiddleWare.Service.BLL.Alipay
@@ -18,11 +17,5 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
 
         /// <summary>Cashier sales send no goods detail.</summary>
         public static bool BPCashierSale { get { return GlobalHelper._Global.GetSysOptionValue("ap_bpcashiersale", "0") == "1"; } }
-
-        /// <summary>Wait between two polls of the gateway.</summary>
-        public static void AlipaySleep(int milliseconds)
-        {
-            Thread.Sleep(milliseconds);
-        }
     }
 }

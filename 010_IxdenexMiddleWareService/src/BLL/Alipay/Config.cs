@@ -166,7 +166,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
             }
             catch (Exception eo)
             {
-                msg =GlobalHelper.WriterErrorLogToDataBase("Alipay Load Data:", "" + eo.ToString());
+                msg =Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("Alipay Load Data:", "" + eo.ToString());
                 return false;
             }
         }

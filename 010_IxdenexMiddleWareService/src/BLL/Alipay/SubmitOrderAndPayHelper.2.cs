@@ -42,7 +42,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
             ret = new W82OrderResult();
             try
             {
-                if (subject.IsNulOrEmpty())
+                if (subject.IsNullOrEmpty())
                 {
                     subject = 1164582.ToTranslate("交易。");
                 }
@@ -55,7 +55,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
                     ret.State = -1;
                     ret.Desc = isRunErrMessage.ToString();
                 }
-                if (!itemString.IsNulOrEmpty())
+                if (!itemString.IsNullOrEmpty())
                 {
                     // Full-width brackets and line breaks are removed from the goods detail before
                     // it is embedded in the delimited request string.
@@ -105,7 +105,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
                         else
                         {
                             ret.State = 0;
-                            ret.Desc = 1274432.ToTranslate("门店") + branchNo.ToNulString() + 1274452.ToTranslate("未配置支付账套ID，请联系服务商处理！");
+                            ret.Desc = 1274432.ToTranslate("门店") + StringHelper.ConvertToStr(branchNo) + 1274452.ToTranslate("未配置支付账套ID，请联系服务商处理！");
                             return ret;
                         }
                     }
@@ -139,12 +139,12 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
                 }
                 sb.Append(1273834.ToTranslate("#_*#后台账户:{0}#_*#收银机：{1}#_*#POS终端{2}#_*#门店{3}#_*#特殊支付{4}{5}#_*#",cashierNo,cashierNo,terminalID,branchNo, ratio,_str));
                 // Goods detail is added only when there is item text and BPCashierSale is off.
-                if (!itemString.IsNulOrEmpty() && !Config.BPCashierSale)
+                if (!itemString.IsNullOrEmpty() && !Config.BPCashierSale)
                 {
                     sb.Append(1273984.ToTranslate("{0}#_*#GoodsDetail:{1}#_*#",sheetNo, itemString));
                 }
 
-                if (!ratio.IsNulOrEmpty())
+                if (!ratio.IsNullOrEmpty())
                 {
                     decimal ratioVule = 0;
                     // Only "3期", "6期" and "12期" map to a configured seller percent. Any other
@@ -226,7 +226,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
                         StringBuilder sbReq = new StringBuilder();
                         // A notify text containing "网络重拨中" is also written to the record log
                         // together with the full request string.
-                        if (!result.NotifyResult.IsNulOrEmpty() && result.NotifyResult.Contains("网络重拨中"))
+                        if (!result.NotifyResult.IsNullOrEmpty() && result.NotifyResult.Contains("网络重拨中"))
                         {
                             sbLog.RecordLog(1275480.ToTranslate("网络异常: {0} {1}", sb.ToString(), result.NotifyResult));
                         }
@@ -323,7 +323,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
                 }
                 else
                 {
-                    Output.WriteError(1136520.ToTranslate("网络重拨中，请稍后再试！{0}", ex));
+                    Ixdenex.MiddleWare.Business.LogService.Logger.WriteErrorLog("Output", 1136520.ToTranslate("网络重拨中，请稍后再试！{0}", ex));
                 }
                 sbLog.Append(1275518.ToTranslate("； 相关异常："));
                 sbLog.Append(ex.ToString());
@@ -335,7 +335,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
                 // call writes exactly one timing log entry with the sheet number, start, end and
                 // elapsed milliseconds.
                 DateTime dtEnd = DateTime.Now;
-                SYWebLogHandler.AddLog1WebService(1275528.ToTranslate("支付宝返回,{0},{1},{2},{3}", sheetNo, dtStart.ToString("yyyy-MM-dd HH:mm:ss.fff"), dtEnd.ToString("yyyy-MM-dd HH:mm:ss.fff"), (int)(dtEnd - dtStart).TotalMilliseconds), sbLog.ToString());
+                Ixdenex.MiddleWare.Business.LogService.Logger.WritePayLog(1275528.ToTranslate("支付宝返回,{0},{1},{2},{3}", sheetNo, dtStart.ToString("yyyy-MM-dd HH:mm:ss.fff"), dtEnd.ToString("yyyy-MM-dd HH:mm:ss.fff"), (int)(dtEnd - dtStart).TotalMilliseconds), sbLog.ToString());
             }
         }
     }

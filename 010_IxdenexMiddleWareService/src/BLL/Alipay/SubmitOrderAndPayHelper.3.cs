@@ -125,7 +125,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
                     // kept in the message.
                     result.Desc = "支付宝同步支付失败:" + err.ToString().Split(new string[] { "您缺少参数" }, StringSplitOptions.RemoveEmptyEntries)[0];
                 }
-                LogClient.WriteLog("退款异常：" + "失败: " + err);
+                Ixdenex.MiddleWare.Business.LogService.Logger.WritePayLog("LogClient", "退款异常：" + "失败: " + err);
             }
             return result;
         }
@@ -228,7 +228,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
                         break;
                     }
                     // The reply is cleared so the next pass sends the request again.
-                    Config.AlipaySleep(5000);
+                    System.Threading.Thread.Sleep(5000);
                     cancelResponse = null;
 
                 }
@@ -271,7 +271,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
                 }
                 else
                 {
-                    Config.AlipaySleep(5000);
+                    System.Threading.Thread.Sleep(5000);
 
                     response = ((IAopClient)client).Execute(request);
 

@@ -209,7 +209,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
             var outBoxDir = "toup";
             // Numbers of two characters or fewer, and null, keep the "toup" default; longer
             // numbers use their first two characters, e.g. "0312345" gives "03".
-            if (sheetNo.ToSafeString().Length > 2)
+            if (StringHelper.ConvertToStr(sheetNo).Length > 2)
             {
                 // ToString is safe to call here, because the length check above only passes for a
                 // non-null value.

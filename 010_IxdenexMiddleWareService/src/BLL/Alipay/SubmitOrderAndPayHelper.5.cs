@@ -28,7 +28,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
                 var sheetPrefix = "99";
 
                 //长度限制      
-                if (!sheetNo.BL_IsNullOrEmpty() && sheetNo.BL_NetLength() > 2)
+                if (!sheetNo.IsNullOrEmpty() && sheetNo.BL_NetLength() > 2)
                 {
                     // The first two characters of the sheet number pick the request prefix. A
                     // sheet number of two characters or fewer, or an empty one, keeps "99". For
@@ -48,7 +48,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
 
                 // MemberCode is sent only when a trade number is given. Otherwise the request
                 // carries only the order number and amount.
-                if (!tradeNo.BL_IsNullOrEmpty())
+                if (!tradeNo.IsNullOrEmpty())
                 {
                     refundeXml.Append(
                         @"<Field name=""MemberCode"">" + tradeNoText + @"</Field>");
@@ -60,7 +60,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
                 var alipayTradeRefundResponse =
                     (AlipayTradeRefundResponse)ExecuteRequest(refundeXml.ToString(), sheetPrefix);
 
-                WriteLog(@"退款单号[" + sheetNo + @"]返回", alipayTradeRefundResponse.Body);
+                Ixdenex.MiddleWare.Business.LogService.Logger.WritePayLog(@"退款单号[" + sheetNo + @"]返回", alipayTradeRefundResponse.Body);
 
                 if (alipayTradeRefundResponse == null)
                 {
@@ -116,7 +116,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
 
                 result.BuyerLogonID =
                     alipayTradeRefundResponse.BuyerLogonId + @"-" +
-                    (alipayTradeRefundResponse.BuyerUserId.BL_IsNullOrEmpty()
+                    (alipayTradeRefundResponse.BuyerUserId.IsNullOrEmpty()
                         ? "10001"
                         : alipayTradeRefundResponse.BuyerUserId);
 
@@ -158,13 +158,13 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
 
                         default:
                             result.Desc = string.Format(@"{0},{1},{2}",
-                                alipayTradeRefundResponse.SubCode.BL_IsNullOrEmpty()
+                                alipayTradeRefundResponse.SubCode.IsNullOrEmpty()
                                     ? ""
                                     : alipayTradeRefundResponse.SubCode,
-                                alipayTradeRefundResponse.SubMsg.BL_IsNullOrEmpty()
+                                alipayTradeRefundResponse.SubMsg.IsNullOrEmpty()
                                     ? ""
                                     : alipayTradeRefundResponse.SubMsg,
-                                alipayTradeRefundResponse.OutTradeNo.BL_IsNullOrEmpty()
+                                alipayTradeRefundResponse.OutTradeNo.IsNullOrEmpty()
                                     ? ""
                                     : alipayTradeRefundResponse.OutTradeNo);
                             break;
@@ -185,11 +185,11 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
                 // keeps only e.Message.
                 if (e.ToString().Contains("400"))
                 {
-                    result.Desc = W82StringHelper.StringBuider(@"支付宝连接异常-", @"(" + e.ToString() + @")");
+                    result.Desc = string.Concat(@"支付宝连接异常-", @"(" + e.ToString() + @")");
                 }
                 else
                 {
-                    W82StringHelper.StringBuider(@"支付宝连接异常-", @"(" + e.ToString());
+                    string.Concat(@"支付宝连接异常-", @"(" + e.ToString());
                 }
             }
 

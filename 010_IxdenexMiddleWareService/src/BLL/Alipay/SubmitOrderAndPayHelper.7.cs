@@ -74,7 +74,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
                 }
 
                 AlipayTradeRefundResponse res = Alipay.Util.QueryExecuteSql<AlipayTradeRefundResponse>(sb.ToString(), sheetPrefix);
-                Alipay.Util.WriteLog("支付宝退款返回,支付单号:" + paySheetNo + ",退款单号:" + refundSheetNo + ",内容:", res.Body);
+                Ixdenex.MiddleWare.Business.LogService.Logger.WritePayLog("支付宝退款返回,支付单号:" + paySheetNo + ",退款单号:" + refundSheetNo + ",内容:", res.Body);
 
                 // No reply is reported as Unknown rather than failed, because the refund outcome
                 // cannot be determined.

@@ -160,11 +160,11 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
                 // the database error log. In every other case Desc keeps the exception message.
                 if (exp.ToString().Contains("NEET_RESPONE"))
                 {
-                    R.Desc = GlobalHelper.WriterErrorLogToDataBase("getYmkOrderResult", "支付宝商户号:" + exp.ToString() + "");
+                    R.Desc = Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("getYmkOrderResult", "支付宝商户号:" + exp.ToString() + "");
                 }
                 else
                 {
-                    GlobalHelper.WriterErrorLogToDataBase("getYmkOrderResult", "支付宝商户号:" + exp.ToString());
+                    Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("getYmkOrderResult", "支付宝商户号:" + exp.ToString());
                 }
             }
             return R;
@@ -250,11 +250,11 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
                 R.State = 0;
                 if (exp.ToString().Contains("NEET_RESPONE"))
                 {
-                    R.Desc = GlobalHelper.WriterErrorLogToDataBase("getYmkOrderResult", "支付宝商户号:" + exp.ToString() + "");
+                    R.Desc = Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("getYmkOrderResult", "支付宝商户号:" + exp.ToString() + "");
                 }
                 else
                 {
-                    GlobalHelper.WriterErrorLogToDataBase("getYmkOrderResult", "支付宝商户号:" + exp.ToString());
+                    Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("getYmkOrderResult", "支付宝商户号:" + exp.ToString());
                 }
             }
             return R;

@@ -6,27 +6,9 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
     /// </summary>
     internal partial class SubmitOrderAndPayHelper
     {
-        /// <summary>Whether the order text carries the third-party store id part (Config.Third_id).</summary>
-        private static bool ShouldAppendExtraInfo()
-        {
-            return Config.Third_id;
-        }
-
         private static string GetExceptionMessage(System.Exception ex)
         {
             return ex == null ? "" : ex.Message;
-        }
-
-        /// <summary>Logs the error into the database log; the logged message back.</summary>
-        private static object ShowErr(string title, string msg)
-        {
-            return Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase(title, msg);
-        }
-
-        /// <summary>A gateway reply into the pay log.</summary>
-        private static void WriteLog(string title, string body)
-        {
-            Ixdenex.MiddleWare.Business.LogService.Logger.WritePayLog(title, body);
         }
 
         /// <summary>
@@ -72,7 +54,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
     }
 
     /// <summary>
-    /// The log and gateway helpers the refund pieces call as Alipay.Util; missing from the first
+    /// The gateway and error-log helpers the refund pieces call as Alipay.Util; missing from the first
     /// commit, written from those callers.
     /// </summary>
     internal static class Util
@@ -84,12 +66,6 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
         public static T QueryExecuteSql<T>(string xml, string sheetPrefix)
         {
             throw new System.NotSupportedException("Alipay.Util.QueryExecuteSql: the Alipay retail XML gateway is not available");
-        }
-
-        /// <summary>A gateway reply into the pay log.</summary>
-        public static void WriteLog(string title, string body)
-        {
-            Ixdenex.MiddleWare.Business.LogService.Logger.WritePayLog(title, body);
         }
 
         /// <summary>An error into the pay log under name; the message back, for the result's Desc.</summary>

@@ -127,7 +127,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
                 sb = new StringBuilder();
                 sb.Append(string.Concat(DecryptString(1269446), sheetNo, DecryptString(1170068)));
 
-                if (ShouldAppendExtraInfo())
+                if (Config.Third_id)
                 {
                     sb.Append(DecryptString(1274616));
                 }
@@ -194,7 +194,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
 
                 // response.Body is read before the null check, so a null response throws here and
                 // is reported through the catch block rather than returning the empty result.
-                WriteLog(string.Concat(DecryptString(1242226), sheetNo, DecryptString(1275132)), response.Body);
+                Ixdenex.MiddleWare.Business.LogService.Logger.WritePayLog(string.Concat(DecryptString(1242226), sheetNo, DecryptString(1275132)), response.Body);
 
                 if (null == response)
                     return result;
@@ -249,11 +249,11 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
                 // in that message would route them to the generic branch.
                 if (ex.ToString().Contains("请检查证书"))
                 {
-                    result.Desc = (string)ShowErr(DecryptString(1136520), "支付宝错误：" + ex.ToString() + ",请进行后台测试后检查终端证书");
+                    result.Desc = (string)Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase(DecryptString(1136520), "支付宝错误：" + ex.ToString() + ",请进行后台测试后检查终端证书");
                 }
                 else
                 {
-                    ShowErr(DecryptString(1136520), "支付宝错误：" + ex.ToString());
+                    Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase(DecryptString(1136520), "支付宝错误：" + ex.ToString());
                 }
 
                 return result;
@@ -301,7 +301,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
             }
             catch (Exception ex)
             {
-                ShowErr(DecryptString(1273086), "阿里支付宝人脸识别初始化出错：" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase(DecryptString(1273086), "阿里支付宝人脸识别初始化出错：" + ex.ToString());
                 result = new { success = false, message = "阿里支付宝人脸识别初始化出错" };
             }
 

@@ -379,7 +379,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.BalanceEditPriceServer
             }
             finally
             {
-                GlobalHelper.DestroyTrans(connection, dbTransaction);
+                Ixdenex.MiddleWare.Business.GlobalHelper.DestroyTrans(connection, dbTransaction);
             }
         }
 

@@ -55,7 +55,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.BastPay
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("str1261050", "str1261072" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("str1261050", "str1261072" + ex.ToString());
             }
         }
 
@@ -188,7 +188,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.BastPay
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("str1260684", "str1261756" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("str1260684", "str1261756" + ex.ToString());
                 result = new W82OrderResult();
                 result.State = -1;
                 // Desc carries the full exception text, including the stack trace.
@@ -283,7 +283,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.BastPay
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("str1260684", "str1261952" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("str1260684", "str1261952" + ex.ToString());
                 result = new W82QueryResult();
                 result.State = -1;
                 result.Desc = ex.ToString();
@@ -355,7 +355,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.BastPay
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("str1260684", "str1262100" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("str1260684", "str1262100" + ex.ToString());
                 result = new W82RefundResult();
                 result.State = -1;
                 result.Desc = ex.ToString();
@@ -422,7 +422,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.BastPay
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("str1260684", "str1263478" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("str1260684", "str1263478" + ex.ToString());
                 result = new W82RefundResult();
                 result.State = -1;
                 result.Desc = ex.ToString();
@@ -469,7 +469,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.BastPay
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("str1260684", "str1262218" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("str1260684", "str1262218" + ex.ToString());
                 ledger = "";
             }
             return ledger;

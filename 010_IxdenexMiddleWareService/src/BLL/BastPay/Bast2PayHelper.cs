@@ -55,7 +55,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.BastPay
             }
             catch (Exception ex)
             {
-                 GlobalHelper.WriterErrorLogToDataBase("机器错误", string.Format("217_翼支付初始化信息出错:{0}", ex));
+                 Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("机器错误", string.Format("217_翼支付初始化信息出错:{0}", ex));
             }
         }
 
@@ -258,7 +258,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.BastPay
                 // The log line keeps the signed request even on failure. strRequest is empty if
                 // the exception came before serialisation.
                 LogService.Logger.WritePayLog("刷卡翼支付支付异常:" + dtlBeginDate.ToString("yyyy-MM-dd HH:mm:ss.fff") + "," + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff") + ";" + sheetNo + ",req:" + strRequest + " 异常:", ex.ToString());
-                GlobalHelper.WriterErrorLogToDataBase("网络堵塞", string.Format("373_翼支付支付提交异常：{0}", ex));
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("网络堵塞", string.Format("373_翼支付支付提交异常：{0}", ex));
                 W82OrderResult _W82OrderInfo = new W82OrderResult();
                 _W82OrderInfo.State = -1;
                 _W82OrderInfo.Desc = ex.ToString();
@@ -420,7 +420,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.BastPay
             catch (Exception ex)
             {
                 LogService.Logger.WritePayLog("翼支付查询异常:" + dtlBeginDate.ToString("yyyy-MM-dd HH:mm:ss.fff") + "," + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff") + ";" + sheetNo + ",req:" + strRequest + " 异常:", ex.ToString());
-                GlobalHelper.WriterErrorLogToDataBase("网络堵塞", string.Format("481_翼支付支付提交异常：{0}", ex));
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("网络堵塞", string.Format("481_翼支付支付提交异常：{0}", ex));
                 W82QueryResult _W82QueryInfo = new W82QueryResult();
                 _W82QueryInfo.State = -1;
                 _W82QueryInfo.Desc = ex.ToString();
@@ -540,7 +540,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.BastPay
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("网络堵塞", string.Format("582_翼支付退款提交异常：{0}", ex));
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("网络堵塞", string.Format("582_翼支付退款提交异常：{0}", ex));
                 W82RefundResult _W82RefundInfo = new W82RefundResult();
                 _W82RefundInfo.State = -1;
                 _W82RefundInfo.Desc = ex.ToString();
@@ -683,7 +683,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.BastPay
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("网络堵塞", string.Format("704_翼支付退款查询发起解析Json时异常：{0}", ex));
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("网络堵塞", string.Format("704_翼支付退款查询发起解析Json时异常：{0}", ex));
                 W82QueryResult _W82QueryInfo = new W82QueryResult();
                 _W82QueryInfo.State = -1;
                 _W82QueryInfo.Desc = ex.ToString();
@@ -727,7 +727,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.BastPay
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("机器错误", string.Format("740_解析翼支付规则时错误:{0}", ex));
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("机器错误", string.Format("740_解析翼支付规则时错误:{0}", ex));
                 return "";
             }
         }

@@ -66,7 +66,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.BastPay
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("Bast3PayHelper", "支付设置失败||" + ex);
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("Bast3PayHelper", "支付设置失败||" + ex);
             }
         }
         #endregion
@@ -263,7 +263,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.BastPay
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("Bast3PayHelper", "提交支付失败||" + ex);
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("Bast3PayHelper", "提交支付失败||" + ex);
                 // Desc carries the full exception text, including the stack trace.
                 return new W82OrderResult
                 {
@@ -371,7 +371,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.BastPay
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("Bast3PayHelper", "支付查询失败||" + ex);
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("Bast3PayHelper", "支付查询失败||" + ex);
                 return new W82QueryResult
                 {
                     State = -1,
@@ -479,7 +479,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.BastPay
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("Bast3PayHelper", "退款失败||" + ex);
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("Bast3PayHelper", "退款失败||" + ex);
                 return new W82RefundResult
                 {
                     State = -1,
@@ -581,7 +581,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.BastPay
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("Bast3PayHelper", "支付查询失败||" + ex);
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("Bast3PayHelper", "支付查询失败||" + ex);
 
                 return new W82QueryResult
                 {

@@ -59,13 +59,13 @@ namespace Ixdenex.MiddleWare.Service.BLL.BastPay
                     {
                         // A failed refresh is logged and "Bast3" stays selected with the settings
                         // stored before.
-                        GlobalHelper.WriterErrorLogToDataBase("BastHepler", "" + ex);
+                        Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("BastHepler", "" + ex);
                     }
                 }
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("BastHepler", "" + ex);
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("BastHepler", "" + ex);
             }
         }
 

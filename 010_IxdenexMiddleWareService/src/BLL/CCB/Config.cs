@@ -30,7 +30,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.CCB
                 // becomes true.
                 if (!SettingHelper.GetAlipayKey("/CCBCRT.pfx", out MchKey))
                 {
-                    GlobalHelper.WriterErrorLogToDataBase("建行配置", "读取密钥文件失败！");
+                    Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("建行配置", "读取密钥文件失败！");
                 }
                 MchID = "";
                 PosID = "";
@@ -43,7 +43,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.CCB
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("建行配置", "初始化建行密钥失败:" + ex.Message);
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("建行配置", "初始化建行密钥失败:" + ex.Message);
             }
         }
     }

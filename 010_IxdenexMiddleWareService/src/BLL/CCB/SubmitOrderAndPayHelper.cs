@@ -128,7 +128,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.CCB
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("建行下单接口异常", "异常信息：" + ex.ToString().Trim());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("建行下单接口异常", "异常信息：" + ex.ToString().Trim());
                 result = new W82OrderResult();
                 result.State = -1;
                 result.Desc = ex.Message;
@@ -226,7 +226,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.CCB
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("建行查询接口异常", "异常信息：" + ex.ToString().Trim());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("建行查询接口异常", "异常信息：" + ex.ToString().Trim());
                 Ixdenex.Alipay.Trade.W82QueryResult result = new W82QueryResult();
                 result.State = -1;
                 result.Desc = ex.Message;

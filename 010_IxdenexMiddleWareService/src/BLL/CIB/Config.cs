@@ -32,7 +32,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.CIB
                         // string returns 0 for any non-empty reply.
                         if (string.IsNullOrEmpty(idValue) || idValue.IndexOf(MchID) == -1)
                         {
-                            GlobalHelper.WriterErrorLogToDataBase("微信支付问题", "微信支付，请练习技术服务人员！");
+                            Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("微信支付问题", "微信支付，请练习技术服务人员！");
                             // Returning here leaves MchKey empty for the whole process, since a
                             // static constructor runs only once.
                             return;
@@ -45,7 +45,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.CIB
             }
             catch(Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("微信支付问题", "，请练习技术服务人员！" + ex.Message);
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("微信支付问题", "，请练习技术服务人员！" + ex.Message);
             }
         }
     }

@@ -165,7 +165,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.CIB
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("ACT_CIB_SubmitOrderAndPay", "error:" + ex.ToString().Trim());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("ACT_CIB_SubmitOrderAndPay", "error:" + ex.ToString().Trim());
                 return new Ixdenex.Alipay.Trade.W82OrderResult() { State = -1, Desc = ex.Message };
             }
         }
@@ -278,7 +278,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.CIB
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("ACT_CIB_SubmitOrderAndPay", "error:" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("ACT_CIB_SubmitOrderAndPay", "error:" + ex.ToString());
                 return new W82QueryResult() { State = -1, Desc = ex.ToString() };
             }
         }
@@ -377,7 +377,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.CIB
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("ACT_BeBa_RefundOrder", "error:" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("ACT_BeBa_RefundOrder", "error:" + ex.ToString());
                 return new W82RefundResult() { State = -1, Desc = ex.ToString() };
             }
         }
@@ -458,7 +458,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.CIB
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("ACT_CIB_QueryRefund", "error:" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("ACT_CIB_QueryRefund", "error:" + ex.ToString());
                 return new W82QueryResult() { State = -1, Desc = ex.ToString() };
             }
         }

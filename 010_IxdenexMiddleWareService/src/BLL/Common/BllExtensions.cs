@@ -26,24 +26,9 @@ namespace Ixdenex.MiddleWare.Service.BLL
             return args == null || args.Length == 0 ? text : string.Format(text, args);
         }
 
-        public static string FormatWith(this string format, params object[] args)
-        {
-            return string.Format(format, args);
-        }
-
         public static bool IsNullOrEmpty(this object value)
         {
             return value == null || value == DBNull.Value || value.ToString().Length == 0;
-        }
-
-        public static bool IsNulOrEmpty(this object value)
-        {
-            return IsNullOrEmpty(value);
-        }
-
-        public static bool BL_IsNullOrEmpty(this object value)
-        {
-            return IsNullOrEmpty(value);
         }
 
         public static string IfNullOrEmpty(this string value, string defaultValue)
@@ -51,26 +36,11 @@ namespace Ixdenex.MiddleWare.Service.BLL
             return string.IsNullOrEmpty(value) ? defaultValue : value;
         }
 
-        public static string ToSafeString(this object value)
-        {
-            return value == null || value == DBNull.Value ? "" : value.ToString();
-        }
-
-        public static string ToNulString(this object value)
-        {
-            return ToSafeString(value);
-        }
-
         /// <summary>The whole number in the text; defaultValue when it holds none.</summary>
         public static int ToInt(this string value, int defaultValue)
         {
             decimal d;
             return decimal.TryParse(value, out d) ? (int)d : defaultValue;
-        }
-
-        public static DateTime ToDate(this string value)
-        {
-            return DateTime.Parse(value);
         }
 
         /// <summary>True when value is one of the comma-separated values of list.</summary>
@@ -88,7 +58,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
         public static int BL_NetLength(this object value)
         {
             int length = 0;
-            foreach (char c in ToSafeString(value))
+            foreach (char c in StringHelper.ConvertToStr(value))
             {
                 length += c > 127 ? 2 : 1;
             }
@@ -100,7 +70,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
         {
             var sb = new StringBuilder();
             int position = 0;
-            foreach (char c in ToSafeString(value))
+            foreach (char c in StringHelper.ConvertToStr(value))
             {
                 int width = c > 127 ? 2 : 1;
                 if (position >= start && position + width <= start + length)
@@ -122,11 +92,6 @@ namespace Ixdenex.MiddleWare.Service.BLL
         public static string MD5(this string value)
         {
             return MD5Helper.GetMD5HashFromByte(Encoding.UTF8.GetBytes(value ?? ""));
-        }
-
-        public static string ToJson(this object value)
-        {
-            return Newtonsoft.Json.JsonConvert.SerializeObject(value);
         }
 
         /// <summary>Reads the element named rootName of the XML text as a T.</summary>
@@ -165,16 +130,6 @@ namespace Ixdenex.MiddleWare.Service.BLL
             return sb.AppendLine(DateTime.Now.ToString("HH:mm:ss.fff ") + line);
         }
 
-        public static byte[] Compression(this byte[] data, CompressionMode mode)
-        {
-            return JsonTools.Compression(data, mode);
-        }
-
-        public static object GZipCompress(this byte[] data, CompressionMode mode)
-        {
-            return JsonTools.GZipCompression(data, mode);
-        }
-
         public static byte[] BinarySerialize(this object value)
         {
             using (var ms = new MemoryStream())
@@ -187,7 +142,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
         /// <summary>JSON of the value, gzip-compressed (or expanded), as Base64 text.</summary>
         public static string CompressToString(this object value, CompressionMode mode)
         {
-            return Convert.ToBase64String(JsonTools.Compression(Encoding.UTF8.GetBytes(ToJson(value)), mode));
+            return Convert.ToBase64String(JsonTools.Compression(Encoding.UTF8.GetBytes(Newtonsoft.Json.JsonConvert.SerializeObject(value)), mode));
         }
 
         public static object GetFieldValue(this IDataReader reader, string name)
@@ -281,22 +236,6 @@ namespace Ixdenex.MiddleWare.Service.BLL
         public static string GetWhereStr(this Ixdenex.MiddleWare.Models.W82SaleFlow flow)
         {
             return " where 1=1";
-        }
-
-        /// <summary>A new, closed connection to the store database (the caller opens it).</summary>
-        public static IDbConnection _GetLongLongDbConnection(this Tiger.Utility.DbAccess.DbExecutor db)
-        {
-            return db.GetConnection();
-        }
-
-        public static IDataReader _ExecuteReader(this Tiger.Utility.DbAccess.DbExecutor db, IDbConnection cn, string sql)
-        {
-            return db.ExecuteReader(cn, sql);
-        }
-
-        public static int _ExecuteNoneQuery(this Tiger.Utility.DbAccess.DbExecutor db, string sql, params IDbDataParameter[] parameters)
-        {
-            return db.ExecuteNonQuery(sql, parameters);
         }
     }
 }

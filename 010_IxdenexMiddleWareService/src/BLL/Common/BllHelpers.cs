@@ -2,8 +2,6 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.Text;
-using Ixdenex.MiddleWare.Business;
-using Tiger.Utility.DbAccess;
 
 // Small helpers that the BLL files call by these names and the first commit does not hold;
 // written from their callers, with only the members they call.
@@ -50,12 +48,6 @@ namespace Ixdenex.MiddleWare.Service.BLL
 
     public static class GlobalTools
     {
-        /// <summary>The middleware's global state, as the other helpers reach it.</summary>
-        public static Ixdenex.MiddleWare.Business.GlobalHelper Instance
-        {
-            get { return GlobalHelper._Global; }
-        }
-
         /// <summary>Pads text on the left with pad up to length characters (never cuts).</summary>
         public static string pad_left(string text, int length, string pad)
         {
@@ -70,11 +62,6 @@ namespace Ixdenex.MiddleWare.Service.BLL
                 sb.Append(pad);
             }
             return sb.ToString(0, Math.Max(0, length - text.Length)) + text;
-        }
-
-        public static void Func_AddLog(string title, string msg)
-        {
-            Ixdenex.MiddleWare.Business.LogService.Logger.WritePayLog(title, msg);
         }
     }
 
@@ -93,44 +80,6 @@ namespace Ixdenex.MiddleWare.Service.BLL
         public static byte[] Serialize(object value)
         {
             return Encoding.UTF8.GetBytes(Newtonsoft.Json.JsonConvert.SerializeObject(value));
-        }
-    }
-
-    /// <summary>Statements run on the middleware's executor, inside the caller's transaction.</summary>
-    public static class FwDb
-    {
-        public static IDbConnection GetConnection(DbExecutor db)
-        {
-            return db.GetConnection();
-        }
-
-        public static object ExecuteScalar(DbExecutor db, IDbTransaction tran, string sql, IDbDataParameter[] parameters)
-        {
-            return db.ExecuteScalar(tran, sql, parameters);
-        }
-
-        public static int ExecuteSql(DbExecutor db, IDbTransaction tran, string sql, IDbDataParameter[] parameters)
-        {
-            return db.ExecuteNonQuery(tran, sql, parameters);
-        }
-    }
-
-    /// <summary>Logging of the older pay helpers, into the pay log.</summary>
-    public static class ExceptionLog
-    {
-        public static void LogMessageIn(string title, string msg)
-        {
-            Ixdenex.MiddleWare.Business.LogService.Logger.WriteErrorLog(title, msg);
-        }
-
-        public static void WriteLog(string msg)
-        {
-            Ixdenex.MiddleWare.Business.LogService.Logger.WritePayLog("ExceptionLog", msg);
-        }
-
-        public static void WriteBussinessLog(bool success)
-        {
-            Ixdenex.MiddleWare.Business.LogService.Logger.WritePayLog("BussinessLog", success ? "success" : "fail");
         }
     }
 

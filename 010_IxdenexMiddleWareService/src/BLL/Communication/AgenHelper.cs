@@ -437,12 +437,12 @@ namespace Ixdenex.MiddleWare.Service.BLL.Communication
 
                 if (!Ixdenex.Global.HttpHelper.HttpWebRequestPost(_connection_request_url, state.ToString(), ref response, ref requestCode, null, null))
                 {
-                    GlobalHelper.WriterErrorLogToDataBase("AgenHelper", "Connection request failed: " + response);
+                    Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("AgenHelper", "Connection request failed: " + response);
                 }
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("AgenHelper", "Connection request failed: " + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("AgenHelper", "Connection request failed: " + ex.ToString());
             }
         }
 
@@ -490,12 +490,12 @@ namespace Ixdenex.MiddleWare.Service.BLL.Communication
                 }
                 else
                 {
-                    GlobalHelper.WriterErrorLogToDataBase("AgenHelper", "Task request failed: " + response);
+                    Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("AgenHelper", "Task request failed: " + response);
                 }
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("AgenHelper", "Task request error: " + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("AgenHelper", "Task request error: " + ex.ToString());
             }
         }
         /// <summary>
@@ -514,7 +514,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Communication
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("AgenHelper", "Parse task failed: " + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("AgenHelper", "Parse task failed: " + ex.ToString());
                 return;
             }
 
@@ -631,7 +631,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Communication
             }
             finally
             {
-                GlobalHelper.DestroyTrans(conn, translation);
+                Ixdenex.MiddleWare.Business.GlobalHelper.DestroyTrans(conn, translation);
             }
 
             PutTaskResult(action, "", 1);
@@ -660,12 +660,12 @@ namespace Ixdenex.MiddleWare.Service.BLL.Communication
                 header.Add("Guid", action.Guid);
                 if (!Ixdenex.Global.HttpHelper.HttpWebRequestPost(_reply_task_request_url, data, ref responsemsg, ref response, null, header))
                 {
-                    GlobalHelper.WriterErrorLogToDataBase("AgenHelper", "Reply task result failed: " + responsemsg);
+                    Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("AgenHelper", "Reply task result failed: " + responsemsg);
                 }
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("AgenHelper", "Reply task result error: " + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("AgenHelper", "Reply task result error: " + ex.ToString());
             }
         }
         /// <summary>
@@ -712,7 +712,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Communication
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("AgenHelper", "Reply task result error: " + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("AgenHelper", "Reply task result error: " + ex.ToString());
             }
             finally
             {
@@ -942,7 +942,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Communication
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("VerifySession", ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("VerifySession", ex.ToString());
                 throw ex;
             }
         }

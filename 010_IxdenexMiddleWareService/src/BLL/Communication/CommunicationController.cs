@@ -147,7 +147,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Communication
 
                 // Every failure is logged and swallowed, so the timer keeps firing on the next
                 // period.
-                GlobalHelper.WriterErrorLogToDataBase("WriterErrorLogToDataBase", "Error:" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("WriterErrorLogToDataBase", "Error:" + ex.ToString());
             }
         }
     }

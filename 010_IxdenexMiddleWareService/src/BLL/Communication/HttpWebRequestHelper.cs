@@ -50,7 +50,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Communication
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("HttpWebRequest.SendHttpRequestAsync", "出现异常" + ex.Message);   // 记录错误日志
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("HttpWebRequest.SendHttpRequestAsync", "出现异常" + ex.Message);   // 记录错误日志
             }
         }
 

@@ -82,7 +82,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.ESale
             {
                 // Exceptions are logged rather than rethrown, so an exception here never escapes
                 // the static constructor.
-                GlobalHelper.WriterErrorLogToDataBase("ESaleHelper:GetESaleInfo", "Ex:" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("ESaleHelper:GetESaleInfo", "Ex:" + ex.ToString());
                 return false;
             }
         }
@@ -103,7 +103,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.ESale
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("ESaleHelper:LoginIn", "Ex:" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("ESaleHelper:LoginIn", "Ex:" + ex.ToString());
                 ret.Message = "服务器端处理异常了";
                 ret.State = false;
                 return ret;
@@ -130,7 +130,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.ESale
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("EOSalesHelper:LoginOut", "ex:" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("EOSalesHelper:LoginOut", "ex:" + ex.ToString());
                 ret.Msg = "服务器端处理登出异常了";
                 ret.State = false;
                 return ret;
@@ -158,7 +158,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.ESale
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("ESaleHelper:SubmitTrade", "Ex:" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("ESaleHelper:SubmitTrade", "Ex:" + ex.ToString());
                 ret.Msg = "服务器端处理提交订单异常了";
                 ret.State = false;
                 return ret;
@@ -190,7 +190,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.ESale
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("ESaleHelper:RegeditUser", "Ex:" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("ESaleHelper:RegeditUser", "Ex:" + ex.ToString());
 
                 ret.Msg = "服务器端处理注册用户异常了";
                 ret.State = false;
@@ -221,7 +221,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.ESale
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("ESaleHelper:GetEUserInfo", "Ex:" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("ESaleHelper:GetEUserInfo", "Ex:" + ex.ToString());
                 ret.Msg = "服务器端处理根据Userid或者手机号获取信息异常了";
                 ret.State = false;
                 return ret;
@@ -249,7 +249,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.ESale
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("ESaleHelper:ResCustomerPwd", "Ex:" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("ESaleHelper:ResCustomerPwd", "Ex:" + ex.ToString());
                 ret.Msg = "服务器端处理重置用户密码异常了";
                 ret.State = false;
                 return ret;
@@ -283,7 +283,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.ESale
             {
                 // This log text carries the exception alone, without the "Ex:" prefix the other
                 // methods add.
-                GlobalHelper.WriterErrorLogToDataBase("ESaleHelper:ReturnCalculator", ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("ESaleHelper:ReturnCalculator", ex.ToString());
                 ret.Message = "服务器端返回计算值异常了";
 
                 return ret;
@@ -316,7 +316,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.ESale
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("ESaleHelper:SubmitReturnRecord", "Ex:" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("ESaleHelper:SubmitReturnRecord", "Ex:" + ex.ToString());
                 ret.Msg = "服务器端处理重置用户密码异常了";
                 ret.State = false;
                 return ret;
@@ -342,7 +342,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.ESale
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("ESaleHelper:ChangeCasherPwd", "Ex:" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("ESaleHelper:ChangeCasherPwd", "Ex:" + ex.ToString());
                 ret.Msg = "服务器端处理修改收银员密码异常了";
                 ret.State = false;
                 return ret;
@@ -369,7 +369,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.ESale
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("ESaleHelper:AddOrModifyCasherInfo", "Ex:" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("ESaleHelper:AddOrModifyCasherInfo", "Ex:" + ex.ToString());
                 ret.Msg = "服务器端处理收银员信息异常了";
                 ret.State = false;
                 return ret;
@@ -397,7 +397,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.ESale
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("ESaleHelper:AddStorageInfo", "Ex:" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("ESaleHelper:AddStorageInfo", "Ex:" + ex.ToString());
                 ret.Msg = "服务器端处理盘点仓库信息异常了";
                 ret.State = false;
                 return ret;
@@ -425,7 +425,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.ESale
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("ESaleHelper:AddGoodsStocksInfo", "Ex:" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("ESaleHelper:AddGoodsStocksInfo", "Ex:" + ex.ToString());
                 ret.Msg = "服务器端处理盘点仓库商品信息异常了";
                 ret.State = false;
                 return ret;
@@ -464,7 +464,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.ESale
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("ESaleHelper:GetObjectToString", "Ex:" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("ESaleHelper:GetObjectToString", "Ex:" + ex.ToString());
                 return false;
             }
         }

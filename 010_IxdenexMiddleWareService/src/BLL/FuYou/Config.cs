@@ -48,7 +48,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.FuYou
             }
             catch (Exception ex)
             {
-                msg = GlobalHelper.WriterErrorLogToDataBase("ERR_MW_FuYou_Config_LoadData", ex.Message);
+                msg = Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("ERR_MW_FuYou_Config_LoadData", ex.Message);
                 return false;
             }
         }

@@ -248,7 +248,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.FuYou
             catch (Exception ex)
             {
                 Config.DoMainTest(false);
-                GlobalHelper.WriterErrorLogToDataBase("优富交易相关问题。", "优富扫码支付异常：" + ex.ToString().Trim());//调用错误日志写入控制器
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("优富交易相关问题。", "优富扫码支付异常：" + ex.ToString().Trim());//调用错误日志写入控制器
                 return new W82OrderResult() { State = -1, Desc = ex.Message };
             }
         }
@@ -359,7 +359,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.FuYou
             catch (Exception ex)
             {
                 Config.DoMainTest(false);
-                GlobalHelper.WriterErrorLogToDataBase("优富交易相关问题。", "优富扫码支付异常：" + ex.ToString().Trim());//调用错误日志写入控制器
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("优富交易相关问题。", "优富扫码支付异常：" + ex.ToString().Trim());//调用错误日志写入控制器
                 return new W82OrderResult() { State = -1, Desc = ex.Message };
             }
         }
@@ -475,7 +475,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.FuYou
             catch (Exception ex)
             {
                 Config.DoMainTest(false);
-                GlobalHelper.WriterErrorLogToDataBase("优富交易相关问题。", "优富查询支付结构异常：" + ex.ToString().Trim());//调用错误日志写入控制器
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("优富交易相关问题。", "优富查询支付结构异常：" + ex.ToString().Trim());//调用错误日志写入控制器
                 return new W82QueryResult() { State = -1, Desc = ex.Message };
             }
         }

@@ -333,7 +333,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Invoice
                     var ret_dict = JsonTools.JavaJsonToObject<Dictionary<string, object>>(ret_json);
                     if (ret_dict == null)
                     {
-                        GlobalHelper.WriterErrorLogToDataBase("校对发票二维码错误", "解析二维码失败:" + ret_json);
+                        Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("校对发票二维码错误", "解析二维码失败:" + ret_json);
                         return new W82RetInvoic { State = false, Message = "解析二维码失败", QrImage = new byte[0], QrPrintData = new byte[0], QrImageUrl = "" };
                     }
                     OpenState state = OpenState.Fail;
@@ -382,7 +382,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Invoice
                     result_data RetData = JsonTools.JavaJsonToObject<result_data>(sign);
                     if (RetData == null || string.IsNullOrEmpty(RetData.qrcode))
                     {
-                        GlobalHelper.WriterErrorLogToDataBase("校对发票二维码错误", "解析二维码失败:" + sign);
+                        Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("校对发票二维码错误", "解析二维码失败:" + sign);
                         return new W82RetInvoic { State = false, Message = "解析二维码失败", QrImage = new byte[0], QrImageUrl = "" };
                     }
                     string code = "";
@@ -390,7 +390,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Invoice
                     Bitmap bmp = null;
                     if (BarCodeHelper.Create2BarCode(RetData.qrcode, ref code, ref img, ref bmp) == false)
                     {
-                        GlobalHelper.WriterErrorLogToDataBase("校对发票二维码错误", "生成二维码错误：" + sign + "\n" + code);
+                        Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("校对发票二维码错误", "生成二维码错误：" + sign + "\n" + code);
                         return new W82RetInvoic { State = false, Message = "生成二维码错误，" + code, QrImage = new byte[0], QrPrintData = new byte[0], QrImageUrl = RetData.qrcode };
                     }
                     else
@@ -549,14 +549,14 @@ namespace Ixdenex.MiddleWare.Service.BLL.Invoice
                 {
                     // An unknown format is logged, and an empty command is returned instead of
                     // throwing.
-                    GlobalHelper.WriterErrorLogToDataBase("获取小票打印格式错误：", par1);
+                    Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("获取小票打印格式错误：", par1);
                     Data = new byte[0];
                 }
                 return Data;
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("获取小票二维码错误：", ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("获取小票二维码错误：", ex.ToString());
                 return new byte[0];
             }
         }

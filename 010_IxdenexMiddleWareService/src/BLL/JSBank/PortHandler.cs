@@ -54,7 +54,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.JSBank
                 retMsg = new W82NewRetMsg();
                 // The reply message is whatever the error logger returns, not the raw exception
                 // text.
-                retMsg.Message = GlobalHelper.WriterErrorLogToDataBase("SYDSJHPayError", "签名网关服务调用异常:" + ex.ToString());
+                retMsg.Message = Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("SYDSJHPayError", "签名网关服务调用异常:" + ex.ToString());
 
                 return retMsg;
             }
@@ -79,7 +79,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.JSBank
             catch (Exception ex)
             {
                 retMsg = new W82NewRetMsg();
-                retMsg.Message = GlobalHelper.WriterErrorLogToDataBase("SYDSJHPayError", "签名网关服务调用异常:" + ex.ToString());
+                retMsg.Message = Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("SYDSJHPayError", "签名网关服务调用异常:" + ex.ToString());
 
                 return retMsg;
             }
@@ -113,7 +113,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.JSBank
             catch (Exception ex)
             {
                 retMsg = new W82NewRetMsg();
-                retMsg.Message = GlobalHelper.WriterErrorLogToDataBase("SYDSJHPayError", "签名网关服务调用异常:" + ex.ToString());
+                retMsg.Message = Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("SYDSJHPayError", "签名网关服务调用异常:" + ex.ToString());
                 return retMsg;
             }
         }

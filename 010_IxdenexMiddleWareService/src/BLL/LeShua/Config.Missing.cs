@@ -11,7 +11,6 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
     public partial class Config
     {
         public static string Key { get { return Option("LeShuaKey"); } }
-        public static string key { get { return Option("LeShuaKey"); } }
         public static string privateKey { get { return Option("LeShuaPrivateKey"); } }
         public static string SignKey { get { return Option("LeShuaSignKey"); } }
         public static string SecretKey { get { return Option("LeShuaSecretKey"); } }

@@ -95,7 +95,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
             catch (Exception ex)
             {
                 // msg is written only on failure, so callers must not read it after a true return.
-                msg = GlobalHelper.WriterErrorLogToDataBase("ERR_MW_Config_LoadData", GetPulic("1.1.20130619_46937__载入配置文件时发生异常，系统配置：=>>") + ex.Message);
+                msg = Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("ERR_MW_Config_LoadData", GetPulic("1.1.20130619_46937__载入配置文件时发生异常，系统配置：=>>") + ex.Message);
                 return false;
             }
         }
@@ -186,7 +186,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
             {
                 // Errors are logged and swallowed so that an upload caller is never interrupted by
                 // the address switch.
-                GlobalHelper.WriterErrorLogToDataBase(GetPulic("1.1.20130619_46937_ERR_MW_Config_DoMainTest"), "切换网址时发生异常：" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase(GetPulic("1.1.20130619_46937_ERR_MW_Config_DoMainTest"), "切换网址时发生异常：" + ex.ToString());
             }
         }
         #endregion

@@ -43,7 +43,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
 
                     var LastCancelDate = tt.Value;
 
-                    if ((DateTime.Now - LastCancelDate.ToDate()).TotalSeconds < 30)
+                    if ((DateTime.Now - DateTime.Parse(LastCancelDate)).TotalSeconds < 30)
                     {
                         Ixdenex.Alipay.Trade.W82OrderResult w82OrderResultError = new Ixdenex.Alipay.Trade.W82OrderResult();
 
@@ -199,7 +199,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
                 dt_before = DateTime.Now;
                 try
                 {
-                    Ixdenex.Global.HttpHelper.PostWebRequest(Config.NetWork + @"/barcodePay/w83/submitorderandpay.json", strJson, Encoding.GetEncoding(Config.Charset), ref content, GlobalTools.Instance._MiddleWareArgs.HttpsTls);
+                    Ixdenex.Global.HttpHelper.PostWebRequest(Config.NetWork + @"/barcodePay/w83/submitorderandpay.json", strJson, Encoding.GetEncoding(Config.Charset), ref content, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
                     ss = true;
                 }
                 catch (Exception e)
@@ -333,7 +333,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
                             {
                                 if (string.IsNullOrWhiteSpace(w82OrderResult.TradeNO))
                                 {
-                                    GlobalTools.Func_AddLog("SubmitOrderAndPayHelper_Pay", "{\"msg\":\"成功返回为空\",\"content\":\"" + content + "\"}");
+                                    Ixdenex.MiddleWare.Business.LogService.Logger.WritePayLog("SubmitOrderAndPayHelper_Pay", "{\"msg\":\"成功返回为空\",\"content\":\"" + content + "\"}");
                                 }
                                 w82OrderResult.State = 1;
                                 w82OrderResult.Desc += "|支付成功";
@@ -364,7 +364,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
             }
             catch (Exception ex)
             {
-                GlobalTools.Func_AddLog("SubmitOrderAndPayHelper_Pay", "{\"msg\":\"支付异常\",\"content\":\"" + ex.ToString() + "\"}");
+                Ixdenex.MiddleWare.Business.LogService.Logger.WritePayLog("SubmitOrderAndPayHelper_Pay", "{\"msg\":\"支付异常\",\"content\":\"" + ex.ToString() + "\"}");
 
                 Ixdenex.Alipay.Trade.W82OrderResult w82OrderResultError = new Ixdenex.Alipay.Trade.W82OrderResult();
 

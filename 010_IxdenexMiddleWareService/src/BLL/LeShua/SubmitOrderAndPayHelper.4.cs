@@ -177,7 +177,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
                                 break;
                             case "P005":
                                 if (String.IsNullOrEmpty(result.TradeNO))
-                                    NewRule.LogLogic.Write("", "resultDic为：" + data);
+                                    Ixdenex.MiddleWare.Business.LogService.Logger.WritePayLog("", "resultDic为：" + data);
                                 result.State = 1;
                                 break;
                             case "E005":
@@ -199,7 +199,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
             catch (Exception ex)
             {
                 posTrack.DataSourceRight = false;
-                NewRule.LogLogic.Write("支付宝_查询异常", Global._Global.JSONDecoder(ex.ToString()));
+                Ixdenex.MiddleWare.Business.LogService.Logger.WritePayLog("支付宝_查询异常", Global._Global.JSONDecoder(ex.ToString()));
                 return new Ixdenex.Alipay.Trade.W82QueryResult()
                 {
                     State = -1,

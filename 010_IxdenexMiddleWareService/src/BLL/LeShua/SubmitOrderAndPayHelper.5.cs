@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using Ixdenex.Alipay.Trade;
 using Ixdenex.Global;
+using Ixdenex.MiddleWare.Models;
 namespace Ixdenex.MiddleWare.Service.BLL.LeShua
 {
     public partial class SubmitOrderAndPayHelper
@@ -66,7 +67,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
                 HttpHelper.PostWebRequest(url, postDataXml, Encoding.UTF8, ref returnStr, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
                 // This logs a business success as soon as the post returns, before the reply is
                 // checked.
-                ExceptionLog.WriteBussinessLog(true);
+                Ixdenex.MiddleWare.Business.LogService.Logger.WritePayLog("BussinessLog", "success");
 
                 // An empty reply returns State 0, the same state as a confirmed success. Callers
                 // can tell the two apart only by Desc.
@@ -78,7 +79,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
                         Desc = "没有等到返回数据或者没有发送成功"
                     };
                 }
-                ExceptionLog.WriteLog("取消微信订单"+sheet_no+"返回值:"+returnStr);
+                Ixdenex.MiddleWare.Business.LogService.Logger.WritePayLog("ExceptionLog", "取消微信订单"+sheet_no+"返回值:"+returnStr);
 
                 SortedDictionary<string, object> diclop = JsonTools.FromXml(returnStr);
 
@@ -201,7 +202,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
             }
             catch (Exception ex)
             {
-                ExceptionLog.WriteBussinessLog(false);
+                Ixdenex.MiddleWare.Business.LogService.Logger.WritePayLog("BussinessLog", "fail");
                 // Any exception, including a missing reply key read directly above, becomes State
                 // -1, with the serialized exception in Desc.
                 return new W82RefundResult

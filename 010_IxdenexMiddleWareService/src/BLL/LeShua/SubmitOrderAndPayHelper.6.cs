@@ -45,7 +45,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
                 sb.Append("&sign=").Append(sign);
                 //第三方请求数据
                 string result = string.Empty;
-                HttpHelper.PostWebRequest(Config.NetWork + Config.API, sb.ToString(), Encoding.GetEncoding(Config.Charset), ref result, GlobalHelper._Global._MiddleWareArgs.TimeOut);
+                HttpHelper.PostWebRequest(Config.NetWork + Config.API, sb.ToString(), Encoding.GetEncoding(Config.Charset), ref result, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
                 // The network is marked up as soon as the post returns without throwing, even if
                 // the reply is later rejected.
                 SetDomainTest(true);
@@ -63,7 +63,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
                           "<MerRefundOrderNo>" + re_sheet_no + "</MerRefundOrderNo>" +
 
                           "</MerRespDataStruct>";
-                Logger.LogInfo(xml, result);
+                Ixdenex.MiddleWare.Business.LogService.Logger.WritePayLog(xml, result);
 
                 var resultSortedDictionary = result.FromXml();
                 sb = new StringBuilder();
@@ -177,7 +177,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
                 // Any exception in this method, including a parse or lookup failure, marks the
                 // network as down.
                 SetDomainTest(false);
-                Logger.LogInfo("乐刷查询异常!" + e.ToString());
+                Ixdenex.MiddleWare.Business.LogService.Logger.WritePayLog("乐刷查询异常!" + e.ToString(), "");
                 return new W82QueryResult
                 {
                     State = (int)LesHuaPayState.Failed2,

@@ -58,7 +58,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
                 }
                 // The signature is the MD5 of the joined string with "&partnerKey=" and the key
                 // appended. It is added after the loop so that it is not part of its own input.
-                data = data + "&sign={0}".FormatWith(SecureHelper.MD5(data + "&partnerKey=" + Config.PartnerKey));
+                data = data + string.Format("&sign={0}", SecureHelper.MD5(data + "&partnerKey=" + Config.PartnerKey));
 
                 var outputData = "";
                 HttpHelper.PostWebRequest(Config.NetWork + GlobalHelper._Global._RTConfig.NatPath, data, Encoding.GetEncoding(Config.Charset), ref outputData, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
@@ -77,7 +77,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
                     };
                 }
 
-                GlobalHelper._Global._NLogger.ErrorFormat("SheetNo：{0} 乐刷退款结果:{1}", sheetNo, outputData);
+                Ixdenex.MiddleWare.Business.LogService.Logger.WriteErrorLog("", string.Format("SheetNo：{0} 乐刷退款结果:{1}", sheetNo, outputData));
 
                 var pars = JsonTools.FromXml(outputData);
                 data = "";
@@ -99,7 +99,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
                     };
                 }
 
-                if (pars["sign"].ToString() != "{0}".FormatWith(SecureHelper.MD5(data + "&partnerKey=" + Config.PartnerKey)))
+                if (pars["sign"].ToString() != string.Format("{0}", SecureHelper.MD5(data + "&partnerKey=" + Config.PartnerKey)))
                 {
                     return new W82RefundResult()
                     {
@@ -169,7 +169,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
                 return new W82RefundResult()
                 {
                     State = -1,
-                    Desc = "其他错误：{0}".FormatWith(outputData)
+                    Desc = string.Format("其他错误：{0}", outputData)
                 };
             }
             catch (Exception ex)

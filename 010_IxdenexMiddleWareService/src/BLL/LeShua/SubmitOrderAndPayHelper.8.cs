@@ -76,7 +76,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
                 #endregion
                 // The secret key is hashed after the sorted pairs but never sent: only "&sign="
                 // and the hash go on the wire.
-                postDataStr += "&sign=" + Tiger.Cryptography.MD5.Encrypt(postDataStr + "&key=" + Config.key);
+                postDataStr += "&sign=" + Tiger.Cryptography.MD5.Encrypt(postDataStr + "&key=" + Config.Key);
                 #endregion
                 string dataString = "";
 
@@ -103,7 +103,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
                     postDataStr += (postDataStr != "") ? "&" + key + "=" + dataDictionary[key] : key + "=" + dataDictionary[key];
                 }
                 #endregion
-                postDataStr += "&key=" + Config.key;
+                postDataStr += "&key=" + Config.Key;
                 // A reply without a sign cannot be checked, so the whole parsed reply goes back as
                 // the description.
                 if (!dataDictionary.ContainsKey("sign")) { return new Ixdenex.Alipay.Trade.W82QueryResult() { State = -1, Desc = JsonConvert.SerializeObject(dataDictionary) }; }

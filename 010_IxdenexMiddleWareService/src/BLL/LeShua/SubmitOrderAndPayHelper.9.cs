@@ -51,7 +51,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
                 var sql = "select * from [dbo].[TLS_terminal]";
                 try
                 {
-                    GlobalHelper._Global.RetrieveAll_DataSet(sql, new IDbDataParameter[0]);
+                    GlobalHelper._Global.GetDataSet(sql, new IDbDataParameter[0]);
                 }
                 catch { }
             }
@@ -69,7 +69,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
                     try
                     {
                         //从数据读取字典
-                        var dt = GlobalHelper._Global.RetrieveAll_DataSet(sql, new IDbDataParameter[0]).Tables[0];
+                        var dt = GlobalHelper._Global.GetDataSet(sql, new IDbDataParameter[0]).Tables[0];
                         // Column values are turned into text with ToString, so a database NULL
                         // becomes an empty string in both the key and the device id.
                         foreach (DataRow dr in dt.Rows)
@@ -101,13 +101,13 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
                     }
                     catch (Exception ex)
                     {
-                        GlobalHelper.WriterErrorLogToDataBase("加载数据库中终端id", ex.ToString());
+                        Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("加载数据库中终端id", ex.ToString());
                     }
                     try
                     {
                         // This runs whether or not the device load worked. If it fails, serialNo
                         // stays null and GetDeviceId throws until a later load succeeds.
-                        serialNo = GlobalHelper._Global.RetrieveAll_Value(GlobalHelper.LeshuaSerialNoSql(GlobalHelper._Global._MiddleWareArgs.OrgId));
+                        serialNo = GlobalHelper._Global.GetSingle(GlobalHelper.LeshuaSerialNoSql(GlobalHelper._Global._MiddleWareArgs.OrgId));
                     }
                     catch
                     {
@@ -226,7 +226,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
             {
                 var saveSql = "insert into [dbo].[TLS_terminal](mchid,branchno,posno,deviceid) VALUES (@mchid,@branchno,@posno,@deviceid)";
                 //写入库
-                GlobalHelper._Global.RetrieveAll_DataSet(saveSql, new IDbDataParameter[]
+                GlobalHelper._Global.GetDataSet(saveSql, new IDbDataParameter[]
                 {
                     new SqlParameter("@branchno",((PayTerminalIdentity)terminalIdentity).branch_no),
                     new SqlParameter("@posno",((PayTerminalIdentity)terminalIdentity).pos_no),
@@ -446,7 +446,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
 
         internal static object WriteErrorLog(object a, object b)
         {
-            return (object) GlobalHelper.WriterErrorLogToDataBase((string) a, (string) b);
+            return (object) Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase((string) a, (string) b);
         }
 
         internal static object GetExceptionMessage(object a)

@@ -97,14 +97,14 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
 			{
 				try
 				{
-					ProductType productType = GlobalHelper._Global._MiddleWareArgs.ProductArgs.ProductType;
+					ProductType productType = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
 					string sql = productType == ProductType.Catering
 						? ""
 						: productType == ProductType.Fresh
 							? ""
 							: "";
 					List<string> branchNos = new List<string>();
-					using (DataSet ds = GlobalHelper._Global.DbHelper.ExecuteDataSet(sql, null))
+					using (DataSet ds = GlobalHelper._Global.GetDBHelper().ExecuteDataSet(sql, null))
 					{
 						foreach (DataRow row in ds.Tables[0].Rows)
 						{

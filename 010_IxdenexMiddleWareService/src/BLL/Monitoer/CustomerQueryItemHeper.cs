@@ -157,7 +157,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Monitoer
                 // The full exception text, stack trace included, goes to the database error log,
                 // and the caller receives only err.Message. If writing the log itself throws, that
                 // exception leaves this method.
-                GlobalHelper.WriterErrorLogToDataBase("CustomerQueryItemHeper-GetCustomerQueryItemInfo", string.Concat("查询商品信息表错误\n", err.ToString()));
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("CustomerQueryItemHeper-GetCustomerQueryItemInfo", string.Concat("查询商品信息表错误\n", err.ToString()));
                 // Failures are turned into a Result = false reply instead of being thrown to the
                 // web service caller.
                 return new QueryItemResult<List<QueryItemInfo>>

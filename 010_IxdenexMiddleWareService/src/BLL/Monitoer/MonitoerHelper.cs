@@ -1433,7 +1433,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Monitoer
             catch (Exception ex)
             {
 
-                GlobalHelper.WriterErrorLogToDataBase("MonitoerHelper.GetNoTigerMonitoerData", "发生异常" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("MonitoerHelper.GetNoTigerMonitoerData", "发生异常" + ex.ToString());
                 return new W82NewRetMsg { 
                     Message = "发生异常" + ex.Message
                 };

@@ -44,7 +44,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.NaHuaSuan
             }
             catch(Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("哪吒算支付初始化", "初始化异常：" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("哪吒算支付初始化", "初始化异常：" + ex.ToString());
             }
         }
         public static W82OrderResult SubmitOrderAndPay(object sheetNo, object subject, decimal amount, object userBarcode, object cashierNo, object branchNo, object terminalID,object itemString)
@@ -125,7 +125,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.NaHuaSuan
                             // the raw reply is logged for follow-up.
                             result.State = 1;
                             result.Desc = "返回订单信息为空：" + resultInfo.msg;
-                            GlobalHelper.WriterErrorLogToDataBase("哪吒算返回数据异常", "返回内容：" + result_value);
+                            Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("哪吒算返回数据异常", "返回内容：" + result_value);
                         }
                         else
                         {
@@ -165,7 +165,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.NaHuaSuan
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("哪吒算支付异常", "支付异常：" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("哪吒算支付异常", "支付异常：" + ex.ToString());
                 // The whole result is replaced, so a TradeNO set before the exception is dropped.
                 result = new W82OrderResult() { State = -1, Desc = ex.ToString() };
             }
@@ -207,7 +207,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.NaHuaSuan
                             {
                                 result.State = 1;
                                 result.Desc = "返回订单信息为空：" + resultInfo.msg;
-                                GlobalHelper.WriterErrorLogToDataBase("哪吒算返回数据异常", "返回内容：" + result_value);
+                                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("哪吒算返回数据异常", "返回内容：" + result_value);
                             }
                             else
                             {
@@ -247,7 +247,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.NaHuaSuan
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("哪吒算支付异常", "查询异常：" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("哪吒算支付异常", "查询异常：" + ex.ToString());
                 result = new W82QueryResult() { State = -1, Desc = ex.ToString() };
             }
             return result;
@@ -291,7 +291,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.NaHuaSuan
                                 // cancel.
                                 result.State = 1;
                                 result.Desc = "撤单返回订单信息为空：" + resultInfo.msg;
-                                GlobalHelper.WriterErrorLogToDataBase("哪吒算返回数据异常", "撤单返回内容：" + result_value);
+                                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("哪吒算返回数据异常", "撤单返回内容：" + result_value);
                             }
                             else
                             {
@@ -331,7 +331,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.NaHuaSuan
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("哪吒算支付异常", "撤单异常：" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("哪吒算支付异常", "撤单异常：" + ex.ToString());
                 result = new W82CancelResult() { State = -1, Desc = ex.ToString() };
             }
             return result;
@@ -407,7 +407,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.NaHuaSuan
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("哪吒算支付异常", "退款异常：" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("哪吒算支付异常", "退款异常：" + ex.ToString());
                 result = new W82RefundResult() { State = -1, Desc = ex.ToString() };
             }
             return result;
@@ -489,7 +489,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.NaHuaSuan
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("哪吒算支付异常", "数据通知异常：" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("哪吒算支付异常", "数据通知异常：" + ex.ToString());
                 result = new W82OrderResult() { State = -1, Desc = ex.ToString() };
             }
             return result;

@@ -46,7 +46,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.UMPay
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("联动配置", "读取联动支付配置异常：" + ex.Message);
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("联动配置", "读取联动支付配置异常：" + ex.Message);
             }
         }
     }

@@ -161,7 +161,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.UMPay
             {
                 // Every failure is logged here, including parse errors, a missing config and
                 // numeric overflow. The caller then receives the full exception text in Desc.
-                GlobalHelper.WriterErrorLogToDataBase("中融云闪付交易异常", "交易请求参数异常：" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("中融云闪付交易异常", "交易请求参数异常：" + ex.ToString());
 
                 returnValue = new W82OrderResult();
                 returnValue.State = -1;
@@ -268,7 +268,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.UMPay
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("中融云闪付交易异常", "交易请求参数异常：" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("中融云闪付交易异常", "交易请求参数异常：" + ex.ToString());
 
                 returnValue = new W82QueryResult();
                 returnValue.State = -1;
@@ -353,7 +353,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.UMPay
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("中融云闪付交易异常", "交易请求参数异常：" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("中融云闪付交易异常", "交易请求参数异常：" + ex.ToString());
 
                 returnValue = new W82RefundResult();
                 returnValue.State = -1;
@@ -430,7 +430,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.UMPay
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("中融云闪付交易异常", "交易请求参数异常：" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("中融云闪付交易异常", "交易请求参数异常：" + ex.ToString());
 
                 returnValue = new W82RefundResult();
                 returnValue.State = -1;
@@ -494,7 +494,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.UMPay
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("中融云闪付交易异常", "交易请求参数异常：" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("中融云闪付交易异常", "交易请求参数异常：" + ex.ToString());
 
                 W82RefundResult aliBackResponse = new W82RefundResult();
                 aliBackResponse.State = -1;

@@ -37,7 +37,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.YunPay
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("银联配置", "读取银联支付配置异常：" + ex.Message);
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("银联配置", "读取银联支付配置异常：" + ex.Message);
             }
         }
     }

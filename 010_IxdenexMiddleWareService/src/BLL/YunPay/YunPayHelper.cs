@@ -80,7 +80,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.YunPay
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("GetOtherISVShopState异常", "数据：" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("GetOtherISVShopState异常", "数据：" + ex.ToString());
                 AllowPayState = false;
                 AllowPayStateMsg = "银联商户号【" + Config._YunPaySettingInfo.MerId + "】未授权使用银联支付接口";
                 Thread.Sleep(60000);
@@ -183,7 +183,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.YunPay
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("盘点支付异常", "数据：" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("盘点支付异常", "数据：" + ex.ToString());
                 W82PartialOrderResult result = new W82PartialOrderResult();
                 result.State = -1;
                 result.Desc = ex.ToString();
@@ -347,7 +347,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.YunPay
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("银联消费异常", "数据：" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("银联消费异常", "数据：" + ex.ToString());
                 W82OrderResult result = new W82OrderResult();
                 result.State = -1;
                 result.Desc = ex.ToString();
@@ -454,7 +454,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.YunPay
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("银联查询订单异常", "数据：" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("银联查询订单异常", "数据：" + ex.ToString());
                 W82QueryResult result = new W82QueryResult();
                 result.State = -1;
                 result.Desc = ex.ToString();
@@ -562,7 +562,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.YunPay
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("银联消费异常", "数据：" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("银联消费异常", "数据：" + ex.ToString());
                 W82CancelResult result = new W82CancelResult();
                 result.State = -1;
                 result.Desc = ex.ToString();
@@ -669,7 +669,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.YunPay
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("银联退款异常", "数据：" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("银联退款异常", "数据：" + ex.ToString());
                 W82RefundResult result = new W82RefundResult();
                 result.State = -1;
                 result.Desc = ex.ToString();
@@ -692,7 +692,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.YunPay
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("银联冲正异常", "数据：" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("银联冲正异常", "数据：" + ex.ToString());
                 W82RefundResult result = new W82RefundResult();
                 result.State = -1;
                 result.Desc = ex.ToString();

@@ -89,7 +89,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.business
                 {
                     ret.State = -1;
                     ret.Code = result.GetValue("return_code").ToString();
-                    ret.Desc = GlobalHelper.WriterErrorLogToDataBase("注释有误", string.Format("MicroPay.Run,支付失败,auth_code={0},单号={1},返回：{2}", auth_code, sheetNO, result.ToPrintStr()));
+                    ret.Desc = Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("注释有误", string.Format("MicroPay.Run,支付失败,auth_code={0},单号={1},返回：{2}", auth_code, sheetNO, result.ToPrintStr()));
                     return ret;
                 }
 
@@ -151,7 +151,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.business
                     default:
                         ret.State = 4;
                         ret.Code = result.GetValue("err_code").ToString();
-                        ret.Desc = GlobalHelper.WriterErrorLogToDataBase("注释有误", "MicroPay.Run,返回：" + result.ToPrintStr());
+                        ret.Desc = Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("注释有误", "MicroPay.Run,返回：" + result.ToPrintStr());
                         break;
                 }
                 // WeChat's error description is appended after the local message for every
@@ -162,7 +162,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.business
             {
                 // Any exception, including a failed signature check, reports a definite failure
                 // (-1), not a pending one.
-                ret.Desc = GlobalHelper.WriterErrorLogToDataBase("注释有误", "MicroPay.Run,异常信息：" + e.Message);
+                ret.Desc = Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("注释有误", "MicroPay.Run,异常信息：" + e.Message);
                 ret.State = -1;
             }
             return ret;
@@ -225,7 +225,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.business
             catch (Exception ex)
             {
                 ret.State = -1;
-                ret.Desc = GlobalHelper.WriterErrorLogToDataBase("注释有误", "MicroPay.Cancel,异常信息：" + ex.Message);
+                ret.Desc = Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("注释有误", "MicroPay.Cancel,异常信息：" + ex.Message);
             }
             return ret;
         }
@@ -255,7 +255,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.business
                 if (!result.IsSet("return_code") || result.GetValue("return_code").ToString() == "FAIL")
                 {
                     ret_msg.State = false;
-                    ret_msg.Msg = GlobalHelper.WriterErrorLogToDataBase("小程序登录凭证换取唯一用户身份", string.Format("{0}鉴权失败,auth_code={1},返回：{2}", methodName, auth_code, result.ToPrintStr()));
+                    ret_msg.Msg = Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("小程序登录凭证换取唯一用户身份", string.Format("{0}鉴权失败,auth_code={1},返回：{2}", methodName, auth_code, result.ToPrintStr()));
                     return ret_msg;
                 }
 
@@ -297,7 +297,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.business
                         default:
                             ret_msg = new W82RetMsg();
                             ret_msg.State = false;
-                            ret_msg.Msg = GlobalHelper.WriterErrorLogToDataBase("小程序登录凭证换取唯一用户身份", "返回：" + result.ToPrintStr());
+                            ret_msg.Msg = Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("小程序登录凭证换取唯一用户身份", "返回：" + result.ToPrintStr());
                             break;
                     }
                 }
@@ -306,7 +306,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.business
             {
                 ret_msg = new W82RetMsg();
                 ret_msg.State = false;
-                ret_msg.Msg = GlobalHelper.WriterErrorLogToDataBase("小程序登录凭证换取唯一用户身份", "AuthCodeToOpenID,异常信息：" + ex.Message);
+                ret_msg.Msg = Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("小程序登录凭证换取唯一用户身份", "AuthCodeToOpenID,异常信息：" + ex.Message);
             }
             return ret_msg;
         }
@@ -556,7 +556,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.business
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("调用微信支付v3接口上传小票失败:", ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("调用微信支付v3接口上传小票失败:", ex.ToString());
                 throw ex;
             }
         }

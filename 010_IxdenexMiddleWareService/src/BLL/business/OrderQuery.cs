@@ -219,7 +219,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.business
             catch (Exception ex)
             {
                 ReturnData.State = -1;
-                ReturnData.Desc = GlobalHelper.WriterErrorLogToDataBase("OrderQuery_微信", "微信查询异常:" + ex.Message);
+                ReturnData.Desc = Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("OrderQuery_微信", "微信查询异常:" + ex.Message);
             }
 
 

@@ -139,7 +139,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.lib
 
                 if (!File.Exists(SSLCERT_PATH))
                 {
-                    msg = GlobalHelper.WriterErrorLogToDataBase("错误", "微信支付中apiclient_cert.p12证书文件不存在");
+                    msg = Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("错误", "微信支付中apiclient_cert.p12证书文件不存在");
                     return false;
                 }
 
@@ -155,7 +155,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.lib
             }
             catch (Exception ex)
             {
-                msg = GlobalHelper.WriterErrorLogToDataBase("错误", "微信支付中：" + ex.Message);
+                msg = Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("错误", "微信支付中：" + ex.Message);
                 return false;
             }
         }
@@ -194,7 +194,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.lib
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("更新医保状态报错", "调用接口：" + ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("更新医保状态报错", "调用接口：" + ex.ToString());
             }
         }
 

@@ -113,7 +113,7 @@ namespace Ixdenex.MiddleWare.Service.Service.BLL
             }
             catch (Exception ex)
             {
-                cardInfo.Message = GlobalHelper.WriterErrorLogToDataBase("E7005501", "错误描述:" + ex.ToString());
+                cardInfo.Message = Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("E7005501", "错误描述:" + ex.ToString());
                 cardInfo.State = false;
             }
         }
@@ -161,7 +161,7 @@ namespace Ixdenex.MiddleWare.Service.Service.BLL
             }
             catch (Exception ex)
             {
-                cardInfo.Message = GlobalHelper.WriterErrorLogToDataBase("E7005501", "错误描述:" + ex.ToString());
+                cardInfo.Message = Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("E7005501", "错误描述:" + ex.ToString());
                 cardInfo.State = false;
             }
         }
@@ -211,7 +211,7 @@ namespace Ixdenex.MiddleWare.Service.Service.BLL
             }
             catch (Exception ex)
             {
-                cardInfo.Message = GlobalHelper.WriterErrorLogToDataBase("E7005501", "错误描述:" + ex.ToString());
+                cardInfo.Message = Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("E7005501", "错误描述:" + ex.ToString());
                 cardInfo.State = false;
             }
         }
@@ -316,7 +316,7 @@ namespace Ixdenex.MiddleWare.Service.Service.BLL
             }
             catch (Exception ex)
             {
-                retMsg.Msg = GlobalHelper.WriterErrorLogToDataBase("E1003150", "错误描述:" + ex.ToString());
+                retMsg.Msg = Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("E1003150", "错误描述:" + ex.ToString());
                 retMsg.State = false;
             }
             return retMsg;
@@ -365,7 +365,7 @@ namespace Ixdenex.MiddleWare.Service.Service.BLL
             }
             catch (Exception ex)
             {
-                retMsg.Msg = GlobalHelper.WriterErrorLogToDataBase("E1003150", "错误描述:" + ex.ToString());
+                retMsg.Msg = Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("E1003150", "错误描述:" + ex.ToString());
                 retMsg.State = false;
             }
             return retMsg;
@@ -464,7 +464,7 @@ namespace Ixdenex.MiddleWare.Service.Service.BLL
             }
             catch (Exception ex)
             {
-                retMsg.Msg = GlobalHelper.WriterErrorLogToDataBase("E7005501", "错误描述:" + ex.ToString());
+                retMsg.Msg = Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("E7005501", "错误描述:" + ex.ToString());
                 retMsg.State = false;
                 return retMsg;
             }
@@ -519,7 +519,7 @@ namespace Ixdenex.MiddleWare.Service.Service.BLL
             }
             catch (Exception ex)
             {
-                retMsg.Msg = GlobalHelper.WriterErrorLogToDataBase("E7005501", "错误描述:" + ex.ToString());
+                retMsg.Msg = Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("E7005501", "错误描述:" + ex.ToString());
                 retMsg.State = false;
                 return retMsg;
             }
@@ -590,7 +590,7 @@ namespace Ixdenex.MiddleWare.Service.Service.BLL
                 // replaced by the logged error text.
                 retMsg = new W82RetMsg() 
                 {
-                    Msg = GlobalHelper.WriterErrorLogToDataBase("E7005503", ex.ToString())
+                    Msg = Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("E7005503", ex.ToString())
                 };
                 return retMsg;
             }
@@ -636,7 +636,7 @@ namespace Ixdenex.MiddleWare.Service.Service.BLL
             catch (Exception ex)
             {
                 payflows = null;
-                return new W82RetMsg() { Msg = GlobalHelper.WriterErrorLogToDataBase("E7005601", @"错误描述:" + ex.ToString()) };
+                return new W82RetMsg() { Msg = Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("E7005601", @"错误描述:" + ex.ToString()) };
             }
         } 
         #endregion
@@ -733,14 +733,14 @@ namespace Ixdenex.MiddleWare.Service.Service.BLL
                 catch { }
                 return new W82NewRetMsg()
                 {
-                    Message = GlobalHelper.WriterErrorLogToDataBase("E7005501", "错误描述:" + ex.ToString())
+                    Message = Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("E7005501", "错误描述:" + ex.ToString())
                 };
             }
             finally
             {
                 // This runs on every path, including the early returns, when conn and trans are
                 // still null.
-                GlobalHelper.DestroyTrans(conn, trans);
+                Ixdenex.MiddleWare.Business.GlobalHelper.DestroyTrans(conn, trans);
             }
         } 
         #endregion

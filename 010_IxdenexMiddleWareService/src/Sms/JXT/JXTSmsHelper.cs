@@ -101,7 +101,7 @@ namespace Ixdenex.MiddleWare.Service.Sms.JXT
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("短信发送Http://sms.news10086.com", string.Concat("异常：", ex.Message));
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("短信发送Http://sms.news10086.com", string.Concat("异常：", ex.Message));
                 msg = ex.Message;
                 isSuccess = false;
             }

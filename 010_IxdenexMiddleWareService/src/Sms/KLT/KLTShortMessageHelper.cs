@@ -333,7 +333,7 @@ namespace Ixdenex.MiddleWare.Service.Sms.KLT
             catch (Exception er)
             {
 
-                GlobalHelper.WriterErrorLogToDataBase("KLTShortMessgerHelper", er.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("KLTShortMessgerHelper", er.ToString());
             }
         }
 

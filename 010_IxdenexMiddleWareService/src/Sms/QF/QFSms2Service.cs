@@ -290,7 +290,7 @@ namespace Ixdenex.MiddleWare.Service.Sms.QF
             {
                 // Errors are logged but not rethrown, so a send already reported as successful
                 // stays successful even if the number cannot be saved.
-                GlobalHelper.WriterErrorLogToDataBase("维易互动发送短信记录msgid出错", ex.ToString());
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("维易互动发送短信记录msgid出错", ex.ToString());
             }
         }
         #endregion

@@ -279,7 +279,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
             {
                 // Runs on success, on failure and on the early Dys return. On that early return
                 // the transaction and connection are still null.
-                GlobalHelper.DestroyTrans(DBConnection, DBTransaction);
+                Business.GlobalHelper.DestroyTrans(DBConnection, DBTransaction);
             }
         }
         /// <summary>
@@ -671,7 +671,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
             }
             finally
             {
-                GlobalHelper.DestroyTrans(DBConnection, DBTransaction);
+                Business.GlobalHelper.DestroyTrans(DBConnection, DBTransaction);
             }
         }
     }

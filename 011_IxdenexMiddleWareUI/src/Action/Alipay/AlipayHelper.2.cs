@@ -5,7 +5,6 @@ using System.Data;
 using Ixdenex.MiddleWare.Models.OpenToolInfo;
 using Ixdenex.MiddleWare.UI;
 using Tiger.Utility.Product;
-using ProductFactory = Ixdenex.MiddleWare.Models.MiddleWareArgs;
 
 namespace Ixdenex.MiddleWare.UI.Action.Alipay
 {
@@ -27,7 +26,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
                 string sql = "";
                 // The hotel product reads the HOTEL_ALIPAY set under rel code 013; every other
                 // product type reads the ALIPAY set under rel code 010.
-                if (ProductFactory.GetProductType(GlobalHelper._Global._MiddleWareArgs) == ProductType.DBHotel)
+                if (GlobalHelper._Global._MiddleWareArgs.ProductType == ProductType.DBHotel)
                 {
                     sql = @"SELECT vc_paramname, vc_paramvalue FROM T_OP_PARAMSSET where VC_PARAMCODE ='HOTEL_ALIPAY' and vc_relcode = '013'"; 
                 }
@@ -37,10 +36,10 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
                 }
                 // PARTNER_ID and SIGN_KEY rows read below overwrite these web-setting defaults;
                 // with no such rows, the web setting values are kept.
-                alipay.PartnerId = GlobalHelper._Global.GetWebSettings<string>(128, "");
-                alipay.SignKey = GlobalHelper._Global.GetWebSettings<string>(129, "");
+                alipay.PartnerId = GlobalHelper._Global.GetSysOptionValue("128", "");
+                alipay.SignKey = GlobalHelper._Global.GetSysOptionValue("129", "");
                 //支付宝参数
-                foreach (DataRow dr in GlobalHelper._Global.DataBaseActionInstance.ExecuteDataset(sql, null).Tables[0].Rows)
+                foreach (DataRow dr in GlobalHelper._Global.GetDBHelper().ExecuteDataSet(sql, null).Tables[0].Rows)
                 {
                     // Names are matched exactly and case-sensitively; rows with an unlisted name
                     // are ignored, and when a name appears twice, the last row returned wins.
@@ -135,18 +134,18 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
                 StringBuilder sql = new StringBuilder();
                 // The product type decides which column is set to '01'. Product types other than
                 // these two append only the WHERE clause.
-                if (ProductFactory.GetProductType(GlobalHelper._Global._MiddleWareArgs) == ProductType.DBTop19)
+                if (GlobalHelper._Global._MiddleWareArgs.ProductType == ProductType.DBTop19)
                 {
                     sql.Append(" UPDATE T_OP_SETALIPAY SET VC_USESKIP19 = '01' ");
                 }
-                else if (ProductFactory.GetProductType(GlobalHelper._Global._MiddleWareArgs) == ProductType.SKIPTBOOK)
+                else if (GlobalHelper._Global._MiddleWareArgs.ProductType == ProductType.SKIPTBOOK)
                 {
                     sql.Append("UPDATE T_OP_SETALIPAY SET VC_USERSKIPTBOOK= '01' ");
                 }
                 // The WHERE clause is appended whatever the product type, limiting the update to
                 // rows with VC_TRANSACTION = '2'.
                 sql.AppendFormat("  WHERE VC_TRANSACTION='2'");
-                GlobalHelper._Global.DataBaseActionInstance.ExecuteNonQuery(sql.ToString(), null);
+                GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(sql.ToString(), null);
                 //更新缓存
                 GlobalHelper._Global.LoadAlipaySetting();
                 return true;

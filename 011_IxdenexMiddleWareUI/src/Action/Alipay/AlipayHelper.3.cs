@@ -21,7 +21,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
 
             // One executor shared across the app. Each call takes its own transaction from it and
             // hands it back in finally.
-            MSSqlDbExecutor _MSSqlDbExecutor = GlobalHelper._Global._CloundDataBaseInfo._SqlServerObj;
+            MSSqlDbExecutor _MSSqlDbExecutor = GlobalHelper._Global.GetDBHelper();
             IDbTransaction _MiddlewareTaskDb = null;
             IDbConnection _MiddlewareTaskCon = null;
 
@@ -32,7 +32,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
                 // Each product edition writes to its own table layout, so the three branches build
                 // different statements from different text fragments. A field added to one branch
                 // has to be added to all three, including the UseToken-only block.
-                if (GlobalHelper._Global._MiddleWareArgs._ProductType == Tiger.Utility.Product.ProductType.FactoryFinal)
+                if (GlobalHelper._Global._MiddleWareArgs.ProductType == Tiger.Utility.Product.ProductType.FactoryFinal)
                 {
                     _SQLBUilder.Append(Global.Language.ToString(300210));
                     _SQLBUilder.Append(Global.Language.ToString(300366));
@@ -98,7 +98,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
                     _SQLBUilder.Append(Global.Language.ToString(067606));
                     _SQLBUilder.Append(Global.Language.ToString(304790, (_AlipayInfo as Alipay).IsDeleted ? Global.Language.ToString(065178) : Global.Language.ToString(070570)));
                 }
-                else if (GlobalHelper._Global._MiddleWareArgs._ProductType == Tiger.Utility.Product.ProductType.Mall)
+                else if (GlobalHelper._Global._MiddleWareArgs.ProductType == Tiger.Utility.Product.ProductType.Mall)
                 {
                     _SQLBUilder.Append(Global.Language.ToString(305148));
                     _SQLBUilder.Append(Global.Language.ToString(305270));

@@ -21,7 +21,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
 
         internal bool InsertShopID(string shopID, string branchNo, ref string message)
         {
-            MSSqlDbExecutor _Executor = (MSSqlDbExecutor)GlobalHelper._Global.Executor;
+            MSSqlDbExecutor _Executor = (MSSqlDbExecutor)GlobalHelper._Global.GetDBHelper();
             IDbTransaction Trans = null;
             IDbConnection conn = null;
             try
@@ -84,7 +84,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
             img = null;
             try
             {
-                if (string.IsNullOrEmpty(((AlipayHelper)GlobalHelper.alipayHelper)._AlipayInfo.AppAuthToken))
+                if (string.IsNullOrEmpty(((AlipayHelper)HelperFactory.CreateAlipayInstance())._AlipayInfo.AppAuthToken))
                 {
                     message = "没有获取到支付宝的授权令牌,无法上传图片";
                     return false;
@@ -238,7 +238,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
                     // "-9999", so once a page count arrives the do-while ends after this pass.
                     if (Page <= int.Parse(flowID))
                     {
-                        if (((AlipayHelper)GlobalHelper.alipayHelper).GetAlipayShopID(Page, ref idd, ref _applyID, ref flowID, ref message))
+                        if (((AlipayHelper)HelperFactory.CreateAlipayInstance()).GetAlipayShopID(Page, ref idd, ref _applyID, ref flowID, ref message))
                         {
                             if (idd != null && idd.Count != 0)
                             {
@@ -250,19 +250,19 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
                                         // of this page but still moves on to the next page.
                                         if (string.IsNullOrEmpty(shop.SerialNo) || shop.SerialNo == "")
                                         {
-                                            GlobalHelper.LogException("", "通过Token:" + _AlipayInfo.ShopToken + ",发现网点类型为未提取式的网点入库却走到了这儿:" + item + "。");
+                                            Tiger.Utility.LogHelper.WriteErrorLog("", "通过Token:" + _AlipayInfo.ShopToken + ",发现网点类型为未提取式的网点入库却走到了这儿:" + item + "。");
                                             break;
                                         }
                                         if (InsertShopID(item, shop.LLBaseShopNo.ToString(), ref message))
                                         {
                                             continue;
                                         }
-                                        GlobalHelper.LogException("", "通过Token:" + _AlipayInfo.ShopToken + ",更新服务器上的数据库网点" + shop.LLBaseShopNo.ToString() + "的支付宝网点号时在网点" + item + "时:" + message);
+                                        Tiger.Utility.LogHelper.WriteErrorLog("", "通过Token:" + _AlipayInfo.ShopToken + ",更新服务器上的数据库网点" + shop.LLBaseShopNo.ToString() + "的支付宝网点号时在网点" + item + "时:" + message);
                                         continue;
                                     }
                                     else
                                     {
-                                        GlobalHelper.LogException("", "通过Token:" + _AlipayInfo.ShopToken + ",通过网点号获取网点状态是失败:" + item + "," + message);
+                                        Tiger.Utility.LogHelper.WriteErrorLog("", "通过Token:" + _AlipayInfo.ShopToken + ",通过网点号获取网点状态是失败:" + item + "," + message);
                                         // One failed status lookup abandons the rest of this
                                         // page's ids.
                                         break;
@@ -280,7 +280,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
                         }
                         else
                         {
-                            GlobalHelper.LogException("", "通过Token:" + _AlipayInfo.ShopToken + "去支付宝服务器查询网点申请状态信息失败，原因为:" + message);
+                            Tiger.Utility.LogHelper.WriteErrorLog("", "通过Token:" + _AlipayInfo.ShopToken + "去支付宝服务器查询网点申请状态信息失败，原因为:" + message);
                             return;
 
                         }
@@ -290,7 +290,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
             }
             catch (Exception ex)
             {
-                GlobalHelper.LogException("", "Token:" + _AlipayInfo.ShopToken + ",更新网点对应的支付宝网点号时发生异常:" + ex.ToString());
+                Tiger.Utility.LogHelper.WriteErrorLog("", "Token:" + _AlipayInfo.ShopToken + ",更新网点对应的支付宝网点号时发生异常:" + ex.ToString());
             }
 
         }

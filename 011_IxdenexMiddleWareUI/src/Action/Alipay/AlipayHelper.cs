@@ -101,14 +101,14 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
             try
             {
                 string sql = Resources.Alipay_GetCacheData + EscapeSql(DataConvert.ToString(_AlipayInfo)) + Resources.Sql_Quote;
-                using (IDbConnection cn = GlobalHelper._Global.CreateConnection())
+                using (IDbConnection cn = GlobalHelper._Global.GetDBHelper().GetConnection())
                 {
                     cn.Open();
-                    using (IDataReader r = GlobalHelper._Global.ExecuteReader(cn, sql, null))
+                    using (IDataReader r = GlobalHelper._Global.GetDBHelper().ExecuteReader(cn, sql, null))
                     {
                         while (r.Read())
                         {
-                            AlipayDataType type = (AlipayDataType)EnumUtils.GetValue(typeof(AlipayDataType), r[Resources.Table_Field_DataType].ToString());
+                            AlipayDataType type = (AlipayDataType)Enum.Parse(typeof(AlipayDataType), r[Resources.Table_Field_DataType].ToString());
                             switch (type)
                             {
                                 case AlipayDataType.图片:
@@ -134,7 +134,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
             }
             catch (Exception ex)
             {
-                Log.Write(Resources.Message_Action_GetAlipayCacheData_Failure, string.Format(Resources.Message_Source_DbError, ex.ToString()));
+                Tiger.Utility.LogHelper.WriteLog(Resources.Message_Action_GetAlipayCacheData_Failure, string.Format(Resources.Message_Source_DbError, ex.ToString()));
             }
         }
 
@@ -149,19 +149,19 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
             {
                 string sql = Resources.Alipay_SetCacheData;
                 GlobalHelper._Global.ExecuteNonQuery(sql, new IDbDataParameter[]{
-                            GlobalHelper._Global.CreateDbParameter(Resources.Table_Field_Key,DataConvert.ToString(_AlipayInfo)),
-                            GlobalHelper._Global.CreateDbParameter(Resources.Table_Field_Value,JsonTools.ObjectToJson(this.Images)),
-                            GlobalHelper._Global.CreateDbParameter(Resources.Table_Field_DataType,1)
+                            GlobalHelper._Global.GetDBHelper().MakeInParam(Resources.Table_Field_Key,DataConvert.ToString(_AlipayInfo)),
+                            GlobalHelper._Global.GetDBHelper().MakeInParam(Resources.Table_Field_Value,JsonTools.ObjectToJson(this.Images)),
+                            GlobalHelper._Global.GetDBHelper().MakeInParam(Resources.Table_Field_DataType,1)
                 });
                 GlobalHelper._Global.ExecuteNonQuery(sql, new IDbDataParameter[]{
-                            GlobalHelper._Global.CreateDbParameter(Resources.Table_Field_Key,DataConvert.ToString(_AlipayInfo)),
-                            GlobalHelper._Global.CreateDbParameter(Resources.Table_Field_Value,JsonTools.ObjectToJson(this.AlipayBranchs)),
-                            GlobalHelper._Global.CreateDbParameter(Resources.Table_Field_DataType,2)
+                            GlobalHelper._Global.GetDBHelper().MakeInParam(Resources.Table_Field_Key,DataConvert.ToString(_AlipayInfo)),
+                            GlobalHelper._Global.GetDBHelper().MakeInParam(Resources.Table_Field_Value,JsonTools.ObjectToJson(this.AlipayBranchs)),
+                            GlobalHelper._Global.GetDBHelper().MakeInParam(Resources.Table_Field_DataType,2)
                 });
             }
             catch (Exception ex)
             {
-                Log.Write(Resources.Message_Action_GetAlipayCacheData_Failure, string.Format(Resources.Message_Source_SetAlipayCacheData_DbError, ex.ToString()));
+                Tiger.Utility.LogHelper.WriteLog(Resources.Message_Action_GetAlipayCacheData_Failure, string.Format(Resources.Message_Source_SetAlipayCacheData_DbError, ex.ToString()));
             }
         }
 
@@ -173,13 +173,13 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
         /// <returns></returns>
         public bool BranchOpenAlipay(string url, ref string message)
         {
-            MSSqlDbExecutor executor = GlobalHelper._Global;
+            MSSqlDbExecutor executor = GlobalHelper._Global.GetDBHelper();
             IDbTransaction transaction = null;
             IDbConnection cn = null;
             try
             {
                 StringBuilder sbSql = new StringBuilder();
-                ProductType productType = GlobalHelper._Global._MiddleWareArgs.GetProductType();
+                ProductType productType = GlobalHelper._Global._MiddleWareArgs.ProductType;
                 object objpro;
                 string pro;
                 
@@ -187,7 +187,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
                 {
                     case ProductType.Pro_DXP2:
                         {
-                            objpro = GlobalHelper._Global.ExecuteScalar(Resources.Sql_Branch_Alipay_GetPro, new IDbDataParameter[0]);
+                            objpro = GlobalHelper._Global.GetSingle(Resources.Sql_Branch_Alipay_GetPro, new IDbDataParameter[0]);
                             pro = objpro == null ? "" : objpro.ToString();
                             sbSql.AppendLine(Resources.Alipay_SetOpenAlipaySwitch);
                             sbSql.AppendLine(string.Format(Resources.Alipay_SetOpenAlipayUrl + 1 + Resources.Alipay_Sql_End));
@@ -208,7 +208,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
                             return true;
                         }
                     default:
-                        objpro = GlobalHelper._Global.ExecuteScalar(Resources.Sql_Branch_Alipay_GetPro_DZP, new IDbDataParameter[0]);
+                        objpro = GlobalHelper._Global.GetSingle(Resources.Sql_Branch_Alipay_GetPro_DZP, new IDbDataParameter[0]);
                         pro = objpro == null ? "" : objpro.ToString();
                         sbSql.AppendLine(Resources.Alipay_SetOpenAlipaySwitch_DZP);
                         sbSql.AppendLine(string.Format(Resources.Alipay_SetOpenAlipayUrl_DZP + 1 + Resources.Alipay_Sql_End));
@@ -265,7 +265,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
             try
             {
                 string sql = "";
-                ProductType productType = GlobalHelper._Global._MiddleWareArgs.GetProductType();
+                ProductType productType = GlobalHelper._Global._MiddleWareArgs.ProductType;
                 switch (productType)
                 {
                     case ProductType.Pro_DXP2:
@@ -307,7 +307,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
             try
             {
                 string sql = "";
-                ProductType productType = GlobalHelper._Global._MiddleWareArgs.GetProductType();
+                ProductType productType = GlobalHelper._Global._MiddleWareArgs.ProductType;
                 switch (productType)
                 {
                     case ProductType.Pro_DXP2:

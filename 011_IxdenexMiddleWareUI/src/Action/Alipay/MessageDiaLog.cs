@@ -10,13 +10,4 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
             MessageBox.Show(message, "提示");
         }
     }
-
-    /// <summary>The shop screens' error log: each entry goes to the program's error log file.</summary>
-    internal static class TigerMiddleWare
-    {
-        public static void WriteError(string message)
-        {
-            Tiger.Utility.LogHelper.WriteErrorLog("TigerMiddleWare", message);
-        }
-    }
 }

@@ -20,7 +20,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
                 cmb_province_code.BindComboboxItem<AlipayAreaItem>(AlipayHelper.Instance().GetAreas("310000"));
                 cmb_province_code.DisplayMember = "areaName";
                 cmb_province_code.ValueMember = "areaCode";
-                cmb_category1.BindComboboxItem(AlipayHelper.Instance().GetConfigItemType(1, ""));
+                cmb_category1.BindComboboxItem(AlipayHelper.Instance().GetBranchItemType(1, ""));
                 if (AlipayHelper.Instance().AlipayBranchs.ContainsKey(cmb_store_id.SelectedValue.ToString()))
                 {
                     // Reselects the branch by the stored store_id. Every later lookup keys on this
@@ -72,7 +72,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
             {
                 // Any failure is only logged, so the form can be left partly filled with no
                 // message to the user.
-                TigerMiddleWare.WriteError(ex.ToString());
+                Tiger.Utility.LogHelper.WriteErrorLog("TigerMiddleWare", ex.ToString());
             }
         }
 
@@ -133,7 +133,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
             }
             else
             {
-                TigerMiddleWare.WriteError("未找到控件：tb" + btn.Name.Substring(3, btn.Name.Length - 3));
+                Tiger.Utility.LogHelper.WriteErrorLog("TigerMiddleWare", "未找到控件：tb" + btn.Name.Substring(3, btn.Name.Length - 3));
             }
         }
 
@@ -181,7 +181,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
             }
             catch (Exception ex)
             {
-                TigerMiddleWare.WriteError(ex.ToString());
+                Tiger.Utility.LogHelper.WriteErrorLog("TigerMiddleWare", ex.ToString());
             }
         }
     }

@@ -14,7 +14,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
             string message = "";
             if (!AlipayHelper.Instance().GetAlipayFlowID(ref branchAlipayFlow, ref message))
             {
-                TigerMiddleWare.WriteError(message);
+                Tiger.Utility.LogHelper.WriteErrorLog("TigerMiddleWare", message);
             }
         }
     }

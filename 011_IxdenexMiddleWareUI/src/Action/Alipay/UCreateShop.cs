@@ -494,7 +494,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
 
                     branchAlipayFlow.Add(branch.StoreId, flowid);
 
-                    ((AlipayHelper)HelperFactory.CreateAlipayInstance()).UpdateAlipayBranchFlowIDToFile();
+                    ((AlipayHelper)HelperFactory.CreateAlipayInstance()).SetAlipayCacheData();
 
                     this.ShopID = "";
 
@@ -583,7 +583,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
 
             // No DisplayMember is set here, so items show through ToString. That same string is
             // what the level-3 lookup receives as its parent.
-            this.cmb_category2.DataSource = ((AlipayHelper)HelperFactory.CreateAlipayInstance()).arccategory(2, this.cmb_category1.SelectedItem.ToString());
+            this.cmb_category2.DataSource = ((AlipayHelper)HelperFactory.CreateAlipayInstance()).GetBranchItemType(2, this.cmb_category1.SelectedItem.ToString());
 
         }
 
@@ -602,7 +602,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
             // DisplayMember and ValueMember are set after DataSource. The selection-changed
             // handler that runs while DataSource is being assigned reads SelectedItem directly, so
             // it does not depend on them.
-            this.cmb_category3.DataSource = ((AlipayHelper)HelperFactory.CreateAlipayInstance()).arccategory(3, this.cmb_category2.SelectedItem.ToString());
+            this.cmb_category3.DataSource = ((AlipayHelper)HelperFactory.CreateAlipayInstance()).GetBranchItemType(3, this.cmb_category2.SelectedItem.ToString());
 
             this.cmb_category3.DisplayMember = "ThirdPartyTypeName";
 

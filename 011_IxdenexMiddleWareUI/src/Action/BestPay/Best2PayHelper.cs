@@ -103,12 +103,12 @@ namespace Ixdenex.MiddleWare.UI.Action.BestPay
 
 				}
 
-				message = GlobalHelper.WriterErrorLogToDataBase("fun BranchOpen", ex.ToString());
+				message = Business.GlobalHelper.WriterErrorLogToDataBase("fun BranchOpen", ex.ToString());
 				return false;
 			}
 			finally
 			{
-				GlobalHelper.DestroyTrans(conn, trans);
+				Business.GlobalHelper.DestroyTrans(conn, trans);
 			}
 		}
 
@@ -395,7 +395,7 @@ namespace Ixdenex.MiddleWare.UI.Action.BestPay
 			}
 			finally
 			{
-				GlobalHelper.DestroyTrans(conn, trans);
+				Business.GlobalHelper.DestroyTrans(conn, trans);
 			}
 		}
 

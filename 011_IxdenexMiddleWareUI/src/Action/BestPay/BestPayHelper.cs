@@ -91,14 +91,14 @@ namespace Ixdenex.MiddleWare.UI.Action.BestPay
                     }
                 }
                 catch { }
-                message = GlobalHelper.WriterErrorLogToDataBase("BestPayHelper", "【启用退款功能】发生错误：" + ex.ToString());
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("BestPayHelper", "【启用退款功能】发生错误：" + ex.ToString());
                 return false;
             }
             finally
             {
                 // This runs on success, failure and early return alike, so the connection and
                 // transaction are always released here.
-                GlobalHelper.DestroyTrans(conn, trans);
+                Business.GlobalHelper.DestroyTrans(conn, trans);
             }
         }
 
@@ -263,7 +263,7 @@ namespace Ixdenex.MiddleWare.UI.Action.BestPay
             }
             catch (Exception ex)
             {
-                message = GlobalHelper.WriterErrorLogToDataBase("BestPayHelper", "【从数据库读取支付宝设置】发生错误：" + ex.ToString());
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("BestPayHelper", "【从数据库读取支付宝设置】发生错误：" + ex.ToString());
                 return false;
             }
         }
@@ -421,12 +421,12 @@ namespace Ixdenex.MiddleWare.UI.Action.BestPay
                     }
                 }
                 catch { }
-                message = GlobalHelper.WriterErrorLogToDataBase("BestPayHelper", "【保存支付宝设置到数据库】发生错误：" + ex.ToString());
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("BestPayHelper", "【保存支付宝设置到数据库】发生错误：" + ex.ToString());
                 return false;
             }
             finally
             {
-                GlobalHelper.DestroyTrans(conn, trans);
+                Business.GlobalHelper.DestroyTrans(conn, trans);
             }
         }
         #endregion

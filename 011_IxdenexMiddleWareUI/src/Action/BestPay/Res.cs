@@ -8,7 +8,7 @@ namespace Ixdenex.MiddleWare.UI.Action.BestPay
     {
         internal static class Message
         {
-            internal static string Message_1 => "<hidden string Message_1>";
+            internal static string Message_1 => "#Message_1";
         }
     }
 }

@@ -147,7 +147,7 @@ namespace Ixdenex.MiddleWare.UI.Action.DaysumBak
             }
             catch (Exception ex)
             {
-                message = GlobalHelper.WriterErrorLogToDataBase("数据库备份工具获取配置失败。", "信息为：" + ex.ToString());
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("数据库备份工具获取配置失败。", "信息为：" + ex.ToString());
                 bakData = null;
                 return false;
             }
@@ -265,12 +265,12 @@ namespace Ixdenex.MiddleWare.UI.Action.DaysumBak
                         tran.Rollback();
                 }
                 catch { }
-                message = GlobalHelper.WriterErrorLogToDataBase("数据库备份工具获取配置失败。", "信息为：" + ex.ToString());
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("数据库备份工具获取配置失败。", "信息为：" + ex.ToString());
                 return false;
             }
             finally
             {
-                GlobalHelper.DestroyTrans(con, tran);
+                Business.GlobalHelper.DestroyTrans(con, tran);
             }
         }
         /// <summary>

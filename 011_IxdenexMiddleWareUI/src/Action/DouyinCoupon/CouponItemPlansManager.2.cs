@@ -48,7 +48,7 @@ namespace Ixdenex.MiddleWare.UI.Action.DouyinCoupon
             for (int i = 0; i < data.Length; i++)
             {
                 coupon_items_plan plan = data[i];
-                dictionary[plan.code].Plan = plan;
+                dictionary[plan.code].obj = plan;
             }
         }
 
@@ -63,11 +63,11 @@ namespace Ixdenex.MiddleWare.UI.Action.DouyinCoupon
             {
                 // Plans load lazily: only a row whose Plan is still null triggers a fetch, and
                 // afterwards the Plan set by RefreshUnloadItems is read from the same object.
-                if (couponItemsPlanInfo.Plan == null)
+                if (couponItemsPlanInfo.obj == null)
                 {
                     this.RefreshUnloadItems(couponItemsPlanInfo.code);
                 }
-                this.SetEditMode(couponItemsPlanInfo.Plan, CouponItemPlansManager.EditorMode.View);
+                this.SetEditMode(couponItemsPlanInfo.obj, CouponItemPlansManager.EditorMode.View);
             }
             else
             {
@@ -166,15 +166,15 @@ namespace Ixdenex.MiddleWare.UI.Action.DouyinCoupon
         private void btnSharePlans_Click(object sender, EventArgs e)
         {
             CouponSharePlanRequest couponSharePlanRequest;
-            // Unchecked shares this shop's plans (IsMother false); checked adopts headquarters
+            // Unchecked shares this shop's plans (enable false); checked adopts headquarters
             // plans and requires the headquarters serial number.
             if (!this.cbxUseHqPlans.Checked)
             {
                 couponSharePlanRequest = new CouponSharePlanRequest
                 {
-                    SerialNo = this.serialNo,
-                    IsMother = false,
-                    ShopID = this.shopId
+                    serial_no = this.serialNo,
+                    enable = false,
+                    shop_id = this.shopId
                 };
             }
             else
@@ -188,13 +188,13 @@ namespace Ixdenex.MiddleWare.UI.Action.DouyinCoupon
                 }
                 couponSharePlanRequest = new CouponSharePlanRequest
                 {
-                    SerialNo = this.serialNo,
-                    IsMother = true,
-                    ShopID = this.shopId,
-                    HqSerialNo = this.txtHqSerialNo.Text
+                    serial_no = this.serialNo,
+                    enable = true,
+                    shop_id = this.shopId,
+                    planSerialNo = this.txtHqSerialNo.Text
                 };
             }
-            AjaxResult ajaxResult = this.planUtility.ShareCouponPlan(couponSharePlanRequest);
+            AjaxResult ajaxResult = this.planUtility.SharePlansFromHeadquater(couponSharePlanRequest);
             this.WriteMessage(this.lblShareMessage, ajaxResult.Succed, "分享完成，请重新加载优惠券信息后查看相关计划", ajaxResult.Message);
             // The list is reloaded only on success, so after a failure the grid still shows the
             // previous plans.
@@ -212,17 +212,17 @@ namespace Ixdenex.MiddleWare.UI.Action.DouyinCoupon
         {
             coupon_items_plan coupon_items_plan = new coupon_items_plan
             {
-                SerialNo = this.serialNo
+                serial_no = this.serialNo
             };
             // A new plan defaults to a fixed combination, active, with an X quantity of 1; both
             // item lists start empty so either plan type can be edited.
-            coupon_items_plan.PlanType = CouponItemPlanType.Combine;
+            coupon_items_plan.type = CouponItemPlanType.Combine;
             coupon_items_plan.CombineItems = new List<coupon_combine_item>();
             coupon_items_plan.XOfNItems = new List<coupon_xofn_item>();
-            coupon_items_plan.CreateTime = DateTime.Now;
-            coupon_items_plan.UpdateTime = DateTime.Now;
-            coupon_items_plan.Status = true;
-            coupon_items_plan.XQty = 1.0m;
+            coupon_items_plan.create_time = DateTime.Now;
+            coupon_items_plan.oper_time = DateTime.Now;
+            coupon_items_plan.status = true;
+            coupon_items_plan.x_qty = 1.0m;
             // The new plan is not added to bsAllItems here; it only fills the editor in Insert
             // mode.
             coupon_items_plan item = coupon_items_plan;
@@ -238,7 +238,7 @@ namespace Ixdenex.MiddleWare.UI.Action.DouyinCoupon
             CouponItemsPlanInfo couponItemsPlanInfo = (CouponItemsPlanInfo)this.bsAllItems.Current;
             if (couponItemsPlanInfo != null)
             {
-                this.SetEditMode(couponItemsPlanInfo.Plan, CouponItemPlansManager.EditorMode.Edit);
+                this.SetEditMode(couponItemsPlanInfo.obj, CouponItemPlansManager.EditorMode.Edit);
                 return;
             }
             this.SetEditMode(null, CouponItemPlansManager.EditorMode.View);
@@ -282,7 +282,7 @@ namespace Ixdenex.MiddleWare.UI.Action.DouyinCoupon
             if (this.bsAllItems.Current != null)
             {
                 CouponItemsPlanInfo couponItemsPlanInfo = (CouponItemsPlanInfo)this.bsAllItems.Current;
-                this.SetEditMode(couponItemsPlanInfo.Plan, CouponItemPlansManager.EditorMode.View);
+                this.SetEditMode(couponItemsPlanInfo.obj, CouponItemPlansManager.EditorMode.View);
                 return;
             }
             this.SetEditMode(null, CouponItemPlansManager.EditorMode.View);

@@ -34,14 +34,14 @@ namespace Ixdenex.MiddleWare.UI.Action.DouyinCoupon
                 return;
             }
             //非空验证
-            if (plan.ItemsPlanType != CouponItemPlanType.CombineItem && plan.Limit <= 0)
+            if (plan.type != CouponItemPlanType.CombineItem && plan.x_qty <= 0)
             {
                 WriteMessage(lblResultMessage, false, "操作失败", "当前方案为组合项必选项验证方式，必选项数量必须大于0");
                 return;
             }
             if (plan.CombineItems != null && plan.CombineItems.Count > 0)
             {
-                if (plan.ItemsPlanType == CouponItemPlanType.XOfNItem)
+                if (plan.type == CouponItemPlanType.XOfNItem)
                 {
                     // An X-of-N plan keeps no required items. Leftover rows from an earlier type
                     // are dropped here, so they are never saved.
@@ -52,7 +52,7 @@ namespace Ixdenex.MiddleWare.UI.Action.DouyinCoupon
                     // GetItemName may query the database once for each code it has not seen
                     // before. The codes are also checked one at a time, so a long list can mean
                     // many round trips.
-                    string[] missingIds = plan.CombineItems.Where(t => GetItemName(t.ItemID) == null).Select(t => t.ItemID).ToArray();
+                    string[] missingIds = plan.CombineItems.Where(t => GetItemName(t.id) == null).Select(t => t.id).ToArray();
                     if (missingIds.Length > 0)
                     {
                         WriteMessage(lblResultMessage, false, "操作失败", "以下项目编码不存在：" + string.Join(",", missingIds));
@@ -61,7 +61,7 @@ namespace Ixdenex.MiddleWare.UI.Action.DouyinCoupon
                     // Codes found in the database can still have a blank name in the grid. Only
                     // required items are checked for this; pick-some items are checked for
                     // existence only.
-                    string[] emptyNameIds = plan.CombineItems.Where(t => t.ItemName.IsEmpty()).Select(t => t.ItemID).ToArray();
+                    string[] emptyNameIds = plan.CombineItems.Where(t => string.IsNullOrEmpty(t.ItemName)).Select(t => t.id).ToArray();
                     if (emptyNameIds.Length > 0)
                     {
                         WriteMessage(lblResultMessage, false, "操作失败", "以下项目名称为空：" + string.Join(",", emptyNameIds));
@@ -69,7 +69,7 @@ namespace Ixdenex.MiddleWare.UI.Action.DouyinCoupon
                     }
                 }
             }
-            else if (plan.ItemsPlanType != CouponItemPlanType.XOfNItem)
+            else if (plan.type != CouponItemPlanType.XOfNItem)
             {
                 WriteMessage(lblResultMessage, false, "操作失败", "当前方案为组合项必选项验证方式，组合项不能为空");
                 return;
@@ -77,7 +77,7 @@ namespace Ixdenex.MiddleWare.UI.Action.DouyinCoupon
 
             if (plan.XOfNItems != null && plan.XOfNItems.Count > 0)
             {
-                if (plan.ItemsPlanType == CouponItemPlanType.CombineItem)
+                if (plan.type == CouponItemPlanType.CombineItem)
                 {
                     // A CombineItem plan keeps no pick-some items, so leftovers are cleared for
                     // the same reason.
@@ -85,7 +85,7 @@ namespace Ixdenex.MiddleWare.UI.Action.DouyinCoupon
                 }
                 else
                 {
-                    string[] missingIds = plan.XOfNItems.Where(t => GetItemName(t.ItemID) == null).Select(t => t.ItemID).ToArray();
+                    string[] missingIds = plan.XOfNItems.Where(t => GetItemName(t.id) == null).Select(t => t.id).ToArray();
                     if (missingIds.Length > 0)
                     {
                         WriteMessage(lblResultMessage, false, "操作失败", "以下项目编码不存在：" + string.Join(",", missingIds));
@@ -93,7 +93,7 @@ namespace Ixdenex.MiddleWare.UI.Action.DouyinCoupon
                     }
                 }
             }
-            else if (plan.ItemsPlanType != CouponItemPlanType.CombineItem)
+            else if (plan.type != CouponItemPlanType.CombineItem)
             {
                 WriteMessage(lblResultMessage, false, "操作失败", "当前方案为N取X验证方式，N取X项不能为空");
                 return;
@@ -103,7 +103,7 @@ namespace Ixdenex.MiddleWare.UI.Action.DouyinCoupon
 
             if (editorMode == EditorMode.Insert)
             {
-                var validateResult = plan.Validate();
+                var validateResult = plan.ApplyItemsToJson();
                 if (!validateResult.Succed)
                 {
                     WriteMessage(lblResultMessage, validateResult.Succed, "新增方案", validateResult.Message);
@@ -114,15 +114,15 @@ namespace Ixdenex.MiddleWare.UI.Action.DouyinCoupon
                 if (result.Succed)
                 {
                     var newItem = new CouponItemsPlanInfo();
-                    newItem.Code = result.Data.Code;
-                    newItem.ItemsPlanType = result.Data.ItemsPlanType;
+                    newItem.code = result.Data.code;
+                    newItem.ItemsPlanType = result.Data.type;
                     newItem.ID = result.Data.ID;
-                    newItem.Plan = result.Data;
+                    newItem.obj = result.Data;
                     // Adds the new plan and rebinds the grid in Code order. The row to select is
                     // then found by the new item's index in the sorted list.
                     var items = (List<CouponItemsPlanInfo>)bsAllItems.List;
                     items.Add(newItem);
-                    items = items.OrderBy(t => t.Code).ToList();
+                    items = items.OrderBy(t => t.code).ToList();
                     bsAllItems.DataSource = items;
                     dgvAllPlans.Refresh();
                     int index = bsAllItems.IndexOf(newItem);
@@ -136,7 +136,7 @@ namespace Ixdenex.MiddleWare.UI.Action.DouyinCoupon
             }
             else
             {
-                var validateResult = plan.Validate();
+                var validateResult = plan.ApplyItemsToJson();
                 if (!validateResult.Succed)
                 {
                     WriteMessage(lblResultMessage, validateResult.Succed, "保存方案", validateResult.Message);
@@ -145,26 +145,26 @@ namespace Ixdenex.MiddleWare.UI.Action.DouyinCoupon
                 var selectedPlanInfo = (CouponItemsPlanInfo)bsAllItems.Current;
                 // A null request means the edited plan has no differences from the stored one. No
                 // service call is made and the editor returns to view mode.
-                var request = planUtility.GetUpdateRequest(selectedPlanInfo.Plan, plan);
+                var request = planUtility.BuildUpdateReqeust(selectedPlanInfo.obj, plan);
                 if (request == null)
                 {
                     WriteMessage(lblResultMessage, false, "保存方案", "方案没有任何修改");
                     // The editor gets a clone, so further edits do not touch the cached baseline.
-                    SetEditMode((coupon_items_plan)selectedPlanInfo.Plan.Clone(), EditorMode.View);
+                    SetEditMode((coupon_items_plan)selectedPlanInfo.obj.DeepClone(), EditorMode.View);
                     return;
                 }
-                request.Serial = serialNo;
+                request.serial_no = serialNo;
                 var result = planUtility.UpdatePlan(request);
                 WriteMessage(lblResultMessage, result.Succed, "保存方案", result.Message);
                 if (result.Succed)
                 {
-                    // Replace the cached plan with the one the service returns. AcceptChanges
-                    // makes it the new baseline for the next GetUpdateRequest comparison.
-                    selectedPlanInfo.Plan = result.Data;
-                    selectedPlanInfo.Code = result.Data.Code;
-                    selectedPlanInfo.ItemsPlanType = result.Data.ItemsPlanType;
-                    selectedPlanInfo.Plan.AcceptChanges();
-                    SetEditMode((coupon_items_plan)selectedPlanInfo.Plan.Clone(), EditorMode.View);
+                    // Replace the cached plan with the one the service returns. ParseItemsJson
+                    // makes it the new baseline for the next BuildUpdateReqeust comparison.
+                    selectedPlanInfo.obj = result.Data;
+                    selectedPlanInfo.code = result.Data.code;
+                    selectedPlanInfo.ItemsPlanType = result.Data.type;
+                    selectedPlanInfo.obj.ParseItemsJson();
+                    SetEditMode((coupon_items_plan)selectedPlanInfo.obj.DeepClone(), EditorMode.View);
                 }
             }
             #endregion
@@ -263,7 +263,7 @@ namespace Ixdenex.MiddleWare.UI.Action.DouyinCoupon
                 WHERE ID IN @ids ";
             try
             {
-                using (var conn = new SqlConnection(GlobalHelper._Global.ConnectionString))
+                using (var conn = new SqlConnection(GlobalHelper._Global.GetConnectionString()))
                 {
                     foreach (var item in conn.Query<KeyValuePair<string, string>>(sql, new { ids }))
                     {

@@ -35,7 +35,7 @@ namespace Ixdenex.MiddleWare.UI.Action.DouyinCoupon
         //过滤合并的项目
         private bool FilterCombineItem(coupon_combine_item a)
         {
-            return !itemNameMaps.ContainsKey(a.item_code);
+            return !itemNameMaps.ContainsKey(a.id);
         }
 
         //过滤加量加价项目
@@ -43,7 +43,7 @@ namespace Ixdenex.MiddleWare.UI.Action.DouyinCoupon
         {
             // True when the item's code has no entry in itemNameMaps, i.e. the store does not know
             // it; same rule as FilterCombineItem so both plan types skip unknown items alike.
-            return !itemNameMaps.ContainsKey(a.item_code);
+            return !itemNameMaps.ContainsKey(a.id);
         }
     }
 }

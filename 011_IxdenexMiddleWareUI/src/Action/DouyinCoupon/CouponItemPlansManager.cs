@@ -163,11 +163,11 @@ namespace Ixdenex.MiddleWare.UI.Action.DouyinCoupon
             bsAllItems.CurrentItemChanged += BsAllItems_CurrentItemChanged;
 
             serialNo = GlobalHelper._Global._MiddleWareArgs.getAppConfigArgs().getSerialNoAsync();
-            var serialNoCfg = GlobalHelper._Global.GetValue("_SerialNo", "");
+            var serialNoCfg = GlobalHelper._Global.GetSysOptionValue("_SerialNo", "");
             // Headquarters serial editing is allowed only when the configured serial equals this
             // fixed value. In that mode every plan-edit button below is disabled.
             enableSetHqSerial = serialNoCfg == "000000000000";
-            shopId = GlobalHelper._Global.GetValue("_ShopID", "");
+            shopId = GlobalHelper._Global.GetSysOptionValue("_ShopID", "");
 
             //如果不能设置总店编号，隐藏设置区域
             this.panelSetHeadquaterSerialNo.Visible = enableSetHqSerial;

@@ -109,7 +109,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Ele
             catch (Exception e)
             {
                 // The text returned by WriterErrorLogToDataBase becomes the caller's message.
-                message = GlobalHelper.WriterErrorLogToDataBase("电子秤设置", "读取信息失败!" + e.ToString());
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("电子秤设置", "读取信息失败!" + e.ToString());
                 return false;
             }
         }
@@ -164,10 +164,10 @@ namespace Ixdenex.MiddleWare.UI.Action.Ele
                         trans.Rollback();
                 }
                 catch { }
-                message = GlobalHelper.WriterErrorLogToDataBase("电子秤设置", "保存设置失败!" + e.ToString());
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("电子秤设置", "保存设置失败!" + e.ToString());
                 return false;
             }
-            finally { GlobalHelper.DestroyTrans(connection, trans); }
+            finally { Business.GlobalHelper.DestroyTrans(connection, trans); }
         }
     }
 }

@@ -38,7 +38,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Ele
                 var branch = this.cmb_branchs.SelectedValue.ToString();
                 // The result is read as two tables. Tables[0] holds the page rows with the columns
                 // used below, and Tables[1] holds a single total row count.
-                var ds = ResturantHelper.DataProcessingByStr(GlobalHelper._Global, "select count(1) from [TMP_详情_item]" + (string.IsNullOrEmpty(branch) ? "" : "where 门店编码=@门店编码") + " and ( [通用名] like '%'+@物品条码+'%' or [物品编码] like '%'+@物品条码+'%' or [规格] like '%'+@物品条码+'%' or [名称] like '%'+@物品条码+'%' or [简称] like '%'+@物品条码+'%') order by id OFFSET " + this.items_show_count + " rows FETCH NEXT " + ((page - 1) * this.items_show_count) + " ROW ONLY", new SqlParameter[] {
+                var ds = GlobalHelper._Global.GetDBHelper().ExecuteDataSet("select count(1) from [TMP_详情_item]" + (string.IsNullOrEmpty(branch) ? "" : "where 门店编码=@门店编码") + " and ( [通用名] like '%'+@物品条码+'%' or [物品编码] like '%'+@物品条码+'%' or [规格] like '%'+@物品条码+'%' or [名称] like '%'+@物品条码+'%' or [简称] like '%'+@物品条码+'%') order by id OFFSET " + this.items_show_count + " rows FETCH NEXT " + ((page - 1) * this.items_show_count) + " ROW ONLY", new SqlParameter[] {
                 new SqlParameter("@物品条码", this.items_query_content), new SqlParameter("@门店编码", branch) });
                 foreach (DataRow dr in ds.Tables[0].Rows)
                 {
@@ -205,7 +205,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Ele
                 var branch = this.cmb_branchs.SelectedValue.ToString();
                 // The result is read as two tables. Tables[0] holds the page rows, and Tables[1]
                 // holds one row with the total count.
-                var ds = ResturantHelper.DataProcessingByStr(GlobalHelper._Global, "select count(1) from TMP_详情_item" + (string.IsNullOrEmpty(branch) ? "" : "where 门店编码=@门店编码") + " and (通用名 like '%'+@物品条码+'%' or 物品编码 like '%'+@物品条码+'%' or 规格 like '%'+@物品条码+'%' or [简称] like '%'+@物品条码+'%' or [名称] like '%'+@物品条码+'%') ORDER BY id OFFSET " + this.no_items_show_count + " rows FETCH NEXT " + ((page - 1) * this.no_items_show_count) + " ROW ONLY", new SqlParameter[] { new SqlParameter("@物品条码", this.no_items_query_content), new SqlParameter("@门店编码", branch) });
+                var ds = GlobalHelper._Global.GetDBHelper().ExecuteDataSet("select count(1) from TMP_详情_item" + (string.IsNullOrEmpty(branch) ? "" : "where 门店编码=@门店编码") + " and (通用名 like '%'+@物品条码+'%' or 物品编码 like '%'+@物品条码+'%' or 规格 like '%'+@物品条码+'%' or [简称] like '%'+@物品条码+'%' or [名称] like '%'+@物品条码+'%') ORDER BY id OFFSET " + this.no_items_show_count + " rows FETCH NEXT " + ((page - 1) * this.no_items_show_count) + " ROW ONLY", new SqlParameter[] { new SqlParameter("@物品条码", this.no_items_query_content), new SqlParameter("@门店编码", branch) });
                 foreach (DataRow dr in ds.Tables[0].Rows)
                 {
                     DataGridViewRow dgr = new DataGridViewRow();

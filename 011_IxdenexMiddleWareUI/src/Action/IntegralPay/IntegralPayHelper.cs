@@ -88,7 +88,7 @@ IF ((@tableName is not null and @tableName<>'')Or (@cMax is not null and @cMax<>
             {
                 // Runs on both success and failure, so the connection and transaction are always
                 // released.
-                GlobalHelper.DestroyTrans(sqlConn, sqlTrans);
+                Business.GlobalHelper.DestroyTrans(sqlConn, sqlTrans);
             }
         }
       
@@ -214,7 +214,7 @@ IF ((@tableName is not null and @tableName<>'')Or (@cMax is not null and @cMax<>
             catch (Exception ex)
             {
                 // The logging helper supplies the message text returned to the caller.
-                message = GlobalHelper.WriterErrorLogToDataBase("IntegralPayHelper", "获取积分支持设置信息异常：" + ex.ToString());
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("IntegralPayHelper", "获取积分支持设置信息异常：" + ex.ToString());
                 return false;
             }
         }
@@ -349,12 +349,12 @@ where StuffID in
                 catch { }
                 // The exception is logged to the database, and the returned text comes from that
                 // log call.
-                message = GlobalHelper.WriterErrorLogToDataBase("IntegralPayHelper", "SaveIntegralPaySetting:" + ex.ToString());
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("IntegralPayHelper", "SaveIntegralPaySetting:" + ex.ToString());
                 return false;
             }
             finally
             {
-                GlobalHelper.DestroyTrans(sqlConn, sqlTrans);
+                Business.GlobalHelper.DestroyTrans(sqlConn, sqlTrans);
             }
         }
 

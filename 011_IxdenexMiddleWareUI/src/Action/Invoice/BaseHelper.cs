@@ -61,7 +61,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Invoice
                 message = (string)"若本系统为增量系统，请将Dis_Name的参数设置为con_mas!";
                 return true;
             } catch (Exception ex) {
-                message = (string)GlobalHelper.WriterErrorLogToDataBase("获取参数设置出错：", ("" + ex.ToString()));
+                message = (string)Business.GlobalHelper.WriterErrorLogToDataBase("获取参数设置出错：", ("" + ex.ToString()));
                 return false;
             }
         }
@@ -77,7 +77,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Invoice
                 message = (string)"请设置参数指向收银数据库 ！";
                 return true;
             } catch (Exception x) {
-                message = (string)GlobalHelper.WriterErrorLogToDataBase("", ("保存参数设置出错：" + x.ToString()));
+                message = (string)Business.GlobalHelper.WriterErrorLogToDataBase("", ("保存参数设置出错：" + x.ToString()));
                 return false;
             }
         }
@@ -127,7 +127,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Invoice
             {
                 // This runs on success and failure alike, so the connection and transaction are
                 // released even after a rethrow.
-                GlobalHelper.DestroyTrans(conn, trans);
+                Business.GlobalHelper.DestroyTrans(conn, trans);
             }
         }
 

@@ -145,7 +145,7 @@ namespace Ixdenex.MiddleWare.UI.Action.IxdenexSelfPay
             }
             catch (Exception ex)
             {
-                message = GlobalHelper.WriterErrorLogToDataBase("保存TigerSCB出错", "查询数据库自助相关发药机信息出错" + " " + "出错信息：" + ex.ToString());
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("保存TigerSCB出错", "查询数据库自助相关发药机信息出错" + " " + "出错信息：" + ex.ToString());
                 return false;
             }
         }
@@ -182,7 +182,7 @@ namespace Ixdenex.MiddleWare.UI.Action.IxdenexSelfPay
             }
             catch (Exception ex)
             {
-                message = GlobalHelper.WriterErrorLogToDataBase("保存TigerSCB出错", "查询数据库自助相关发药机信息出错" + " " + "出错信息：" + ex.ToString());
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("保存TigerSCB出错", "查询数据库自助相关发药机信息出错" + " " + "出错信息：" + ex.ToString());
                 return false;
             }
         }
@@ -231,12 +231,12 @@ namespace Ixdenex.MiddleWare.UI.Action.IxdenexSelfPay
                     if (trans != null) trans.Rollback();
                 }
                 catch { }
-                message = GlobalHelper.WriterErrorLogToDataBase("保存TigerSCB出错", "出错信息：" + ex.ToString());
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("保存TigerSCB出错", "出错信息：" + ex.ToString());
                 return false;
             }
             finally
             {
-                GlobalHelper.DestroyTrans(conn, trans);
+                Business.GlobalHelper.DestroyTrans(conn, trans);
             }
         }
         /// <summary>
@@ -306,12 +306,12 @@ namespace Ixdenex.MiddleWare.UI.Action.IxdenexSelfPay
                     if (trans != null) trans.Rollback();
                 }
                 catch { }
-                message = GlobalHelper.WriterErrorLogToDataBase("保存TigerSCB出错", "出错信息：" + ex.ToString());
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("保存TigerSCB出错", "出错信息：" + ex.ToString());
                 return false;
             }
             finally
             {
-                GlobalHelper.DestroyTrans(conn, trans);
+                Business.GlobalHelper.DestroyTrans(conn, trans);
             }
         }
         /// <summary>
@@ -376,12 +376,12 @@ namespace Ixdenex.MiddleWare.UI.Action.IxdenexSelfPay
                     if (trans != null) trans.Rollback();
                 }
                 catch { }
-                message = GlobalHelper.WriterErrorLogToDataBase("保存TigerSCB出错", "出错信息：" + ex.ToString());
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("保存TigerSCB出错", "出错信息：" + ex.ToString());
                 return false;
             }
             finally
             {
-                GlobalHelper.DestroyTrans(conn, trans);
+                Business.GlobalHelper.DestroyTrans(conn, trans);
             }
         }
         /// <summary>
@@ -560,7 +560,7 @@ namespace Ixdenex.MiddleWare.UI.Action.IxdenexSelfPay
             }
             finally
             {
-                GlobalHelper.DestroyTrans(conn, trans);
+                Business.GlobalHelper.DestroyTrans(conn, trans);
             }
         }
         /// <summary>
@@ -632,7 +632,7 @@ namespace Ixdenex.MiddleWare.UI.Action.IxdenexSelfPay
             }
             finally
             {
-                GlobalHelper.DestroyTrans(conn, trans);
+                Business.GlobalHelper.DestroyTrans(conn, trans);
             }
         }
     }

@@ -188,7 +188,7 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
             {
                 // This runs on every path, including the Enterprise throw, where conn and trans
                 // are still null.
-                GlobalHelper.DestroyTrans(conn, trans);
+                Business.GlobalHelper.DestroyTrans(conn, trans);
             }
         }
 

@@ -25,7 +25,7 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
                 // The grid edits the objects in targetBranches directly, so the JSON round trip
                 // below makes a separate copy that keeps the loaded mapping for comparison when
                 // saving.
-                var targetBranches = this.db.LoadBranches("");
+                var targetBranches = this.db.GetJingDongBranchesForEdit("");
                 Ixdenex.TOBPService.Client.Abstracts.AjaxResult<Ixdenex.TOBPService.Client.Abstracts.Models.JingDongClientOptions> options = this.db.LoadOptions("");
                 if (options.Succed)
                 {
@@ -33,7 +33,7 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
                     var _sourceBranches = JsonConvert.DeserializeObject<Ixdenex.TOBPService.Client.Abstracts.Models.TOBPBranchInfo[]>(JsonConvert.SerializeObject(targetBranches));
                     // ToDictionary throws if two branches share a BranchID; the catch then reports
                     // it and returns false, leaving the grid unbound.
-                    this.sourceBranches = _sourceBranches.ToDictionary(item => item.BranchID, item => item);
+                    this.sourceBranches = _sourceBranches.ToDictionary(item => item.branch_no, item => item);
 
                     this.bsBranches.DataSource = targetBranches;     // 绑定目标机构
                     this.dgvBranches.DataSource = this.bsBranches;
@@ -41,26 +41,26 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
 
                     Ixdenex.TOBPService.Client.Abstracts.Models.JingDongClientOptions jingDongClientOptions = options.Data;
                     this.cbxAutoSync.Checked = jingDongClientOptions.AutoSync;
-                    this.cbMatchUpc.Checked = jingDongClientOptions.MatchUpc;
-                    this.cb_sync_stock.Checked = jingDongClientOptions.SyncItemsStock;
-                    this.cb_update_sell_status.Checked = jingDongClientOptions.UpdateItemSellStatus;
-                    this.txtExcludeStockClasses.Text = jingDongClientOptions.ExcludeSyncStockItemClasses;
-                    this.cb_3_stock_sync.Checked = jingDongClientOptions.ThreeStockSync;
+                    this.cbMatchUpc.Checked = jingDongClientOptions.AutoMapByUpc;
+                    this.cb_sync_stock.Checked = jingDongClientOptions.AutoSyncStock;
+                    this.cb_update_sell_status.Checked = jingDongClientOptions.AutoShelfWhenHasStock;
+                    this.txtExcludeStockClasses.Text = jingDongClientOptions.ExcludeClassesOnStockSync;
+                    this.cb_3_stock_sync.Checked = jingDongClientOptions.UpdateStockForJointVentureItems;
                     // decimal.Parse throws on a null or non-numeric InitStock, and assigning
                     // outside the control's Minimum..Maximum throws too; either one fails the
                     // whole load through the catch.
-                    this.tb_init_stock.Value = decimal.Parse(jingDongClientOptions.InitStock);
-                    this.cb_sync_price.Checked = jingDongClientOptions.SyncItemsPrice;
+                    this.tb_init_stock.Value = decimal.Parse(jingDongClientOptions.StockCountForJointVentureItems);
+                    this.cb_sync_price.Checked = jingDongClientOptions.AutoSyncPrice;
                     // SyncItemPriceType is stored as the text of a combo index, so "2" selects the
                     // third entry; a value outside the item range throws.
-                    this.cmb_price_type.SelectedIndex = int.Parse(jingDongClientOptions.SyncItemPriceType);
-                    this.cb_sync_spec.Checked = jingDongClientOptions.SyncItemsSpec;
-                    this.txtExcludePriceClasses.Text = jingDongClientOptions.ExcludeSyncPriceItemClasses;
+                    this.cmb_price_type.SelectedIndex = int.Parse(jingDongClientOptions.AutoSyncPriceType);
+                    this.cb_sync_spec.Checked = jingDongClientOptions.AutoSyncSpecPrice;
+                    this.txtExcludePriceClasses.Text = jingDongClientOptions.ExcludeClassesOnPriceSync;
                     // Index 1 means write-off on and index 0 means off; save reads it back the
                     // same way.
-                    this.cbxOrderAutoWriteOff.SelectedIndex = jingDongClientOptions.OrderAutoWriteOff ? 1 : 0;
-                    this.txtWriteOffSalesman.Text = jingDongClientOptions.OrderAutoWriteOffSalesman;
-                    this.txtFeeReturnOnlyWriteOffItem.Text = jingDongClientOptions.FeeReturnOnlyWriteOffItem;
+                    this.cbxOrderAutoWriteOff.SelectedIndex = jingDongClientOptions.AutoWriteOffOrder ? 1 : 0;
+                    this.txtWriteOffSalesman.Text = jingDongClientOptions.AutoWriteOffSaleMan;
+                    this.txtFeeReturnOnlyWriteOffItem.Text = jingDongClientOptions.AutoWriteOffItemNoWhenRefundNoItem;
 
                     return true;
                 }
@@ -99,19 +99,19 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
             {
                 // Every bound branch has to have been loaded into sourceBranches; a missing
                 // BranchID throws KeyNotFoundException.
-                var sourceBranch = sourceBranches[targetBranch.BranchID];
+                var sourceBranch = sourceBranches[targetBranch.branch_no];
 
                 // Only a row with both origin ID and origin name blank counts as cleared; a row
                 // with just one of them filled goes on to the checks below.
-                if (string.IsNullOrWhiteSpace(targetBranch.OriginBranchID) && string.IsNullOrWhiteSpace(targetBranch.OriginBranchName))
+                if (string.IsNullOrWhiteSpace(targetBranch.shop_id) && string.IsNullOrWhiteSpace(targetBranch.OriginBranchName))
                 {
-                    clearedBranchIds.Add(targetBranch.BranchID);
+                    clearedBranchIds.Add(targetBranch.branch_no);
                     continue;
                 }
 
                 // A branch that had no mapping when loaded and now has one is sent as new, not as
                 // changed.
-                if (string.IsNullOrWhiteSpace(sourceBranch.OriginBranchID) && string.IsNullOrWhiteSpace(sourceBranch.OriginBranchName))
+                if (string.IsNullOrWhiteSpace(sourceBranch.shop_id) && string.IsNullOrWhiteSpace(sourceBranch.OriginBranchName))
                 {
                     newBranches.Add(targetBranch);
                     continue;
@@ -119,7 +119,7 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
 
                 // Either field differing is enough; the comparison is ordinal and case-sensitive,
                 // so a change in case alone counts as a change.
-                if (sourceBranch.OriginBranchID != targetBranch.OriginBranchID || sourceBranch.OriginBranchName != targetBranch.OriginBranchName)
+                if (sourceBranch.shop_id != targetBranch.shop_id || sourceBranch.OriginBranchName != targetBranch.OriginBranchName)
                 {
                     changedBranches.Add(targetBranch);
                 }
@@ -130,11 +130,11 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
             if (newBranches.Count > 0 || changedBranches.Count > 0 || clearedBranchIds.Count > 0)
             {
                 var req = new Ixdenex.TOBPService.Client.Abstracts.Models.TOBPBranchInfoUpdateRequest();
-                req.NewBranches = newBranches.ToArray();
-                req.ChangedBranches = changedBranches.ToArray();
-                req.ClearedBranchIDs = clearedBranchIds.ToArray();
+                req.Insert = newBranches.ToArray();
+                req.Update = changedBranches.ToArray();
+                req.DeleteBranches = clearedBranchIds.ToArray();
                 // 开始同步机构信息
-                var dr = this.db.UpdateBusinessBranches(req);
+                var dr = this.db.UpdateJingDongBranches(req);
                 if (!dr.Succed)
                 {
                     MessageBox.Show(dr.Message, Global.MessageCaption, MessageBoxButtons.OK);
@@ -148,23 +148,23 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
                 { // 保存系统设置
                     Ixdenex.TOBPService.Client.Abstracts.Models.JingDongClientOptions options = new Ixdenex.TOBPService.Client.Abstracts.Models.JingDongClientOptions();
                     options.AutoSync = this.cbxAutoSync.Checked;
-                    options.MatchUpc = this.cbMatchUpc.Checked;
-                    options.SyncItemsStock = this.cb_sync_stock.Checked;
-                    options.UpdateItemSellStatus = this.cb_update_sell_status.Checked;
-                    options.ExcludeSyncStockItemClasses = this.txtExcludeStockClasses.Text;
-                    options.ThreeStockSync = this.cb_3_stock_sync.Checked;
+                    options.AutoMapByUpc = this.cbMatchUpc.Checked;
+                    options.AutoSyncStock = this.cb_sync_stock.Checked;
+                    options.AutoShelfWhenHasStock = this.cb_update_sell_status.Checked;
+                    options.ExcludeClassesOnStockSync = this.txtExcludeStockClasses.Text;
+                    options.UpdateStockForJointVentureItems = this.cb_3_stock_sync.Checked;
                     // Written as decimal text so that decimal.Parse in RefreshData can read it
                     // back.
-                    options.InitStock = this.tb_init_stock.Value.ToString();
-                    options.SyncItemsPrice = this.cb_sync_price.Checked;
+                    options.StockCountForJointVentureItems = this.tb_init_stock.Value.ToString();
+                    options.AutoSyncPrice = this.cb_sync_price.Checked;
                     // If nothing is selected, SelectedIndex is -1 and "-1" is saved; loading that
                     // back throws in RefreshData.
-                    options.SyncItemPriceType = this.cmb_price_type.SelectedIndex.ToString();
-                    options.SyncItemsSpec = this.cb_sync_spec.Checked;
-                    options.ExcludeSyncPriceItemClasses = this.txtExcludePriceClasses.Text;
-                    options.OrderAutoWriteOff = this.cbxOrderAutoWriteOff.SelectedIndex == 1;
-                    options.OrderAutoWriteOffSalesman = this.txtWriteOffSalesman.Text;
-                    options.FeeReturnOnlyWriteOffItem = this.txtFeeReturnOnlyWriteOffItem.Text;
+                    options.AutoSyncPriceType = this.cmb_price_type.SelectedIndex.ToString();
+                    options.AutoSyncSpecPrice = this.cb_sync_spec.Checked;
+                    options.ExcludeClassesOnPriceSync = this.txtExcludePriceClasses.Text;
+                    options.AutoWriteOffOrder = this.cbxOrderAutoWriteOff.SelectedIndex == 1;
+                    options.AutoWriteOffSaleMan = this.txtWriteOffSalesman.Text;
+                    options.AutoWriteOffItemNoWhenRefundNoItem = this.txtFeeReturnOnlyWriteOffItem.Text;
 
                     var r = db.SaveOptions("", options);
                     if (r.Succed)
@@ -216,11 +216,11 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
                 return;
             }
 
-            var records = r.Data.Records;
+            var records = r.Data.Data;
             // The page index the service returns replaces the requested one, so the label and the
             // paging state follow the service's page.
             pageIndex = r.Data.PageIndex;
-            int recordCount = r.Data.RecordCount;
+            int recordCount = r.Data.TotalCount;
 
             var items = records.Select(item => new DisplaySku(item))
                 .ToArray();
@@ -234,7 +234,7 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
                 ($"当前第{pageIndex + 1}页,共{recordCount}条") : "";
 
             // Stores the page state that the paging buttons check before they move.
-            this.monitorInfo.ItemPage.Update(items, pageIndex, recordCount);
+            this.monitorInfo.ItemMatch.Update(items, pageIndex, recordCount);
             ProcessItemMatchButtons(false);
         }
 
@@ -242,45 +242,45 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
         // 上一页
         private void btnPrevPage_Click(object sender, EventArgs e)
         {
-            if (this.monitorInfo.ItemPage.IsBusy)
+            if (this.monitorInfo.ItemMatch.IsBusy)
                 return;
             // Already on the first page, so there is nothing earlier to load.
-            if (this.monitorInfo.ItemPage.MinPageIndex <= 0)
+            if (this.monitorInfo.ItemMatch.MinPageIndex <= 0)
                 return;
-            ShowNotMatchedItems((TOBPBranchInfo)monitorInfo.Branches.Current, monitorInfo.ItemPage.MinPageIndex - 1);
+            ShowNotMatchedItems((TOBPBranchInfo)monitorInfo.GetCurrentBranch(), monitorInfo.ItemMatch.MinPageIndex - 1);
         }
 
         // 下一页
         private void btnNextPage_Click(object sender, EventArgs e)
         {
-            if (this.monitorInfo.ItemPage.IsBusy)
+            if (this.monitorInfo.ItemMatch.IsBusy)
                 return;
             // MaxPageIndex works as a page count here: with 3 pages it is 3, and the last index is
             // 2.
-            if (this.monitorInfo.ItemPage.MinPageIndex >= this.monitorInfo.ItemPage.MaxPageIndex - 1)
+            if (this.monitorInfo.ItemMatch.MinPageIndex >= this.monitorInfo.ItemMatch.MaxPageIndex - 1)
                 return;
-            ShowNotMatchedItems((TOBPBranchInfo)monitorInfo.Branches.Current, monitorInfo.ItemPage.MinPageIndex + 1);
+            ShowNotMatchedItems((TOBPBranchInfo)monitorInfo.GetCurrentBranch(), monitorInfo.ItemMatch.MinPageIndex + 1);
         }
 
         // 第一页
         private void btnFirstPage_Click(object sender, EventArgs e)
         {
-            if (this.monitorInfo.ItemPage.IsBusy)
+            if (this.monitorInfo.ItemMatch.IsBusy)
                 return;
             // Already on the first page; loading it again is skipped.
-            if (monitorInfo.ItemPage.MinPageIndex == 0)
+            if (monitorInfo.ItemMatch.MinPageIndex == 0)
                 return;
-            ShowNotMatchedItems((TOBPBranchInfo)monitorInfo.Branches.Current, 0);
+            ShowNotMatchedItems((TOBPBranchInfo)monitorInfo.GetCurrentBranch(), 0);
         }
 
         // 最后一页
         private void btnLastPage_Click(object sender, EventArgs e)
         {
-            if (this.monitorInfo.ItemPage.IsBusy)
+            if (this.monitorInfo.ItemMatch.IsBusy)
                 return;
-            if (this.monitorInfo.ItemPage.MinPageIndex >= this.monitorInfo.ItemPage.MaxPageIndex - 1)
+            if (this.monitorInfo.ItemMatch.MinPageIndex >= this.monitorInfo.ItemMatch.MaxPageIndex - 1)
                 return;
-            ShowNotMatchedItems((TOBPBranchInfo)monitorInfo.Branches.Current, this.monitorInfo.ItemPage.MaxPageIndex - 1);
+            ShowNotMatchedItems((TOBPBranchInfo)monitorInfo.GetCurrentBranch(), this.monitorInfo.ItemMatch.MaxPageIndex - 1);
         }
         #endregion
 
@@ -291,7 +291,7 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
             // this flag.
             lock (monitorInfo.MatchLocker)
             {
-                monitorInfo.IsRunning = true;
+                monitorInfo.InMatchFlag = true;
             }
 
             // Opens the SKU code column for editing so that staff can type matches by hand.

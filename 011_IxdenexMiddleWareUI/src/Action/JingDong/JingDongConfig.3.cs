@@ -31,7 +31,7 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
             }
             lock (monitorInfo.MatchLocker)
             {
-                monitorInfo.AllowRefresh = true;
+                monitorInfo.InMatchFlag = false;
             }
             colSkuCode.ReadOnly = true;
             dgvUnMatchedItems.Refresh();
@@ -64,7 +64,7 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
             string userNo = skus.Select(s => s.UserNo).Distinct().FirstOrDefault();
             JdUserItemMatchRequest request = new JdUserItemMatchRequest
             {
-                branch_no = monitorInfo.MatchShops.CurrentBranchNo,
+                branch_no = monitorInfo.CurrentBranchNo,
                 user_no = userNo,
                 skuInfoList = postData,
             };
@@ -79,12 +79,12 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
             // elsewhere. This happens whatever the save result was.
             lock (monitorInfo.MatchLocker)
             {
-                monitorInfo.AllowRefresh = true;
+                monitorInfo.InMatchFlag = false;
             }
             colSkuCode.ReadOnly = true;
             // The current page is reloaded, so rows that were saved drop out of the unmatched
             // list.
-            ShowNotMatchedItems(monitorInfo.MatchShops.GetCurrentBranch(), monitorInfo.UnmatchShops.CurrentPage);
+            ShowNotMatchedItems(monitorInfo.GetCurrentBranch(), monitorInfo.ItemMatch.PageIndex);
         }
 
         private void btnIgnoreUnmatchedItems_Click(object sender, EventArgs e)
@@ -93,7 +93,7 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
 
             var result = UtilityGlobal.JsonTools.JavaJsonToObject<AjaxResult>
                 (TOBPCall.jd_general_call(GlobalHelper._Global._MiddleWareArgs
-                , "mid_item_ignore_update", this.monitorInfo.MatchShops.CurrentBranchNo, "", "", "", "", "", "", null, null));
+                , "mid_item_ignore_update", this.monitorInfo.CurrentBranchNo, "", "", "", "", "", "", null, null));
             // Only a successful ignore moves the list on. It does this by simulating a Next click,
             // so it depends on that button being enabled.
             if (result.Succed)
@@ -114,7 +114,7 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
             }
             // Only the current branch number is sent, even though the prompt speaks of all stores
             // in the list.
-            string branchNo = this.monitorInfo.MatchShops.CurrentBranchNo;
+            string branchNo = this.monitorInfo.CurrentBranchNo;
             try
             {
                 // The call's return value is not checked, so "同步成功" is shown unless the call
@@ -130,7 +130,7 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
         }
         private void btnSyncPrice_Click(object sender, EventArgs e)
         {
-            string branch_no = this.monitorInfo.MatchShops.CurrentBranchNo;
+            string branch_no = this.monitorInfo.CurrentBranchNo;
             try
             {
                 if (MessageBox.Show("是否立即同步列表中所有门店的全部商品的价格？", "提示", MessageBoxButtons.YesNo) == DialogResult.Yes)
@@ -155,7 +155,7 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
         private void ProcessItemMatchButtons(bool inMatch)
         {
 
-            TOBPBranchInfo branch = this.monitorInfo.MatchShops.GetCurrentBranch();
+            TOBPBranchInfo branch = this.monitorInfo.GetCurrentBranch();
             this.btnStartMatch.Enabled = true;
             this.btnSaveMatch.Enabled = false;
             this.btnCancelMatch.Enabled = false;
@@ -179,7 +179,7 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
             }
             else
             {
-                if (this.monitorInfo.UnmatchShops.CurrentPage != 0)
+                if (this.monitorInfo.ItemMatch.PageIndex != 0)
                 {
                     this.btnFirstPage.Enabled = true;
                     this.btnPrevPage.Enabled = true;
@@ -192,7 +192,7 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
 
                 // Pages are zero-based, so with TotalPage = 5 the Next and Last buttons stay
                 // enabled through page 3. With TotalPage = 0 both are disabled.
-                if (this.monitorInfo.UnmatchShops.CurrentPage < this.monitorInfo.UnmatchShops.TotalPage - 1)
+                if (this.monitorInfo.ItemMatch.PageIndex < this.monitorInfo.ItemMatch.PageCount - 1)
                 {
                     this.btnNextPage.Enabled = true;
                     this.btnLastPage.Enabled = true;

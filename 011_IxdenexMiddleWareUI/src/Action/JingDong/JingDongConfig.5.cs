@@ -77,7 +77,7 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
             public TOBPBranchInfo BranchInfo { get; set; }
 
             /// <summary>
-            /// One bound branch as the branch list gives it (JingDongDbProvider.GetBranchBinds).
+            /// One bound branch as the branch list gives it (JingDongDbProvider.GetJingDongBranches).
             /// </summary>
             public BranchBindInfo(TOBPBranchInfo branch) : this()
             {

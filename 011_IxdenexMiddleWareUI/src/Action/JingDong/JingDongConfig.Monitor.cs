@@ -12,10 +12,10 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
         /// </summary>
         private void StartSync()
         {
-            BranchBindInfo bindBranch = monitorInfo.BindBranch;
+            BranchBindInfo bindBranch = monitorInfo.CurrentBranch;
             if (bindBranch == null)
                 return;
-            TOBPBranchInfo branch = db.GetTOBPBranchInfo("", bindBranch.branch_id);
+            TOBPBranchInfo branch = db.QueryJingDongBranchInfo("", bindBranch.branch_id);
             TOBPItemSyncInfo syncInfo = branch.GetItemSyncObject(serializer) ?? new TOBPItemSyncInfo();
             syncInfo.Current = new TOBPItemSyncTaskInfo() { BatchNo = Guid.NewGuid().ToString("N"), StartTime = DateTime.Now, Status = TOBPItemSyncStatus.ItemSync };
             branch.SetItemSyncObject(syncInfo);
@@ -30,9 +30,8 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
         }
 
         /// <summary>
-        /// The names under which the screen's pieces read the monitoring state: the bound branch
-        /// (BindBranch, MatchShops, Branches), the matching flag (IsMatching, IsRunning,
-        /// AllowRefresh) and the loaded page of unmatched items (ItemPage, UnmatchShops).
+        /// The monitoring state's reset and the bound branch as the screen's pieces read it
+        /// (its number, and the branch as last read back from the database).
         /// </summary>
         private partial class MonitorInfo
         {
@@ -46,45 +45,20 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
                 this.ItemMatch.SetEmpty();
             }
 
-            public bool IsStopped { get { return Stop; } }
-
             public bool BranchBinded { get { return CurrentBranch != null; } }
-
-            public BranchBindInfo BindBranch { get { return CurrentBranch; } }
 
             public void SetBranchBinded(BranchBindInfo branch)
             {
                 this.CurrentBranch = branch;
             }
 
-            /// <summary>Staff are typing matches: the unmatched list is not reloaded.</summary>
-            public bool IsMatching { get { return InMatchFlag; } }
-
-            public bool IsRunning { get { return InMatchFlag; } set { InMatchFlag = value; } }
-
-            public bool AllowRefresh { get { return !InMatchFlag; } set { InMatchFlag = !value; } }
-
-            public ItemMatchInfo ItemPage { get { return ItemMatch; } }
-
-            public MonitorInfo Branches { get { return this; } }
-
-            public MonitorInfo MatchShops { get { return this; } }
-
-            public MonitorInfo UnmatchShops { get { return this; } }
-
             /// <summary>The bound branch as last read back from the database.</summary>
-            public object Current { get { return GetCurrentBranch(); } }
-
             public TOBPBranchInfo GetCurrentBranch()
             {
                 return CurrentBranch == null ? null : CurrentBranch.TOBPBranch;
             }
 
             public string CurrentBranchNo { get { return CurrentBranch == null ? null : CurrentBranch.BranchNo; } }
-
-            public int CurrentPage { get { return ItemMatch.PageIndex; } }
-
-            public int TotalPage { get { return ItemMatch.PageCount; } }
         }
     }
 }

@@ -117,17 +117,17 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
         }
         SqlConnection GetConnection()
         {
-            return new SqlConnection(GlobalHelper._Global);
+            return new SqlConnection(GlobalHelper._Global.GetConnectionString());
         }
         void JingDongConfig_Load(object sender, EventArgs e)
         {
             string msg;
             if (DesignMode) return;
-            db = new JingDongDbProvider(GetConnection, null, GlobalHelper._Global._MiddleWareArgs._MiddleWareSettings);
+            db = new JingDongDbProvider(GetConnection, null, GlobalHelper._Global._MiddleWareArgs.ProductType);
             // A failed update leaves the flag false, so the next load tries again.
             if (!dbupdated)
             {
-                dbupdated = db.EnsureDbUpdated();
+                dbupdated = db.RunDbRepair();
                 if (!dbupdated)
                 {
                     MessageBox.Show("数据库更新失败！", "错误信息");
@@ -158,7 +158,7 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
                 return;
             }
             cbxBranches.DropDownStyle = ComboBoxStyle.DropDownList;
-            cbxBranches.DataSource = db.GetBranchBinds().Select(x => new BranchBindInfo(x)).ToList();
+            cbxBranches.DataSource = db.GetJingDongBranches().Select(x => new BranchBindInfo(x)).ToList();
             cbxBranches.DisplayMember = "DisplayName";
             cbxBranches.ValueMember = "branch_id";
             cbxBranches.Refresh();
@@ -193,11 +193,11 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
             int num;
             // Runs until monitorInfo reports it is stopped; with no branch bound it only waits and
             // checks again.
-            while (!monitorInfo.IsStopped)
+            while (!monitorInfo.Stop)
             {
                 if (monitorInfo.BranchBinded)
                 {
-                    prev = monitorInfo.BindBranch;
+                    prev = monitorInfo.CurrentBranch;
                     // Invoke blocks this thread until the UI thread has run the task, so refreshes
                     // never overlap; prev records which branch was shown, so a later change is
                     // noticed by the wait loop below.
@@ -207,12 +207,12 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
                 // Waits up to 80 x 500 ms (about 40 seconds) before the next refresh, but leaves
                 // early once the selected branch changes, so a new selection is shown within about
                 // half a second.
-                while (num < 80 && monitorInfo.BindBranch == prev)
+                while (num < 80 && monitorInfo.CurrentBranch == prev)
                 {
                     System.Threading.Thread.Sleep(500);
                     // Checked after every sleep so the thread ends within about 500 ms of a stop
                     // request instead of waiting out the full interval.
-                    if (monitorInfo.IsStopped) return;
+                    if (monitorInfo.Stop) return;
                     num++;
                 }
             }
@@ -228,11 +228,11 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
             if (bindBranch == null)
                 return bindBranch;
 
-            var br = db.GetTOBPBranchInfo("", bindBranch.branch_id);
-            // Stores the branch on monitorInfo.BindBranch, which may already point to a newer
+            var br = db.QueryJingDongBranchInfo("", bindBranch.branch_id);
+            // Stores the branch on monitorInfo.CurrentBranch, which may already point to a newer
             // selection than bindBranch.
-            monitorInfo.BindBranch.SetTOBPBranch(br);
-            var sync = br.GetItemSyncInfo(serializer);
+            monitorInfo.CurrentBranch.SetTOBPBranch(br);
+            var sync = br.GetItemSyncObject(serializer);
             // With no recorded sync time the status box is left as it is and the unmatched list is
             // not refreshed.
             if (sync == null || !sync.PrevSyncTime.HasValue)
@@ -241,16 +241,16 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
                 return bindBranch;
             }
             txtPrevSyncTime.Text = sync.PrevSyncTime.Value.ToString("上次同步：MM-dd HH:mm:ss");
-            var task = br.GetItemSyncInfo(serializer).CurrentTask;
+            var task = br.GetItemSyncObject(serializer).Current;
             lblWarning.Text = "";
             if (task != null)
             {
                 text = "";
-                text = Enum.GetName(typeof(TOBPItemSyncStatus), (int)task.SyncStatus);
+                text = Enum.GetName(typeof(TOBPItemSyncStatus), (int)task.Status);
                 // Shows ExecIndex when it is positive; otherwise ExecPages * 200, so 3 pages gives
                 // 600.
-                text += string.Format("\r\n当前页：{0}", task.ExecIndex > 0 ? task.ExecIndex : task.ExecPages * 200);
-                if (task.SyncStatus == TOBPItemSyncStatus.Terminated)
+                text += string.Format("\r\n当前页：{0}", task.CompletedItems > 0 ? task.CompletedItems : task.CompletedPages * 200);
+                if (task.Status == TOBPItemSyncStatus.Terminated)
                 {
                     lblWarning.Text = "金蝶(京东)门店(仓库)因下列泰格门店同时对接而被终止";
                 }
@@ -264,7 +264,7 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
             // matching items, which would throw away their edits.
             lock (monitorInfo.MatchLocker)
             {
-                if (!monitorInfo.IsMatching)
+                if (!monitorInfo.InMatchFlag)
                     ShowNotMatchedItems(bindBranch.TOBPBranch, 0);
             }
             return bindBranch;

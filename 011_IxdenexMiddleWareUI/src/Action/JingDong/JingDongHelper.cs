@@ -100,7 +100,7 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
             }
             catch (Exception ex)
             {
-                message = GlobalHelper.WriterErrorLogToDataBase("JingDongHelper", "获取同步参数失败" + System.Environment.NewLine + ex.ToString());
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("JingDongHelper", "获取同步参数失败" + System.Environment.NewLine + ex.ToString());
                 return false;
             }
         }
@@ -160,7 +160,7 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
                 catch
                 {
                 }
-                message = GlobalHelper.WriterErrorLogToDataBase("JingDongHelper", "保存失败" + System.Environment.NewLine + ex.ToString());
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("JingDongHelper", "保存失败" + System.Environment.NewLine + ex.ToString());
 
                 return false;
             }
@@ -168,7 +168,7 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
             {
                 // This runs on success and on failure. On the GoldenHouse path no transaction was
                 // opened, so both arguments are null here.
-                GlobalHelper.DestroyTrans(msdbTransConn, msdbTrans);
+                Business.GlobalHelper.DestroyTrans(msdbTransConn, msdbTrans);
             }
         }
 

@@ -46,7 +46,7 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
                 // The page size and the row offset are written into the command text as numbers,
                 // and the offset is (page - 1) * size. For example, page 3 at 20 per page skips 40
                 // rows. Title and company go in as parameters.
-                var items = (DataSet)GlobalHelper._Global.ObjDal.SelectList("EXEC [jd].[PageList_Items]"
+                var items = (DataSet)GlobalHelper._Global.GetDBHelper().ExecuteDataSet("EXEC [jd].[PageList_Items]"
                     + (String.IsNullOrEmpty(company) ? "" : "and company = @company")
                     + "" + items_show_count + "" + ((page - 1) * items_show_count) + "",
                 new SqlParameter[]
@@ -252,7 +252,7 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
 
                 dg_no_item.Rows.Clear();
                 String company = cmb_branchs.SelectedValue.ToString();
-                DataSet items = (DataSet)GlobalHelper._Global.ObjDal.SelectList("EXEC [jd].[PageList_NoItems]"
+                DataSet items = (DataSet)GlobalHelper._Global.GetDBHelper().ExecuteDataSet("EXEC [jd].[PageList_NoItems]"
                     + (String.IsNullOrEmpty(company) ? "" : "and company = @company")
                     + "" + no_items_show_count + "" + ((page - 1) * no_items_show_count) + "",
                 new SqlParameter[]

@@ -42,7 +42,7 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
                 // via TOP and AutoGUID, then returns the total count, so Tables[0] is the page and
                 // Tables[1] holds the count. The branch filter is appended only when a branch is
                 // selected. Example: page 3 at 20 per page returns rows with AutoGUID above 40.
-                DataSet ds = GlobalHelper._Global.SqlHelper2.GetDataSet(
+                DataSet ds = GlobalHelper._Global.GetDBHelper().ExecuteDataSet(
                     @"SELECT row_number() over(ORDER BY g.id) AS AutoGUID,g.*,w.unit,w.goodno,w.branchname,w.status,w.descript INTO #err_items FROM t_goodsidsync_error g LEFT JOIN ku_wx_goodsid k  ON k.goodsid = g.good_id 
                     LEFT JOIN ( SELECT g.id , g.good_id, CAST(g.create_date AS DATE) 单据日期,g.createtime,  CASE WHEN g.supcustomer_id IS NULL THEN '' ELSE g.supcustomer_id+':'+sup.supplier_name END AS unit, CAST(g.GoodsCode AS VARCHAR(255)) + ':' + g.good_name AS goodno, 
                     k.branchname,  '失败' status , c.err_msg AS descript FROM t_goodsidsync_error g LEFT JOIN ku_wx_goodsid k ON k.goodsid = g.good_id LEFT JOIN t_goodsidsync_error c ON c.id = g.id LEFT JOIN dSuppliers sup ON sup.supplier_id = g.supcustomer_id

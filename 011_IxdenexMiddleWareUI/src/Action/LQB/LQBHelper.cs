@@ -111,7 +111,7 @@ namespace Ixdenex.MiddleWare.UI.Action.LQB
             catch (Exception ex)
             {
                 // message receives whatever the error logger returns, not the raw exception text.
-                message = GlobalHelper.WriterErrorLogToDataBase("LQBHelper", "获取数据库话费支付设置出错:" + ex.ToString());
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("LQBHelper", "获取数据库话费支付设置出错:" + ex.ToString());
                 return false;
             }
         }
@@ -199,7 +199,7 @@ namespace Ixdenex.MiddleWare.UI.Action.LQB
             {
                 // Runs on both success and failure, so the connection is released even after a
                 // commit or a rollback.
-                GlobalHelper.DestroyTrans(conn, trans);
+                Business.GlobalHelper.DestroyTrans(conn, trans);
             }
         }
 
@@ -315,14 +315,14 @@ namespace Ixdenex.MiddleWare.UI.Action.LQB
                 // exception.
                 try { if (trans != null) trans.Rollback(); }
                 catch { }
-                message = GlobalHelper.WriterErrorLogToDataBase("LQBHelper", "话费支付设置保存失败" + ex.ToString());
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("LQBHelper", "话费支付设置保存失败" + ex.ToString());
                 return false;
             }
             finally
             {
                 // Runs on both success and failure. This includes the early return after a failed
                 // BranchOpenLQB, whose own connection is disposed inside that call.
-                GlobalHelper.DestroyTrans(conn, trans);
+                Business.GlobalHelper.DestroyTrans(conn, trans);
             }
         }
     }

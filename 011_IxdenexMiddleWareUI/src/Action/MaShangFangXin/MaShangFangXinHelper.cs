@@ -141,7 +141,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MaShangFangXin
             }
             catch (Exception e)
             {
-                message = GlobalHelper.WriterErrorLogToDataBase("MaShangFangXinHelper.SaveSetting", " 异常信息如下：" + e.ToString());
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("MaShangFangXinHelper.SaveSetting", " 异常信息如下：" + e.ToString());
                 return false;
             }
         }
@@ -295,14 +295,14 @@ namespace Ixdenex.MiddleWare.UI.Action.MaShangFangXin
 
                 // The message returned is whatever the error-logging call returns, not the raw
                 // exception.
-                message = GlobalHelper.WriterErrorLogToDataBase("MaShangFangXinHelper.SaveSetting", "码上放心系统设置保存异常:" + e.ToString());
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("MaShangFangXinHelper.SaveSetting", "码上放心系统设置保存异常:" + e.ToString());
 
                 return false;
             }
             finally
             {
                 //关闭链接
-                GlobalHelper.DestroyTrans(conn, transaction);
+                Business.GlobalHelper.DestroyTrans(conn, transaction);
             }
         }
 

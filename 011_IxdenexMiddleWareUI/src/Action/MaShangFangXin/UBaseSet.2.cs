@@ -130,7 +130,7 @@ MaShangFangXinHelper.GetIPAddress()
                     break;
             }
 
-            ds = DbHelperSQL.Query(GlobalHelper._Global.ConnectionString, strSql, private_param.ToArray());
+            ds = Ixdenex.Global.SQLHelper.ExecuteDataset(GlobalHelper._Global.GetConnectionString(), strSql, private_param.ToArray());
 
             IEnumerator enmu = ds.Tables[0].Rows.GetEnumerator();
             while (enmu.MoveNext())

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.SqlClient;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -128,30 +127,6 @@ namespace Ixdenex.MiddleWare.UI.Action.MaShangFangXin
         public string Message
         {
             set { SetText(value); }
-        }
-    }
-
-    /// <summary>
-    /// The SQL helpers the upload-record query and the key sync call: a parameterised query into a
-    /// DataSet, and closing a transaction with its connection.
-    /// </summary>
-    internal static class DbHelperSQL
-    {
-        internal static DataSet Query(string connectionString, string sql, SqlParameter[] parameters)
-        {
-            using (SqlConnection cn = new SqlConnection(connectionString))
-            using (SqlCommand cmd = new SqlCommand(sql, cn))
-            {
-                cmd.Parameters.AddRange(parameters);
-                DataSet ds = new DataSet();
-                new SqlDataAdapter(cmd).Fill(ds);
-                return ds;
-            }
-        }
-
-        internal static void CloseTransaction(IDbConnection connection, IDbTransaction transaction)
-        {
-            GlobalHelper.DestroyTrans(connection, transaction);
         }
     }
 }

@@ -18,7 +18,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MaShangFangXin
             string ent_id = string.Empty, website = string.Empty, markmethod = string.Empty, url = string.Empty, ips = string.Empty;
             List<SqlParameter[]> p, supParameters;
 
-            medicineData = GlobalHelper._Global.DbExecutor.DataSet(@"Select [branch_no]
+            medicineData = GlobalHelper._Global.GetDBHelper().DataSet(@"Select [branch_no]
                               ,[value]
 					from [sys_SysConfigInfo] where  branch_no=@branch_no  and [key] ='AbAdminWebSite'  ");
 
@@ -193,7 +193,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MaShangFangXin
             DataSet medicineData;
             string ent_id = string.Empty, website = string.Empty, markmethod = string.Empty, ips = string.Empty, url = string.Empty;
 
-            medicineData = GlobalHelper._Global.DbExecutor.DataSet(@"Select [branch_no]
+            medicineData = GlobalHelper._Global.GetDBHelper().DataSet(@"Select [branch_no]
                                 ,[value]
 					from [sys_SysConfigInfo] where  branch_no=@branch_no  and [key] ='AbAdminWebSite'  ");
 
@@ -234,7 +234,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MaShangFangXin
 
             LogHelper.WriteLog("", "", "开始同步花名册：" + parameters.Count());
 
-            MSSqlDbExecutor mSSqlDbExecutor = (MSSqlDbExecutor)GlobalHelper._Global.DbExecutor;
+            MSSqlDbExecutor mSSqlDbExecutor = (MSSqlDbExecutor)GlobalHelper._Global.GetDBHelper();
             IDbTransaction dbTransaction = null;
             IDbConnection connection = null;
             try
@@ -259,7 +259,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MaShangFangXin
             {
                 // Runs on both success and failure; if TransactionBegin throws, connection and
                 // dbTransaction are still null when this is called.
-                DbHelperSQL.CloseTransaction(connection, dbTransaction);
+                Business.GlobalHelper.DestroyTrans(connection, dbTransaction);
             }
         }
         private void btnSyncSupppEntid_Click(object sender, EventArgs e)

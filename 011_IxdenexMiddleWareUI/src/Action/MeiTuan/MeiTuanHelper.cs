@@ -183,7 +183,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
             {
                 // This runs on success and on failure alike. Any connection taken by
                 // GetTransaction is released here.
-                GlobalHelper.DestroyTrans(localConnection, localTrans);
+                Business.GlobalHelper.DestroyTrans(localConnection, localTrans);
             }
         }
         #endregion

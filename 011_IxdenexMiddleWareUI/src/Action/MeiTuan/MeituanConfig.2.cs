@@ -21,7 +21,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
             errMsg = null;
             try
             {
-                var branches = db.LoadBranches("");
+                var branches = db.GetMeituanBranchesForEdit("");
                 var cr = db.LoadOptions("");
                 if (cr.Succed == false)
                 {
@@ -121,7 +121,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
                 updateBranchRequest.Insert = addBranches.ToArray();
                 updateBranchRequest.Update = changedBranches.ToArray();
                 updateBranchRequest.DeleteBranches = removedBranchIds.ToArray();
-                var updateBranhRst = db.UpdateBranches(updateBranchRequest);
+                var updateBranhRst = db.UpdateMeituanBranches(updateBranchRequest);
                 if (updateBranhRst.Succed == false)
                 {
                     MessageBox.Show(updateBranhRst.Message, 199982.GetDescr(), MessageBoxButtons.OK);
@@ -144,7 +144,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
             model.AutoWriteOffOrder = cbxOrderAutoWriteOff.GetSelectedIndex() == 1;
             model.AutoWriteOffSaleMan = txtWriteOffSalesman.GetText();
             model.AutoWriteOffItemNoWhenRefundNoItem = txtFeeReturnOnlyWriteOffItem.GetText();
-            var rst = db.UpdateOptions("", model);
+            var rst = db.SaveOptions("", model);
             if (rst.Succed == false)
             {
                 MessageBox.Show(rst.Message, 199998.GetDescr());

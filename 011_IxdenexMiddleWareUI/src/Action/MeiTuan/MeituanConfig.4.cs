@@ -43,7 +43,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
             BranchBindInfo bindBranch = monitorInfo.OnlineBranch;
             if (bindBranch == null)
                 return;
-            TOBPBranchInfo branch = db.GetBranchInfo("", bindBranch.GetMtShopCode());
+            TOBPBranchInfo branch = db.QueryMeituanBranchInfo("", bindBranch.GetMtShopCode());
             TOBPItemSyncInfo syncInfo = branch.GetItemSyncObject(serializer) ?? new TOBPItemSyncInfo();
             syncInfo.Current = new TOBPItemSyncTaskInfo() { BatchNo = Guid.NewGuid().ToString("N"), StartTime = DateTime.Now, Status = TOBPItemSyncStatus.ItemSync };
             branch.SetItemSyncObject(syncInfo);

@@ -46,7 +46,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
         }
         private SqlConnection GetConnection()
         {
-            return new SqlConnection(GlobalHelper._Global.Meituan_MiddlewareConnectionString);
+            return new SqlConnection(GlobalHelper._Global.GetConnectionString());
         }
         private void MeituanConfig_Load(object sender, EventArgs e)
         {
@@ -57,10 +57,10 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
 
             // The provider is built here rather than in the constructor, so the designer never
             // opens a connection.
-            db = new MeituanDbProvider(() => this.GetConnection(), null, GlobalHelper._Global._MiddleWareArgs.RalriTixbaseCode);
+            db = new MeituanDbProvider(() => this.GetConnection(), null, GlobalHelper._Global._MiddleWareArgs.ProductType);
             if (!dbupdated)
             {
-                dbupdated = db.UpdateDB();
+                dbupdated = db.RunDbRepair();
                 if (!dbupdated)
                 {
                     MessageBox.Show("数据库版本已过期，将无法完成绑定,请联系研发团队", "提示");
@@ -93,7 +93,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
             }
 
             cbxBranches.DropDownStyle = ComboBoxStyle.DropDownList;
-            cbxBranches.DataSource = db.GetBranches().Select(branch => new BranchBindInfo(branch)).ToList();
+            cbxBranches.DataSource = db.GetMeituanBranches().Select(branch => new BranchBindInfo(branch)).ToList();
             cbxBranches.DisplayMember = "user_branch";
             cbxBranches.ValueMember = "pid";
             cbxBranches.Refresh();
@@ -158,7 +158,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
             if (bindBranch == null)
                 return bindBranch;
 
-            branchInfo = db.GetBranchInfo("", bindBranch.GetMtShopCode());
+            branchInfo = db.QueryMeituanBranchInfo("", bindBranch.GetMtShopCode());
             monitorInfo.Status.Branch = branchInfo;
             txtPrevSyncTime.Text = ((Ixdenex.TOBPService.Client.Abstracts.Models.TOBPItemSyncInfo)branchInfo.GetItemSyncObject(serializer)).PrevSyncTime == null ? "无记录" : ((Ixdenex.TOBPService.Client.Abstracts.Models.TOBPItemSyncInfo)branchInfo.GetItemSyncObject(serializer)).PrevSyncTime.Value.ToString("yyyy年MM月dd日 HH:mm:ss");
             itemSyncTask = (Ixdenex.TOBPService.Client.Abstracts.Models.TOBPItemSyncTaskInfo)((Ixdenex.TOBPService.Client.Abstracts.Models.TOBPItemSyncInfo)branchInfo.GetItemSyncObject(serializer)).Current;

@@ -45,7 +45,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
                 // One batch returns two result sets. Tables[0] holds the page rows and Tables[1]
                 // holds the total match count. Rows are numbered by createtime. Page p keeps
                 // rownum > (p-1)*n and takes TOP n, so with n=20, page 3 shows rows 41 to 60.
-                var stores = (DataSet)GlobalHelper._Global.SelectSql(
+                var stores = (DataSet)GlobalHelper._Global.GetDataSet(
                         "SELECT ROW_NUMBER() OVER ( ORDER BY MY.createtime ) rownum,MY.id,MY.name,MY.short_name,MY.leaf_category_id,MY.leaf_category_name,MY.status,MY.createtime INTO #items FROM [dbo].[crm_meituan_item] MY " +
                         (string.IsNullOrEmpty(select_store_id) ? "" : " left join [dbo].[crm_meituan_store_item] C ON C.item_id=MY.id and C.is_de = 0 and C.store_info_id = @store_info_id ") +
                         " WHERE MY.is_top = 0 AND (MY.name LIKE '%' + @query_content +'%' OR MY.short_name LIKE '%' + @query_content +'%' ); SELECT TOP " +
@@ -241,7 +241,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
                 var select_store_id = cmb_branchs.SelectedValue.ToString();
                 // Rows with item_id = 0 are the unmatched store dishes. The store condition is
                 // added only when a store is selected, and the search matches on name or code.
-                var stores = (DataSet)GlobalHelper._Global.SelectSql(
+                var stores = (DataSet)GlobalHelper._Global.GetDataSet(
                         "SELECT ROW_NUMBER() OVER ( ORDER BY S.create_time ) rownum, S.item_name,S.create_time,S.item_code INTO #no_items FROM [dbo].[crm_meituan_store_item] S WHERE S.item_id = 0 " +
                         (string.IsNullOrEmpty(select_store_id) ? "" : " AND S.store_info_id = @store_info_id ") +
                         " AND (S.item_name LIKE '%' + @query_content +'%' OR S.item_code LIKE '%' + @query_content +'%' ); SELECT TOP " +

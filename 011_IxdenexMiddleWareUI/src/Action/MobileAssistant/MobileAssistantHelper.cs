@@ -119,7 +119,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MobileAssistant
             }
             catch (Exception ex)
             {
-                message = GlobalHelper.WriterErrorLogToDataBase("动作报错", "应用工具配置信息出错!" + ex.ToString());
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("动作报错", "应用工具配置信息出错!" + ex.ToString());
                 return false;
             }
         }
@@ -183,14 +183,14 @@ namespace Ixdenex.MiddleWare.UI.Action.MobileAssistant
                 // logged and returned in message.
                 try { if (transaction != null)transaction.Rollback(); }
                 catch { }
-                message = GlobalHelper.WriterErrorLogToDataBase("动作报错", "保存设置" + " | " + ex.ToString());
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("动作报错", "保存设置" + " | " + ex.ToString());
                 return false;
             }
             finally
             {
                 // Runs on both success and failure. conn and transaction may still be null here if
                 // GetTransaction was never reached or threw.
-                GlobalHelper.DestroyTrans(conn, transaction);
+                Business.GlobalHelper.DestroyTrans(conn, transaction);
             }
         }
 

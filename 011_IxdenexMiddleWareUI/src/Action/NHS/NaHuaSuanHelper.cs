@@ -92,14 +92,14 @@ namespace Ixdenex.MiddleWare.UI.Action.NHS
                 {
 
                 }
-                message = GlobalHelper.WriterErrorLogToDataBase("PayUIHelper.doOpenBSBestPay", "分店开启纳华算支付中间件失败：" + ex.ToString());
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("PayUIHelper.doOpenBSBestPay", "分店开启纳华算支付中间件失败：" + ex.ToString());
                 return false;
             }
             finally
             {
                 // Runs on every path, including the successful return, to release the connection
                 // and transaction.
-                GlobalHelper.DestroyTrans(con, trans);
+                Business.GlobalHelper.DestroyTrans(con, trans);
             }
         }
 
@@ -268,7 +268,7 @@ namespace Ixdenex.MiddleWare.UI.Action.NHS
             }
             catch (Exception ex)
             {
-                message = GlobalHelper.WriterErrorLogToDataBase("PayUIHelper.doOpenBSBestPay", "获取纳华算配置信息失败：" + ex.ToString());
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("PayUIHelper.doOpenBSBestPay", "获取纳华算配置信息失败：" + ex.ToString());
                 return false;
             }
         }
@@ -367,12 +367,12 @@ namespace Ixdenex.MiddleWare.UI.Action.NHS
                 try
                 { if (trans != null) { trans.Rollback(); } }
                 catch { }
-                message = GlobalHelper.WriterErrorLogToDataBase("PayUIHelper.doOpenBSBestPay", "保存纳华算配置信息失败：" + ex.ToString());
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("PayUIHelper.doOpenBSBestPay", "保存纳华算配置信息失败：" + ex.ToString());
                 return false;
             }
             finally
             {
-                GlobalHelper.DestroyTrans(con, trans);
+                Business.GlobalHelper.DestroyTrans(con, trans);
             }
         }
         #endregion

@@ -102,14 +102,14 @@ namespace Ixdenex.MiddleWare.UI.Action.OkPay
                 }
                 catch { }
 
-                message = GlobalHelper.WriterErrorLogToDataBase("OkPayBranchOpen", "创建支付宝服务商户异常" + ex.ToString());
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("OkPayBranchOpen", "创建支付宝服务商户异常" + ex.ToString());
                 return false;
             }
             finally
             {
                 // This runs on success and on failure, so the connection and transaction are
                 // released even after a commit or a rollback.
-                GlobalHelper.DestroyTrans(conn,trans);
+                Business.GlobalHelper.DestroyTrans(conn,trans);
             }
         }
         #endregion
@@ -257,7 +257,7 @@ FROM Tiger_CR_Gateway_OKPay
             #region 错误响应
             catch (Exception ex)
             {
-                message = GlobalHelper.WriterErrorLogToDataBase("OkPay", "获取支付宝配置异常" + ex.ToString());
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("OkPay", "获取支付宝配置异常" + ex.ToString());
 
                 return false;
             }
@@ -379,12 +379,12 @@ FROM Tiger_CR_Gateway_OKPay
                     }
                 }
                 catch { }
-                message = GlobalHelper.WriterErrorLogToDataBase("OkPay", "支付宝保存设置异常" + ex.ToString());
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("OkPay", "支付宝保存设置异常" + ex.ToString());
                 return false;
             }
             finally
             {
-                GlobalHelper.DestroyTrans(conn, trans);
+                Business.GlobalHelper.DestroyTrans(conn, trans);
             }
 
         }

@@ -62,7 +62,7 @@ namespace Ixdenex.MiddleWare.UI.Action.PayService
             }
             catch (Exception ex)
             {
-                GlobalHelper.WriterErrorLogToDataBase("消费机接口设置IE模式[SetWebBrowserFeatures]", ex.ToString());
+                Business.GlobalHelper.WriterErrorLogToDataBase("消费机接口设置IE模式[SetWebBrowserFeatures]", ex.ToString());
             }
         }
 

@@ -87,7 +87,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Prize
             finally
             {
                 //销毁 conn/tran
-                GlobalHelper.DestroyTrans(conn, tran);
+                Business.GlobalHelper.DestroyTrans(conn, tran);
             }
         }
 
@@ -120,7 +120,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Prize
             }
             catch (Exception ex)
             {
-                message = GlobalHelper.WriterErrorLogToDataBase("PrizeHelper", "异常：" + ex.ToString());
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("PrizeHelper", "异常：" + ex.ToString());
                 return false;
             }
         }
@@ -195,13 +195,13 @@ namespace Ixdenex.MiddleWare.UI.Action.Prize
                     catch { }
                 }
 
-                message = GlobalHelper.WriterErrorLogToDataBase("PrizeHelper", "异常：" + ex.ToString());
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("PrizeHelper", "异常：" + ex.ToString());
                 return false;
             }
             finally
             {
                 //销毁 conn/tran
-                GlobalHelper.DestroyTrans(conn, tran);
+                Business.GlobalHelper.DestroyTrans(conn, tran);
             }
         }
 
@@ -252,7 +252,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Prize
             finally
             {
                 //销毁 conn/tran
-                GlobalHelper.DestroyTrans(conn, tran);
+                Business.GlobalHelper.DestroyTrans(conn, tran);
             }
         }
     }

@@ -109,7 +109,7 @@ namespace Ixdenex.MiddleWare.UI.Action.SupplierQuery
             }
             catch (Exception err)
             {
-                message = GlobalHelper.WriterErrorLogToDataBase("供应商查询", "重新计算库存失败：" + err.ToString());
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("供应商查询", "重新计算库存失败：" + err.ToString());
                 return false;
             }
         }
@@ -164,14 +164,14 @@ namespace Ixdenex.MiddleWare.UI.Action.SupplierQuery
                 // Rollback errors are swallowed so the original exception is the one logged.
                 try { if (_trans != null) _trans.Rollback(); }
                 catch { }
-                message = GlobalHelper.WriterErrorLogToDataBase("供应商查询", "SaveAnalysisSetting保存失败：" + err.ToString());
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("供应商查询", "SaveAnalysisSetting保存失败：" + err.ToString());
                 return false;
             }
             finally
             {
                 // Runs on success and failure; both arguments may be null if the transaction was
                 // never opened.
-                GlobalHelper.DestroyTrans(_tran_conn, _trans);
+                Business.GlobalHelper.DestroyTrans(_tran_conn, _trans);
             }
         }
 

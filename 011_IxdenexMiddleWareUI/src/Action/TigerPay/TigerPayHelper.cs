@@ -117,7 +117,7 @@ namespace Ixdenex.MiddleWare.UI.Action.TigerPay
                                 
                 // The returned message is whatever WriterErrorLogToDataBase gives back for the
                 // logged error.
-                message = GlobalHelper.WriterErrorLogToDataBase("TigerPayHelper" , string.Concat("写建行地址Err" , ex.ToString()));
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("TigerPayHelper" , string.Concat("写建行地址Err" , ex.ToString()));
                 
                 return false;
             }
@@ -125,7 +125,7 @@ namespace Ixdenex.MiddleWare.UI.Action.TigerPay
             {
                 // The connection and transaction are released on both the success path and the
                 // failure path.
-                GlobalHelper.DestroyTrans(conn, trans);
+                Business.GlobalHelper.DestroyTrans(conn, trans);
             }
         }
 
@@ -286,7 +286,7 @@ namespace Ixdenex.MiddleWare.UI.Action.TigerPay
             }
             catch (System.Exception ex)
             {
-                message = GlobalHelper.WriterErrorLogToDataBase("TigerPayHelper" , string.Concat("加载参数错误" , ex.ToString()));
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("TigerPayHelper" , string.Concat("加载参数错误" , ex.ToString()));
                 // On failure the caller gets a fresh, empty settings object rather than a partly
                 // filled one.
                 TigerPay = new TigerPaySettingInfo();
@@ -698,13 +698,13 @@ namespace Ixdenex.MiddleWare.UI.Action.TigerPay
                 {
                     
                 }
-                message = GlobalHelper.WriterErrorLogToDataBase( "TigerPayHelper" , string.Concat("设置信贷参数错误" , ex.ToString()));
+                message = Business.GlobalHelper.WriterErrorLogToDataBase( "TigerPayHelper" , string.Concat("设置信贷参数错误" , ex.ToString()));
                 return false;
             }
 
             finally
             {
-                GlobalHelper.DestroyTrans(conn, trans);
+                Business.GlobalHelper.DestroyTrans(conn, trans);
             }
         }
         #endregion

@@ -93,13 +93,13 @@ namespace Ixdenex.MiddleWare.UI.Action.UMpay
                 {
 
                 }
-                message = GlobalHelper.WriterErrorLogToDataBase("联动配置出现了异常！", "打开子机分支联动设置出现异常！" + "\r\n" + ex.ToString());
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("联动配置出现了异常！", "打开子机分支联动设置出现异常！" + "\r\n" + ex.ToString());
                 return false;
             }
             finally
             {
                 // Runs on every path, including after the successful commit and return.
-                GlobalHelper.DestroyTrans(conn, dbTransaction);
+                Business.GlobalHelper.DestroyTrans(conn, dbTransaction);
             }
         }
 
@@ -291,7 +291,7 @@ namespace Ixdenex.MiddleWare.UI.Action.UMpay
             }
             catch (Exception ex)
             {
-                message = GlobalHelper.WriterErrorLogToDataBase("联动配置出现了异常！", "获取了页面资料出现异常！" + ex.ToString());
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("联动配置出现了异常！", "获取了页面资料出现异常！" + ex.ToString());
                 return false;
             }
 
@@ -442,13 +442,13 @@ namespace Ixdenex.MiddleWare.UI.Action.UMpay
 
                 // The rollback above also undoes the Z9002 and Z9003 writes, but not the values
                 // already committed by BranchOpen.
-                message = GlobalHelper.WriterErrorLogToDataBase("联动配置出现了异常！", "联动配置保存出现了异常！" + ex.ToString());
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("联动配置出现了异常！", "联动配置保存出现了异常！" + ex.ToString());
 
                 return false;
             }
             finally
             {
-                GlobalHelper.DestroyTrans(conn, dbTransaction);
+                Business.GlobalHelper.DestroyTrans(conn, dbTransaction);
             }
 
         }

@@ -105,13 +105,13 @@ namespace Ixdenex.MiddleWare.UI.Action.Wechat
                 // Errors from the rollback are swallowed so they cannot hide the exception that is
                 // being logged.
                 try { if (trans != null) trans.Rollback(); } catch { }
-                message = GlobalHelper.WriterErrorLogToDataBase("提示", "分店打开微信错误：" + ex.ToString());
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("提示", "分店打开微信错误：" + ex.ToString());
                 return false;
             }
             finally
             {
                 // Runs on success and on failure alike, after the commit or rollback above.
-                GlobalHelper.DestroyTrans(conn, trans);
+                Business.GlobalHelper.DestroyTrans(conn, trans);
             }
         }
 
@@ -275,7 +275,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Wechat
             }
             catch (Exception ex)
             {
-                message = GlobalHelper.WriterErrorLogToDataBase("提示", "服务器打开微信时连接数据库失败，请看错误日志文本信息：" + ex.ToString());
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("提示", "服务器打开微信时连接数据库失败，请看错误日志文本信息：" + ex.ToString());
                 wechat = new Models.OpenToolInfo.WechatSettingInfo();
                 return false;
             }
@@ -544,12 +544,12 @@ namespace Ixdenex.MiddleWare.UI.Action.Wechat
             }
             catch (Exception ex)
             {
-                message = GlobalHelper.WriterErrorLogToDataBase("提示", "保存微信设置错误异常：" + ex.ToString());
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("提示", "保存微信设置错误异常：" + ex.ToString());
                 return false;
             }
             finally
             {
-                GlobalHelper.DestroyTrans(conn, trans);
+                Business.GlobalHelper.DestroyTrans(conn, trans);
             }
         }
         #endregion

@@ -149,7 +149,7 @@ namespace Ixdenex.MiddleWare.UI.Action.WechatScanCodeBuy
             }
             catch (Exception ex)
             {
-                message = GlobalHelper.WriterErrorLogToDataBase("微信扫码购", "获取微信扫码信息出错:" + ex.ToString());
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("微信扫码购", "获取微信扫码信息出错:" + ex.ToString());
                 return false;
             }
         }
@@ -264,7 +264,7 @@ namespace Ixdenex.MiddleWare.UI.Action.WechatScanCodeBuy
 
                 }
 
-                message = GlobalHelper.WriterErrorLogToDataBase("微信扫码购", "保存微信扫码信息出错:" + ex.ToString());
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("微信扫码购", "保存微信扫码信息出错:" + ex.ToString());
 
                 return false;
             }
@@ -272,7 +272,7 @@ namespace Ixdenex.MiddleWare.UI.Action.WechatScanCodeBuy
             {
                 // Runs on every path. The connection and transaction are still null if
                 // GetTransaction itself failed.
-                GlobalHelper.DestroyTrans(relconnection, redistranstion) ;
+                Business.GlobalHelper.DestroyTrans(relconnection, redistranstion) ;
             }
         }
 
@@ -510,7 +510,7 @@ order by TABLE_NAME,COLUMN_NAME";
             }
             finally
             {
-                GlobalHelper.DestroyTrans(relconnection, redistranstion);
+                Business.GlobalHelper.DestroyTrans(relconnection, redistranstion);
             }
         }
 

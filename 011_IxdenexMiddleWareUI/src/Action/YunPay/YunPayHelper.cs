@@ -114,7 +114,7 @@ namespace Ixdenex.MiddleWare.UI.Action.YunPay
 
                 // The message returned to the caller is whatever the logging helper gives back,
                 // not the raw exception text.
-                message = GlobalHelper.WriterErrorLogToDataBase("包牌微校通", "开通包牌失败！" + ex.ToString());
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("包牌微校通", "开通包牌失败！" + ex.ToString());
 
 
                 return false;
@@ -123,7 +123,7 @@ namespace Ixdenex.MiddleWare.UI.Action.YunPay
             {
                 // Runs on every path, including the early return, so the helper must accept null
                 // handles.
-                GlobalHelper.DestroyTrans(conn, trans);
+                Business.GlobalHelper.DestroyTrans(conn, trans);
 
             }
         }
@@ -272,7 +272,7 @@ namespace Ixdenex.MiddleWare.UI.Action.YunPay
             catch (Exception ex)
             {
 
-                message = GlobalHelper.WriterErrorLogToDataBase("获取包牌信息", "获取包牌信息错误！" + ex.ToString());
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("获取包牌信息", "获取包牌信息错误！" + ex.ToString());
                 // On failure the caller gets a fresh, empty settings object, not the partly filled
                 // one.
                 YunPay = new YunPaySettingInfo();
@@ -491,7 +491,7 @@ namespace Ixdenex.MiddleWare.UI.Action.YunPay
 
                 // Both the rollback and the logging happen before false is returned, and the
                 // logged text becomes the message.
-                message = GlobalHelper.WriterErrorLogToDataBase("获取包牌信息", "保存支付参数失败！" + ex.ToString());
+                message = Business.GlobalHelper.WriterErrorLogToDataBase("获取包牌信息", "保存支付参数失败！" + ex.ToString());
 
 
                 return false;
@@ -500,7 +500,7 @@ namespace Ixdenex.MiddleWare.UI.Action.YunPay
             {
                 // Releases the connection and transaction on success, on failure and on the early
                 // branch-failure return, where both are still null.
-                GlobalHelper.DestroyTrans(conn, trans);
+                Business.GlobalHelper.DestroyTrans(conn, trans);
 
             }
         }

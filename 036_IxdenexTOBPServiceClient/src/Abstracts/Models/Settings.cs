@@ -2,7 +2,7 @@ namespace Ixdenex.TOBPService.Client.Abstracts.Models {
     /// <summary>
     /// JingDong and Meituan options have the same members so either can be set from the same form.
     /// </summary>
-    public partial class JingDongClientOptions {
+    public class JingDongClientOptions {
         public bool AutoSync { get; set; }
         public bool AutoMapByUpc { get; set; }
         public bool AutoShelfWhenHasStock { get; set; }

@@ -137,7 +137,7 @@ namespace Ixdenex.TOBPService.Client.Abstracts.Models
     /// <summary>
     /// Sync progress stored as JSON in TOBPBranchInfo.item_sync_info.
     /// </summary>
-    public partial class TOBPItemSyncInfo
+    public class TOBPItemSyncInfo
     {
         /// <summary>
         /// 上一次同步成功的时间
@@ -153,7 +153,7 @@ namespace Ixdenex.TOBPService.Client.Abstracts.Models
     /// <summary>
     /// State of one item sync batch; searchAfterSpuId is the cursor for resuming at the next page.
     /// </summary>
-    public partial class TOBPItemSyncTaskInfo
+    public class TOBPItemSyncTaskInfo
     {
         public string BatchNo { get; set; }
 
@@ -180,7 +180,7 @@ namespace Ixdenex.TOBPService.Client.Abstracts.Models
     /// Batch change of stores for one tenant: rows to insert, rows to update and branch numbers to
     /// delete.
     /// </summary>
-    public partial class TOBPBranchInfoUpdateRequest
+    public class TOBPBranchInfoUpdateRequest
     {
         public TOBPBranchInfo[] Insert { get; set; }
 

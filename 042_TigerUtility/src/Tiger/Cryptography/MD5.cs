@@ -1,20 +1,17 @@
-using System.Text;
-
 namespace Tiger.Cryptography
 {
-    /// <summary>MD5 of a UTF-8 text as lower-case hex, as the middleware's pay helpers sign with it.</summary>
+    /// <summary>
+    /// MD5 of a UTF-8 text as lower-case hex, as the middleware's pay helpers sign with it; the hash
+    /// is Ixdenex.Abstracts.HashUtility's, here on an MD5 of the call's own (HashUtility's shared one
+    /// is not safe on concurrent pay calls).
+    /// </summary>
     public static class MD5
     {
         public static string Encrypt(string text)
         {
             using (var md5 = System.Security.Cryptography.MD5.Create())
             {
-                var sb = new StringBuilder(32);
-                foreach (byte b in md5.ComputeHash(Encoding.UTF8.GetBytes(text ?? "")))
-                {
-                    sb.Append(b.ToString("x2"));
-                }
-                return sb.ToString();
+                return Ixdenex.Abstracts.HashUtility.GetMd5(text ?? "", null, md5);
             }
         }
     }

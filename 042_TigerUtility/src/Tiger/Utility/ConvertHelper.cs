@@ -13,8 +13,7 @@ namespace Tiger.Utility
 
         public static decimal StringToDecimal(string value)
         {
-            decimal result;
-            return decimal.TryParse(value, out result) ? result : 0m;
+            return value.ToDecimal();
         }
 
         /// <summary>

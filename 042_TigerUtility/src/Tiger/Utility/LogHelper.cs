@@ -12,16 +12,7 @@ namespace Tiger.Utility
     public static class LogHelper
     {
         private static readonly object locker = new object();
-        private static string logDirectory = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "log");
-
-        /// <summary>
-        /// The folder the files go to; created on the first write.
-        /// </summary>
-        public static string LogDirectory
-        {
-            get { return logDirectory; }
-            set { logDirectory = value; }
-        }
+        private static readonly string logDirectory = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "log");
 
         public static void WriteLog(string msg)
         {

@@ -114,7 +114,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Wechat.business
                     result.State = -1;
                     // Null when return_code is missing, hence the null-conditional.
                     result.Code = resultData.GetValue("return_code")?.ToString();
-                    result.Desc = GlobalHelper.WriterErrorLogToDataBase("微信条码:", "通信失败：" + resultData.ToPrintStr());
+                    result.Desc = Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("微信条码:", "通信失败：" + resultData.ToPrintStr());
                     // TradeNO is always null here since nothing has set it yet, so this yields
                     // "|"; callers get TradeNO with a leading "|" on every path.
                     if (string.IsNullOrEmpty(result.TradeNO))
@@ -262,7 +262,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Wechat.business
                             // the order is rechecked instead of being dropped.
                             result.State = 4;
                             result.Code = resultData.GetValue("err_code").ToString();
-                            result.Desc = GlobalHelper.WriterErrorLogToDataBase("微信条码:", "支付结果未知：" + resultData.ToPrintStr());
+                            result.Desc = Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("微信条码:", "支付结果未知：" + resultData.ToPrintStr());
                             break;
                     }
                     // Each description above ends in a colon so the provider's return_msg reads as
@@ -299,7 +299,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Wechat.business
             catch (Exception ex)
             {
                 // Any exception, including a failed signature check, is reported as State -1.
-                result.Desc = GlobalHelper.WriterErrorLogToDataBase("微信条码:", "支付时错误：" + ex.Message);
+                result.Desc = Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("微信条码:", "支付时错误：" + ex.Message);
                 result.State = -1;
                 if (string.IsNullOrEmpty(result.TradeNO))
                     result.TradeNO = "|";

@@ -14,10 +14,5 @@ namespace Tiger.NewHandler.json
         {
             items = JArray.Parse(text);
         }
-
-        public int Length()
-        {
-            return items.Count;
-        }
     }
 }

@@ -16,10 +16,8 @@ namespace Tiger.Utility.Product
     {
         public const string BoolOn = "1";
         public const string BoolOff = "0";
-        public const string BoolDefaultValue = BoolOff;
         public const string BoolDefaultValue1 = BoolOff;
-        public const string DecimalDefaultValue = "0";
-        public const string DecimalDefaultValue1 = DecimalDefaultValue;
+        public const string DecimalDefaultValue1 = "0";
         // Key of the middleware's own address, as the pay helpers read it (010 BestPay: "MiddleWareUrl").
         public const string MiddleWare = "MiddleWareUrl";
 

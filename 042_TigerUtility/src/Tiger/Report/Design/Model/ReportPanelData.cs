@@ -8,8 +8,6 @@ namespace Tiger.Report.Design.Model
     /// </summary>
     public class ReportPanelData
     {
-        public string Name { get; set; }
-
         public List<string> Lines { get; set; }
     }
 }
