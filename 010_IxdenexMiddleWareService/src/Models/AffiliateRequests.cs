@@ -85,7 +85,7 @@ namespace Ixdenex.MiddleWare.Models
         [DataMember] public decimal current_costpx { get; set; }
     }
 
-    /// <summary>A stock movement not yet approved: the same members as <see cref="JxcFlow"/>.</summary>
+    /// <summary>A stock movement not yet approved: the members of <see cref="JxcFlow"/> but its affiliate, com_no and com_date.</summary>
     [DataContract]
     public class UnapprovedJxcFlow
     {

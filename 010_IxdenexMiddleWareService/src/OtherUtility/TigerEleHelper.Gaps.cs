@@ -46,16 +46,11 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
         }
 
         /// <summary>A reply of state and message, as GetItem returns it in JSON.</summary>
-        private class ResultInfo<TState, TMessage>
+        private class ResultInfo<TState, TMessage> : ResultPair<TState, TMessage>
         {
-            public ResultInfo(TState state, TMessage message)
+            public ResultInfo(TState state, TMessage message) : base(state, message)
             {
-                State = state;
-                Message = message;
             }
-
-            public TState State { get; set; }
-            public TMessage Message { get; set; }
         }
 
         private static class BaseConvert

@@ -191,18 +191,19 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                 Logger.WriteTOBPLog(LogPlatform, "RepareItem " + task.scope.branch_no + "," + task.scope.app_poi_code, Lost("RepairWorker").Message);
             }
         }
+    }
 
-        private class ResultPair<TState, TMessage>
+    /// <summary>A reply of state and message (TigerMeiTuanHelper's ResultPair; TigerEleHelper's ResultInfo).</summary>
+    internal class ResultPair<TState, TMessage>
+    {
+        public ResultPair(TState state, TMessage message)
         {
-            public ResultPair(TState state, TMessage message)
-            {
-                State = state;
-                Message = message;
-            }
-
-            public TState State { get; set; }
-            public TMessage Message { get; set; }
+            State = state;
+            Message = message;
         }
+
+        public TState State { get; set; }
+        public TMessage Message { get; set; }
     }
 
     internal static class MeiTuanTextExtensions

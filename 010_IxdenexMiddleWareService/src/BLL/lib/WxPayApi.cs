@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Net;
 using System.Security.Cryptography.X509Certificates;
-using System.Text;
 
 namespace Ixdenex.MiddleWare.Service.BLL.lib
 {
@@ -127,26 +126,13 @@ namespace Ixdenex.MiddleWare.Service.BLL.lib
 
         private static string Post(string xml, string url, bool useCert, int timeOutSeconds)
         {
-            var request = (HttpWebRequest)WebRequest.Create(url);
-            request.Method = "POST";
-            request.Timeout = timeOutSeconds * 1000;
-            request.ContentType = "text/xml";
+            X509Certificate2 certificate = null;
             if (useCert)
             {
                 string certPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, WxPayConfig.SSLCERT_PATH);
-                request.ClientCertificates.Add(new X509Certificate2(certPath, WxPayConfig.SSLCERT_PASSWORD));
+                certificate = new X509Certificate2(certPath, WxPayConfig.SSLCERT_PASSWORD);
             }
-            byte[] body = Encoding.UTF8.GetBytes(xml);
-            request.ContentLength = body.Length;
-            using (Stream stream = request.GetRequestStream())
-            {
-                stream.Write(body, 0, body.Length);
-            }
-            using (var response = (HttpWebResponse)request.GetResponse())
-            using (var reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
-            {
-                return reader.ReadToEnd();
-            }
+            return OkPaySDK.HttpService.Post(xml, url, timeOutSeconds, certificate);
         }
     }
 }

@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.Security.Cryptography;
 using System.Text;
 using System.Xml;
 
@@ -12,31 +10,10 @@ namespace Ixdenex.MiddleWare.Service.BLL.lib
     /// and Wechat/business/ with the members they call. The signature is the gateway's MD5 one:
     /// upper-case MD5 of "k=v&amp;..." of the non-empty values, sign left out, plus "&amp;key=KEY".
     /// </summary>
-    public class WxPayData
+    public class WxPayData : SignedPayData
     {
-        private SortedDictionary<string, object> m_values = new SortedDictionary<string, object>(StringComparer.Ordinal);
-
         /// <summary>Key that signs and checks; the merchant key of WxPayConfig unless set.</summary>
         public string SignKey { get; set; }
-
-        public void SetValue(string key, object value)
-        {
-            m_values[key] = value;
-        }
-
-        /// <summary>The value, or null when the key is not set.</summary>
-        public object GetValue(string key)
-        {
-            object o;
-            m_values.TryGetValue(key, out o);
-            return o;
-        }
-
-        public bool IsSet(string key)
-        {
-            object o;
-            return m_values.TryGetValue(key, out o) && o != null;
-        }
 
         public SortedDictionary<string, object> GetValues()
         {
@@ -92,24 +69,6 @@ namespace Ixdenex.MiddleWare.Service.BLL.lib
             return m_values;
         }
 
-        /// <summary>"k=v&amp;..." of the non-empty values, sign left out.</summary>
-        public string ToUrl()
-        {
-            var sb = new StringBuilder();
-            foreach (var pair in m_values)
-            {
-                if (pair.Key != "sign" && pair.Value != null && pair.Value.ToString() != "")
-                {
-                    if (sb.Length > 0)
-                    {
-                        sb.Append('&');
-                    }
-                    sb.Append(pair.Key).Append('=').Append(pair.Value);
-                }
-            }
-            return sb.ToString();
-        }
-
         public string ToPrintStr()
         {
             var sb = new StringBuilder();
@@ -122,16 +81,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.lib
 
         public string MakeSign()
         {
-            string text = ToUrl() + "&key=" + (SignKey ?? WxPayConfig.KEY);
-            using (var md5 = MD5.Create())
-            {
-                var sb = new StringBuilder();
-                foreach (byte b in md5.ComputeHash(Encoding.UTF8.GetBytes(text)))
-                {
-                    sb.Append(b.ToString("x2"));
-                }
-                return sb.ToString().ToUpper();
-            }
+            return MakeSign(SignKey ?? WxPayConfig.KEY);
         }
 
         /// <summary>Throws WxPayException when the sign is missing or wrong.</summary>

@@ -8,12 +8,10 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
     /// Picks one image (or several) among the images uploaded to Alipay (AlipayHelper.Images); the
     /// choice is the image ids, comma-separated (ImageVal). The ids already chosen start checked.
     /// </summary>
-    public class FrmImageChoose : Form
+    public class FrmImageChoose : FrmOkCancel
     {
         private readonly bool multiple;
         private readonly CheckedListBox lstImages = new CheckedListBox();
-        private readonly Button btnOK = new Button();
-        private readonly Button btnCancel = new Button();
 
         public FrmImageChoose(string value, bool multiple)
         {
@@ -30,20 +28,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
                 }
             }
             lstImages.ItemCheck += LstImages_ItemCheck;
-            btnOK.Text = "确定";
-            btnOK.DialogResult = DialogResult.OK;
-            btnOK.Dock = DockStyle.Bottom;
-            btnCancel.Text = "取消";
-            btnCancel.DialogResult = DialogResult.Cancel;
-            btnCancel.Dock = DockStyle.Bottom;
-            Controls.Add(lstImages);
-            Controls.Add(btnOK);
-            Controls.Add(btnCancel);
-            AcceptButton = btnOK;
-            CancelButton = btnCancel;
-            Text = "选择图片";
-            StartPosition = FormStartPosition.CenterParent;
-            Size = new System.Drawing.Size(360, 420);
+            PlaceContent(lstImages, "选择图片", 420);
         }
 
         /// <summary>The chosen image ids, comma-separated.</summary>

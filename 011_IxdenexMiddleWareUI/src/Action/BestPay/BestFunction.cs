@@ -1,20 +1,12 @@
-using System.Windows.Forms;
-
 namespace Ixdenex.MiddleWare.UI.Action.BestPay
 {
     /// <summary>
     /// Handler of a function button (UFuncationButton): opens on its tab (UBestPayTab), closes through its helper.
     /// </summary>
-    public class BestFunction : FunctionBase
+    public class BestFunction : ConfirmCloseFunction
     {
-        public BestFunction(string title) : base(new UBestPayTab(), "", title)
+        public BestFunction(string title) : base(new UBestPayTab(), title, (ref string msg) => BestPayHelper._BestPayHelper.Close(ref msg))
         {
-        }
-
-        public override bool CloseFunction(ref string msg)
-        {
-            return MessageBox.Show("是否关闭当前功能模块？", "提示", MessageBoxButtons.YesNo) == DialogResult.Yes
-                && BestPayHelper._BestPayHelper.Close(ref msg);
         }
     }
 }

@@ -1,6 +1,3 @@
-using System;
-using System.Drawing;
-using System.Windows.Forms;
 using Ixdenex.MiddleWare.Models.OpenToolInfo;
 namespace Ixdenex.MiddleWare.UI.Action.BestPay
 {
@@ -8,54 +5,13 @@ namespace Ixdenex.MiddleWare.UI.Action.BestPay
     /// 翼支付(二)基础配置: the settings that Best2PayHelper reads and saves (Best2PaySettingInfo), shown field by field;
     /// 保存 writes them (the panel the tab opens; missing from the first commit).
     /// </summary>
-    public class UBase2Set : UserControl
+    public class UBase2Set : USettingGrid<Best2PaySettingInfo>
     {
-        private PropertyGrid pg_setting;
-        private Button btn_enter;
-
         public UBase2Set()
+            : base("UBase2Set",
+                (out Best2PaySettingInfo setting, ref string message) => Best2PayHelper._Best2PayHelper.GetDatabaseSettingInfo(out setting, ref message),
+                (Best2PaySettingInfo setting, ref string message) => Best2PayHelper._Best2PayHelper.SaveSetting(setting, ref message))
         {
-            InitializeComponent();
-            string message = "";
-            Best2PaySettingInfo setting;
-            try
-            {
-                if (Best2PayHelper._Best2PayHelper.GetDatabaseSettingInfo(out setting, ref message))
-                {
-                    pg_setting.SelectedObject = setting;
-                }
-                else
-                {
-                    MessageBox.Show(message);
-                }
-            }
-            catch (Exception ex)
-            {
-                MessageBox.Show("初始化数据库配置信息失败，详细信息如下：" + ex.ToString());
-            }
-        }
-
-        private void btn_enter_Click(object sender, EventArgs e)
-        {
-            Best2PaySettingInfo setting = pg_setting.SelectedObject as Best2PaySettingInfo;
-            if (setting == null)
-                return;
-            string message = "";
-            if (Best2PayHelper._Best2PayHelper.SaveSetting(setting, ref message))
-            {
-                this.FindForm().DialogResult = DialogResult.OK;
-            }
-            MessageBox.Show(message);
-        }
-
-        private void InitializeComponent()
-        {
-            pg_setting = new PropertyGrid() { Name = "pg_setting", Location = new Point(30, 20), Size = new Size(600, 420), ToolbarVisible = false };
-            btn_enter = new Button() { Name = "btn_enter", Text = "保存", Location = new Point(30, 455), Size = new Size(139, 36) };
-            btn_enter.Click += btn_enter_Click;
-            Controls.AddRange(new Control[] { pg_setting, btn_enter });
-            Name = "UBase2Set";
-            Size = new Size(750, 533);
         }
     }
 }

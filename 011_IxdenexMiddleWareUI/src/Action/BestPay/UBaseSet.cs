@@ -1,6 +1,3 @@
-using System;
-using System.Drawing;
-using System.Windows.Forms;
 using Ixdenex.MiddleWare.Models.OpenToolInfo;
 namespace Ixdenex.MiddleWare.UI.Action.BestPay
 {
@@ -8,54 +5,13 @@ namespace Ixdenex.MiddleWare.UI.Action.BestPay
     /// 翼支付基础配置: the settings that BestPayHelper reads and saves (BestPaySettingInfo), shown field by field;
     /// 保存 writes them (the panel the tab opens; missing from the first commit).
     /// </summary>
-    public class UBaseSet : UserControl
+    public class UBaseSet : USettingGrid<BestPaySettingInfo>
     {
-        private PropertyGrid pg_setting;
-        private Button btn_enter;
-
         public UBaseSet()
+            : base("UBaseSet",
+                (out BestPaySettingInfo setting, ref string message) => BestPayHelper._BestPayHelper.GetDatabaseSettingInfo(out setting, ref message),
+                (BestPaySettingInfo setting, ref string message) => BestPayHelper._BestPayHelper.SaveSetting(setting, ref message))
         {
-            InitializeComponent();
-            string message = "";
-            BestPaySettingInfo setting;
-            try
-            {
-                if (BestPayHelper._BestPayHelper.GetDatabaseSettingInfo(out setting, ref message))
-                {
-                    pg_setting.SelectedObject = setting;
-                }
-                else
-                {
-                    MessageBox.Show(message);
-                }
-            }
-            catch (Exception ex)
-            {
-                MessageBox.Show("初始化数据库配置信息失败，详细信息如下：" + ex.ToString());
-            }
-        }
-
-        private void btn_enter_Click(object sender, EventArgs e)
-        {
-            BestPaySettingInfo setting = pg_setting.SelectedObject as BestPaySettingInfo;
-            if (setting == null)
-                return;
-            string message = "";
-            if (BestPayHelper._BestPayHelper.SaveSetting(setting, ref message))
-            {
-                this.FindForm().DialogResult = DialogResult.OK;
-            }
-            MessageBox.Show(message);
-        }
-
-        private void InitializeComponent()
-        {
-            pg_setting = new PropertyGrid() { Name = "pg_setting", Location = new Point(30, 20), Size = new Size(600, 420), ToolbarVisible = false };
-            btn_enter = new Button() { Name = "btn_enter", Text = "保存", Location = new Point(30, 455), Size = new Size(139, 36) };
-            btn_enter.Click += btn_enter_Click;
-            Controls.AddRange(new Control[] { pg_setting, btn_enter });
-            Name = "UBaseSet";
-            Size = new Size(750, 533);
         }
     }
 }

@@ -19,7 +19,7 @@ namespace Ixdenex.MiddleWare.UI.Action.IxdenexSelfPay
     /// the shared instance. Reload swaps in a fresh instance, and callers holding the old reference
     /// keep using it.
     /// </summary>
-    class IxdenexSelfPayHelper
+    class IxdenexSelfPayHelper : IVipInitSource
     {
         static Object _IxdenexSelfPayHelper = new IxdenexSelfPayHelper();
         public static void Reload(){

@@ -1,5 +1,3 @@
-using System;
-using System.Windows.Forms;
 using Ixdenex.TOBPService.Client.Abstracts.Models;
 
 namespace Ixdenex.MiddleWare.UI.Action.JingDong
@@ -16,17 +14,8 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
             if (bindBranch == null)
                 return;
             TOBPBranchInfo branch = db.QueryJingDongBranchInfo("", bindBranch.branch_id);
-            TOBPItemSyncInfo syncInfo = branch.GetItemSyncObject(serializer) ?? new TOBPItemSyncInfo();
-            syncInfo.Current = new TOBPItemSyncTaskInfo() { BatchNo = Guid.NewGuid().ToString("N"), StartTime = DateTime.Now, Status = TOBPItemSyncStatus.ItemSync };
-            branch.SetItemSyncObject(syncInfo);
-            branch.UpdateItemSyncJson(serializer);
-            var rst = db.UpdateItemSyncStatus(branch, branch.item_sync_info);
-            if (rst.Succed == false)
-            {
-                MessageBox.Show(rst.Message);
-                return;
-            }
-            RunMonitorTask(bindBranch);
+            if (BranchItemSync.Start(branch, serializer, db.UpdateItemSyncStatus))
+                RunMonitorTask(bindBranch);
         }
 
         /// <summary>

@@ -44,17 +44,8 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
             if (bindBranch == null)
                 return;
             TOBPBranchInfo branch = db.QueryMeituanBranchInfo("", bindBranch.GetMtShopCode());
-            TOBPItemSyncInfo syncInfo = branch.GetItemSyncObject(serializer) ?? new TOBPItemSyncInfo();
-            syncInfo.Current = new TOBPItemSyncTaskInfo() { BatchNo = Guid.NewGuid().ToString("N"), StartTime = DateTime.Now, Status = TOBPItemSyncStatus.ItemSync };
-            branch.SetItemSyncObject(syncInfo);
-            branch.UpdateItemSyncJson(serializer);
-            var rst = db.UpdateItemSyncStatus(branch, branch.item_sync_info);
-            if (rst.Succed == false)
-            {
-                MessageBox.Show(rst.Message);
-                return;
-            }
-            monitorInfo.Status = new MonitorStatus() { Branch = branch };
+            if (BranchItemSync.Start(branch, serializer, db.UpdateItemSyncStatus))
+                monitorInfo.Status = new MonitorStatus() { Branch = branch };
         }
     }
 }

@@ -1,6 +1,3 @@
-using System;
-using System.Drawing;
-using System.Windows.Forms;
 using Ixdenex.MiddleWare.Models.OpenToolInfo;
 
 namespace Ixdenex.MiddleWare.UI.Action.MobileAssistant
@@ -9,65 +6,24 @@ namespace Ixdenex.MiddleWare.UI.Action.MobileAssistant
     /// 手机助手基础设置: the address and web-service switch that MobileAssistantHelper reads and
     /// saves (the panel UMobileAssistantTab opens; missing from the first commit).
     /// </summary>
-    public class UBaseSet : UserControl
+    public class UBaseSet : USettingAddress<TigerMobileAssistantInfo>
     {
-        private TextBox tb_MobileAssistantUrl;
-        private CheckBox cb_webservice;
-        private Button btn_enter;
-
         public UBaseSet()
+            : base("手机助手地址", "tb_MobileAssistantUrl",
+                (out TigerMobileAssistantInfo info, ref string message) => MobileAssistantHelper._MobileAssistantHelper.GetDatabaseMobileAssistantInfo(out info, ref message),
+                (TigerMobileAssistantInfo info, ref string message) => MobileAssistantHelper._MobileAssistantHelper.SaveAnalysisSetting(info, ref message))
         {
-            InitializeComponent();
-            string message = "";
-            TigerMobileAssistantInfo info;
-            try
-            {
-                if (MobileAssistantHelper._MobileAssistantHelper.GetDatabaseMobileAssistantInfo(out info, ref message))
-                {
-                    tb_MobileAssistantUrl.Text = info.MobileAssistantUrl;
-                    cb_webservice.Checked = info.webservice;
-                }
-                else
-                {
-                    MessageBox.Show(message);
-                }
-            }
-            catch (Exception ex)
-            {
-                MessageBox.Show("初始化数据库配置信息失败，详细信息如下：" + ex.ToString());
-            }
         }
 
-        private void btn_enter_Click(object sender, EventArgs e)
+        protected override void ShowSetting(TigerMobileAssistantInfo info)
         {
-            if (string.IsNullOrEmpty(tb_MobileAssistantUrl.Text.Trim()))
-            {
-                MessageBox.Show("地址不能为空");
-                return;
-            }
-            string message = "";
-            TigerMobileAssistantInfo info = new TigerMobileAssistantInfo()
-            {
-                MobileAssistantUrl = tb_MobileAssistantUrl.Text.Trim(),
-                webservice = cb_webservice.Checked
-            };
-            if (MobileAssistantHelper._MobileAssistantHelper.SaveAnalysisSetting(info, ref message))
-            {
-                this.FindForm().DialogResult = DialogResult.OK;
-            }
-            MessageBox.Show(message);
+            tb_Url.Text = info.MobileAssistantUrl;
+            cb_webservice.Checked = info.webservice;
         }
 
-        private void InitializeComponent()
+        protected override TigerMobileAssistantInfo Make(string url, bool webservice)
         {
-            Label label = new Label() { Text = "手机助手地址", AutoSize = true, Location = new Point(30, 33) };
-            tb_MobileAssistantUrl = new TextBox() { Name = "tb_MobileAssistantUrl", Location = new Point(130, 30), Size = new Size(400, 21) };
-            cb_webservice = new CheckBox() { Name = "cb_webservice", Text = "WebService", AutoSize = true, Location = new Point(130, 65) };
-            btn_enter = new Button() { Name = "btn_enter", Text = "保存", Location = new Point(130, 100), Size = new Size(139, 36) };
-            btn_enter.Click += btn_enter_Click;
-            Controls.AddRange(new Control[] { label, tb_MobileAssistantUrl, cb_webservice, btn_enter });
-            Name = "UBaseSet";
-            Size = new Size(750, 533);
+            return new TigerMobileAssistantInfo() { MobileAssistantUrl = url, webservice = webservice };
         }
     }
 }

@@ -1,20 +1,12 @@
-using System.Windows.Forms;
-
 namespace Ixdenex.MiddleWare.UI.Action.UMpay
 {
     /// <summary>
     /// Handler of a function button (UFuncationButton): opens on its tab (UUMpayTab), closes through its helper.
     /// </summary>
-    public class UMpayFunction : FunctionBase
+    public class UMpayFunction : ConfirmCloseFunction
     {
-        public UMpayFunction(string title) : base(new UUMpayTab(), "", title)
+        public UMpayFunction(string title) : base(new UUMpayTab(), title, (ref string msg) => UMpayHelper._UMPayHelper.Close(ref msg))
         {
-        }
-
-        public override bool CloseFunction(ref string msg)
-        {
-            return MessageBox.Show("是否关闭当前功能模块？", "提示", MessageBoxButtons.YesNo) == DialogResult.Yes
-                && UMpayHelper._UMPayHelper.Close(ref msg);
         }
     }
 }

@@ -13,7 +13,7 @@ namespace Ixdenex.MiddleWare.UI.Action.WechatScanCodeBuy
     /// Holds the WeChat scan-to-buy settings, store list and member-parameter database work. Every
     /// query picks its SQL from the installed product edition.
     /// </summary>
-    internal class ScanCodeBuyHelper
+    internal class ScanCodeBuyHelper : IVipInitSource
     {
         /// <summary>
         /// DB挂装地址

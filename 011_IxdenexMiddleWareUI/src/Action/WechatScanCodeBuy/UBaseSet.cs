@@ -10,7 +10,7 @@ namespace Ixdenex.MiddleWare.UI.Action.WechatScanCodeBuy
     /// 扫码购基础配置: the address, AppID and open stores that ScanCodeBuyHelper reads and saves
     /// (the panel UScanCodeBuyTab opens; missing from the first commit).
     /// </summary>
-    public class UBaseSet : UserControl
+    public class UBaseSet : USettingPanel<ScanCodeBuySettingInfo>
     {
         private TextBox tb_ScbUrl;
         private TextBox tb_AppID;
@@ -20,31 +20,22 @@ namespace Ixdenex.MiddleWare.UI.Action.WechatScanCodeBuy
         public UBaseSet()
         {
             InitializeComponent();
-            string message = "";
-            ScanCodeBuySettingInfo scb;
-            try
+            Bind(btn_enter,
+                (out ScanCodeBuySettingInfo scb, ref string message) => ScanCodeBuyHelper._scbHelper.GetDatabaseScanCodeBuyInfo(out scb, ref message),
+                (ScanCodeBuySettingInfo scb, ref string message) => ScanCodeBuyHelper._scbHelper.SaveScanCodeBuySetting(scb, ref message));
+        }
+
+        protected override void ShowSetting(ScanCodeBuySettingInfo scb)
+        {
+            tb_ScbUrl.Text = scb.ScbUrl;
+            tb_AppID.Text = scb.AppID;
+            foreach (ScanCodeBuyBranchInfo b in scb.OpenBranchs)
             {
-                if (ScanCodeBuyHelper._scbHelper.GetDatabaseScanCodeBuyInfo(out scb, ref message))
-                {
-                    tb_ScbUrl.Text = scb.ScbUrl;
-                    tb_AppID.Text = scb.AppID;
-                    foreach (ScanCodeBuyBranchInfo b in scb.OpenBranchs)
-                    {
-                        dg_branchs.Rows.Add(b.BranchNo, b.BranchName, b.PositionLat, b.PositionLon, b.ViewArea);
-                    }
-                }
-                else
-                {
-                    MessageBox.Show(message);
-                }
-            }
-            catch (Exception ex)
-            {
-                MessageBox.Show("初始化数据库配置信息失败，详细信息如下：" + ex.ToString());
+                dg_branchs.Rows.Add(b.BranchNo, b.BranchName, b.PositionLat, b.PositionLon, b.ViewArea);
             }
         }
 
-        private void btn_enter_Click(object sender, EventArgs e)
+        protected override ScanCodeBuySettingInfo ReadSetting()
         {
             dg_branchs.EndEdit();
             ScanCodeBuySettingInfo scb = new ScanCodeBuySettingInfo()
@@ -66,12 +57,7 @@ namespace Ixdenex.MiddleWare.UI.Action.WechatScanCodeBuy
                     ViewArea = Convert.ToString(row.Cells[4].Value)
                 });
             }
-            string message = "";
-            if (ScanCodeBuyHelper._scbHelper.SaveScanCodeBuySetting(scb, ref message))
-            {
-                this.FindForm().DialogResult = DialogResult.OK;
-            }
-            MessageBox.Show(message);
+            return scb;
         }
 
         private void InitializeComponent()
@@ -87,7 +73,6 @@ namespace Ixdenex.MiddleWare.UI.Action.WechatScanCodeBuy
             dg_branchs.Columns.Add("PositionLon", "经度");
             dg_branchs.Columns.Add("ViewArea", "范围");
             btn_enter = new Button() { Name = "btn_enter", Text = "保存", Location = new Point(130, 460), Size = new Size(139, 36) };
-            btn_enter.Click += btn_enter_Click;
             Controls.AddRange(new Control[] { lblUrl, tb_ScbUrl, lblAppID, tb_AppID, dg_branchs, btn_enter });
             Name = "UBaseSet";
             Size = new Size(750, 533);

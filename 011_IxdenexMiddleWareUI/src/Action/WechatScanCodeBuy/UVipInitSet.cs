@@ -24,6 +24,12 @@ namespace Ixdenex.MiddleWare.UI.Action.WechatScanCodeBuy
             InitializeComponent();
         }
 
+        /// <summary>Where the settings are read and saved: the scan-code-buy helper's tables.</summary>
+        internal virtual IVipInitSource VipSource
+        {
+            get { return ScanCodeBuyHelper._scbHelper; }
+        }
+
         private void btn_saveSetting_Click(object sender, EventArgs e)
         {
             try
@@ -49,7 +55,7 @@ namespace Ixdenex.MiddleWare.UI.Action.WechatScanCodeBuy
                 string info = "";
                 // The helper reports its outcome through info, which is shown to the user whether
                 // the save succeeded or not.
-                ScanCodeBuyHelper._scbHelper.SetVipInitSetting(dic, ref info);
+                VipSource.SetVipInitSetting(dic, ref info);
                 MessageBox.Show(info);
             }
             catch (Exception ex)
@@ -62,7 +68,7 @@ namespace Ixdenex.MiddleWare.UI.Action.WechatScanCodeBuy
         {
             try
             {
-                List<ListSource> li_ListSources = ScanCodeBuyHelper._scbHelper.GetVipType();
+                List<ListSource> li_ListSources = VipSource.GetVipType();
                 // The combo boxes are bound before the stored settings are applied, so that
                 // SelectedValue can match a Code in the list; a stored code that is not in the
                 // list leaves that box unselected.
@@ -70,12 +76,12 @@ namespace Ixdenex.MiddleWare.UI.Action.WechatScanCodeBuy
                 cmb_vip_type.DisplayMember = "Name";
                 cmb_vip_type.ValueMember = "Code";
 
-                List<ListSource> li_ListSources_Region = ScanCodeBuyHelper._scbHelper.GetVipRegion();
+                List<ListSource> li_ListSources_Region = VipSource.GetVipRegion();
                 cmb_vip_region.DataSource = li_ListSources_Region;
                 cmb_vip_region.DisplayMember = "Name";
                 cmb_vip_region.ValueMember = "Code";
 
-                List<ListSource> li_ListSources_User = ScanCodeBuyHelper._scbHelper.GetVipUser();
+                List<ListSource> li_ListSources_User = VipSource.GetVipUser();
                 cmb_user.DataSource = li_ListSources_User;
                 cmb_user.DisplayMember = "Name";
                 cmb_user.ValueMember = "Code";
@@ -94,7 +100,7 @@ namespace Ixdenex.MiddleWare.UI.Action.WechatScanCodeBuy
                     "VipJumpFlowNo4",
                     "VipJumpFlowNo7"
                 };
-                Dictionary<string, string> dic = ScanCodeBuyHelper._scbHelper.GetVipInitSetting(q_values);
+                Dictionary<string, string> dic = VipSource.GetVipInitSetting(q_values);
                 foreach (string key in dic.Keys)
                 {
                     switch (key)
