@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 using Ixdenex.Global;
@@ -23,7 +22,7 @@ namespace Store.Tests
 
         public Part006_Loopback(Func<HttpListenerRequest, string, HttpListenerResponse, byte[]> handler)
         {
-            Url = "http://127.0.0.1:" + FreePort() + "/";
+            Url = "http://127.0.0.1:" + TestSupport.FreePort() + "/";
             listener.Prefixes.Add(Url);
             listener.Start();
             Task.Run(() =>
@@ -41,15 +40,6 @@ namespace Store.Tests
                     ctx.Response.Close();
                 }
             });
-        }
-
-        public static int FreePort()
-        {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
         }
 
         public void Dispose()
@@ -91,7 +81,7 @@ namespace Store.Tests
         [Fact]
         public void PayHttpService_RefusedPort_IsConnectError()
         {
-            var request = new PayHttpRequest(true, "http://127.0.0.1:" + Part006_Loopback.FreePort() + "/q", "a=1", "text/plain")
+            var request = new PayHttpRequest(true, "http://127.0.0.1:" + TestSupport.FreePort() + "/q", "a=1", "text/plain")
             {
                 ConnectionTimeout = 5000
             };

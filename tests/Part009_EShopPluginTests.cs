@@ -34,8 +34,8 @@ namespace Store.Tests
         {
             // The eShop server on loopback: its HTTP side tells the RPC port, its RPC side serves the
             // plug-in update check and calls the store-database service the plug-in attaches.
-            int rpcPort = Part027_PluginHostTests.FreePort();
-            int httpPort = Part027_PluginHostTests.FreePort();
+            int rpcPort = TestSupport.FreePort();
+            int httpPort = TestSupport.FreePort();
             var plugins = new NoUpdatePluginServer();
             RpcChannel channel = null;
             var options = new RpcTcpOptions(new IPEndPoint(IPAddress.Loopback, rpcPort),
@@ -69,9 +69,9 @@ namespace Store.Tests
 
                 string dir = Part029_PluginHost.PluginFolder(typeof(EShopPlugin).Assembly);
                 var console = new StringBuilder();
-                string args = "-t 1 -s SN0009 -c \"" + Part029_PluginHost.NoSqlServer + "\" -p -h 127.0.0.1:" + httpPort + " -l \""
+                string args = "-t 1 -s SN0009 -c \"" + TestSupport.NoSqlServer + "\" -p -h 127.0.0.1:" + httpPort + " -l \""
                     + Path.Combine(dir, "Ixdenex.Middleware.Plugins.EShop.dll") + "\"";
-                using (var p = Part029_PluginHost.Start(Part029_PluginHost.CopyHost(), args, console))
+                using (var p = Part029_PluginHost.Start(args, console))
                 {
                     try
                     {
@@ -94,7 +94,7 @@ namespace Store.Tests
                     }
                     finally
                     {
-                        Part029_PluginHost.Stop(p);
+                        TestSupport.Stop(p);
                         http.Close();
                     }
                 }
@@ -121,8 +121,7 @@ namespace Store.Tests
             var packed = new byte[Snappier.Snappy.GetMaxCompressedLength(raw.Length)];
             int size = Snappier.Snappy.Compress(raw, packed);
 
-            // No SQL Server here: a loopback port that refuses the connection.
-            var service = new EShopClientDbService(Ixdenex.Abstracts.SystemType.tigerv81, "Data Source=127.0.0.1,1;Initial Catalog=store;User ID=sa;Password=x;Connect Timeout=2");
+            var service = new EShopClientDbService(Ixdenex.Abstracts.SystemType.tigerv81, TestSupport.NoSqlServer);
             var result = service.UpdateDb(new MemoryStream(packed, 0, size, false, true));
 
             // The batch was decoded and handed to the executor, which reports the database failure

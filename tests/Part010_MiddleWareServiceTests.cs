@@ -11,18 +11,6 @@ using Xunit;
 
 namespace Store.Tests
 {
-    internal static class Part010_Net
-    {
-        public static int FreePort()
-        {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
-        }
-    }
-
     /// <summary>The OMC web server (self-service pages) that MiddleWareController starts, on loopback.</summary>
     public class Part010_OmcWebServerTests
     {
@@ -41,7 +29,7 @@ namespace Store.Tests
                 File.WriteAllText(Path.Combine(root, "welcome.html"), "omc-welcome");
                 File.WriteAllText(Path.Combine(root, "order_menu.html"), "omc-menu");
                 File.WriteAllText(Path.Combine(root, "other.html"), "omc-other");
-                int p = Part010_Net.FreePort();
+                int p = TestSupport.FreePort();
                 Assert.True(OMCWebServer.Initialize(p, root).Start());
                 port = p;
             }
@@ -128,41 +116,23 @@ namespace Store.Tests
             {
                 if (port != 0)
                     return;
-                int p = Part010_Net.FreePort();
+                int p = TestSupport.FreePort();
                 var thread = new Thread(() => BalanceService.Start(p)) { IsBackground = true };
                 thread.Start();
                 port = p;
             }
         }
 
-        private static string LogFile()
+        private static int CountInLog(string part)
         {
-            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Log", "服务处理_LogFile_" + DateTime.Now.ToString("yyyyMM") + ".log");
-        }
-
-        private static string ReadLog()
-        {
-            string file = LogFile();
-            if (!File.Exists(file))
-                return "";
-            using (var fs = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
-            using (var reader = new StreamReader(fs, Encoding.UTF8))
-                return reader.ReadToEnd();
-        }
-
-        private static int Count(string text, string part)
-        {
-            int n = 0;
-            for (int i = text.IndexOf(part, StringComparison.Ordinal); i >= 0; i = text.IndexOf(part, i + part.Length, StringComparison.Ordinal))
-                n++;
-            return n;
+            return TestSupport.Count(TestSupport.ReadLogs("服务处理_LogFile_" + DateTime.Now.ToString("yyyyMM") + ".log"), part);
         }
 
         /// <summary>Sends one message and waits (bounded) until the server's log holds one more line with the text.</summary>
         private static bool SendAndWaitForLog(string message, string expected)
         {
             EnsureStarted();
-            int before = Count(ReadLog(), expected);
+            int before = CountInLog(expected);
             DateTime deadline = DateTime.Now.AddSeconds(20);
             bool sent = false;
             while (DateTime.Now < deadline)
@@ -184,7 +154,7 @@ namespace Store.Tests
                         // The listener thread may not be listening yet.
                     }
                 }
-                if (sent && Count(ReadLog(), expected) > before)
+                if (sent && CountInLog(expected) > before)
                     return true;
                 Thread.Sleep(200);
             }

@@ -46,12 +46,7 @@ namespace Store.Tests
                 var retry = (Thread)typeof(MiddleWareController).GetField("dbThread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(controller);
                 seen.RetryAlive = retry != null && retry.IsAlive;
                 // The retry loop logs each failed attempt before it waits 30 seconds for the next.
-                for (int i = 0; i < 100 && !seen.RetryLogged; i++)
-                {
-                    seen.RetryLogged = Count() > before;
-                    if (!seen.RetryLogged)
-                        Thread.Sleep(100);
-                }
+                seen.RetryLogged = TestSupport.WaitFor(() => Count() > before, 10);
 
                 controller.Close();
                 seen.RetryEnded = retry == null || retry.Join(TimeSpan.FromSeconds(10));
@@ -89,9 +84,9 @@ namespace Store.Tests
                     var console = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(exe,
                         "TigerMiddleWare T0001 " + Tiger.Utility.Product.ProductType.虎威超市 + " " + b64("Data Source=localhost;Initial Catalog=x;Application Name=Mobile") + " " + b64("MobileAssistant;"))
                     { UseShellExecute = false, CreateNoWindow = true });
-                    bool started = WaitFor(() => Running(exe).Length > 0, 30) && !console.HasExited;
+                    bool started = TestSupport.WaitFor(() => Running(exe).Length > 0, 30) && !console.HasExited;
                     MiddleWareController.Instance.Close();
-                    bool stopped = WaitFor(() => Running(exe).Length == 0, 10);
+                    bool stopped = TestSupport.WaitFor(() => Running(exe).Length == 0, 10);
                     bool deployed = true;
                     foreach (string field in new[] { "PayConsoleExeName35", "CorePluginExeName35" })
                         deployed &= File.Exists((string)typeof(Ixdenex.MiddleWare.Service.OtherUtility.GlobalConsoleHandler).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
@@ -107,18 +102,6 @@ namespace Store.Tests
                     if (!hadArgsFile && File.Exists(argsFile))
                         File.Delete(argsFile);
                 }
-            }
-
-            private static bool WaitFor(Func<bool> done, int seconds)
-            {
-                DateTime deadline = DateTime.Now.AddSeconds(seconds);
-                while (!done())
-                {
-                    if (DateTime.Now > deadline)
-                        return false;
-                    Thread.Sleep(200);
-                }
-                return true;
             }
 
             /// <summary>The processes running the program: under Mono, runtime processes whose command line names it.</summary>
@@ -139,28 +122,10 @@ namespace Store.Tests
                 return found.ToArray();
             }
 
-            /// <summary>
-            /// Failed attempts in today's error log. The log folder is "log" (042 LogHelper) and
-            /// the business logs use "Log"; with MONO_IOMAP=all either may take the lines.
-            /// </summary>
+            /// <summary>Failed attempts in today's error log.</summary>
             private static int Count()
             {
-                int n = 0;
-                string name = "error_" + DateTime.Now.ToString("yyyy-MM-dd") + ".log";
-                foreach (string dir in Directory.GetDirectories(AppDomain.CurrentDomain.BaseDirectory))
-                {
-                    string file = Path.Combine(dir, name);
-                    if (!string.Equals(Path.GetFileName(dir), "log", StringComparison.OrdinalIgnoreCase) || !File.Exists(file))
-                        continue;
-                    using (var fs = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
-                    using (var reader = new StreamReader(fs))
-                    {
-                        string text = reader.ReadToEnd();
-                        for (int i = text.IndexOf("[中间件初始化] 数据库连接失败", StringComparison.Ordinal); i >= 0; i = text.IndexOf("[中间件初始化] 数据库连接失败", i + 1, StringComparison.Ordinal))
-                            n++;
-                    }
-                }
-                return n;
+                return TestSupport.Count(TestSupport.ReadLogs("error_" + DateTime.Now.ToString("yyyy-MM-dd") + ".log"), "[中间件初始化] 数据库连接失败");
             }
         }
 
@@ -170,21 +135,7 @@ namespace Store.Tests
         /// </summary>
         private static T InDomain<T>(Func<Runner, T> job)
         {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            var setup = new AppDomainSetup
-            {
-                ApplicationBase = dir,
-                ConfigurationFile = Path.Combine(dir, "Ixdenex.MiddleWare.UI.exe.config"),
-            };
-            AppDomain domain = AppDomain.CreateDomain("Part010_OpenClose", null, setup);
-            try
-            {
-                return job((Runner)domain.CreateInstanceAndUnwrap(typeof(Runner).Assembly.FullName, typeof(Runner).FullName));
-            }
-            finally
-            {
-                AppDomain.Unload(domain);
-            }
+            return TestSupport.InDomain(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Ixdenex.MiddleWare.UI.exe.config"), job);
         }
 
         [Fact]

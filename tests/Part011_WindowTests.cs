@@ -185,16 +185,7 @@ namespace Store.Tests
 
         private static T InDomain<T>(string config, Func<SettingsRunner, T> job)
         {
-            string bin = AppDomain.CurrentDomain.BaseDirectory;
-            AppDomain domain = AppDomain.CreateDomain("Part011_Settings", null, new AppDomainSetup { ApplicationBase = bin, ConfigurationFile = config });
-            try
-            {
-                return job((SettingsRunner)domain.CreateInstanceAndUnwrap(typeof(SettingsRunner).Assembly.FullName, typeof(SettingsRunner).FullName));
-            }
-            finally
-            {
-                AppDomain.Unload(domain);
-            }
+            return TestSupport.InDomain(config, job);
         }
 
         /// <summary>
@@ -206,8 +197,7 @@ namespace Store.Tests
         [Fact]
         public void SettingsFormSavesAndAReloadShowsIt()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "Part011_settings_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
+            string dir = TestSupport.TempDir("Part011_settings_");
             try
             {
                 string config = Path.Combine(dir, "Ixdenex.MiddleWare.UI.exe.config");

@@ -35,9 +35,7 @@ namespace Store.Tests
             try
             {
                 new Host().Start();
-                DateTime until = DateTime.Now.AddSeconds(20);
-                while (Runs(runs) < 2 && DateTime.Now < until)
-                    Thread.Sleep(200);
+                TestSupport.WaitFor(() => Runs(runs) >= 2, 20);
                 Assert.True(Runs(runs) >= 2, "the companion was not started again after it exited");
             }
             finally

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 using Ixdenex.Abstracts;
@@ -203,10 +202,7 @@ namespace Store.Tests
         [Fact]
         public async Task HttpClientService_posts_form_and_reads_json_on_loopback()
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = TestSupport.FreePort();
             var prefix = $"http://127.0.0.1:{port}/";
             using (var listener = new HttpListener())
             {

@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
 using System.Threading;
@@ -27,15 +26,6 @@ namespace Store.Tests
         {
             string json = JsonConvert.SerializeObject(new { Port = port, SerialNo = "", ProductType = productType, DatabaseServer = "127.0.0.1" });
             return Convert.ToBase64String(Encoding.UTF8.GetBytes(json));
-        }
-
-        static int FreePort()
-        {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
         }
 
         // APIController.State is a System.ServiceModel CommunicationState; read by name.
@@ -82,7 +72,7 @@ namespace Store.Tests
         public void Part016_UnknownProduct_MainReturnsWithoutOpening()
         {
             string stderr;
-            using (var p = RunExe(Arg(999, FreePort()), out stderr))
+            using (var p = RunExe(Arg(999, TestSupport.FreePort()), out stderr))
             {
                 Assert.Equal(0, p.ExitCode);
                 Assert.Equal("", stderr.Trim());
@@ -92,7 +82,7 @@ namespace Store.Tests
         [Fact]
         public void Part016_GoodArgument_WaitsForDatabase_ThenServesApiOnLoopback()
         {
-            int port = FreePort();
+            int port = TestSupport.FreePort();
             var controller = APIController.Instance;
             FieldInfo dbThreadField = typeof(APIController).GetField("dbThread", BindingFlags.Instance | BindingFlags.NonPublic);
             TextReader stdin = Console.In;

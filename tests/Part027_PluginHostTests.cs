@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 using Microsoft.CSharp;
@@ -19,37 +18,20 @@ namespace Store.Tests
     /// </summary>
     public class Part027_PluginHostTests
     {
-        private const string HostExeName = "Ixdenex.Middleware.CorePlugin.exe";
-        private static readonly string[] HostFiles = { HostExeName, "CommandLine.dll", "Newtonsoft.Json.dll", "Ixdenex.Abstracts.dll", "Dapper.dll" };
         private const string VapDll = "Ixdenex.Abstracts.ValudAddedPlugins.dll";
 
         private static string Bin => AppDomain.CurrentDomain.BaseDirectory;
 
-        internal static int FreePort()
+        private static string TempDir(string name)
         {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
-        }
-
-        internal static string TempDir(string name)
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "part027_" + name + "_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            return dir;
+            return TestSupport.TempDir("part027_" + name + "_");
         }
 
         /// <summary>A copy of the host with its settings pointing at 127.0.0.1:ocsPort.</summary>
         private static string CopyHost(int ocsPort)
         {
-            string dir = TempDir("host");
-            foreach (var f in HostFiles)
-            {
-                File.Copy(Path.Combine(Bin, f), Path.Combine(dir, f));
-            }
-            File.WriteAllText(Path.Combine(dir, HostExeName + ".config"),
+            string dir = Part029_PluginHost.CopyHost();
+            File.WriteAllText(Path.Combine(dir, Part029_PluginHost.HostExeName + ".config"),
                 "<?xml version=\"1.0\" encoding=\"utf-8\"?><configuration><appSettings>" +
                 "<add key=\"OldOcsCustomerServiceUrl\" value=\"http://127.0.0.1:" + ocsPort + "/CustomerService\" />" +
                 "<add key=\"OcsValueAddedSoftInfoUrl\" value=\"http://127.0.0.1:" + ocsPort + "/OCSService/GetValueAddedSoftInfo?id={0}&amp;systemType={1}\" />" +
@@ -59,16 +41,7 @@ namespace Store.Tests
 
         private static Process StartHost(string hostDir, string args)
         {
-            var info = new ProcessStartInfo("mono", "\"" + Path.Combine(hostDir, HostExeName) + "\" " + args)
-            {
-                UseShellExecute = false,
-                RedirectStandardInput = true,
-                RedirectStandardOutput = true,
-                RedirectStandardError = true,
-                WorkingDirectory = hostDir,
-            };
-            info.EnvironmentVariables["MONO_IOMAP"] = "all";
-            var p = Process.Start(info);
+            var p = Process.Start(Part029_PluginHost.StartInfo(hostDir, args));
             p.StandardOutput.ReadToEndAsync();
             return p;
         }
@@ -87,18 +60,6 @@ namespace Store.Tests
                 p.WaitForExit();
                 stderr = err.Result;
                 return p.ExitCode;
-            }
-        }
-
-        private static void Stop(Process p)
-        {
-            try
-            {
-                if (!p.HasExited) p.Kill();
-                p.WaitForExit(10000);
-            }
-            catch (InvalidOperationException)
-            {
             }
         }
 
@@ -148,18 +109,14 @@ public class RecordingPlugin : IValueAddPlugin {
         [Fact]
         public void RunPlugin_FindsTheLibraryLoadsItsPluginClassAndRunsIt()
         {
-            string host = CopyHost(FreePort());
+            string host = CopyHost(TestSupport.FreePort());
             string dir = BuildPluginFolder("Ixdenex.Middleware.Plugins.Sample.dll");
             using (var p = StartHost(host, "-t 41 -s SN0042 -c \"Data Source=127.0.0.1\" -p -h 127.0.0.1:9997 -l \"" + Path.Combine(dir, "Ixdenex.Middleware.Plugins.Sample.dll") + "\""))
             {
                 try
                 {
                     string run = Path.Combine(dir, "run.txt");
-                    var until = DateTime.UtcNow.AddSeconds(60);
-                    while (!File.Exists(run) && !p.HasExited && DateTime.UtcNow < until)
-                    {
-                        System.Threading.Thread.Sleep(200);
-                    }
+                    TestSupport.WaitFor(() => File.Exists(run) || p.HasExited, 60);
                     Assert.True(File.Exists(run), "the plug-in did not run");
                     // Library is passed as a path without -d: the folder comes from the path.
                     Assert.Equal("41|SN0042|Data Source=127.0.0.1|127.0.0.1:9997|Ixdenex.Middleware.Plugins.Sample.dll", File.ReadAllText(Path.Combine(dir, "init.txt")));
@@ -168,7 +125,7 @@ public class RecordingPlugin : IValueAddPlugin {
                 }
                 finally
                 {
-                    Stop(p);
+                    TestSupport.Stop(p);
                 }
             }
         }
@@ -178,7 +135,7 @@ public class RecordingPlugin : IValueAddPlugin {
         {
             // 010 GlobalConsoleHandler.RunCorePluginConsole passes "-n <type> -c <serial> -t <cnstr> -l".
             string stderr;
-            int code = RunHost(CopyHost(FreePort()), "-n 9 -c SN0001 -t \"Data Source=127.0.0.1;Initial Catalog=store;Application Name=ralritix\" -l", out stderr);
+            int code = RunHost(CopyHost(TestSupport.FreePort()), "-n 9 -c SN0001 -t \"Data Source=127.0.0.1;Initial Catalog=store;Application Name=ralritix\" -l", out stderr);
 
             Assert.Equal(1, code);
             Assert.Contains("Option 'n' is unknown", stderr);
@@ -189,7 +146,7 @@ public class RecordingPlugin : IValueAddPlugin {
         {
             string dir = TempDir("missing");
             string stderr;
-            int code = RunHost(CopyHost(FreePort()), "-t 1 -s SN0001 -c cn -p -l Ixdenex.Middleware.Plugins.EShop.dll -d \"" + dir + "\"", out stderr);
+            int code = RunHost(CopyHost(TestSupport.FreePort()), "-t 1 -s SN0001 -c cn -p -l Ixdenex.Middleware.Plugins.EShop.dll -d \"" + dir + "\"", out stderr);
 
             Assert.Equal(1, code);
             Assert.DoesNotContain("ERROR(S)", stderr);
@@ -201,7 +158,7 @@ public class RecordingPlugin : IValueAddPlugin {
             string dir = BuildPluginFolder("Ixdenex.Middleware.Plugins.Sample.dll");
             File.Copy(Path.Combine(Bin, "Newtonsoft.Json.dll"), Path.Combine(dir, "NotAPlugin.dll"));
             string stderr;
-            int code = RunHost(CopyHost(FreePort()), "-t 1 -s SN0001 -c cn -p -h 127.0.0.1 -l NotAPlugin.dll -d \"" + dir + "\"", out stderr);
+            int code = RunHost(CopyHost(TestSupport.FreePort()), "-t 1 -s SN0001 -c cn -p -h 127.0.0.1 -l NotAPlugin.dll -d \"" + dir + "\"", out stderr);
 
             Assert.Equal(1, code);
             Assert.False(File.Exists(Path.Combine(dir, "init.txt")));
@@ -210,7 +167,7 @@ public class RecordingPlugin : IValueAddPlugin {
         [Fact]
         public void EShopLibraryWithoutHostServer_AsksTheOldOcsForTheDeployAddress()
         {
-            int port = FreePort();
+            int port = TestSupport.FreePort();
             string dir = TempDir("eshop");
             File.WriteAllText(Path.Combine(dir, "Ixdenex.Middleware.Plugins.EShop.dll"), "");
             var listener = Listen(port, "/CustomerService/");
@@ -230,7 +187,7 @@ public class RecordingPlugin : IValueAddPlugin {
             }
             finally
             {
-                if (host != null) Stop(host);
+                if (host != null) TestSupport.Stop(host);
                 listener.Stop();
             }
         }
@@ -246,7 +203,7 @@ public class RecordingPlugin : IValueAddPlugin {
             File.WriteAllText(Path.Combine(dir, "upgrade", "sub", "extra.txt"), "x");
 
             string stderr;
-            int code = RunHost(CopyHost(FreePort()), "-t 1 -s SN0007 -c cn -p -u -h 127.0.0.1 -l Ixdenex.Middleware.Plugins.EShop.dll -d \"" + dir + "\"", out stderr);
+            int code = RunHost(CopyHost(TestSupport.FreePort()), "-t 1 -s SN0007 -c cn -p -u -h 127.0.0.1 -l Ixdenex.Middleware.Plugins.EShop.dll -d \"" + dir + "\"", out stderr);
 
             // The copied library is not a plug-in and the folder lacks the plug-in interface library.
             Assert.Equal(1, code);
@@ -259,7 +216,7 @@ public class RecordingPlugin : IValueAddPlugin {
         public void ResidentMode_WithoutPluginFolders_EndsWithZero()
         {
             string stderr;
-            int code = RunHost(CopyHost(FreePort()), "-t 9 -s SN0001 -c cn", out stderr);
+            int code = RunHost(CopyHost(TestSupport.FreePort()), "-t 9 -s SN0001 -c cn", out stderr);
 
             Assert.Equal(0, code);
         }
@@ -267,7 +224,7 @@ public class RecordingPlugin : IValueAddPlugin {
         [Fact]
         public void ResidentMode_StartsEachRegisteredPluginAsItsOwnHostUnderTheTenantKey()
         {
-            int port = FreePort();
+            int port = TestSupport.FreePort();
             string host = CopyHost(port);
             Directory.CreateDirectory(Path.Combine(host, "zenberia"));
             File.WriteAllText(Path.Combine(host, "zenberia", "Ixdenex.Middleware.Plugins.ZenbeRia.dll"), "");
@@ -291,7 +248,7 @@ public class RecordingPlugin : IValueAddPlugin {
             }
             finally
             {
-                if (p != null) Stop(p);
+                if (p != null) TestSupport.Stop(p);
                 listener.Stop();
             }
         }

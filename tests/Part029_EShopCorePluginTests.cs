@@ -16,16 +16,13 @@ namespace Store.Tests
     /// </summary>
     internal static class Part029_PluginHost
     {
-        private const string HostExeName = "Ixdenex.Middleware.CorePlugin.exe";
+        internal const string HostExeName = "Ixdenex.Middleware.CorePlugin.exe";
         private static readonly string[] HostFiles = { HostExeName, "CommandLine.dll", "Newtonsoft.Json.dll", "Ixdenex.Abstracts.dll", "Dapper.dll" };
         private static string Bin => AppDomain.CurrentDomain.BaseDirectory;
 
-        /// <summary>No SQL Server here: a loopback port that refuses the connection.</summary>
-        internal const string NoSqlServer = "Data Source=127.0.0.1,1;Initial Catalog=store;User ID=sa;Password=x;Connect Timeout=2";
-
         internal static string CopyHost()
         {
-            string dir = Part027_PluginHostTests.TempDir("host");
+            string dir = TestSupport.TempDir("part027_host_");
             foreach (var f in HostFiles)
             {
                 File.Copy(Path.Combine(Bin, f), Path.Combine(dir, f));
@@ -36,7 +33,7 @@ namespace Store.Tests
         /// <summary>A plug-in folder: the plug-in's library and every library of this build it uses.</summary>
         internal static string PluginFolder(Assembly plugin)
         {
-            string dir = Part027_PluginHostTests.TempDir("plugin");
+            string dir = TestSupport.TempDir("part027_plugin_");
             var pending = new Stack<Assembly>(new[] { plugin });
             var seen = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
             while (pending.Count > 0)
@@ -54,7 +51,8 @@ namespace Store.Tests
             return dir;
         }
 
-        internal static Process Start(string hostDir, string args, StringBuilder console)
+        /// <summary>The host in hostDir under Mono, with its streams redirected.</summary>
+        internal static ProcessStartInfo StartInfo(string hostDir, string args)
         {
             var info = new ProcessStartInfo("mono", "\"" + Path.Combine(hostDir, HostExeName) + "\" " + args)
             {
@@ -65,7 +63,13 @@ namespace Store.Tests
                 WorkingDirectory = hostDir,
             };
             info.EnvironmentVariables["MONO_IOMAP"] = "all";
-            var p = new Process { StartInfo = info };
+            return info;
+        }
+
+        /// <summary>Starts a fresh copy of the host; what it writes to stdout and stderr goes to console.</summary>
+        internal static Process Start(string args, StringBuilder console)
+        {
+            var p = new Process { StartInfo = StartInfo(CopyHost(), args) };
             p.OutputDataReceived += (s, e) => { lock (console) console.AppendLine(e.Data); };
             p.ErrorDataReceived += (s, e) => { lock (console) console.AppendLine(e.Data); };
             p.Start();
@@ -93,18 +97,6 @@ namespace Store.Tests
             }
             return false;
         }
-
-        internal static void Stop(Process p)
-        {
-            try
-            {
-                if (!p.HasExited) p.Kill();
-                p.WaitForExit(10000);
-            }
-            catch (InvalidOperationException)
-            {
-            }
-        }
     }
 
     /// <summary>The eShop-core plug-in (029) as the plug-in host loads it from its "eshopcore" folder.</summary>
@@ -113,7 +105,7 @@ namespace Store.Tests
         private static string Args(string dir, string hostServer)
         {
             // System type 6 is eShopCore, the kind this plug-in serves.
-            return "-t 6 -s SN0029 -c \"" + Part029_PluginHost.NoSqlServer + "\" -p -h \"" + hostServer + "\" -l \""
+            return "-t 6 -s SN0029 -c \"" + TestSupport.NoSqlServer + "\" -p -h \"" + hostServer + "\" -l \""
                 + Path.Combine(dir, "Ixdenex.Middleware.Plugins.EShopCore.dll") + "\"";
         }
 
@@ -122,7 +114,7 @@ namespace Store.Tests
         {
             string dir = Part029_PluginHost.PluginFolder(typeof(EShopCoreClientService).Assembly);
             var console = new StringBuilder();
-            using (var p = Part029_PluginHost.Start(Part029_PluginHost.CopyHost(), Args(dir, "127.0.0.1;127.0.0.1"), console))
+            using (var p = Part029_PluginHost.Start(Args(dir, "127.0.0.1;127.0.0.1"), console))
             {
                 try
                 {
@@ -135,7 +127,7 @@ namespace Store.Tests
                 }
                 finally
                 {
-                    Part029_PluginHost.Stop(p);
+                    TestSupport.Stop(p);
                 }
             }
         }
@@ -145,7 +137,7 @@ namespace Store.Tests
         {
             string dir = Part029_PluginHost.PluginFolder(typeof(EShopCoreClientService).Assembly);
             var console = new StringBuilder();
-            using (var p = Part029_PluginHost.Start(Part029_PluginHost.CopyHost(), Args(dir, "127.0.0.1"), console))
+            using (var p = Part029_PluginHost.Start(Args(dir, "127.0.0.1"), console))
             {
                 try
                 {
@@ -156,7 +148,7 @@ namespace Store.Tests
                 }
                 finally
                 {
-                    Part029_PluginHost.Stop(p);
+                    TestSupport.Stop(p);
                 }
             }
         }

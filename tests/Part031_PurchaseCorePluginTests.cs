@@ -13,9 +13,9 @@ namespace Store.Tests
         {
             string dir = Part029_PluginHost.PluginFolder(typeof(PurchaseCoreClientService).Assembly);
             var console = new StringBuilder();
-            string args = "-t 0 -s SN0031 -c \"" + Part029_PluginHost.NoSqlServer + "\" -p -h \"127.0.0.1;127.0.0.1\" -l \""
+            string args = "-t 0 -s SN0031 -c \"" + TestSupport.NoSqlServer + "\" -p -h \"127.0.0.1;127.0.0.1\" -l \""
                 + Path.Combine(dir, "Ixdenex.Middleware.Plugins.PurchaseCore.dll") + "\"";
-            using (var p = Part029_PluginHost.Start(Part029_PluginHost.CopyHost(), args, console))
+            using (var p = Part029_PluginHost.Start(args, console))
             {
                 try
                 {
@@ -27,7 +27,7 @@ namespace Store.Tests
                 }
                 finally
                 {
-                    Part029_PluginHost.Stop(p);
+                    TestSupport.Stop(p);
                 }
             }
         }

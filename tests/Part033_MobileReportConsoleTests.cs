@@ -38,8 +38,7 @@ namespace Store.Tests
 
         private static string CopyConsole()
         {
-            var dir = Path.Combine(Path.GetTempPath(), "part033_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
+            var dir = TestSupport.TempDir("part033_");
             var from = AppDomain.CurrentDomain.BaseDirectory;
             foreach (var f in Directory.GetFiles(from, "*.dll").Concat(new[] { Path.Combine(from, Exe) }))
                 File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
@@ -82,8 +81,7 @@ namespace Store.Tests
                 // The middleware's arguments: tag, serial, product type, base64 SQL connection,
                 // base64 URL. They are saved to args.data and the decoded connection is opened; with
                 // no SQL Server here it ends at that step, as GlobalHelper.SetSqlConnection says.
-                var conn = "Data Source=127.0.0.1,1;Initial Catalog=store;User ID=sa;Password=x;Connect Timeout=2";
-                var good = new[] { "TigerMiddleWare", "S033", "Retail", B64(conn), B64("http://127.0.0.1/MobileAssistant;") };
+                var good = new[] { "TigerMiddleWare", "S033", "Retail", B64(TestSupport.NoSqlServer), B64("http://127.0.0.1/MobileAssistant;") };
                 Assert.Contains("设置sql链接发生错误", Run(dir, good));
                 Assert.Equal(good, File.ReadAllLines(argsData, Encoding.UTF8));
 

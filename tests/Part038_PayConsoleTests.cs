@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 using MiteDor.Console;
@@ -13,15 +12,6 @@ namespace Store.Tests
 {
     public class Part038_PayConsoleTests
     {
-        private static int FreeLoopbackPort()
-        {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
-        }
-
         [Fact]
         public void Console_StartedWithTheMiddlewaresArguments_KeepsItsPayHostOpen()
         {
@@ -52,7 +42,7 @@ namespace Store.Tests
         [Fact]
         public void HostService_RelaysAPost_AndReportsAFailedOneAsJson()
         {
-            int port = FreeLoopbackPort();
+            int port = TestSupport.FreePort();
             string url = "http://127.0.0.1:" + port + "/gateway/";
             var listener = new HttpListener();
             listener.Prefixes.Add(url);
@@ -80,7 +70,7 @@ namespace Store.Tests
                 listener.Stop();
             }
 
-            var failed = JsonConvert.DeserializeObject<HttpResponse>(new ZenraVexHostService().PostWebRequest("http://127.0.0.1:" + FreeLoopbackPort() + "/", "x", "text/plain"));
+            var failed = JsonConvert.DeserializeObject<HttpResponse>(new ZenraVexHostService().PostWebRequest("http://127.0.0.1:" + TestSupport.FreePort() + "/", "x", "text/plain"));
             Assert.False(failed.Succed);
             Assert.False(failed.MemoryError);
             Assert.False(string.IsNullOrEmpty(failed.ErrorMsg));

@@ -54,7 +54,7 @@ namespace Store.Tests
             }
             Assert.Throws<ArgumentException>(() => factory.InitDatabase(""));
 
-            int port = Part006_Loopback.FreePort();
+            int port = TestSupport.FreePort();
             DbConfig config = DbConfig.FromParameters("127.0.0.1", "store", "sa", "pw", port);
             Assert.Contains("127.0.0.1," + port, config.ConnectionString);
             Assert.Contains("store", new SqlConnectionStringBuilder(DbConfig.FromParameters("h", "store", "u", "p").ConnectionString).InitialCatalog);

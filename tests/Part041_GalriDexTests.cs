@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
 using GalriDex;
@@ -57,10 +56,7 @@ namespace Store.Tests
 
         private static Pair Start(bool accept)
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            int port = TestSupport.FreePort();
 
             var pair = new Pair();
             var options = new RpcTcpOptions(new IPEndPoint(IPAddress.Loopback, port),

@@ -132,13 +132,9 @@ namespace Store.Tests
             Assert.Contains("[SocketRpc] boom " + mark, ReadLog("error_" + day + ".log"));
         }
 
-        // Where a "Log" folder (010's own loggers') stands beside "log", Mono's MONO_IOMAP=all may
-        // append to the file in either; on Windows they are one folder.
         private static string ReadLog(string name)
         {
-            return string.Concat(Directory.GetDirectories(AppDomain.CurrentDomain.BaseDirectory)
-                .Where(d => string.Equals(Path.GetFileName(d), "log", StringComparison.OrdinalIgnoreCase))
-                .Select(d => Path.Combine(d, name)).Where(File.Exists).Select(f => File.ReadAllText(f)));
+            return TestSupport.ReadLogs(name);
         }
 
         private enum Code
