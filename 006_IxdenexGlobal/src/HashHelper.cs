@@ -12,10 +12,7 @@ namespace Ixdenex.Global
         /// <summary>Lower-case hex MD5 (32 characters).</summary>
         public static string CalculateMD5Hash_32(string text)
         {
-            using (var md5 = MD5.Create())
-            {
-                return Hex(md5.ComputeHash(Encoding.UTF8.GetBytes(text ?? "")), false);
-            }
+            return MD5Helper.GetMD5HashFromByte(Encoding.UTF8.GetBytes(text ?? ""));
         }
 
         /// <summary>Hex SHA-1, upper case when upperCase.</summary>
@@ -23,18 +20,9 @@ namespace Ixdenex.Global
         {
             using (var sha = SHA1.Create())
             {
-                return Hex(sha.ComputeHash(Encoding.UTF8.GetBytes(text ?? "")), upperCase);
+                string hex = MD5Helper.ToHex(sha.ComputeHash(Encoding.UTF8.GetBytes(text ?? "")));
+                return upperCase ? hex.ToUpperInvariant() : hex;
             }
-        }
-
-        private static string Hex(byte[] bytes, bool upperCase)
-        {
-            var sb = new StringBuilder(bytes.Length * 2);
-            foreach (byte b in bytes)
-            {
-                sb.Append(b.ToString(upperCase ? "X2" : "x2"));
-            }
-            return sb.ToString();
         }
     }
 }

@@ -101,7 +101,7 @@ namespace Ixdenex.Global
             return k;
         }
 
-        private static string ToHex(byte[] bytes)
+        internal static string ToHex(byte[] bytes)
         {
             var sb = new StringBuilder(bytes.Length * 2);
             foreach (byte b in bytes)

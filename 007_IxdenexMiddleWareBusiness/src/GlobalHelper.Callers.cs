@@ -63,21 +63,11 @@ namespace Ixdenex.MiddleWare.Business
         }
 
         /// <summary>
-        /// Raised when the window has saved the Alipay settings (LoadAlipaySetting), for the code
-        /// that keeps them in memory to read them again.
-        /// </summary>
-        public static event EventHandler AlipaySettingChanged;
-
-        /// <summary>
-        /// Tells the holders of the Alipay settings that they changed; this class keeps none.
+        /// Called by the window once it has saved the Alipay settings ("更新缓存"): no part keeps
+        /// them in memory, so there is nothing to reload.
         /// </summary>
         public void LoadAlipaySetting()
         {
-            EventHandler handler = AlipaySettingChanged;
-            if (handler != null)
-            {
-                handler(this, EventArgs.Empty);
-            }
         }
 
         /// <summary>

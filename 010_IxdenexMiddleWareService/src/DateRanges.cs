@@ -1,6 +1,4 @@
 using System;
-using System.Security.Cryptography;
-using System.Text;
 
 namespace Ixdenex.MiddleWare.Service
 {
@@ -42,8 +40,7 @@ namespace Ixdenex.MiddleWare.Service
     {
         public static string ThumbPrint()
         {
-            using (var md5 = MD5.Create())
-                return BitConverter.ToString(md5.ComputeHash(Encoding.UTF8.GetBytes(Environment.MachineName.ToUpperInvariant()))).Replace("-", "");
+            return Ixdenex.Global.HashHelper.CalculateMD5Hash_32(Environment.MachineName.ToUpperInvariant()).ToUpperInvariant();
         }
     }
 }

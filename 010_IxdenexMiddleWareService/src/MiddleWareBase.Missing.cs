@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
-using System.Net;
 using System.Text;
 using ICSharpCode.SharpZipLib.Zip;
 using Ixdenex.MiddleWare.Models;
@@ -96,26 +95,15 @@ namespace Ixdenex.MiddleWare.Service
             }
         }
 
-        /// <summary>A form POST with a timeout (ms), answering the reply's text.</summary>
+        /// <summary>
+        /// A form POST answering the reply's text: Ixdenex.Global.HttpHelper's, whose timeout is the
+        /// three minutes (180000 ms) its one caller asks for.
+        /// </summary>
         private static class HttpRequstHelper
         {
             public static string PostWebRequest(string url, string data, int timeout)
             {
-                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
-                request.Method = "POST";
-                request.Timeout = timeout;
-                request.ContentType = "application/x-www-form-urlencoded";
-                byte[] body = Encoding.UTF8.GetBytes(data);
-                request.ContentLength = body.Length;
-                using (Stream stream = request.GetRequestStream())
-                {
-                    stream.Write(body, 0, body.Length);
-                }
-                using (WebResponse response = request.GetResponse())
-                using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
-                {
-                    return reader.ReadToEnd();
-                }
+                return Ixdenex.Global.HttpHelper.PostWebRequest(url, data, Encoding.UTF8);
             }
         }
 

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Security.Cryptography;
 using System.Text;
 
 // Pieces MiddleWareController.RunMiddleWareOperation calls and the first commit lacks, written from
@@ -21,13 +20,10 @@ namespace Ixdenex.MiddleWare.Service
             try
             {
                 var sb = new StringBuilder();
-                using (var md5 = MD5.Create())
+                foreach (var file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.dll").OrderBy(f => f))
                 {
-                    foreach (var file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.dll").OrderBy(f => f))
-                    {
-                        sb.Append(Path.GetFileName(file)).Append('=')
-                          .Append(BitConverter.ToString(md5.ComputeHash(File.ReadAllBytes(file))).Replace("-", "").ToLower()).Append(';');
-                    }
+                    sb.Append(Path.GetFileName(file)).Append('=')
+                      .Append(Ixdenex.Global.MD5Helper.GetMD5HashFromByte(File.ReadAllBytes(file))).Append(';');
                 }
                 Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("CheckDLLMd5", sb.ToString());
             }

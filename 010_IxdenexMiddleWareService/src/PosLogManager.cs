@@ -1,63 +1,37 @@
 using System;
-using System.Collections.Concurrent;
-using System.IO;
-using System.Text;
+using Ixdenex.MiddleWare.Service.OtherUtility;
 
 namespace Ixdenex.MiddleWare.Service
 {
     /// <summary>
     /// The collection of the tills' logs through the REST service (ObmeNiaService.StartPosLogTask,
-    /// PushPosLog, OpenState); missing from the first commit, written from those callers: a task
-    /// asks one till for its log of one day; the till pushes the log, which is kept under
-    /// Log\PosLog\{branch}_{pos}_{yyyyMMdd}_{type}.log and ends the task.
+    /// PushPosLog, OpenState); missing from the first commit under this name: it hands on to the
+    /// first commit's PosLoggerService, which keeps the tasks (a till's log of one day), publishes
+    /// those still waiting as JSON for the tills and stores each pushed log under PosLog\.
     /// </summary>
     public class PosLogManager
     {
         private static readonly PosLogManager instance = new PosLogManager();
-        private readonly ConcurrentDictionary<string, DateTime> tasks = new ConcurrentDictionary<string, DateTime>();
-        private readonly object sync = new object();
 
         public static PosLogManager Instance
         {
             get { return instance; }
         }
 
-        /// <summary>The number of log tasks still waiting for their till.</summary>
-        public int State
+        /// <summary>The log tasks still waiting for their till, as PosLoggerService publishes them ("" when none).</summary>
+        public string State
         {
-            get { return tasks.Count; }
-        }
-
-        public string LogDirectory { get; set; } = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Log", "PosLog");
-
-        private static string Key(string branchNo, string posno)
-        {
-            return branchNo + "_" + posno;
+            get { return PosLoggerService.Instance.GetTaskJson(); }
         }
 
         public void StartTask(string branchNo, string posno, DateTime date)
         {
-            tasks[Key(branchNo, posno)] = date.Date;
-        }
-
-        /// <summary>Whether a log of that day was asked of the till and not pushed yet.</summary>
-        public bool HasTask(string branchNo, string posno, DateTime date)
-        {
-            DateTime asked;
-            return tasks.TryGetValue(Key(branchNo, posno), out asked) && asked == date.Date;
+            PosLoggerService.Instance.StartPosLogTask(branchNo, posno, date);
         }
 
         public void PushLog(int logType, string branchNo, string posno, DateTime date, string log)
         {
-            string file = Path.Combine(LogDirectory, string.Format("{0}_{1}_{2:yyyyMMdd}_{3}.log", branchNo, posno, date, logType));
-            lock (sync)
-            {
-                Directory.CreateDirectory(LogDirectory);
-                File.AppendAllText(file, log ?? "", Encoding.UTF8);
-            }
-            DateTime asked;
-            if (tasks.TryGetValue(Key(branchNo, posno), out asked) && asked == date.Date)
-                tasks.TryRemove(Key(branchNo, posno), out asked);
+            PosLoggerService.Instance.PushPosLog(logType, branchNo, posno, date, log);
         }
     }
 

@@ -26,18 +26,8 @@ namespace Ixdenex.MiddleWare.Service
 
         public void SaveLog(string title, string msg)
         {
-            try
-            {
-                lock (sync)
-                {
-                    Directory.CreateDirectory(logDir);
-                    File.AppendAllText(Path.Combine(logDir, DateTime.Now.ToString("yyyyMMdd") + ".log"),
-                        DateTime.Now.ToString("HH:mm:ss.fff") + " [" + title + "] " + msg + Environment.NewLine, Encoding.UTF8);
-                }
-            }
-            catch
-            {
-            }
+            lock (sync)
+                LogFile.AppendLog(logDir, "[" + title + "] " + msg);
         }
     }
 

@@ -19,11 +19,6 @@ namespace App.Interpreter
             Locals = new VmLocals();
         }
 
-        public IList<Instruction> Instructions
-        {
-            get { return instructions; }
-        }
-
         public ValueStack Stack { get; private set; }
 
         public VmLocals Locals { get; private set; }

@@ -136,8 +136,11 @@ namespace ObmeNia.Service.Utility
         /// <summary>EXEC text of a procedure call, each parameter passed by its own name.</summary>
         private static string ProcedureCall(string procedureName, IDbDataParameter[] sqlParams)
         {
-            var names = (sqlParams ?? new IDbDataParameter[0]).Select(p => p.ParameterName.StartsWith("@") ? p.ParameterName : "@" + p.ParameterName)
-                .Select(n => n + "=" + n + ((sqlParams.First(p => (p.ParameterName.StartsWith("@") ? p.ParameterName : "@" + p.ParameterName) == n).Direction & ParameterDirection.Output) != 0 ? " OUTPUT" : ""));
+            var names = (sqlParams ?? new IDbDataParameter[0]).Select(p =>
+            {
+                string n = p.ParameterName.StartsWith("@") ? p.ParameterName : "@" + p.ParameterName;
+                return n + "=" + n + ((p.Direction & ParameterDirection.Output) != 0 ? " OUTPUT" : "");
+            });
             return "EXEC " + procedureName + " " + string.Join(",", names);
         }
 

@@ -57,8 +57,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
         {
             public static decimal ToDecimal(string value)
             {
-                decimal result;
-                return decimal.TryParse(value, out result) ? result : 0m;
+                return Tiger.Utility.ConvertExtensions.ToDecimal(value);
             }
         }
 

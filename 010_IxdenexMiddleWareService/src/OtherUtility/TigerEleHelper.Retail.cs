@@ -55,7 +55,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
 
             public bool IsNullOrEmpty(object value)
             {
-                return value == null || string.IsNullOrEmpty(value.ToString());
+                return BLL.BllExtensions.IsNullOrEmpty(value);
             }
         }
 

@@ -211,8 +211,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
         /// <summary>The text as a whole number; null or not a number gives 0.</summary>
         public static int ToInt32(this string value)
         {
-            int result;
-            return int.TryParse(value, out result) ? result : 0;
+            return Tiger.Utility.ConvertExtensions.Cvt2Int32(value);
         }
     }
 }

@@ -6,7 +6,7 @@ namespace Ixdenex.MiddleWare.UI.Action
 {
     /// <summary>
     /// The frame of the settings panels that read one settings record through their helper and
-    /// write it back on 保存 (翼支付, 零钱宝, 和包, OK支付, 手机助手, 供应链查询, 扫码购, 支付宝): the
+    /// write it back on 保存 (翼支付, 零钱宝, 和包, OK支付, 手机助手, 供应链查询, 扫码购, 支付宝, 自助收银): the
     /// record is loaded once the panel's controls stand, shown, read back and saved; a save that
     /// succeeds closes the dialog the panel sits in and shows the helper's message. Each panel
     /// lays out its controls and says how the record is shown and read back.

@@ -22,7 +22,10 @@ namespace Aop.Api.Domain
         public string city_code { get; set; }
         public string district_code { get; set; }
         public string cert_number { get; set; }
-        public string status { get; set; }
+        // Status under the name the application query reads and rewrites; not a second JSON
+        // member, since both names read the reply's one "status" field.
+        [Newtonsoft.Json.JsonIgnore]
+        public string status { get { return Status; } set { Status = value; } }
     }
 
     /// <summary>A voucher used in a payment (voucher_detail_list item).</summary>

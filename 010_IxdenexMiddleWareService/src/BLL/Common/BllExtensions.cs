@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.IO.Compression;
-using System.Reflection;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
 using System.Xml.Serialization;
@@ -91,7 +90,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
         /// <summary>Lower-case hex MD5 of the UTF-8 text.</summary>
         public static string MD5(this string value)
         {
-            return MD5Helper.GetMD5HashFromByte(Encoding.UTF8.GetBytes(value ?? ""));
+            return HashHelper.CalculateMD5Hash_32(value);
         }
 
         /// <summary>Reads the element named rootName of the XML text as a T.</summary>
@@ -104,20 +103,10 @@ namespace Ixdenex.MiddleWare.Service.BLL
             }
         }
 
-        /// <summary>The child elements of an "&lt;xml&gt;" reply by name, sorted.</summary>
+        /// <summary>The child elements of an "&lt;xml&gt;" reply by name, sorted, as JsonTools.FromXml reads them.</summary>
         public static SortedDictionary<string, object> FromXml(this string xml)
         {
-            var values = new SortedDictionary<string, object>();
-            var doc = new System.Xml.XmlDocument { XmlResolver = null };
-            doc.LoadXml(xml);
-            foreach (System.Xml.XmlNode node in doc.DocumentElement.ChildNodes)
-            {
-                if (node is System.Xml.XmlElement)
-                {
-                    values[node.Name] = node.InnerText;
-                }
-            }
-            return values;
+            return JsonTools.FromXml(xml);
         }
 
         public static string GetMessage(this Exception ex)
@@ -182,51 +171,18 @@ namespace Ixdenex.MiddleWare.Service.BLL
         }
 
         /// <summary>
-        /// A T filled from the current row: each column sets the public property or field of the
-        /// same name (case-insensitive); DBNull leaves the default.
+        /// A T filled from the current row as the models fill themselves (W82RowReader): each column
+        /// sets the public property of the same name (case-insensitive); DBNull leaves the default.
         /// </summary>
         public static object CreateDataProcessor<T>(this IDataReader reader) where T : new()
         {
-            return Fill(new T(), reader);
+            return Ixdenex.MiddleWare.Models.W82RowReader.Fill(new T(), reader);
         }
 
         /// <summary>A copy of the value (a model struct) filled from the current record, as CreateDataProcessor fills.</summary>
         public static T PopulateToManyFields<T>(this T item, IDataRecord record) where T : struct
         {
-            return (T)Fill(item, record);
-        }
-
-        private static object Fill(object item, IDataRecord reader)
-        {
-            Type type = item.GetType();
-            const BindingFlags flags = BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase;
-            for (int i = 0; i < reader.FieldCount; i++)
-            {
-                if (reader.IsDBNull(i))
-                {
-                    continue;
-                }
-                string name = reader.GetName(i);
-                object value = reader.GetValue(i);
-                PropertyInfo property = type.GetProperty(name, flags);
-                if (property != null && property.CanWrite)
-                {
-                    property.SetValue(item, ChangeType(value, property.PropertyType), null);
-                    continue;
-                }
-                FieldInfo field = type.GetField(name, flags);
-                if (field != null)
-                {
-                    field.SetValue(item, ChangeType(value, field.FieldType));
-                }
-            }
-            return item;
-        }
-
-        private static object ChangeType(object value, Type type)
-        {
-            Type target = Nullable.GetUnderlyingType(type) ?? type;
-            return target.IsInstanceOfType(value) ? value : Convert.ChangeType(value, target);
+            return Ixdenex.MiddleWare.Models.W82RowReader.Fill(item, record);
         }
 
         /// <summary>

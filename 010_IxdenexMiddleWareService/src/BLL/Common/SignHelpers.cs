@@ -18,18 +18,13 @@ namespace Ixdenex.MiddleWare.Service.BLL
         /// <summary>FuYou: the signature of the parameter text.</summary>
         public static string sign(string text, string key)
         {
-            return Md5Hex(text + "&key=" + key);
+            return (text + "&key=" + key).MD5();
         }
 
         /// <summary>CCB: the signature of the parameter text.</summary>
         public static string MakeSign(string text, string key)
         {
-            return Md5Hex(text + "&key=" + key);
-        }
-
-        internal static string Md5Hex(string text)
-        {
-            return Ixdenex.Global.MD5Helper.GetMD5HashFromByte(Encoding.UTF8.GetBytes(text ?? ""));
+            return (text + "&key=" + key).MD5();
         }
     }
 
@@ -37,7 +32,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
     {
         public static string MD5(string text)
         {
-            return Sign.Md5Hex(text);
+            return text.MD5();
         }
     }
 
@@ -149,13 +144,13 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
     {
         public static bool IsNullOrEmpty(object value)
         {
-            return value == null || value == DBNull.Value || value.ToString().Length == 0;
+            return value.IsNullOrEmpty();
         }
 
         /// <summary>Lower-case hex MD5 (UTF-8) of the text: all 32 characters, or the middle 16 when length is 16.</summary>
         public static string Md5(string text, int length)
         {
-            string hex = Sign.Md5Hex(text);
+            string hex = text.MD5();
             return length == 16 ? hex.Substring(8, 16) : hex;
         }
     }

@@ -1,8 +1,3 @@
-using System.Linq;
-using System.Net;
-using System.Net.NetworkInformation;
-using System.Net.Sockets;
-
 // The OK-pay request parameters as MicroPay and SubmitOrderAndPayHelper fill them (a payment, and
 // an order query); missing from the first commit, written from those callers. ToPayData puts each
 // set value into the message under its own name; the pay code also goes as auth_code, the name
@@ -22,15 +17,13 @@ namespace Ixdenex.MiddleWare.Service.BLL.OkPaySDK
         /// <summary>This machine's first IPv4 address, or "127.0.0.1".</summary>
         public string getip()
         {
-            var ip = Dns.GetHostAddresses(Dns.GetHostName()).FirstOrDefault(a => a.AddressFamily == AddressFamily.InterNetwork && !IPAddress.IsLoopback(a));
-            return ip == null ? "127.0.0.1" : ip.ToString();
+            return OtherHelper.getip();
         }
 
         /// <summary>The MAC address of this machine's first working network card, or "".</summary>
         public string getmac()
         {
-            var nic = NetworkInterface.GetAllNetworkInterfaces().FirstOrDefault(n => n.OperationalStatus == OperationalStatus.Up && n.NetworkInterfaceType != NetworkInterfaceType.Loopback);
-            return nic == null ? "" : nic.GetPhysicalAddress().ToString();
+            return OtherHelper.GetMAC();
         }
 
         public OKPayData ToPayData()

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Security.Cryptography;
 using System.Text;
 using Ixdenex.MiddleWare.Models;
 using Org.BouncyCastle.Crypto;
@@ -31,10 +30,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.YunPay
             data["certId"] = cert.certId;
             data.Remove("signature");
             byte[] digest = Encoding.ASCII.GetBytes(Sha256Hex(CreateLinkString(data), encoding));
-            ISigner signer = SignerUtilities.GetSigner("SHA256withRSA");
-            signer.Init(true, cert.key);
-            signer.BlockUpdate(digest, 0, digest.Length);
-            data["signature"] = Convert.ToBase64String(signer.GenerateSignature());
+            data["signature"] = Convert.ToBase64String(Ixdenex.Global.MD5Helper.SignSha256WithRsa(cert.key, digest));
         }
 
         public static Dictionary<string, string> Post(Dictionary<string, string> data, string url, Encoding encoding)
@@ -116,10 +112,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.YunPay
 
         private static string Sha256Hex(string text, Encoding encoding)
         {
-            using (var sha = SHA256.Create())
-            {
-                return string.Concat(sha.ComputeHash(encoding.GetBytes(text)).Select(b => b.ToString("x2")));
-            }
+            return Ixdenex.Global.MD5Helper.GetSHA256HashFromByte(encoding.GetBytes(text));
         }
 
         /// <summary>"k=v&amp;k={a=b&amp;c=d}" into its pairs; braces keep their inner '&amp;'.</summary>

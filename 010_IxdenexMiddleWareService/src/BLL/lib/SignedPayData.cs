@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Security.Cryptography;
 using System.Text;
 
 namespace Ixdenex.MiddleWare.Service.BLL.lib
@@ -54,10 +53,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.lib
         /// <summary>Upper-case MD5 of ToUrl() + "&amp;key=" + key.</summary>
         public string MakeSign(string key)
         {
-            using (var md5 = MD5.Create())
-            {
-                return BitConverter.ToString(md5.ComputeHash(Encoding.UTF8.GetBytes(ToUrl() + "&key=" + key))).Replace("-", "").ToUpper();
-            }
+            return (ToUrl() + "&key=" + key).MD5().ToUpper();
         }
     }
 }

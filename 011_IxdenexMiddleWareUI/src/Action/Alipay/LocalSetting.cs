@@ -1,7 +1,5 @@
 using System;
 using System.Configuration;
-using System.IO;
-using System.Net;
 using Ixdenex.MiddleWare.Models;
 
 namespace Ixdenex.MiddleWare.UI.Action.Alipay
@@ -25,21 +23,14 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
     internal static class LocalSettingHelper
     {
         /// <summary>
-        /// The body the address answers to a GET, waiting at most timeout milliseconds; an address
-        /// that cannot be reached answers an empty text.
+        /// The body the address answers to a GET (006 HttpHelper.GetHttp), waiting at most timeout
+        /// milliseconds; an address that cannot be reached answers an empty text.
         /// </summary>
         public static string getUrl(MiddleWareArgs args, string url, int timeout)
         {
             try
             {
-                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
-                request.Method = "GET";
-                request.Timeout = timeout;
-                using (WebResponse response = request.GetResponse())
-                using (StreamReader reader = new StreamReader(response.GetResponseStream()))
-                {
-                    return reader.ReadToEnd();
-                }
+                return Ixdenex.Global.HttpHelper.GetHttp(url, args.HttpsTls, timeout);
             }
             catch (Exception ex)
             {

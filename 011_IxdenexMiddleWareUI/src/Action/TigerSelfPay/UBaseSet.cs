@@ -1,4 +1,3 @@
-using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Ixdenex.MiddleWare.UI.Action.IxdenexSelfPay;
@@ -7,41 +6,43 @@ namespace Ixdenex.MiddleWare.UI.Action.TigerSelfPay
 {
     /// <summary>
     /// 自助收银基础设置: the value that IxdenexSelfPayHelper saves under hospital_setting 'ixdenex_self_pay'
-    /// (the panel UTigerSelfPayTab opens; missing from the first commit).
+    /// (the panel UTigerSelfPayTab opens; missing from the first commit). The same one-value panel
+    /// serves 掌上收银 (UBaseSet1).
     /// </summary>
-    public class UBaseSet : UserControl
+    public class UBaseSet : USettingPanel<string>
     {
-        private TextBox tb_tsp;
-        private Button btn_enter;
+        private readonly TextBox tb_tsp;
 
         public UBaseSet()
+            : this("自助收银设置", "UBaseSet",
+                (out string tsp, ref string message) =>
+                {
+                    tsp = "";
+                    return IxdenexSelfPayHelper._scbHelper.GetDatabaseIxdenexSelfPayInfo(ref tsp, ref message);
+                },
+                (string tsp, ref string message) => IxdenexSelfPayHelper._scbHelper.SaveIxdenexSelfPaySetting(tsp, ref message))
         {
-            Label label = new Label() { Text = "自助收银设置", AutoSize = true, Location = new Point(30, 33) };
-            tb_tsp = new TextBox() { Name = "tb_tsp", Location = new Point(130, 30), Size = new Size(400, 21) };
-            btn_enter = new Button() { Name = "btn_enter", Text = "保存", Location = new Point(130, 70), Size = new Size(139, 36) };
-            btn_enter.Click += btn_enter_Click;
-            Controls.AddRange(new Control[] { label, tb_tsp, btn_enter });
-            Name = "UBaseSet";
-            Size = new Size(750, 533);
-            string tsp = "", message = "";
-            if (IxdenexSelfPayHelper._scbHelper.GetDatabaseIxdenexSelfPayInfo(ref tsp, ref message))
-            {
-                tb_tsp.Text = tsp;
-            }
-            else
-            {
-                MessageBox.Show(message);
-            }
         }
 
-        private void btn_enter_Click(object sender, EventArgs e)
+        protected UBaseSet(string caption, string name, LoadSetting load, SaveSetting save)
         {
-            string message = "";
-            if (IxdenexSelfPayHelper._scbHelper.SaveIxdenexSelfPaySetting(tb_tsp.Text.Trim(), ref message))
-            {
-                this.FindForm().DialogResult = DialogResult.OK;
-            }
-            MessageBox.Show(message);
+            Label label = new Label() { Text = caption, AutoSize = true, Location = new Point(30, 33) };
+            tb_tsp = new TextBox() { Name = "tb_tsp", Location = new Point(130, 30), Size = new Size(400, 21) };
+            Button btn_enter = new Button() { Name = "btn_enter", Text = "保存", Location = new Point(130, 70), Size = new Size(139, 36) };
+            Controls.AddRange(new Control[] { label, tb_tsp, btn_enter });
+            Name = name;
+            Size = new Size(750, 533);
+            Bind(btn_enter, load, save);
+        }
+
+        protected override void ShowSetting(string tsp)
+        {
+            tb_tsp.Text = tsp;
+        }
+
+        protected override string ReadSetting()
+        {
+            return tb_tsp.Text.Trim();
         }
     }
 }

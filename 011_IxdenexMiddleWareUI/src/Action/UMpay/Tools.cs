@@ -4,7 +4,7 @@ using System.Windows.Forms;
 namespace Ixdenex.MiddleWare.UI.Action.UMpay
 {
     /// <summary>
-    /// The tab strip's start-up look (UUMpayTab): its buttons get the window-text colour the other
+    /// The tab strip's start-up look (UUMpayTab, UWechatTab): its buttons get the window-text colour the other
     /// function tabs set in their designers. Missing from the first commit.
     /// </summary>
     internal static class Tools

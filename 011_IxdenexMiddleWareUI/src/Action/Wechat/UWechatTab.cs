@@ -14,16 +14,11 @@ namespace Ixdenex.MiddleWare.UI.Action.Wechat
         }
 
         /// <summary>
-        /// The strip's look: its buttons get the window-text colour the other function tabs set in
-        /// their designers.
+        /// The strip's look, as the UMpay tab sets it (UMpay.Tools.WindowInit).
         /// </summary>
         private static void SetControlStyle(Control tab)
         {
-            foreach (Control c in tab.Controls)
-            {
-                if (c is Button)
-                    c.ForeColor = System.Drawing.SystemColors.WindowText;
-            }
+            UMpay.Tools.WindowInit(tab);
         }
 
         private void btn_base_Click(object sender, EventArgs e)

@@ -8,11 +8,9 @@ namespace Tiger.NewHandler.json
     /// </summary>
     public class JSONArray
     {
-        private readonly JArray items;
-
         public JSONArray(string text)
         {
-            items = JArray.Parse(text);
+            JArray.Parse(text);
         }
     }
 }

@@ -219,8 +219,7 @@ namespace Tiger.Utility.DbAccess
         /// </summary>
         public int ExecuteNonQueryTransaction(IDbTransaction trans, string commandText, params IDbDataParameter[] parameters)
         {
-            CommandType type = commandText.Trim().IndexOfAny(new[] { ' ', '\t', '\r', '\n' }) < 0 ? CommandType.StoredProcedure : CommandType.Text;
-            return Run(trans, commandText.Trim(), type, parameters, cmd => cmd.ExecuteNonQuery());
+            return Run(trans, commandText.Trim(), TypeOf(commandText), parameters, cmd => cmd.ExecuteNonQuery());
         }
 
         public int ExecuteSQL(IDbTransaction trans, string sql, params IDbDataParameter[] parameters)
@@ -281,8 +280,15 @@ namespace Tiger.Utility.DbAccess
         {
             if (cn.State == ConnectionState.Closed)
                 cn.Open();
-            CommandType type = sql.Trim().IndexOfAny(new[] { ' ', '\t', '\r', '\n' }) < 0 ? CommandType.StoredProcedure : CommandType.Text;
-            return Prepare(cn, null, sql.Trim(), type, parameters);
+            return Prepare(cn, null, sql.Trim(), TypeOf(sql), parameters);
+        }
+
+        /// <summary>
+        /// A bare name (no blank in it) is a stored procedure; anything else is SQL text.
+        /// </summary>
+        private static CommandType TypeOf(string commandText)
+        {
+            return commandText.Trim().IndexOfAny(new[] { ' ', '\t', '\r', '\n' }) < 0 ? CommandType.StoredProcedure : CommandType.Text;
         }
 
         /// <summary>
