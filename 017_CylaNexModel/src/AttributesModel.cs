@@ -24,8 +24,11 @@ namespace CylaNex.Model
         public string DbName { get { return _coulumnsName; } set { _coulumnsName = value; } }
         /// <summary>关系字段名（同 AliasName）</summary>
         public string FieldName { get { return _aliasName; } set { _aliasName = value; } }
-        /// <summary>逻辑字段名（同 AliasName）</summary>
-        public string LogicName { get { return _aliasName; } set { _aliasName = value; } }
+        /// <summary>
+        /// 逻辑字段名（同 AliasName）。命名参数写法（W83SaleFlow、W83PayFlow 等）以它声明一个映射列：
+        /// 未给出数据列名时它也是数据列名，该列参与查询与插入。
+        /// </summary>
+        public string LogicName { get { return _aliasName; } set { _aliasName = value; _coulumnsName = _coulumnsName ?? value; _isSelect = _isInsert = true; } }
         /// <summary>是否必录（同 IsNotNull）</summary>
         public bool IsRequired { get { return _isNotNull; } set { _isNotNull = value; } }
         public string Comment { get; set; }
@@ -35,8 +38,10 @@ namespace CylaNex.Model
         public bool IsAutoNumber { get; set; }
         public bool ReadOnly { get; set; }
         public bool IsTransient { get; set; }
-        public string TableName { get; set; }
-        public string TableAlias { get; set; }
+        /// <summary>表名（类上的特性，同 CoulumnsName）</summary>
+        public string TableName { get { return _coulumnsName; } set { _coulumnsName = value; } }
+        /// <summary>表别名（类上的特性，同 AliasName）</summary>
+        public string TableAlias { get { return _aliasName; } set { _aliasName = value; } }
         public bool IsLoadBefore { get; set; }
         public bool IsSaveBefore { get; set; }
         public bool IsLoadAfter { get; set; }
