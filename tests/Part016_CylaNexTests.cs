@@ -16,8 +16,7 @@ namespace Store.Tests
 {
     /// <summary>
     /// The CylaNex console (016-018) as the middleware starts it: CylaNex.exe with a base64 JSON argument.
-    /// No SQL Server runs here, so Open's database test fails and hosting waits for the database;
-    /// the hosting step it then runs (DelopyWCF) is run by the test to show the API answering on loopback.
+    /// Its database is a TdsServer of the test's own (or an address where nothing answers).
     /// </summary>
     [Collection("Part016_CylaNex")]
     public class Part016_CylaNexConsoleTests
@@ -79,61 +78,72 @@ namespace Store.Tests
             }
         }
 
-        [Fact]
-        public void Part016_GoodArgument_WaitsForDatabase_ThenServesApiOnLoopback()
+        // Main as the middleware runs it, on a thread of its own (Mono's mex listener leaves an ambient
+        // TransactionScope on the thread that opens the host); stdin at its end lets ReadLine return.
+        static void RunMain(string server, int port)
         {
-            int port = TestSupport.FreePort();
-            var controller = APIController.Instance;
-            FieldInfo dbThreadField = typeof(APIController).GetField("dbThread", BindingFlags.Instance | BindingFlags.NonPublic);
             TextReader stdin = Console.In;
+            Console.SetIn(new StringReader(""));
+            string json = JsonConvert.SerializeObject(new { Port = port, SerialNo = "", ProductType = (int)ProductType.虎威超市, DatabaseServer = server });
+            var main = new Thread(() => typeof(APIController).Assembly.EntryPoint.Invoke(null, new object[] { new[] { Convert.ToBase64String(Encoding.UTF8.GetBytes(json)) } }));
+            main.Start();
+            bool ended = main.Join(60000);
+            Console.SetIn(stdin);
+            Assert.True(ended, "Main did not return");
+        }
+
+        [Fact]
+        public void Part016_DatabaseDown_ApiStaysClosedWhileAThreadWaits()
+        {
+            var controller = APIController.Instance;
             try
             {
-                // Main as the middleware runs it; stdin at its end lets Main's ReadLine return.
-                Console.SetIn(new StringReader(""));
-                typeof(APIController).Assembly.EntryPoint.Invoke(null, new object[] { new[] { Arg((int)ProductType.虎威超市, port) } });
-
+                // Nothing answers on port 1; the server value goes into the connection string, so it
+                // carries a short Connect Timeout (the default 15 s is spent retrying the refusal).
+                RunMain("127.0.0.1,1;Connect Timeout=1", TestSupport.FreePort());
                 Assert.Equal(ProductType.虎威超市, APIController.SavedArgs.Product.ProductType);
                 Assert.True(ServiceRightsState.BasicRead);
-                // No store database: Open leaves the host closed and a thread waits for the database.
                 Assert.Equal("Closed", State(controller));
-                var dbThread = (Thread)dbThreadField.GetValue(controller);
+                var dbThread = (Thread)typeof(APIController).GetField("dbThread", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(controller);
                 Assert.True(dbThread.IsAlive);
                 dbThread.Abort();
-
-                // What the waiting thread does once the database answers, on a thread of its own as
-                // there: Mono's mex (WSHttp) listener leaves an ambient TransactionScope on the thread
-                // that opens the host, which would break SqlConnection.Open in later tests.
-                Exception deployError = null;
-                var deploy = new Thread(() =>
-                {
-                    try
-                    {
-                        typeof(APIController).GetMethod("DelopyWCF", BindingFlags.Instance | BindingFlags.NonPublic)
-                            .Invoke(controller, new object[] { APIController.SavedArgs });
-                    }
-                    catch (Exception ex) { deployError = ex; }
-                });
-                deploy.Start();
-                Assert.True(deploy.Join(60000), "DelopyWCF did not return");
-                Assert.Null(deployError);
-                Assert.Equal("Opened", State(controller));
-
-                var request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + port + "/CylaNex/Web/GetUnitInfo?whereStr=" + Uri.EscapeDataString("{not json"));
-                request.Timeout = 20000;
-                string body;
-                using (var response = (HttpWebResponse)request.GetResponse())
-                using (var reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
-                {
-                    Assert.Equal(HttpStatusCode.OK, response.StatusCode);
-                    body = reader.ReadToEnd();
-                }
-                Assert.Contains("\"State\":false", body);
-                Assert.Contains("传入的条件数据解析失败", body);
             }
             finally
             {
-                Console.SetIn(stdin);
                 controller.Close();
+            }
+        }
+
+        [Fact]
+        public void Part016_DatabaseAnswers_MainOpensTheApi_AndFlowQueriesNameTheirTable()
+        {
+            var controller = APIController.Instance;
+            var log = new StringWriter();
+            using (var sql = new SqlServer.TdsServer(0, TextWriter.Synchronized(log)))
+            {
+                try
+                {
+                    sql.Start();
+                    int port = TestSupport.FreePort();
+                    RunMain("127.0.0.1," + sql.Port, port);
+                    Assert.Equal("Opened", State(controller));
+
+                    // A sale-flow query: its model names table and columns in the named attribute form.
+                    var request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + port + "/CylaNex/Web/GetSaleFlow1?whereStr=" + Uri.EscapeDataString("[{\"AttributeName\":\"ItemNo\",\"Value\":\"01\",\"Symbols\":0,\"Relation\":0}]"));
+                    request.Timeout = 20000;
+                    using (var response = (HttpWebResponse)request.GetResponse())
+                    using (var reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+                    {
+                        Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+                        Assert.Contains("\"State\":true", reader.ReadToEnd());
+                    }
+                    Assert.Contains("item_no as item_no", log.ToString());
+                    Assert.Contains("from pos_t_saleflow", log.ToString());
+                }
+                finally
+                {
+                    controller.Close();
+                }
             }
         }
     }
