@@ -229,7 +229,7 @@ select so.name, sm.text
 from sysobjects so
 	inner join syscomments sm on so.id = sm.id
 where type in ('p', 'tr', 'fn', 'v')
-self_union 
+union 
 select so.name, so.xtype
 from sysobjects so
 WHERE so.type IN ('U')
@@ -267,7 +267,7 @@ WHERE so.type IN ('U')
                 {
                     sb.Append(",");
                 }
-                sb.Append("(" + nameParaName + ", " + md5ParaName);
+                sb.Append("(@" + nameParaName + ", @" + md5ParaName + ")");
             }
 
             ((IDbConnection)((SqlTransaction)trans).Connection).Execute(sb.ToString(), paras, (IDbTransaction)trans);
