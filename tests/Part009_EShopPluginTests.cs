@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using GalriDex;
 using GalriDex.PluginSupport;
 using Ixdenex.eShop.Abstracts;
+using Ixdenex.eShop.Abstracts.Rpc;
 using Ixdenex.eShop.DbSchema.Models;
 using Ixdenex.Middleware.Plugins.EShop;
 using Xunit;
@@ -29,8 +30,15 @@ namespace Store.Tests
             public Task ReportPluginSynced() { Synced.Set(); return Task.FromResult(0); }
         }
 
+        /// <summary>Connection string of an in-process SQL Server stand-in on a free loopback port.</summary>
+        private static string StandIn(SqlServer.TdsServer sql)
+        {
+            sql.Start();
+            return "Data Source=127.0.0.1," + sql.Port + ";Initial Catalog=store;User ID=sa;Password=x;Connect Timeout=5";
+        }
+
         [Fact]
-        public async Task Host_RunsThePlugin_ItAsksTheServerForItsPort_ConnectsAndChecksForUpdates_TheDatabaseIsWhereItStops()
+        public async Task Host_RunsThePlugin_ItAsksTheServerForItsPort_ConnectsAndChecksForUpdates_AndServesTheStoreDatabase()
         {
             // The eShop server on loopback: its HTTP side tells the RPC port, its RPC side serves the
             // plug-in update check and calls the store-database service the plug-in attaches.
@@ -43,6 +51,8 @@ namespace Store.Tests
             var http = new HttpListener();
             http.Prefixes.Add("http://127.0.0.1:" + httpPort + "/");
             string asked = null;
+            var statements = new StringWriter();
+            using (var sql = new SqlServer.TdsServer(0, statements))
             using (var server = new RpcTcpServer(options))
             using (http)
             {
@@ -69,7 +79,7 @@ namespace Store.Tests
 
                 string dir = Part029_PluginHost.PluginFolder(typeof(EShopPlugin).Assembly);
                 var console = new StringBuilder();
-                string args = "-t 1 -s SN0009 -c \"" + TestSupport.NoSqlServer + "\" -p -h 127.0.0.1:" + httpPort + " -l \""
+                string args = "-t 1 -s SN0009 -c \"" + StandIn(sql) + "\" -p -h 127.0.0.1:" + httpPort + " -l \""
                     + Path.Combine(dir, "Ixdenex.Middleware.Plugins.EShop.dll") + "\"";
                 using (var p = Part029_PluginHost.Start(args, console))
                 {
@@ -83,13 +93,15 @@ namespace Store.Tests
                         Assert.Contains("初始化插件", console.ToString());
                         Assert.Contains("EShopClient开始启动（主机：127.0.0.1,端口：" + rpcPort + "）", console.ToString());
 
-                        // The server's calls on the store database reach the plug-in's service and
-                        // fail only for want of SQL Server.
+                        // The server's calls on the store database reach the plug-in's service, which
+                        // answers them from the database (the stand-in has no rows).
                         for (int i = 0; i < 50 && channel == null; i++) await Task.Delay(100);
                         Assert.NotNull(channel);
                         var db = channel.GetRemoteProxy<IEShopClientDb>();
-                        var error = await Assert.ThrowsAsync<RpcException>(() => db.GetSysOptionsAsync(new[] { "schoolNo" }));
-                        Assert.Equal(RpcError.ExecuteError, error.Error);
+                        Assert.Empty(await db.GetSysOptionsAsync(new[] { "schoolNo" }));
+                        byte[] reply = db.ExecuteNonQuery("delete from es_test where id=@id", ((IParameterContainer)new ParameterContainer(new { id = 1 })).Serialize(), null);
+                        Assert.Equal(0, BitConverter.ToInt32(reply, 0));
+                        lock (statements) Assert.Contains("delete from es_test where id=@id", statements.ToString());
                         Assert.False(p.HasExited);
                     }
                     finally
@@ -111,6 +123,7 @@ namespace Store.Tests
                 EshopDbVer = 3,
                 MaxEshopDbVer = 4,
                 EShopUpdateSqls = new List<SqlUpdateInfo> { new SqlUpdateInfo { ExecuteIndex = 1, UpdateSQL = "select 1" } },
+                EshopDbObjects = new List<DbObject> { new ViewInfo { Name = "v_es_test", ExecuteIndex = 1, CreateSQL = "create view v_es_test as select 1 as a" } },
             };
             byte[] raw;
             using (var ms = new MemoryStream())
@@ -121,13 +134,22 @@ namespace Store.Tests
             var packed = new byte[Snappier.Snappy.GetMaxCompressedLength(raw.Length)];
             int size = Snappier.Snappy.Compress(raw, packed);
 
-            var service = new EShopClientDbService(Ixdenex.Abstracts.SystemType.tigerv81, TestSupport.NoSqlServer);
-            var result = service.UpdateDb(new MemoryStream(packed, 0, size, false, true));
+            var statements = new StringWriter();
+            using (var sql = new SqlServer.TdsServer(0, statements))
+            {
+                var service = new EShopClientDbService(Ixdenex.Abstracts.SystemType.tigerv81, StandIn(sql));
+                var result = service.UpdateDb(new MemoryStream(packed, 0, size, false, true));
 
-            // The batch was decoded and handed to the executor, which reports the database failure
-            // instead of throwing.
-            Assert.False(result.Succed);
-            Assert.Contains("SqlException", result.ErrorMsg);
+                // The batch was decoded and run in one transaction: the installed objects are read,
+                // the update SQL runs, the new view is created and its record inserted.
+                Assert.True(result.Succed, result.ErrorMsg);
+                string log;
+                lock (statements) log = statements.ToString();
+                Assert.Contains("where type in ('p', 'tr', 'fn', 'v')\nunion \nselect", log.Replace("\r", ""));
+                Assert.Contains("create view v_es_test as select 1 as a", log);
+                Assert.Contains("insert into eshop_dbobjects(Name, MD5) values (@name0, @md50)", log);
+                Assert.Contains("commit transaction", log);
+            }
         }
     }
 }
