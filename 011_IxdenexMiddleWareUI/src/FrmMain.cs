@@ -31,6 +31,9 @@ namespace Ixdenex.MiddleWare.UI
         private void FrmMain_Load(object sender, EventArgs e)
         {
             MiddleWareController.Instance.StateChanged += MiddleWare_StateChanged;
+            // 退出系统 ends the process (FrmNewBase.QuitApp: Environment.Exit); the middleware is
+            // closed with it, and so are the companions it started (the pay console would stay).
+            AppDomain.CurrentDomain.ProcessExit += (s, a) => MiddleWareController.Instance.Close();
             // Open returns false when the middleware is already opening or open; when the database
             // is not reachable yet it opens in the background and StateChanged reports it later.
             MiddleWareController.Instance.Open();
