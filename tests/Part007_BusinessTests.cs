@@ -78,5 +78,16 @@ namespace Store.Tests
             Assert.False(helper.CheckSerailRegister("A12345678901-0A12", "12345678901234567890", ref check));
             Assert.Contains("注册码错误", check.ToString());
         }
+
+        // The middleware's version (APP_Version, the database connection's application name) is
+        // 007's own file version, split as main.minor.line(5 digits).build.
+        [Fact]
+        public void Version_is_read_from_the_file_version()
+        {
+            bool state = true;
+            var msg = new Message();
+            var helper = new GlobalHelper("Store.Tests", ref state, ref msg);
+            Assert.Equal("V1.0 Build 00000.0", helper.GetVersionInfo());
+        }
     }
 }

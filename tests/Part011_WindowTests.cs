@@ -92,6 +92,20 @@ namespace Store.Tests
         }
 
         /// <summary>
+        /// The window's settings with the database at server (a copy of the window's settings file,
+        /// its endpoints on a free port); the caller deletes the folder.
+        /// </summary>
+        private static string WindowConfig(string dir, string server)
+        {
+            string config = Path.Combine(dir, "Ixdenex.MiddleWare.UI.exe.config");
+            string text = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Ixdenex.MiddleWare.UI.exe.config"));
+            text = text.Replace("key=\"SqlConnection\" value=\"localhost\"", "key=\"SqlConnection\" value=\"" + server + "\"")
+                .Replace("2331", TestSupport.FreePort().ToString());
+            File.WriteAllText(config, text);
+            return config;
+        }
+
+        /// <summary>
         /// The settings form in a domain of its own, whose settings file is a temporary copy of
         /// the window's (Ixdenex.MiddleWare.UI.exe.config), so the save writes there and the
         /// window's statics are this domain's alone.
@@ -200,8 +214,8 @@ namespace Store.Tests
             string dir = TestSupport.TempDir("Part011_settings_");
             try
             {
-                string config = Path.Combine(dir, "Ixdenex.MiddleWare.UI.exe.config");
-                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Ixdenex.MiddleWare.UI.exe.config"), config);
+                // No SQL Server (a loopback port that refuses), whatever listens on localhost:1433.
+                string config = WindowConfig(dir, "127.0.0.1,1");
                 // A stored super password (its one-way form), which the form does not change.
                 const string stored = "key=\"superPassword\" value=\"9f86d081884c7d659a2feaa0c55ad015\"";
                 File.WriteAllText(config, File.ReadAllText(config).Replace("key=\"superPassword\" value=\"\"", stored));
@@ -229,25 +243,36 @@ namespace Store.Tests
         public void FunctionButtonOpensItsScreen()
         {
             Form screen = null;
-            string tab = null;
+            string views = null;
             RunWindow(() =>
             {
                 var host = new Form();
                 // The tile maps its type to the function's handler and asks it for its state
-                // (DaysumBak: never switched on by itself, so the tile shows it closed).
-                var button = new UFuncationButton { Name = "tile", FunctionType = OpenToolType.DaysumBak };
+                // (OMC: never switched on by itself, so the tile shows it closed).
+                var button = new UFuncationButton { Name = "tile", FunctionType = OpenToolType.OMC };
                 host.Controls.Add(button);
                 return host;
             }, (host, ticks) =>
             {
+                // The settings view reads the middleware's port, which this test did not open: its
+                // message is answered.
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().FullName.StartsWith("System.Windows.Forms.MessageBox"));
+                if (box != null)
+                {
+                    box.Close();
+                    return false;
+                }
                 if (screen == null)
                 {
                     screen = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is FrmOpenOption);
-                    if (screen != null)
-                    {
-                        tab = screen.Controls.Cast<Control>().Select(c => c.GetType().Name).FirstOrDefault(n => n.EndsWith("Tab"));
-                        screen.Close();
-                    }
+                    return false;
+                }
+                if (views == null)
+                {
+                    // The tab shows its first view in the panel its buttons look up on the form.
+                    Control panel = screen.Controls["PanelParent"];
+                    views = panel == null ? "" : string.Join(",", panel.Controls.Cast<Control>().Select(c => c.GetType().Name));
+                    screen.Close();
                     return false;
                 }
                 // The screen is closed: the click has returned.
@@ -261,8 +286,8 @@ namespace Store.Tests
             });
 
             Assert.NotNull(screen);
-            Assert.Equal(OpenToolType.DaysumBak.ToString(), screen.Text);
-            Assert.Equal("UDaysumBakTab", tab);
+            Assert.Equal(OpenToolType.OMC.ToString(), screen.Text);
+            Assert.Equal("OMCSet", views);
         }
     }
 }
