@@ -325,7 +325,8 @@ namespace Ixdenex.MiddleWare.Service
                 var serviceEndpointUpgraded = UpgradedHost.AddServiceEndpoint(typeof(IUpgradeService), webbindingUpgraded, new System.Uri(string.Format("http://localhost:{0}/TigerUpgradedService", GlobalHelper._Global._MiddleWareArgs.Port)));
                 serviceEndpointUpgraded.Behaviors.Add(new MessageInspectorEndpointBehavior());
                 serviceEndpointUpgraded.Behaviors.Add(new WebHttpBehavior());
-                // The new-POS data service (its work in 040 TelroVo), at http://localhost:{Port}/DataService.
+                // The new-POS data service (its work in 040 TelroVo, on the store database), at http://localhost:{Port}/DataService.
+                TelroVo.Service.EntryServiceFactory.Instance.InitDatabase(GlobalHelper._Global.GetConnectionString());
                 posHosts.Add(CreateNewPosWCFHost<DataService>("DataService"));
                 try
                 {
@@ -340,6 +341,10 @@ namespace Ixdenex.MiddleWare.Service
 
                         item.Open();
                     }
+                    // Mono's WCF leaves an ambient transaction on the thread that opens a host
+                    // (its transaction-flow channel opens a TransactionScope it never ends); every
+                    // SqlClient connection on this thread would then ask the server for a DTC.
+                    System.Transactions.Transaction.Current = null;
 
                     Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("启动", "环珅科技中间件(SaaS版)已成功启动 v" + GlobalHelper.version_no);
 
@@ -943,9 +948,12 @@ namespace Ixdenex.MiddleWare.Service
                     item.Close();
                 }
             }
+            // The next Open deploys new hosts; a closed one cannot open again.
+            posHosts.Clear();
             // 关闭自建服务
             CommunicationProxy.Stop();
             LedgerHelper.Stop();
+            OMCWebServer.Stop();
 
             GC.Collect();
         }

@@ -107,6 +107,11 @@ namespace Ixdenex.MiddleWare.Service.CloudPay
                 new CloudPayNormalHttpGet(url => HttpHelper.GetHttp(url, url.StartsWith("https"))),
                 json => ProcessServerDataJson(json, true), new Action(SaveConfig),
                 new CloudPayLoggerWriter(Logger.WriteCloudPayLog), new CloudPayLoggerWriter(WriteTrace));
+            // The transform utility on the store database and the saved server config, which the
+            // service loop reads; nothing else sets them.
+            var args = GlobalHelper._Global._MiddleWareArgs;
+            utility = new CloudPayTransformUtility(args.ProductType, args.Port, (string)GlobalHelper._Global.GetConnectionString());
+            LoadConfig();
         }
         #endregion
         public bool Initialized { [MethodImpl(MethodImplOptions.NoInlining)]get { return this.initialized; } }

@@ -169,7 +169,8 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             {
                 if (File.Exists(exeName))
                 {
-                    while (true)
+                    // The watch ends once the middleware is closed (Close ends the console).
+                    while (MiddleWareController.Instance.State == System.ServiceModel.CommunicationState.Opened)
                     {
                         // Either process name being present counts as running, and then nothing is
                         // started on this pass.
@@ -309,13 +310,16 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             new Thread(() => RunMiteDoronsole()).Start();
         }
         /// <summary>
-        /// Raised when a pay console started here exits. It waits 3 seconds, then starts a new copy
+        /// Raised when a pay console started here exits. It waits 3 seconds, then, while the middleware is open, starts a new copy
         /// with the last built arguments. It attaches itself to the new process, so every later
         /// exit is handled the same way.
         /// </summary>
         static void robotOpenProcess_Exited(object sender, EventArgs e)
         {
             Thread.Sleep(3000);
+            // A console that Close ended stays ended.
+            if (MiddleWareController.Instance.State != System.ServiceModel.CommunicationState.Opened)
+                return;
             var miteDorConsoleProcess = PayConsoleExeName35;
 
             if (GlobalHelper.SupportNet45 && File.Exists(PayConsoleExeName45))
@@ -364,7 +368,8 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                         Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("StartMiteDorConsole", "Version:" + fileVersion + " is not supported");
                         return;
                     }
-                    while (true)
+                    // The watch ends once the middleware is closed (Close ends the console).
+                    while (MiddleWareController.Instance.State == System.ServiceModel.CommunicationState.Opened)
                     {
                         // The kill by name comes before the running check, so the check normally
                         // finds nothing and a fresh copy starts on each ten-minute pass.
@@ -456,7 +461,8 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                 string result = "P_36896_36896_False";
                 if (System.IO.File.Exists(corePluginServiceConsoleProcess))
                 {
-                    while (true)
+                    // The watch ends once the middleware is closed (Close ends the console).
+                    while (MiddleWareController.Instance.State == System.ServiceModel.CommunicationState.Opened)
                     {
                         // The kill runs before the running check, so each ten-minute pass normally
                         // starts a fresh plugin console.

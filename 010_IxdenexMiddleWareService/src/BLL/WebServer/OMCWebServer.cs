@@ -146,6 +146,23 @@ namespace Ixdenex.MiddleWare.Service.BLL.WebServer
             return true;
         }
 
+        /// <summary>
+        /// 关闭服务: MiddleWareController.Close ends the listener that Open started, so the
+        /// middleware's port is free again; the next Open starts it anew.
+        /// </summary>
+        public static void Stop()
+        {
+            try
+            {
+                if (_httpListener.IsListening)
+                    _httpListener.Stop();
+            }
+            catch (Exception ex)
+            {
+                Logger.WriteFuncLog("网页引擎", "网页服务关闭失败", ex.ToString());
+            }
+        }
+
         #region 内部事件
 
         /// <summary>
