@@ -5,6 +5,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.ServiceModel;
 using System.Threading;
+using System.Xml.Linq;
 using Ixdenex.MiddleWare.Service;
 using Xunit;
 
@@ -12,8 +13,9 @@ namespace Store.Tests
 {
     /// <summary>
     /// MiddleWareController.Open and Close as the window (011) runs them, with the window's own
-    /// settings (SQL Server on this machine, which has none), in an application domain of their own
-    /// so the controller's static state is the test's alone.
+    /// settings pointed at a database of the test's own (the SQL Server stand-in, or a port that
+    /// drops every connection) and a free service port, in an application domain of their own so
+    /// the controller's static state is the test's alone.
     /// </summary>
     public class Part010_OpenCloseTests
     {
@@ -31,8 +33,66 @@ namespace Store.Tests
             public bool PortFree;
         }
 
+        [Serializable]
+        public class Served
+        {
+            public bool Opened;
+            public CommunicationState StateAfterOpen;
+            public string Reply;
+            public bool PayConsoleRan;
+            public CommunicationState StateAfterClose;
+            public bool PayConsoleEnded;
+            public bool PortFree;
+        }
+
         public class Runner : MarshalByRefObject
         {
+            /// <summary>
+            /// Open with the database answering: the hosts deploy, a REST request of 003 is
+            /// dispatched by name through /ObmeNiaService, the pay console starts; then Close.
+            /// </summary>
+            public Served ServeAndClose()
+            {
+                var seen = new Served();
+                var controller = MiddleWareController.Instance;
+                // The hourly reset watch (CheckResetHost) outlives Close and, once aborted, sleeps
+                // an hour in its catch, which the domain's unload would wait for: it is marked as
+                // running already, so Open starts none.
+                typeof(MiddleWareController).GetField("isRunReset", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(controller, true);
+                seen.Opened = controller.Open();
+                seen.StateAfterOpen = controller.State;
+                int port = GlobalHelper._Global._MiddleWareArgs.Port;
+                try
+                {
+                    // AppExecute reads its body as a stream, which WCF hands over only when the
+                    // content type is not JSON.
+                    using (var web = new WebClient())
+                    {
+                        web.Headers[HttpRequestHeader.ContentType] = "text/plain";
+                        web.Encoding = System.Text.Encoding.UTF8;
+                        seen.Reply = web.UploadString("http://localhost:" + port + "/ObmeNiaService/AppExecute",
+                            "{\"fun_no\":\"sign_register_request\",\"data\":\"{\\\"serial_no\\\":\\\"S1\\\"}\"}");
+                    }
+                }
+                catch (WebException ex)
+                {
+                    seen.Reply = ex.ToString();
+                }
+                string payConsole = (string)typeof(Ixdenex.MiddleWare.Service.OtherUtility.GlobalConsoleHandler).GetField("PayConsoleExeName35", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                seen.PayConsoleRan = TestSupport.WaitFor(() => Running(payConsole).Length > 0, 30);
+
+                controller.Close();
+                seen.StateAfterClose = controller.State;
+                // The pay console's exit handler waits 3 seconds before it would start another.
+                Thread.Sleep(4000);
+                seen.PayConsoleEnded = TestSupport.WaitFor(() => Running(payConsole).Length == 0, 10);
+                foreach (var p in Running(payConsole))
+                    TestSupport.Stop(p);
+                ReleasePublisherPipe();
+                seen.PortFree = PortFree(port);
+                return seen;
+            }
+
             public Seen OpenAndClose()
             {
                 var seen = new Seen();
@@ -51,17 +111,45 @@ namespace Store.Tests
                 controller.Close();
                 seen.RetryEnded = retry == null || retry.Join(TimeSpan.FromSeconds(10));
                 seen.StateAfterClose = controller.State;
+                seen.PortFree = PortFree(GlobalHelper._Global._MiddleWareArgs.Port);
+                return seen;
+            }
+
+            /// <summary>
+            /// Mono's named-pipe listener does nothing on Close: the cloud-pay publisher's pending
+            /// accept waits for a client for ever, and the domain could not unload. One client
+            /// connection ends that wait.
+            /// </summary>
+            private static void ReleasePublisherPipe()
+            {
+                Type publisher = typeof(MiddleWareController).Assembly.GetType("Ixdenex.MiddleWare.Service.CloudPay.CloudPayPublisherService");
+                object instance = publisher.GetProperty("Instance", BindingFlags.Public | BindingFlags.Static).GetValue(null);
+                var host = publisher.GetField("serviceHost", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(instance) as ServiceHost;
+                if (host == null)
+                    return;
                 try
                 {
-                    var l = new TcpListener(IPAddress.Loopback, GlobalHelper._Global._MiddleWareArgs.Port);
+                    using (var client = new System.IO.Pipes.NamedPipeClientStream(".", host.BaseAddresses[0].LocalPath.Substring(1), System.IO.Pipes.PipeDirection.InOut))
+                        client.Connect(2000);
+                }
+                catch (Exception)
+                {
+                }
+            }
+
+            private static bool PortFree(int port)
+            {
+                try
+                {
+                    var l = new TcpListener(IPAddress.Loopback, port);
                     l.Start();
                     l.Stop();
-                    seen.PortFree = true;
+                    return true;
                 }
                 catch (SocketException)
                 {
+                    return false;
                 }
-                return seen;
             }
 
             /// <summary>
@@ -138,10 +226,84 @@ namespace Store.Tests
             return TestSupport.InDomain(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Ixdenex.MiddleWare.UI.exe.config"), job);
         }
 
+        /// <summary>
+        /// As InDomain, with the window's settings pointed at the given SQL Server and a free
+        /// service port (a settings file of the test's own).
+        /// </summary>
+        private static T InDomain<T>(string sqlServer, Func<Runner, T> job)
+        {
+            string dir = TestSupport.TempDir("mw-settings-");
+            try
+            {
+                XDocument config = XDocument.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Ixdenex.MiddleWare.UI.exe.config"));
+                foreach (XElement add in config.Root.Element("appSettings").Elements("add"))
+                {
+                    if ((string)add.Attribute("key") == "SqlConnection")
+                        add.SetAttributeValue("value", sqlServer);
+                    else if ((string)add.Attribute("key") == "ServicePort")
+                        add.SetAttributeValue("value", TestSupport.FreePort());
+                }
+                string file = Path.Combine(dir, "middleware.config");
+                config.Save(file);
+                return TestSupport.InDomain(file, job);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void Open_with_the_database_serves_its_hosts_and_Close_ends_them()
+        {
+            var database = new SqlServer.TdsServer(0, TextWriter.Null);
+            database.Start();
+            Served seen;
+            try
+            {
+                seen = InDomain("127.0.0.1," + database.Port, runner => runner.ServeAndClose());
+            }
+            finally
+            {
+                database.Dispose();
+            }
+            Assert.True(seen.Opened);
+            Assert.Equal(CommunicationState.Opened, seen.StateAfterOpen);
+            // 003's sign_register_request, reached by name: no registration rows, so no licence.
+            Assert.Contains("init_none", seen.Reply);
+            Assert.True(seen.PayConsoleRan, "the pay console did not start");
+            Assert.Equal(CommunicationState.Closed, seen.StateAfterClose);
+            Assert.True(seen.PayConsoleEnded, "Close left the pay console running");
+            Assert.True(seen.PortFree);
+        }
+
         [Fact]
         public void Open_without_the_database_retries_in_the_background_and_Close_ends_it()
         {
-            Seen seen = InDomain(runner => runner.OpenAndClose());
+            // No SQL Server answers: a loopback port that drops each connection at once (a refused
+            // port costs SqlClient under Mono the whole 60 s connect timeout 007 gives it).
+            var dropping = new TcpListener(IPAddress.Loopback, 0);
+            dropping.Start();
+            new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                        dropping.AcceptTcpClient().Close();
+                }
+                catch (SocketException)
+                {
+                }
+            }) { IsBackground = true }.Start();
+            Seen seen;
+            try
+            {
+                seen = InDomain("127.0.0.1," + ((IPEndPoint)dropping.LocalEndpoint).Port, runner => runner.OpenAndClose());
+            }
+            finally
+            {
+                dropping.Stop();
+            }
             Assert.True(seen.Opened);
             Assert.Equal(CommunicationState.Closed, seen.StateAfterOpen);
             Assert.False(seen.GlobalState);

@@ -559,6 +559,7 @@ namespace Ixdenex.MiddleWare.Service
             {
                 // Everything below runs in one try block. An exception in any step skips all the
                 // helpers after it.
+                GlobalConsoleHandler.Closed.Reset();
                 string payConsoleGuid = GlobalConsoleHandler.GetPayConsoleGuid();
                 CloudPayService.Instance.Run(payConsoleGuid);
 
@@ -907,6 +908,13 @@ namespace Ixdenex.MiddleWare.Service
                 dbThread.Abort();
             }
 
+            // The cloud-pay service and its publisher pipe run once the hosts were deployed.
+            bool deployed = svrHost != null && svrHost.State == CommunicationState.Opened;
+            if (deployed)
+            {
+                CloudPayService.Instance.Stop();
+            }
+
             // Helper processes are stopped before the hosts close. The pay console, the plug-in
             // host and the report console go by the names GlobalConsoleHandler starts them under.
             CylaNexService.Instance.Stop();
@@ -954,6 +962,7 @@ namespace Ixdenex.MiddleWare.Service
             CommunicationProxy.Stop();
             LedgerHelper.Stop();
             OMCWebServer.Stop();
+            GlobalConsoleHandler.Closed.Set();
 
             GC.Collect();
         }

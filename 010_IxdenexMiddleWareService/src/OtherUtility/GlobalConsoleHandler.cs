@@ -33,6 +33,13 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
         private static readonly string MobileReoprtExeName45;
 
         /// <summary>
+        /// Set while the middleware is closed: the consoles' watch loops wait on it between their
+        /// checks, so MiddleWareController.Close (which sets it once its hosts are closed) ends
+        /// them at once; Open resets it before it starts the consoles.
+        /// </summary>
+        internal static readonly ManualResetEvent Closed = new ManualResetEvent(true);
+
+        /// <summary>
         /// Returns at once. Every later check and restart runs on the new thread.
         /// </summary>
         public static void StartGlobalConsole(string serialNo)
@@ -192,7 +199,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                             otherProcess.Start();
                         }
                         // The check repeats every two minutes.
-                        Thread.Sleep(TimeSpan.FromMinutes(2));
+                        Closed.WaitOne(TimeSpan.FromMinutes(2));
                     }
                 }
                 else
@@ -406,7 +413,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                             pos.Exited += new EventHandler(robotOpenProcess_Exited);
                             pos.Start();
                         }
-                        Thread.Sleep(TimeSpan.FromMinutes(10));
+                        Closed.WaitOne(TimeSpan.FromMinutes(10));
                     }
                 }
                 else
@@ -494,7 +501,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                                 otherProcess.Start();
                             }
                         }
-                        Thread.Sleep(TimeSpan.FromMinutes(10));
+                        Closed.WaitOne(TimeSpan.FromMinutes(10));
                     }
                 }
                 else
