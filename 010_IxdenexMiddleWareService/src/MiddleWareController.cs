@@ -325,7 +325,8 @@ namespace Ixdenex.MiddleWare.Service
                 var serviceEndpointUpgraded = UpgradedHost.AddServiceEndpoint(typeof(IUpgradeService), webbindingUpgraded, new System.Uri(string.Format("http://localhost:{0}/TigerUpgradedService", GlobalHelper._Global._MiddleWareArgs.Port)));
                 serviceEndpointUpgraded.Behaviors.Add(new MessageInspectorEndpointBehavior());
                 serviceEndpointUpgraded.Behaviors.Add(new WebHttpBehavior());
-                // The new-POS data service (its work in 040 TelroVo), at http://localhost:{Port}/DataService.
+                // The new-POS data service (its work in 040 TelroVo, on the store database), at http://localhost:{Port}/DataService.
+                TelroVo.Service.EntryServiceFactory.Instance.InitDatabase(GlobalHelper._Global.GetConnectionString());
                 posHosts.Add(CreateNewPosWCFHost<DataService>("DataService"));
                 try
                 {
@@ -340,6 +341,10 @@ namespace Ixdenex.MiddleWare.Service
 
                         item.Open();
                     }
+                    // Mono's WCF leaves an ambient transaction on the thread that opens a host
+                    // (its transaction-flow channel opens a TransactionScope it never ends); every
+                    // SqlClient connection on this thread would then ask the server for a DTC.
+                    System.Transactions.Transaction.Current = null;
 
                     Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("启动", "环珅科技中间件(SaaS版)已成功启动 v" + GlobalHelper.version_no);
 
@@ -554,6 +559,7 @@ namespace Ixdenex.MiddleWare.Service
             {
                 // Everything below runs in one try block. An exception in any step skips all the
                 // helpers after it.
+                GlobalConsoleHandler.Closed.Reset();
                 string payConsoleGuid = GlobalConsoleHandler.GetPayConsoleGuid();
                 CloudPayService.Instance.Run(payConsoleGuid);
 
@@ -902,6 +908,13 @@ namespace Ixdenex.MiddleWare.Service
                 dbThread.Abort();
             }
 
+            // The cloud-pay service and its publisher pipe run once the hosts were deployed.
+            bool deployed = svrHost != null && svrHost.State == CommunicationState.Opened;
+            if (deployed)
+            {
+                CloudPayService.Instance.Stop();
+            }
+
             // Helper processes are stopped before the hosts close. The pay console, the plug-in
             // host and the report console go by the names GlobalConsoleHandler starts them under.
             CylaNexService.Instance.Stop();
@@ -943,9 +956,13 @@ namespace Ixdenex.MiddleWare.Service
                     item.Close();
                 }
             }
+            // The next Open deploys new hosts; a closed one cannot open again.
+            posHosts.Clear();
             // 关闭自建服务
             CommunicationProxy.Stop();
             LedgerHelper.Stop();
+            OMCWebServer.Stop();
+            GlobalConsoleHandler.Closed.Set();
 
             GC.Collect();
         }

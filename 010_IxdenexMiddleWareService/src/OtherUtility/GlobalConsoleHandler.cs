@@ -33,6 +33,13 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
         private static readonly string MobileReoprtExeName45;
 
         /// <summary>
+        /// Set while the middleware is closed: the consoles' watch loops wait on it between their
+        /// checks, so MiddleWareController.Close (which sets it once its hosts are closed) ends
+        /// them at once; Open resets it before it starts the consoles.
+        /// </summary>
+        internal static readonly ManualResetEvent Closed = new ManualResetEvent(true);
+
+        /// <summary>
         /// Returns at once. Every later check and restart runs on the new thread.
         /// </summary>
         public static void StartGlobalConsole(string serialNo)
@@ -169,7 +176,8 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             {
                 if (File.Exists(exeName))
                 {
-                    while (true)
+                    // The watch ends once the middleware is closed (Close ends the console).
+                    while (MiddleWareController.Instance.State == System.ServiceModel.CommunicationState.Opened)
                     {
                         // Either process name being present counts as running, and then nothing is
                         // started on this pass.
@@ -191,7 +199,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                             otherProcess.Start();
                         }
                         // The check repeats every two minutes.
-                        Thread.Sleep(TimeSpan.FromMinutes(2));
+                        Closed.WaitOne(TimeSpan.FromMinutes(2));
                     }
                 }
                 else
@@ -309,13 +317,16 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             new Thread(() => RunMiteDoronsole()).Start();
         }
         /// <summary>
-        /// Raised when a pay console started here exits. It waits 3 seconds, then starts a new copy
+        /// Raised when a pay console started here exits. It waits 3 seconds, then, while the middleware is open, starts a new copy
         /// with the last built arguments. It attaches itself to the new process, so every later
         /// exit is handled the same way.
         /// </summary>
         static void robotOpenProcess_Exited(object sender, EventArgs e)
         {
             Thread.Sleep(3000);
+            // A console that Close ended stays ended.
+            if (MiddleWareController.Instance.State != System.ServiceModel.CommunicationState.Opened)
+                return;
             var miteDorConsoleProcess = PayConsoleExeName35;
 
             if (GlobalHelper.SupportNet45 && File.Exists(PayConsoleExeName45))
@@ -364,7 +375,8 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                         Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("StartMiteDorConsole", "Version:" + fileVersion + " is not supported");
                         return;
                     }
-                    while (true)
+                    // The watch ends once the middleware is closed (Close ends the console).
+                    while (MiddleWareController.Instance.State == System.ServiceModel.CommunicationState.Opened)
                     {
                         // The kill by name comes before the running check, so the check normally
                         // finds nothing and a fresh copy starts on each ten-minute pass.
@@ -401,7 +413,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                             pos.Exited += new EventHandler(robotOpenProcess_Exited);
                             pos.Start();
                         }
-                        Thread.Sleep(TimeSpan.FromMinutes(10));
+                        Closed.WaitOne(TimeSpan.FromMinutes(10));
                     }
                 }
                 else
@@ -456,7 +468,8 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                 string result = "P_36896_36896_False";
                 if (System.IO.File.Exists(corePluginServiceConsoleProcess))
                 {
-                    while (true)
+                    // The watch ends once the middleware is closed (Close ends the console).
+                    while (MiddleWareController.Instance.State == System.ServiceModel.CommunicationState.Opened)
                     {
                         // The kill runs before the running check, so each ten-minute pass normally
                         // starts a fresh plugin console.
@@ -488,7 +501,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                                 otherProcess.Start();
                             }
                         }
-                        Thread.Sleep(TimeSpan.FromMinutes(10));
+                        Closed.WaitOne(TimeSpan.FromMinutes(10));
                     }
                 }
                 else
