@@ -68,6 +68,7 @@ namespace Ixdenex.MiddleWare.Business
             if (result) { result = StringConfigFileHandler.SetConfigItem("SqlUser", args.DatabaseUID ?? ""); }
             if (result) { result = StringConfigFileHandler.SetConfigItem("SqlPwd", args.DatabasePWD ?? ""); }
             if (result) { result = StringConfigFileHandler.SetConfigItem("ServicePort", args.Port.ToString()); }
+            if (result) { result = SaveOtherPageArgs(args); }
 
             return result;
         }

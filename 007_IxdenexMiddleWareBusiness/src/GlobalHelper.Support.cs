@@ -1,6 +1,8 @@
 using System;
 using System.Configuration;
 using System.Drawing.Imaging;
+using System.Globalization;
+using System.Reflection;
 using System.Linq;
 using System.Threading;
 using Ixdenex.MiddleWare.Models;
@@ -89,6 +91,37 @@ namespace Ixdenex.MiddleWare.Business
             args.ServiceId = ConfigurationManager.AppSettings["ServiceId"];
             args.OrgId = ConfigurationManager.AppSettings["OrgId"];
             args.user_prefer_appPort = ConfigurationManager.AppSettings["user_prefer_appPort"];
+        }
+
+        /// <summary>
+        /// The settings form's other page (service checks, restarts, tasks, the plug-in host, the
+        /// scale price service, ports), kept in appSettings under their MiddleWareArgs names.
+        /// </summary>
+        private static readonly string[] OtherPageArgs =
+        {
+            "CheckServiceState", "CheckServiceTime", "CheckServiceNumber", "CheckServiceRunState", "CheckServiceRunTime",
+            "SyncDateTime", "MinRun", "AutoReStartSystem", "AutoReStartSystemTime", "WritePayLog", "HttpsTls", "netwok_speed",
+            "item_image_edit", "check_database_ip_black", "check_database_ip_time", "check_database_ip_number",
+            "fake_database_ports", "fake_desk_ports", "run_eshop_plugin", "balance_edit_price_service", "balance_edit_price_service_port",
+        };
+
+        /// <summary>The other page's settings that the file holds; a missing one keeps its default.</summary>
+        private static void LoadOtherPageArgs(MiddleWareArgs args)
+        {
+            foreach (string name in OtherPageArgs)
+            {
+                string value = ConfigurationManager.AppSettings[name];
+                PropertyInfo property = typeof(MiddleWareArgs).GetProperty(name);
+                if (!string.IsNullOrEmpty(value))
+                    property.SetValue(args, Convert.ChangeType(value, property.PropertyType, CultureInfo.InvariantCulture), null);
+            }
+        }
+
+        /// <summary>Writes the other page's settings; stops at the first failure, as SaveServiceArgs does.</summary>
+        private static bool SaveOtherPageArgs(MiddleWareArgs args)
+        {
+            return OtherPageArgs.All(name => StringConfigFileHandler.SetConfigItem(name,
+                Convert.ToString(typeof(MiddleWareArgs).GetProperty(name).GetValue(args, null), CultureInfo.InvariantCulture) ?? ""));
         }
 
         /// <summary>

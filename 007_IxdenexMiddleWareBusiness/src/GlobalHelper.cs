@@ -388,6 +388,7 @@ namespace Ixdenex.MiddleWare.Business
                 int.TryParse(ConfigurationManager.AppSettings["HospSysID"], out hospSysID);
                 args.HospSysID = hospSysID;
                 LoadPlatformArgs(args);
+                LoadOtherPageArgs(args);
 
                 string prodCode = ConfigurationManager.AppSettings["PaySystem"];
                 // PaySystem must match a SysCode in SupportSystems. On a miss this returns false

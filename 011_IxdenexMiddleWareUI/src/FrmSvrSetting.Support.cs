@@ -54,9 +54,8 @@ namespace Ixdenex.MiddleWare.UI
         }
 
         /// <summary>
-        /// Saves the other page: the service and plug-in checks, restarts, logs and ports. They
-        /// go on the loaded settings only: no setting of the file holds them (ReLoadServiceArgs
-        /// reads none of them), so the next load (FormClosed) gives their defaults again.
+        /// Saves the other page: the service and plug-in checks, restarts, logs and ports, which
+        /// SaveServiceArgs writes under their own names and the next load reads back.
         /// </summary>
         private void btn_other_save_Click(object sender, EventArgs e)
         {

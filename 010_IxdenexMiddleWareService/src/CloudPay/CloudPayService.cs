@@ -89,6 +89,10 @@ namespace Ixdenex.MiddleWare.Service.CloudPay
 
             PayServerDomains = new string[0];
             TestPayServerDomains = new string[0];
+            // The pay cloud's addresses, where a setting gives them (CloudPayServers, comma-separated).
+            string servers = System.Configuration.ConfigurationManager.AppSettings["CloudPayServers"];
+            if (!string.IsNullOrEmpty(servers))
+                PayServerDomains = TestPayServerDomains = servers.Split(',');
         }
         #region init
         [MethodImpl(MethodImplOptions.NoInlining)]
