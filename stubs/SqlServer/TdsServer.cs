@@ -97,6 +97,7 @@ namespace SqlServer
 
         private void Answer(Session state, byte type, byte[] message, MemoryStream reply)
         {
+            int at = HeadersLength(message);           // requests open with ALL_HEADERS
             switch (type)
             {
                 case PreLogin:
@@ -111,15 +112,15 @@ namespace SqlServer
                     LogIn(state, message, reply);
                     break;
                 case SqlBatch:
-                    Write(state.Id, Encoding.Unicode.GetString(message, HeadersLength(message), message.Length - HeadersLength(message)));
+                    Write(state.Id, Encoding.Unicode.GetString(message, at, message.Length - at));
                     Done(reply, 0xFD, DoneCount);
                     break;
                 case Rpc:
-                    Write(state.Id, RpcText(message, HeadersLength(message)));
+                    Write(state.Id, RpcText(message, at));
                     Done(reply, 0xFE, DoneCount);
                     break;
                 case TransactionManager:
-                    Transaction(state, message, reply);
+                    Transaction(state, message, at, reply);
                     break;
                 case Attention:
                     Done(reply, 0xFD, DoneAttention);
@@ -156,9 +157,9 @@ namespace SqlServer
             Done(reply, 0xFD, 0);
         }
 
-        private void Transaction(Session state, byte[] message, MemoryStream reply)
+        private void Transaction(Session state, byte[] message, int at, MemoryStream reply)
         {
-            int request = BitConverter.ToUInt16(message, HeadersLength(message));
+            int request = BitConverter.ToUInt16(message, at);
             if (request == 5)
             {
                 state.Transaction = BitConverter.GetBytes(Interlocked.Increment(ref _transactions));
