@@ -21,9 +21,9 @@ namespace Store.Tests
     [Collection("Part016_CylaNex")]
     public class Part016_CylaNexConsoleTests
     {
-        static string Arg(int productType, int port)
+        static string Arg(int productType, int port, string server = "127.0.0.1")
         {
-            string json = JsonConvert.SerializeObject(new { Port = port, SerialNo = "", ProductType = productType, DatabaseServer = "127.0.0.1" });
+            string json = JsonConvert.SerializeObject(new { Port = port, SerialNo = "", ProductType = productType, DatabaseServer = server });
             return Convert.ToBase64String(Encoding.UTF8.GetBytes(json));
         }
 
@@ -33,7 +33,8 @@ namespace Store.Tests
             return typeof(APIController).GetProperty("State").GetValue(controller).ToString();
         }
 
-        static Process RunExe(string arg, out string stderr)
+        // CylaNex.exe in the test's output folder, run as the middleware starts it; its stdin stays open.
+        static Process StartExe(string arg)
         {
             // CodeBase, not Location: the runner may shadow-copy the assembly away from its dependencies.
             string exe = new Uri(typeof(APIController).Assembly.CodeBase).LocalPath;
@@ -45,7 +46,12 @@ namespace Store.Tests
                 RedirectStandardInput = true,
                 WorkingDirectory = Path.GetDirectoryName(exe),
             };
-            var p = Process.Start(psi);
+            return Process.Start(psi);
+        }
+
+        static Process RunExe(string arg, out string stderr)
+        {
+            var p = StartExe(arg);
             var err = p.StandardError.ReadToEndAsync();
             if (!p.WaitForExit(30000))
             {
@@ -92,6 +98,16 @@ namespace Store.Tests
             Assert.True(ended, "Main did not return");
         }
 
+        // A GET on the opened API (a failing status throws); the document page is GB2312.
+        static string Get(string url, Encoding encoding)
+        {
+            var request = (HttpWebRequest)WebRequest.Create(url);
+            request.Timeout = 20000;
+            using (var response = (HttpWebResponse)request.GetResponse())
+            using (var reader = new StreamReader(response.GetResponseStream(), encoding))
+                return reader.ReadToEnd();
+        }
+
         [Fact]
         public void Part016_DatabaseDown_ApiStaysClosedWhileAThreadWaits()
         {
@@ -129,20 +145,40 @@ namespace Store.Tests
                     Assert.Equal("Opened", State(controller));
 
                     // A sale-flow query: its model names table and columns in the named attribute form.
-                    var request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + port + "/CylaNex/Web/GetSaleFlow1?whereStr=" + Uri.EscapeDataString("[{\"AttributeName\":\"ItemNo\",\"Value\":\"01\",\"Symbols\":0,\"Relation\":0}]"));
-                    request.Timeout = 20000;
-                    using (var response = (HttpWebResponse)request.GetResponse())
-                    using (var reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
-                    {
-                        Assert.Equal(HttpStatusCode.OK, response.StatusCode);
-                        Assert.Contains("\"State\":true", reader.ReadToEnd());
-                    }
+                    Assert.Contains("\"State\":true", Get("http://127.0.0.1:" + port + "/CylaNex/Web/GetSaleFlow1?whereStr=" + Uri.EscapeDataString("[{\"AttributeName\":\"ItemNo\",\"Value\":\"01\",\"Symbols\":0,\"Relation\":0}]"), Encoding.UTF8));
                     Assert.Contains("item_no as item_no", log.ToString());
                     Assert.Contains("from pos_t_saleflow", log.ToString());
                 }
                 finally
                 {
                     controller.Close();
+                }
+            }
+        }
+
+        [Fact]
+        public void Part018_DocumentPage_ListsTheMethodsWithItsScriptsAndStylesheet()
+        {
+            using (var sql = new SqlServer.TdsServer(0, TextWriter.Null))
+            {
+                sql.Start();
+                int port = TestSupport.FreePort();
+                // The program itself: the page reads its files from the program's folder.
+                Process p = StartExe(Arg((int)ProductType.虎威超市, port, "127.0.0.1," + sql.Port));
+                try
+                {
+                    string page = null;
+                    Assert.True(TestSupport.WaitFor(() =>
+                    {
+                        try { page = Get("http://127.0.0.1:" + port + "/CylaNex/Web/document.html", Encoding.GetEncoding("GB2312")); return true; }
+                        catch (WebException) { return false; }
+                    }, 60), "the API did not open");
+                    Assert.Contains(">/GetUnitInfo?whereStr={whereStr}</a><br/>Soap方式:W83ResultInfo GetUnitInfo(String whereStr)", page);
+                    Assert.DoesNotContain("找不到", page);
+                }
+                finally
+                {
+                    TestSupport.Stop(p);
                 }
             }
         }

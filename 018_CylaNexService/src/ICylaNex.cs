@@ -80,7 +80,7 @@ namespace CylaNex.Service
         /// 获取商品分类资料信息
         /// </summary>
         /// <param name="whereStr">条件（如：(BILL_ID='" + cbBillId.Text.Trim() + "') AND </param>
-        /// (S_DATE <= '" + endSDate.Year + "/" + endSDate.Month + "/" + endSDate.Day + "') AND (E_DATE >= '" +startSDate.Year + "/" + startSDate.Month + "/" + startSDate.Day + "')"）
+        /// (S_DATE &lt;= '" + endSDate.Year + "/" + endSDate.Month + "/" + endSDate.Day + "') AND (E_DATE >= '" +startSDate.Year + "/" + startSDate.Month + "/" + startSDate.Day + "')"）
         /// <returns></returns>
         [OperationContract]
         [WebGet(UriTemplate = "/GetClassInfo?whereStr={whereStr}", BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json)]
@@ -284,8 +284,8 @@ namespace CylaNex.Service
         /// <param name="isCompress">是否压缩数据</param>
         /// <param name="whereStr">
         /// 条件格式示例：<para />
-        /// 出入货单：(SHEET_TYPE='101') AND (HEAD_OFFICE_ID='001') AND ((S_DATE>='2011-08-01') AND (S_DATE<='2011-08-31'))<para />
-        /// 退货单：(SHEET_TYPE='202') AND (HEAD_OFFICE_ID='001') AND ((LEFT(SHEET_NO,2)='01') OR (LEFT(SHEET_NO,2)='02')) AND ((S_DATE>='2011-08-01') AND (S_DATE<='2011-08-31')) AND ((SUP_NO='110004'))
+        /// 出入货单：(SHEET_TYPE='101') AND (HEAD_OFFICE_ID='001') AND ((S_DATE>='2011-08-01') AND (S_DATE&lt;='2011-08-31'))<para />
+        /// 退货单：(SHEET_TYPE='202') AND (HEAD_OFFICE_ID='001') AND ((LEFT(SHEET_NO,2)='01') OR (LEFT(SHEET_NO,2)='02')) AND ((S_DATE>='2011-08-01') AND (S_DATE&lt;='2011-08-31')) AND ((SUP_NO='110004'))
         /// </param>
         /// <returns></returns>
         [OperationContract]
@@ -525,7 +525,7 @@ namespace CylaNex.Service
         /// 获取储值卡消费流水档
         /// </summary>
         /// <param name="isCompress"></param>
-        /// <param name="whereStr">例:(CARD_ID='0000000002') AND (S_DATE>='2009-09-01') AND (S_DATE<='2010-01-01') AND (S_NO='2009-0177') AND (BRANCH_NO='2') AND (OPER_ID='001')</param>
+        /// <param name="whereStr">例:(CARD_ID='0000000002') AND (S_DATE>='2009-09-01') AND (S_DATE&lt;='2010-01-01') AND (S_NO='2009-0177') AND (BRANCH_NO='2') AND (OPER_ID='001')</param>
         /// <returns></returns>
         [OperationContract]
         [WebGet(UriTemplate = "/GetSaveCardPayFlow?isCompress={isCompress}&whereStr={whereStr}", BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json)]
