@@ -160,31 +160,26 @@ namespace Ixdenex.MiddleWare.Business.LogService
         {
             TOBPLogInstance instance;
 
-            // Double-checked creation per platform. The first lookup runs without the lock, so the
-            // common case stays cheap. The second lookup inside the lock stops two threads that
-            // both missed from each calling Add with the same key, which would throw. A plain
-            // Dictionary read can overlap a write from another thread, so this pattern relies on
-            // the lock around every insert.
-            if (!tobpLogs.TryGetValue(platformId, out instance))
+            // Creation per platform. The lookup runs inside the lock too: a plain Dictionary read
+            // must not overlap another thread's Add, and two threads that both miss must not each
+            // Add the same key, which would throw.
+            // The dictionary itself is the lock object, so each of the three maps is guarded
+            // separately. Contention on platform logs never blocks function logs.
+            Monitor.Enter(tobpLogs);
+            try
             {
-                // The dictionary itself is the lock object, so each of the three maps is guarded
-                // separately. Contention on platform logs never blocks function logs.
-                Monitor.Enter(tobpLogs);
-                try
+                if (!tobpLogs.TryGetValue(platformId, out instance))
                 {
-                    if (!tobpLogs.TryGetValue(platformId, out instance))
-                    {
-                        // One instance is kept per platformId for the life of the process, so the
-                        // map grows with every distinct id seen. A null platformId makes
-                        // TryGetValue throw.
-                        instance = new TOBPLogInstance(platformId);
-                        tobpLogs.Add(platformId, instance);
-                    }
+                    // One instance is kept per platformId for the life of the process, so the
+                    // map grows with every distinct id seen. A null platformId makes
+                    // TryGetValue throw.
+                    instance = new TOBPLogInstance(platformId);
+                    tobpLogs.Add(platformId, instance);
                 }
-                finally
-                {
-                    Monitor.Exit(tobpLogs);
-                }
+            }
+            finally
+            {
+                Monitor.Exit(tobpLogs);
             }
 
             var log = new log { date = DateTime.Now, title = title, content = msg };
@@ -201,22 +196,19 @@ namespace Ixdenex.MiddleWare.Business.LogService
         {
             FuncLogInstance instance;
 
-            // This uses the same double-checked creation as the platform logs, keyed by funcId.
-            if (!funcLogs.TryGetValue(funcId, out instance))
+            // This uses the same locked creation as the platform logs, keyed by funcId.
+            Monitor.Enter(funcLogs);
+            try
             {
-                Monitor.Enter(funcLogs);
-                try
+                if (!funcLogs.TryGetValue(funcId, out instance))
                 {
-                    if (!funcLogs.TryGetValue(funcId, out instance))
-                    {
-                        instance = new FuncLogInstance(funcId);
-                        funcLogs.Add(funcId, instance);
-                    }
+                    instance = new FuncLogInstance(funcId);
+                    funcLogs.Add(funcId, instance);
                 }
-                finally
-                {
-                    Monitor.Exit(funcLogs);
-                }
+            }
+            finally
+            {
+                Monitor.Exit(funcLogs);
             }
 
             var log = new log { date = DateTime.Now, title = title, content = msg };
@@ -234,24 +226,21 @@ namespace Ixdenex.MiddleWare.Business.LogService
         {
             FuncErrorLogInstance instance;
 
-            // This uses the same double-checked creation, keyed by funcId. It has its own map, so
+            // This uses the same locked creation, keyed by funcId. It has its own map, so
             // a function's error log and its normal log are separate instances even when the id is
             // the same.
-            if (!errorfuncLogs.TryGetValue(funcId, out instance))
+            Monitor.Enter(errorfuncLogs);
+            try
             {
-                Monitor.Enter(errorfuncLogs);
-                try
+                if (!errorfuncLogs.TryGetValue(funcId, out instance))
                 {
-                    if (!errorfuncLogs.TryGetValue(funcId, out instance))
-                    {
-                        instance = new FuncErrorLogInstance(funcId);
-                        errorfuncLogs.Add(funcId, instance);
-                    }
+                    instance = new FuncErrorLogInstance(funcId);
+                    errorfuncLogs.Add(funcId, instance);
                 }
-                finally
-                {
-                    Monitor.Exit(errorfuncLogs);
-                }
+            }
+            finally
+            {
+                Monitor.Exit(errorfuncLogs);
             }
 
             var log = new log { date = DateTime.Now, title = title, content = msg };
