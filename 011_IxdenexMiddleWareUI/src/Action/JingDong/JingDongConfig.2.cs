@@ -51,9 +51,9 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
                     // whole load through the catch.
                     this.tb_init_stock.Value = decimal.Parse(jingDongClientOptions.StockCountForJointVentureItems);
                     this.cb_sync_price.Checked = jingDongClientOptions.AutoSyncPrice;
-                    // SyncItemPriceType is stored as the text of a combo index, so "2" selects the
-                    // third entry; a value outside the item range throws.
-                    this.cmb_price_type.SelectedIndex = int.Parse(jingDongClientOptions.AutoSyncPriceType);
+                    // AutoSyncPriceType holds the entry's key; a value that no entry holds (the
+                    // provider's "baseprice" when none is set) leaves 未设置 selected.
+                    this.cmb_price_type.SetSelectedText(jingDongClientOptions.AutoSyncPriceType);
                     this.cb_sync_spec.Checked = jingDongClientOptions.AutoSyncSpecPrice;
                     this.txtExcludePriceClasses.Text = jingDongClientOptions.ExcludeClassesOnPriceSync;
                     // Index 1 means write-off on and index 0 means off; save reads it back the
@@ -157,9 +157,8 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
                     // back.
                     options.StockCountForJointVentureItems = this.tb_init_stock.Value.ToString();
                     options.AutoSyncPrice = this.cb_sync_price.Checked;
-                    // If nothing is selected, SelectedIndex is -1 and "-1" is saved; loading that
-                    // back throws in RefreshData.
-                    options.AutoSyncPriceType = this.cmb_price_type.SelectedIndex.ToString();
+                    // The entry's key; 未设置 ("") is saved by the provider as "baseprice".
+                    options.AutoSyncPriceType = this.cmb_price_type.SelectedValue?.ToString();
                     options.AutoSyncSpecPrice = this.cb_sync_spec.Checked;
                     options.ExcludeClassesOnPriceSync = this.txtExcludePriceClasses.Text;
                     options.AutoWriteOffOrder = this.cbxOrderAutoWriteOff.SelectedIndex == 1;

@@ -811,6 +811,9 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
             // 
             this.cbxOrderAutoWriteOff.Enabled = false;
             this.cbxOrderAutoWriteOff.FormattingEnabled = true;
+            this.cbxOrderAutoWriteOff.Items.AddRange(new object[] {
+            "不自动",
+            "自动"});
             this.cbxOrderAutoWriteOff.Location = new System.Drawing.Point(143, 164);
             this.cbxOrderAutoWriteOff.Name = "cbxOrderAutoWriteOff";
             this.cbxOrderAutoWriteOff.Size = new System.Drawing.Size(155, 29);
