@@ -8,6 +8,7 @@ using Ixdenex.MiddleWare.Models.OpenToolInfo;
 using Ixdenex.MiddleWare.Service;
 using Ixdenex.MiddleWare.UI;
 using Ixdenex.MiddleWare.UI.Action;
+using Ixdenex.MiddleWare.UI.Action.Alipay;
 using Xunit;
 
 namespace Store.Tests
@@ -288,6 +289,33 @@ namespace Store.Tests
             Assert.NotNull(screen);
             Assert.Equal(OpenToolType.OMC.ToString(), screen.Text);
             Assert.Equal("OMCSet", views);
+        }
+
+        /// <summary>
+        /// A chooser on FrmNewBase shown modally (Alipay's 开启功能 asks for the payment type): its
+        /// OK closes it and ShowDialog hands back OK, though FrmNewBase sends other windows to the tray.
+        /// </summary>
+        [Fact]
+        public void ChooserOkClosesTheDialogWithOk()
+        {
+            DialogResult result = DialogResult.None;
+            bool clicked = false;
+            RunWindow(() => new Form(), (host, ticks) =>
+            {
+                // The load's version read has no database here; a message it shows is answered.
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().FullName.StartsWith("System.Windows.Forms.MessageBox"));
+                if (box != null)
+                    box.Close();
+                Form chooser = Application.OpenForms.OfType<FrmCheckAlipayType>().FirstOrDefault(f => f.Visible);
+                if (box == null && chooser != null && !clicked)
+                {
+                    clicked = true;
+                    chooser.Controls.Find("btn_enter", true).Cast<Button>().Single().PerformClick();
+                }
+                return result != DialogResult.None;
+            }, 80, host => result = new FrmCheckAlipayType().ShowDialog());
+
+            Assert.Equal(DialogResult.OK, result);
         }
     }
 }

@@ -210,9 +210,9 @@ namespace Ixdenex.MiddleWare.UI
         /// <param name="e"></param>
         private void pic_frm_close_Click(object sender, EventArgs e)
         {
-            // With canExit false a visible window goes to the tray instead of closing; Close is
-            // reached only when the window is already hidden or exit has been allowed.
-            if (!canExit)
+            // With canExit false a visible window that is not a modal dialog goes to the tray
+            // instead of closing; a dialog closes and hands back its DialogResult.
+            if (!canExit && !this.Modal)
             {
                 if (this.Visible)
                 {
@@ -348,15 +348,15 @@ namespace Ixdenex.MiddleWare.UI
 
         private void FrmMain_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // Only a visible window is turned into a tray hide; a close on a hidden window, or
-            // with canExit set, goes ahead.
+            // Only a visible window is turned into a tray hide; a close on a hidden window, on a
+            // modal dialog (its DialogResult goes back to ShowDialog), or with canExit set, goes ahead.
             if (this.Visible)
             {
-                if (this.canExit)
+                if (this.canExit || this.Modal)
                 {
                     return;
                 }
-                // Cancelling here keeps the form alive, so the only ways out are QuitApp, a
+                // Cancelling here keeps the main window alive, so the only ways out are QuitApp, a
                 // shutdown, or BtnCloseIsExit.
                 e.Cancel = true;
                 this.ShowNotify(null);

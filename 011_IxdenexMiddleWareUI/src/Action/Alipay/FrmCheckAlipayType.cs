@@ -6,6 +6,10 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
 {
     public class FrmCheckAlipayType : FrmNewBase
     {
+        public FrmCheckAlipayType()
+        {
+            InitializeComponent();
+        }
         /// <summary>
         /// Read by the caller after ShowDialog returns OK; true means rbtn_checkkoubei was chosen.
         /// </summary>

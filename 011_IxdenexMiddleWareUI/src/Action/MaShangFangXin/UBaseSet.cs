@@ -12,6 +12,11 @@ namespace Ixdenex.MiddleWare.UI.Action.MaShangFangXin
 {
     public partial class UBaseSet : UserControl
     {
+        public UBaseSet()
+        {
+            InitializeComponent();
+        }
+
         private void OpenMsfx(LoadingForm loadingForm)
         {
             DataSet medicineData;
