@@ -100,7 +100,7 @@ namespace Store.Tests
         {
             string config = Path.Combine(dir, "Ixdenex.MiddleWare.UI.exe.config");
             string text = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Ixdenex.MiddleWare.UI.exe.config"));
-            text = text.Replace("key=\"SqlConnection\" value=\"localhost\"", "key=\"SqlConnection\" value=\"" + server + "\"")
+            text = text.Replace("key=\"SqlConnection\" value=\"localhost,1433\"", "key=\"SqlConnection\" value=\"" + server + "\"")
                 .Replace("2331", TestSupport.FreePort().ToString());
             File.WriteAllText(config, text);
             return config;
