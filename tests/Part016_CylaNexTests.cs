@@ -108,6 +108,18 @@ namespace Store.Tests
                 return reader.ReadToEnd();
         }
 
+        // The GET once the program has opened the API (within a minute of its start).
+        static string GetOnceOpen(string url, Encoding encoding)
+        {
+            string reply = null;
+            Assert.True(TestSupport.WaitFor(() =>
+            {
+                try { reply = Get(url, encoding); return true; }
+                catch (WebException) { return false; }
+            }, 60), "the API did not open");
+            return reply;
+        }
+
         [Fact]
         public void Part016_DatabaseDown_ApiStaysClosedWhileAThreadWaits()
         {
@@ -130,57 +142,51 @@ namespace Store.Tests
             }
         }
 
-        [Fact]
-        public void Part016_DatabaseAnswers_MainOpensTheApi_AndFlowQueriesNameTheirTable()
+        // CylaNex.exe as the middleware starts it, on a TdsServer of the test's own; job gets its port.
+        static void WithProgram(TextWriter sqlLog, Action<int> job)
         {
-            var controller = APIController.Instance;
-            var log = new StringWriter();
-            using (var sql = new SqlServer.TdsServer(0, TextWriter.Synchronized(log)))
-            {
-                try
-                {
-                    sql.Start();
-                    int port = TestSupport.FreePort();
-                    RunMain("127.0.0.1," + sql.Port, port);
-                    Assert.Equal("Opened", State(controller));
-
-                    // A sale-flow query: its model names table and columns in the named attribute form.
-                    Assert.Contains("\"State\":true", Get("http://127.0.0.1:" + port + "/CylaNex/Web/GetSaleFlow1?whereStr=" + Uri.EscapeDataString("[{\"AttributeName\":\"ItemNo\",\"Value\":\"01\",\"Symbols\":0,\"Relation\":0}]"), Encoding.UTF8));
-                    Assert.Contains("item_no as item_no", log.ToString());
-                    Assert.Contains("from pos_t_saleflow", log.ToString());
-                }
-                finally
-                {
-                    controller.Close();
-                }
-            }
-        }
-
-        [Fact]
-        public void Part018_DocumentPage_ListsTheMethodsWithItsScriptsAndStylesheet()
-        {
-            using (var sql = new SqlServer.TdsServer(0, TextWriter.Null))
+            using (var sql = new SqlServer.TdsServer(0, sqlLog))
             {
                 sql.Start();
                 int port = TestSupport.FreePort();
-                // The program itself: the page reads its files from the program's folder.
                 Process p = StartExe(Arg((int)ProductType.虎威超市, port, "127.0.0.1," + sql.Port));
                 try
                 {
-                    string page = null;
-                    Assert.True(TestSupport.WaitFor(() =>
-                    {
-                        try { page = Get("http://127.0.0.1:" + port + "/CylaNex/Web/document.html", Encoding.GetEncoding("GB2312")); return true; }
-                        catch (WebException) { return false; }
-                    }, 60), "the API did not open");
-                    Assert.Contains(">/GetUnitInfo?whereStr={whereStr}</a><br/>Soap方式:W83ResultInfo GetUnitInfo(String whereStr)", page);
-                    Assert.DoesNotContain("找不到", page);
+                    job(port);
                 }
                 finally
                 {
                     TestSupport.Stop(p);
                 }
             }
+        }
+
+        [Fact]
+        public void Part016_DatabaseAnswers_MainOpensTheApi_AndFlowQueriesNameTheirTable()
+        {
+            var log = new StringWriter();
+            // The program itself: its WCF host in this runner, after the application domains that
+            // other tests unload, has brought Mono down now and then.
+            WithProgram(TextWriter.Synchronized(log), port =>
+            {
+                // A sale-flow query: its model names table and columns in the named attribute form.
+                string url = "http://127.0.0.1:" + port + "/CylaNex/Web/GetSaleFlow1?whereStr=" + Uri.EscapeDataString("[{\"AttributeName\":\"ItemNo\",\"Value\":\"01\",\"Symbols\":0,\"Relation\":0}]");
+                Assert.Contains("\"State\":true", GetOnceOpen(url, Encoding.UTF8));
+            });
+            Assert.Contains("item_no as item_no", log.ToString());
+            Assert.Contains("from pos_t_saleflow", log.ToString());
+        }
+
+        [Fact]
+        public void Part018_DocumentPage_ListsTheMethodsWithItsScriptsAndStylesheet()
+        {
+            // The program itself: the page reads its files from the program's folder.
+            WithProgram(TextWriter.Null, port =>
+            {
+                string page = GetOnceOpen("http://127.0.0.1:" + port + "/CylaNex/Web/document.html", Encoding.GetEncoding("GB2312"));
+                Assert.Contains(">/GetUnitInfo?whereStr={whereStr}</a><br/>Soap方式:W83ResultInfo GetUnitInfo(String whereStr)", page);
+                Assert.DoesNotContain("找不到", page);
+            });
         }
     }
 

@@ -134,8 +134,9 @@ namespace Store.Tests
 
             public void Dispose()
             {
-                // The console retries its server for ever; without its token the next attempt
-                // fails before it opens a socket, so no connect loop outlives the test.
+                // The console retries its server for ever; without its token each later attempt
+                // fails before it opens a socket (logged, then retried 20 s on), so no retry of this
+                // session reaches the server of a later test.
                 Instance?.GetType().GetField("token", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Instance, null);
                 var client = Instance?.GetType().GetField("rpcClient", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Instance) as RpcTcpClient;
                 try { client?.Dispose(); } catch { }
