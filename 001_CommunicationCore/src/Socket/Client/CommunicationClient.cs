@@ -248,12 +248,12 @@ namespace Communication.Core.Socket.Client
                         //创建实例对象，并设置类型
                         NetSocket = new System.Net.Sockets.Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
                     }
-                    //开始进行套接字连接
-                    NetSocket.BeginConnect(Address, Port, new AsyncCallback(ConnectCallback), NetSocket);
-                    // These are set after BeginConnect returns. A fast ConnectCallback could
-                    // therefore set Connected before this line sets Connecting.
+                    // Set before BeginConnect, so a fast ConnectCallback's Connected is not
+                    // overwritten by Connecting.
                     IsRunning = true;
                     SocketState = SocketState.Connecting;
+                    //开始进行套接字连接
+                    NetSocket.BeginConnect(Address, Port, new AsyncCallback(ConnectCallback), NetSocket);
                     OnStarted(NetSocket);
                 }
                 catch (Exception err)
