@@ -105,7 +105,10 @@ namespace Store.Tests
             request.Timeout = 20000;
             using (var response = (HttpWebResponse)request.GetResponse())
             using (var reader = new StreamReader(response.GetResponseStream(), encoding))
+            {
+                Assert.Equal(HttpStatusCode.OK, response.StatusCode);
                 return reader.ReadToEnd();
+            }
         }
 
         // The GET once the program has opened the API (within a minute of its start).
