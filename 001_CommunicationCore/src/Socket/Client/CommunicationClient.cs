@@ -142,6 +142,7 @@ namespace Communication.Core.Socket.Client
                     throw new NotSupportedException("不支持3s以下间隔");
                 }
                 interval = value;
+                ConnectionTimer.Interval = interval;
             }
         }
         private DateTime LastRefreshDateTime { get; set; }
@@ -209,8 +210,9 @@ namespace Communication.Core.Socket.Client
 
         public CommunicationClient()
         {
-            // The timer is started here with its default period, and it ticks before any call to
+            // The timer is started here with the Interval period, and it ticks before any call to
             // Start().
+            ConnectionTimer.Interval = interval;
             ConnectionTimer.Enabled = true;
             ConnectionTimer.Elapsed += new System.Timers.ElapsedEventHandler(ConnectionTimer_Elapsed);
             ConnectionTimer.Start();
@@ -277,6 +279,7 @@ namespace Communication.Core.Socket.Client
             {
                 //连接，并获取连接对象
                 NetSocket.EndConnect(ar);
+                RefreshSession();
                 SocketState = SocketState.Connected;
                 // Receiving is started before OnConnected is raised, so data can arrive while
                 // connect handlers are still running.
@@ -338,7 +341,12 @@ namespace Communication.Core.Socket.Client
                     //触发Receive的主线程相关事件
                     OnReceived(NetSocket, data);
                 }
-                // A zero-byte read still refreshes the session and starts another receive.
+                // A zero-byte read means the peer closed the connection, so receiving ends here.
+                if (read == 0)
+                {
+                    SocketState = SocketState.Closed;
+                    return;
+                }
                 if (EnableExpireVerify)
                 {
                     RefreshSession();
@@ -474,10 +482,17 @@ namespace Communication.Core.Socket.Client
                 OnStoped(NetSocket);
                 if (NetSocket != null)
                 {
-                    // If Shutdown throws, NetSocket is not set to null, and the next Start()
-                    // reuses that socket.
-                    NetSocket.Shutdown(SocketShutdown.Both);
-                    NetSocket = null;
+                    // Even if Shutdown throws, the socket is closed and NetSocket is set to null,
+                    // so the next Start() builds a new socket.
+                    try
+                    {
+                        NetSocket.Shutdown(SocketShutdown.Both);
+                    }
+                    finally
+                    {
+                        NetSocket.Close();
+                        NetSocket = null;
+                    }
                 }
             }
             catch (Exception err)
