@@ -86,7 +86,7 @@ namespace ObmeNia.Service
                     key = ex.Message.Split(':')[0];
                 }
                 Logs.Error("服务器请求 -- 服务器错误", $"{name} 错误消息:{ex.ToString()}");
-                var r = new TigerResult<string>(false, ex.ToString())
+                var r = new TigerResult<string>(false, ex.Message)
                 {
                     ErrKey = key
                 };
