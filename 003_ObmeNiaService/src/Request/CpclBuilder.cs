@@ -272,7 +272,7 @@ namespace ObmeNia.Service.Request
                         for (int k = 0; k < 8; k++)
                         {
                             int x = j * 8 + k;
-                            BitmapExtensions.Px2Byte(x, i, bitmap);
+                            num2 |= BitmapExtensions.Px2Byte(x, i, bitmap) << (7 - k);
                         }
                         list.Add(Convert.ToByte(num2));
                     }
@@ -295,7 +295,7 @@ namespace ObmeNia.Service.Request
                         for (int k = 0; k < 8; k++)
                         {
                             int x = j * 8 + k;
-                            num2 = BitmapExtensions.Px2Byte(x, i, bitmap);
+                            num2 |= BitmapExtensions.Px2Byte(x, i, bitmap) << (7 - k);
                         }
                         list.Add(Convert.ToByte(string.Format("{0}", num2)));
                     }
