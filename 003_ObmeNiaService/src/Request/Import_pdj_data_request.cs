@@ -18,6 +18,8 @@ namespace ObmeNia.Service.Request
     public class Import_pdj_data_request : base_request, IRequest
     {
         public string content { get; set; }
+
+        private string sheet_valid_date;
        
 
         public string Execute()
@@ -76,6 +78,7 @@ namespace ObmeNia.Service.Request
                 }
                 // Every detail row becomes one INSERT under the same flow_no. The statements are
                 // concatenated and sent in a single ExecuteNonQuery call.
+                sheet_valid_date = info.valid_date;
                 foreach (SheetDetail de in info.Details)
                 {
                     de.line_no = i.ToString();
@@ -114,12 +117,12 @@ namespace ObmeNia.Service.Request
 
 
         /// <summary>
-        /// Builds one insert for the import table. VALID_DATE is the server time at build time, not
-        /// the sheet's valid_date.
+        /// Builds one insert for the import table. VALID_DATE is the sheet's valid_date, given or
+        /// defaulted.
         /// </summary>
         private string add(string flow_no, string item_no, string branch_no, string machine_no, string qty1, string price1, string remark1)
         {
-            return string.Format("INSERT INTO IE_PDJD_DTL(ITEM_NO, BRANCH_NO, REAL_QTY, SALE_PRICE, OTHER1, MACHINE_NO, FLOW_NO, VALID_DATE)VALUES('{0}','{1}','{2}','{3}','{4}','{5}','{6}', '{7}')", SqlText(item_no), SqlText(branch_no), SqlText(qty1), SqlText(price1), SqlText(remark1), SqlText(machine_no), SqlText(flow_no), DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+            return string.Format("INSERT INTO IE_PDJD_DTL(ITEM_NO, BRANCH_NO, REAL_QTY, SALE_PRICE, OTHER1, MACHINE_NO, FLOW_NO, VALID_DATE)VALUES('{0}','{1}','{2}','{3}','{4}','{5}','{6}', '{7}')", SqlText(item_no), SqlText(branch_no), SqlText(qty1), SqlText(price1), SqlText(remark1), SqlText(machine_no), SqlText(flow_no), SqlText(sheet_valid_date));
         }
         private string update(string flow_no, string item_no, string branch_no, string machine_no, string qty1, string price1, string remark1)
         {
