@@ -39,9 +39,12 @@ namespace ObmeNia.Service.Request
         
         public static SizeMap GetSizeMap(string serial_no,string tag_name)
         {
-            if (_sizeMap.ContainsKey(serial_no) && _sizeMap[serial_no].ContainsKey(tag_name))
+            lock (_obj)
             {
-                return _sizeMap[serial_no][tag_name];
+                if (_sizeMap.ContainsKey(serial_no) && _sizeMap[serial_no].ContainsKey(tag_name))
+                {
+                    return _sizeMap[serial_no][tag_name];
+                }
             }
 
             return null;
