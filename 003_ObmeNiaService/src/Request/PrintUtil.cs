@@ -169,7 +169,7 @@ namespace ObmeNia.Service.Request
             sb.Append((string)caption);
             // Only the value is wrapped. The caption stays at the start of the first line, and
             // that line's width is reduced by the caption length.
-            if (caption_len + value_len >= maxlen)
+            if (value_len > 0 && caption_len + value_len >= maxlen)
             {
                 List<AutomaticResult> automaticResultList = GetAutomaticLine(value, maxlen, caption_len, 0);
                 for (int step = 0; step < automaticResultList.Count; step++)
@@ -217,6 +217,19 @@ namespace ObmeNia.Service.Request
                 if (leng + sum > len)
                 {
                     int index = i - 1;
+                    if (index < 0)
+                    {
+                        if (len < maxlen)
+                        {
+                            automaticResultList.Add(new AutomaticResult("", 0));
+                            automaticResultList.AddRange(GetAutomaticLine(text, maxlen, c_len, line));
+                        }
+                        else
+                        {
+                            automaticResultList.Add(new AutomaticResult(text, 0));
+                        }
+                        break;
+                    }
                     if (index > 0)
                     {
                         automaticResultList.Add(new AutomaticResult(text.Substring(0, index), len - sum));
