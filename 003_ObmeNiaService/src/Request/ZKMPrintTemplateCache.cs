@@ -38,16 +38,19 @@ namespace ObmeNia.Service.Request
         public static ZKMTemplate GetTemplateCache(string serial_no, TemplateType template_type, string tag_name)
         {
             var now = DateTime.Now;
-            var span = now.Subtract(lastUpdate);
-            // After two minutes without any write, every lookup returns null even though entries
-            // remain in the dictionary. Starting from MinValue, reads miss until the first write.
-            if (span.TotalMinutes >= 2) return null;
-            TemplateKey key = new TemplateKey();
-            key.serial_no = serial_no;
-            key.template_type = template_type;
-            key.tag_name = tag_name;
-            if (_cache.ContainsKey(key)) return _cache[key];
-            return null;
+            lock (_obj)
+            {
+                var span = now.Subtract(lastUpdate);
+                // After two minutes without any write, every lookup returns null even though entries
+                // remain in the dictionary. Starting from MinValue, reads miss until the first write.
+                if (span.TotalMinutes >= 2) return null;
+                TemplateKey key = new TemplateKey();
+                key.serial_no = serial_no;
+                key.template_type = template_type;
+                key.tag_name = tag_name;
+                if (_cache.ContainsKey(key)) return _cache[key];
+                return null;
+            }
         }
 
         public enum TemplateType
