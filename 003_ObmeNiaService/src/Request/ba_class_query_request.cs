@@ -17,7 +17,7 @@ namespace ObmeNia.Service.Request
         public string branch_no { get; set; }
         public string Execute()
         {
-            class_no = class_no.Trim();
+            class_no = (class_no ?? "").Trim();
             // Codes grow by two characters per level, so children of a code of length n have
             // length n+2; an empty code lists the two-character top level.
             var level = 2;
