@@ -128,7 +128,7 @@ namespace ObmeNia.Service.Request
             {
                 if (result.Data.Tables[0].Rows[0]["ErrKey"].ToString() == "OK")
                 {
-                    return JsonConvert.SerializeObject(new TigerResult<string>(false, result.Data.Tables[0].Rows[0]["ErrParms"].ToString()));
+                    return JsonConvert.SerializeObject(new TigerResult<string>(true, result.Data.Tables[0].Rows[0]["ErrParms"].ToString()));
                 }
                 else
                 {
