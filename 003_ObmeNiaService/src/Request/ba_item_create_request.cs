@@ -64,6 +64,10 @@ namespace ObmeNia.Service.Request
                     {
                         //db_path 資料檔案路徑
                         string db_path = filenames[i];
+                        if (Path.GetFileName(db_path).EndsWith("_已完成.json"))
+                        {
+                            continue;
+                        }
                                                 
                         // file 資料檔案 全名
                         var fileName = db_path;
