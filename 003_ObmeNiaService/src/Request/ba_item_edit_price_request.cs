@@ -52,7 +52,7 @@ namespace ObmeNia.Service.Request
             if (branch_no != "00")
             {
                 parameters.Add(Utility.Utility.CreateDbParameter("@branch_no", branch_no));
-                sql = "update ba_item_data set IN_PRICE=@IN_PRICE,SALE_PRICE=@SALE_PRICE,modi_user=@OPER_ID,modi_date=getdate() where item_no=@item_no";
+                sql = "update ba_item_data set IN_PRICE=@IN_PRICE,SALE_PRICE=@SALE_PRICE,modi_user=@OPER_ID,modi_date=getdate() where item_no=@item_no and branch_no=@branch_no";
             }
             else
             {
