@@ -54,8 +54,8 @@ namespace ObmeNia.Service.Request
                 var sup = GetSupforItem();
                 if (sup != "")
                 {
-                    tpCol_ = $",({DataService.FIELD_FOR_SORT_ITEM}'{sup}') ORDERBYNUMBER";
-                    sql += string.Format($" and '{sup}'=D.SPO_ID", new object[0]);
+                    tpCol_ = $",({DataService.FIELD_FOR_SORT_ITEM}{sup.Replace("&", ",")}) ORDERBYNUMBER";
+                    sql += string.Format($" and D.SPO_ID in ({sup.Replace("&", ",")})", new object[0]);
                 }
             }
             if (!string.IsNullOrEmpty(search))
