@@ -19,7 +19,7 @@ namespace ObmeNia.Service.Request
         public string sup_no { get; set; }
 
         /// <summary>
-        /// Success here means no supplier matches both code and name, so the pair is still free; a
+        /// Success here means a supplier matches both code and name; no
         /// match yields a failure result with an empty ErrKey.
         /// </summary>
         public string Execute()
@@ -36,8 +36,8 @@ namespace ObmeNia.Service.Request
             var r = DataService.GetDataForSql<List<supplicert_info>>(dbHelper, sql);
             if (r.Result)
             {
-                // An empty or null row list is the only path that returns true.
-                if (r.Data == null || r.Data.Count == 0)
+                // A non-empty row list is the only path that returns true.
+                if (r.Data != null && r.Data.Count > 0)
                 {
                     return JsonConvert.SerializeObject(new TigerResult<string>(true, ""));
                 }
