@@ -52,7 +52,7 @@ namespace ObmeNia.Service.Request
             delFiles(filename, store_id);
 
             string wherecondition = "" + where_condition + "";
-            string sql = "select top 10 cust_id,cust_code,cust_name,discount,status,credit_limit,cred_cntl,city,phone,mobile,address from " + tb_name + " where " + wherecondition;
+            string sql = "select cust_id,cust_code,cust_name,discount,status,credit_limit,cred_cntl,city,phone,mobile,address from " + tb_name + " where " + wherecondition;
 
             while (pageNum <= totalpage)
             {
