@@ -54,12 +54,12 @@ namespace ObmeNia.Service.Request
             string contitions = "";
             string keys = "id_no";
             string sql = "select id_no,branch_no from " + tb_name + " (nolock)";
-            // Only branch "00" filters by branch and pages on the id_no and branch_no pair; every
-            // other branch pages over the whole table by id_no.
-            if (!string.IsNullOrEmpty(branch_no) && branch_no == "00")
+            // Every branch other than "00" filters by its own branch and pages on the id_no and
+            // branch_no pair; branch "00" pages over the whole table by id_no.
+            if (!string.IsNullOrEmpty(branch_no) && branch_no != "00")
             {
                 keys = "id_no&branch_no";
-                sql = "select id_no,branch_no from a_icba (nolock) where branch_no='" + branch_no + "'";
+                sql = "select id_no,branch_no from a_icba (nolock) where branch_no='" + branch_no.Replace("'", "''") + "'";
             }
             string csqnt = "";
             string orderitem = "";
