@@ -39,7 +39,7 @@ namespace ObmeNia.Service.Request
             }
 
             int pageIndex = 1, pageSize = 10000, totalPage = 1;
-            string fileName = file_type + DateTime.Now.ToString("yyyyMMddHHssfff");
+            string fileName = file_type + DateTime.Now.ToString("yyyyMMddHHmmssfff");
 
             // If the target check fails, a result with Result true and allow_updates false is
             // returned, not an error.
