@@ -48,10 +48,9 @@ namespace ObmeNia.Service.Request
 
             for (int i = 0; i < filesPath.Length; i++)
             {
-                // Strips the key, folder, extension and separators so only the part after the key
-                // stays. The leading underscore is left, and TryParse accepts it only as a minus
-                // sign, so "_123" parses to -123 and never beats maxfn.
-                filetxt = filesPath[i].Replace(key, "");
+                // Strips the key with its underscore, folder, extension and separators so only the
+                // number after the key stays.
+                filetxt = filesPath[i].Replace(key + "_", "");
 
                 filetxt = filetxt.Replace(path, "");
 
@@ -66,7 +65,7 @@ namespace ObmeNia.Service.Request
                     if (longtemp > maxfn)
                     {
                         maxfn = longtemp;
-                        maxversion = key + filetxt + ".zip";
+                        maxversion = key + "_" + filetxt + ".zip";
                     }
                 }
             }
@@ -118,10 +117,10 @@ namespace ObmeNia.Service.Request
             // The file number is read as a timestamp: the first 12 digits are yyyyMMddHHmm, so
             // 202401021530 becomes 2024-01-02 15:30. Fewer than 12 digits make Substring throw.
             DateTime tempdt = DateTime.Parse(tempstr.Substring(0, 4) + "-" + tempstr.Substring(4, 2) + "-" + tempstr.Substring(6, 2) + " " + tempstr.Substring(8, 2) + ":" + tempstr.Substring(10, 2));
-            string sqlstr1 = "SELECT max(create_time) FROM " + tb_name + @" WHERE create_time<@create_time";
+            string sqlstr1 = "SELECT max(create_time) FROM " + tb_name + @" WHERE create_time>@create_time";
             result = DataService.ExecuteScalar(dbHelper, sqlstr1, new SqlParameter[] { new SqlParameter("@create_time", tempdt.ToString("yyyy-MM-dd HH:mm")) });
-            // Null and "" both keep the existing zip; only the literal text "null" asks for a
-            // rebuild.
+            // Null, "" and the literal text "null" mean no newer rows and keep the existing zip;
+            // any other value asks for a rebuild.
             if (result.Data == null)
             {
                 return false;
@@ -132,9 +131,9 @@ namespace ObmeNia.Service.Request
             }
             if (result.Data.ToString() == "null")
             {
-                return true;
+                return false;
             }
-            return false;
+            return true;
         }
 
 
