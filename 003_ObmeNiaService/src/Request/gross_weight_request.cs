@@ -26,7 +26,8 @@ namespace ObmeNia.Service.Request
                 {
                     foreach (DataRow item in dt.Rows)
                     {
-                        double.TryParse(item["total_gross_weight"].ToString(),out result);
+                        double.TryParse(item["total_gross_weight"].ToString(), out double weight);
+                        result += weight;
                     }
                 }
             }
