@@ -17,6 +17,7 @@ using System.Web;
 using ObmeNia.Service.Utility;
 using System.Data;  
 using System.Data.SqlClient;
+using System.Globalization;
 using System.Drawing;
 using Tiger.Print.Converter;
 using Newtonsoft.Json;
@@ -192,7 +193,7 @@ namespace ObmeNia.Service.Request
                         string item_no = dr["item_no"].ToString();
                         // The filter is a DataTable expression with the item number placed inside
                         // quotes. If several promotions match, only the first row is used.
-                        DataRow[] drs = res_pmspec.Data.Select(string.Format("item_no='{0}' and start_date<=getdate() and end_date>=getdate() ", item_no));
+                        DataRow[] drs = res_pmspec.Data.Select(string.Format(CultureInfo.InvariantCulture, "item_no='{0}' and start_date<=#{1:MM/dd/yyyy HH:mm:ss}# and end_date>=#{1:MM/dd/yyyy HH:mm:ss}# ", item_no, DateTime.Now));
                         if (drs.Count() > 0 && decimal.TryParse(drs[0]["prc"].ToString(), out iprc))
                         {
                             pti.SourceData.Add("pmspec", drs[0]);
@@ -236,7 +237,7 @@ namespace ObmeNia.Service.Request
                     if (res_pmspec.Result)
                     {
                         string item_no = dr["item_no"].ToString();
-                        DataRow[] drs = res_pmspec.Data.Select(string.Format("item_no='{0}' and start_date<=getdate() and end_date>=getdate() ", item_no));
+                        DataRow[] drs = res_pmspec.Data.Select(string.Format(CultureInfo.InvariantCulture, "item_no='{0}' and start_date<=#{1:MM/dd/yyyy HH:mm:ss}# and end_date>=#{1:MM/dd/yyyy HH:mm:ss}# ", item_no, DateTime.Now));
                         if (drs.Count() > 0)
                         {
                             pti.SourceData.Add("pmspec", drs[0]);
