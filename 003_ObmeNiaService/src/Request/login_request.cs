@@ -190,7 +190,7 @@ namespace ObmeNia.Service.Request
                     }
                     if (string.IsNullOrEmpty(results.ErrKey))
                     {
-                        TigerResult<string> err = new TigerResult<string>(true, Logs.GetStringByKey("login_title_4"));
+                        TigerResult<string> err = new TigerResult<string>(false, Logs.GetStringByKey("login_title_4"));
                         err.ErrKey = "sys.login_failure";
                         return JsonConvert.SerializeObject(err);
                     }
