@@ -219,6 +219,8 @@ namespace ObmeNia.Service.Request
                                 inner_sql += ",'" + class_code + "'";
                             }
                             break;
+                        case 0:
+                            break;
                         default:
                             if (in_sql == "")
                             {
