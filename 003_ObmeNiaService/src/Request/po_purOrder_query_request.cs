@@ -53,7 +53,7 @@ namespace ObmeNia.Service.Request
                     // A non-numeric status throws here and is returned as an error result by the
                     // catch below.
                     int status = Convert.ToInt32(order_status);
-                    beforeWhere += string.Format(" and princhase_closing_date {0}'' "
+                    beforeWhere += string.Format(" and princhase_closing_date {0} "
                         ,status>0?" is null ":" is not null ");
                 }
 
@@ -166,7 +166,7 @@ namespace ObmeNia.Service.Request
         /// <param name="tb"></param>
         /// <returns></returns>
         string GetDetailSql(string tb) {
-            var s2 = string.Format(" select * from {0} b ", tb);
+            var s2 = string.Format(" select * from {0} b where 1=1 ", tb);
             var whereItem = "";
             if (!string.IsNullOrEmpty(search))
             {
@@ -183,7 +183,7 @@ namespace ObmeNia.Service.Request
             if (!string.IsNullOrEmpty(item_no) && !string.IsNullOrEmpty(order_status))
             {
                 int status = Convert.ToInt32(order_status);
-                whereItem += string.Format(" and princhase_closing_date {0}'' ", status < 0 ? " is not null " : " is null ");
+                whereItem += string.Format(" and princhase_closing_date {0} ", status > 0 ? " is null " : " is not null ");
             }
 
             if (!string.IsNullOrEmpty(item_no))
