@@ -170,7 +170,7 @@ namespace ObmeNia.Service.Request
             payResult.pay_time = Parameter.OperTime;
             try
             {
-                var res = PostWebRequest("Pay", "paramData=" + System.Convert.ToBase64String((byte[])ObmeNia.Service.Tool.JsonTools.ObjectToByte(Parameter)));
+                var res = PostWebRequest("Pay", "paramData=" + Uri.EscapeDataString(System.Convert.ToBase64String((byte[])ObmeNia.Service.Tool.JsonTools.ObjectToByte(Parameter))));
                 if (res.State == false)
                 {
                     //表示通信异常请求失败
@@ -288,6 +288,8 @@ namespace ObmeNia.Service.Request
                 //创建基于Http通道
                 string mitedors = ("http://" + PayServiceAddressUrility.MiteDors + "/" + "MiteDors" + ".svc");
                 //再创建通道工程,创建客户端的一个连接对象
+                try
+                {
                 using (ChannelFactory<IMiteDorChannel> cf = new ChannelFactory<IMiteDorChannel>(GetBinding(), new EndpointAddress(mitedors)))
                 {
                     using (IMiteDorChannel service = cf.CreateChannel())
@@ -345,6 +347,11 @@ namespace ObmeNia.Service.Request
                                 }
                         }
                     }
+                }
+                }
+                catch (System.Exception ee)
+                {
+                    Logs.Error("PayTradeQuery", ee.ToString());
                 }
             }
         }
@@ -473,8 +480,10 @@ INSERT INTO requestdate
 
                 DataService.ExecuteNonQuery(sqlStr, sql, Parameters.ToArray());
             }
-            catch
-            { }
+            catch (System.Exception ex)
+            {
+                Logs.Error("SavePaySult", ex.ToString());
+            }
         }
 
         public string RequestName()
