@@ -59,10 +59,10 @@ namespace ObmeNia.Service.Request
             try
             {
                 var time = DateTime.Now.Ticks;
-                // Both temporary table names are built from clock values and spliced into the SQL
-                // text, so they are digits after a fixed prefix and carry no user input.
+                // Both temporary table names are built from generated values and spliced into the SQL
+                // text, so they are letters and digits after a fixed prefix and carry no user input.
                 string flowNoQueryHander = "jsn_" + time;
-                var time2 = DateTime.Now.Millisecond;
+                var time2 = Guid.NewGuid().ToString("N");
                 string queryFlowNo = "qfn_" + time2;
                 // The statement order fixes the result tables read below. The code expects table 0
                 // to be the order page, 1 the details, 2 the payments, then an optional count
@@ -93,9 +93,9 @@ namespace ObmeNia.Service.Request
                 }
                 if (!string.IsNullOrEmpty(this.terminal))
                 {
-                    // The terminal is matched together with the branch, e.g. branch "01" and
-                    // terminal "05" send "0105".
-                    parms.Add(new SqlParameter("@terminal", this.branch_no + this.terminal));
+                    // The terminal is matched against two characters of the receipt number, e.g.
+                    // terminal "05" sends "05".
+                    parms.Add(new SqlParameter("@terminal", this.terminal));
                 }
                 if (!string.IsNullOrEmpty(this.search))
                 {
