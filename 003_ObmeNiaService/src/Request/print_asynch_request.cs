@@ -89,7 +89,7 @@ namespace ObmeNia.Service.Request
                 var temp = Utility.DataService.ExecuteScalar(_helper, sql);
                 if (temp.Result)
                 {
-                    if (temp.Data!=null && temp.Data.ToString()=="")
+                    if (temp.Data!=null && temp.Data.ToString()!="")
                     {
                         return true;
                     }
