@@ -73,6 +73,7 @@ namespace ObmeNia.Service.Request
             }
 
             string path = Utility.Utility.getCurrentPath(serial_no, "报表");
+            string root = Path.GetFullPath(path).TrimEnd('\\') + @"\";
             path = path + @"\" + key;
 
             if (oper_id != "printer")
@@ -101,6 +102,11 @@ namespace ObmeNia.Service.Request
                 {
                     throw new Exception("没找到对应的图片");
                 }
+            }
+
+            if (!Path.GetFullPath(path + @"\" + filename).StartsWith(root, StringComparison.OrdinalIgnoreCase))
+            {
+                throw new Exception("没找到对应的图片");
             }
 
             if (File.Exists(path + @"\" + filename))
@@ -308,7 +314,7 @@ namespace ObmeNia.Service.Request
                 byteList.AddRange(new byte[] { 10 });
             }
 
-            byteList.AddRange(ConverByteByString(bytes2string(new byte[] { 0x1b, 0x40 })));
+            byteList.AddRange(new byte[] { 0x1b, 0x40 });
 
             string strResult2 = Convert.ToBase64String((byte[])byteList.ToArray(typeof(byte)));
             strResult2 = strResult2.Replace("/", "a1a");
