@@ -151,7 +151,7 @@ namespace ObmeNia.Service.Request
                 // Reordering them shifts every index.
                 select_sql += " select * from " + tb;                
                 select_sql += " select " + GetDetailSql(tb);               
-                select_sql += " select count(*) from "+tb;
+                select_sql += " select count(*) as [rowcount] from "+tb;
                 select_sql += " select " + Utility.Utility.GetCountSql(tbName, tbWhere, tbField, pageSize);
 
                 var dataResult = DataService.ExecuteDataSet(dbHelper, select_sql, sqlParameters.ToArray());
@@ -187,7 +187,7 @@ namespace ObmeNia.Service.Request
                 totalCount = lslist.Count();
                 if(dataResult.Data.Tables.Count > 2)
                 {
-                    totalCount = (int)dataResult.Data.Tables[2].Rows[0]["rowcount"];
+                    totalCount = Convert.ToInt32(dataResult.Data.Tables[2].Rows[0]["rowcount"]);
                 }
 
                 var listResult = new TigerResult<List<ApplySum>>(lslist);
@@ -215,7 +215,7 @@ namespace ObmeNia.Service.Request
             // The detail is limited to the sheet and item of the outer work table row. An empty
             // start or end date means no bound on that side, through the 1900-01-01 and 9999-12-31
             // defaults. The end date is cut to its day part, but the start date is used as given.
-            string sql = string.Format("select t.branch_no,t.work_status,t.work_date,t.is_use,t.d_rate from tb_apply_detail t where t.apply_sheet = {2}.sheet_no and t.item_no = {2}.item_no and t.work_date >= '{0}' and t.work_date <= '{1}'",
+            string sql = string.Format("select t.item_no,t.branch_no,t.work_status,t.work_date,t.is_use,t.d_rate from tb_apply_detail t where t.apply_sheet = {2}.sheet_no and t.item_no = {2}.item_no and t.work_date >= '{0}' and t.work_date <= '{1}'",
                 string.IsNullOrEmpty(start_date) ? "1900-01-01" : SqlValue(start_date),
                 string.IsNullOrEmpty(end_date) ? "9999-12-31" : SqlValue(end_date.Substring(0, 10)),
                 tb);
