@@ -32,6 +32,7 @@ namespace ObmeNia.Service.Request
                 // reaches the shared return at the end.
                 if (!string.IsNullOrEmpty(item_no))
                 {
+                    sqlText += " WHERE item_no=@item_no";
                     parms.Add(Utility.Utility.CreateDbParameter("@item_no", item_no));
                     return Newtonsoft.Json.JsonConvert.SerializeObject(Utility.DataService.ExecuteScalar(dbHelper, sqlText, parms.ToArray())); 
                 }
@@ -43,6 +44,7 @@ namespace ObmeNia.Service.Request
                 sqlText = "SELECT item_no+','+sub_item_no,item_no FROM icitem_sub";
                 if (!string.IsNullOrEmpty(item_subno))
                 {
+                    sqlText += " WHERE sub_item_no=@item_subno";
                     parms.Add(Utility.Utility.CreateDbParameter("@item_subno", item_subno));
                     return Newtonsoft.Json.JsonConvert.SerializeObject(Utility.DataService.ExecuteScalar(dbHelper, sqlText, parms.ToArray())); 
                 }
