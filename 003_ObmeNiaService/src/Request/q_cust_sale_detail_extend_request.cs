@@ -102,11 +102,11 @@ namespace ObmeNia.Service.Request
 
             parameters.Add(Utility.Utility.CreateDbParameter("@tran_no", sheet_no));
             // The scans are summed per sheet and item before joining, so several scan rows give
-            // one total. With no scans FactQty is null, which makes unkeyed_qty null rather than
-            // Qty. The "w.pluName is not null" test also drops items with no supply row, turning
+            // one total. With no scans FactQty is null, and unkeyed_qty then falls back to the
+            // full Qty. The "w.pluName is not null" test also drops items with no supply row, turning
             // the left join into an inner join.
             string sql = @"select a.Sheet_No,a.Pluno,w.PluName,
-			a.Unit,a.Qty, u.FactQty  as mkeyed_qty, (a.Qty-u.FactQty) as  unkeyed_qty , --收货量 实扫量  未扫量
+			a.Unit,a.Qty, u.FactQty  as mkeyed_qty, (a.Qty-isnull(u.FactQty,0)) as  unkeyed_qty , --收货量 实扫量  未扫量
 			a.PurPrice,a.ToTal_Fee as ToTal_Fee,a.Fee_taxType,a.Fee_tax,a.Sale_Price,(a.Qty*a.Sale_Price) as ToTal_Fee_sp,a.Fee_Tax_sp
 			,a.Fee_taxType_sp
             from Purorders a WITH(index(purorders_index2))
