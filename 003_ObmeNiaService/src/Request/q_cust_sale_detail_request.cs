@@ -151,7 +151,7 @@ namespace ObmeNia.Service.Request
                 }
                 // The item-line table is filtered with the same conditions as the master rows,
                 // through EXISTS, so that the lines joined as b match the filtered sales.
-                string tb = "view_cust_sale  a  left join (SELECT c.* FROM view_cust_sale_sheet c where exists (SELECT d.branch_no from view_cust_sale d where c.cust_no = d.cust_no and c.oper_date = d.oper_date" + where_internal_sql + @") ) b on a.cust_no = b.cust_no and a.oper_date = b.oper_date";
+                string tb = "view_cust_sale  a  left join (SELECT b.* FROM view_cust_sale_sheet b where exists (SELECT a.branch_no from view_cust_sale a where b.cust_no = a.cust_no and b.oper_date = a.oper_date" + where_internal_sql + @") ) b on a.cust_no = b.cust_no and a.oper_date = b.oper_date";
                 #endregion
                 string select_fileds = "a.cust_no ,a.cust_name ,a.cust_mobile ,a.cust_status_name ,a.oper_date ,a.branch_no ,a.branch_name ,a.fund ,a.card ,a.nominal ,a.sales ,a.unsaled ,a.disgood ,a.disbox ,a.disbatch ,a.bonus ,a.profit ,a.totDiscount ,a.totAmount ,a.goods_count ,a.goods_num ";
                 string order_sql = @" ORDER BY oper_date DESC&" + call_row_sql;
@@ -183,13 +183,18 @@ namespace ObmeNia.Service.Request
                 //转换成强类型类
                 var List = JsonConvert.DeserializeObject<List<CustSaleDetail>>(dt_string_master);
                 var sheet_list = JsonConvert.DeserializeObject<List<CustSaleDetailSheet>>(dt_string_sheet);
+                // The master model has no day, so the days are read from the same rows in the
+                // same text form as the item lines.
+                var master_days = JsonConvert.DeserializeObject<List<CustSaleDetailSheet>>(dt_string_master);
                 if (sheet_list != null)
                 {
-                    foreach (var item in List)
+                    for (int i = 0; i < List.Count; i++)
                     {
-                        // Attaches item lines to each master row by customer number only, newest
+                        var item = List[i];
+                        string day = master_days[i].oper_date;
+                        // Attaches item lines to each master row by customer number and day, newest
                         // first. If sheet_list is null, Detail is left unset on every row.
-                        item.Detail = sheet_list.Where(q => q.cust_no == item.cust_no).OrderByDescending(q => q.oper_date).ToList();
+                        item.Detail = sheet_list.Where(q => q.cust_no == item.cust_no && q.oper_date == day).OrderByDescending(q => q.oper_date).ToList();
                     }
                 }
                 // If no count table comes back, the count falls back to the number of rows on the
@@ -223,9 +228,9 @@ namespace ObmeNia.Service.Request
             // The tb argument here is the alias of the paged master rows, not a table name. The
             // inner GROUP BY sums each goods, colour and size per customer and day under the same
             // filter.
-            return string.Concat(@" LEFT JOIN view_cust_sale_sheet b ON ", tb, @".oper_date = b.oper_date
-                                    LEFT JOIN (SELECT cust_no,goods_no,goods_name,color_no,size_no,sum(oper_num) as oper_num,sum(totDiscount) as r_rate,sum(totAmount) as r_amount,sum(inPrice) as in_price,sum(goods_price) as sale_price,oper_date   FROM view_cust_sale_sheet 
-                                    where 1=1 ", whereInternalSql, @"
+            return string.Concat(@" LEFT JOIN view_cust_sale_sheet b ON ", tb, @".oper_date = b.oper_date AND ", tb, @".cust_no = b.cust_no
+                                    LEFT JOIN (SELECT cust_no,goods_no,goods_name,color_no,size_no,sum(oper_num) as oper_num,sum(totDiscount) as r_rate,sum(totAmount) as r_amount,sum(inPrice) as in_price,sum(goods_price) as sale_price,oper_date   FROM view_cust_sale_sheet b
+                                    where exists (SELECT a.branch_no from view_cust_sale a where b.cust_no = a.cust_no and b.oper_date = a.oper_date ", whereInternalSql, @")
                                     GROUP BY cust_no,goods_no,goods_name,color_no,size_no,oper_date) c ON b.cust_no = c.cust_no AND b.oper_date = c.oper_date  ");
         }
 
