@@ -119,11 +119,11 @@ select GRP_QTY from gds_grp where item_no = @item_no and  group_no = 0
                             if (realQty == -1&&realAmount>0)
                             {
                                 realQty =  realAmount/ decGRP_QTY;
-                                strFresh = string.Format(@" GRP_QTY ={0} ", realQty);
+                                strFresh = string.Format(@" and GRP_QTY ={0} ", realQty);
                             }
                             else if (realQty > -1)
                             {
-                                strFresh = string.Format(@" GRP_QTY ={0} ", realQty);
+                                strFresh = string.Format(@" and GRP_QTY ={0} ", realQty);
                             }
                         }
                     }
@@ -132,7 +132,7 @@ select GRP_QTY from gds_grp where item_no = @item_no and  group_no = 0
 
             strWhere = strWhere + strFresh;
             string strWhere1 = " (StockState = 0 or StockQty = 1 ) ";
-            if (display_flag != 2)
+            if (display_flag == 2)
             {
                 strWhere1 = strWhere1 + @" and SOPActive='Y' ";
             }
@@ -170,7 +170,7 @@ select GRP_QTY from gds_grp where item_no = @item_no and  group_no = 0
                 {
                     if(!string.IsNullOrEmpty(item_nos2))
                         item_nos2 = item_nos2 + " or ";
-                    item_nos2 = item_nos2 + "'" + SqlEscape(s) + "'" ;
+                    item_nos2 = item_nos2 + "item_no = '" + SqlEscape(s) + "'" ;
                 }
 
                 strWhere1 = strWhere1 + string.Format(@" and ({0})", item_nos2);
