@@ -48,7 +48,7 @@ namespace ObmeNia.Service.Request
                 string sqlString = "exec query_sheet_master "
                   + "  @sheet_type = '" + Quote(sheet_type.ToString()) + "'"
                   + " ,@branch_no = '" + Quote(branch_no) + "'"
-                  + " ,@search = '" + Quote(search.Trim()) + "'"
+                  + " ,@search = '" + Quote(search == null ? null : search.Trim()) + "'"
                   + " ,@approve_flag = '" + (string.IsNullOrEmpty(approve_flag) ? "-1" : Quote(approve_flag)) + "'"
                   + " ,@order_status = '" + Quote(order_status) + "' "
                   + " ,@page = '" + page + "'"
