@@ -91,7 +91,7 @@ namespace ObmeNia.Service.Request
 
         private TigerResult<List<BaItem>> Items(string class_no, List<string> itemNoList)
         {
-            class_no = class_no.Trim();
+            class_no = class_no == null ? null : class_no.Trim();
 
             List<BaItem> items = new List<BaItem>();
 
