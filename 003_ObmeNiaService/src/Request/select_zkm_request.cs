@@ -204,9 +204,9 @@ namespace ObmeNia.Service.Request
                                     condition_value = realAmount;
                                 }
 
-                                // The decoded quantity replaces the default "1" even when it stays
-                                // at -1, which it does when decoding sets no quantity.
-                                qty = realQty.ToString() + pfh_no;
+                                // The decoded quantity replaces the default "1" only when decoding
+                                // sets one; the -1 marker keeps the default.
+                                qty = (realQty != -1 ? realQty.ToString() : "1") + pfh_no;
                             }
                         }
 
@@ -386,8 +386,8 @@ namespace ObmeNia.Service.Request
                 }
                 else if (freshType == "TYPE18_C")
                 {
-                    realAmount = ((decimal)inputAmount) * 1.0m / ((decimal)divisor) * realQty;
                     realQty = ((decimal)inputPrice) * 1.0m / ((decimal)(weightFlag ? 1000 : 1));
+                    realAmount = ((decimal)inputAmount) * 1.0m / ((decimal)divisor) * realQty;
                 }
                 else if (freshType == "TYPE18_D")
                 {
