@@ -27,7 +27,7 @@ namespace ObmeNia.Service.Request
                     var data1 = DataService.GetDataForSql<DataTable>(dbHelper, sql);
                     if (data1.Result)
                     {
-                        if (data1.Data.Rows[0][0].ToString() == "0")
+                        if (data1.Data.Rows.Count == 0 || data1.Data.Rows[0][0].ToString() == "0")
                         {
                             return JsonConvert.SerializeObject(new TigerResult<string>(""));
                         }
