@@ -189,7 +189,7 @@ namespace ObmeNia.Service.Request
             for (int i = maxlength; i > 0; i--)
             {
 
-                string _class_no = class_no.Substring(0, i - 1);
+                string _class_no = class_no.Substring(0, i);
 
                 DataRow[] rows = picks.Select(string.Concat(new string[] { "serial_no = '", EscapeLiteral(serial_no), "' AND class_no IN ('", EscapeLiteral(_class_no), "')" }));
 
