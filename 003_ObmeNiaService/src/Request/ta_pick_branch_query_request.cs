@@ -127,7 +127,7 @@ namespace ObmeNia.Service.Request
         public List<TaPickItemBranch> getItems()
         {
             var sql1 = "";
-            sql1 += " SELECT  i.item_no AS ITEM_NO, i.item_name AS ITEM_NAME, i.item_id AS ITEM_ID ";
+            sql1 += " SELECT  i.item_no AS ITEM_NO, i.item_name AS ITEM_NAME, i.item_id AS ITEM_ID, i.branch_no AS branch_no ";
             sql1 += " FROM ta_pick_item AS i ";
             sql1 += string.Format(" WHERE   i.delete_flag = 'N'   AND i.branch_no = '{0}'", SqlText(branch_no)); //org_no
             if (!string.IsNullOrEmpty(search))
