@@ -123,7 +123,7 @@ namespace ObmeNia.Service.Request
                     string result_json = JsonConvert.SerializeObject(result);
                     if (result.Result)
                     {
-                        result_json = result_json.Replace("[]", null);
+                        result_json = result_json.Replace("[]", "null");
                     }
                     return result_json;
                 }
@@ -233,7 +233,7 @@ namespace ObmeNia.Service.Request
             string v = string.Join(" ", (value ?? "").Split(new[] { ' ', '\t', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries)).ToLowerInvariant();
             if (v == "null" || v == "not null")
                 return v;
-            return "否";
+            return "null";
         }
 
         public string RequestName()
