@@ -47,7 +47,7 @@ namespace ObmeNia.Service.Request
             if (is_reset == "1")
             {
                 //是恢复
-                strSql += string.Format(@" exec ta_pick_update_load ' {0}' ,'{1}','{2}' ", SqlText(flow_id), SqlText(load_qty), SqlText(load_pack));
+                strSql += string.Format(@" exec ta_pick_update_load '{0}' ,'{1}','{2}' ", SqlText(flow_id), SqlText(load_qty), SqlText(load_pack));
             }
             else
             {
