@@ -60,7 +60,7 @@ namespace ObmeNia.Service.Request
             {
                 strSql += string.Format(@" insert  ta_package (PACKAGE_NO,ITEM_NO,PICK_QTY)                      
                             values ('{0}','{1}','{2}')", 
-                            SqlText(sheet_no), SqlText(item_no), (is_reset == "1" ? 1 : 0));
+                            SqlText(sheet_no), SqlText(item_no), SqlText(pick_qty));
             }
             else if (is_reset == "1")
             {
