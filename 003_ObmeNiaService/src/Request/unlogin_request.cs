@@ -70,7 +70,7 @@ namespace ObmeNia.Service.Request
                 }
                 else if (string.IsNullOrEmpty(result.ErrKey))
                 {
-                    TigerResult<string> value = new TigerResult<string>(true, @"此账户必须在安全环境登陆");
+                    TigerResult<string> value = new TigerResult<string>(false, @"此账户必须在安全环境登陆");
                     value.ErrKey = "E_PASS";
 
                     message = JsonConvert.SerializeObject(value);
