@@ -196,15 +196,15 @@ exec proc_import_3100_data
                 return sys_error("4001", "文件名非法");
             }
             now = DateTime.Now;
-            // The pattern has minutes but no hours, so 20240105 at 10:30:15 and at 11:30:40 both
-            // give "2024010530.png" and the second save overwrites the first.
-            name = now.ToString("yyyyMMddmmss") + ".png";
+            // The pattern holds the date and the time down to the second, so only saves within
+            // the same second share a name.
+            name = now.ToString("yyyyMMddHHmmss") + ".png";
             if (!string.IsNullOrEmpty(this.filename))
             {
                 now = DateTime.Now;
-                // The timestamp goes before the last dot, so "a.jpg" becomes "a2024010530.jpg"; a
+                // The timestamp goes before the last dot, so "a.jpg" becomes "a20240105103015.jpg"; a
                 // filename with no dot makes LastIndexOf return -1 and Substring throw.
-                name = this.filename.Substring(0, this.filename.LastIndexOf('.')) + now.ToString("yyyyMMddmmss") + this.filename.Substring(this.filename.LastIndexOf('.'));
+                name = this.filename.Substring(0, this.filename.LastIndexOf('.')) + now.ToString("yyyyMMddHHmmss") + this.filename.Substring(this.filename.LastIndexOf('.'));
             }
             if (this.cdir == "C1")
             {
