@@ -63,6 +63,8 @@ namespace ObmeNia.Service.Request
             List<Image> iamges = new List<Image>();
             foreach( DataRow row in result.Data.Rows)
             {
+                 if (row.IsNull("IMG"))
+                     continue;
                  iamges.Add(Globals.TigerConver.BytesToImage(((byte[])row["IMG"])));
             }
             return iamges;
