@@ -274,7 +274,7 @@ namespace ObmeNia.Service.Request
 		private string addMaster(all_master obj)
 		{
 			string sql = String.Format(@"insert into WH_ALLOCATE (SHEET_NO,BRANCH_NO,BRANCH_NO_IN,SHEET_DATE,TOTAL_QTY,TOTAL_AMT,FLAG,OPER_ID,OPER_TIME) 
-		values(@sheet_no,'{0}','{1}',now(),'{2}','{3}',2,'{4}',now());", SqlText(obj.branch_no), SqlText(obj.branch_no_in), SqlText(obj.total_amt), SqlText(obj.total_amt), SqlText(this.oper_id));
+		values(@sheet_no,'{0}','{1}',now(),'{2}','{3}',2,'{4}',now());", SqlText(obj.branch_no), SqlText(obj.branch_no_in), SqlText(obj.total_qty), SqlText(obj.total_amt), SqlText(this.oper_id));
 
 			return sql;
 		}
