@@ -192,7 +192,7 @@ namespace ObmeNia.Service.Request
 
       if (data.Result)
       {
-        if (data.Data != null)
+        if (data.Data != null && !(data.Data is DBNull))
         {
           return (decimal)data.Data;
         }
@@ -211,7 +211,7 @@ namespace ObmeNia.Service.Request
 
       if (data.Result)
       {
-        if (data.Data != null)
+        if (data.Data != null && !(data.Data is DBNull))
         {
           return (decimal)data.Data;
         }
