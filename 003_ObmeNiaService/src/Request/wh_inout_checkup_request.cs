@@ -19,7 +19,7 @@ namespace ObmeNia.Service.Request
             string result = "";
             try
             {
-                string sql = string.Format("update wh_inout_flow_transfer set checkup_id={1} where id in ({0})", new object[] { CheckSqlValue(checkup), CheckSqlValue(flow_ids) });
+                string sql = string.Format("update wh_inout_flow_transfer set checkup_id={0} where id in ({1})", new object[] { CheckSqlValue(checkup), CheckSqlValue(flow_ids) });
                 sql = sql + ";update wh_inout_flow_transfer set approve_id=" + CheckSqlValue(approve_id) + ",approve_stat='07' where id in (" + flow_ids + ")";
 
                 TigerResult<int> rfr = null;
