@@ -490,18 +490,18 @@ namespace ObmeNia.Service.Tool
             }
             else if (format.Substring(0, 2) == GetText(293106))
             {
-                // Keeps only the fractional part and scales it up one digit at a time, each step
-                // rounded to an integer. Example: 12.345 with 2 digits gives 0.345, then 3, then
-                // 30, shown as ".30".
+                // Keeps only the fractional part and scales it up one digit at a time, then cuts
+                // it to an integer like the decimal pattern, rounding away only float noise.
+                // Example: 12.345 with 2 digits gives 0.345, then 34.5, shown as ".34".
                 double fraction = Convert.ToDouble(value);
                 fraction -= (int)Convert.ToDouble(value);
                 int digits = Convert.ToInt32(Regex.Match(format, GetText(293052)).Value);
                 for (int i = 1; i <= digits; i++)
                 {
-                    fraction = Convert.ToInt32(fraction * 10d);
+                    fraction = fraction * 10d;
                 }
                 len = Convert.ToInt32(Regex.Match(format, GetText(292998)).Value);
-                txt = GetText(1000) + fraction.ToString().PadRight(digits, '0');
+                txt = GetText(1000) + Math.Truncate(Math.Round(fraction, 6)).ToString().PadLeft(digits, '0');
                 // The width counts the leading separator, so it is one more than the captured
                 // width.
                 len = Math.Abs(len) + 1;
@@ -520,7 +520,7 @@ namespace ObmeNia.Service.Tool
         {
             decimal carryFactor = (decimal)Math.Pow(10, decimalPlaces);
             // Example: 12.349 with 2 places becomes 1234.9, truncated to 1234, then 12.34.
-            return (Math.Truncate(value * carryFactor) / carryFactor).ToString("0." + decimalPlaces.ToString());
+            return (Math.Truncate(value * carryFactor) / carryFactor).ToString("0." + new string('0', decimalPlaces));
         }
 
         /// <summary>
