@@ -24,10 +24,12 @@ namespace ObmeNia.Service.Utility
             #region 检查更新数据库
 
             sql = Resources.Utility.update_database;
-            DataService.ExecuteNonQuery(dbchannel.Channel, sql);
+            if (!DataService.ExecuteNonQuery(dbchannel.Channel, sql).Result)
+                return;
 
             sql = "Exec update_data_base";
-            DataService.ExecuteNonQuery(dbchannel.Channel, sql);
+            if (!DataService.ExecuteNonQuery(dbchannel.Channel, sql).Result)
+                return;
 
             Request.update_data_base update = new Request.update_data_base() { serial_no = dbchannel.SerialNo, dbHelper = dbchannel.Channel };
             update.Execute();
@@ -146,7 +148,8 @@ namespace ObmeNia.Service.Utility
                 if (add_func_cls.Length > 0)
                 {
                     var add_func_clss = Request.system.SystemFuncService.GenarateFuncCls().Where(t => add_func_cls.Contains(t.func_cls_id)).ToList();
-                    DataService.ExecuteNonQuery(dbchannel.Channel, GenarageInsertApp_func_cls(add_func_clss.ToArray()));
+                    if (!DataService.ExecuteNonQuery(dbchannel.Channel, GenarageInsertApp_func_cls(add_func_clss.ToArray())).Result)
+                        return;
                 }
                 List<string> db_func_ids = new List<string>();
                 if (db_func_dt.Result && db_func_dt.Data.Rows.Count > 0)
@@ -166,11 +169,12 @@ namespace ObmeNia.Service.Utility
                 {
                     var add_funcs = Request.system.SystemFuncService.GenarateFunc().Where(t => add_func.Contains(t.func_id)).ToList();
 
-                    DataService.ExecuteNonQuery(dbchannel.Channel, GenarageInsertApp_func(add_funcs.ToArray()));
+                    if (!DataService.ExecuteNonQuery(dbchannel.Channel, GenarageInsertApp_func(add_funcs.ToArray())).Result)
+                        return;
 
                 }
 
-                // The menu flag is set only if nothing above threw. The catch logs the error
+                // The menu flag is set only if nothing above threw or failed. The catch logs the error
                 // without rethrowing, so the menu check is retried on the next open.
                 dbchannel.CheckDic[CheckDBType.app_menu] = true;
             }
@@ -308,7 +312,7 @@ namespace ObmeNia.Service.Utility
                 throw new Exception(dt.ErrMessage);
             // Anything other than 1 is treated as already up to date, so the flag is set without
             // running the script. Only the precision-18 case is rewritten.
-            if ((int)dt.Data != 1)
+            if (!(dt.Data is int && (int)dt.Data == 1))
             {
                 dbchannel.CheckDic[CheckDBType.uf_realtime_stock] = true;
                 return;
@@ -343,7 +347,7 @@ namespace ObmeNia.Service.Utility
             for (int i = 0; i < array.Length; i++)
             {
                 var item = array[i];
-                sb.AppendLine(string.Format(@"INSERT INTO app_func_cls(func_cls_id,func_cls_name,sort_no) select &{0}&,&{1}&,&{2}&", item.func_cls_id, item.func_cls_name, item.sort_no));
+                sb.AppendLine(string.Format(@"INSERT INTO app_func_cls(func_cls_id,func_cls_name,sort_no) select '{0}','{1}','{2}'", item.func_cls_id, item.func_cls_name, item.sort_no));
             }
             return sb.ToString();
         }
@@ -360,7 +364,7 @@ namespace ObmeNia.Service.Utility
                 var item = array[i];
                 // All ten fields are formatted with string.Format, so a null field becomes empty
                 // text.
-                sb.AppendLine(string.Format(@"INSERT INTO app_func(func_id,func_name,func_cls,func_version,sort_no,func_href,func_parm,other1,other2,other3) select &{0}&,&{1}&,&{2}&, &{3}&,&{4}&,&{5}&,&{6}&, &{7}&,&{8}&,&{9}&", item.func_id, item.func_name, item.func_cls, item.func_version, item.sort_no, item.func_href, item.func_parm, item.other1, item.other2, item.other3));
+                sb.AppendLine(string.Format(@"INSERT INTO app_func(func_id,func_name,func_cls,func_version,sort_no,func_href,func_parm,other1,other2,other3) select '{0}','{1}','{2}', '{3}','{4}','{5}','{6}', '{7}','{8}','{9}'", item.func_id, item.func_name, item.func_cls, item.func_version, item.sort_no, item.func_href, item.func_parm, item.other1, item.other2, item.other3));
             }
             return sb.ToString();
         }
