@@ -20,6 +20,8 @@ namespace ObmeNia.Service.Utility
         private static List<MiteDorInfo> Services =
             new List<MiteDorInfo>();
 
+        private static readonly object _checkLock = new object();
+
         internal static string MiteDors              
         { 
             get
@@ -45,14 +47,17 @@ namespace ObmeNia.Service.Utility
 
         private static void asynDoGet()
         {
-            // The list is fetched only while it is empty. The seeded default entry makes it
-            // non-empty, so later checks only ping the existing list.
-            if (Services.Count == 0)
+            lock (_checkLock)
             {
-                DoGetMiteDors();
-            }
+                // The list is fetched only while it is empty. The seeded default entry makes it
+                // non-empty, so later checks only ping the existing list.
+                if (Services.Count == 0)
+                {
+                    DoGetMiteDors();
+                }
 
-            CheckServicesState();
+                CheckServicesState();
+            }
         }
 
         /// <summary>
@@ -152,8 +157,10 @@ namespace ObmeNia.Service.Utility
                 // The timeout is in milliseconds, so a server must answer within 10 ms to count as
                 // reachable.
                 int timeout = 10;
-                // Only the text before the first ':' is used as the ping host.
-                PingReply reply = pingSender.Send(((MiteDorInfo)serivce).ServiceAddress.Split(':')[0], timeout, buffer, options);
+                // The host of an address with a scheme, otherwise the text before the first ':', is used as the ping host.
+                string address = ((MiteDorInfo)serivce).ServiceAddress;
+                string host = address.Contains("://") ? new Uri(address).Host : address.Split(':')[0];
+                PingReply reply = pingSender.Send(host, timeout, buffer, options);
                 // On failure only ConnectionState is changed. ResponseTime keeps its previous
                 // value but is ignored because the entry is skipped.
                 if (reply.Status == IPStatus.Success)
