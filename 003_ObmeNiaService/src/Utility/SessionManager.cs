@@ -68,6 +68,8 @@ namespace ObmeNia.Service.Utility
 		/// <returns></returns>
 		public VerifyType VerifySession(string identity)
 		{
+			lock (lockobj)
+			{
 			// An unknown identity fails without a session being created.
 			if (!sessionDic.ContainsKey(identity))
 			{
@@ -93,11 +95,12 @@ namespace ObmeNia.Service.Utility
                 return VerifyType.LoseeFficacy;
             }
 			return VerifyType.Failed;
+			}
 		}
 
 		public AppSession AddOrUpdateSession(string identity, bool verify = true)
 		{
-			lock (obj)
+			lock (lockobj)
 			{
 				AppSession session;
 				if (sessionDic.TryGetValue(identity, out session))
