@@ -36,7 +36,7 @@ namespace ObmeNia.Service.Utility
         /// <returns></returns>
         public static DataTable LatelyPurItems(DbHelper dbHelper, DateTime start_datetime, DateTime end_datetime, string class_no, string branch_no, string item, bool end_hide)
         {
-            string sql = string.Format(@"SELECT t.item_serial_code,t.class_no,item_no,receive_date,t.branch_no,lot_no,price,cost_price,cost_tax,item_name,item_version,item_cspec,color_code,cost_rate,tax_rate,length,width,height,bar_code,quato_code,unit_no,t.class_name,t.branch_name,t.inv_money,t.inv_money1 ,invent_qty  , t.invent_qty1 FROM (SELECT b.item_serial_code,b.item_no,MAX(a.receive_date) AS receive_date,b.branch_no,b.lot_no,b.price,b.cost_price,b.cost_tax,b.item_name,b.item_version,b.item_cspec,b.color_code,b.cost_rate,b.tax_rate,b.length,b.width,b.height,b.bar_code,b.quato_code,b.unit_no,d.class_no,d.class_name,e.branch_name,c.inv_money,c.inv_money1,0 AS flag,1 as invent_qty , c.invent_qty1 FROM bi_receive AS a INNER JOIN bi_receive_detail AS b ON(a.tr_no=b.tr_no AND a.print_count=1)
+            string sql = string.Format(@"SELECT t.item_serial_code,t.class_no,item_no,receive_date,t.branch_no,lot_no,price,cost_price,cost_tax,item_name,item_version,item_cspec,color_code,cost_rate,tax_rate,length,width,height,bar_code,quato_code,unit_no,t.class_name,t.branch_name,t.inv_money,t.inv_money1 ,invent_qty  , t.invent_qty1 FROM (SELECT b.item_serial_code,b.item_no,MAX(a.receive_date) AS receive_date,b.branch_no,b.lot_no,b.price,b.cost_price,b.cost_tax,b.item_name,b.item_version,b.item_cspec,b.color_code,b.cost_rate,b.tax_rate,b.length,b.width,b.height,b.bar_code,b.quato_code,b.unit_no,d.class_no,d.class_name,e.branch_name,c.inv_money,c.inv_money1,0 AS flag,c.invent_qty as invent_qty , c.invent_qty1 FROM bi_receive AS a INNER JOIN bi_receive_detail AS b ON(a.tr_no=b.tr_no AND a.print_count=1)
 LEFT OUTER JOIN(SELECT branch_no,item_serial_code,lot_no,bar_code,SUM(invent_qty) AS invent_qty,SUM(invent_qty1) AS invent_qty1, SUM(inv_money) AS inv_money,SUM(inv_money1) AS inv_money1 FROM bi_inventory WHERE  invent_qty>=0 AND branch_no IN(SELECT branch_no FROM dbo.ba_branch) GROUP BY  branch_no,item_serial_code,lot_no,bar_code)as c on(c.branch_no=b.branch_no and c.item_serial_code=b.item_serial_code and c.lot_no=b.lot_no and c.bar_code=b.bar_code)
 INNER JOIN ba_branch AS e ON(b.branch_no=e.branch_no)
 INNER JOIN ba_item AS f ON(b.item_no=f.item_no)
@@ -272,7 +272,7 @@ WHERE a.receive_date BETWEEN '{0}' and '{1}'  GROUP BY  d.class_no,d.class_name,
                     var the_audit_flag = row["the_audit_flag"].ToString().Trim();
                     var edit_flag = row["edit_flag"].ToString().Trim();
                     var print_flag = row["print_flag"].ToString().Trim();
-                    v.Add(new ReviewFlagEntity() { review_flag = review_flag, statu_flag = statu_flag, audit_flag = statu_flag, the_audit_flag = the_audit_flag, edit_flag = edit_flag, print_flag = print_flag });
+                    v.Add(new ReviewFlagEntity() { review_flag = review_flag, statu_flag = statu_flag, audit_flag = row["audit_flag"].ToString().Trim(), the_audit_flag = the_audit_flag, edit_flag = edit_flag, print_flag = print_flag });
                 }
                 return new IxdenexResult<List<ReviewFlagEntity>>(v);
             }
@@ -508,7 +508,7 @@ WHERE a.receive_date BETWEEN '{0}' and '{1}'  GROUP BY  d.class_no,d.class_name,
             try
             {
                 var tempDir = getCurrentPath(serial_no, writekey);
-                Directory.Delete(tempDir);
+                Directory.Delete(tempDir, true);
             }
             catch (Exception ex)
             {
