@@ -194,7 +194,7 @@ namespace Ixdenex.DataAccessEx
                 for (int i = 0; i < sqlParams.Length; i++)
                 {
                     if (spParameter != "")
-                        spParameter += "@";
+                        spParameter += ",";
                     spParameter += sqlParams[i].ParameterName;
                 }
                 Guid g = Guid.NewGuid();
@@ -220,7 +220,7 @@ namespace Ixdenex.DataAccessEx
                 for (int i = 0; i < parameterValues.Length; i++)
                 {
                     // The exact type is compared, so subclasses of SqlParameter are not matched.
-                    if (parameterValues[i].GetType() == typeof(SqlParameter))
+                    if (sqlParams != null && parameterValues[i] != null && parameterValues[i].GetType() == typeof(SqlParameter))
                     {
                         for (int j = 0; j < sqlParams.Length; j++)
                         {
@@ -336,7 +336,7 @@ namespace Ixdenex.DataAccessEx
                 for (int i = 0; i < sqlParams.Length; i++)
                 {
                     if (spParameter != "")
-                        spParameter += "@";
+                        spParameter += ",";
                     spParameter += sqlParams[i].ParameterName;
                 }
                 Guid g = Guid.NewGuid();
@@ -361,7 +361,7 @@ namespace Ixdenex.DataAccessEx
                 // result is decoded, so they are set even when decoding fails.
                 for (int i = 0; i < parameterValues.Length; i++)
                 {
-                    if (parameterValues[i].GetType() == typeof(SqlParameter))
+                    if (sqlParams != null && parameterValues[i] != null && parameterValues[i].GetType() == typeof(SqlParameter))
                     {
                         for (int j = 0; j < sqlParams.Length; j++)
                         {
@@ -508,12 +508,11 @@ namespace Ixdenex.DataAccessEx
                 for (int i = 0; i < parameterValues.Length; i++)
                 {
                     object o = parameterValues[i];
-                    // A null element throws NullReferenceException here, because GetType is called
-                    // on it.
-                    if (o.GetType() != typeof(SqlParameter))
+                    // A null element is sent as a database null.
+                    if (o == null || o.GetType() != typeof(SqlParameter))
                     {
                         sqlParams[i] = DbTools.CreateDbParameter(Common.DatabaseType.MSSQL, ("@") + i.ToString(),
-                            ("_"), o);
+                            ("_"), o ?? DBNull.Value);
                     }
                     else
                     {
