@@ -24,8 +24,8 @@ namespace Ixdenex.DataAccessEx.Build
         public UFieldInfo(string fieldName, string dataType, bool nullable, string defaultValue) : this(fieldName, dataType, nullable, defaultValue, false, false)
         { }
         /// <summary>
-        /// IsAutoIncrement is set from the type alone, whatever isPrimaryKey is, so any column
-        /// typed DataBaseType.Int built through this overload becomes auto-increment.
+        /// IsAutoIncrement is set only when isPrimaryKey is true and the column is typed
+        /// DataBaseType.Int.
         /// </summary>
         public UFieldInfo(string fieldName, string dataType, bool nullable, string defaultValue, bool isPrimaryKey)
         {
@@ -36,7 +36,7 @@ namespace Ixdenex.DataAccessEx.Build
             IsPrimaryKey = isPrimaryKey;
             // This is an ordinal string comparison, so a type string differing in case or spacing
             // counts as not Int.
-            IsAutoIncrement = dataType == DataBaseType.Int;
+            IsAutoIncrement = isPrimaryKey && dataType == DataBaseType.Int;
         }
         public UFieldInfo(string fieldName, string dataType, bool nullable, string defaultValue, bool isPrimaryKey, bool isAutoIncrement)
         {
