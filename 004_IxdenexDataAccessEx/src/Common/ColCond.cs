@@ -70,10 +70,13 @@ namespace Ixdenex.DataAccessEx.Common
             {
                 // The operator is written as its enum name, with no spaces around it.
                 sqlCond.Append(this.m_ConOpr.ToString());
-               // The sub table name and dot are always written here, so a null sub table gives a
-               // bare ".", and the quote and % sit before the table name, e.g.
+               // The sub table prefix is added only when set; the quote and % sit before it, e.g.
                // T.NameLike'%U.Name%'.
-               sqlCond.Append(P + this.m_SubTabName+".");
+               sqlCond.Append(P);
+               if (!string.IsNullOrEmpty(this.m_SubTabName))
+               {
+                   sqlCond.Append(this.m_SubTabName + ".");
+               }
                 sqlCond.Append(this.m_SubProperty + E);
             }
             return sqlCond.ToString();
