@@ -87,15 +87,16 @@ namespace Ixdenex.DataAccessEx.Common
             //循环所有的条件
             //判断当前的条件中的主属性值是否等于传入的主属性值            
             int i = 0;           
-            // The index advances even after a removal, so the item shifted into slot i is not
-            // checked; two matching conditions in a row leave the second in place.
+            // The index advances only when nothing is removed, so the item shifted into slot i
+            // is checked as well.
             while (i < this.Count)
             {
                 if (this[i].MainProperty == mainProperty)
                 {
                     this.RemoveAt(i);
                 }
-                i++;
+                else
+                    i++;
             }
         }
         #endregion
