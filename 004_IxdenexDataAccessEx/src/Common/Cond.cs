@@ -96,7 +96,11 @@ namespace Ixdenex.DataAccessEx.Common
             str.Append(" ");
             if (m_ConOpr == CondOpr.NotIN)
             {
-                List<string> list = this.QueryValue as List<string>;
+                List<string> list = new List<string>();
+                foreach (object item in (System.Collections.IEnumerable)this.QueryValue)
+                {
+                    list.Add(Convert.ToString(item, System.Globalization.CultureInfo.InvariantCulture));
+                }
                 string val = string.Join(",", list.ToArray());
                 str.Append(this.CondOpr.ToString() + " (" + val + ")");
             }
