@@ -247,8 +247,10 @@ namespace Ixdenex.DataAccessEx.Common
                     sqlBuilder.Append(" ");
 
                     // The child uses the same postfix as the parent, and its parameters come after
-                    // the parent's. This method adds no parentheses around the child text.
+                    // the parent's. The child text is wrapped in parentheses to keep its grouping.
+                    sqlBuilder.Append("(");
                     sqlBuilder.Append(m_ChildCondCollection.ToString(postfix, out childDbParams));
+                    sqlBuilder.Append(")");
 
                     sqlBuilder.Append(" ");
 
