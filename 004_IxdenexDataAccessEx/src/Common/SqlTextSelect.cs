@@ -207,12 +207,12 @@ namespace Ixdenex.DataAccessEx.Common
                     if (m_DatabaseType == DatabaseType.MSSQL)
                     {
                         // Only for SqlServer, and only for columns shorter than 20 characters
-                        // without "*", a space goes in one character after the first "as" and
-                        // another at the end. When "as" is absent, IndexOf returns -1 and the
+                        // without "*", a space goes in before the first standalone "as" keyword and
+                        // another at the end. When " as " is absent, IndexOf returns -1 and the
                         // space lands at the start of the column.
                         if (!column.ToLower().Contains("*") && column.Length < 20)
                         {
-                            int temp = column.IndexOf("as");
+                            int temp = column.ToLower().IndexOf(" as ");
                             column = column.Insert(temp + 1, " ");
                             column = column + " ";
                         }
@@ -230,7 +230,7 @@ namespace Ixdenex.DataAccessEx.Common
             sqlContainer.Append(m_TableName);
             if (m_Locked && isTopPaging)
             {
-                sqlContainer.Append(" for update");
+                sqlContainer.Append(" with (updlock)");
             }
             #endregion
             #region 拼写whereSql
