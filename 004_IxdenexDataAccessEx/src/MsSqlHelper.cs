@@ -30,21 +30,47 @@ namespace Ixdenex.DataAccessEx
         public override void BeginTransaction()
         {
             // Only one transaction is held at a time; calling this while one exists does nothing.
-            // It starts on t_cn, which the Execute methods set to the connection that carried the
-            // last command in a transaction.
+            // It starts on a new connection held in t_cn, which the Execute methods use while
+            // the transaction is active.
             if (m_Trans == null)
+            {
+                t_cn = this.GetConnection();
+                ((SqlConnection)t_cn).Open();
                 m_Trans = ((SqlConnection)t_cn).BeginTransaction();
+            }
         }
         public override void CommitTransaction()
         {
-            // m_Trans is not cleared here, so it stays set after the commit.
+            // m_Trans is cleared and its connection released after the commit.
             if (m_Trans != null)
-                ((DbTransaction)m_Trans).Commit();
+            {
+                try
+                {
+                    ((DbTransaction)m_Trans).Commit();
+                }
+                finally
+                {
+                    m_Trans = null;
+                    ConnectionClose((SqlConnection)t_cn);
+                    t_cn = null;
+                }
+            }
         }
         public override void RollbackTransaction()
         {
             if (m_Trans != null)
-                ((DbTransaction)m_Trans).Rollback();
+            {
+                try
+                {
+                    ((DbTransaction)m_Trans).Rollback();
+                }
+                finally
+                {
+                    m_Trans = null;
+                    ConnectionClose((SqlConnection)t_cn);
+                    t_cn = null;
+                }
+            }
         }
         #endregion
 
@@ -62,9 +88,9 @@ namespace Ixdenex.DataAccessEx
             SqlConnection conn = (SqlConnection)this.GetConnection();
             try
             {
-                // Unlike the other methods, this opens the connection without checking its state
-                // first.
-                conn.Open();
+                // The connection is opened only if it is not already open.
+                if (conn.State != ConnectionState.Open)
+                    conn.Open();
                 using (SqlCommand comm = new SqlCommand(sqlText, conn))
                 {
                     // Same transaction handling as in ExecuteDataTable.
@@ -192,7 +218,7 @@ namespace Ixdenex.DataAccessEx
                         // This function will ensure that the number and type of parameters are correct 
                         // by discovering the stored procedure's parameters and then filling in the values
                         // based on position.
-                        commandParameters = GetSpParameterSet(conn, storedProcedureName);
+                        commandParameters = GetSpParameterSet(conn, storedProcedureName, m_Trans);
                         // Values must be assigned to the cloned set before it is attached, because
                         // the command sends whatever Value each parameter holds when it executes.
                         AssignParameterValues(commandParameters, parameterValues);
@@ -222,6 +248,7 @@ namespace Ixdenex.DataAccessEx
         public override DbDataReader ExecuteReader(string sqlText, params IDbDataParameter[] sqlParams)
         {
             SqlConnection conn = (SqlConnection)this.GetConnection();
+            SqlDataReader reader = null;
             try
             {
                 if (conn.State != ConnectionState.Open)
@@ -237,9 +264,10 @@ namespace Ixdenex.DataAccessEx
                         comm.Transaction = (SqlTransaction)m_Trans;
                     }
                     base.AttachParameters(comm, sqlParams);
-                    // The reader is returned from inside the try block, so the finally block
-                    // closes the connection before the caller reads from it.
-                    return comm.ExecuteReader();
+                    // Outside a transaction the connection closes when the caller closes the
+                    // reader; the finally block closes it only if no reader was returned.
+                    reader = comm.ExecuteReader(m_Trans != null ? CommandBehavior.Default : CommandBehavior.CloseConnection);
+                    return reader;
                 }
             }
             catch (Exception e)
@@ -248,13 +276,15 @@ namespace Ixdenex.DataAccessEx
             }
             finally
             {
-                ConnectionClose(conn);
+                if (reader == null)
+                    ConnectionClose(conn);
             }
         }
 
         public override DbDataReader ExecuteReader(string storedProcedureName, ref IDbDataParameter[] sqlParams)
         {
             SqlConnection conn = (SqlConnection)this.GetConnection();
+            SqlDataReader reader = null;
             try
             {
                 if (conn.State != ConnectionState.Open)
@@ -272,7 +302,8 @@ namespace Ixdenex.DataAccessEx
                     // given, so their names, types and directions must already match the
                     // procedure.
                     comm.CommandType = CommandType.StoredProcedure;                   
-                    return comm.ExecuteReader();
+                    reader = comm.ExecuteReader(m_Trans != null ? CommandBehavior.Default : CommandBehavior.CloseConnection);
+                    return reader;
                 }
             }
             catch (Exception e)
@@ -281,7 +312,8 @@ namespace Ixdenex.DataAccessEx
             }
             finally
             {
-                ConnectionClose(conn);
+                if (reader == null)
+                    ConnectionClose(conn);
             }
         }
 
@@ -351,7 +383,7 @@ namespace Ixdenex.DataAccessEx
                         // This function will ensure that the number and type of parameters are correct 
                         // by discovering the stored procedure's parameters and then filling in the values
                         // based on position.
-                        commandParameters = GetSpParameterSet(conn, storedProcedureName);
+                        commandParameters = GetSpParameterSet(conn, storedProcedureName, m_Trans);
                         // Same order as in ExecuteProcedureNonQuery: discover or fetch from cache,
                         // fill by position, then attach.
                         AssignParameterValues(commandParameters, parameterValues);
@@ -386,8 +418,10 @@ namespace Ixdenex.DataAccessEx
 
         public override DbConnection GetConnection()
         {
-            // Every call builds a new connection from ConnString. Each Execute method closes and
-            // disposes the connection it got, in its finally block.
+            // Outside a transaction every call builds a new connection from ConnString; inside
+            // one, the transaction's connection is returned.
+            if (m_Trans != null)
+                return (SqlConnection)t_cn;
             return new SqlConnection((string)ConnString);
         }
 
@@ -395,7 +429,9 @@ namespace Ixdenex.DataAccessEx
         private void ConnectionClose(SqlConnection cn)
         {
             // Runs in every finally block, so the connection is closed and disposed whether the
-            // command succeeds or throws.
+            // command succeeds or throws, unless it carries the active transaction.
+            if (m_Trans != null && object.ReferenceEquals(cn, t_cn))
+                return;
             cn.Close();
             cn.Dispose();
         }
@@ -533,14 +569,14 @@ namespace Ixdenex.DataAccessEx
         /// <param name="cn"></param>
         /// <param name="spName"></param>
         /// <param name="includeReturnValueParameter"></param>
-        /// <param name="parameterValues"></param>
+        /// <param name="transaction"></param>
         /// <returns></returns>
-        private static SqlParameter[] DiscoverSpParameterSet(object cn, object spName, bool includeReturnValueParameter, params object[] parameterValues)
+        private static SqlParameter[] DiscoverSpParameterSet(object cn, object spName, bool includeReturnValueParameter, object transaction)
         {
             SqlCommand cmd = null;
             SqlParameter[] discoveredParameters = null;
 
-            cmd = new SqlCommand((string)spName, (SqlConnection)cn);
+            cmd = new SqlCommand((string)spName, (SqlConnection)cn, (SqlTransaction)transaction);
 
             if (((SqlConnection)cn).State != ConnectionState.Open)
                 ((SqlConnection)cn).Open();
@@ -586,12 +622,12 @@ namespace Ixdenex.DataAccessEx
 
 
         #region 缓存SP参数集合...
-        private static SqlParameter[] GetSpParameterSet(object cn, object spName)
+        private static SqlParameter[] GetSpParameterSet(object cn, object spName, object transaction)
         {
-            return (SqlParameter[])GetSpParameterSet(cn, spName, false);
+            return (SqlParameter[])GetSpParameterSet(cn, spName, false, transaction);
         }
 
-        private static SqlParameter[] GetSpParameterSet(object cn, object spName, bool includeReturnValueParameter)
+        private static SqlParameter[] GetSpParameterSet(object cn, object spName, bool includeReturnValueParameter, object transaction)
         {
             SqlParameter[] spParameterSet = null;
 
@@ -600,7 +636,7 @@ namespace Ixdenex.DataAccessEx
             // Discovery costs a server round trip, so it runs only when no entry exists for the
             // key. After that, every call for that key is served from the cache.
             if (paramCache[key] == null)
-                paramCache[key] = DiscoverSpParameterSet(cn, spName, includeReturnValueParameter);
+                paramCache[key] = DiscoverSpParameterSet(cn, spName, includeReturnValueParameter, transaction);
 
             // Callers always get clones, never the cached array. Setting Value on a clone leaves
             // the cached template untouched, so one call's values do not carry into the next.
