@@ -38,10 +38,13 @@ namespace Ixdenex.DataAccessEx
         /// </summary>
         public override void CommitTransaction()
         {
-            // m_Trans keeps pointing to the committed transaction, so later commands still attach
-            // it and BeginTransaction will not start a new one.
+            // m_Trans is cleared after the commit, so later commands run without it and
+            // BeginTransaction can start a new one.
             if (m_Trans != null)
+            {
                 m_Trans.Commit();
+                m_Trans = null;
+            }
         }
 
         /// <summary>
@@ -332,9 +335,12 @@ namespace Ixdenex.DataAccessEx
         /// </summary>
         public override void RollbackTransaction()
         {
-            // As with commit, m_Trans is kept after rollback, so the rule above holds here too.
+            // As with commit, m_Trans is cleared after rollback, so the rule above holds here too.
             if (m_Trans != null)
+            {
                 m_Trans.Rollback();
+                m_Trans = null;
+            }
         }
 
         /// <summary>
