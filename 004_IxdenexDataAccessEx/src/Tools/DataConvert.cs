@@ -49,11 +49,11 @@ namespace Ixdenex.DataAccessEx.Tools
                 if (reader[ColName] == DBNull.Value) continue;
                 try
                 {
-                    if (string.Equals(pi.PropertyType.Name, "System.Int32"))
+                    if (string.Equals(pi.PropertyType.FullName, "System.Int32"))
                     {
                         pi.SetValue(Object, System.Convert.ToInt32(reader[ColName]), null);
                     }
-                    else if (string.Equals(pi.PropertyType.Name, "System.Int64"))
+                    else if (string.Equals(pi.PropertyType.FullName, "System.Int64"))
                     {
                         pi.SetValue(Object, System.Convert.ToInt64(reader[ColName]), null);
                     }
