@@ -114,14 +114,15 @@ namespace Ixdenex.DataAccessEx.Tools
 			{
 				//记录错误日志
 				LogUtils.Error(System.Reflection.MethodInfo.GetCurrentMethod().DeclaringType, "DbContext.GetDataTable|构建Datatable出错", ex);
+				throw;
 			}
 			finally
 			{
 				//关闭读取器
 				(reader as DbDataReader).Close();
 			}
-			// When an error is logged, the table comes back partly filled or empty instead of
-			// throwing.
+			// When an error is logged, it is rethrown to the caller instead of returning a
+			// partly filled or empty table.
 			return ret;
 		}
 		//SqlParameter数组 转成 需要进行数据传给K3的字符串LIST
