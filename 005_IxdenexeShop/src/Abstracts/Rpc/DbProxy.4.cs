@@ -30,15 +30,15 @@ namespace Ixdenex.eShop.Abstracts.Rpc
 
             int currentPos = 0;
 
-            var splitIdx = reader.GetOrdinal(splits[0].Trim());
+            var splitIdx = FindSplit(reader, currentPos + 1, splits[0].Trim());
             Func<IDataReader, T1> tfirst = SqlMapper.GetRowParser<T1>(dr, null, currentPos, splitIdx - currentPos, false);
             currentPos = splitIdx;
 
-            splitIdx = reader.GetOrdinal(splits[1].Trim());
+            splitIdx = FindSplit(reader, currentPos + 1, splits[1].Trim());
             Func<IDataReader, T2> tsecond = SqlMapper.GetRowParser<T2>(dr, null, currentPos, splitIdx - currentPos, false);
             currentPos = splitIdx;
 
-            splitIdx = reader.GetOrdinal(splits[2].Trim());
+            splitIdx = FindSplit(reader, currentPos + 1, splits[2].Trim());
             Func<IDataReader, T3> tthird = SqlMapper.GetRowParser<T3>(dr, null, currentPos, splitIdx - currentPos, false);
             currentPos = splitIdx;
 
@@ -69,6 +69,18 @@ namespace Ixdenex.eShop.Abstracts.Rpc
                 }
             }
         }
+        private static int FindSplit(IDataReader reader, int startIdx, string name)
+        {
+            for (int i = startIdx; i < reader.FieldCount; i++)
+            {
+                if (string.Equals(reader.GetName(i), name, StringComparison.OrdinalIgnoreCase))
+                {
+                    return i;
+                }
+            }
+            return reader.GetOrdinal(name);
+        }
+
         public static IEnumerable<TReturn> Query<TReturn>(string sql, Func<T1, T2, T3, T4, TReturn> map,
                object param = null, string splitOn="id,id,id", IDbTransProxy trans=null)
         {
