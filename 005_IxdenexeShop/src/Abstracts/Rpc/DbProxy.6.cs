@@ -37,29 +37,29 @@ namespace Ixdenex.eShop.Abstracts.Rpc
             // Each range starts at one split ordinal and runs up to the next. With FieldCount 10
             // and split ordinals 2,3,5,6,8,9, T1 reads columns 0–1, T2 column 2, T3 columns 3–4,
             // and T7 column 9.
-            var nap2Idx = dr.GetOrdinal(identities[0].Trim());
+            var nap2Idx = GetNextOrdinal(dr, identities[0].Trim(), 1);
             var nap1Func = dr.GetRowParser<T1>(null, 0, nap2Idx);
 
-            var nap3Idx = dr.GetOrdinal(identities[1].Trim());
+            var nap3Idx = GetNextOrdinal(dr, identities[1].Trim(), nap2Idx + 1);
             var nap2Func = dr.GetRowParser<T2>(null, nap2Idx, nap3Idx - nap2Idx);
 
-            var nap4Idx = dr.GetOrdinal(identities[2].Trim());
+            var nap4Idx = GetNextOrdinal(dr, identities[2].Trim(), nap3Idx + 1);
             var nap3Func = dr.GetRowParser<T3>(null, nap3Idx, nap4Idx - nap3Idx);
 
-            var nap5Idx = dr.GetOrdinal(identities[3].Trim());
+            var nap5Idx = GetNextOrdinal(dr, identities[3].Trim(), nap4Idx + 1);
             var nap4Func = dr.GetRowParser<T4>(null, nap4Idx, nap5Idx - nap4Idx);
 
-            var nap6Idx = dr.GetOrdinal(identities[4].Trim());
+            var nap6Idx = GetNextOrdinal(dr, identities[4].Trim(), nap5Idx + 1);
             var nap5Func = dr.GetRowParser<T5>(null, nap5Idx, nap6Idx - nap5Idx);
 
-            var nap7Idx = dr.GetOrdinal(identities[5].Trim());
+            var nap7Idx = GetNextOrdinal(dr, identities[5].Trim(), nap6Idx + 1);
             var nap6Func = dr.GetRowParser<T6>(null, nap6Idx, nap7Idx - nap6Idx);
 
             // The last range runs to the final column, so T7 takes everything after the sixth
             // split column.
             var nap7Func = dr.GetRowParser<T7>(null, nap7Idx, dr.FieldCount - nap7Idx);
 
-            // The parsers are built before the try, so a failed GetOrdinal skips the finally below
+            // The parsers are built before the try, so a failed ordinal lookup skips the finally below
             // and leaves the reader open.
             try
             {
@@ -84,6 +84,16 @@ namespace Ixdenex.eShop.Abstracts.Rpc
                 if (disposeReader)
                     dr.Dispose();
             }
+        }
+
+        private static int GetNextOrdinal(IDataReader dr, string name, int startIdx)
+        {
+            for (var i = startIdx; i < dr.FieldCount; i++)
+            {
+                if (string.Equals(dr.GetName(i), name, StringComparison.OrdinalIgnoreCase))
+                    return i;
+            }
+            return dr.GetOrdinal(name);
         }
 
         #region ADO-sync
