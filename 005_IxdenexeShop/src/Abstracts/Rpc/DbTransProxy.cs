@@ -105,7 +105,7 @@ namespace Ixdenex.eShop.Abstracts.Rpc
             CheckDisposed();
 
             // Marked before the remote call, so any use during the call, or after it throws, is
-            // refused even though disposed is still false.
+            // refused even though disposed is still false; only Dispose then sends the rollback.
             inDispose = true;
             // Ref of -1 means Increase was never called, so no remote transaction is referenced
             // and nothing is sent to DbProxy.
@@ -183,6 +183,7 @@ namespace Ixdenex.eShop.Abstracts.Rpc
             }
 
             //处于未提交状态，则全部回滚
+            inDispose = false;
             Rollback();
         }
         #endregion
