@@ -23,9 +23,10 @@ namespace Ixdenex.eShop.Abstracts.Rpc
 
             ObjectMeta meta;
 
-            // Double-checked lookup: the first TryGetValue runs without the lock, and the second,
-            // under the lock, keeps two threads from adding the same type, which would make Add
-            // throw.
+            // Both TryGetValue calls run under the lock, so no lookup reads the dictionary while
+            // another thread adds to it, and two threads never add the same type, which would make
+            // Add throw.
+            lock (objectMetasCache)
             if (!objectMetasCache.TryGetValue(type, out meta))
             {
                 try
