@@ -14,7 +14,15 @@ namespace Ixdenex.Global
 			{
 				FileInfo fileInfo = new FileInfo(fullName);
 				newFile = AppDomain.CurrentDomain.BaseDirectory + newName;
-				if (File.Exists(newFile))
+				if (string.Equals(Path.GetFullPath(fullName), Path.GetFullPath(newFile), StringComparison.OrdinalIgnoreCase))
+				{
+					if (!isRar)
+					{
+						message = "";
+						return true;
+					}
+				}
+				else if (File.Exists(newFile))
 				{
 					File.Delete(newFile);
 				}
