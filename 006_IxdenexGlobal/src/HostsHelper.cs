@@ -117,7 +117,7 @@ namespace Ixdenex.Global
                     int idx;
                     // Only the first matching line is removed; further duplicate lines for the
                     // domain stay in the file.
-                    if (domainLine.TryGetValue(domain.ToLower(), out idx))
+                    if (domainLine.TryGetValue(domain.ToLower(), out idx) && !removeIndexes.Contains(idx))
                     {
                         removeIndexes.Add(idx);
                     }
@@ -159,7 +159,10 @@ namespace Ixdenex.Global
             }
 
             // 写入文件（先解除只读标志，写完之后再恢复只读）
-            File.SetAttributes(hostFile, File.GetAttributes(hostFile) & ~FileAttributes.ReadOnly);
+            if (File.Exists(hostFile))
+            {
+                File.SetAttributes(hostFile, File.GetAttributes(hostFile) & ~FileAttributes.ReadOnly);
+            }
             File.WriteAllLines(hostFile, resultLines.ToArray());
             // Read-only is set again after every write, whatever the attribute was before.
             File.SetAttributes(hostFile, File.GetAttributes(hostFile) | FileAttributes.ReadOnly);
