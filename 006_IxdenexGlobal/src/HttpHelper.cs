@@ -470,12 +470,13 @@ namespace Ixdenex.Global
                 request.UserAgent = UserAgent;
                 request.CookieContainer = cookie;
 
-                // The response and its stream are never closed here, and they stay open on both
-                // success and error.
-                Stream stream = request.GetResponse().GetResponseStream();
+                // The response and its stream are closed when the using blocks end, also when a
+                // read fails.
                 // A 16 KB buffer is reused for every read. Only the n bytes actually read are
                 // copied, so the last short read does not add stale bytes.
                 byte[] bytes = new byte[16384];
+                using (WebResponse response = request.GetResponse())
+                using (Stream stream = response.GetResponseStream())
                 using (MemoryStream ms = new MemoryStream())
                 {
                     int n;
