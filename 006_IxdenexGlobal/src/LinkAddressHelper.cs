@@ -18,9 +18,10 @@ namespace Ixdenex.Global
                 linkAddress = null;
                 return false;
             }
-            else
+            else if (!Uri.TryCreate(address, UriKind.Absolute, out url))
             {
-                url = new Uri(address);
+                linkAddress = null;
+                return false;
             }
             linkAddress = new LinkAddrss(url.Host, url.Port);
             return true;
