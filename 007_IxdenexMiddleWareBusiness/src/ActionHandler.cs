@@ -30,9 +30,10 @@ namespace Ixdenex.MiddleWare.Business
                 {
                     this.ClientPartResults.Add(result.ActionGuid, new List<ClientDataInteractionInfo>());
                 }
+                this.ClientPartResults[result.ActionGuid].RemoveAll((ClientDataInteractionInfo a) => a.CurrentIndex == result.CurrentIndex);
                 this.ClientPartResults[result.ActionGuid].Add(result);
-                // Completion is judged by count times part size, not by the bytes received, so a
-                // duplicate upload of one index also counts toward the total. E.g. 3 parts of
+                // Completion is judged by count times part size, not by the bytes received; a
+                // repeated upload of one index replaces the earlier part, so it counts once. E.g. 3 parts of
                 // 20480 cover 50000, so the third arrival returns "End".
                 if (this.ClientPartResults[result.ActionGuid].Count * result.UnitLength >= result.DataTotalCount)
                 {
@@ -62,7 +63,7 @@ namespace Ixdenex.MiddleWare.Business
                 {
                     bytes = new List<byte>();
                     // Parts are joined by CurrentIndex, not by arrival order, so clients may
-                    // upload out of order. A duplicated index is joined twice.
+                    // upload out of order. A repeated index keeps only its latest part.
                     foreach (ClientDataInteractionInfo current in this.ClientPartResults[guid].OrderBy((ClientDataInteractionInfo a) => a.CurrentIndex))
                     {
                         bytes.AddRange(current.CurrentData);
