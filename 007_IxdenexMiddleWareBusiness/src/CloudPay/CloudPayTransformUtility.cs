@@ -240,13 +240,13 @@ AND k.Product= 21;";
                 {
                     headquarterDaltetecUrl = headquarterDaltetecUrl.Replace("zjjrddalrizowcf/", "/");
                 }
-                if (!headquarterDaltetecUrl.EndsWith("RestService/"))
-                {
-                    headquarterDaltetecUrl += "RestService/";
-                }
                 if (!headquarterDaltetecUrl.EndsWith("/"))
                 {
                     headquarterDaltetecUrl += "/";
+                }
+                if (!headquarterDaltetecUrl.EndsWith("restservice/"))
+                {
+                    headquarterDaltetecUrl += "RestService/";
                 }
                 headquarterDaltetecUrl += "GetSecondEdition?getinfo=";
                 string reqParamText = string.Format(@"
@@ -319,7 +319,7 @@ ELSE
         {
             try
             {
-                const string sql = @"SELECT param,value from tbl_sysoption WHERE param='cloudpay_features' or param='cloudpay_features_time'";
+                const string sql = @"SELECT param AS [key],value from tbl_sysoption WHERE param='cloudpay_features' or param='cloudpay_features_time'";
 
                 Dictionary<string, string> data;
                 using (var conn = this.GetConnection())
@@ -454,7 +454,7 @@ ELSE
                             }
 
 
-                            if (new Version(tempVer) < curVersion)
+                            if (new Version(ver.pos_version) < curVersion)
                             {
                                 ver.is_need_upgrade = "1";
                                 ver.memo = "";
@@ -603,7 +603,7 @@ END",
             }
             if (!args.ExtraLoaded)
             {
-                var sqlText = string.Format(@"SELECT param,value FROM {0} WHERE param='{1}' OR param='{2}' OR param='{3}' OR param='{4}'",
+                var sqlText = string.Format(@"SELECT param AS [key],value FROM {0} WHERE param='{1}' OR param='{2}' OR param='{3}' OR param='{4}'",
                     "tbl_sysoption",
                     CloudPayTransformUtility.OptionKey_CloudPayOpen,
                     CloudPayTransformUtility.OptionKey_CloudPayOpenTime,
@@ -690,7 +690,7 @@ END",
                 }
                 if (requestTime == null)
                 {
-                    args.OpenTime = DateTime.Now;
+                    requestTime = DateTime.Now;
                 }
                 try
                 {
