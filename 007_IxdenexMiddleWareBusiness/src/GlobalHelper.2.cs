@@ -440,7 +440,7 @@ namespace Ixdenex.MiddleWare.Business
             }
             else
             {
-                sysRouteValue = "select 一帆一舟.dbo.fSystem_Right_Get_GroupBy('lang_CN',@prefix);";
+                sysRouteValue = "select * from 一帆一舟.dbo.fSystem_Right_Get_GroupBy('lang_CN',@prefix);";
             }
 
             try
@@ -448,15 +448,17 @@ namespace Ixdenex.MiddleWare.Business
                 using (IDbConnection cn = GetDBHelper().GetConnection())
                 {
 
-                    // Each row is mapped onto KeyValuePair and then collected by key. Duplicate
-                    // keys throw inside the try block and end up as a null return.
-                    return cn.Query<KeyValuePair<string, string>>(sysRouteValue,
+                    // The first two columns of each row are taken as key and value and then
+                    // collected by key. Duplicate keys throw inside the try block and end up as a
+                    // null return.
+                    return cn.Query(sysRouteValue,
                             new DynamicParameters(
                                 new
                                 {
                                     prefix = prefix
                                 }))
-                        .ToDictionary(kv => kv.Key, kv => kv.Value);
+                        .Cast<IDictionary<string, object>>()
+                        .ToDictionary(r => Convert.ToString(r.Values.ElementAt(0)), r => Convert.ToString(r.Values.ElementAt(1)));
 
                 }
 
