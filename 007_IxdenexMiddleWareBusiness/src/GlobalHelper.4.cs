@@ -364,7 +364,7 @@ namespace Ixdenex.MiddleWare.Business
                 switch (_MiddleWareArgs.Product.ProductType)
                 {
                     case ProductType.Bubi:
-                        sql = " SELECT Code,Expand7  FROM SYS_KindInfo WHERE Tablename = 'PayFlow'  AND  Code IN ('AliPay-FQ-3','AliPay-FQ-6','AliPay-FQ-9','AliPay-FQ-12') ";
+                        sql = " SELECT [Code],[Expand7] FROM [dbo].[BIZ_OrderPayChannel] WHERE [Code] IN ('AliPay-FQ-3','AliPay-FQ-6','AliPay-FQ-9','AliPay-FQ-12') ";
 
                         break;
                     case ProductType.QianMi:
