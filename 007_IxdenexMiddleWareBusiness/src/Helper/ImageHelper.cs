@@ -17,7 +17,7 @@ namespace Ixdenex.MiddleWare.Business.Helper
                 {
                     base64String = base64String.Substring(base64String.IndexOf(',') + 1);
                 }
-                using (MemoryStream ms = new MemoryStream(Convert.FromBase64String(base64String)))
+                MemoryStream ms = new MemoryStream(Convert.FromBase64String(base64String));
                 {
                     return Image.FromStream(ms);
                 }
