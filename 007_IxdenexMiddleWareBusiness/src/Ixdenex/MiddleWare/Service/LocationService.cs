@@ -153,7 +153,7 @@ where len(c.cb_point_new.STAsText()) > 10 {1}", cityCodeTableName, allFlag ? "" 
         {
             string key = "@p" + pIndex++;
             p.Add(key, val, DbType.AnsiString, ParameterDirection.Input, 20);
-            return "#" + key;
+            return key;
         }
 
         /// <summary>
@@ -167,7 +167,7 @@ where len(c.cb_point_new.STAsText()) > 10 {1}", cityCodeTableName, allFlag ? "" 
         public static bool SaveCoordinate(ProductType productType, MSSqlDbExecutor executor, List<BranchCordinate> newCoordinates, out string errMsg)
         {
             //取出新旧数据
-            List<BranchCordinate> oldCoordinates = LoadCordinatesFromDb(productType, executor, false);
+            List<BranchCordinate> oldCoordinates = LoadCordinatesFromDb(productType, executor, true);
             Dictionary<string, BranchCordinate> oldDic = oldCoordinates.ToDictionary(a => a.branch_no, a => a);
             // Throws if newCoordinates holds two entries with the same branch_no.
             Dictionary<string, BranchCordinate> newDic = newCoordinates.ToDictionary(a => a.branch_no, a => a);
