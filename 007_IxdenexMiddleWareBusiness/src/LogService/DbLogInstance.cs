@@ -44,10 +44,11 @@ content
                     sbSql.Append(",");
                 }
                 // Every row is appended to one comma-joined, multi-row insert statement.
-                sbSql.Append(string.Format(@"(@{0},@{0}1)", sqlParam));
+                sbSql.Append(string.Format(@"(@{0},@{0}_c)", sqlParam));
                 // The row index in the parameter name keeps each name unique, e.g. log0 and log1.
-                var sqlParameter = new System.Data.SqlClient.SqlParameter(sqlParam, string.Concat(log.title, log.content));
+                var sqlParameter = new System.Data.SqlClient.SqlParameter(sqlParam, (object)log.title ?? System.DBNull.Value);
                 sqlParameters.Add(sqlParameter);
+                sqlParameters.Add(new System.Data.SqlClient.SqlParameter(string.Concat(sqlParam, "_c"), (object)log.content ?? System.DBNull.Value));
             }
             try
             {
