@@ -52,7 +52,9 @@ namespace Ixdenex.MiddleWare.Business
                 bool s = false;
                 int i;
 
-                p = System.Diagnostics.Process.GetProcessesByName((string)name);
+                string procName = (string)name;
+                if (procName.EndsWith(".exe", StringComparison.OrdinalIgnoreCase)) procName = procName.Substring(0, procName.Length - 4);
+                p = System.Diagnostics.Process.GetProcessesByName(procName);
 
                 if (p.Length == 0) return false;
 
