@@ -103,7 +103,7 @@ namespace Ixdenex.MiddleWare.Business.TOBP
 
                 try
                 {
-                    string sql = "create table @summary (rows_count int not null)";
+                    string sql = "select count(1) from sysobjects where name = 'jd_temp_stock' and xtype = 'U'";
 
                     if (!Dapper.SqlMapper.Query<int>(cn, sql).FirstOrDefault().Equals(1))
                     {
@@ -175,7 +175,7 @@ namespace Ixdenex.MiddleWare.Business.TOBP
 
             branchTable = GetBranchTableName();
 
-            sql = string.Format("select branch_name, shop_id from {0} where branch_no = @branch_no  order by branch_no",
+            sql = string.Format("select branch_no, branch_name, shop_id from {0} where branch_no = @branch_no  order by branch_no",
                 branchTable);
 
             cn = GetConnection();
@@ -863,7 +863,7 @@ and not exists (select local_sku_id from jd_sku_map_tb where local_spu_com_no = 
 
                 JingDongDbProvider.StockSyncPoint jpt;
 
-                sql = "select inoutflow_no, saleflow_com_no from jd_sync_port_tb where branch_no = @branch_no";
+                sql = "select inoutflow_no as InoutflowNo, saleflow_com_no as SaleflowNo from jd_sync_port_tb where branch_no = @branch_no";
                 try
                 {
                     // First throws when the branch has no sync-port row. That case is logged and
@@ -899,15 +899,15 @@ and not exists (select local_sku_id from jd_sku_map_tb where local_spu_com_no = 
                             {
                                 branch_no = branch.branch_no,
                                 tenant_id = branch.shop_id,
-                                inoutflow_no = jpt.InoutflowNo,
-                                saleflow_com_no = jpt.SaleflowNo
+                                inoutflow_no = inout_sheet_no,
+                                saleflow_com_no = saleflow_com_no
                             });
                     }
                     catch { }
 
                     //更新本地的 分店变量
-                    branch.inout_sheet_no = jpt.InoutflowNo;
-                    branch.saleflow_com_no = jpt.SaleflowNo;
+                    branch.inout_sheet_no = inout_sheet_no;
+                    branch.saleflow_com_no = saleflow_com_no;
                 }
                 return rs.Succed;
             }
@@ -1028,7 +1028,7 @@ from jd_temp_price as r
 inner join jd_master_spu_tb as v on v.com_no = r.local_spu_com_no
 inner join jd_master_sku_tb as k on k.sku_code = r.local_sku_id and k.spu_code = v.spu_code
 inner join jd_sku_map_tb as s on s.spu_com_no = v.com_no  and s.local_sku_id = k.sku_code 
-where (");
+where s.tm_branch_shop_id = @branch_no and (");
 
 
             int idx = 0;
