@@ -706,7 +706,7 @@ SELECT COUNT(0) FROM temp_mapping WHERE spu_com_no in ( select spu_com_no from m
                     {
                         // The handled-map table name is built from the category and the branch
                         // number, so each branch gets its own table.
-                        cn.Execute(sql, new { branch_no = branch.branch_no, batch_no = batch_no, product_type = SysOptions.CategoryMeituan, tbl_map_handled_name = $"TOBP_TMP_{SysOptions.CategoryMeituan}_SKUMAP_HANDLED_{branch.branch_no}" }, tran, null, CommandType.Text);
+                        cn.Execute(sql, new { branch_no = branch.branch_no, batch_no = batch_no, product_type = SysOptions.CategoryMeituan, tbl_map_handled_name = $"TOBP_TMP_{SysOptions.CategoryMeituan}_SKUMAP_HANDLED_{branch.branch_no}" }, tran, null, CommandType.StoredProcedure);
                         tran.Commit();
                     }
                 }
@@ -845,7 +845,7 @@ end
             try
             {
                 // toScope is 1 only when special prices are synced.
-                cn.Execute(sql, new { branch_no = branch.branch_no, source_branch_no = SysOptions.CategoryMeituan, toScope = options.AutoSyncSpecPrice ? 1 : 0, toScopeCata = options.ExcludeClassesOnPriceSync });
+                cn.Execute(sql, new { branch_no = branch.branch_no, source_branch_no = SysOptions.CategoryMeituan, toScope = options.AutoSyncSpecPrice ? 1 : 0, toScopeCata = options.ExcludeClassesOnPriceSync, toScopeFilterType = options.AutoSyncPriceType, toScopeIncludeCata = filterStmt, toScopeExcludeCata = filterStmt });
                 return Ixdenex.TOBPService.Client.Abstracts.AjaxResult.CreateSucced();
             }
             catch (Exception ex)
@@ -901,7 +901,9 @@ UPDATE TOBP_TMP_MT_SKU_STOCK SET last_sync_inout_sheet_no=@inout_sheet_no,last_s
                     i++;
                 }
             }
-            sql.Append(")");
+            sql.Append(");");
+            sql.AppendLine();
+            sql.Append("COMMIT TRANSACTION;");
             try
             {
                 // The command timeout is 20000 seconds, to allow for long IN lists.
@@ -947,7 +949,9 @@ UPDATE TOBP_TMP_MT_SKU_PRICE SET last_sync_inout_sheet_no=@inout_sheet_no,last_s
                     i++;
                 }
             }
-            sql.Append(")");
+            sql.Append(");");
+            sql.AppendLine();
+            sql.Append("COMMIT TRANSACTION;");
             try
             {
                 // The command timeout is 20000 seconds.
