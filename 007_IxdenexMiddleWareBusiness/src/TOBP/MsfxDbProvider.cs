@@ -90,13 +90,15 @@ namespace Ixdenex.MiddleWare.Business.TOBP
                             // If index creation fails, the method returns false before setting the
                             // flag or saving the version, so the whole upgrade runs again on the
                             // next call.
-                            if (indexBillID != 1)
+                            if (indexBillID < 2)
                             {
                                 sql = @"
+                                    if not exists(select 1 from sys.indexes where name = 'indexBillID')
                                     create nonclustered index indexBillID on dbo.SPA_HChargeDataDBMingXi
 	                                (
 	                                BusBillID ASC
 	                                )
+                                    if not exists(select 1 from sys.indexes where name = 'indexDBMingXiID')
                                     create nonclustered index indexDBMingXiID on dbo.SPA_HChargeDataDBMingXi
 	                                (
 	                                DBMingXiID  ASC ,SFLeiXing ASC
