@@ -96,7 +96,10 @@ namespace Ixdenex.MiddleWare.Business.TOBP
 				}
 				try
 				{
-					cnRoot.Execute(@"alter table TigerMeituan_SkuStock add is_min_clock_out_batch_no bit;", null);
+					cnRoot.Execute(@"IF NOT EXISTS (SELECT * FROM syscolumns WHERE id = object_id(N'TigerMeituan_SkuStock') and name ='is_min_clock_out_batch_no')
+BEGIN
+  alter table TigerMeituan_SkuStock add is_min_clock_out_batch_no bit;
+END;", null);
 				}
 				catch (Exception ex)
 				{
@@ -529,7 +532,7 @@ where  s.spu_com_no in  @spuComNos", new
 			{
 				// A forced full sync passes 0 for both flow numbers in place of the given ones.
 				// The procedure is allowed 240 seconds.
-				cn.Execute(sql, new { packbranch_no = branch.branch_no, platformId, forceFullSync = forceFullSync ? 0 : saleflowno, inoutflowno = forceFullSync ? 0 : inoutflowno, excludeCls = excludeCls }, commandTimeout: 240);
+				cn.Execute(sql, new { packbranch_no = branch.branch_no, platformId, forceFullSync, saleflowno = forceFullSync ? 0 : saleflowno, inoutflowno = forceFullSync ? 0 : inoutflowno, excludeCls = excludeCls }, commandTimeout: 240);
 				return AjaxResult.CreateSucced();
 			}
 			catch (Exception ex)
@@ -544,7 +547,7 @@ where  s.spu_com_no in  @spuComNos", new
 			// A row counts as changed when its local inventory differs from the last stock sent. A
 			// null inventory is compared as 0. Rows flagged with is_min_clock_out_batch_no are
 			// skipped. A null excludeCls means nothing is excluded.
-			var sql = @"SELECT inventory_cnt AS stock,item_id,sku_id FROM dbo.TigerMeituan_SkuStock WHERE platform_id=@platformId AND branch_no =@branch_no and IsNull(is_min_clock_out_batch_no,0)=0 and IsNull(inventory_cnt,0)<>oepn_stock_cnt and  (@excludeCls is null or instr(@excludeCls,cat_code)=0)";
+			var sql = @"SELECT inventory_cnt AS stock,item_id,sku_id FROM dbo.TigerMeituan_SkuStock WHERE platform_id=@platformId AND branch_no =@branch_no and IsNull(is_min_clock_out_batch_no,0)=0 and IsNull(inventory_cnt,0)<>oepn_stock_cnt and  (@excludeCls is null or CHARINDEX(cat_code,@excludeCls)=0)";
 			try
 			{
 				return AjaxResult.CreateSucced(cn.Query<SkuStockInfo>(sql, new { branch_no = branch.branch_no, excludeCls, platformId }).ToArray());
@@ -560,7 +563,7 @@ where  s.spu_com_no in  @spuComNos", new
 		{
 			// Every price row for the branch is returned, except flagged rows and excluded
 			// categories. There is no check on whether the price changed.
-			var sql = @"SELECT  item_id,sku_id, price   FROM dbo.TigerMeituan_SkuPrice WHERE platform_id=@platformId AND branch_no =@branch_no AND IsNull(is_min_clock_out_batch_no,0)=0 and (@excludeCls is null or instr(@excludeCls,cat_code)=0)";
+			var sql = @"SELECT  item_id,sku_id, price   FROM dbo.TigerMeituan_SkuPrice WHERE platform_id=@platformId AND branch_no =@branch_no AND IsNull(is_min_clock_out_batch_no,0)=0 and (@excludeCls is null or CHARINDEX(cat_code,@excludeCls)=0)";
 			try
 			{
 				return AjaxResult.CreateSucced(cn.Query<SkuPriceInfo>(sql, new { branch_no = branch.branch_no, excludeCls, platformId }).ToArray());
@@ -575,7 +578,7 @@ where  s.spu_com_no in  @spuComNos", new
 		protected AjaxResult<Dictionary<string, string[]>> TryGetSkuCodeBySpuCodes(IDbConnection cn, TOBPBranchInfo branch, string platform_id, string[] spucodes)
 		{
 			var sql = @"
-SELECT  Spu.spu_id,Sku.sku_id     FROM dbo.TigerMeituan_SkuBarCode Bar JOIN dbo.TigerMeituan_Spu Spu ON Bar.spu_id=Spu.spu_id JOIN dbo.TigerMeituan_Sku Sku ON Bar.sku_id=Sku.sku_id WHERE Bar.branch_no =@branch_no AND Bar.platform_id =@platform_id AND Spu.spu_id IN @spucodes ";
+SELECT  Spu.spu_id AS [Key],Sku.sku_id AS [Value]     FROM dbo.TigerMeituan_SkuBarCode Bar JOIN dbo.TigerMeituan_Spu Spu ON Bar.spu_id=Spu.spu_id JOIN dbo.TigerMeituan_Sku Sku ON Bar.sku_id=Sku.sku_id WHERE Bar.branch_no =@branch_no AND Bar.platform_id =@platform_id AND Spu.spu_id IN @spucodes ";
 
 			try
 			{
