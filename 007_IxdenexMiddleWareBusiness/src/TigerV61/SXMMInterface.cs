@@ -460,7 +460,7 @@ namespace Ixdenex.MiddleWare.Business.TigerV61
                             PatientSex = info.setlinfo.gend,
                             IDNO = info.setlinfo.certno,
                             brdy = info.setlinfo.brdy,
-                            acct_mulaid_pay = info.setlinfo.balc,
+                            acct_mulaid_pay = info.setlinfo.acct_mulaid_pay,
                             setl_time = info.setlinfo.setl_time,
                             ProgramType = "SXMM",
                             insutype = info.setlinfo.insutype,
@@ -509,24 +509,25 @@ namespace Ixdenex.MiddleWare.Business.TigerV61
             string maxFlowNo = null;
             var now = DateTime.Now;
             var nowString = now.ToString("yyyyMMdd");
-            // The date prefix is spliced into the SQL text rather than bound; it comes from
-            // DateTime.Now formatted as yyyyMMdd, so only digits reach the query. The latest row
+            // The prefix of branch code and yyyyMMdd date is bound as a parameter. The latest row
             // for the branch today is picked by ImportTime, not by the number itself.
-            string sql = @"Select top 1 OrderNo from X_INTERFACELOG with (nolock) where ImportMachineCode=@ImportMachineCode and OrderNo like '" + nowString + "%' order by ImportTime desc";
+            string sql = @"Select top 1 OrderNo from X_INTERFACELOG with (nolock) where ImportMachineCode=@ImportMachineCode and OrderNo like @OrderNoPrefix order by ImportTime desc";
             // Passing the transaction when there is one is required; a command on a connection
             // with an open transaction must be enrolled in it.
             if (trans == null)
             {
                 maxFlowNo = conn.ExecuteScalar(sql, new
                 {
-                    @ImportMachineCode = branchNo
+                    @ImportMachineCode = branchNo,
+                    @OrderNoPrefix = branchNo + nowString + "%"
                 })?.ToString();
             }
             else
             {
                 maxFlowNo = conn.ExecuteScalar(sql, new
                 {
-                    @ImportMachineCode = branchNo
+                    @ImportMachineCode = branchNo,
+                    @OrderNoPrefix = branchNo + nowString + "%"
                 }, trans)?.ToString();
             }
 
