@@ -154,6 +154,7 @@ namespace Ixdenex.MiddleWare.Models
         }
     }
 
+    [Serializable]
     public class OtherRegisterInfo
     {
         /// <summary>
