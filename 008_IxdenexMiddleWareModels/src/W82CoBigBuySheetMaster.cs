@@ -7,8 +7,8 @@ namespace Ixdenex.MiddleWare.Models
     /// <summary>
     /// Header row of the bulk-purchase order sheet, tied to the co_big_buy_sheet_master table
     /// through AttributeInfo. The DateTime members cannot hold null, so an unset date is
-    /// DateTime.MinValue even where DefaultValue is null. approve_id has no DataMember, so a
-    /// DataContract serializer does not transmit it. Column defaults declared here are oper_id
+    /// DateTime.MinValue even where DefaultValue is null. approve_id is a DataMember, so a
+    /// DataContract serializer transmits it with approve_flag. Column defaults declared here are oper_id
     /// "1001", other3 "1", paid_amount "0", sale_way "A", and tel and address empty. other1 and
     /// other2 hold instalment amounts as strings, not decimals.
     /// </summary>
@@ -105,6 +105,7 @@ namespace Ixdenex.MiddleWare.Models
         /// 审核人
         /// </summary>
         [AttributeInfo(ColumnsName = "approve_id")]
+        [DataMember]
         public string approve_id { get; set; }
         
         /// <summary>
