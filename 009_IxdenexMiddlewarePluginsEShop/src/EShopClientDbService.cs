@@ -439,7 +439,7 @@ namespace Ixdenex.Middleware.Plugins.EShop
             SqlTransaction dbTrans = GetAndRemoveTransaction(trans);
             if (dbTrans == null)
                 throw TransNotExists;
-            dbTrans.Commit();
+            using (dbTrans.Connection) dbTrans.Commit();
             return 1;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -448,7 +448,7 @@ namespace Ixdenex.Middleware.Plugins.EShop
             SqlTransaction dbTrans = GetAndRemoveTransaction(trans);
             if (dbTrans == null)
                 throw TransNotExists;
-            dbTrans.Rollback();
+            using (dbTrans.Connection) dbTrans.Rollback();
             return 1;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -459,7 +459,7 @@ namespace Ixdenex.Middleware.Plugins.EShop
                 throw TransNotExists;
             return Tasks.Run(() =>
             {
-                dbTrans.Commit();
+                using (dbTrans.Connection) dbTrans.Commit();
                 return 1;
             });
         }
@@ -471,7 +471,7 @@ namespace Ixdenex.Middleware.Plugins.EShop
                 throw TransNotExists;
             return Tasks.Run(() =>
             {
-                 dbTrans.Rollback();
+                 using (dbTrans.Connection) dbTrans.Rollback();
                  return 1;
              });
         }
@@ -643,7 +643,9 @@ namespace Ixdenex.Middleware.Plugins.EShop
                 Stream requestStream = request.GetRequestStream();
                 requestStream.Write(bytes, 0, bytes.Length);
                 requestStream.Close();
-                Html = new StreamReader(((HttpWebResponse)request.GetResponse()).GetResponseStream(), Encoding.UTF8).ReadToEnd();
+                using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+                using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+                    Html = reader.ReadToEnd();
             }
             catch (System.Exception e)
             {
