@@ -242,7 +242,7 @@ namespace Ixdenex.Middleware.Plugins.EShop
                 var cURlDirectory = options.Directory;
                 options.Directory = null;
 
-                var arguments = Parser.Default.FormatCommandLine(options, (s) => s.PreferShortName = true) + @"--directory:" + cURlDirectory;
+                var arguments = Parser.Default.FormatCommandLine(options, (s) => s.PreferShortName = true) + " --dir \"" + cURlDirectory + "\"";
 
                 var exeName = Assembly.GetEntryAssembly().Location;
                 Logger.Information(string.Format("启动新的服务{0}:\t启动参数：{1}", exeName, arguments));
