@@ -14,7 +14,7 @@ namespace Ixdenex.Middleware.Plugins.EShop
         /// </summary>
         static LogInstance()
         {
-            OutputTemplate = "[{0:yyyy-MM-dd HH:mm:ss.fff}] [T{1}] {2}{3}";
+            OutputTemplate = "[{0:yyyy-MM-dd HH:mm:ss.fff}] [T{1}] {2}{3}{4}{5}";
             var localpath = Path.GetDirectoryName(typeof(EShopPlugin).Assembly.Location);
             // System and error logs share one folder beside the plugin assembly.
             var logPath = Path.Combine(localpath, GetTemplateString(1444));
@@ -50,15 +50,17 @@ namespace Ixdenex.Middleware.Plugins.EShop
         public void Debug(string msg)
         {
             // Null arguments format as empty text, so the trailing placeholders add nothing here.
-            LogUtility.WriteSysLogAsync(string.Format(OutputTemplate, GetTemplateString(1508), msg, null, null));
+            LogUtility.WriteSysLogAsync(string.Format(OutputTemplate, DateTime.Now, System.Threading.Thread.CurrentThread.ManagedThreadId, GetTemplateString(1508), msg, null, null));
         }
         public void Error(string errMsg)
         {
-            LogUtility.WriteErrorLogAsync(string.Format(OutputTemplate, GetTemplateString(1522), errMsg, null, null));
+            LogUtility.WriteErrorLogAsync(string.Format(OutputTemplate, DateTime.Now, System.Threading.Thread.CurrentThread.ManagedThreadId, GetTemplateString(1522), errMsg, null, null));
         }
         public void Error(string errMsg, Exception ex)
         {
             LogUtility.WriteErrorLogAsync(string.Format(OutputTemplate,
+                DateTime.Now,
+                System.Threading.Thread.CurrentThread.ManagedThreadId,
                 GetTemplateString(1522),
                 errMsg,
                 ex == null? string.Empty : Environment.NewLine,
@@ -66,11 +68,13 @@ namespace Ixdenex.Middleware.Plugins.EShop
         }
         public void Fatal(string errMsg)
         {
-            LogUtility.WriteErrorLogAsync(string.Format(OutputTemplate, GetTemplateString(1536), errMsg, null, null));
+            LogUtility.WriteErrorLogAsync(string.Format(OutputTemplate, DateTime.Now, System.Threading.Thread.CurrentThread.ManagedThreadId, GetTemplateString(1536), errMsg, null, null));
         }
         public void Fatal(string errMsg, Exception ex)
         {
             LogUtility.WriteErrorLogAsync(string.Format(OutputTemplate,
+                DateTime.Now,
+                System.Threading.Thread.CurrentThread.ManagedThreadId,
                 GetTemplateString(1536),
                 errMsg,
                 ex == null ? string.Empty : Environment.NewLine,
@@ -78,11 +82,11 @@ namespace Ixdenex.Middleware.Plugins.EShop
         }
         public void Information(string log)
         {
-            LogUtility.WriteSysLogAsync(string.Format(OutputTemplate, GetTemplateString(1550), log, null, null));
+            LogUtility.WriteSysLogAsync(string.Format(OutputTemplate, DateTime.Now, System.Threading.Thread.CurrentThread.ManagedThreadId, GetTemplateString(1550), log, null, null));
         }
         public void Verbose(string msg)
         {
-            LogUtility.WriteSysLogAsync(string.Format(OutputTemplate, GetTemplateString(1576), msg, null, null));
+            LogUtility.WriteSysLogAsync(string.Format(OutputTemplate, DateTime.Now, System.Threading.Thread.CurrentThread.ManagedThreadId, GetTemplateString(1576), msg, null, null));
         }        
     }
 }
