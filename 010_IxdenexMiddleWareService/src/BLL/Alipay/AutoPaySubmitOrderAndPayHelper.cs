@@ -203,13 +203,21 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
             {
                 System.Threading.Thread.Sleep(5000);
                 result = new AlipayTradeCancelResponse();
-                if (string.IsNullOrEmpty(AutoPayConfig._Token))
+                try
                 {
-                    result = client.Execute(request);
+                    if (string.IsNullOrEmpty(AutoPayConfig._Token))
+                    {
+                        result = client.Execute(request);
+                    }
+                    else
+                    {
+                        result = client.Execute(request, null, AutoPayConfig._Token);
+                    }
                 }
-                else
+                catch (Exception e)
                 {
-                    result = client.Execute(request, null, AutoPayConfig._Token);
+                    result = null;
+                    Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("Service-Tiger.Service.Alipay", "支付宝取消时网络异常：" + e.ToString());
                 }
 
                 if (result != null)
@@ -952,7 +960,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
             builder.Append("");
             DateTime now = DateTime.Now;
             now = now.AddMinutes(15.0);
-            string expireTime = now.ToString("yyyyMMddhhmmssssss");
+            string expireTime = now.ToString("yyyyMMddHHmmss");
             builder.Append("" + expireTime + "\"}");
             AlipayTradePayResponse response = (AlipayTradePayResponse)Pay(builder.ToString());
             if (response == null)
