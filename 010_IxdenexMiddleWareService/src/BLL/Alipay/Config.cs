@@ -145,7 +145,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
                     DataTableCollection ds = GlobalHelper._Global.GetDBHelper().ExecuteDataSet(s, null).Tables;
                     foreach (DataRow dr in ds[0].Rows)
                     {
-                        string[] ss = dr["vtypecodes"].ToString().Trim().Split(',');
+                        string[] ss = new string[] { dr["pid"].ToString().Trim(), dr["token"].ToString().Trim() };
                         // Add throws on a repeated key, for example "a-b" and "ab", which aborts
                         // the whole load.
                         AlipayTokens.Add(dr["out_app_id"].ToString().Trim().Replace("-", ""), new AlipayTokenInfo()
