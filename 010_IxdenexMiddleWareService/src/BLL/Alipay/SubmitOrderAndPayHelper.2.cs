@@ -54,6 +54,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
                 {
                     ret.State = -1;
                     ret.Desc = isRunErrMessage.ToString();
+                    return ret;
                 }
                 if (!itemString.IsNullOrEmpty())
                 {
