@@ -115,9 +115,9 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
             {
                 var cancelResult = new W82CancelResult();
                 cancelResult.Desc = "订单查询异常，请稍后查看";
-                // Any exception, including a short sheet number, gives State 0, the same value the
-                // 10000 branch sets.
-                cancelResult.State = 0;
+                // Any exception, including a short sheet number, gives State -1, the same value a
+                // null reply gets.
+                cancelResult.State = -1;
                 result = cancelResult;
                 if (err.ToString().Contains("您缺少参数"))
                 {
@@ -264,8 +264,8 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
                 }
                 else if (retry > 6)
                 {
-                    // Once seven queries pass without a 40004 reply, null is returned whatever
-                    // those replies held.
+                    // Once seven queries pass without a 40004 or paid reply, null is returned
+                    // whatever those replies held.
                     response = null;
                     break;
                 }
@@ -278,9 +278,9 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
                 }
 
 
-                // Only a 40004 reply stops polling early, and that reply is what the caller
-                // receives.
-                if (response != null && !"faild".Equals(response.Code) && "40004".Equals(response.Code))
+                // A 40004 reply or a paid trade stops polling early, and that reply is what the
+                // caller receives.
+                if (response != null && !"faild".Equals(response.Code) && ("40004".Equals(response.Code) || ("10000".Equals(response.Code) && "TRADE_SUCCESS".Equals(response.TradeStatus))))
                 {
                     break;
                 }
