@@ -64,7 +64,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
         }
 
         /// <summary>
-        /// Queries a refund with parameters written as "name:value" lines. The access token is
+        /// Queries a refund with parameters written as a JSON object. The access token is
         /// chosen by sheet-number prefix rather than by branch number. The result State is 1 for
         /// success, 4 for a refund not yet successful, 0 for an error or exception, and -1 for a
         /// null response.
@@ -79,15 +79,15 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
                 var fb = new StringBuilder();
                 if (string.IsNullOrEmpty((string)alypayTradeNo) == false)
                 {
-                    fb.Append("alypayTradeNo:" + alypayTradeNo + "\r\n");
+                    fb.Append("\"trade_no\":\"" + alypayTradeNo + "\",");
                 }
                 else
                 {
-                    fb.Append("tigerPaySheetNo:" + tigerPaySheetNo + "\r\n");
+                    fb.Append("\"out_trade_no\":\"" + tigerPaySheetNo + "\",");
                 }
                 if (string.IsNullOrEmpty((string)tigerRefundSheetNo) == false)
                 {
-                    fb.Append("tigerRefundSheetNo:" + tigerRefundSheetNo + "\r\n");
+                    fb.Append("\"out_request_no\":\"" + tigerRefundSheetNo + "\",");
                 }
                 string paytype = "";
                 // The store key is the first two characters of the pay sheet number, falling back
@@ -102,10 +102,10 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
                 {
                     paytype = ((string)tigerRefundSheetNo).Substring(0, 2);
                 }
-                // The trailing "\r\n" is cut to one character, so the last line keeps its "\r".
-                // The text becomes the request body as it is, not JSON. If both numbers are empty,
-                // fb is still non-empty because the else branch always appends a line.
-                var bg = QueryRefund("" + fb.ToString().Substring(0, fb.ToString().Length - 1) + "", paytype);
+                // The trailing comma is cut and the text is wrapped in braces to form the JSON
+                // request body. If both numbers are empty, fb is still non-empty because the else
+                // branch always appends a field.
+                var bg = QueryRefund("{" + fb.ToString().Substring(0, fb.ToString().Length - 1) + "}", paytype);
                 // The log key joins the pay and refund sheet numbers with no separator. For
                 // example, "AB01" and "CD02" become "AB01CD02".
                 Ixdenex.MiddleWare.Business.LogService.Logger.WritePayLog("" + tigerPaySheetNo + "" + "" + tigerRefundSheetNo + "", Ixdenex.Global.JsonTools.JavaObjectToJson(bg));
@@ -113,7 +113,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
               {
 
                 // Only when CheckisError rejects the code are SubCode and SubMsg reported.
-                // Otherwise Code and Msg are reported, and any code other than "REFUND_SUCCESS"
+                // Otherwise Code and Msg are reported, and any refund status other than "REFUND_SUCCESS"
                 // maps to State 4, with the refund status prefixed to Desc.
                 if (!CheckisError(bg.Code))
                 {
@@ -122,7 +122,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
 
                     R.Code = bg.Code;
                     R.Desc = bg.Msg;
-                    if (bg.Code == "REFUND_SUCCESS")
+                    if (bg.RefundStatus == "REFUND_SUCCESS")
                     {
                         R.State = 1;
                     }
@@ -214,7 +214,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
 
                         R.Code = bg.Code;
                         R.Desc = bg.Msg;
-                        if (bg.Code == "REFUND_SUCCESS")
+                        if (bg.RefundStatus == "REFUND_SUCCESS")
                         {
                             R.State = 1;
                         }
