@@ -70,12 +70,12 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
                         .Replace((string)DecryptString(1273326), (string)DecryptString(1273362));
                 }
 
-                // This sets the failure state but does not return, so the order still goes on to
-                // be placed; a later success path overwrites State and Desc.
+                // This sets the failure state and returns before the order is placed.
                 if (!isRun)
                 {
                     result.State = 0;
                     result.Desc = (string)isRunErrMessage;
+                    return result;
                 }
 
                 if (string.Equals(Config._AlipayType, (string)DecryptString(25976)))
