@@ -7,6 +7,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Ixdenex.MiddleWare.Business;
 using Ixdenex.MiddleWare.Business.LogService;
 using Ixdenex.MiddleWare.Models;
@@ -45,17 +46,35 @@ namespace Ixdenex.MiddleWare.Service.BLL.BalanceEditPriceServer
                 while (true)
                 {
                     var client = listener.AcceptTcpClient();
-                    var stream = client.GetStream();
+                    try
+                    {
+                        var stream = client.GetStream();
 
-                    var buff = new byte[client.ReceiveBufferSize];
-                    //读取数据
-                    stream.Read(buff, 0, buff.Length);
+                        var buff = new byte[client.ReceiveBufferSize];
+                        var ms = new System.IO.MemoryStream();
+                        //读取数据
+                        int read;
+                        while ((read = stream.Read(buff, 0, buff.Length)) > 0)
+                        {
+                            ms.Write(buff, 0, read);
+                            if (IsCompleteJson(ms.ToArray()))
+                            {
+                                break;
+                            }
+                        }
 
-                    var receiveMessage = Encoding.UTF8.GetString(buff).Trim(new char[1]);
+                        var receiveMessage = Encoding.UTF8.GetString(ms.ToArray()).Trim(new char[1]);
 
-                    new Thread(() => FENTARELSyncItemPrice(receiveMessage)).Start();
-
-                    client.Close();
+                        new Thread(() => FENTARELSyncItemPrice(receiveMessage)).Start();
+                    }
+                    catch (Exception ex)
+                    {
+                        Logger.WriteFuncLog("服务处理", "开始监听", ex.ToString());
+                    }
+                    finally
+                    {
+                        client.Close();
+                    }
                 }
 
 
@@ -95,6 +114,22 @@ namespace Ixdenex.MiddleWare.Service.BLL.BalanceEditPriceServer
 
 
         #region 私有方法
+        /// <summary>
+        ///     判断已接收数据是否为完整JSON
+        /// </summary>
+        private static bool IsCompleteJson(byte[] data)
+        {
+            try
+            {
+                JToken.Parse(Encoding.UTF8.GetString(data).Trim(new char[1]));
+                return true;
+            }
+            catch (JsonReaderException)
+            {
+                return false;
+            }
+        }
+
         /// <summary>
         ///     云POS调价接口
         /// </summary>
