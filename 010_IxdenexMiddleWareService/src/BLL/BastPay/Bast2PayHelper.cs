@@ -100,7 +100,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.BastPay
 
                 // This timestamp is part of the signed data, so it must be taken before the
                 // signature is computed and not changed afterwards.
-                string strTimeStamp = DateTime.Now.ToString("yyyyMMddHHmmssSSS");
+                string strTimeStamp = DateTime.Now.ToString("yyyyMMddHHmmssfff");
                 Dictionary<string, string> dicResult = new Dictionary<string, string>();
                 dicResult.Add("MPAYMERID", _Bast2PaySettingInfo.MerchantId);
                 dicResult.Add("ORDERSEQ", sheetNo);              //支付等于商户订单号，退款等于商户订单号
@@ -121,7 +121,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.BastPay
                 dicResult.Add("TERMINALID", terminalID);         //终端设备号                    
                 // This field and the rest of this dictionary are signed together, so any value
                 // added or changed here changes the signature.
-                dicResult.Add("NOTIFYMODE", subject);         //返回方式--notify通知--return
+                dicResult.Add("NOTIFYMODE", "notify");         //返回方式--notify通知--return
 
                 // The sign source is every key in sorted order joined as KEY=value with "|", e.g.
                 // "A=1|B=2". The provider must rebuild the same string, so key names and order
@@ -461,7 +461,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.BastPay
                 // The refund is sent in cents, e.g. 5.00 becomes 500, with the same half-to-even
                 // rounding and overflow behaviour as the payment amount.
                 dicResult.Add("VRFORDERAMOUNT", Convert.ToInt32(orderAmount * 100).ToString());    //退款金额
-                dicResult.Add("PRODUCTID", strPayData);    //已支付订单支付日期
+                dicResult.Add("PAYEDDATE", strPayData);    //已支付订单支付日期
                 dicResult.Add("VERSION", "C.01");    //版本号
                 dicResult.Add("TRANSTYPE", "0012"); //0012,表示后台退款
                 dicResult.Add("PRODUCTTYPE", "0009"); //超市缴费
