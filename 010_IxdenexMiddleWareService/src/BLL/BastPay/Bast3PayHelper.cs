@@ -545,9 +545,9 @@ namespace Ixdenex.MiddleWare.Service.BLL.BastPay
                     {
                         if (actionResult.code == "0")
                         {
-                            // Here "VALID" is the success state, and the message reused from
+                            // Here "VALID" or "REFUND" is the success state, and the message reused from
                             // payment is returned.
-                            if (actionResult.trade_state == "VALID")
+                            if (actionResult.trade_state == "VALID" || actionResult.trade_state == "REFUND")
                             {
                                 return new W82QueryResult
                                 {
