@@ -32,10 +32,6 @@ namespace Ixdenex.MiddleWare.Service.BLL.CCB
                 {
                     Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("建行配置", "读取密钥文件失败！");
                 }
-                MchID = "";
-                PosID = "";
-                BranchNo = "";
-
                 // ConfigState is true whenever no exception was thrown, even if the key file could
                 // not be read.
                 ConfigState = true;
