@@ -60,7 +60,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.CCB
                 sb.Append(amount);
 
                 sb.Append("&PayType=1");
-                string param = "MchID=" + Config.MchID + "&PosID=" + Config.PosID + "&BranchNo=" + Config.BranchNo + "&sign=" +
+                string param = sb.ToString() + "&sign=" +
                                Sign.MakeSign(sb.ToString(), Config.MchKey);
                 string reponseResult = "";
                 Ixdenex.Global.HttpHelper.PostWebRequest(Config.PayUrl + param, "", Encoding.UTF8, ref reponseResult,
@@ -69,7 +69,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.CCB
                 if (!reponseResult.Contains(sheetNo) || !reponseResult.Contains("ERRCODE"))
                 {
                     result = new W82OrderResult();
-                    result.State = 0;
+                    result.State = -1;
                     result.Desc = "下单返回失败";
                     return result;
                 }
@@ -92,7 +92,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.CCB
                     result.TradeNO = "QR5-" + result.TradeNO;
                 }
                 string ststus = model.RESULT;
-                if (ststus == "4") //用户支付中的状态
+                if (ststus == "4" || string.IsNullOrEmpty(ststus)) //用户支付中的状态
                 {
                     result.State = 1;
                     if (string.IsNullOrEmpty(result.Desc))
@@ -100,7 +100,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.CCB
                         result.Desc = "用户支付中，需要查询确认";
                     }
                 }
-                else if (string.IsNullOrEmpty(ststus) || ststus == "1")
+                else if (ststus == "1")
                 {
                     result.State = 0;
                     if (string.IsNullOrEmpty(result.Desc))
@@ -168,7 +168,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.CCB
                 sb.Append((tradeNo.Contains("-SKM-") ? "5" : "2"));
 
                 sb.Append("&Page=1");
-                string param = "MchID=" + Config.MchID + "&PosID=" + Config.PosID + "&BranchNo=" + Config.BranchNo +
+                string param = sb.ToString() +
                                "&sign=" + Sign.MakeSign(sb.ToString(), Config.MchKey);
                 string reponseResult = "";
                 Ixdenex.Global.HttpHelper.PostWebRequest(Config.PayUrl + param, "", Encoding.UTF8, ref reponseResult, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
@@ -264,7 +264,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.CCB
 
                 sb.Append("&OrderType=");
                 sb.Append((tradeNo.Contains("-SKM-") ? "5" : "2"));
-                string param = "MchID=" + Config.MchID + "&PosID=" + Config.PosID + "&BranchNo=" + Config.BranchNo +
+                string param = sb.ToString() +
                                "&sign=" + Sign.MakeSign(sb.ToString(), Config.MchKey);
                 string reponseResult = "";
                 Ixdenex.Global.HttpHelper.PostWebRequest(Config.PayUrl + param, "", Encoding.UTF8, ref reponseResult, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
