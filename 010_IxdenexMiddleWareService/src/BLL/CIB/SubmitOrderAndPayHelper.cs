@@ -191,7 +191,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.CIB
                 {
                     if (tradeNo.Contains(sheetNo))
                     {
-                        args.Add("up_order_id", tradeNo.Substring(tradeNo.LastIndexOf(sheetNo) + 1));
+                        args.Add("up_order_id", tradeNo.Substring(tradeNo.LastIndexOf(sheetNo) + sheetNo.Length));
                     }
                     else
                     {
@@ -301,7 +301,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.CIB
                 {
                     if (tradeNo.Contains(sheetNo))
                     {
-                        args.Add("up_order_id", tradeNo.Substring(tradeNo.LastIndexOf(sheetNo) + 1));
+                        args.Add("up_order_id", tradeNo.Substring(tradeNo.LastIndexOf(sheetNo) + sheetNo.Length));
                     }
                     else
                     {
