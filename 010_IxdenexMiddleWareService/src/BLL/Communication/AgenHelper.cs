@@ -592,7 +592,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Communication
                         break;
                     case ExecutionType.SqlReader:
                         using (IDataReader p = dbExecutor.ExecuteReader(translation, action.Request.Command, sqlparameters))
-                            result_data = JsonTools.ObjectToByte(p).ToList();
+                            result_data = JsonTools.ObjectToByte(ReaderToTable(p)).ToList();
                         break;
                     default:
                         break;
