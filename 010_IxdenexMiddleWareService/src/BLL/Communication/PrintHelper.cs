@@ -70,7 +70,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Communication
                 {
                     if (printExePath == "")//Windows服务获取exe路径为空，使用程序集路径
                     {
-                        printExePath = Path.GetDirectoryName(Assembly.GetEntryAssembly().GetName().CodeBase).Replace("file:///", "") + "\\PrintTask.exe";
+                        printExePath = Path.GetDirectoryName(Assembly.GetEntryAssembly().GetName().CodeBase.Replace("file:///", "")) + "\\PrintTask.exe";
                     }
                     ProcessStartInfo info = new ProcessStartInfo(printExePath);
                     info.WindowStyle = ProcessWindowStyle.Hidden;
@@ -105,9 +105,9 @@ namespace Ixdenex.MiddleWare.Service.BLL.Communication
                 mydata.cbData = msg.Length + 1;
                 mydata.lpData = Marshal.AllocHGlobal(msg.Length + 1);
                 Marshal.Copy(msg, 0, mydata.lpData, msg.Length);
-                // The pointer is cast to int, so this address sum only holds within a 32-bit
-                // address range.
-                Marshal.Copy(new byte[1] { 0 }, 0, new IntPtr((int)mydata.lpData + msg.Length), 1);
+                // The pointer is widened to a 64-bit value, so this address sum holds in either
+                // process bitness.
+                Marshal.Copy(new byte[1] { 0 }, 0, new IntPtr(mydata.lpData.ToInt64() + msg.Length), 1);
                 // 0x004A is WM_COPYDATA; SendMessage blocks until the receiver returns, so the
                 // buffer can be freed right after.
                 SendMessage(myWnd, 0x004A, 0x0008, ref mydata);
@@ -142,7 +142,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Communication
                 // including when none ran at all.
                 if (killCount == theProcess.Count())
                 {
-                    ProcessStartInfo info = new ProcessStartInfo(Path.GetDirectoryName(Assembly.GetEntryAssembly().GetName().CodeBase).Replace("file:///", "") + "\\PrintTask.exe");
+                    ProcessStartInfo info = new ProcessStartInfo(Path.GetDirectoryName(Assembly.GetEntryAssembly().GetName().CodeBase.Replace("file:///", "")) + "\\PrintTask.exe");
                     info.WindowStyle = ProcessWindowStyle.Hidden;
                     Process.Start(info).WaitForInputIdle();
                 }
