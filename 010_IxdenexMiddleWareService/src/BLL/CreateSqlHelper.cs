@@ -41,9 +41,9 @@ namespace Ixdenex.MiddleWare.Service.BLL
                     }
                     else if (item.PropertyType == typeof(bool))
                     {
-                        // Only the text "0" maps to false; anything else, including "False", an
+                        // The text "0" or "False" maps to false; anything else, including an
                         // empty string or DBNull, maps to true.
-                        item.SetValue(obj, ((row[item.Name].ToString().Trim() == "0" ? 0 : 1) != 0), null);
+                        item.SetValue(obj, (row[item.Name].ToString().Trim() != "0" && !string.Equals(row[item.Name].ToString().Trim(), "False", StringComparison.OrdinalIgnoreCase)), null);
                     }
                     else if (item.PropertyType == typeof(string))
                     {
@@ -86,7 +86,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                     else if (item.PropertyType == typeof(bool) && !(record[item.Name] is DBNull))
                     {
                         item.SetValue(obj, 
-                            ((record[item.Name].ToString().Trim() == "0" ? 0 : 1) != 0), null);
+                            (record[item.Name].ToString().Trim() != "0" && !string.Equals(record[item.Name].ToString().Trim(), "False", StringComparison.OrdinalIgnoreCase)), null);
                     }
                     else if (item.PropertyType == typeof(string) && !(record[item.Name] is DBNull))
                     {
