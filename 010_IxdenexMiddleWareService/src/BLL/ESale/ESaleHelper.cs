@@ -40,7 +40,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.ESale
                 {
                     conn.Open();
                     using (IDataReader reader = GlobalHelper._Global.GetDBHelper().ExecuteReader(
-                        conn, string.Format("select * from {0} where ShopName!=null", TableNames.ESaleInfo)))
+                        conn, string.Format("select * from {0} where ShopName is not null", TableNames.ESaleInfo)))
                     {
                         // Each row is one setting: column 1 names the setting and column 0 holds
                         // its value. If a name appears more than once, the last row read wins.
