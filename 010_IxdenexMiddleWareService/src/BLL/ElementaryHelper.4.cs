@@ -220,7 +220,10 @@ namespace Ixdenex.MiddleWare.Service.BLL
                         var emptyParamters = paramters.Where(p => p.Value == null);
                         if (emptyParamters != null && emptyParamters.Count() > 0)
                         {
-                            paramters.First(p => p.Value == null).Value = "";
+                            foreach (var emptyParamter in emptyParamters.ToList())
+                            {
+                                emptyParamter.Value = "";
+                            }
                         }
 
                         sql += string.Format("; UPDATE com_org_vip_card SET prop_valid=1 WHERE card_id='{0}'; COMMIT TRAN;", (vipInfo.card_id + "").Replace("'", "''"));
