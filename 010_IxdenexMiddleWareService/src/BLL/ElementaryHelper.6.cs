@@ -55,7 +55,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                     // The counter is read and updated on the same transaction as the sheet
                     // inserts. If a later step rolls back, the number it allocated is released as
                     // well.
-                    object o = GlobalHelper._Global.GetDBHelper().ExecuteScalar(trans, "select period_type from w82_base_max", null);
+                    object o = GlobalHelper._Global.GetDBHelper().ExecuteScalar(trans, "select period_type from w82_base_max with (updlock, holdlock)", null);
                     object value = null;
                     if (o != null)
                     {
