@@ -49,11 +49,11 @@ namespace Ixdenex.MiddleWare.Service.BLL
 				{
 					strWhere = " (sheet_date >='" + EscapeSqlValue(startDate) + "' and sheet_date<='" + EscapeSqlValue(endDate) + "')";
 				}
-				strSqlSelect = strSqlSelect + strWhere;
+				strSqlSelect = strSqlSelect + (strWhere.Length > 0 ? " where" + strWhere : "");
 
 				var strSqlSelect2 = CreateSqlHelper.GetAttributeSql(new W82CoSaleSheetDetail(), SqlType.Select, ref _params);
 
-				strSqlSelect2 = strSqlSelect2 + " inner join co_sale_sheet_master on a.sheet_no=co_sale_sheet_master.sheet_no where " + strWhere + " order by a.sheet_no,a.inv_seq"; 
+				strSqlSelect2 = strSqlSelect2 + " inner join co_sale_sheet_master on a.sheet_no=co_sale_sheet_master.sheet_no" + (strWhere.Length > 0 ? " where" + strWhere : "") + " order by a.sheet_no,a.inv_seq"; 
 				
 				using (IDbConnection connection = GlobalHelper._Global.GetDBHelper().GetConnection())
 				{
@@ -104,6 +104,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 									scrsh.Details = details.ToArray();
 								}
 								list.Add(scrsh);
+								scrsh = new W82CoSaleSheet();
 							}
 							#endregion
 						}
@@ -159,11 +160,11 @@ namespace Ixdenex.MiddleWare.Service.BLL
 				{
 					strWhere = " (sheet_date >='" + EscapeSqlValue(startDate) + "' and sheet_date<='" + EscapeSqlValue(endDate) + "')";
 				}
-				strSqlSelect = strSqlSelect + strWhere;
+				strSqlSelect = strSqlSelect + (strWhere.Length > 0 ? " where" + strWhere : "");
 
 				var strSqlSelect2 = CreateSqlHelper.GetAttributeSql(new W82CoSaleSheetDetail(), SqlType.Select, ref _params);
 
-				strSqlSelect2 = strSqlSelect2 + " where " + strWhere + " order by sheet_no,inv_seq"; 
+				strSqlSelect2 = strSqlSelect2 + (strWhere.Length > 0 ? " where" + strWhere : "") + " order by sheet_no,inv_seq"; 
 				
 				using (IDbConnection connection = GlobalHelper._Global.GetDBHelper().GetConnection())
 				{
@@ -214,6 +215,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 									scrsh.Details = details.ToArray();
 								}
 								list.Add(scrsh);
+								scrsh = new W82CoSaleSheet();
 							}
 							#endregion
 						}
