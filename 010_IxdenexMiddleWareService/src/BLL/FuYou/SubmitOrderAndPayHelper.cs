@@ -170,7 +170,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.FuYou
                     {"curr_type","CNY"},
                     {"order_amt",((int)(amount*100)).ToString()},
                     {"term_ip","127.0.0.1"},
-                    {"start_time",DateTime.Now.ToString("yyyyMMddhhmmss")},
+                    {"start_time",DateTime.Now.ToString("yyyyMMddHHmmss")},
                     {"goods_tag",""},
                     {"auth_code",userBarcode},//钱包支付ID
                     {"sence","1"},
@@ -225,12 +225,12 @@ namespace Ixdenex.MiddleWare.Service.BLL.FuYou
                                 result2.State = 2;
                                 break;
                             case "000000":
+                                result2.State = 4;
+                                break;
                             case "200900":
                             case "200211":
                             case "000005":
                             case "100202":
-                                result2.State = 4;
-                                break;
                             default:
                                 result2.State = -1;
                                 break;
@@ -289,7 +289,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.FuYou
                         {"zfb_trade_type", ""},
                         {"device_info", ""},
                         {"expire_time","20181229122645"},
-                        {"start_time",DateTime.Now.ToString("yyyyMMddhhmmss")},
+                        {"start_time",DateTime.Now.ToString("yyyyMMddHHmmss")},
                     };//传给优富系统的参数
 
                 string parameter = string.Empty, temp = string.Empty;
@@ -336,12 +336,12 @@ namespace Ixdenex.MiddleWare.Service.BLL.FuYou
                                 result2.State = 2;
                                 break;
                             case "000000":
+                                result2.State = 4;
+                                break;
                             case "200900":
                             case "200211":
                             case "000005":
                             case "100202":
-                                result2.State = 4;
-                                break;
                             default:
                                 result2.State = -1;
                                 break;
@@ -458,8 +458,11 @@ namespace Ixdenex.MiddleWare.Service.BLL.FuYou
                             case "200212":
                                 result2.State = 2;
                                 break;
-                            default:
+                            case "000000":
                                 result2.State = 4;
+                                break;
+                            default:
+                                result2.State = 0;
                                 break;
                         }
                         return result2;
@@ -554,8 +557,11 @@ namespace Ixdenex.MiddleWare.Service.BLL.FuYou
                             case "200212":
                                 result2.State = 2;
                                 break;
-                            default:
+                            case "000000":
                                 result2.State = 4;
+                                break;
+                            default:
+                                result2.State = 0;
                                 break;
                         }
                         return result2;
