@@ -69,6 +69,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                     }
                 }
             });
+            t.IsBackground = true;
             t.Start();       
         }
 
@@ -83,8 +84,8 @@ namespace Ixdenex.MiddleWare.Service.BLL
                 string encode = RSAEncrypt(public_key, Convert.ToInt32((DateTime.Now - new DateTime(1970, 1, 1, 8, 0, 0)).TotalSeconds).ToString());
                 string res = Ixdenex.Global.HttpHelper.JsonPostWebRequest(GM2D_Url, (JsonTools.JavaObjectToJson(new { data, app_key, key = encode })), Encoding.UTF8, false);
             }
-            catch (Exception) {
-
+            catch (Exception ex) {
+                Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("GM2D数据上报", ex.ToString());
             }
         }
         /// <summary>
