@@ -246,11 +246,13 @@ namespace Ixdenex.MiddleWare.Service.BLL.Invoice
                     var p = new Process();
                     p.StartInfo = startInfo;
                     p.Start();
+                    p.BeginErrorReadLine();
                     p.StandardInput.AutoFlush = true;
-                    // Only the first line of standard output is read. It is read before
-                    // WaitForExit so that a tool blocked on a full output pipe cannot hang the
-                    // wait.
+                    // Only the first line of standard output is used, and the rest is discarded.
+                    // Both streams are read before WaitForExit so that a tool blocked on a full
+                    // pipe cannot hang the wait.
                     sign = p.StandardOutput.ReadLine();
+                    p.StandardOutput.ReadToEnd();
                     p.WaitForExit();
                     p.Close();
                     // Output longer than two characters must start with "供票", and the rest is
@@ -607,7 +609,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Invoice
                         if (c.R == 0)
                             bytes[i / 8] += (byte)(128 >> i % 8);
                     }
-                    shuju.AddRange(bytes);
+                    shuju.AddRange(new[] { bytes[0], bytes[1], bytes[2] });
                     bytes[0] = 0;
                     bytes[1] = 0;
                     bytes[2] = 0;
@@ -657,7 +659,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Invoice
                         if (c.R == 0)
                             bytes[i / 8] += (byte)(128 >> i % 8);
                     }
-                    shuju.AddRange(bytes);
+                    shuju.AddRange(new[] { bytes[0], bytes[1], bytes[2] });
                     bytes[0] = 0;
                     bytes[1] = 0;
                     bytes[2] = 0;
@@ -707,7 +709,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Invoice
                         if (c.R == 0)
                             bytes[0] += (byte)(128 >> i);
                     }
-                    shuju.AddRange(bytes);
+                    shuju.Add(bytes[0]);
                     bytes[0] = 0;
                 }
                 shuju.Add(10);//换新行操作
@@ -754,7 +756,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Invoice
                         if (c.R == 0)
                             bytes[0] += (byte)(128 >> i);
                     }
-                    shuju.AddRange(bytes);
+                    shuju.Add(bytes[0]);
                     bytes[0] = 0;
                 }
                 shuju.Add(10);//换新行操作
