@@ -30,9 +30,9 @@ namespace Ixdenex.MiddleWare.Service.BLL
                     conn.Open();
                     string strSql = "select staff_no,staff_id from w82staff";
                     IDataReader reader = GlobalHelper._Global.GetDBHelper().ExecuteReader(conn, strSql, null);
-                    // FileMode.Open requires DataPath to exist already. Otherwise it throws, and
+                    // FileMode.Truncate requires DataPath to exist already. Otherwise it throws, and
                     // the error is only logged.
-                    using(FileStream fs=new FileStream(DataPath,FileMode.Open))
+                    using(FileStream fs=new FileStream(DataPath,FileMode.Truncate))
                     {
                         using(StreamWriter sw=new StreamWriter(fs))
                         {
@@ -184,9 +184,9 @@ namespace Ixdenex.MiddleWare.Service.BLL
                         W82ItemSaleFlow item = new W82ItemSaleFlow();
                         item.FlowNo = reader.GetString(0);
                         item.ItemNo = reader.GetString(1);
-                        item.SaleAmount = reader.GetDecimal(4);
+                        item.SaleAmount = reader.GetDecimal(2);
                         item.SaleQty = reader.GetDecimal(3);
-                        item.SalePrice = reader.GetDecimal(2);
+                        item.SalePrice = reader.GetDecimal(4);
                         listFlows.Add(item);
                     }
                     reader.Close();
