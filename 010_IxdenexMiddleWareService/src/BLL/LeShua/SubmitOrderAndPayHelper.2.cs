@@ -61,7 +61,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
 
                 DateTime dt_before;
                 bool ss = true;
-                if (Config.NetWork != "1")
+                if (Config.NetWork == "1")
                 {
                     Thread.Sleep(new Random().Next(8, 20) * 1000);
 
