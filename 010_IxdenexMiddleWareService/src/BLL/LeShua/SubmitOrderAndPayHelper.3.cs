@@ -154,7 +154,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
                         String message = dic.ContainsKey("message") ? dic["message"].ToString() : "";
                         return new W82OrderResult
                         {
-                            State = 0,
+                            State = 1,
                             Code = dic["trade_status"].ToString(),
                             Desc = errorMsg + message + JsonConvert.SerializeObject(dic)
                         };
@@ -162,10 +162,9 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
 
                     String tradeno = dic.ContainsKey("alipay_trade_no") ? dic["alipay_trade_no"].ToString() : "";
                     String code = dic.ContainsKey("error_code") ? dic["error_code"].ToString() : "";
-                    // This reads "trade_status" without checking for it, unlike the fields around
-                    // it. A reply that reaches this point without that key throws, and the catch
-                    // below turns that into State -1.
-                    String status = dic["trade_status"].ToString();
+                    // This reads "trade_status" like the fields around it, falling back to an
+                    // empty string when the key is missing.
+                    String status = dic.ContainsKey("trade_status") ? dic["trade_status"].ToString() : "";
                     String desc = dic.ContainsKey("message") ? dic["message"].ToString() : "";
                     String desc_2 = dic.ContainsKey("error_msg") ? dic["error_msg"].ToString() : "";
                     String amt = dic.ContainsKey("buyer_pay_amt") ? dic["buyer_pay_amt"].ToString() : "";
@@ -192,7 +191,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
                             res.TradeNO = "交易未支付:" + res.TradeNO;
                     }
 
-                    String dic_trade_status_2 = dic["trade_status"].ToString();
+                    String dic_trade_status_2 = dic.ContainsKey("trade_status") ? dic["trade_status"].ToString() : "";
                     if (dic_trade_status_2 == "SUCCESS") //交易状态
                     {
                         res.State = 1;
