@@ -122,14 +122,14 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
                     }
                     else
                     { accountStatus = ""; }
-                    // A tradeStatus other than "0000" with no accountStatus is reported as State 2
+                    // A tradeStatus other than "0000" with no accountStatus is reported as State 0
                     // with the tradeStatus code. The Desc joins respMsg, amt and errDesc; errDesc
                     // is read directly.
                     if (resultDic.ContainsKey("tradeStatus") && resultDic["tradeStatus"].ToString() != "0000" && _Global.IsNullOrEmpty(accountStatus))
                     {
                         return new Ixdenex.Alipay.Trade.W82QueryResult()
                         {
-                            State = 2,
+                            State = 0,
                             Code = resultDic["tradeStatus"].ToString(),
                             Desc = (resultDic.ContainsKey("respMsg") ? resultDic["respMsg"].ToString() : "") + (resultDic.ContainsKey("amt") ? resultDic["amt"].ToString() : "") + (resultDic["errDesc"].ToString())
                         };
@@ -140,7 +140,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
                         {
                             TradeNO = resultDic.ContainsKey("leTradeNo") ? resultDic["leTradeNo"].ToString() : "",
                             Code = resultDic.ContainsKey("accountStatus") ? resultDic["accountStatus"].ToString() : "",
-                            Desc = new string[] { resultDic.ContainsKey("errDesc") ? resultDic["errDesc"].ToString() + "." : "", resultDic["tradeStatus"].ToString(), resultDic.ContainsKey("amt") ? resultDic["amt"].ToString() : "", resultDic.ContainsKey("respMsg") ? resultDic["respMsg"].ToString() : "", resultDic.ContainsKey("account") ? resultDic["account"].ToString() : "", resultDic["errDesc"].ToString() }.ToJoinString(),
+                            Desc = new string[] { resultDic.ContainsKey("errDesc") ? resultDic["errDesc"].ToString() + "." : "", resultDic.ContainsKey("tradeStatus") ? resultDic["tradeStatus"].ToString() : "", resultDic.ContainsKey("amt") ? resultDic["amt"].ToString() : "", resultDic.ContainsKey("respMsg") ? resultDic["respMsg"].ToString() : "", resultDic.ContainsKey("account") ? resultDic["account"].ToString() : "", resultDic.ContainsKey("errDesc") ? resultDic["errDesc"].ToString() : "" }.ToJoinString(),
                             BuyerLogonID = resultDic.ContainsKey("account") ? resultDic["account"].ToString() : ""
                         };
                         // The channel code goes in front of the trade number, e.g. "06" and "L123"
