@@ -69,13 +69,12 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
                 // checked.
                 Ixdenex.MiddleWare.Business.LogService.Logger.WritePayLog("BussinessLog", "success");
 
-                // An empty reply returns State 0, the same state as a confirmed success. Callers
-                // can tell the two apart only by Desc.
+                // An empty reply returns State -1, the same state as a failed send that throws.
                 if (string.IsNullOrEmpty(returnStr))
                 {
                     return new W82RefundResult
                     {
-                        State = 0,
+                        State = -1,
                         Desc = "没有等到返回数据或者没有发送成功"
                     };
                 }
