@@ -135,7 +135,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
                     {
                         TradeNO = resultSortedDictionary.ContainsKey("TransId") ? resultSortedDictionary["TransId"].ToString() : "",
                         Code = resultSortedDictionary.ContainsKey("RespCode")?resultSortedDictionary["RespCode"].ToString():"",
-                        Desc = resultSortedDictionary["ErrorCode"].ToString() +
+                        Desc = (resultSortedDictionary.ContainsKey("ErrorCode") ? resultSortedDictionary["ErrorCode"].ToString() : "") +
                                (resultSortedDictionary.ContainsKey("RetMsg") ? resultSortedDictionary["RetMsg"].ToString() : "") +
                                (resultSortedDictionary.ContainsKey("ReMsg")?resultSortedDictionary["ReMsg"].ToString():"") +
                                (resultSortedDictionary.ContainsKey("ErrMsg")?resultSortedDictionary["ErrMsg"].ToString():""),
@@ -144,7 +144,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
 
                     // RespCode decides the state only after the TransStatus and ErrorCode "99"
                     // shortcuts have not matched. Codes not listed map to Unknown.
-                    switch (resultSortedDictionary["RespCode"].ToString())
+                    switch (d.Code)
                     {
                         case "99":
                         case "30896":
