@@ -67,12 +67,12 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
                 // is called with false only from the exception handler.
                 SetDomainTest(true);
 
-                // An empty reply is reported as State 0, the same state as a success.
+                // An empty reply is reported as State -1, a failure.
                 if (string.IsNullOrEmpty(outputData))
                 {
                     return new W82RefundResult()
                     {
-                        State = 0,
+                        State = -1,
                         Desc = "退款接口返回数据为空"
                     };
                 }
