@@ -127,7 +127,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
                     {
                         TradeNO = dataDictionary.ContainsKey("trade_no") ? dataDictionary["trade_no"].ToString() : "",
                         Code = dataDictionary.ContainsKey("pay_type") ? dataDictionary["pay_type"].ToString() : "",
-                        Desc = dataDictionary["alipay_trade_no"].ToString() + (dataDictionary.ContainsKey("code_msg") ? dataDictionary["code_msg"].ToString() : "") + (dataDictionary.ContainsKey("respcd") ? dataDictionary["respcd"].ToString() : "") + (dataDictionary.ContainsKey("respmsg") ? dataDictionary["respmsg"].ToString() : ""),
+                        Desc = (dataDictionary.ContainsKey("alipay_trade_no") ? dataDictionary["alipay_trade_no"].ToString() : "") + (dataDictionary.ContainsKey("code_msg") ? dataDictionary["code_msg"].ToString() : "") + (dataDictionary.ContainsKey("respcd") ? dataDictionary["respcd"].ToString() : "") + (dataDictionary.ContainsKey("respmsg") ? dataDictionary["respmsg"].ToString() : ""),
                         BuyerLogonID = (dataDictionary.ContainsKey("partner_id") ? dataDictionary["partner_id"].ToString() : "")
                     };
                     // Turn the provider code into the result state: 1 success, 2 failure, 0 still
