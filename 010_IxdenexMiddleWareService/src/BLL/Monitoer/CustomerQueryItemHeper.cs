@@ -104,6 +104,9 @@ namespace Ixdenex.MiddleWare.Service.BLL.Monitoer
                         // it ends today or later and starts today or earlier.
                         ps.Add(new System.Data.SqlClient.SqlParameter("@date", System.DateTime.Now.Date));
                         ps.Add(new System.Data.SqlClient.SqlParameter("@time", System.DateTime.Now.Date));
+                        ps.Add(new System.Data.SqlClient.SqlParameter("@branch_no", ""));
+                        ps.Add(new System.Data.SqlClient.SqlParameter("@customer_limit", ""));
+                        ps.Add(new System.Data.SqlClient.SqlParameter("@role_allsales", "true"));
 
                         // Runs once for every product row, so N matches cost N extra round trips.
                         DataSet specialDs = GlobalHelper._Global.GetDBHelper().ExecuteDataSet(special_sql, ps.ToArray());
@@ -190,9 +193,9 @@ namespace Ixdenex.MiddleWare.Service.BLL.Monitoer
                             where 
                                   b.FPD2_CLASS_TYPE = '0' and b.FPD2_CLASS_LIST = @item_no
                                   -- 2019-4-20  添加促销单的类型
-                                  and CHARINDEX(b.SALE_PRICE_TYPE ,@price_type) > 0 
+                                  and (@price_type = '' or CHARINDEX(b.SALE_PRICE_TYPE ,@price_type) > 0)
                                   -- 2019-4-16  添加特殊权限查询全部促销 dev01
-                                  and CHARINDEX(a.FPH_SHEET_TYPE, @sheet_type) > 0
+                                  and (@sheet_type = '' or CHARINDEX(a.FPH_SHEET_TYPE, @sheet_type) > 0)
                                   and (@oper_date = '' or CHARINDEX(dbo.f_get_oper(a.OPER_DATE), @oper_date) > 0)
                                   and a.fph_end_date  >= @date  and a.FPH_START_DATE <= @time
                                   and charindex(a.fph_time_frame,'1|2|3', PATINDEX('%' + convert(varchar,datepart(hh,getdate())) + '%','1至6点|7至12点|13至18点|19至24点')) > 0
