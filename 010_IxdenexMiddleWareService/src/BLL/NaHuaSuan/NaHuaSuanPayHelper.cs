@@ -383,7 +383,8 @@ namespace Ixdenex.MiddleWare.Service.BLL.NaHuaSuan
                         // Only code 1 counts as success. No payState is read for refunds.
                         if (resultInfo.code == 1)
                         {
-                            result.TradeNO = resultInfo.data.orderNo;
+                            if (resultInfo.data != null)
+                                result.TradeNO = resultInfo.data.orderNo;
                             result.Desc = resultInfo.msg;
                             result.State = 1;
                         }
