@@ -298,7 +298,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                         //执行的方式
                         sql = "select PayWay from [TB_NoCaseLsPayFlow] where BranchNo=@BranchNo";
                         object payWay = db.ExecuteScalar(conn, sql, new SqlParameter("@BranchNo", branchNo));
-                        payInfo.Subject = payWay.ToString();
+                        payInfo.Subject = Convert.ToString(payWay);
                     }
                 }
 
@@ -402,10 +402,14 @@ namespace Ixdenex.MiddleWare.Service.BLL
                 foreach (string item in payInfo.ItemInfo.Split('\n'))
                 {
                     string[] pay = item.Split('\t');
+                    if (pay.Length < 5)
+                    {
+                        continue;
+                    }
                     string pluNo = pay[0];
                     string note = pay[3];
-                    string extField = item[4].ToString();
-                    sb.Append(String.Format(@"insert into [dbo].[TB_POSShoppingBasket](PLUNo,Num,Note,Status,Type,Cashier,BranchNo,Rec,EXTFILED01)  values(@PLUNo{0},{0},@Note{0},0,1,'XXPOS',@BranchNo,{0},@ExtFiled{0});", i));
+                    string extField = pay[4];
+                    sb.Append(String.Format(@"insert into [dbo].[TB_POSShoppingBasket](PLUNo,Num,Note,Status,Type,Cashier,BranchNo,Rec,EXTFILED01)  values(@PLUNo{0},1,@Note{0},0,1,'XXPOS',@BranchNo,{0},@ExtFiled{0});", i));
                     parameters.Add(new SqlParameter("@PLUNo" + i, pluNo));
                     parameters.Add(new SqlParameter("@Note" + i, note));
                     parameters.Add(new SqlParameter("@ExtFiled" + i, extField));
