@@ -1113,6 +1113,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                             {
                                 orderMaster = new W82InOrderMaster();
                                 orderMaster = (W82InOrderMaster)CreateSqlHelper.SetVal(orderMaster, dr);
+                                orderInfo = new W82InOrderInfo();
                                 // Any master or detail row without a sheet_no makes the whole call
                                 // return null, dropping orders already gathered.
                                 if (string.IsNullOrEmpty(orderMaster.sheet_no)) return null;
@@ -1193,6 +1194,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                             {
                                 orderMaster = new W82ReturnOrderMaster();
                                 orderMaster = (W82ReturnOrderMaster)CreateSqlHelper.SetVal(orderMaster, dr);
+                                orderInfo = new W82ReturnOrderInfo();
                                 if (string.IsNullOrEmpty(orderMaster.sheet_no)) return null;
                                 orderInfo.OrderMaster = orderMaster;
                                 orderDetails = new List<W82ReturnOrderDetail>();
