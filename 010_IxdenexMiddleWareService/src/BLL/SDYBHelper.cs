@@ -56,9 +56,9 @@ namespace Ixdenex.MiddleWare.Service.BLL
                 pars.Add("idn_no", idn_no);
                 pars.Add("cardno", card_no);
 
-                pub_pars["input"] = new { data = pars };
+                dicpars["input"] = new { data = pars };
 
-                str_result = HttpHelper.SDYBPostWebRequest("http://sdyb.example/api", JsonTools.JavaObjectToJson(pars), Encoding.UTF8, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
+                str_result = HttpHelper.SDYBPostWebRequest("http://sdyb.example/api", JsonTools.JavaObjectToJson(dicpars), Encoding.UTF8, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
 
                 Dictionary<string, object> jobj = JsonTools.JavaJsonToObject<Dictionary<string, object>>(str_result);
                 // A reply that does not parse to a JSON object, or has no "output" member, throws.
@@ -109,11 +109,11 @@ namespace Ixdenex.MiddleWare.Service.BLL
                 // this value.
                 pars.Add("operator", cashier_no);
 
-                pub_pars["input"] = new { data = pars };
+                dicpars["input"] = new { data = pars };
 
-                // This call sends the whole shared envelope, including "input". GetCardAmount,
-                // SignOut and the prescription calls send only their own parameter dictionary.
-                str_result = HttpHelper.SDYBPostWebRequest("http://sdyb.example/api/sign", JsonTools.JavaObjectToJson(pub_pars), Encoding.UTF8, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
+                // This call sends the whole envelope, including "input", as do GetCardAmount,
+                // SignOut and the prescription calls.
+                str_result = HttpHelper.SDYBPostWebRequest("http://sdyb.example/api/sign", JsonTools.JavaObjectToJson(dicpars), Encoding.UTF8, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
 
                 Dictionary<string, object> jobj = JsonTools.JavaJsonToObject<Dictionary<string, object>>(str_result);
                 if (jobj == null || !jobj.ContainsKey("output"))
@@ -154,9 +154,9 @@ namespace Ixdenex.MiddleWare.Service.BLL
                 // sign_no is passed back under the same key that Sign read it from.
                 pars.Add("baseinfo_data", sign_no);
                 pars.Add("operator", cashier_no);
-                pub_pars["input"] = new { data = pars };
+                dicpars["input"] = new { data = pars };
 
-                str_result = HttpHelper.SDYBPostWebRequest("http://sdyb.example/api", JsonTools.JavaObjectToJson(pars), Encoding.UTF8, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
+                str_result = HttpHelper.SDYBPostWebRequest("http://sdyb.example/api", JsonTools.JavaObjectToJson(dicpars), Encoding.UTF8, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
 
                 Dictionary<string, object> jobj = JsonTools.JavaJsonToObject<Dictionary<string, object>>(str_result);
                 if (jobj == null || !jobj.ContainsKey("output"))
@@ -216,8 +216,8 @@ namespace Ixdenex.MiddleWare.Service.BLL
                 pars.Add("insutype", insutype);
                 pars.Add("phar_certno", phar_certno);
                 pars.Add("phar_name", phar_name);
-                pub_pars["input"] = new { data = pars };
-                return GetRemindResult(HttpHelper.SDYBPostWebRequest("http://sdyb.example/api", JsonTools.JavaObjectToJson(pars), Encoding.UTF8, GlobalHelper._Global._MiddleWareArgs.HttpsTls));
+                dicpars["input"] = new { data = pars };
+                return GetRemindResult(HttpHelper.SDYBPostWebRequest("http://sdyb.example/api", JsonTools.JavaObjectToJson(dicpars), Encoding.UTF8, GlobalHelper._Global._MiddleWareArgs.HttpsTls));
             }
             catch (Exception ex)
             {
@@ -315,8 +315,8 @@ namespace Ixdenex.MiddleWare.Service.BLL
                 // The detail rows go under "data", alongside the header fields, in the order they
                 // appeared in detail_str.
                 pars.Add("data", details_list);//药品详情
-                pub_pars["input"] = new { data = pars };
-                return GetRemindResult(HttpHelper.SDYBPostWebRequest("http://sdyb.example/api", JsonTools.JavaObjectToJson(pars), Encoding.UTF8, GlobalHelper._Global._MiddleWareArgs.HttpsTls));
+                dicpars["input"] = new { data = pars };
+                return GetRemindResult(HttpHelper.SDYBPostWebRequest("http://sdyb.example/api", JsonTools.JavaObjectToJson(dicpars), Encoding.UTF8, GlobalHelper._Global._MiddleWareArgs.HttpsTls));
             }
             catch (Exception ex)
             {
@@ -393,13 +393,13 @@ namespace Ixdenex.MiddleWare.Service.BLL
                         {
                             details_list.Add(new
                             {
-                                presc_chkrslt_code = data.ContainsKey("presc_chkrslt_code") ? data["presc_chkrslt_code"].ToString() : "",
-                                error_type = data.ContainsKey("hi_chkrslt_memo") ? data["hi_chkrslt_memo"].ToString() : "",
-                                flow_no = data.ContainsKey("flow_no") ? data["flow_no"].ToString() : "",
-                                error_medc_codg = data.ContainsKey("error_medc_codg") ? data["error_medc_codg"].ToString() : "",
-                                error_medc_name = data.ContainsKey("error_medc_name") ? data["error_medc_name"].ToString() : "",
-                                presc_chkrslt_text = data.ContainsKey("error_medc_name") ? data["error_medc_name"].ToString() : "",
-                                aprv_flag = data.ContainsKey("empower_conscd_code") ? data["empower_conscd_code"].ToString() : "",
+                                presc_chkrslt_code = item.ContainsKey("presc_chkrslt_code") ? item["presc_chkrslt_code"].ToString() : "",
+                                error_type = item.ContainsKey("hi_chkrslt_memo") ? item["hi_chkrslt_memo"].ToString() : "",
+                                flow_no = item.ContainsKey("flow_no") ? item["flow_no"].ToString() : "",
+                                error_medc_codg = item.ContainsKey("error_medc_codg") ? item["error_medc_codg"].ToString() : "",
+                                error_medc_name = item.ContainsKey("error_medc_name") ? item["error_medc_name"].ToString() : "",
+                                presc_chkrslt_text = item.ContainsKey("error_medc_name") ? item["error_medc_name"].ToString() : "",
+                                aprv_flag = item.ContainsKey("empower_conscd_code") ? item["empower_conscd_code"].ToString() : "",
                             });
                         }
                         return_dic.Add("detail_infos", details_list);
