@@ -49,11 +49,10 @@ namespace Ixdenex.MiddleWare.Service.BLL
                             exsql += @" and SAVERELDETAIL.pos_date >= @startDate ";
                             AddSqlParameter(cmd, "@startDate", startDate);
                         }
-                        else
+                        else if (CheckHelper.IsDBNullOrEmpty(endDate) == false)
                         {
-                            // This branch runs whenever startDate is empty, so endDate is bound
-                            // here even if it is empty too; AddSqlParameter then sends it as
-                            // DBNull.Value.
+                            // This branch runs when startDate is empty and only endDate is given;
+                            // with neither date, no date filter is added.
                             exsql += @" and SAVERELDETAIL.pos_date <= @endDate ";
                             AddSqlParameter(cmd, "@endDate", endDate);
                         }
@@ -169,7 +168,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                             // Each date is cut to its first 10 characters and converted back to
                             // DATETIME. That comparison is meant to drop the time of day, so that
                             // for example 2015-04-10 14:30 would compare equal to 2015-04-10.
-                            exsql += @" and CONVERT(DATETIME, convert(VARCHAR(10),pos_date_]) ) >= @startDate and CONVERT(DATETIME, convert(VARCHAR(10),trade_.pos_date]) ) <= @endDate ";
+                            exsql += @" and CONVERT(DATETIME, convert(VARCHAR(10),pos_date,120) ) >= @startDate and CONVERT(DATETIME, convert(VARCHAR(10),pos_date,120) ) <= @endDate ";
                             AddSqlParameter(cmd, "@startDate", startDate);
                             AddSqlParameter(cmd, "@endDate", endDate);
                         }
@@ -227,7 +226,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                         // Both dates are required, the same as in GetSaveCardReplaceLog.
                         if (CheckHelper.IsDBNullOrEmpty(startDate) == false && CheckHelper.IsDBNullOrEmpty(endDate) == false)
                         {
-                            exsql += @" and CONVERT(DATETIME, convert(VARCHAR(10),pos_date]) ) >= @startDate and CONVERT(DATETIME, convert(VARCHAR(10),REPLACE_HIS.pos_date) ) <= @endDate ";
+                            exsql += @" and CONVERT(DATETIME, convert(VARCHAR(10),REPLACE_HIS.pos_date,120) ) >= @startDate and CONVERT(DATETIME, convert(VARCHAR(10),REPLACE_HIS.pos_date,120) ) <= @endDate ";
                             AddSqlParameter(cmd, "@startDate", startDate);
                             AddSqlParameter(cmd, "@endDate", endDate);
                         }
