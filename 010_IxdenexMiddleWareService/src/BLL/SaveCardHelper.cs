@@ -79,9 +79,9 @@ namespace Ixdenex.MiddleWare.Service.BLL
 							{
 								cardInfo.CardName = rdr[1].ToString();
 							}
-							if (!rdr.IsDBNull(2))
+							if (!rdr.IsDBNull(6))
 							{
-								cardInfo.Mobile = rdr[2].ToString();
+								cardInfo.Mobile = rdr[6].ToString();
 							}
 							if (!rdr.IsDBNull(3))
 							{
@@ -152,37 +152,29 @@ namespace Ixdenex.MiddleWare.Service.BLL
 							}
 							if (!rdr.IsDBNull(3))
 							{
-								cardInfo.StartDate = rdr.GetDateTime(3);
-							}
-							if (!rdr.IsDBNull(4))
-							{
-								cardInfo.EndDate = rdr.GetDateTime(4);
+								cardInfo.AccountNo = rdr[3].ToString();
 							}
 							if (!rdr.IsDBNull(5))
 							{
 								cardInfo.CardType = rdr[5].ToString();
 							}
-							if (!rdr.IsDBNull(6))
+							if (!rdr.IsDBNull(11))
 							{
-								cardInfo.Birthday = rdr.GetDateTime(6);
+								cardInfo.Birthday = rdr.GetDateTime(11);
 							}
-							if (!rdr.IsDBNull(7))
+							if (!rdr.IsDBNull(12))
 							{
-								cardInfo.BirthdayYL = rdr[7].ToString();
+								cardInfo.BirthdayYL = rdr[12].ToString();
 							}
 							// GetInt32 has no null check. A DBNull or non-integer column throws,
 							// and the catch below sets State false even though earlier fields are
 							// filled.
-							cardInfo.ResidualIntegral = rdr.GetInt32(8);
-							if (!rdr.IsDBNull(10))
-							{
-								cardInfo.AccountNo = rdr[10].ToString();
-							}
+							cardInfo.ResidualIntegral = rdr.GetInt32(22);
 							decimal Remain;
 							// State is decided here from the balance alone. Only the catch block
 							// can change it afterwards, so a later read failure still turns it
 							// false.
-							if (decimal.TryParse((string)rdr[9], out Remain))
+							if (decimal.TryParse((string)rdr[21], out Remain))
 							{
 								cardInfo.ResidualAmount = Remain;
 								cardInfo.State = true;
@@ -192,37 +184,37 @@ namespace Ixdenex.MiddleWare.Service.BLL
 								cardInfo.Message = "会员卡余额格式错误";
 								cardInfo.State = false;
 							}
-							if (!rdr.IsDBNull(11))
-							{
-								cardInfo.VipSex = rdr[11].ToString();
-							}
-							if (!rdr.IsDBNull(12))
-							{
-								cardInfo.VipIDNo = rdr[12].ToString();
-							}
 							if (!rdr.IsDBNull(13))
 							{
-								cardInfo.BirthdayType = rdr[13].ToString();
-							}
-							if (!rdr.IsDBNull(14))
-							{
-								cardInfo.VipTelphone = rdr[14].ToString();
-							}
-							if (!rdr.IsDBNull(15))
-							{
-								cardInfo.AcceptMessage = rdr[15].ToString();
-							}
-							if (!rdr.IsDBNull(16))
-							{
-								cardInfo.VipAddress = rdr[16].ToString();
-							}
-							if (!rdr.IsDBNull(17))
-							{
-								cardInfo.VipZip = rdr[17].ToString();
+								cardInfo.VipSex = rdr[13].ToString();
 							}
 							if (!rdr.IsDBNull(18))
 							{
-								cardInfo.VipEmail = rdr[18].ToString();
+								cardInfo.VipIDNo = rdr[18].ToString();
+							}
+							if (!rdr.IsDBNull(10))
+							{
+								cardInfo.BirthdayType = rdr[10].ToString();
+							}
+							if (!rdr.IsDBNull(36))
+							{
+								cardInfo.VipTelphone = rdr[36].ToString();
+							}
+							if (!rdr.IsDBNull(42))
+							{
+								cardInfo.AcceptMessage = rdr[42].ToString();
+							}
+							if (!rdr.IsDBNull(6))
+							{
+								cardInfo.VipAddress = rdr[6].ToString();
+							}
+							if (!rdr.IsDBNull(16))
+							{
+								cardInfo.VipZip = rdr[16].ToString();
+							}
+							if (!rdr.IsDBNull(17))
+							{
+								cardInfo.VipEmail = rdr[17].ToString();
 							}
 							if (!rdr.IsDBNull(19))
 							{
@@ -232,86 +224,82 @@ namespace Ixdenex.MiddleWare.Service.BLL
 							{
 								cardInfo.ParentVip = rdr[20].ToString();
 							}
-							if (!rdr.IsDBNull(21))
+							if (!rdr.IsDBNull(7))
 							{
-								cardInfo.Vehicle = rdr[21].ToString();
+								cardInfo.Vehicle = rdr[7].ToString();
 							}
-							if (!rdr.IsDBNull(22))
+							if (!rdr.IsDBNull(14))
 							{
-								cardInfo.Income = rdr[22].ToString();
+								cardInfo.Income = rdr[14].ToString();
+							}
+							if (!rdr.IsDBNull(15))
+							{
+								cardInfo.Interests = rdr[15].ToString();
+							}
+							if (!rdr.IsDBNull(8))
+							{
+								cardInfo.Workspace = rdr[8].ToString();
 							}
 							if (!rdr.IsDBNull(23))
 							{
-								cardInfo.Interests = rdr[23].ToString();
-							}
-							if (!rdr.IsDBNull(24))
-							{
-								cardInfo.Workspace = rdr[24].ToString();
-							}
-							if (!rdr.IsDBNull(25))
-							{
-								cardInfo.VipStatus = rdr[25].ToString();
+								cardInfo.VipStatus = rdr[23].ToString();
 							}
 							// These integer reads throw on DBNull just like the one above, and end
 							// in the catch block.
 							cardInfo.VipTax = rdr.GetInt32(26);
-							cardInfo.VipConsAmount = rdr.GetInt32(27);
-							cardInfo.VipConsCount = rdr.GetInt32(28);
-							cardInfo.VipAdjustIntegral = rdr.GetInt32(29);
-							cardInfo.InitAmount = rdr.GetInt32(30);
-							cardInfo.PaidAmount = rdr.GetInt32(31);
+							cardInfo.VipConsAmount = rdr.GetInt32(24);
+							cardInfo.VipConsCount = rdr.GetInt32(25);
+							cardInfo.VipAdjustIntegral = rdr.GetInt32(27);
+							cardInfo.InitAmount = rdr.GetInt32(28);
+							cardInfo.PaidAmount = rdr.GetInt32(29);
+							if (!rdr.IsDBNull(30))
+							{
+								cardInfo.AddAmount = rdr[30].ToString();
+							}
+							if (!rdr.IsDBNull(35))
+							{
+								cardInfo.LastDate = rdr.GetDateTime(35);
+							}
+							cardInfo.Num1 = rdr.GetInt32(43);
+							cardInfo.Num2 = rdr.GetInt32(44);
+							cardInfo.Num3 = rdr.GetInt32(45);
+							if (!rdr.IsDBNull(31))
+							{
+								cardInfo.Other1 = rdr[31].ToString();
+							}
 							if (!rdr.IsDBNull(32))
 							{
-								cardInfo.AddAmount = rdr[32].ToString();
+								cardInfo.Other2 = rdr[32].ToString();
 							}
 							if (!rdr.IsDBNull(33))
 							{
-								cardInfo.LastDate = rdr.GetDateTime(33);
-							}
-							if (!rdr.IsDBNull(34))
-							{
-								cardInfo.PassWord = rdr[34].ToString();
-							}
-							cardInfo.Num1 = rdr.GetInt32(35);
-							cardInfo.Num2 = rdr.GetInt32(36);
-							cardInfo.Num3 = rdr.GetInt32(37);
-							if (!rdr.IsDBNull(38))
-							{
-								cardInfo.Other1 = rdr[38].ToString();
+								cardInfo.Other3 = rdr[33].ToString();
 							}
 							if (!rdr.IsDBNull(39))
 							{
-								cardInfo.Other2 = rdr[39].ToString();
-							}
-							if (!rdr.IsDBNull(40))
-							{
-								cardInfo.Other3 = rdr[40].ToString();
+								cardInfo.CreateShoptype = rdr[39].ToString();
 							}
 							if (!rdr.IsDBNull(41))
 							{
-								cardInfo.CreateShoptype = rdr[41].ToString();
+								cardInfo.CreateBranch = rdr[41].ToString();
 							}
-							if (!rdr.IsDBNull(42))
+							if (!rdr.IsDBNull(40))
 							{
-								cardInfo.CreateBranch = rdr[42].ToString();
+								cardInfo.CreateID = rdr[40].ToString();
 							}
-							if (!rdr.IsDBNull(43))
+							if (!rdr.IsDBNull(37))
 							{
-								cardInfo.CreateID = rdr[43].ToString();
+								cardInfo.CreateDate = rdr.GetDateTime(37);
 							}
-							if (!rdr.IsDBNull(44))
+							if (!rdr.IsDBNull(34))
 							{
-								cardInfo.CreateDate = rdr.GetDateTime(44);
+								cardInfo.LastUpgrade = rdr[34].ToString();
 							}
-							if (!rdr.IsDBNull(45))
+							if (!rdr.IsDBNull(38))
 							{
-								cardInfo.LastUpgrade = rdr[45].ToString();
+								cardInfo.OperID = rdr[38].ToString();
 							}
-							if (!rdr.IsDBNull(46))
-							{
-								cardInfo.OperID = rdr[46].ToString();
-							}
-							if (!rdr.IsDBNull(47))
+							if (rdr.FieldCount > 47 && !rdr.IsDBNull(47))
 							{
 								cardInfo.OperDate = rdr.GetDateTime(47);
 							}
