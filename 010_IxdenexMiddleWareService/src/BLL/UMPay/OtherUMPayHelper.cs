@@ -240,11 +240,16 @@ namespace Ixdenex.MiddleWare.Service.BLL.UMPay
                     // state comes from subretcode.
                     if (retcode == "BCTS_0000")
                     {
-                        totalStatus = W82OrderResultState.Success;
+                        string subretcode = GetXmlNodeValue("subretcode", xmlNode);
+                        totalStatus = W82OrderResultState.Fail;
 
-                        // BCTS_6111 in subretcode means the payment is still pending. Any other
-                        // subretcode, including a missing one, is reported as Success.
-                        if (GetXmlNodeValue("subretcode", xmlNode) == "BCTS_6111")
+                        // BCTS_0000 in subretcode means paid, and BCTS_6111 means the payment is
+                        // still pending. Any other subretcode, including a missing one, is Fail.
+                        if (subretcode == "BCTS_0000")
+                        {
+                            totalStatus = W82OrderResultState.Success;
+                        }
+                        else if (subretcode == "BCTS_6111")
                         {
                             totalStatus = W82OrderResultState.Waiting;
                         }
