@@ -174,7 +174,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                 data = JsonTools.JavaJsonToObject<Dictionary<string, object>>(JsonTools.JavaObjectToJson(data["description"]));
                 bool confirm = data.ContainsKey("confirm") ? bool.Parse(data["confirm"].ToString()) : false;
                 captcha = data["transaction_id"].ToString();
-                sheets.Add((string)sheet_no, captcha);
+                sheets[(string)sheet_no] = captcha;
                 if (!confirm)
                     return JsonTools.JavaObjectToJson(new { success = true, description = "下单成功", captcha = captcha, confirm = confirm });
 
@@ -224,7 +224,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                     return JsonTools.JavaObjectToJson(new { success = false, description = wspay });
                 data = JsonTools.JavaJsonToObject<Dictionary<string, object>>(JsonTools.JavaObjectToJson(data["description"]));
                 String captcha = "_" + data["transaction_id"].ToString();
-                sheets.Add((string)sheet_no, captcha);
+                sheets[(string)sheet_no] = captcha;
                 return JsonTools.JavaObjectToJson(new { success = true, description = "下单成功", captcha = captcha, confirm = false });
             }
             catch (Exception ex)
