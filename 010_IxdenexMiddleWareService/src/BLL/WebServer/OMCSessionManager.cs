@@ -76,8 +76,11 @@ namespace Ixdenex.MiddleWare.Service.BLL.WebServer
         public static int GetSessionCount(SelfPosType selfPosType, string identity)
         {
             // Counts verified sessions of the given terminal type, leaving out the caller's own;
-            // it reads the dictionary without taking lockobj.
-            return sessionDic.Where(t => t.Value.SelfPosType == selfPosType && t.Key != identity && t.Value.Verify == true).Count();
+            // it reads the dictionary while holding lockobj.
+            lock (lockobj)
+            {
+                return sessionDic.Where(t => t.Value.SelfPosType == selfPosType && t.Key != identity && t.Value.Verify == true).Count();
+            }
         }
         /// <summary>
         /// 移除会话
@@ -164,9 +167,12 @@ namespace Ixdenex.MiddleWare.Service.BLL.WebServer
             // A null ID means the request carried no cookie at all.
             if (sessionId != null)
             {
-                // The lookup happens outside the lock, so a sweep between finding the ID and this
-                // read makes it throw KeyNotFoundException.
-                return sessionDic[sessionId];
+                // The lookup holds lockobj, but a sweep between finding the ID and this read still
+                // makes it throw KeyNotFoundException.
+                lock (lockobj)
+                {
+                    return sessionDic[sessionId];
+                }
             }
             else
             {
