@@ -208,7 +208,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.WebServer
                     }
                 }
 
-                string strext = Path.GetExtension(strfilename).Substring(1);
+                string strext = Path.GetExtension(strfilename).TrimStart('.').ToLower();
 
                 byte[] sendByte = null;
                 if (!IsUnderWebRoot(strfilename) || !File.Exists(strfilename))
