@@ -715,7 +715,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Wechat
                         else if (byteLen > totalLen)
                         {
                             // A line over totalLen bytes is cut, not padded.
-                            text = text.Substring(0, byteLen - totalLen);
+                            text = text.Substring(0, Math.Max(0, totalLen - byteLen + text.Length));
                         }
                         break;
                 }
