@@ -28,13 +28,13 @@ namespace Ixdenex.MiddleWare.Service.BLL.YunPay
             // The static constructor starts the authorisation check on a separate thread, so the
             // first call into this class returns before AllowPayState is known. Until that check
             // finishes, AllowPayState keeps its default of false.
-            new Thread(GetOtherISVShopState).Start();
+            new Thread(GetOtherISVShopState) { IsBackground = true }.Start();
         }
 
         /// <summary>
         /// Asks the platform whether this merchant number may use the gateway and stores the answer
         /// in AllowPayState. On any exception it logs the error, marks payment as not allowed,
-        /// waits 60 seconds and calls itself again on the same thread. It repeats this until a call
+        /// waits 60 seconds and starts the check again on a new background thread. It repeats this until a call
         /// completes without throwing.
         /// </summary>
         private static void GetOtherISVShopState()
@@ -84,7 +84,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.YunPay
                 AllowPayState = false;
                 AllowPayStateMsg = "银联商户号【" + Config._YunPaySettingInfo.MerId + "】未授权使用银联支付接口";
                 Thread.Sleep(60000);
-                GetOtherISVShopState();
+                new Thread(GetOtherISVShopState) { IsBackground = true }.Start();
             }
         }
 
