@@ -36,10 +36,9 @@ namespace Ixdenex.MiddleWare.Service.BLL
                 Guid nonce_str = Guid.NewGuid();
                 key = Ixdenex.Global.HttpHelper.ZBLGetHttp("Getkey.php?nocestr=", nonce_str.ToString(), GlobalHelper._Global._MiddleWareArgs.HttpsTls);
                 LogService.Logger.WritePayLog("启用周边零售，获取安全密匙", string.IsNullOrEmpty(key) ? "未获取到密匙" : "已获取密匙");
-                // isSendKey becomes true whenever the request returns without throwing, even if
-                // the returned key is empty; only the log records that case. Later calls then send
-                // that key as is, and the platform answers 201 or 401.
-                isSendKey = true;
+                // isSendKey becomes true only when the request returns a key that is not empty;
+                // otherwise the next call retries SendKey.
+                isSendKey = !string.IsNullOrEmpty(key);
             }
             catch (Exception err)
             {
@@ -93,9 +92,10 @@ namespace Ixdenex.MiddleWare.Service.BLL
                     case 201:
                         return new W82ZBLVipInfo() { state = false, message = "错误：ZBLSecretKey参数不能为空！" };
 
-                    // A 401 means the key expired. isSendKey stays true, so the next call reuses
-                    // the same key rather than fetching a new one.
+                    // A 401 means the key expired. isSendKey is cleared, so the next call fetches
+                    // a new key.
                     case 401:
+                        isSendKey = false;
                         return new W82ZBLVipInfo() { state = false, message = "错误：ZBLSecretKey操作超时，请重新获取！" };
 
                     case 403:
@@ -168,6 +168,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                     case 401:
                         {
                             W82RetMsg result2 = new W82RetMsg();
+                            isSendKey = false;
                             result2.State = false; result2.Msg = "错误：ZBLSecretKey操作超时，请重新获取！";
                             return result2;
                         }
@@ -392,6 +393,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                     case 201:
                         return new W82ZBLSavOrderInfo() { state = false, message = "错误：ZBLSecretKey参数不能为空！" };
                     case 401:
+                        isSendKey = false;
                         return new W82ZBLSavOrderInfo() { state = false, message = "错误：ZBLSecretKey操作超时，请重新获取！" };
                     case 403:
                         return new W82ZBLSavOrderInfo() { state = false, message = "错误：当前操作用户没有操作此功能的权限！" };
@@ -484,6 +486,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                     case 201:
                         return new W82RetMsg() { State = false, Msg = "错误：ZBLSecretKey参数不能为空！" };
                     case 401:
+                        isSendKey = false;
                         return new W82RetMsg() { State = false, Msg = "错误：ZBLSecretKey操作超时，请重新获取！" };
                     case 403:
                         return new W82RetMsg() { State = false, Msg = "错误：当前操作用户没有操作此功能的权限！" };
@@ -564,6 +567,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                     case 201:
                         return new Ixdenex.Alipay.Trade.W82QueryResult() { State = -1, Desc = "错误：ZBLSecretKey参数不能为空！" };
                     case 401:
+                        isSendKey = false;
                         return new Ixdenex.Alipay.Trade.W82QueryResult() { State = -1, Desc = "错误：ZBLSecretKey操作超时，请重新获取！" };
                     case 403:
                         return new Ixdenex.Alipay.Trade.W82QueryResult() { State = -1, Desc = "错误：当前操作用户没有操作此功能的权限！" };
