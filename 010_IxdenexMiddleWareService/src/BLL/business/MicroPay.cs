@@ -468,7 +468,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.business
                 // which goes into the Authorization header instead.
                 Request.Headers.Add("Wechatpay-Serial", _wechat_public_key_ID_apiv3);
                 //获取证书并加载
-                X509Certificate certificate = new X509Certificate(AppDomain.CurrentDomain.BaseDirectory + WxPayConfig.MCHID + @"_zsjs.p12");
+                X509Certificate certificate = new X509Certificate(AppDomain.CurrentDomain.BaseDirectory + WxPayConfig.MCHID + @"_zsjs.p12", WxPayConfig.MCHID);
                 Request.ClientCertificates.Add(certificate);
 
                 // Each part is preceded by CRLF, "--" and the boundary. The first write therefore
