@@ -331,15 +331,14 @@ namespace Ixdenex.MiddleWare.Service.CloudPay
                     return result12;
                 }
 
-                if (!((string)url).StartsWith("http://"))
-                {
-                    url = "http://" + url;
-                }
-
                 var serverHost = GetHostUrl(cloudPayArgs, server);
 
                 //生成自定义http请求url
-                string requestUrl = string.Format("{0}/{1}", serverHost, url);
+                string requestUrl = (string)url;
+                if (!((string)url).StartsWith("http://"))
+                {
+                    requestUrl = string.Format("{0}/{1}", serverHost, ((string)url).TrimStart('/'));
+                }
 
                 //请求开始事件
                 var startTime = DateTime.Now;
@@ -499,16 +498,15 @@ namespace Ixdenex.MiddleWare.Service.CloudPay
                     return JsonConvert.SerializeObject(ActionResp.CreateFaild("未找到交易服务器"), DefaultSerializSettgins);
                 }
 
-                if (!((string)url).StartsWith("http://"))
-                {
-                    url = "http://" + url;
-                }
-
                 //获取交易地址
                 var serverHost = GetHostUrl(cloudPayArgs, server);
 
                 //生成自定义http请求url
-                string requestUrl = string.Format("{0}/{1}", serverHost, url);
+                string requestUrl = (string)url;
+                if (!((string)url).StartsWith("http://"))
+                {
+                    requestUrl = string.Format("{0}/{1}", serverHost, ((string)url).TrimStart('/'));
+                }
 
                 //请求开始事件
                 startTime = DateTime.Now;
