@@ -62,9 +62,13 @@ namespace Ixdenex.MiddleWare.Service.CloudPay
                     }
                     else
                     {
-                        // Any exception thrown by EndConnect is not caught here; the finally block
-                        // still disposes the socket before it propagates.
-                        socket.EndConnect(resul);
+                        // A failed connect raised by EndConnect leaves the socket unconnected and
+                        // is counted as an error below.
+                        try
+                        {
+                            socket.EndConnect(resul);
+                        }
+                        catch (SocketException) { }
                         ((Stopwatch)sw).Stop();
 
                         if (!socket.Connected)
