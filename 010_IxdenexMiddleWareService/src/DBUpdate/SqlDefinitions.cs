@@ -33,10 +33,10 @@ namespace Ixdenex.MiddleWare.Service.DBUpdate
             // This entry and the next share ExecuteIndex 20260108, so the index alone does not
             // tell them apart; only their position in the list does.
             _sqllist.Add(new UpdateSqlInfo { ExecuteIndex = 20260108, SupportSystems = new ProductType[] { ProductType.IHR }, UpdateSQL =
-                "Insert into `sys_config` values ('8', '8', '中层领导', '8', '中层领导', '0','2023-03-29 13:20:00','人事行政') ;" });
+                "Insert ignore into `sys_config` values ('8', '8', '中层领导', '8', '中层领导', '0','2023-03-29 13:20:00','人事行政') ;" });
 
             _sqllist.Add(new UpdateSqlInfo { ExecuteIndex = 20260108, SupportSystems = new ProductType[] { ProductType.IHR }, UpdateSQL =
-                "Insert into `sys_config` values('7', '7', '跨级领导', '7', '跨级领导', '0','2023-03-29 13:20:00','人事行政');" });
+                "Insert ignore into `sys_config` values('7', '7', '跨级领导', '7', '跨级领导', '0','2023-03-29 13:20:00','人事行政');" });
 
 #region CloudHris
 
