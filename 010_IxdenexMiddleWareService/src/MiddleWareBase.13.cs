@@ -52,6 +52,7 @@ namespace Ixdenex.MiddleWare.Service
             ThreadPool.QueueUserWorkItem(delegate
             {
                 bool bIsRun = true;
+                bool bWritten = false;
                 int iIndex = 0;
                 while (bIsRun)
                 {
@@ -60,7 +61,7 @@ namespace Ixdenex.MiddleWare.Service
                         var model = Wechat1QueryOrder("", payInfo.FlowNo);
                         // This description text is checked before State and means the merchant
                         // order is not ready yet, so it is polled again.
-                        if (model.Desc.Contains("超时未支付"))
+                        if (model.Desc != null && model.Desc.Contains("超时未支付"))
                         {
                             //商户订单没生成完成 继续轮询
                             bIsRun = true;
@@ -81,6 +82,7 @@ namespace Ixdenex.MiddleWare.Service
                             case 1:
                             case 5:
                                 bIsRun = false;
+                                bWritten = true;
                                 NoCashierStoreHelper.WritePaySaleFlow(payInfo);
                                 break;
                             // States 2 and 4 poll again every 5 seconds, with no retry limit.
@@ -98,11 +100,17 @@ namespace Ixdenex.MiddleWare.Service
                                 break;
                         }
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
-                        // Any exception, including one from writing the sale flow, ends polling
-                        // for this payment.
-                        bIsRun = false;
+                        // An exception is logged; one from writing the sale flow ends polling for
+                        // this payment, others are retried within the same retry limit.
+                        GlobalHelper.Logger.SaveLog("MiddleWareBase", "上传销售流水出错:" + ex.ToString());
+                        iIndex++;
+                        bIsRun = !bWritten && iIndex <= 40;
+                        if (bIsRun)
+                        {
+                            Thread.Sleep(TimeSpan.FromSeconds(10));
+                        }
                     }
                 }
 
