@@ -206,7 +206,7 @@ using Tiger.NewHandler.Handler;
             {
                 string msg = "";
                 bool state = DZQHandler.DZQUsedzqCalc(branchNo, flowNo, dzqNo, ref msg);
-                if (dzqNo.Length != 16)
+                if (state && dzqNo.Length != 16)
                 {
                     ThreadStart ts = delegate()
                     {
