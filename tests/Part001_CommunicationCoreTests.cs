@@ -177,6 +177,31 @@ namespace Store.Tests
         }
 
         [Fact]
+        public void Client_PeerClosingTheConnection_ReportsClosed()
+        {
+            var listener = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var client = new CommunicationClient(IPAddress.Loopback, ((IPEndPoint)listener.LocalEndpoint).Port);
+            try
+            {
+                var closed = new ManualResetEventSlim();
+                client.ConnectionStateChanged += (s, e) => { if (e.State == SocketState.Closed) closed.Set(); };
+
+                client.Start();
+                // The peer accepts and closes at once: the client's next receive reads zero bytes.
+                listener.AcceptSocket().Close();
+
+                Assert.True(closed.Wait(Wait), "client did not report the closed connection");
+                Assert.Equal(SocketState.Closed, client.SocketState);
+            }
+            finally
+            {
+                client.Stop();
+                listener.Stop();
+            }
+        }
+
+        [Fact]
         public void Client_SendNull_ReportsFailedSendInsteadOfThrowing()
         {
             var client = new CommunicationClient(IPAddress.Loopback, 1);
