@@ -93,6 +93,35 @@ namespace Store.Tests
         }
 
         [Fact]
+        public void SqliteHelper_SameHelperRunsOnAndStartsAgainAfterCommit()
+        {
+            using (DbHelper db = DbHelper.GetSqliteHelper(conn))
+            {
+                db.ExecuteScalar("select 1");
+                db.BeginTransaction();
+                db.ExecuteNonQuery("insert into item values ('04', '芬达', 3.2)");
+                db.CommitTransaction();
+
+                db.ExecuteNonQuery("insert into item values ('05', '美年达', 2.5)");
+                db.BeginTransaction();
+                db.ExecuteNonQuery("delete from item");
+                db.RollbackTransaction();
+
+                Assert.Equal(5L, db.ExecuteScalar("select count(*) from item"));
+            }
+        }
+
+        [Fact]
+        public void SqlTextSelect_SqlServerColumnsKeepTheirNames()
+        {
+            var select = new SqlTextSelect(DatabaseType.MSSQL, "t_bd_item_info", new[] { "base_price", "item_name as name" }, null);
+
+            string[] words = select.ToString().Split(new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries);
+
+            Assert.Equal(new[] { "select", "base_price", "item_name", "as", "name", "from", "t_bd_item_info" }, words);
+        }
+
+        [Fact]
         public void SqliteHelper_UpdateTableWritesAddedAndChangedRows()
         {
             using (DbHelper db = DbHelper.GetSqliteHelper(conn))
