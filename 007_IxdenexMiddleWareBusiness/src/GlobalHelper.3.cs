@@ -16,8 +16,8 @@ namespace Ixdenex.MiddleWare.Business
 		public Dictionary<string, string> GetSysOptionValuesByKeys(string[] keys)
 		{
 			string SQL = _MiddleWareArgs.Product.ProductType == ProductType.EasyCall?
-				"SELECT ItemKey,ItemValue FROM UM.SysOption WITH(NOLOCK) WHERE (ItemKey in @ItemKeys)":
-				"SELECT FFLV_KEY1,FFLV_VALUE FROM TB_FRM_FAC_LookUpValue WHERE (FFLV_KEY1 in @ItemKeys)";
+				"SELECT ItemKey AS [Key],ItemValue AS [Value] FROM UM.SysOption WITH(NOLOCK) WHERE (ItemKey in @ItemKeys)":
+				"SELECT FFLV_KEY1 AS [Key],FFLV_VALUE AS [Value] FROM TB_FRM_FAC_LookUpValue WHERE (FFLV_KEY1 in @ItemKeys)";
 			try
 			{
 				using (IDbConnection conn = GetDBHelper().GetConnection())
