@@ -22,12 +22,14 @@ namespace Store.Tests
         class StoreDb : RealProxy
         {
             public readonly List<object[]> Calls = new List<object[]>();
+            public readonly List<string> Methods = new List<string>();
             public Dictionary<string, object> Params;
             public StoreDb() : base(typeof(IEShopClientDb)) { }
             public override IMessage Invoke(IMessage msg)
             {
                 var call = (IMethodCallMessage)msg;
                 Calls.Add(call.Args);
+                Methods.Add(call.MethodName);
                 object ret = null;
                 if (call.MethodName == "QueryDataReader")
                 {
@@ -50,6 +52,10 @@ namespace Store.Tests
                     if (param.GetCount() > 0) param.SerializeOutputs(ms);
                     ret = ms.ToArray();
                 }
+                else if (call.MethodName == "CommitTrans")
+                    return new ReturnMessage(new InvalidOperationException("commit failed"), call);
+                else if (call.MethodName == "RollbackTrans")
+                    ret = 1;
                 else if (call.MethodName == "UpdateDb")
                 {
                     var packed = ((MemoryStream)call.Args[0]).ToArray();
@@ -91,6 +97,50 @@ namespace Store.Tests
             DbProxy.Init(() => null);
             var ex = Assert.Throws<GalriDex.RpcException>(() => DbProxy.Query<ShopRow>("select 1").ToList());
             Assert.Equal(GalriDex.RpcError.ConnectionDisconnected, ex.Error);
+        }
+
+        // A remote commit that fails inside a using block: Dispose must still send the rollback, and
+        // the commit's own error must reach the caller.
+        [Fact]
+        public void AFailedCommitIsRolledBackAndKeepsItsError()
+        {
+            var store = new StoreDb();
+            DbProxy.Init(() => (IEShopClientDb)store.GetTransparentProxy());
+            var ex = Assert.Throws<InvalidOperationException>(() =>
+            {
+                using (var trans = DbTransProxy.Create(null))
+                {
+                    DbProxy.Query<ShopRow>("select ShopNo, Amount from t where ShopNo like @p", new { p = "0%" }, trans).ToList();
+                    trans.Commit();
+                }
+            });
+            Assert.Equal("commit failed", ex.Message);
+            Assert.Equal(new[] { "QueryDataReader", "CommitTrans", "RollbackTrans" }, store.Methods);
+        }
+
+        public class Part { public long id { get; set; } public string name { get; set; } }
+
+        // Joined tables each return their key as id, so the default split names ("id", "id,id",
+        // "id,id,id") repeat one column name: each split is the next id after the previous one.
+        [Fact]
+        public void MultiMappingSplitsAtEachRepeatedIdInTurn()
+        {
+            using (var cn = new System.Data.SQLite.SQLiteConnection("Data Source=:memory:"))
+            {
+                cn.Open();
+                Func<Type, Delegate, string, string> read = (proxy, map, splitOn) =>
+                {
+                    int n = proxy.GetGenericArguments().Length;
+                    var cmd = cn.CreateCommand();
+                    cmd.CommandText = "select " + string.Join(", ", Enumerable.Range(1, n).Select(i => i + " as id, 'p" + i + "' as name"));
+                    var method = proxy.GetMethod("ReadAndMapItems", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).MakeGenericMethod(typeof(string));
+                    return string.Join(";", (IEnumerable<string>)method.Invoke(null, new object[] { cmd.ExecuteReader(), map, splitOn, true }));
+                };
+                Func<Part, string> s = p => p.id + " " + p.name;
+                Assert.Equal("1 p1|2 p2", read(typeof(DbProxy<Part, Part>), (Func<Part, Part, string>)((a, b) => s(a) + "|" + s(b)), "id"));
+                Assert.Equal("1 p1|2 p2|3 p3", read(typeof(DbProxy<Part, Part, Part>), (Func<Part, Part, Part, string>)((a, b, c) => s(a) + "|" + s(b) + "|" + s(c)), "id,id"));
+                Assert.Equal("1 p1|2 p2|3 p3|4 p4", read(typeof(DbProxy<Part, Part, Part, Part>), (Func<Part, Part, Part, Part, string>)((a, b, c, d) => s(a) + "|" + s(b) + "|" + s(c) + "|" + s(d)), "id,id,id"));
+            }
         }
     }
 }
