@@ -59,5 +59,38 @@ namespace Store.Tests
             Assert.Contains("SELECT COUNT(1) AS cnt FROM ba_brand WHERE brand_no = '1'", sql);
             Assert.Equal("", ObmeNia.Service.Utility.Utility.GetCountSql("FROM ba_brand", "", "", 0));
         }
+
+        // Printer image commands: the pixels of a picture must reach the printer, and an ESC
+        // picture must end with the printer's reset bytes.
+        [Fact]
+        public void Cpcl_image_packs_dark_pixels_into_its_bytes()
+        {
+            using (var bitmap = new System.Drawing.Bitmap(8, 1))
+            {
+                for (int x = 0; x < 8; x++)
+                {
+                    bitmap.SetPixel(x, 0, x == 0 || x == 7 ? System.Drawing.Color.Black : System.Drawing.Color.White);
+                }
+
+                byte[] command = new ObmeNia.Service.Request.CpclBuilder().imageCG(bitmap, 0, 0).build();
+
+                const string header = "CG 1 1 0 0 ";
+                Assert.Equal(header, System.Text.Encoding.ASCII.GetString(command, 0, header.Length));
+                // The leftmost pixel is the highest bit: black, six white, black gives 0x81.
+                Assert.Equal(0x81, command[header.Length]);
+            }
+        }
+
+        [Fact]
+        public void Esc_image_ends_with_the_reset_bytes()
+        {
+            using (var bitmap = new System.Drawing.Bitmap(8, 1))
+            {
+                var command = new ObmeNia.Service.Request.print_image_request().ESCPrintPic(bitmap);
+
+                byte[] data = System.Convert.FromBase64String(command.base64.Replace("a1a", "/"));
+                Assert.Equal(new byte[] { 0x1b, 0x40 }, new[] { data[data.Length - 2], data[data.Length - 1] });
+            }
+        }
     }
 }
