@@ -6,6 +6,22 @@ namespace Store.Tests
 {
     public class Part003_ObmeNiaServiceTests
     {
+        [Fact]
+        public void Prices_on_tags_and_scale_codes_come_out_as_given()
+        {
+            // A price tag's decimal pattern of two places cuts 12.349 to 12.34.
+            Assert.Equal("12.34", ObmeNia.Service.Tool.PriceTag2Image.FormatWithoutRounding(12.349m, 2));
+
+            // An 18-digit scale code of the TYPE18_C layout: unit price 12.50, weight 1.500 kg.
+            var decode = typeof(ObmeNia.Service.Request.select_zkm_request).GetMethod("GetFreshItemPrice",
+                System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            var setting = new ObmeNia.Service.Request.PosPluFreshInfo { PosPluFreshNO = "21", PosPluFreshAMT = 2, PosPluFreshType = "TYPE13_A", PosPluFreshType18 = "TYPE18_C" };
+            object[] args = { setting, "210000101250015000", "1", true, 0m, 0m, 0m, 0m, false, false };
+            decode.Invoke(null, args);
+            Assert.Equal(1.5m, (decimal)args[5]);
+            Assert.Equal(18.75m, (decimal)args[7]);
+        }
+
         // The store database the middleware hands to the REST service: SQL Server on this
         // machine, which is not running here (port 1 refuses at once).
         private const string Unreachable = "Data Source=127.0.0.1,1;Initial Catalog=store;User ID=sa;Password=none;Connect Timeout=3";
