@@ -215,5 +215,90 @@ namespace Store.Tests
             badPrice.signature = Sign(badPrice);
             Assert.True(SendAndWaitForLog(JsonConvert.SerializeObject(badPrice), "价格格式错误，商品信息=>{\"id\":\"1\",\"ean\":\"" + ean + "\""));
         }
+
+        [Fact]
+        public void Message_split_in_two_writes_and_a_reset_client_do_not_lose_messages()
+        {
+            EnsureStarted();
+            // A client that resets its connection must not stop the listener.
+            for (DateTime until = DateTime.Now.AddSeconds(20); ; Thread.Sleep(200))
+            {
+                try
+                {
+                    using (var reset = new TcpClient())
+                    {
+                        reset.Connect(IPAddress.Loopback, port);
+                        reset.LingerState = new LingerOption(true, 0);
+                    }
+                    break;
+                }
+                catch (SocketException) when (DateTime.Now < until)
+                {
+                    // The listener thread may not be listening yet.
+                }
+            }
+
+            // A message that arrives in two segments is read whole.
+            var body = Message("S1", "690000000003", "1.50");
+            body.signature = "11111111";
+            string text = JsonConvert.SerializeObject(body);
+            int before = CountInLog("传入签=>11111111，生成签=>" + Sign(body));
+            using (var client = new TcpClient())
+            {
+                client.NoDelay = true;
+                client.Connect(IPAddress.Loopback, port);
+                byte[] bytes = Encoding.UTF8.GetBytes(text);
+                int half = bytes.Length / 2;
+                client.GetStream().Write(bytes, 0, half);
+                client.GetStream().Flush();
+                Thread.Sleep(500);
+                client.GetStream().Write(bytes, half, bytes.Length - half);
+                DateTime deadline = DateTime.Now.AddSeconds(20);
+                while (DateTime.Now < deadline && CountInLog("传入签=>11111111，生成签=>" + Sign(body)) == before)
+                    Thread.Sleep(200);
+            }
+            Assert.True(CountInLog("传入签=>11111111，生成签=>" + Sign(body)) > before);
+
+            // And the listener still takes the next message.
+            var next = Message("S1", "690000000004", "1.50");
+            next.signature = "22222222";
+            Assert.True(SendAndWaitForLog(JsonConvert.SerializeObject(next), "传入签=>22222222，生成签=>" + Sign(next)));
+        }
+    }
+
+    /// <summary>CreateSqlHelper maps data rows and records onto models by property name.</summary>
+    public class Part010_CreateSqlHelperTests
+    {
+        public class Flags
+        {
+            public bool Enabled { get; set; }
+            public string Name { get; set; }
+        }
+
+        private static object Call(string method, object obj, object source)
+        {
+            var type = typeof(BalanceService).Assembly.GetType("Ixdenex.MiddleWare.Service.BLL.CreateSqlHelper", true);
+            return type.GetMethod(method).Invoke(null, new[] { obj, source });
+        }
+
+        [Fact]
+        public void Bit_columns_holding_false_are_read_back_as_false()
+        {
+            var table = new System.Data.DataTable();
+            table.Columns.Add("Enabled", typeof(bool));
+            table.Columns.Add("Name", typeof(string));
+            table.Rows.Add(false, "off");
+            table.Rows.Add(true, "on");
+
+            var off = (Flags)Call("SetVal", new Flags { Enabled = true }, table.Rows[0]);
+            Assert.False(off.Enabled);
+            Assert.True(((Flags)Call("SetVal", new Flags(), table.Rows[1])).Enabled);
+
+            using (var reader = table.CreateDataReader())
+            {
+                Assert.True(reader.Read());
+                Assert.False(((Flags)Call("cst", new Flags { Enabled = true }, reader)).Enabled);
+            }
+        }
     }
 }
