@@ -11,6 +11,35 @@ using Xunit;
 
 namespace Store.Tests
 {
+    /// <summary>Invoice QR print commands (InvoiceController.GetPrintCmd) for the ESC bitmap formats.</summary>
+    public class Part010_InvoicePrintTests
+    {
+        private static byte[] WhitePng(int width, int height)
+        {
+            using (var bmp = new System.Drawing.Bitmap(width, height))
+            using (var ms = new MemoryStream())
+            {
+                using (var g = System.Drawing.Graphics.FromImage(bmp))
+                    g.Clear(System.Drawing.Color.White);
+                bmp.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
+                return ms.ToArray();
+            }
+        }
+
+        // Each band is the 5-byte ESC * header, the column bytes (1 a column for 8-dot modes,
+        // 3 for 24-dot modes) and a line feed, after the 16-byte lead-in.
+        [Theory]
+        [InlineData("36", 1, 2)]
+        [InlineData("37", 1, 2)]
+        [InlineData("34", 3, 1)]
+        [InlineData("35", 3, 1)]
+        public void EscBitmapSendsOnlyTheDotBytesOfEachColumn(string format, int bytesPerColumn, int bands)
+        {
+            byte[] cmd = Ixdenex.MiddleWare.Service.BLL.Invoice.InvoiceController.GetPrintCmd(WhitePng(10, 16), format);
+            Assert.Equal(16 + bands * (5 + 10 * bytesPerColumn + 1), cmd.Length);
+        }
+    }
+
     /// <summary>The OMC web server (self-service pages) that MiddleWareController starts, on loopback.</summary>
     public class Part010_OmcWebServerTests
     {
