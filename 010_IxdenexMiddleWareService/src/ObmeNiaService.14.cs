@@ -361,12 +361,11 @@ namespace Ixdenex.MiddleWare.Service
                 // only follows a redeem attempt and never replaces it.
                 bool isOk = Tiger.NewHandler.Handler.DZQHandler.DZQUsedzqCalc(entityObject.branchNo, ustype, entityObject.dzqNo, ref dzqUserzqCalc_result);
 
-                // The update handler thread is started only when the coupon number is not 16
-                // characters long, and it starts whether or not DZQUsedzqCalc succeeded. A missing
-                // dzqNo makes Length throw a NullReferenceException after the redeem call has
-                // already run, so the caller gets the error envelope even though redemption may
-                // have happened.
-                if ((entityObject.dzqNo).Length != 16)
+                // The update handler thread is started only when DZQUsedzqCalc succeeded and the
+                // coupon number is not 16 characters long. A missing dzqNo then makes Length throw
+                // a NullReferenceException after the redeem call has already run, so the caller
+                // gets the error envelope even though redemption may have happened.
+                if (isOk && (entityObject.dzqNo).Length != 16)
                 {
                     // The thread is fire-and-forget. It is never joined, and it runs after the
                     // response is built, so its outcome never reaches the caller. An exception
