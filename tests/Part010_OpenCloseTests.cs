@@ -323,5 +323,40 @@ namespace Store.Tests
             Assert.True(seen[1], "Close left the report console running");
             Assert.True(seen[2], "the pay console or the plug-in host is not where the middleware starts it");
         }
+
+        [Fact]
+        public void Cloud_pay_request_goes_to_the_pay_server_path_and_a_refused_server_counts_as_an_error()
+        {
+            // A relative path such as /api/PayService/Pay is sent to the chosen server's host.
+            var urls = new System.Collections.Generic.List<string>();
+            var noLog = new Ixdenex.MiddleWare.Service.CloudPay.CloudPayLoggerWriter((title, content) => { });
+            Type utility = typeof(Ixdenex.MiddleWare.Service.CloudPay.CloudPayServerTransferArgs).Assembly.GetType("Ixdenex.MiddleWare.Service.CloudPay.CloudPayHttpUtility");
+            utility.GetMethod("Initialize").Invoke(null, new object[] {
+                new Ixdenex.MiddleWare.Service.CloudPay.CloudPayNormalHttpPost((url, body, contentType) => { urls.Add(url); return "{}"; }),
+                new Ixdenex.MiddleWare.Service.CloudPay.CloudPayNormalHttpGet(url => { urls.Add(url); return "{}"; }),
+                new Action<string>(json => { }), new Action(() => { }), noLog, noLog });
+            var cache = new Ixdenex.MiddleWare.Business.CloudPay.ServerDataCache();
+            cache.AddServer(new Ixdenex.MiddleWare.Business.CloudPay.PayServer { server_id = 1, ip_address = "127.0.0.1", domain_address = "http://127.0.0.1:8080" });
+            var args = new Ixdenex.MiddleWare.Service.CloudPay.CloudPayServerTransferArgs
+            {
+                ServerCache = cache,
+                Config = new Ixdenex.MiddleWare.Service.CloudPay.CloudPayConfig(),
+                SpeedTestResults = new System.Collections.Generic.List<Ixdenex.MiddleWare.Business.CloudPay.SpeedTestResult>(),
+                CloudPayArgs = new Ixdenex.MiddleWare.Business.CloudPay.CloudPayArgs { Succed = true, Enabled = true }
+            };
+            utility.GetMethod("CloudPayTransfer").Invoke(null, new object[] { args, "/api/PayService/Pay", "{}", "", "Post", false });
+            Assert.Equal(new[] { "http://127.0.0.1:8080/api/PayService/Pay" }, urls);
+
+            // The speed test counts a server that refuses the connection as an error.
+            var closed = new TcpListener(IPAddress.Loopback, 0);
+            closed.Start();
+            int port = ((IPEndPoint)closed.LocalEndpoint).Port;
+            closed.Stop();
+            var server = new Ixdenex.MiddleWare.Business.CloudPay.PayServer { server_id = 2, ip_address = "127.0.0.1", Port = port };
+            utility.Assembly.GetType("Ixdenex.MiddleWare.Service.CloudPay.CloudPayServiceUtility")
+                .GetMethod("DoRunSpeedTest").Invoke(null, new object[] { false, server, new System.Diagnostics.Stopwatch(), 2 });
+            Assert.Equal(2, server.SpeedTest.errTimes);
+            Assert.Equal(0, server.SpeedTest.avgSpeed);
+        }
     }
 }
