@@ -54,7 +54,7 @@ namespace Ixdenex.ZenbeRia.Abstracts.OfflineSystem
             {
                 // The splitOn column is where the second object starts. With columns (name, id,
                 // qty), ordinal is 1, so T1 gets column 0 and T2 gets columns 1 and 2.
-                int ordinal = dr.GetOrdinal(splitOn);
+                int ordinal = DbProxy.FindSplit(dr, new[] { splitOn }, 0);
                 Func<IDataReader, T1> func = dr.GetRowParser<T1>(null, 0, ordinal);
                 Func<IDataReader, T2> func2 = dr.GetRowParser<T2>(null, ordinal, dr.FieldCount - ordinal);
                 while (dr.Read())
@@ -91,9 +91,9 @@ namespace Ixdenex.ZenbeRia.Abstracts.OfflineSystem
                 // The message says splitOn needs two fields; fewer than two names is rejected
                 // before any row is read.
                 if (sps.Length < 2) throw new NotSupportedException("splitOn需要2个字段");
-                int position = dr.GetOrdinal(sps[0].Trim());
+                int position = DbProxy.FindSplit(dr, sps, 0);
                 Func<IDataReader, T1> func = dr.GetRowParser<T1>(null, 0, position);
-                int idx3 = dr.GetOrdinal(sps[1].Trim());
+                int idx3 = DbProxy.FindSplit(dr, sps, 1);
                 // T2 spans from the first split column up to, but not including, the second.
                 Func<IDataReader, T2> func2 = dr.GetRowParser<T2>(null, position, idx3 - position);
                 // T3 takes every column from the second split column to the end of the row.

@@ -297,6 +297,24 @@ namespace Ixdenex.ZenbeRia.Abstracts.OfflineSystem
         #region 公共数据处理
 
         /// <summary>
+        /// Ordinal of the split column splits[n]. Each name is looked for after the previous split
+        /// (the first after column 0), so repeated names such as the default "id,id" split at each
+        /// id in turn, not all at T1's own id.
+        /// </summary>
+        internal static int FindSplit(IDataReader dr, string[] splits, int n)
+        {
+            int pos = 0;
+            for (int k = 0; k <= n; k++)
+            {
+                int i = pos + 1;
+                while (i < dr.FieldCount && !string.Equals(dr.GetName(i), splits[k].Trim(), StringComparison.OrdinalIgnoreCase))
+                    i++;
+                pos = i < dr.FieldCount ? i : dr.GetOrdinal(splits[k].Trim());
+            }
+            return pos;
+        }
+
+        /// <summary>
         /// 读几个相同的项目
         /// </summary>
         /// <typeparam name="T"></typeparam>
