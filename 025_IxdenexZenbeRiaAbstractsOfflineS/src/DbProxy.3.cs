@@ -30,24 +30,24 @@ namespace Ixdenex.ZenbeRia.Abstracts.OfflineSystem
                 // each width below is the difference of two ordinals. Example with 8 columns and
                 // ordinals 2, 4 and 6: T1 reads columns 0-1, T2 reads 2-3, T3 reads 4-5, and T4
                 // reads 6-7 (8-6=2).
-                int s1 = dr.GetOrdinal(splits[0].Trim());
+                int s1 = DbProxy.FindSplit(dr, splits, 0);
                 rp1 = dr.GetRowParser<T1>(null, 0, s1, false);
             }
             Func<IDataReader, T2> rp2;
             {
-                int s2 = dr.GetOrdinal(splits[1].Trim());
-                int s1 = dr.GetOrdinal(splits[0].Trim());
+                int s2 = DbProxy.FindSplit(dr, splits, 1);
+                int s1 = DbProxy.FindSplit(dr, splits, 0);
                 rp2 = dr.GetRowParser<T2>(null, s1, s2 - s1, false);
             }
             Func<IDataReader, T3> rp3;
             {
-                int s3 = dr.GetOrdinal(splits[2].Trim());
-                int s2 = dr.GetOrdinal(splits[1].Trim());
+                int s3 = DbProxy.FindSplit(dr, splits, 2);
+                int s2 = DbProxy.FindSplit(dr, splits, 1);
                 rp3 = dr.GetRowParser<T3>(null, s2, s3 - s2, false);
             }
             Func<IDataReader, T4> rp4;
             {
-                int s3 = dr.GetOrdinal(splits[2].Trim());
+                int s3 = DbProxy.FindSplit(dr, splits, 2);
                 // The last object takes every column from the final split to the end of the row.
                 rp4 = dr.GetRowParser<T4>(null, s3, dr.FieldCount - s3, false);
             }
@@ -112,30 +112,30 @@ namespace Ixdenex.ZenbeRia.Abstracts.OfflineSystem
 
             Func<IDataReader, T1> rp1;
             {
-                int s1 = dr.GetOrdinal(splits[0].Trim());
+                int s1 = DbProxy.FindSplit(dr, splits, 0);
                 rp1 = dr.GetRowParser<T1>(null, 0, s1, false);
             }
             Func<IDataReader, T2> rp2;
             {
-                int s2 = dr.GetOrdinal(splits[1].Trim());
-                int s1 = dr.GetOrdinal(splits[0].Trim());
+                int s2 = DbProxy.FindSplit(dr, splits, 1);
+                int s1 = DbProxy.FindSplit(dr, splits, 0);
                 rp2 = dr.GetRowParser<T2>(null, s1, s2 - s1, false);
             }
             Func<IDataReader, T3> rp3;
             {
-                int s3 = dr.GetOrdinal(splits[2].Trim());
-                int s2 = dr.GetOrdinal(splits[1].Trim());
+                int s3 = DbProxy.FindSplit(dr, splits, 2);
+                int s2 = DbProxy.FindSplit(dr, splits, 1);
                 rp3 = dr.GetRowParser<T3>(null, s2, s3 - s2, false);
             }
             Func<IDataReader, T4> rp4;
             {
-                int s4 = dr.GetOrdinal(splits[3].Trim());
-                int s3 = dr.GetOrdinal(splits[2].Trim());
+                int s4 = DbProxy.FindSplit(dr, splits, 3);
+                int s3 = DbProxy.FindSplit(dr, splits, 2);
                 rp4 = dr.GetRowParser<T4>(null, s3, s4 - s3, false);
             }
             Func<IDataReader, T5> rp5;
             {
-                int s4 = dr.GetOrdinal(splits[3].Trim());
+                int s4 = DbProxy.FindSplit(dr, splits, 3);
                 // T5 takes the columns from the fourth split name's ordinal up to FieldCount.
                 rp5 = dr.GetRowParser<T5>(null, s4, dr.FieldCount - s4, false);
             }
@@ -197,36 +197,36 @@ namespace Ixdenex.ZenbeRia.Abstracts.OfflineSystem
 
             Func<IDataReader, T1> rp1;
             {
-                int s1 = dr.GetOrdinal(splits[0].Trim());
+                int s1 = DbProxy.FindSplit(dr, splits, 0);
                 rp1 = dr.GetRowParser<T1>(null, 0, s1, false);
             }
             Func<IDataReader, T2> rp2;
             {
-                int s2 = dr.GetOrdinal(splits[1].Trim());
-                int s1 = dr.GetOrdinal(splits[0].Trim());
+                int s2 = DbProxy.FindSplit(dr, splits, 1);
+                int s1 = DbProxy.FindSplit(dr, splits, 0);
                 rp2 = dr.GetRowParser<T2>(null, s1, s2 - s1, false);
             }
             Func<IDataReader, T3> rp3;
             {
-                int s3 = dr.GetOrdinal(splits[2].Trim());
-                int s2 = dr.GetOrdinal(splits[1].Trim());
+                int s3 = DbProxy.FindSplit(dr, splits, 2);
+                int s2 = DbProxy.FindSplit(dr, splits, 1);
                 rp3 = dr.GetRowParser<T3>(null, s2, s3 - s2, false);
             }
             Func<IDataReader, T4> rp4;
             {
-                int s4 = dr.GetOrdinal(splits[3].Trim());
-                int s3 = dr.GetOrdinal(splits[2].Trim());
+                int s4 = DbProxy.FindSplit(dr, splits, 3);
+                int s3 = DbProxy.FindSplit(dr, splits, 2);
                 rp4 = dr.GetRowParser<T4>(null, s3, s4 - s3, false);
             }
             Func<IDataReader, T5> rp5;
             {
-                int s5 = dr.GetOrdinal(splits[4].Trim());
-                int s4 = dr.GetOrdinal(splits[3].Trim());
+                int s5 = DbProxy.FindSplit(dr, splits, 4);
+                int s4 = DbProxy.FindSplit(dr, splits, 3);
                 rp5 = dr.GetRowParser<T5>(null, s4, s5 - s4, false);
             }
             Func<IDataReader, T6> rp6;
             {
-                int s5 = dr.GetOrdinal(splits[4].Trim());
+                int s5 = DbProxy.FindSplit(dr, splits, 4);
                 // T6 takes the columns from the fifth split name's ordinal up to FieldCount.
                 rp6 = dr.GetRowParser<T6>(null, s5, dr.FieldCount - s5, false);
             }
