@@ -23,22 +23,22 @@ namespace Ixdenex.ZenbeRia.Abstracts.OfflineSystem
 
 			// Each split column's ordinal bounds the previous type's columns, e.g. ordinals 3 and
 			// 7 give T2 columns 3 to 6.
-			var t1State = dr.GetOrdinal(states[0].Trim());
+			var t1State = DbProxy.FindSplit(dr, states, 0);
 			var parseT1 = SqlMapper.GetRowParser<T1>(dr, null, 0, t1State, false);
 
-			var t2State = dr.GetOrdinal(states[1].Trim());
+			var t2State = DbProxy.FindSplit(dr, states, 1);
 			var parseT2 = SqlMapper.GetRowParser<T2>(dr, null, t1State, t2State - t1State, false);
 
-			var t3State = dr.GetOrdinal(states[2].Trim());
+			var t3State = DbProxy.FindSplit(dr, states, 2);
 			var parseT3 = SqlMapper.GetRowParser<T3>(dr, null, t2State, t3State - t2State, false);
 
-			var t4State = dr.GetOrdinal(states[3].Trim());
+			var t4State = DbProxy.FindSplit(dr, states, 3);
 			var parseT4 = SqlMapper.GetRowParser<T4>(dr, null, t3State, t4State - t3State, false);
 
-			var t5State = dr.GetOrdinal(states[4].Trim());
+			var t5State = DbProxy.FindSplit(dr, states, 4);
 			var parseT5 = SqlMapper.GetRowParser<T5>(dr, null, t4State, t5State - t4State, false);
 
-			var t6State = dr.GetOrdinal(states[5].Trim());
+			var t6State = DbProxy.FindSplit(dr, states, 5);
 			var parseT6 = SqlMapper.GetRowParser<T6>(dr, null, t5State, t6State - t5State, false);
 
 			// T7 takes every column from the sixth split to the end of the row.
