@@ -177,7 +177,7 @@ namespace Ixdenex.MiddleWare.Models
 
     /// <summary>A stored-value card and its holder (IMiddleWare card calls).</summary>
     [DataContract]
-    public class W82SaveCardInfo
+    public struct W82SaveCardInfo
     {
         [DataMember]
         public string AcceptMessage { get; set; }
