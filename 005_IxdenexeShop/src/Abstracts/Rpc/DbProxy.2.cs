@@ -27,12 +27,7 @@ namespace Ixdenex.eShop.Abstracts.Rpc
             {
                 // Columns before splitOn go to T1 and the rest to T2; with five fields and splitOn
                 // at ordinal 2, T1 reads 0–1 and T2 reads 2–4.
-                var index = -1;
-                for (int i = 1; i < dr.FieldCount && index < 0; i++)
-                    if (string.Equals(dr.GetName(i), splitOn, StringComparison.OrdinalIgnoreCase))
-                        index = i;
-                if (index < 0)
-                    index = dr.GetOrdinal(splitOn);
+                var index = DbProxy.FindSplit(dr, splitOn, 1);
                 dr1 = Dapper.SqlMapper.GetRowParser<T1>(dr, default(Type), 0, index);
                 dr2 = Dapper.SqlMapper.GetRowParser<T2>(dr, default(Type), index, dr.FieldCount - index);
 

@@ -30,15 +30,15 @@ namespace Ixdenex.eShop.Abstracts.Rpc
 
             int currentPos = 0;
 
-            var splitIdx = FindSplit(reader, currentPos + 1, splits[0].Trim());
+            var splitIdx = DbProxy.FindSplit(reader, splits[0].Trim(), currentPos + 1);
             Func<IDataReader, T1> tfirst = SqlMapper.GetRowParser<T1>(dr, null, currentPos, splitIdx - currentPos, false);
             currentPos = splitIdx;
 
-            splitIdx = FindSplit(reader, currentPos + 1, splits[1].Trim());
+            splitIdx = DbProxy.FindSplit(reader, splits[1].Trim(), currentPos + 1);
             Func<IDataReader, T2> tsecond = SqlMapper.GetRowParser<T2>(dr, null, currentPos, splitIdx - currentPos, false);
             currentPos = splitIdx;
 
-            splitIdx = FindSplit(reader, currentPos + 1, splits[2].Trim());
+            splitIdx = DbProxy.FindSplit(reader, splits[2].Trim(), currentPos + 1);
             Func<IDataReader, T3> tthird = SqlMapper.GetRowParser<T3>(dr, null, currentPos, splitIdx - currentPos, false);
             currentPos = splitIdx;
 
@@ -68,17 +68,6 @@ namespace Ixdenex.eShop.Abstracts.Rpc
                     dr.Dispose();
                 }
             }
-        }
-        private static int FindSplit(IDataReader reader, int startIdx, string name)
-        {
-            for (int i = startIdx; i < reader.FieldCount; i++)
-            {
-                if (string.Equals(reader.GetName(i), name, StringComparison.OrdinalIgnoreCase))
-                {
-                    return i;
-                }
-            }
-            return reader.GetOrdinal(name);
         }
 
         public static IEnumerable<TReturn> Query<TReturn>(string sql, Func<T1, T2, T3, T4, TReturn> map,

@@ -9,17 +9,6 @@ namespace Ixdenex.eShop.Abstracts.Rpc
 {
     public static class DbProxy<T1, T2, T3, T4, T5>
     {
-        // Finds the split column at or after start so that repeated names split in order.
-        private static int FindSplit(IDataReader dr, string name, int start)
-        {
-            for (int i = start; i < dr.FieldCount; i++)
-            {
-                if (string.Equals(dr.GetName(i), name, StringComparison.OrdinalIgnoreCase))
-                    return i;
-            }
-            return dr.GetOrdinal(name);
-        }
-
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static IEnumerable<TReturn> ReadAndMapItems<TReturn>(System.Data.IDataReader dr, Func<T1, T2, T3, T4, T5, TReturn> map,
             string splitOn, bool disposeReader = true)
@@ -37,22 +26,22 @@ namespace Ixdenex.eShop.Abstracts.Rpc
             {
                 // Each split name marks where the next record starts. For example, with 12 fields
                 // and ordinals 3, 5, 8 and 10, the five records take 3, 2, 3, 2 and 2 columns.
-                int xtf = FindSplit(dr, ressplit[0].Trim(), 1);
+                int xtf = DbProxy.FindSplit(dr, ressplit[0].Trim(), 1);
                 mapYy = dr.GetRowParser<T1>(null, 0, xtf);
 
                 #region Level2
                 {
-                    var kr = FindSplit(dr, ressplit[1].Trim(), xtf + 1);
+                    var kr = DbProxy.FindSplit(dr, ressplit[1].Trim(), xtf + 1);
                     mapZz = dr.GetRowParser<T2>(null, xtf, kr - xtf);
 
                     #region Level3
                     {
-                        var miq = FindSplit(dr, ressplit[2].Trim(), kr + 1);
+                        var miq = DbProxy.FindSplit(dr, ressplit[2].Trim(), kr + 1);
                         mapzZ = dr.GetRowParser<T3>(null, kr, miq - kr);
 
                         #region Level4
                         {
-                            var zrtp = FindSplit(dr, ressplit[3].Trim(), miq + 1);
+                            var zrtp = DbProxy.FindSplit(dr, ressplit[3].Trim(), miq + 1);
                             mapzzZ = dr.GetRowParser<T4>(null, miq, zrtp - miq);
 
                             // The last record takes every column from the fourth split to the end

@@ -37,22 +37,22 @@ namespace Ixdenex.eShop.Abstracts.Rpc
             // Each range starts at one split ordinal and runs up to the next. With FieldCount 10
             // and split ordinals 2,3,5,6,8,9, T1 reads columns 0–1, T2 column 2, T3 columns 3–4,
             // and T7 column 9.
-            var nap2Idx = GetNextOrdinal(dr, identities[0].Trim(), 1);
+            var nap2Idx = DbProxy.FindSplit(dr, identities[0].Trim(), 1);
             var nap1Func = dr.GetRowParser<T1>(null, 0, nap2Idx);
 
-            var nap3Idx = GetNextOrdinal(dr, identities[1].Trim(), nap2Idx + 1);
+            var nap3Idx = DbProxy.FindSplit(dr, identities[1].Trim(), nap2Idx + 1);
             var nap2Func = dr.GetRowParser<T2>(null, nap2Idx, nap3Idx - nap2Idx);
 
-            var nap4Idx = GetNextOrdinal(dr, identities[2].Trim(), nap3Idx + 1);
+            var nap4Idx = DbProxy.FindSplit(dr, identities[2].Trim(), nap3Idx + 1);
             var nap3Func = dr.GetRowParser<T3>(null, nap3Idx, nap4Idx - nap3Idx);
 
-            var nap5Idx = GetNextOrdinal(dr, identities[3].Trim(), nap4Idx + 1);
+            var nap5Idx = DbProxy.FindSplit(dr, identities[3].Trim(), nap4Idx + 1);
             var nap4Func = dr.GetRowParser<T4>(null, nap4Idx, nap5Idx - nap4Idx);
 
-            var nap6Idx = GetNextOrdinal(dr, identities[4].Trim(), nap5Idx + 1);
+            var nap6Idx = DbProxy.FindSplit(dr, identities[4].Trim(), nap5Idx + 1);
             var nap5Func = dr.GetRowParser<T5>(null, nap5Idx, nap6Idx - nap5Idx);
 
-            var nap7Idx = GetNextOrdinal(dr, identities[5].Trim(), nap6Idx + 1);
+            var nap7Idx = DbProxy.FindSplit(dr, identities[5].Trim(), nap6Idx + 1);
             var nap6Func = dr.GetRowParser<T6>(null, nap6Idx, nap7Idx - nap6Idx);
 
             // The last range runs to the final column, so T7 takes everything after the sixth
@@ -84,16 +84,6 @@ namespace Ixdenex.eShop.Abstracts.Rpc
                 if (disposeReader)
                     dr.Dispose();
             }
-        }
-
-        private static int GetNextOrdinal(IDataReader dr, string name, int startIdx)
-        {
-            for (var i = startIdx; i < dr.FieldCount; i++)
-            {
-                if (string.Equals(dr.GetName(i), name, StringComparison.OrdinalIgnoreCase))
-                    return i;
-            }
-            return dr.GetOrdinal(name);
         }
 
         #region ADO-sync

@@ -15,6 +15,18 @@ namespace Ixdenex.eShop.Abstracts.Rpc
     public static partial class DbProxy
     {
         /// <summary>
+        /// Ordinal of the split column name at or after start, so that repeated names (the default
+        /// "id,id,...") split at each one in turn; a name not found there falls back to GetOrdinal.
+        /// </summary>
+        internal static int FindSplit(IDataReader dr, string name, int start)
+        {
+            for (int i = start; i < dr.FieldCount; i++)
+                if (string.Equals(dr.GetName(i), name, StringComparison.OrdinalIgnoreCase))
+                    return i;
+            return dr.GetOrdinal(name);
+        }
+
+        /// <summary>
         /// Factory set by Init and called on every access, so each operation asks it for the
         /// current client rather than keeping one. Until Init runs it is null.
         /// </summary>

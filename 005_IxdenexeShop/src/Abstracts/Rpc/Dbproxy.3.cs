@@ -28,9 +28,9 @@ namespace Ixdenex.eShop.Abstracts.Rpc
             string[] items = splitOn.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             if (items.Length < 2)
                 throw new NotSupportedException("Multi-mapping requires two split columns.");
-            int secondIndex = FindSplit(dr, items[0].Trim(), 1);
+            int secondIndex = DbProxy.FindSplit(dr, items[0].Trim(), 1);
             readFirst = SqlMapper.GetRowParser<T1>(dr, null, 0, secondIndex, false);
-            int thirdIndex = FindSplit(dr, items[1].Trim(), secondIndex + 1);
+            int thirdIndex = DbProxy.FindSplit(dr, items[1].Trim(), secondIndex + 1);
             // Each type gets a column span. With 10 columns, second at 3 and third at 7, T1 reads
             // 0–2, T2 reads 3–6 (length 4) and T3 reads 7–9.
             readSecond = SqlMapper.GetRowParser<T2>(dr, null, secondIndex, thirdIndex - secondIndex, false);
@@ -59,15 +59,6 @@ namespace Ixdenex.eShop.Abstracts.Rpc
                     yield return map(first, second, readThird(dr));
                 }
             }
-        }
-
-        // Finds the split column at or after start, so that repeated names split in order.
-        private static int FindSplit(IDataReader dr, string name, int start)
-        {
-            for (int i = start; i < dr.FieldCount; i++)
-                if (string.Equals(dr.GetName(i), name, StringComparison.OrdinalIgnoreCase))
-                    return i;
-            return dr.GetOrdinal(name);
         }
 
         public static IEnumerable<TReturn> Query<TReturn>(string sql, Func<T1, T2, T3, TReturn> map, object param = null, string splitOn = "id,id", IDbTransProxy trans = null)

@@ -10,16 +10,6 @@ namespace Ixdenex.eShop.Abstracts.Rpc
 {
     public static class DbProxy<T1, T2, T3, T4, T5, T6>
     {
-        private static int GetSplitOrdinal(IDataReader dr, string name, int start)
-        {
-            for (int i = start; i < dr.FieldCount; i++)
-            {
-                if (string.Equals(dr.GetName(i), name, StringComparison.OrdinalIgnoreCase))
-                    return i;
-            }
-            return dr.GetOrdinal(name);
-        }
-
         /// <summary>
         /// Being an iterator, nothing here runs, not even the split check, until the result is
         /// first enumerated. The reader stays open until enumeration ends.
@@ -32,21 +22,21 @@ namespace Ixdenex.eShop.Abstracts.Rpc
             if (p.Length < 5)
                 throw new NotSupportedException("[RPC 错误]: 返回结果必须包含6个表，且分割点为：" + string.Join(",", p));
 
-            int s1 = GetSplitOrdinal(dr, p[0].Trim(), 1);
+            int s1 = DbProxy.FindSplit(dr, p[0].Trim(), 1);
             var p1 = Dapper.SqlMapper.GetRowParser<T1>(dr, null, 0, s1);
-            int e1s2 = GetSplitOrdinal(dr, p[1].Trim(), s1 + 1);
+            int e1s2 = DbProxy.FindSplit(dr, p[1].Trim(), s1 + 1);
 
             // Each parser reads the columns from one split point up to the next. For example, with
             // split ordinals 3,5,8,10,12 and 15 fields, T1 reads columns 0–2, T2 reads 3–4, and T6
             // reads 12–14.
             var p2 = Dapper.SqlMapper.GetRowParser<T2>(dr, null, s1, e1s2 - s1);
-            int e2s3 = GetSplitOrdinal(dr, p[2].Trim(), e1s2 + 1);
+            int e2s3 = DbProxy.FindSplit(dr, p[2].Trim(), e1s2 + 1);
 
             var p3 = Dapper.SqlMapper.GetRowParser<T3>(dr, null, e1s2, e2s3 - e1s2);
-            int e3s4 = GetSplitOrdinal(dr, p[3].Trim(), e2s3 + 1);
+            int e3s4 = DbProxy.FindSplit(dr, p[3].Trim(), e2s3 + 1);
 
             var p4 = Dapper.SqlMapper.GetRowParser<T4>(dr, null, e2s3, e3s4 - e2s3);
-            int e4s5 = GetSplitOrdinal(dr, p[4].Trim(), e3s4 + 1);
+            int e4s5 = DbProxy.FindSplit(dr, p[4].Trim(), e3s4 + 1);
 
             var p5 = Dapper.SqlMapper.GetRowParser<T5>(dr, null, e3s4, e4s5 - e3s4);
             var p6 = Dapper.SqlMapper.GetRowParser<T6>(dr, null, e4s5, dr.FieldCount - e4s5);
