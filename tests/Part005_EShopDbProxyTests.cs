@@ -125,22 +125,11 @@ namespace Store.Tests
         [Fact]
         public void MultiMappingSplitsAtEachRepeatedIdInTurn()
         {
-            using (var cn = new System.Data.SQLite.SQLiteConnection("Data Source=:memory:"))
-            {
-                cn.Open();
-                Func<Type, Delegate, string, string> read = (proxy, map, splitOn) =>
-                {
-                    int n = proxy.GetGenericArguments().Length;
-                    var cmd = cn.CreateCommand();
-                    cmd.CommandText = "select " + string.Join(", ", Enumerable.Range(1, n).Select(i => i + " as id, 'p" + i + "' as name"));
-                    var method = proxy.GetMethod("ReadAndMapItems", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).MakeGenericMethod(typeof(string));
-                    return string.Join(";", (IEnumerable<string>)method.Invoke(null, new object[] { cmd.ExecuteReader(), map, splitOn, true }));
-                };
-                Func<Part, string> s = p => p.id + " " + p.name;
-                Assert.Equal("1 p1|2 p2", read(typeof(DbProxy<Part, Part>), (Func<Part, Part, string>)((a, b) => s(a) + "|" + s(b)), "id"));
-                Assert.Equal("1 p1|2 p2|3 p3", read(typeof(DbProxy<Part, Part, Part>), (Func<Part, Part, Part, string>)((a, b, c) => s(a) + "|" + s(b) + "|" + s(c)), "id,id"));
-                Assert.Equal("1 p1|2 p2|3 p3|4 p4", read(typeof(DbProxy<Part, Part, Part, Part>), (Func<Part, Part, Part, Part, string>)((a, b, c, d) => s(a) + "|" + s(b) + "|" + s(c) + "|" + s(d)), "id,id,id"));
-            }
+            Func<Type, Delegate, string, string> read = TestSupport.MapRepeatedIds;
+            Func<Part, string> s = p => p.id + " " + p.name;
+            Assert.Equal("1 p1|2 p2", read(typeof(DbProxy<Part, Part>), (Func<Part, Part, string>)((a, b) => s(a) + "|" + s(b)), "id"));
+            Assert.Equal("1 p1|2 p2|3 p3", read(typeof(DbProxy<Part, Part, Part>), (Func<Part, Part, Part, string>)((a, b, c) => s(a) + "|" + s(b) + "|" + s(c)), "id,id"));
+            Assert.Equal("1 p1|2 p2|3 p3|4 p4", read(typeof(DbProxy<Part, Part, Part, Part>), (Func<Part, Part, Part, Part, string>)((a, b, c, d) => s(a) + "|" + s(b) + "|" + s(c) + "|" + s(d)), "id,id,id"));
         }
     }
 }

@@ -130,22 +130,12 @@ namespace Store.Tests
         [Fact]
         public void MultiMappingSplitsAtEachRepeatedIdInTurn()
         {
-            using (var cn = new System.Data.SQLite.SQLiteConnection("Data Source=:memory:"))
-            {
-                cn.Open();
-                Func<Type, Delegate, string, string> read = (proxy, map, splitOn) =>
-                {
-                    var cmd = cn.CreateCommand();
-                    cmd.CommandText = "select " + string.Join(", ", Enumerable.Range(1, proxy.GetGenericArguments().Length).Select(i => i + " as id, 'p" + i + "' as name"));
-                    var method = proxy.GetMethod("ReadAndMapItems", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).MakeGenericMethod(typeof(string));
-                    return string.Join(";", (IEnumerable<string>)method.Invoke(null, new object[] { cmd.ExecuteReader(), map, splitOn, true }));
-                };
-                Func<Part[], string> s = ps => string.Join("|", ps.Select(p => p.id + " " + p.name));
-                Assert.Equal("1 p1|2 p2", read(typeof(DbProxy<Part, Part>), (Func<Part, Part, string>)((a, b) => s(new[] { a, b })), "id"));
-                Assert.Equal("1 p1|2 p2|3 p3|4 p4", read(typeof(DbProxy<Part, Part, Part, Part>), (Func<Part, Part, Part, Part, string>)((a, b, c, d) => s(new[] { a, b, c, d })), "id,id,id"));
-                Assert.Equal("1 p1|2 p2|3 p3|4 p4|5 p5|6 p6|7 p7", read(typeof(DbProxy<Part, Part, Part, Part, Part, Part, Part>),
-                    (Func<Part, Part, Part, Part, Part, Part, Part, string>)((a, b, c, d, e, f, g) => s(new[] { a, b, c, d, e, f, g })), "id,id,id,id,id,id"));
-            }
+            Func<Type, Delegate, string, string> read = TestSupport.MapRepeatedIds;
+            Func<Part[], string> s = ps => string.Join("|", ps.Select(p => p.id + " " + p.name));
+            Assert.Equal("1 p1|2 p2", read(typeof(DbProxy<Part, Part>), (Func<Part, Part, string>)((a, b) => s(new[] { a, b })), "id"));
+            Assert.Equal("1 p1|2 p2|3 p3|4 p4", read(typeof(DbProxy<Part, Part, Part, Part>), (Func<Part, Part, Part, Part, string>)((a, b, c, d) => s(new[] { a, b, c, d })), "id,id,id"));
+            Assert.Equal("1 p1|2 p2|3 p3|4 p4|5 p5|6 p6|7 p7", read(typeof(DbProxy<Part, Part, Part, Part, Part, Part, Part>),
+                (Func<Part, Part, Part, Part, Part, Part, Part, string>)((a, b, c, d, e, f, g) => s(new[] { a, b, c, d, e, f, g })), "id,id,id,id,id,id"));
         }
     }
 }

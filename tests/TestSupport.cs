@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -22,6 +23,22 @@ namespace Store.Tests
             int port = ((IPEndPoint)l.LocalEndpoint).Port;
             l.Stop();
             return port;
+        }
+
+        /// <summary>
+        /// Reads one SQLite row of "k as id, 'pk' as name" pairs (k = 1 .. the proxy's type count), as
+        /// joined tables return their keys, through the multi-mapping proxy type's ReadAndMapItems.
+        /// </summary>
+        internal static string MapRepeatedIds(Type proxy, Delegate map, string splitOn)
+        {
+            using (var cn = new System.Data.SQLite.SQLiteConnection("Data Source=:memory:"))
+            {
+                cn.Open();
+                var cmd = cn.CreateCommand();
+                cmd.CommandText = "select " + string.Join(", ", Enumerable.Range(1, proxy.GetGenericArguments().Length).Select(i => i + " as id, 'p" + i + "' as name"));
+                var method = proxy.GetMethod("ReadAndMapItems", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).MakeGenericMethod(typeof(string));
+                return string.Join(";", (System.Collections.Generic.IEnumerable<string>)method.Invoke(null, new object[] { cmd.ExecuteReader(), map, splitOn, true }));
+            }
         }
 
         /// <summary>A new empty folder under the temporary path.</summary>
