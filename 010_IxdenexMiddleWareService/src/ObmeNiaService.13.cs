@@ -52,10 +52,10 @@ namespace Ixdenex.MiddleWare.Service
                         {
                             continue;
                         }
-                        // Each item is name|title|qty|fee. A segment with fewer than three fields
+                        // Each item is name|title|qty|fee. A segment with fewer than four fields
                         // is skipped rather than rejected.
                         arr3 = str.Split(new string[] { "|", "|" }, StringSplitOptions.RemoveEmptyEntries);
-                        if (arr3.Length >= 3)
+                        if (arr3.Length >= 4)
                         {
                             data.Add(new
                             {
@@ -109,7 +109,7 @@ namespace Ixdenex.MiddleWare.Service
                         // The fields are goods id, name, quantity and fee, in the same order as
                         // the Alipay items.
                         arr3 = str.Split(new string[] { "|", "|" }, StringSplitOptions.RemoveEmptyEntries);
-                        if (arr3.Length >= 3)
+                        if (arr3.Length >= 4)
                         {
                             data.Add(new
                             {
@@ -161,7 +161,7 @@ namespace Ixdenex.MiddleWare.Service
                             continue;
                         }
                         arr3 = str.Split(new string[] { "|", "|" }, StringSplitOptions.RemoveEmptyEntries);
-                        if (arr3.Length >= 3)
+                        if (arr3.Length >= 4)
                         {
                             data.Add(new
                             {
@@ -218,7 +218,7 @@ namespace Ixdenex.MiddleWare.Service
                         // The third field is the fee and the fourth the quantity, which is the
                         // reverse of the other channels.
                         arr3 = str.Split(new string[] { "|", "|" }, StringSplitOptions.RemoveEmptyEntries);// 1|1|1|1
-                        if (arr3.Length >= 3)
+                        if (arr3.Length >= 4)
                         {
                             data.Add(new
                             {
