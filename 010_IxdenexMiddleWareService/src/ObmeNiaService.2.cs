@@ -41,7 +41,7 @@ namespace Ixdenex.MiddleWare.Service
                 string orderNo = collection["OrderNo"];
                 string orderName = collection["OrderName"];
                 string payCode = collection["PayCode"];
-                if (payCode.Length > 60 && payCode.StartsWith("1") == false) { payCode = OrderEncrypt.Decrypt(payCode); }
+                if (payCode != null && payCode.Length > 60 && payCode.StartsWith("1") == false) { payCode = OrderEncrypt.Decrypt(payCode); }
                 string orderInfo = collection["OrderInfo"];
                 bool needSplit = collection["NeedSplit"] == "1" ? true : false;
                 string merchantShopId = fCode;
@@ -99,7 +99,7 @@ namespace Ixdenex.MiddleWare.Service
                 string payChannel = "Ali";
                 if (!string.IsNullOrEmpty(payCode))
                 {//被扫
-                    if (payCode.Length < 12)
+                    if (payCode.Length < 12 && payCode != "MemberCard" && payCode != "NoPayment")
                     {
                         return JsonConvert.SerializeObject(new { ok = false, msg = "付款码位数错误 " + payCode });
                     }
