@@ -209,7 +209,7 @@ namespace Ixdenex.MiddleWare.Service
                 MonitoerResult result = new MonitoerResult()
                 {
                     Result = false,
-                    Msg = "请求异常" + ex.ToString()
+                    Msg = "请求异常"
                 };
 
                 return JsonConvert.SerializeObject(result);
