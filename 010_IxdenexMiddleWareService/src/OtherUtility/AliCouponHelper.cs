@@ -242,9 +242,9 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                 // log.
                 Ixdenex.MiddleWare.Business.LogService.Logger.WritePayLog("支付宝卡券核销:", $"请求:{reqJson}{Environment.NewLine}响应:{response}{Environment.NewLine}异常:{ex}");
                 Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("支付宝卡券核销:", ex.ToString());
-                // A verify that cannot be completed is reported as Fail. The query below reports
-                // the same situation as Exception.
-                return CreateFaildResult(ex.Message);
+                // A verify that cannot be completed leaves the outcome unknown, so it is reported
+                // as Exception, the same as the query below, and the caller can query again.
+                return CreateExceptionResult(ex.Message);
             }
 
             Ixdenex.MiddleWare.Business.LogService.Logger.WritePayLog("支付宝卡券核销请求:", $"请求:{reqJson} 响应:{response}");
