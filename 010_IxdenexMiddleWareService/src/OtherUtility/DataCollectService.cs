@@ -56,7 +56,13 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                     {
                         dataCollectApiUrl = "http://datacollect.example";
                     }
-                    TranDataCollect();
+                    try
+                    {
+                        TranDataCollect();
+                    }
+                    catch (Exception)
+                    {
+                    }
                     System.Threading.Thread.Sleep(600000);
                 }
             }
@@ -90,7 +96,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             using (var con = GetConnection())
             {
                 var shopFilter = shopNos != "" ? string.Format(" and shop_no in ({0})", shopNos) : "";
-                sfraws = con.Query<SaleFlow>(string.Format(@"select * from v_sale_flow_raw where id >= @lastId{0} order by id limit {2} offset ({1} - 1) * {2}",
+                sfraws = con.Query<SaleFlow>(string.Format(@"select * from v_sale_flow_raw where id > @lastId{0} order by id limit {2} offset ({1} - 1) * {2}",
                 shopFilter, page, pageSize, shopFilter, page), new { serialNo, lastId }).ToArray();
             }
             if (sfraws == null || shopNos == "" || sfraws.Length == 0)
