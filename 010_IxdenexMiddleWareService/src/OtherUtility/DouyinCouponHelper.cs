@@ -391,17 +391,16 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility {
 			{
 				LogService.Logger.WritePayLog("DouyinCouponHelper", string.Format("接收数据:request={0}{1}response={2}{3}error={4}", util_requestStr, Environment.NewLine, responseStr, Environment.NewLine, ex));
 				Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("DouyinCouponHelper", ex.ToString());
-				// A failed redeem call reports Fail, so the cashier is told the coupon was not
-				// taken.
-				return CreateFaildResult(ex.Message);
+				// A failed redeem call reports Exception rather than Fail, because the coupon may
+				// already be redeemed and its state is unknown.
+				return CreateExceptionResult(ex.Message);
 			}
 			#endregion
 			#endregion
 			LogService.Logger.WritePayLog("DouyinCouponHelper", string.Format("接收数据:request={0} response={1}", util_requestStr, responseStr));
 
 			#region 处理抖音返回值
-			// Any state other than Fail or Error counts as success here. Only the query path maps
-			// Pending to a pending result.
+			// Any state other than Fail, Error or Pending counts as success here.
 			if (util_response.State == CouponResponseState.Fail)
 			{
 				return CreateFaildResult(util_response.Message);
@@ -411,6 +410,13 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility {
 				IxdenexPayResult tmp = new IxdenexPayResult();
 				tmp.State = PayResultState.Exception;
 				tmp.message = util_response.Message;
+				return tmp;
+			}
+			if (util_response.State == CouponResponseState.Pending)
+			{
+				IxdenexPayResult tmp = new IxdenexPayResult();
+				tmp.State = PayResultState.Pending;
+				tmp.message = util_response.Message == null ? "正在核销中" : util_response.Message;
 				return tmp;
 			}
 			// The coupon details travel to the caller only as JSON in extend_params.
