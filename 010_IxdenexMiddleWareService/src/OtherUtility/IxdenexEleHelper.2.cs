@@ -87,7 +87,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                         {
                             brcd = (string)(Ixdenex.Global.TypeHelper.ObjectToString(brcd.ToString())),
                             itemName = item["name"].ToString(),
-                            dealTotal = Ixdenex.Global.TypeHelper.ObjectToDecimal(item["price"].ToString()) / 100,
+                            dealTotal = Ixdenex.Global.TypeHelper.ObjectToDecimal(item["price"].ToString()) / 100 * Ixdenex.Global.TypeHelper.ObjectToDecimal(item["num"].ToString()),
                             price = Ixdenex.Global.TypeHelper.ObjectToDecimal(item["price"].ToString()) / 100,
                             qty = Ixdenex.Global.TypeHelper.ObjectToDecimal(item["num"].ToString()),
                         });
