@@ -90,7 +90,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                         // sheet is still returned, possibly with an empty detail array.
                         if (cmd == null || string.IsNullOrEmpty(cmd.ToString()))
                         {
-                            Logger.WriteTOBPLog("美团外卖库", "订单明细", "订单:" + order_id + "写入失败;商品编码:" + item["app_food_code"] + ",故名称:");
+                            Logger.WriteTOBPLog("美团外卖库", "订单明细", "订单:" + order_id + "写入失败;商品编码:" + foodCode + ",故名称:");
                             continue;
                         }
                         // sale_money is price times quantity. For example, a price of 12.5 and a
