@@ -343,7 +343,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
 					{
 						string tenantSql = string.Format(IxdenexWxdResource.WriteOff_QueryTenantStateFormat, EscapeSqlText(res.Result), EscapeSqlText(res.Result.Substring(3)), EscapeSqlText(res.Result), EscapeSqlText(res.Result.Substring(3)));
 						tenantStates = cn.Query<KeyValuePair<string, string>>(tenantSql, null).ToDictionary(kv => kv.Key, kv => kv.Value);
-						if (tenantStates.Count == 0 || tenantStates.Count == tenantStates.Values.Count(v => v != IxdenexWxdResource.WriteOff_SkipTenantState))
+						if (tenantStates.Count == 0 || tenantStates.Count == tenantStates.Values.Count(v => v == IxdenexWxdResource.WriteOff_SkipTenantState))
 						{
 							LogService.Logger.WriteTOBPLog("餐厅管理系统", "中间件-数据核销", IxdenexWxdResource.WriteOff_NoTenantToWriteOff);
 							return false;
@@ -680,12 +680,12 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
 									{
 										cn.Execute(IxdenexWxdResource.NewOrder_InsertOrderPayment, orderPaymentRecord, sqlTran);
 									}
+									cn.Execute(IxdenexWxdResource.Set_EShopOrder_DownLoadTag_1, new
+									{
+										TenantId = wxdhxRet.data.Order.TenantId,
+										OrderNo = wxdhxRet.data.Order.OrderNo
+									}, sqlTran);
 								}
-								cn.Execute(IxdenexWxdResource.Set_EShopOrder_DownLoadTag_1, new
-								{
-									TenantId = wxdhxRet.data.Order.TenantId,
-									OrderNo = wxdhxRet.data.Order.OrderNo
-								}, sqlTran);
 								sqlTran.Commit();
 							}
 							catch (Exception ex)
