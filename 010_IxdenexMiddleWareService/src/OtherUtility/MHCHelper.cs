@@ -19,10 +19,8 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             catch (Exception ex)
             {
                 Logger.WriteTOBPLog("星河调用方法", "timelog", "WebServiceUrl:" + url + "    功能名称:" + funName + "   传入参数:" + xmlBody + "   抛出异常:" + ex.ToString());
-                // Failure is not signalled to the caller: the exception text comes back as an
-                // ordinary reply string, so callers cannot tell an error from a gateway response
-                // by type.
-                return ex.ToString();
+                // The failure is logged and then passed on to the caller.
+                throw;
             }
         }
     }
