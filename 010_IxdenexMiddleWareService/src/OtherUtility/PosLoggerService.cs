@@ -62,7 +62,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             PosLogDirectory = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PosLog");
             taskDic = new ConcurrentDictionary<string, PosLogTask>();
 
-            new System.Threading.Thread(CleanupLoop).Start();
+            new System.Threading.Thread(CleanupLoop) { IsBackground = true }.Start();
         }
 
         #region 网络流打印机PosLog相关
@@ -88,7 +88,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                     var name = Path.GetFileName(branchList[j]);
                     // Only subfolders whose names parse as a date are considered. Anything else is
                     // kept.
-                    if (DateTime.TryParse(name, out var date))
+                    if (DateTime.TryParseExact(name, "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out var date))
                     {
                         // A folder is deleted once more than ten days have passed since the parsed
                         // date.
@@ -322,6 +322,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                         // The key is rebuilt from the task's own fields, so it matches the key it
                         // was stored under.
                         taskDic.TryRemove(GetKey(obj.BranchNo, obj.PosNo, obj.LogDate), out removed);
+                        GenerateTaskJson();
                     }
                 }
                 // Expiry is checked every two seconds, so a task can outlive its RemoveTime by up
