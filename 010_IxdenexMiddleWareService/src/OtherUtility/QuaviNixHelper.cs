@@ -42,8 +42,8 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                     values (@id,@card_id,@coupon_no,getdate(),@begin_time,@end_time)";
             coupons_sql = @"insert into coupon_log (id,card_id,coupon_no,CREATE_TIME,valid_begin_time,valid_end_time) 
                     select item as id, @card_id as card_id,'' as coupon_no, getdate() as CREATE_TIME, @begin_time, @end_time from dbo.Fn_Split(@ids,',')";
-            sqlGetExchangeItemList = "select (ROW_NUMBER() over (order by exchange_points) - 1) / @pageSize + 1 as pageNum, * from dbo.exchange_item where item_name like @itemName";
-            sqlGetHasExchangeItemList = "select (ROW_NUMBER() over (order by l.create_time desc) - 1) / @pageSize + 1 as pageNum, i.sub_item_no,i.item_name,l.create_time as exchange_time,i.item_pic as item_path,l.awards_no as card_no,l.awards_password as card_pwd,i.item_type from exchange_item_cust_log as l with(nolock) join exchange_item as i with(nolock) on l.sub_item_no = i.sub_item_no where i.item_name like @itemName and l.mobile_no = @mobileNo";
+            sqlGetExchangeItemList = "select * from (select ROW_NUMBER() over (order by exchange_points) as rowNum, * from dbo.exchange_item where item_name like @itemName) t where rowNum between @offset and @limit order by rowNum select count(*) from dbo.exchange_item where item_name like @itemName";
+            sqlGetHasExchangeItemList = "select * from (select ROW_NUMBER() over (order by l.create_time desc) as rowNum, i.sub_item_no,i.item_name,l.create_time as exchange_time,i.item_pic,i.item_pic as item_path,l.awards_no as card_no,l.awards_password as card_pwd,i.item_type from exchange_item_cust_log as l with(nolock) join exchange_item as i with(nolock) on l.sub_item_no = i.sub_item_no where i.item_name like @itemName and l.mobile_no = @mobileNo) t where rowNum between @offset and @limit order by rowNum select count(*) from exchange_item_cust_log as l with(nolock) join exchange_item as i with(nolock) on l.sub_item_no = i.sub_item_no where i.item_name like @itemName and l.mobile_no = @mobileNo";
             sqlExchangeItem = "set nocount on exec [UP_exchange_item_new] @mobileNo,@subItemNo,0,@errorCode output,@errorText output";
             sqlExchangeCoupon = "set nocount on exec [UP_exchange_item_new] @mobileNo,@subItemNo,1,@errorCode output,@errorText output";
             sqlGetExchangeItemDetail = @"select sub_item_no,item_name,item_pic as image_path,msg_tip as exchange_tip,item_desc,item_type from exchange_item where sub_item_no = @subItemNo
@@ -381,7 +381,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                         limit_end_time = dr["limit_end_time"] is DBNull ? "" : dr["limit_end_time"].ToString(),
                         limit_item_type = dr["limit_item_type"] is DBNull ? "" : dr["limit_item_type"].ToString(),
                         limit_week = dr["limit_week"] is DBNull ? "" : dr["limit_week"].ToString(),
-                        limit_specpx_item = !(dr["fix_start_time"] is DBNull) && dr["fix_start_time"].ToString().Equals("2"),
+                        limit_specpx_item = !(dr["limit_specpx_item"] is DBNull) && dr["limit_specpx_item"].ToString().Equals("2"),
                         limit_vippx_item = !(dr["limit_vippx_item"] is DBNull) && dr["limit_vippx_item"].ToString().Equals("2")
                     });
                     var coupon_type = types.Last();
