@@ -88,7 +88,12 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             BranchAuthResult authResult = null;
             // A cached valid result is reused with no call; a cached invalid one is trusted for 10
             // minutes from CacheTime, after which the server is asked again.
-            if (authCache.TryGetValue((string)shop_id, out authResult))
+            bool cached;
+            lock (authCache)
+            {
+                cached = authCache.TryGetValue((string)shop_id, out authResult);
+            }
+            if (cached)
             {
                 if (IsTokenValid(authResult))
                 {
