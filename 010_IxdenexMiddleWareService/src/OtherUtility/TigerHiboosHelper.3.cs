@@ -17,8 +17,8 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             var registerNo = BLL.CheckRegister._MainSerialNo;
             var savedOrders = new Dictionary<string, List<string>>();
             // Each id joins three columns with '-'. Only rows flagged NEO with a positive 券数 for
-            // the current channel are picked, and they are re-saved before the server is asked for
-            // newer orders.
+            // the current channel are picked, and their ids join the exclusion list before the server
+            // is asked for newer orders.
             var sql = ("select 交易时间||'-'||卖家备注2||'-'||卖家备注1 as TransactionId from 流水_电子 where TransactionIdFlag = 'NEO' AND 券数 > 0 and 备注1 = @Channel");
             while (true)
             {
@@ -53,7 +53,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                             }
                             if (orderTimes != null && orderTimes.Length > 0)
                             {
-                                SaveOrders(orderTimes, orders, true);
+                                orders.AddRange(orderTimes.Except(orders).ToArray());
                             }
                         }
                         catch (Exception exx)
