@@ -162,7 +162,7 @@ FROM
                     if (!cache.WeightMaps.TryGetValue(info.barcode_code2, out weight))
                     {
                         cache.WeightMaps = RefreshWeightMaps(cn);
-                        if (!cache.WeightMaps.TryGetValue(info.barcode_code1, out weight))
+                        if (!cache.WeightMaps.TryGetValue(info.barcode_code2, out weight))
                         {
                             err = "门店:" + order.shopCode + ",订单:" + order.orderCode + ",获取商品重量异常，barcode：" + info.barcode_code2 + info.item_name + ", barcode：" + info.barcode_code1;
                             FileLogHelper.OtherLog("TigerHiboosService.OrderService", err, "");
@@ -303,7 +303,7 @@ FROM
                 paid_amt = realPaymentSum;
                 // The rate scales each line so the lines add up to the order payment. For example,
                 // a payment of 90 over line totals of 100 gives a rate of 0.9.
-                decimal rate = realPaymentSum / totalAmount;
+                decimal rate = totalAmount == 0 ? 0 : realPaymentSum / totalAmount;
                 decimal detailSum = 0;
                 for (int detailIndex = 0; detailIndex < sheet.SheetDetails.Length; detailIndex++)
                 {
@@ -322,7 +322,7 @@ FROM
                 // the last line so the lines match paid_amt exactly. That line's unit price is
                 // then left unrounded.
                 decimal realAmountDiff = paid_amt - detailSum;
-                if (realAmountDiff != 0)
+                if (realAmountDiff != 0 && sheet.SheetDetails.Length > 0)
                 {
                     var lastItem = sheet.SheetDetails[sheet.SheetDetails.Length - 1];
                     decimal lastAmount = lastItem.sale_money + realAmountDiff;
