@@ -19,11 +19,11 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility {
 				timeClause = "     and  A.LastUpdateDate >= @LastUpdateDate\r\n";
 				param.Add("LastUpdateDate", lastUpdateTime, DbType.DateTime, ParameterDirection.Input, null);
 			}
-			// An exclusion filter opens with "where" when there is no time clause, and with "and"
-			// when there is one.
+			// An exclusion filter opens with "and" either way, since the main select already has
+			// a where clause.
 			if (cache.Config.ExcludeClasses.Length > 0) {
 				if (timeClause.Length == 0) {
-					timeClause = "   where ";
+					timeClause = "     and ";
 				}
 				else {
 					timeClause += "    and ";
@@ -36,7 +36,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility {
             DateTime? newLastUpdateTime;
             var getWrongCategorySql = @"
 select max(CategoryErpUpdate) [Time] from t_Hiboos_Category where CategorySource is null or CategoryErp is null
-union all
+;
 select max(CategorySourceUpdate) [Time] from t_Hiboos_Category where CategorySource is null or CategoryErp is null
 ";
 			try {
@@ -109,14 +109,15 @@ isnull(A.CategorySourceName, A.CategoryErpName) venderCategoryNameLevel3
   from t_Item A
   join t_Hiboos_Category B
     on A.ClassNo = B.ClassNo
+ where isnull(B.CategorySource, B.CategoryErp) in (select venderCategoryCodeLevel3 from TS)
 ",
 limitClause);
 
 			var replacement = "";
 			if (timeClause.Length > 0) {
-				replacement = "   join (select * from t_Item A where\r\n" + timeClause + "\r\n))";
+				replacement = timeClause;
 			}
-			commandText = commandText.Replace("   join t_Item A", replacement);
+			commandText += replacement;
 
 			ItemUploadRequest[] requests;
 			try {
@@ -132,7 +133,7 @@ limitClause);
 				// Codes longer than ClassTiers * 2 characters are cut to that prefix. With
 				// ClassTiers 3 the limit is 6, so "01020304" becomes "010203". The category name
 				// is then taken from the class cache under that prefix, not from the query.
-				if (r.venderCategoryCodeLevel3.Length > cache.Config.ClassTiers * 2)
+				if (r.venderCategoryCodeLevel3 != null && r.venderCategoryCodeLevel3.Length > cache.Config.ClassTiers * 2)
 				{
 					var code = r.venderCategoryCodeLevel3.Substring(0, cache.Config.ClassTiers * 2);
 					string name;
@@ -227,7 +228,7 @@ limitClause);
 					try {
 						// Runs only on a forced full sync, before the range calculation, so the
 						// procedure starts from flow numbers 0.
-						cn.Execute("delete from t_Hiboos_Stock_Flow where SaleFlowNo > 43000", null);
+						cn.Execute("delete from t_Hiboos_CalcRange", null);
 					}
 					catch (Exception ex) {
 						WriteErrorLog("清理计算点异常。", ex);
@@ -261,7 +262,7 @@ order by SegmentNo desc
 
 				cmdText = "up_Hiboos_UpdateCalcRange";
 				try {
-					cn.Execute(cmdText, param, null, 240, CommandType.Text);
+					cn.Execute(cmdText, param, null, 240, CommandType.StoredProcedure);
 				}
 				catch (Exception ex) {
 					WriteErrorLog("计算增量范围异常。", ex);
@@ -297,7 +298,7 @@ order by SegmentNo desc
 				try {
 					// ToDictionary throws on a repeated item key. That exception is caught here
 					// and reported as -1.
-					inventories = SqlMapper.Query<KeyValuePair<string, decimal>>(cn, cmdText, param).ToDictionary(t => t.Key, t => t.Value);
+					inventories = SqlMapper.Query<KeyValuePair<string, decimal>>(cn, cmdText, param, commandType: CommandType.StoredProcedure).ToDictionary(t => t.Key, t => t.Value);
 				}
 				catch (Exception ex) {
 					WriteErrorLog("查询商品库存出现异常。", ex);
@@ -372,6 +373,7 @@ order by SegmentNo desc
 					param = new DynamicParameters();
 					param.Add("BranchNo", branchNo, DbType.AnsiString, ParameterDirection.Input, null);
 					var sb = new StringBuilder("delete from t_Hiboos_Stock_Data where BranchNo = @BranchNo and outSkuId in (\r\n");
+					var ins = new StringBuilder();
 					#region 添加存量信息
 					var j = 0;
 					foreach (var kv in items) {
@@ -383,15 +385,18 @@ order by SegmentNo desc
 						param.Add(qty, kv.value, DbType.Decimal, ParameterDirection.Input, null);
 
 						if (j == 0) {
-							sb.AppendFormat("insert into t_Hiboos_Stock_Data(BranchNo, outSkuId, qty) VALUES (@BranchNo, @{0}, @{1})\r\n", outSkuId, qty);
+							sb.AppendFormat("@{0}\r\n", outSkuId);
+							ins.AppendFormat("insert into t_Hiboos_Stock_Data(BranchNo, outSkuId, qty)\r\nselect @BranchNo, @{0}, @{1}\r\n", outSkuId, qty);
 						}
 						else {
-							sb.Append("union all\r\n");
-							sb.AppendFormat("select @BranchNo, @{0}, @{1}\r\n", outSkuId, qty);
+							sb.AppendFormat(", @{0}\r\n", outSkuId);
+							ins.Append("union all\r\n");
+							ins.AppendFormat("select @BranchNo, @{0}, @{1}\r\n", outSkuId, qty);
 						}
 						j++;
 					}
-					sb.Append(")");
+					sb.Append(")\r\n");
+					sb.Append(ins.ToString());
 					#endregion
 					#endregion
 					try {
