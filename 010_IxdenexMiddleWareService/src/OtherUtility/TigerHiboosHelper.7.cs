@@ -121,11 +121,11 @@ WHERE 1 = 1 {deltaSql}";
                                 sucessKeys.Add(item.traceNumber);
                             }
                         }
-                        // Returns early only when every key in this batch appears among the
+                        // Logs only when every key in this batch appears among the
                         // returned trace numbers.
                         if (sucessKeys.Count > 0 && tmp.Select(t => t.key).ToList().Except(sucessKeys.ToList()).ToList().Count == 0)
                         {
-                            return 0;
+                            LogService.Logger.WriteTOBPLog("INFO", "PriceUpdate/PriceIncrementUpdate", $"PLU[{tmp.Length}] Confirmed");
                         }
                     }
                     else
@@ -144,7 +144,7 @@ WHERE 1 = 1 {deltaSql}";
                     StringBuilder sb = new StringBuilder(@"UPDATE ITEM SET Flag3=Flag3 & (~rstype('HiBoos')) WHERE PLU IN (");
                     int i2 = 0;
                     foreach (var item in tmp) {
-                        if (!sucessKeys.Contains(item.Item.PLU)) {
+                        if (ret.success || sucessKeys.Contains(item.Item.PLU)) {
                             var p1 = $"@PLU{i2}";
                             var p2 = $"@WeightFlag{i2}";
                             var p3 = $"@OffLineFlag{i2}";
@@ -153,11 +153,11 @@ WHERE 1 = 1 {deltaSql}";
                             p.Add(p3, item.PriceRaw, DbType.Decimal, ParameterDirection.Input, null);
                             if (i2 == 0)
                             {
-                                sb.Append($"N'{p1}',{p2},{p3}");
+                                sb.Append($"{p1}");
                             }
                             else
                             {
-                                sb.Append($",N'{p1}',{p2},{p3}");
+                                sb.Append($",{p1}");
                             }
                             i2++;
                         }
