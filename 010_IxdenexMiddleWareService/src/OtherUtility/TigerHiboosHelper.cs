@@ -101,7 +101,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                 }
                 excludeLabel = (String)cache.SkuExcludeLabels[i];
                 paramName = (String)("MW_EX_SKU_LABEL" + i);
-                excludeFilter = (String)(excludeFilter + (" AND P.PRICE_CLASS LIKE :" + paramName));
+                excludeFilter = (String)(excludeFilter + ((i == 0 ? " AND NOT (" : "") + " P.PRICE_CLASS LIKE :" + paramName + (i == cache.SkuExcludeLabels.Length - 1 ? " )" : "")));
                 ((DynamicParameters)p).Add(paramName, (String)((Object)excludeLabel + "%"), new System.Nullable<DbType>(DbType.String), new System.Nullable<ParameterDirection>(ParameterDirection.Input), new System.Nullable<int>(10));
             }
             return excludeFilter;
@@ -117,7 +117,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             {
                 return "";
             }
-            String specialPriceClassFilter = (String)((cache.SpecialPriceMode == 2 ? "P.START_DATE < :MW_CURDATE<char[65535]>" : "") + "( ");
+            String specialPriceClassFilter = (String)((cache.SpecialPriceMode == 2 ? "P.START_DATE < :MW_CURDATE<char[65535]>" + " AND " : "") + "( ");
             String priceClass;
             String paramName;
             for (int i = 0; i < cache.SpecialPriceClasses.Length; i++)
@@ -130,7 +130,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                 // Parameter names are indexed, so each class binds separately as MW_PCLS0,
                 // MW_PCLS1 and so on.
                 paramName = (String)("MW_PCLS" + i);
-                specialPriceClassFilter = (String)(specialPriceClassFilter + (" AND P.PRICE_CLASS LIKE :" + paramName));
+                specialPriceClassFilter = (String)(specialPriceClassFilter + (" P.PRICE_CLASS LIKE :" + paramName));
                 ((DynamicParameters)p).Add(paramName, (String)((Object)priceClass + "%"), new System.Nullable<DbType>(DbType.String), new System.Nullable<ParameterDirection>(ParameterDirection.Input), new System.Nullable<int>(10));
             }
 
