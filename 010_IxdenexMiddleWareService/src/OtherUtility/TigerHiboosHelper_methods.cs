@@ -181,7 +181,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                     c.PrintRules = BuildRules(Convert.ToString(GetValue(cfg, "WXHB-W89901", "")));
                     // KeepFrom is 0 only when this key is exactly "1"; a missing key or any other
                     // value gives 1.
-                    c.KeepFrom = Convert.ToString(GetValue(cfg, "WXHB-W80014", "")) == "1" ? 0 : 1;
+                    c.KeepFrom = Convert.ToString(GetValue(GlobalHelper._Global.GetSysOptionValuesByKeyPrefix("WXHB-W8"), "WXHB-W80014", "")) == "1" ? 0 : 1;
                 }
                 else
                 {
@@ -236,7 +236,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         static Dictionary<string, int> RefreshWeightMaps(object cn)
         {
-            var sql = "SELECT WRITE_CODE, COLOR FROM SET_GOODS_WRITE_CODE";
+            var sql = "SELECT WRITE_CODE AS [Key], COLOR AS [Value] FROM SET_GOODS_WRITE_CODE";
             var result = ((IDbConnection)cn).Query<KeyValuePair<string, string>>(sql);
 
             Dictionary<string, int> d = new Dictionary<string, int>();
@@ -276,7 +276,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         static Dictionary<string, string> RefreshClasses(object cn)
         {
-            var sql = "SELECT classid, classname FROM md_kind";
+            var sql = "SELECT classid AS [Key], classname AS [Value] FROM md_kind";
             var result = ((IDbConnection)cn).Query<KeyValuePair<string, string>>(sql);
             // ToDictionary throws on a repeated classid; the exception reaches LoadConfig's catch
             // and fails the load.
