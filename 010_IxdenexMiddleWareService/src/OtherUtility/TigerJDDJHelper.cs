@@ -328,7 +328,12 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
 
                     if ((auto_status != null && auto_status.ToString() == "1") || isall)
                     {
-                        SycnItem(downBranchS["branch_no"].ToString().Trim(), downBranchS["branch_mch_id"].ToString().Trim(), downBranchS["branch_shop_id"].ToString().Trim(), page, 0);//同步商品
+                        object sync_res = SycnItem(downBranchS["branch_no"].ToString().Trim(), downBranchS["branch_mch_id"].ToString().Trim(), downBranchS["branch_shop_id"].ToString().Trim(), page, 0);//同步商品
+
+                        if (!(bool)sync_res.GetType().GetProperty("success").GetValue(sync_res, null))
+                        {
+                            throw new Exception(Convert.ToString(sync_res.GetType().GetProperty("detail").GetValue(sync_res, null)));
+                        }
 
                         GlobalHelper._Global.GetDBHelper().ExecuteNonQuery("Update [REST].[dbo].[BRANCH] Set jd_item_time=@jd_item_time Where Branch_No=@Branch_No",
                             new IDbDataParameter[]
@@ -907,7 +912,7 @@ and branch_no=@Branch_No", new SqlParameter[] { new SqlParameter("@Saleflow_Com_
                         {
                             qrcode = qrcode_no.ToString().Trim(),//菜码
                             qrcode_cnt = re["skuNum"].ToString(),//数量
-                            qrcode_amt = decimal.Parse(re["jdPrice"].ToString()),//金额
+                            qrcode_amt = decimal.Parse(re["jdPrice"].ToString()) * decimal.Parse(re["skuNum"].ToString()),//金额
                             qrcode_per = decimal.Parse(re["jdPrice"].ToString()),//单价
                             qrcode_ba = decimal.Parse(re["elemeRebatePlatCharge"].ToString())//优惠金额
                         });
