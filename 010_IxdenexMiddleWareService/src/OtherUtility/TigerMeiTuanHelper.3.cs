@@ -222,9 +222,9 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             }
             catch (Exception ex)
             {
-                // An exception is logged and swallowed; the counts gathered so far are returned,
-                // so an error before any send reports zero errors and lets the caller record the
-                // advanced watermark.
+                // An exception is logged and counted as an error, so the caller does not record
+                // the advanced watermark.
+                timesError++;
                 ApplicationLog.SaveLog($"美团菜品价格上传,门店{branch_no}美团id:{app_poi_code}更新时间：", ex + " 异常 " + modelName);
             }
             return new SyncPriceResult()
