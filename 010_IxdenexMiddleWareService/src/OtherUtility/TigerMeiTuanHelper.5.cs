@@ -55,7 +55,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                         }
                         else
                         {
-                            sync_order_time++;
+                            sync_order_time = Convert.ToInt32(DateTime.ParseExact(sync_order_time.ToString(), "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture).AddDays(1).ToString("yyyyMMdd"));
                             com_no = 1;
                         }
                         continue;
