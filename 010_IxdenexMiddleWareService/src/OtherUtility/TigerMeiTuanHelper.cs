@@ -167,7 +167,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             try
             {
                 var pageSize = int.Parse(GlobalHelper._Global.GetSysOptionValue("meituan_pagesize", "500"));
-                // A configured 0 becomes 1. The value is passed to SycnItem as its page argument.
+                // A configured 0 becomes 1. Pulling starts from page 1.
                 if (pageSize == 0) pageSize = 1;
 
                 // With no branch the procedure name has no suffix; otherwise "_" and the branch
@@ -194,7 +194,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                         var online = is_online != null ? is_online.ToString() == "2" : false;
                         if (!(online | isall)) continue;
 
-                        SycnItem(branchNo, app_poi_code, pageSize);
+                        SycnItem(branchNo, app_poi_code, 1);
 
                         SQLHelper.ExecuteNonQuery(GlobalHelper._Global.GetConnectionString(), "UPDATE T_PLANWORK_SCALE SET SIGNTIME = @STIME WHERE StoreId = @ID",
                             new SqlParameter("@STIME", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")),
@@ -393,7 +393,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                 sql = "SELECT INOUTFLOWNO, SALEFLOWNO FROM T_MEITUAN_BRANCH_MAP WHERE (BRANCH_NO = CAST(@PARAM1 AS INTEGER))";
                 try
                 {
-                    syncPoint = connection.Query<StockSyncPoint>(sql).First();
+                    syncPoint = connection.Query<StockSyncPoint>(sql, new { PARAM1 = Convert.ToString(branchNo) }).First();
                 }
                 catch (Exception ex)
                 {
@@ -427,13 +427,13 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                     return false;
                 }
 
-                // The flow numbers read before the procedure ran are written back to the map row
+                // The flow numbers passed in are written back to the map row
                 // matching both branch and store.
                 SQLHelper.ExecuteNonQuery(GlobalHelper._Global.GetConnectionString(), "UPDATE T_MEITUAN_BRANCH_MAP SET INOUTFLOWNO=@INOUTFLOWNO, SALEFLOWNO=@SALEFLOWNO WHERE BRANCH_NO=@BRANCH_NO AND STORE_ID=@STORE_ID",
                     new System.Data.SqlClient.SqlParameter("@BRANCH_NO", branchNo),
                     new System.Data.SqlClient.SqlParameter("@STORE_ID", app_poi_code),
-                    new System.Data.SqlClient.SqlParameter("@INOUTFLOWNO", syncPoint.InoutflowNo),
-                    new System.Data.SqlClient.SqlParameter("@SALEFLOWNO", syncPoint.SaleflowNo)
+                    new System.Data.SqlClient.SqlParameter("@INOUTFLOWNO", inoutflowno),
+                    new System.Data.SqlClient.SqlParameter("@SALEFLOWNO", saleflowno)
                 );
                 return true;
             }
