@@ -146,7 +146,7 @@ namespace Ixdenex.MiddleWare.Service.Service.BLL
                                 cardInfo.EndDate = vipInfo.GetDateTime(4);
                             // The points column is cast to money in the query and converted to
                             // decimal here.
-                            cardInfo.ResidualIntegral = Convert.ToDecimal(vipInfo.GetString(5));
+                            cardInfo.ResidualIntegral = Convert.ToDecimal(vipInfo.GetValue(5));
                             if (!vipInfo.IsDBNull(6))
                                 cardInfo.Birthday = vipInfo.GetDateTime(6);
                             cardInfo.State = true;
