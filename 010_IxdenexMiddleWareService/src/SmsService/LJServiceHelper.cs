@@ -366,9 +366,8 @@ namespace Ixdenex.MiddleWare.Service.SmsService
                 // passed as mobile is not sent.
                 string res = "?cmd=" + token + "&userCheckID=" + checkID + "&userWriteID=" + userWriteID;
 
-                // The final address has the form base + endpoint + "??cmd=…", because res already
-                // starts with "?".
-                string postresult = PostHttp(_Service.ManUrl + LJServiceHelper._Service.CheckIDUrl + "?" + res);
+                // The final address has the form base + endpoint + "?cmd=…": res already starts with "?".
+                string postresult = PostHttp(_Service.ManUrl + LJServiceHelper._Service.CheckIDUrl + res);
 
                 if (!string.IsNullOrEmpty(postresult))
                 {
@@ -420,11 +419,11 @@ namespace Ixdenex.MiddleWare.Service.SmsService
             {
                 string res = "&userID=" + userID + "&userWriteID=" + userWriteID;
 
-                // cmd is placed in the URL here. Appending "?" and res, which starts with "&",
-                // gives an address ending in "?cmd=T?&userID=U&userWriteID=W".
+                // cmd is placed in the URL here. Appending res, which starts with "&",
+                // gives an address ending in "?cmd=T&userID=U&userWriteID=W".
                 string url = _Service.ManUrl + LJServiceHelper._Service.CheckDKey + "?cmd=" + token;
 
-                string postresult = PostHttp(url + "?" + res);
+                string postresult = PostHttp(url + res);
 
                 if (!string.IsNullOrEmpty(postresult))
                 {
