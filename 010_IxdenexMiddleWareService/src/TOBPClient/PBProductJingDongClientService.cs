@@ -157,11 +157,11 @@ namespace Ixdenex.MiddleWare.Service.TOBPClient
                 phone = "";
             }
 
-            // The telephone field keeps at most its first 5 characters; shorter values pass
+            // The telephone field keeps at most its first 11 characters; shorter values pass
             // unchanged.
-            if (phone.Length > 5)
+            if (phone.Length > 11)
             {
-                phone = phone.Substring(0, 5);
+                phone = phone.Substring(0, 11);
 
             }
 
