@@ -233,10 +233,10 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
                 do
                 {
                     Page++;
-                    // flowID starts at "-9999", so this guard is false until GetAlipayShopID
-                    // replaces it with a page count; the loop also runs only while flowID is still
+                    // flowID starts at "-9999", so the first pass always calls GetAlipayShopID,
+                    // which replaces it with a page count; the loop also runs only while flowID is still
                     // "-9999", so once a page count arrives the do-while ends after this pass.
-                    if (Page <= int.Parse(flowID))
+                    if (flowID == "-9999" || Page <= int.Parse(flowID))
                     {
                         if (((AlipayHelper)HelperFactory.CreateAlipayInstance()).GetAlipayShopID(Page, ref idd, ref _applyID, ref flowID, ref message))
                         {
