@@ -30,10 +30,9 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
 			{
 				AlipayOfflineMarketShopQuerydetailRequest request = new AlipayOfflineMarketShopQuerydetailRequest();
 
-				// shopID goes into the JSON without quotes or escaping, so it must already be a
-				// valid JSON value, such as a numeric id.
+				// shopID goes into the JSON as a quoted string, as the shop_id of the other requests.
 				request.BizContent = "{" +
-						"\"shop_id\":" + shopID +
+						"\"shop_id\":\"" + shopID + "\"" +
 						"}";
 
 				// If AlipayClient is not a DefaultAopClient, the cast throws and the catch below
