@@ -221,9 +221,9 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
                     {
                         Dictionary<string, string> _R_Result = JsonTools.JavaJsonToObject<Dictionary<string, string>>(_R);
                         // The platform's token replaces the grid token only when the response has
-                        // a "token" key whose value is empty; otherwise the grid's PID and token
+                        // a "token" key whose value is not empty; otherwise the grid's PID and token
                         // are stored unchanged.
-                        if (_R_Result.ContainsKey("token") && string.IsNullOrEmpty(_R_Result["token"]))
+                        if (_R_Result.ContainsKey("token") && !string.IsNullOrEmpty(_R_Result["token"]))
                         {
                             _Value = dg_mchs.Rows[_Index].Cells[1].Value.ToString() + "," + _R_Result["token"];
                         }
@@ -289,8 +289,8 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
 
             string _R = GlobalHelper._Global.RalriTixHelper.GetAlipayAuth(tb_PID.Text.Trim(), Config.APPID, GlobalHelper._Global._MiddleWareArgs.HttpsTls, 1);
             // An "error" in the response lets the user choose whether to continue. The response is
-            // still parsed as JSON below, so a body that is not JSON throws, and this handler has
-            // no catch.
+            // still parsed as JSON below, and a body that is not JSON is reported and nothing is
+            // added.
             if (_R.ToLower().Contains("error"))
             {
                 if (MessageBox.Show("授权查询返回：" + _R + "，是否继续？", "提示", MessageBoxButtons.YesNo) != DialogResult.Yes)
@@ -299,7 +299,16 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
                 }
             }
 
-            Dictionary<string, string> _R_Result = JsonTools.JavaJsonToObject<Dictionary<string, string>>(_R);
+            Dictionary<string, string> _R_Result = null;
+            try
+            {
+                _R_Result = JsonTools.JavaJsonToObject<Dictionary<string, string>>(_R);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("授权查询结果解析失败：" + ex.Message);
+                return;
+            }
             // An empty or missing token leaves whatever is already in tb_token, and that value is
             // written to the row if the user confirms.
             if (_R_Result.ContainsKey("token") && !string.IsNullOrEmpty(_R_Result["token"]))
