@@ -160,10 +160,10 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
                 {
                     if (AlipayHelper.Instance().QueryBranchState(ref status, branchAlipayFlow[cmb_store_id.SelectedValue.ToString()], ref message))
                     {
-                        // When ShopID already holds a value, it is replaced by the queried status
-                        // and saved for the selected branch; when it is empty, the query is
-                        // retried after the wait.
-                        if (!string.IsNullOrEmpty(ShopID))
+                        // When the query returns a status, it is stored as ShopID and saved for
+                        // the selected branch; when it is empty, the query is retried after the
+                        // wait.
+                        if (!string.IsNullOrEmpty(status))
                         {
                             ShopID = status;
                             AlipayHelper.Instance().InsertShopID(ShopID, cmb_store_id.SelectedValue.ToString(), ref message);
