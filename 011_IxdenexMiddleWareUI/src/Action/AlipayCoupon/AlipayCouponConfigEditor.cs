@@ -48,7 +48,7 @@ namespace Ixdenex.MiddleWare.UI.Action.AlipayCoupon
 
             LoadBranches();
 
-            btnSave.Text = isOpend ? "保存" : "关闭分单";
+            btnSave.Text = isOpend ? "保存" : "开启分单";
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -198,7 +198,7 @@ left join [dbo].[downer_ali_shop_role] as r on u.[branch_no] = r.[branch_no]", b
 
             }
 
-            // When the option was off the button reads as closing the split, yet saving sets it to
+            // When the option was off the button reads as opening the split, and saving sets it to
             // "y".
             if (!isOpend)
             {
