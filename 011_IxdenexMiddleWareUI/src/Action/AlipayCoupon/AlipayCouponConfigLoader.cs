@@ -31,7 +31,8 @@ namespace Ixdenex.MiddleWare.UI.Action.AlipayCoupon
         public bool GetStatus()
         {
             // A missing or empty option value both count as not configured.
-            if (string.IsNullOrEmpty(GlobalHelper._Global.GetSysOptionValue(General.SystemOption.OPTIONCODE_ZFBYHQLJ, null)))
+            string optionCode = GlobalHelper._Global._MiddleWareArgs.Product.ProductType == ProductType.Basic ? General.SystemOption.OPTIONCODE_IGHTCARDZFBYHQLJ : General.SystemOption.OPTIONCODE_ZFBYHQLJ;
+            if (string.IsNullOrEmpty(GlobalHelper._Global.GetSysOptionValue(optionCode, null)))
                 return false;
             else
                 return true;
