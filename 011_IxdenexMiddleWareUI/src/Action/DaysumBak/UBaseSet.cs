@@ -65,9 +65,9 @@ namespace Ixdenex.MiddleWare.UI.Action.DaysumBak
             if (BakDataHelper._BakDataHelper.GetDatabaseSettingInfo(out info, ref msg))
             {
                 this.cb_timeBak.Checked = info.TimeBak;
-                // The status label follows whether a time string is stored, not the cb_timeBak
-                // box. A saved time with backup unticked still shows the open state.
-                this.lb_open_state.Text = string.IsNullOrEmpty(info.Time) ? "关闭状态" : "开启状态";
+                // The status label shows the open state only when timed backup is ticked and a
+                // time string is stored.
+                this.lb_open_state.Text = !info.TimeBak || string.IsNullOrEmpty(info.Time) ? "关闭状态" : "开启状态";
                 // An empty stored time falls back to 23:00, the same as the designer default. A
                 // non-empty string that does not parse makes DateTime.Parse throw here.
                 this.dt_time.Value = string.IsNullOrEmpty(info.Time) ? DateTime.Parse("2017-04-25 23:00") : DateTime.Parse(info.Time);
