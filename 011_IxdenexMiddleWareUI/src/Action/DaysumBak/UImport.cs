@@ -15,7 +15,7 @@ namespace Ixdenex.MiddleWare.UI.Action.DaysumBak
 {
     /// <summary>
     /// Import screen: the file name gives the table, the first line lists the columns, and rows are
-    /// written in one transaction after the table is renamed to a _BAK backup.
+    /// written in one transaction after the table is copied to a _BAK backup.
     /// </summary>
     public class UImport : UserControl
     {
@@ -70,13 +70,13 @@ namespace Ixdenex.MiddleWare.UI.Action.DaysumBak
                     using (IDbConnection conn = GlobalHelper._Global.GetDBHelper().GetConnection())
                     {
                         conn.Open();
-                        // The backup rename, every row statement and the final drop all share this
+                        // The backup copy, every row statement and the final drop all share this
                         // transaction, so nothing is kept until Commit runs.
                         IDbTransaction trans = conn.BeginTransaction();
                         // Removes a _BAK table left over from an earlier run, so that the
-                        // sp_rename below can reuse the name.
+                        // copy below can reuse the name.
                         GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(trans, "if object_id('"+ tableName+ "_BAK') is not null drop table " + tableName+ "_BAK");
-                        GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(trans, "sp_rename  " + tableName+ ",  " + tableName+"_BAK");
+                        GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(trans, "select * into " + tableName + "_BAK from " + tableName);
                         FileStream fs = new FileStream(filepath, FileMode.Open, FileAccess.Read);
                         Dictionary<int, string> dic = new Dictionary<int, string>();
                         List<SqlParameter> myparams = new List<SqlParameter>();
@@ -122,7 +122,7 @@ namespace Ixdenex.MiddleWare.UI.Action.DaysumBak
                                 // This is built once from the header and appended to every row's
                                 // statement. Each row must bind @Services_id, so the header has to
                                 // include a Services_id column.
-                                sb.Append("UPDATE " + tableName +" SET " + string.Join(",", arr) + " WHERE Services_id=@Services_id");
+                                sb.Append("UPDATE " + tableName +" SET " + string.Join(",", Array.ConvertAll(arr, c => c + "=@" + c)) + " WHERE Services_id=@Services_id");
                                 continue;
 
                             }
