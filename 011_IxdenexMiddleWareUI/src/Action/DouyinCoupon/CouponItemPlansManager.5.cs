@@ -121,14 +121,17 @@ namespace Ixdenex.MiddleWare.UI.Action.DouyinCoupon
                 BindingSource bindingSource_plans = (BindingSource)DataGridView_main.DataSource;
                 CouponItemsPlanInfo plan = (CouponItemsPlanInfo)bindingSource_plans[row.Index];
                 // A plan without a code exists only in the bound list, so it is dropped locally.
-                // Plans with a code are deleted through CouponPlansUtility by that code instead.
+                // Plans with a code are also deleted through CouponPlansUtility by that code.
                 if (string.IsNullOrWhiteSpace(plan.code))
                 {
                     bindingSource_plans.RemoveAt(row.Index);
+                    bindingSource_allItemsPlans.Remove(plan);
                 }
                 else
                 {
                     CouponPlansUtility.DeleteItemPlan(plan.code);
+                    bindingSource_plans.RemoveAt(row.Index);
+                    bindingSource_allItemsPlans.Remove(plan);
                 }
             }
             ((BindingSource)DataGridView_main.DataSource).ResetBindings(false);
@@ -178,11 +181,13 @@ namespace Ixdenex.MiddleWare.UI.Action.DouyinCoupon
                 switch_xofn_des.Checked = false;
                 // This writes to the current row only, in the column named by
                 // GlobalDefine.CouponCodeDesColumnName.
-                DataGridView_main.CurrentRow.Cells[GlobalDefine.CouponCodeDesColumnName].Value = GlobalDefine.CouponCodeDesTestData;
+                if (DataGridView_main.CurrentRow != null)
+                    DataGridView_main.CurrentRow.Cells[GlobalDefine.CouponCodeDesColumnName].Value = GlobalDefine.CouponCodeDesTestData;
             }
             else
             {
-                DataGridView_main.CurrentRow.Cells[GlobalDefine.CouponCodeDesColumnName].Value = string.Empty;
+                if (DataGridView_main.CurrentRow != null)
+                    DataGridView_main.CurrentRow.Cells[GlobalDefine.CouponCodeDesColumnName].Value = string.Empty;
             }
             // This runs after the cell value is set, whether the switch was turned on or off.
             switch_combineCouponCodeDesCheckedActionChange(false);
