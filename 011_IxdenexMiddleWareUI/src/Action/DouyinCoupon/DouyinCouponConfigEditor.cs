@@ -52,8 +52,8 @@ namespace Ixdenex.MiddleWare.UI.Action.DouyinCoupon
             /// <returns></returns>
             public ModifyType CheckModifyType(BranchInfo newVer)
             {
-                // needCreate is never selected by the load query, so it stays false for loaded
-                // rows unless Dapper maps a column of that name; rows reach the Add branch only
+                // needCreate is selected by the load query and is true for branches without a
+                // config row; rows reach the Add branch only
                 // when it is set.
                 if (this.needCreate)
                 {
@@ -130,7 +130,8 @@ namespace Ixdenex.MiddleWare.UI.Action.DouyinCoupon
                 branch_joinsql = "MAX(ISNULL(cfg.K_PrintTypes,''))";
             }
             string sql = string.Format(@"select pl.branch_no,pl.branch_name,ISNULL(cfg.account_id,'') as account_id,
-                            ISNULL(cfg.app_poi_code,'') as app_poi_code,{0} as coupon_role,0 AS eshop_role, ISNULL(cfg.is_agent_mode,0) as is_agent_mode
+                            ISNULL(cfg.app_poi_code,'') as app_poi_code,{0} as coupon_role,0 AS eshop_role, ISNULL(cfg.is_agent_mode,0) as is_agent_mode,
+                            CAST(MAX(CASE WHEN cfg.branch_no IS NULL THEN 1 ELSE 0 END) AS bit) as needCreate
                                 from printinfo_list pl left join aop_douyincoupon_shop_config cfg 
                                     on pl.branch_no=cfg.branch_no 
 										where Is_intraday_data=0 GROUP BY pl.branch_no,pl.branch_name, cfg.account_id,cfg.app_poi_code, cfg.is_agent_mode 
