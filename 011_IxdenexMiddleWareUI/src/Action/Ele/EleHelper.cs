@@ -82,7 +82,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Ele
                     case Tiger.Utility.Product.ProductType.CY:
                         throw new Exception("天行没有此项功能!");
                     default:
-                        sqlBuilder.Append("SELECT * FROM TB_AUTO_SYNC_SETTING WHERE ITEM = 'EleSalesOrder'");
+                        sqlBuilder.Append("SELECT * FROM TB_AUTO_SYNC_SETTING WHERE ITEM IN ('EleSalesOrder', 'EleAutoTimer')");
                         break;
                 }
                 // Rows are matched on the trimmed ITEM value; a row that matches neither case
@@ -139,10 +139,13 @@ namespace Ixdenex.MiddleWare.UI.Action.Ele
                     default:
                         sqlBuilder.Append("UPDATE TB_AUTO_SYNC_SETTING SET ");
                         sqlBuilder.Append("VALUE = 'N' ");
+                        sqlBuilder.Append("WHERE ITEM = 'EleSalesOrder' ");
                         sqlBuilder.Append("UPDATE TB_AUTO_SYNC_SETTING SET ");
                         sqlBuilder.Append(string.Format("VALUE = '{0}' ", auto_sync ? "Y" : "N"));
+                        sqlBuilder.Append("WHERE ITEM = 'EleSalesOrder' ");
                         sqlBuilder.Append("UPDATE TB_AUTO_SYNC_SETTING SET ");
                         sqlBuilder.Append(string.Format("VALUE = {0} ", sync_time));
+                        sqlBuilder.Append("WHERE ITEM = 'EleAutoTimer' ");
                         break;
                 }
                 // The transaction is opened only after the SQL is built, so the CY product and any
