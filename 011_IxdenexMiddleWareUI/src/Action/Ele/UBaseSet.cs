@@ -150,8 +150,8 @@ namespace Ixdenex.MiddleWare.UI.Action.Ele
                             {
                                 new SqlParameter("@pid",user_branch.ToString()),
                                 new SqlParameter("@shop_id",shop_id.ToString()),
-                                new SqlParameter("@inout_sheet_no",dg_branchs.Rows[i].Cells[3].Value),
-                                new SqlParameter("@saleflow_com_no",dg_branchs.Rows[i].Cells[4].Value),
+                                new SqlParameter("@inout_sheet_no",dg_branchs.Rows[i].Cells[5].Value),
+                                new SqlParameter("@saleflow_com_no",dg_branchs.Rows[i].Cells[6].Value),
                             };
                         GlobalHelper._Global.GetDBHelper().ExecuteNonQuery("update_branch", parameters);
                     }
@@ -162,19 +162,19 @@ namespace Ixdenex.MiddleWare.UI.Action.Ele
                         MessageBox.Show(ex.ToString());
                     }
                 }
-
-                // The options are written inside the row loop, once per row and with the same
-                // values. When the grid has no rows, none of them are written.
-                GlobalHelper._Global.SetSysOptionValue("3_stock_sync", cb_3_stock_sync.Checked ? "true" : "false");
-                GlobalHelper._Global.SetSysOptionValue("3_stock_init", tb_init_stock.Text);
-                GlobalHelper._Global.SetSysOptionValue("3_class_no", tb_class_no.Text);
-                GlobalHelper._Global.SetSysOptionValue("auto_update_sell_status", cb_update_sell_status.Checked ? "true" : "false");
-                GlobalHelper._Global.SetSysOptionValue("order_auto_write_off", this.cbxOrderAutoWriteOff.SelectedIndex==0?"true":"false");
-                GlobalHelper._Global.SetSysOptionValue("sync_stock", this.cb_sync_stock.Checked ? "true" : "false");
-                GlobalHelper._Global.SetSysOptionValue("sync_price_type", cmb_price_type.SelectedValue.ToString());
-                GlobalHelper._Global.SetSysOptionValue("sync_price", cb_sync_price.Checked?"true":"false");
-                GlobalHelper._Global.SetSysOptionValue("sync_spec", cb_sync_spec.Checked ? "true" : "false");
             }
+
+            // The options are written once, after the row loop, whether or not the grid
+            // has rows.
+            GlobalHelper._Global.SetSysOptionValue("3_stock_sync", cb_3_stock_sync.Checked ? "true" : "false");
+            GlobalHelper._Global.SetSysOptionValue("3_stock_init", tb_init_stock.Text);
+            GlobalHelper._Global.SetSysOptionValue("3_class_no", tb_class_no.Text);
+            GlobalHelper._Global.SetSysOptionValue("auto_update_sell_status", cb_update_sell_status.Checked ? "true" : "false");
+            GlobalHelper._Global.SetSysOptionValue("order_auto_write_off", this.cbxOrderAutoWriteOff.SelectedIndex==0?"true":"false");
+            GlobalHelper._Global.SetSysOptionValue("sync_stock", this.cb_sync_stock.Checked ? "true" : "false");
+            GlobalHelper._Global.SetSysOptionValue("sync_price_type", cmb_price_type.SelectedValue.ToString());
+            GlobalHelper._Global.SetSysOptionValue("sync_price", cb_sync_price.Checked?"true":"false");
+            GlobalHelper._Global.SetSysOptionValue("sync_spec", cb_sync_spec.Checked ? "true" : "false");
 
             string err = "";
             // This runs after all rows and options have been written. A failure here returns
