@@ -136,9 +136,9 @@ namespace Ixdenex.MiddleWare.UI.Action.Ele
         private void err_items_LastPage_Click(object sender, EventArgs e)
         {
             // The last page is loaded using the page count from the previous load, and the index
-            // is updated afterwards.
-            LoadErrItems(err_items_sumPage, false);
+            // is set before loading so a page-size change can reset it.
             err_items_pageindex = err_items_sumPage;
+            LoadErrItems(err_items_pageindex, false);
         }
 
         /// <summary>
