@@ -61,9 +61,9 @@ namespace Ixdenex.MiddleWare.UI.Action.Hiboos
             var a = txtFeeReturnOnlyWriteOffItem.Text.Trim();
             if (!string.IsNullOrEmpty(a))
             {
-                // The same entered code is matched against both person_id and payvendor_name, so
-                // both columns must hold it.
-                string v = "select vendor_id from payvendor where person_id=@code and payvendor_name=@code";
+                // The same entered code is matched against person_id or payvendor_name, so
+                // either column may hold it.
+                string v = "select vendor_id from payvendor where person_id=@code or payvendor_name=@code";
                 using (var conn = GlobalHelper._Global.GetDBHelper().GetConnection())
                 {
                     var obj = conn.Query<string>(v, new { code = a }).ToArray().FirstOrDefault();
@@ -288,9 +288,8 @@ namespace Ixdenex.MiddleWare.UI.Action.Hiboos
 
             var path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Hiboos");
             var list = new List<string>();
-            // Directory.GetFiles throws if the Hiboos folder under the base directory does not
-            // exist.
-            var files = Directory.GetFiles(path);
+            // A missing Hiboos folder under the base directory yields an empty log list.
+            var files = Directory.Exists(path) ? Directory.GetFiles(path) : new string[0];
             for (int i = 0; i < files.Length; i++)
             {
                 var fname = Path.GetFileNameWithoutExtension(files[i]);
