@@ -63,8 +63,7 @@ namespace Ixdenex.MiddleWare.UI.Action.IntegralPay
                 {
                     ((DbExecutor)GlobalHelper._Global.GetDBHelper()).ExecuteNonQuery(sqlTrans, string.Format(@"
 DECLARE @tableName Nvarchar(80),@cMax VARCHAR(255);
-{0}
-IF ((@tableName is not null and @tableName<>'')Or (@cMax is not null and @cMax<>'')) declare ' select @tableName=max(;", sql.Replace("set @tableName = @cMax;", "{1} set @tableName = @cMax;")), null);
+{0}", sql.Replace("set @tableName = @cMax;", "{1} set @tableName = @cMax;")), null);
                 }
                 sqlTrans.Commit();
                 return true;
@@ -168,7 +167,7 @@ IF ((@tableName is not null and @tableName<>'')Or (@cMax is not null and @cMax<>
                 
                 // An unparsable numeric ItemValue makes decimal.Parse throw. The catch then logs
                 // it and returns false, leaving lqb only partly filled.
-                DataTable dt = ((MSSqlDbExecutor)GlobalHelper._Global.GetDBHelper()).ExecuteDataSet(isOpen, null).Tables[0];
+                DataTable dt = ((MSSqlDbExecutor)GlobalHelper._Global.GetDBHelper()).ExecuteDataSet(string.Format("select case when ItemName = '{0}' then 'IsOpenIntegralPay' else ItemName end as ItemName, ItemValue from SysOption where ItemName in ('BranchMiddleWareUrl','MiddleWareUrl','IntegralAmountRate','AllowUseMinAmount','IntegralOnceMaxUseAmount','IntegralPayMode','{0}')", isOpen), null).Tables[0];
                 foreach (DataRow dr in dt.Rows)
                 {
                     string sysName = dr["ItemName"].ToString().Trim();
