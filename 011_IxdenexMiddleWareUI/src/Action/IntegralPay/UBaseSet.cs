@@ -94,7 +94,7 @@ namespace Ixdenex.MiddleWare.UI.Action.IntegralPay
             try
             {
                 string Message = "";
-                string Masterurl = (string)GlobalHelper._Global.GetSysOptionValue("isuseBranchMiddleware", "");
+                string Masterurl = (string)GlobalHelper._Global.GetSysOptionValue("MiddleWareUrl", "");
                 Branchurl = (string)GlobalHelper._Global.GetSysOptionValue("MiddleWareUrl", "");
                 if (string.IsNullOrEmpty(Masterurl))
                 {
