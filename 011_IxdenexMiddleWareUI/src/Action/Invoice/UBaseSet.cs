@@ -120,6 +120,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Invoice
 
                 if (BaseHelper._BaseHelper.SaveSetting(JsonTools.JavaObjectToJson(configs), ref err) == false)
                 {
+                    MessageBox.Show(err);
                     return;
                 }
 
@@ -141,8 +142,8 @@ namespace Ixdenex.MiddleWare.UI.Action.Invoice
             openFileDialog.Filter = "证书文件|*.pfx";
             if (openFileDialog.ShowDialog() == DialogResult.OK)
             {
-                // Kept for the life of the panel and never cleared, so later adds for other stores
-                // copy this same file again.
+                // Kept until it is copied for a store or a grid row is chosen, so it is not copied
+                // again for another store.
                 select_cert_path = openFileDialog.FileName;
                 tb_cert_path.Text = openFileDialog.FileName;
             }
@@ -205,6 +206,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Invoice
 
                     _Invoice_config_data.cert_file_path = file_name;
                     _Invoice_config_data.cert_file_pwd = tb_cert_pwd.Text;
+                    select_cert_path = "";
                 }
 
                 /*在添加操作时，首先判断时候已经存在相对应的门店，已存在就需先删除，再执行添加处理*/
@@ -235,6 +237,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Invoice
                 // the entry.
                 Invoice_config_data _Invoice_config_data = configs.Find(x => x.branch_no == dg_mchs.Rows[dg_mchs.SelectedCells[0].RowIndex].Cells[0].Value.ToString());
 
+                select_cert_path = "";
                 cmb_branch_type.SelectedValue = _Invoice_config_data.branch_no;
                 tb_head_no.Text = _Invoice_config_data.invoice_head_no;
                 tb_head_name.Text = _Invoice_config_data.invoice_head_name;
