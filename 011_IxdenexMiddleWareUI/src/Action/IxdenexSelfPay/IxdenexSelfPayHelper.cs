@@ -68,7 +68,7 @@ namespace Ixdenex.MiddleWare.UI.Action.IxdenexSelfPay
                 // Values are trimmed, so padded codes compare equal to their unpadded form.
                 foreach (DataRow row in GlobalHelper._Global.GetDBHelper().ExecuteDataSet(sql).Tables[0].Rows)
                 {
-                    branchs.Add(new ListSource() { Name = row["City_Info_Name"].ToString().Trim(), Value = row["branch_code"].ToString().Trim() });
+                    branchs.Add(new ListSource() { Name = row[row.Table.Columns.Contains("City_Info_Name") ? "City_Info_Name" : "init_warehouse_name"].ToString().Trim(), Value = row["branch_code"].ToString().Trim() });
                 }
                 return true;
             }
@@ -208,7 +208,7 @@ namespace Ixdenex.MiddleWare.UI.Action.IxdenexSelfPay
                     // Parameter names come from the running count, so two bags give @bag0 and
                     // @bag1. Duplicate bag strings still get separate parameters.
                     string bagParam = "@bag" + parameters.Count;
-                    sb.Append(string.Format("insert into ixdenex_self_pay_bags(flow_id,bag) values({0},getdate() ) ", bagParam));
+                    sb.Append(string.Format("insert into ixdenex_self_pay_bags(flow_id,bag) values(getdate(),{0} ) ", bagParam));
                     // A null bag is sent as an empty string, because a null SqlParameter value is
                     // not sent to the server at all.
                     parameters.Add(new SqlParameter(bagParam, (object)bag ?? ""));
@@ -534,8 +534,8 @@ namespace Ixdenex.MiddleWare.UI.Action.IxdenexSelfPay
                     // exactly one row per item_name in vals. Names and values go in as parameters,
                     // so keys may hold any text.
                     sb.Append(@"delete hospital_setting where item_name=" + nameParam + ";");
-                    // create_by is filled from the name parameter, not from a fixed user.
-                    sb.Append(@"insert into hospital_setting(item_name,item_value,create_by,create_time) values(" + nameParam + @"," + valueParam + @"," + nameParam + @",getdate());");
+                    // create_by is filled with 'sa', which the loader filters on.
+                    sb.Append(@"insert into hospital_setting(item_name,item_value,create_by,create_time) values(" + nameParam + @"," + valueParam + @",'sa',getdate());");
                     parameters.Add(new SqlParameter(nameParam, key));
                     // A null value is saved as an empty string.
                     parameters.Add(new SqlParameter(valueParam, (object)vals[key] ?? ""));
@@ -614,7 +614,7 @@ namespace Ixdenex.MiddleWare.UI.Action.IxdenexSelfPay
                     , new SqlParameter("@flow_id", banners[i].flow_id)
                     , new SqlParameter("@img_guid", banners[i].img_guid)
                     , new SqlParameter("@img_name", banners[i].img_name)
-                    , new SqlParameter("@img_val", banners[i].img_val)
+                    , new SqlParameter("@img_val", SqlDbType.VarBinary) { Value = (object)banners[i].img_val ?? DBNull.Value }
                     , new SqlParameter("@screen_type", banners[i].screen_type)
                     );
                 }
