@@ -27,7 +27,7 @@ namespace Ixdenex.MiddleWare.UI.Action.IxdenexSelfPay
                 {
                     foreach (string i in list)
                     {
-                        list_Bags.Items.Add(i, i);
+                        list_Bags.Items.Add(i, i, -1);
                     }
                 }
                 else
@@ -52,7 +52,7 @@ namespace Ixdenex.MiddleWare.UI.Action.IxdenexSelfPay
             }
             else
             {
-                list_Bags.Items.Add(tb_item_no.Text.Trim(), tb_item_no.Text.Trim());
+                list_Bags.Items.Add(tb_item_no.Text.Trim(), tb_item_no.Text.Trim(), -1);
             }
         }
 
