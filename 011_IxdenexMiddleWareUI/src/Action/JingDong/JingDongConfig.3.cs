@@ -94,13 +94,16 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
             var result = UtilityGlobal.JsonTools.JavaJsonToObject<AjaxResult>
                 (TOBPCall.jd_general_call(GlobalHelper._Global._MiddleWareArgs
                 , "mid_item_ignore_update", this.monitorInfo.CurrentBranchNo, "", "", "", "", "", "", null, null));
-            // Only a successful ignore moves the list on. It does this by simulating a Next click,
-            // so it depends on that button being enabled.
+            // Only a successful ignore moves the list on. It simulates a Next click when that
+            // button is enabled, and otherwise reloads the current page.
             if (result.Succed)
             {
                 this.Invoke(new MethodInvoker(() =>
                 {
-                    this.btnNextPage.PerformClick();
+                    if (this.btnNextPage.Enabled)
+                        this.btnNextPage.PerformClick();
+                    else
+                        ShowNotMatchedItems(monitorInfo.GetCurrentBranch(), monitorInfo.ItemMatch.PageIndex);
                 }));
             }
 
@@ -117,11 +120,11 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
             string branchNo = this.monitorInfo.CurrentBranchNo;
             try
             {
-                // The call's return value is not checked, so "同步成功" is shown unless the call
-                // throws.
-                TOBPCall.jd_general_call(GlobalHelper._Global._MiddleWareArgs
-                     , "exe_procedure_stock", branchNo, "", "", "", "", "", "", null, null);
-                MessageDxUtil.ShowTips("同步成功");
+                // "同步成功" is shown only when the call returns a successful result.
+                var result = UtilityGlobal.JsonTools.JavaJsonToObject<AjaxResult>
+                    (TOBPCall.jd_general_call(GlobalHelper._Global._MiddleWareArgs
+                     , "exe_procedure_stock", branchNo, "", "", "", "", "", "", null, null));
+                MessageDxUtil.ShowTips(result.Succed ? "同步成功" : result.Message);
             }
             catch (Exception ex)
             {
