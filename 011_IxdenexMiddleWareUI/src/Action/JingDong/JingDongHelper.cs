@@ -43,7 +43,7 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
                 }
                 else
                 {
-                    sql.Append("update Miniprogram_shopping_order set auto_load=0,sync_time=");
+                    sql.Append("update Miniprogram_shopping_order set auto_load=0 where name='Miniprogram_shopping_order'");
                 }
                 GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(sql.ToString(), null);
                 message = "当前软件版本，不支持此功能！";
@@ -126,13 +126,13 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
                 {
                     sql.Append("update miniServerInfo ");
                     sql.Append("set ");
-                    sql.Append(string.Format("alanServerClose={0}", "0"));
+                    sql.Append(string.Format("alanServerClose={0} ", "0"));
                     sql.Append("update Miniprogram_shopping_order ");
                     sql.Append("set ");
-                    sql.Append(string.Format("auto_load={0}", auto_sync ? "1" : "0"));
-                    sql.Append("update Miniprogram_shopping_order_detail ");
+                    sql.Append(string.Format("auto_load={0} where name='Miniprogram_shopping_order' ", auto_sync ? "1" : "0"));
+                    sql.Append("update Miniprogram_shopping_order ");
                     sql.Append("set ");
-                    sql.Append(string.Format("auto_load={0}",sync_time));
+                    sql.Append(string.Format("auto_load={0} where name='Miniprogram_shopping_order_detail'",sync_time));
                     msdbTrans = helper.GetTransaction();
                     // The connection is captured before executing so that the finally block can
                     // release it even when the statement fails.
