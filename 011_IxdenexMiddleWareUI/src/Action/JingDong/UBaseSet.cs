@@ -137,18 +137,19 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
                         return;
                     }
                     // The update is keyed on user_branch and sets is_sync = 1, so the row stays in
-                    // the list the next time the panel opens.
-                    GlobalHelper._Global.GetDBHelper().ExecuteNonQuery("update wms2erp_user_branch set pid = @pid, shop_id=@shop_id, saleflow_com_no=@sale, sync_price_com_no=@price_com_no, sync_price_time=@sync_price_time, is_sync=1 where user_branch=@user_branch;", new System.Data.SqlClient.SqlParameter[] { new System.Data.SqlClient.SqlParameter("pid", obj2.ToString()), new System.Data.SqlClient.SqlParameter("shop_id", obj3), new System.Data.SqlClient.SqlParameter("user_branch", obj4.ToString()), new System.Data.SqlClient.SqlParameter("sale", this.dg_branchs.Rows[i].Cells[3].Value), new System.Data.SqlClient.SqlParameter("price_com_no", this.dg_branchs.Rows[i].Cells[4].Value) });
+                    // the list the next time the panel opens. The shown update time is written back,
+                    // and an empty one (never synced) stays NULL.
+                    GlobalHelper._Global.GetDBHelper().ExecuteNonQuery("update wms2erp_user_branch set pid = @pid, shop_id=@shop_id, saleflow_com_no=@sale, sync_price_com_no=@price_com_no, sync_price_time=@sync_price_time, is_sync=1 where user_branch=@user_branch;", new System.Data.SqlClient.SqlParameter[] { new System.Data.SqlClient.SqlParameter("pid", this.dg_branchs.Rows[i].Cells[1].Value), new System.Data.SqlClient.SqlParameter("shop_id", obj4.ToString()), new System.Data.SqlClient.SqlParameter("user_branch", obj2.ToString()), new System.Data.SqlClient.SqlParameter("sale", this.dg_branchs.Rows[i].Cells[5].Value), new System.Data.SqlClient.SqlParameter("price_com_no", this.dg_branchs.Rows[i].Cells[7].Value), new System.Data.SqlClient.SqlParameter("sync_price_time", string.IsNullOrEmpty(this.dg_branchs.Rows[i].Cells[6].Value as string) ? (object)DBNull.Value : this.dg_branchs.Rows[i].Cells[6].Value) });
                 }
-                GlobalHelper._Global.SetSysOptionValue("京东三代_跟踪第三方库存出入库", this.cb_3_stock_sync.Checked ? "true" : "false");
-                GlobalHelper._Global.SetSysOptionValue("京东三代_库存同步初始库存", this.tb_init_stock.Text);
-                GlobalHelper._Global.SetSysOptionValue("京东三代_库存同步分类编码", this.tb_class_no.Text);
-                GlobalHelper._Global.SetSysOptionValue("京东三代_销售状态更新货品信息", this.cb_update_sell_status.Checked ? "true" : "false");
-                GlobalHelper._Global.SetSysOptionValue("京东三代_同步库存", this.cb_sync_stock.Checked ? "true" : "false");
-                GlobalHelper._Global.SetSysOptionValue("京东三代_同步价格方案", this.cmb_price_type.SelectedValue.ToString());
-                GlobalHelper._Global.SetSysOptionValue("京东三代_同步价格", this.cb_sync_price.Checked ? "true" : "false");
-                GlobalHelper._Global.SetSysOptionValue("京东三代_同步规格", this.cb_sync_spec.Checked ? "true" : "false");
             }
+            GlobalHelper._Global.SetSysOptionValue("京东三代_跟踪第三方库存出入库", this.cb_3_stock_sync.Checked ? "true" : "false");
+            GlobalHelper._Global.SetSysOptionValue("京东三代_库存同步初始库存", this.tb_init_stock.Text);
+            GlobalHelper._Global.SetSysOptionValue("京东三代_库存同步分类编码", this.tb_class_no.Text);
+            GlobalHelper._Global.SetSysOptionValue("京东三代_销售状态更新货品信息", this.cb_update_sell_status.Checked ? "true" : "false");
+            GlobalHelper._Global.SetSysOptionValue("京东三代_同步库存", this.cb_sync_stock.Checked ? "true" : "false");
+            GlobalHelper._Global.SetSysOptionValue("京东三代_同步价格方案", this.cmb_price_type.SelectedValue.ToString());
+            GlobalHelper._Global.SetSysOptionValue("京东三代_同步价格", this.cb_sync_price.Checked ? "true" : "false");
+            GlobalHelper._Global.SetSysOptionValue("京东三代_同步规格", this.cb_sync_spec.Checked ? "true" : "false");
             str = "";
             // The auto-check flag and its interval in minutes (3 to 1000, from num_sync_time's
             // limits) are saved through JingDongHelper, separately from the system options above.
