@@ -47,7 +47,7 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
                     LEFT JOIN ( SELECT g.id , g.good_id, CAST(g.create_date AS DATE) 单据日期,g.createtime,  CASE WHEN g.supcustomer_id IS NULL THEN '' ELSE g.supcustomer_id+':'+sup.supplier_name END AS unit, CAST(g.GoodsCode AS VARCHAR(255)) + ':' + g.good_name AS goodno, 
                     k.branchname,  '失败' status , c.err_msg AS descript FROM t_goodsidsync_error g LEFT JOIN ku_wx_goodsid k ON k.goodsid = g.good_id LEFT JOIN t_goodsidsync_error c ON c.id = g.id LEFT JOIN dSuppliers sup ON sup.supplier_id = g.supcustomer_id
                      ) w ON w.id = g.id WHERE w.goodno like @query_content " + (string.IsNullOrWhiteSpace(branchId) ? "" : "AND k.branchid = @branch_id ") + "SELECT TOP " + this.err_items_show_count + " * FROM #err_items WHERE AutoGUID > " + ((page - 1) * this.err_items_show_count) + " ORDER BY AutoGUID SELECT COUNT(1) FROM #err_items DROP TABLE #err_items",
-                    new SqlParameter[] { new SqlParameter("@query_content", this.err_items_query_content), new SqlParameter("@branch_id", branchId) });
+                    new SqlParameter[] { new SqlParameter("@query_content", "%" + this.err_items_query_content + "%"), new SqlParameter("@branch_id", branchId) });
 
                 // Cells are added in the grid's column order: product, supplier, branch, status,
                 // error, then the per-row button.
