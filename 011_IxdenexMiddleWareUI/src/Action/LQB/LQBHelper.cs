@@ -181,7 +181,7 @@ namespace Ixdenex.MiddleWare.UI.Action.LQB
                 conn = trans.Connection;
                 foreach (var item in sqls)
                 {
-                    dbO.ExecuteNonQuery(trans, string.Format("declare @count int; select @count=count(*)  from t_option where  name='{0}';if @count=0 begin INSERT INTO t_option (name,value,remark,isservervalue) values('{0}',''" + 3 + "'',''rechargePaymentGiveawaySetting.xml'',''false'') end ", item.Replace("'", "''")));
+                    dbO.ExecuteNonQuery(trans, item);
                 }
                 // Either every statement in the list commits or, through the catch, none does. A
                 // failing rollback is ignored so that the original error is still reported.
@@ -240,11 +240,11 @@ namespace Ixdenex.MiddleWare.UI.Action.LQB
                 // If 'NoNo_Merchant_ID' is absent, @UUID stays NULL and the concatenation yields
                 // NULL under SQL Server's default null handling.
                 insertSql.Append(";DECLARE @UUID NVARCHAR(250);SELECT @UUID=value FROM t_option WHERE name ='NoNo_Merchant_ID';UPDATE t_option SET value='RechargeOpenLQB'+@UUID where name='tyopen_uuid'");
-                // In branch mode the branch service address is written as an extra
+                // In branch mode the branch service address replaces the
                 // 'tyopen_lqb_apiurl' row.
                 if (lqb.IsOpenBranch)
                 {
-                    insertSql.Append(string.Format(";INSERT INTO t_option (name,value,remark,isservervalue) values('tyopen_lqb_apiurl','{0}','rechargePaymentGiveawaySetting.xml','1')", (lqb.BranchMiddleWareUrl ?? "").Replace("'", "''")));
+                    insertSql.Append(string.Format(";DELETE FROM t_option where name='tyopen_lqb_apiurl';INSERT INTO t_option (name,value,remark,isservervalue) values('tyopen_lqb_apiurl','{0}','rechargePaymentGiveawaySetting.xml','1')", (lqb.BranchMiddleWareUrl ?? "").Replace("'", "''")));
                 }
                 sqls.Add(string.Format("INSERT INTO t_option (name,value,remark,isservervalue) values('tyopen_lqb_AllowRepeatReward','{0}','rechargePaymentGiveawaySetting.xml','1')", lqb.AllowRepeatReward ? 1 : 0));
 
@@ -300,10 +300,11 @@ namespace Ixdenex.MiddleWare.UI.Action.LQB
                 // Set before the commit because the branch step below may overwrite it.
                 message = "保存成功";
                 trans.Commit();
-                // Branch registration runs only after the local commit, so if it fails this method
-                // returns false while the saved settings stay committed, and message holds the
-                // branch error instead of the success text.
-                if (lqb.IsOpenBranch && !BranchOpenLQB(sqls, lqb.BranchMiddleWareUrl, ref message))
+                // Branch registration runs only after the local commit, and gets an empty list so it
+                // runs only its own two updates, not the inserts committed above. If it fails this
+                // method returns false while the saved settings stay committed, and message holds
+                // the branch error instead of the success text.
+                if (lqb.IsOpenBranch && !BranchOpenLQB(new List<string>(), lqb.BranchMiddleWareUrl, ref message))
                 {
                     return false;
                 }
