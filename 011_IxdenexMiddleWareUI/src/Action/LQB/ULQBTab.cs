@@ -27,9 +27,9 @@ namespace Ixdenex.MiddleWare.UI.Action.LQB
                 string ConnectMode = GlobalHelper._Global.GetSysOptionValue("ConnectMode", "0");
                 string ConnectUrl = GlobalHelper._Global.GetSysOptionValue("ConnectUrl", "");
                 // The base panel is blocked only when ConnectMode is "0" and ConnectUrl is
-                // anything other than exactly "Default", including empty. Any other ConnectMode
+                // empty or exactly "Default". Any other ConnectMode
                 // skips the check.
-                if ((string.IsNullOrEmpty(ConnectUrl) || ConnectUrl != "Default") && ConnectMode == "0")
+                if ((string.IsNullOrEmpty(ConnectUrl) || ConnectUrl == "Default") && ConnectMode == "0")
                 {
                     MessageBox.Show("请维护连接地址");
                     return;
