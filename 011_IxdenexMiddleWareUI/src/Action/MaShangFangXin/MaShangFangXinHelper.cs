@@ -194,7 +194,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MaShangFangXin
                     // When a parameter is null or empty, the current column value is kept. For
                     // example, passing only @DQBH changes DQBH and leaves SUPP_ID and CLIENT_DBID
                     // as they are.
-                    msSqlDbHelper.ExecuteNonQuery(@"UPDATE S_SHOP_INFO SET SUPP_ID = (
+                    msSqlDbHelper.ExecuteNonQuery(transaction, @"UPDATE S_SHOP_INFO SET SUPP_ID = (
                                                     CASE WHEN isnull(@SUPP_ID, '') = '' THEN SUPP_ID
 		                                            ELSE @SUPP_ID END)
                                                     ,DQBH = (
@@ -210,8 +210,8 @@ namespace Ixdenex.MiddleWare.UI.Action.MaShangFangXin
                 foreach (SqlParameter[] param in suppInfos)
                 {
                     /*客户端保存备货商信息至S_SUPPLIER_INFO表IF不存在执行Insert，如果存在执行Update*/
-                    msSqlDbHelper.ExecuteNonQuery(@"
-                    IF NOT EXISTS (SELECT * FROM S_SUPPLIER_INFO WHERE SUPP_ID = @SUPP_ID)
+                    msSqlDbHelper.ExecuteNonQuery(transaction, @"
+                    IF NOT EXISTS (SELECT * FROM S_SUPPLIER_INFO WHERE SUPP_ID = @SUPP_ID AND COMPANY_CODE = @COMPANY_CODE)
                     INSERT INTO S_SUPPLIER_INFO
                     (
                     SUPP_ID,
@@ -227,7 +227,8 @@ namespace Ixdenex.MiddleWare.UI.Action.MaShangFangXin
                     JYFW,
                     YEARIN,
                     AUDITOR,
-                    SETDATE
+                    SETDATE,
+                    COMPANY_CODE
                     ) VALUES
                     (
                     @SUPP_ID,
@@ -243,7 +244,8 @@ namespace Ixdenex.MiddleWare.UI.Action.MaShangFangXin
                     @JYFW,
                     @YEARIN,
                     @AUDITOR,
-                    getdate()
+                    getdate(),
+                    @COMPANY_CODE
                     )
                     ELSE
                     UPDATE S_SUPPLIER_INFO SET
