@@ -22,7 +22,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MaShangFangXin
 
 马上放心相关数据将上传至外网，请谨慎选择！
 
-MaShangFangXinHelper.GetIPAddress()
+" + MaShangFangXinHelper.GetIPAddress() + @"
 
 是否确认操作？", "确认", MessageBoxButtons.OKCancel);
               if (dr != DialogResult.OK)
@@ -38,10 +38,17 @@ MaShangFangXinHelper.GetIPAddress()
 
             string msg = "";
             // The setting is saved as "1" or "0". The parent form's dialog result is set to OK
-            // only when the save succeeds, and on failure the message in msg is not shown.
+            // only when the save succeeds; on failure the message in msg is shown and the box is restored.
             if (((MaShangFangXinHelper)PubMaShangFangXin).SaveMsfxSetting(BasicInfo.LocalBranchID, BasicInfo.TenantID, cbUploadMsfxFlag.Checked ? "1" : "0", ref msg))
             {
                 this.ParentForm.DialogResult = DialogResult.OK;
+            }
+            else
+            {
+                MessageBox.Show(msg);
+                cbUploadMsfxFlag.CheckedChanged -= cbUploadMsfxFlag_CheckedChanged;
+                cbUploadMsfxFlag.Checked = !cbUploadMsfxFlag.Checked;
+                cbUploadMsfxFlag.CheckedChanged += cbUploadMsfxFlag_CheckedChanged;
             }
         }
 
@@ -89,13 +96,12 @@ MaShangFangXinHelper.GetIPAddress()
                         break;
                 }
             }
-            // Both date bounds are always applied, even when no other filter is set. A date taken
-            // from the picker's Value keeps the time of day, so a bill later on the end day than
-            // that time is left out.
+            // Both date bounds are always applied, even when no other filter is set. The end bound
+            // is the start of the day after the picked end date, so the whole end day is included.
             private_param.Add(new SqlParameter("@operDateSt", dtOperDateSt.Value));
             strWhere = strWhere + " and bh_xsd.RQ >= @operDateSt";
-            private_param.Add(new SqlParameter("@operDateEd", dtOperDateEd.Value));
-            strWhere = strWhere + " and bh_xsd.RQ <= @operDateEd";
+            private_param.Add(new SqlParameter("@operDateEd", dtOperDateEd.Value.Date.AddDays(1)));
+            strWhere = strWhere + " and bh_xsd.RQ < @operDateEd";
 
             string inQuery = "select bh_xsd.*,bh_spd.SPMC,tb.UploadFlagName,tb.UploadTime from (select * from BH_XSD where XSFS='1') bh_xsd left join BH_SPD bh_spd on bh_xsd.SPBH=bh_spd.SPBH left join MsfxUploadRecord tb on tb.SheetNo=bh_xsd.DJBH";
             string otherOutQuery = "select bh_xsd.*,bh_spd.SPMC,tb.UploadFlagName,tb.UploadTime from (select * from BH_XSD where XSFS='2') bh_xsd left join BH_SPD bh_spd on bh_xsd.SPBH=bh_spd.SPBH left join MsfxUploadRecord tb on tb.SheetNo=bh_xsd.DJBH";
