@@ -140,7 +140,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
                     throw new Exception("菜穹不支持美团直连操作");
 
                 // Each setting is saved as a delete followed by an insert, so a retry leaves at
-                // most one row per key. All three pairs go in one batch so they commit or roll
+                // most one row per key. All four pairs go in one batch so they commit or roll
                 // back together.
                 strSql.Append("\r\n      delete H_IS_Platform where Platform ='6'");
                 strSql.Append("\r\n");
@@ -155,6 +155,10 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
                 strSql.Append("\r\n    delete IS_MeiTuan_Config where Platform = '6' and F_Key = 'SYNC_Time'");
                 strSql.Append("\r\n");
                 strSql.Append(string.Format("INSERT INTO IS_MeiTuan_Config (Platform, F_Key, F_Value) VALUES ('6', 'SYNC_Time', '{0}') ", sync_time));
+
+                strSql.Append("\r\n    delete IS_MeiTuan_Config where Platform = '6' and F_Key = 'AUTO_Sync'");
+                strSql.Append("\r\n");
+                strSql.Append(string.Format("INSERT INTO IS_MeiTuan_Config (Platform, F_Key, F_Value) VALUES ('6', 'AUTO_Sync', '{0}') ", auto_sync ? "1" : "0"));
 
                 // The transaction is opened only after the SQL is built, so the product-edition
                 // check throws while localTrans is still null and nothing needs to be rolled back.
