@@ -276,8 +276,10 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
             {
                 monitorInfo.IsMatching = true;
             }
-            // Unfreezes the SKU column before the match buttons are switched into matching mode.
+            // Unfreezes the SKU column and makes it editable before the match buttons are switched
+            // into matching mode.
             colSkuCode.Frozen = false;
+            colSkuCode.ReadOnly = false;
             ProcessItemMatchButtons(true);
         }
     }
