@@ -235,10 +235,11 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
             else
                 btnIgnoreUnmatchedItems.Enabled = monitorInfo.PageCount > 0;
 
-            // The defaults above describe the idle state; when inMatch is true only these three
-            // buttons are switched round.
+            // The defaults above describe the idle state; when inMatch is true these three
+            // buttons are switched round and the grid is made editable.
             if (inMatch)
             {
+                dgvUnMatchedItems.ReadOnly = false;
                 btnStartMatch.Enabled = false;
                 btnSaveMatch.Enabled = true;
                 btnCancelMatch.Enabled = true;
