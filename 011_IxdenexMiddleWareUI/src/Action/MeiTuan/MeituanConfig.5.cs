@@ -223,19 +223,23 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
         #region 分页控制逻辑
         private void btnHome_Click(object sender, EventArgs e)
         {
+            stPageInfo.PageIndex = 0;
             result = mp.LoadToBPTempSkus(null, 0, stPageInfo.PageCount);
             RefreshProductList();
         }
 
         private void btnPrev_Click(object sender, EventArgs e)
         {
-            result = mp.LoadToBPTempSkus(null, stPageInfo.PageIndex - 1, stPageInfo.PageCount);
+            if (stPageInfo.PageIndex > 0)
+                stPageInfo.PageIndex--;
+            result = mp.LoadToBPTempSkus(null, stPageInfo.PageIndex, stPageInfo.PageCount);
             RefreshProductList();
         }
 
         private void btnNext_Click(object sender, EventArgs e)
         {
-            result = mp.LoadToBPTempSkus(null, stPageInfo.PageIndex + 1, stPageInfo.PageCount);
+            stPageInfo.PageIndex++;
+            result = mp.LoadToBPTempSkus(null, stPageInfo.PageIndex, stPageInfo.PageCount);
             RefreshProductList();
         }
 
@@ -247,7 +251,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
 
         private void btnCodeing_Click(object sender, EventArgs e)
         {
-            List<TOBPTempSku> CurrentPage_List = (List<TOBPTempSku>)result.Data;
+            List<TOBPTempSku> CurrentPage_List = (result?.Data as IEnumerable<TOBPTempSku>)?.ToList() ?? new List<TOBPTempSku>();
             List<TOBPTempSpu> inSpus = new List<TOBPTempSpu>();
             List<TOBPTempSku> inSkus = new List<TOBPTempSku>();
             foreach (TOBPTempSku sku in CurrentPage_List)
@@ -282,6 +286,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
         }
         private void btnMatchToWithInfo_Click(object sender, EventArgs e)
         {
+            stPageInfo.PageIndex = 0;
             result = mp.LoadToBPTempSkus(null, 0, stPageInfo.PageCount);
             RefreshProductList();
         }
@@ -406,7 +411,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
 
         private void btnSyncStocks_Click(object sender, EventArgs e)
         {
-            List<TOBPTempSku> CurrentPage_List = (List<TOBPTempSku>)result.Data;
+            List<TOBPTempSku> CurrentPage_List = (result?.Data as IEnumerable<TOBPTempSku>)?.ToList() ?? new List<TOBPTempSku>();
             if (CurrentPage_List.Count <= 0)
             {
                 MessageBox.Show("请确认您是否有要同步的商品");
@@ -449,9 +454,9 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
                     {
                         var returnResult = mp.GetReqResultFromDb(userItemMatchReq.batch_no);
 
-                        var foodMatchInfo = returnResult.Data as UserItemMatchResultInfo;
+                        var foodMatchInfo = returnResult?.Data as UserItemMatchResultInfo;
                         // 同步结束时SKU表中状态全是T,否则为F
-                        if (foodMatchInfo.IsBackEndSyncCompleted == true)
+                        if (foodMatchInfo != null && foodMatchInfo.IsBackEndSyncCompleted == true)
                         {
                             List<UserItemMatchResultSubInfo> infos = foodMatchInfo.data.ToList<UserItemMatchResultSubInfo>();
                             var foodInfo = infos.ToArray();
@@ -559,7 +564,9 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
         #region
         private void RefreshProductList()
         {
+            int nPageIndex = stPageInfo.PageIndex;
             this.ClearData();
+            stPageInfo.PageIndex = nPageIndex;
             if (result == null)
             {
                 MessageBox.Show("没有数据");
@@ -715,7 +722,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
         private void btnItemMatch_Click(object sender, EventArgs e)
         {
             FrmNewBase back = new FrmNewBase();
-            back.Client = "10005";
+            back.Client = this.Client;
             back.AfterDbConnect += MonitorGetData;
             back.AfterRefreshConditionData += MonitorDataBinding;
             back.Owner = this.FindForm();
