@@ -181,8 +181,9 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
                             new SqlParameter[] { new SqlParameter("@BRANCH", BRANCH.ToString()), new SqlParameter("@TOKEN", TOKEN.ToString()) });
                     }
                 }
-                // These option writes sit inside the row loop. With no authorised branches they
-                // never run, and only SaveSetting below is called.
+            }
+                // These option writes run once, after the row loop, whether or not any
+                // authorised branches are listed.
                 GlobalHelper._Global.SetSysOptionValue("meituan_3_stock_sync_state", this.cb_3_stock_sync.Checked ? "1" : "0");
                 GlobalHelper._Global.SetSysOptionValue("meituan_sync_stock_state", this.cb_sync_stock.Checked ? "1" : "0");
                 GlobalHelper._Global.SetSysOptionValue("meituan_3_stock_sync_num", this.tb_init_stock.Text);
@@ -202,7 +203,6 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
                 // Seconds are kept even though the picker shows only minutes, so the constructor's
                 // parse reads back the exact value.
                 GlobalHelper._Global.SetMiddleSysOptionValue("MEITUAN", "meituan_sync_refund_order_time", "退款单同步时间", dt_sync_refund_order_time.Value.ToString("yyyy-MM-dd HH:mm:ss"));
-            }
             // Reset so that only a message set by SaveSetting is shown.
             _Msg = "";
             // The decimal is cast to int. The box range keeps the value between 3 and 1000.
@@ -228,7 +228,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void linkLabel1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            System.Diagnostics.Process.Start(string.Format("http://pos.shop.example/basic/oauth2topu?returnUrl={0}&username=管理员", new object[0]));
+            System.Diagnostics.Process.Start(string.Format("http://pos.shop.example/basic/oauth2topu?returnUrl={0}&username=管理员", string.Empty));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
