@@ -50,27 +50,28 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
                 // The grid is cleared before the query runs, so if the query throws, the grid
                 // stays empty.
                 dg_err_item.Rows.Clear();
-                // An empty branch_no drops the where clause, and every branch's items are listed.
+                // An empty branch_no drops the branch condition, and every branch's items are listed.
                 string branch_no = cmb_branchs.SelectedValue.ToString();
+                string filter = (string.IsNullOrEmpty(branch_no) ? "" : " and a.branch_no like @branch_no")
+                    + (string.IsNullOrEmpty(err_items_query_content) ? "" : " and a.title like '%'+@query_content+'%'");
 
 
              // Two result sets come back: table 0 holds the requested page, and table 1 holds the
-             // row count used for the page total. The count reads meter_item with no branch
-             // filter, so the total can differ from the filtered rows. query_content is passed but
-             // never referenced in the SQL, so the search text has no effect on the result.
+             // row count used for the page total. The count applies the same branch and search
+             // filters as the page, and query_content matches against the item title.
              var data = GlobalHelper._Global.GetDataSet(
              @"
 select case when  a.del_flag=0 then '已发布'  else '未发布' end  as 状态, a.id as id,a.meter_no as 编码, a.title as 卡项名称,
-(select shop_name from bi_info_shops where branch_no= a.branch_no ) as 所属商户,原价,卡项售价 from meter_item a"
-+ (string.IsNullOrEmpty(branch_no) ? "" : " where  a.branch_no like @branch_no") + @"
+(select shop_name from bi_info_shops where branch_no= a.branch_no ) as 所属商户,原价,卡项售价 from meter_item a where 1=1"
++ filter + @"
 order by id desc 
 offset @page rows fetch next @page_count rows only;"
              + @" --每页显示个数
                                                         --总个数
-                                                        with src_data as (select id,title from meter_item)
+                                                        with src_data as (select id,title,branch_no from meter_item)
                                                         select  count(0) as c   
-                                                        from src_data
-                                                        where 1=1;",
+                                                        from src_data a
+                                                        where 1=1" + filter + ";",
                     new SqlParameter[]
                     {
                         new SqlParameter("query_content", err_items_query_content),
