@@ -145,7 +145,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MobileAssistant
 
                 if (currentProductType == ProductType.KYD_Client)
                 {
-                    sb.Append("CREATE OR REPLACE VIEW date_tiger_MobileAssistant AS SELECT '' as Name, '' as value;");
+                    sb.Append("DROP VIEW IF EXISTS date_tiger_MobileAssistant;");
                     sb.Append(" INSERT INTO date_tiger_MobileAssistant (`Name`, `value`)");
                     // Single quotes are doubled so the combined value stays inside one SQL string
                     // literal. The flag is written with bool.ToString, matching the bool.Parse on
