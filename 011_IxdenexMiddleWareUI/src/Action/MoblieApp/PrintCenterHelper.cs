@@ -36,13 +36,15 @@ namespace Ixdenex.MiddleWare.UI.Action.MoblieApp
                     {
                         foreach (DataRow dr in ds.Tables[0].Rows)
                         {
+                            try
+                            {
                             string printType = dr["Ptype"].ToString().Trim();
                             // Reset per row so an unmatched type sends 0 rather than the previous
                             // row's code.
                             intPrintType = 0;
-                            // A Ptype shorter than two characters throws here, which ends this
-                            // pass and leaves the remaining rows for the next cycle.
-                            strType = printType.Substring(0, 2).Trim();
+                            // A Ptype shorter than two characters throws here, which skips this
+                            // row only.
+                            strType = new[] { "标签卡", "住院时价", "住院退费", "检验时价" }.FirstOrDefault(s => printType.StartsWith(s, StringComparison.Ordinal)) ?? printType.Substring(0, 2).Trim();
                             switch (strType)
                             {
                                 case "单据":
@@ -65,19 +67,23 @@ namespace Ixdenex.MiddleWare.UI.Action.MoblieApp
                                     break;
                             }
 
-                            // The payload is "databaseNumber|server|Ptype|code". Every "." in the
-                            // server name is replaced, not only a lone ".".
+                            // The payload is "databaseNumber|server|Ptype|code". A server name's
+                            // leading "." for the local machine (".", ".\SQLEXPRESS") is sent as
+                            // "(Local)"; dots inside a host name or address are kept.
                             PrintHelper.PrintCenter(string.Concat(new object[]
                             {
                                 (int)Enum.Parse(typeof(Tiger.Utility.Product.ProductType), GlobalHelper._Global._MiddleWareArgs.Product.DatabaseName),
                                 "|",
-                                GlobalHelper._Global._MiddleWareArgs.DatabaseServer.Replace(".", "(Local)"),
+                                System.Text.RegularExpressions.Regex.Replace(GlobalHelper._Global._MiddleWareArgs.DatabaseServer, @"^\.(?=\\|,|$)", "(Local)"),
                                 "|",
                                 printType,
                                 "|",
                                 intPrintType
                             }));
-
+                            }
+                            catch (Exception)
+                            {
+                            }
                         }
                     }
                 }
