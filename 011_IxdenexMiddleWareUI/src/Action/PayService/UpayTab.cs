@@ -18,6 +18,7 @@ namespace Ixdenex.MiddleWare.UI.Action.PayService
         private Button btn_desc;
         internal Button btn_base;
         private Button btn_sync;
+        private bool loginSubmitted;
 
         public UpayTab()
         {
@@ -146,6 +147,7 @@ namespace Ixdenex.MiddleWare.UI.Action.PayService
             Control uControl = CheckControl("web", web);
             if (uControl != null)
             {
+                loginSubmitted = false;
                 (uControl as WebBrowser).Url = new Uri(string.Format(@"http://pay-portal.example/web/User.aspx?ct={0}", "channel"));
             }
         }
@@ -158,8 +160,13 @@ namespace Ixdenex.MiddleWare.UI.Action.PayService
                 // DocumentCompleted fires for every finished load, including frames. Only the
                 // portal's login page gets filled in, and any missing element is swallowed by the
                 // catch.
-                if (web.Url.AbsoluteUri.Contains("User.aspx"))
+                if (!web.Url.AbsoluteUri.Contains("User.aspx"))
                 {
+                    loginSubmitted = false;
+                }
+                else if (!loginSubmitted)
+                {
+                    loginSubmitted = true;
                     web.Document.GetElementById("code").SetAttribute("value", guid);
                     web.Document.GetElementById("signId").SetAttribute("value", serial_no);
                     // The login click comes after both fields are set, so the submitted form
@@ -244,6 +251,8 @@ namespace Ixdenex.MiddleWare.UI.Action.PayService
         /// <param name="e"></param>
         private void btn_sync_Click(object sender, EventArgs e)
         {
+            if (web.Url == null)
+                return;
             var url = web.Url.ToString();
             // The login page is not opened outside, because the automatic login only happens
             // inside this embedded browser. The user is asked to log out first.
