@@ -54,17 +54,16 @@ namespace Ixdenex.MiddleWare.UI.Action.Prize
 
                 StringBuilder sql = new StringBuilder();
                 sql.Append("use accp_manages_live;");
-                // The key list is concatenated in, so the filter reads "keystr in (24)"; Format
+                // The key list is concatenated in, so the filter reads "keystr in ('24')"; Format
                 // has no placeholders here.
-                sql.Append(string.Format("Update sysPrizeConfigure set value=0 where keystr in (" + 24 + ")"));
+                sql.Append(string.Format("Update sysPrizeConfigure set value=0 where keystr in ('" + 24 + "')"));
 
-                // This call runs before the transaction opens and is not part of it; if the update
-                // fails, the "关" option stays set while the table rows roll back.
-                GlobalHelper._Global.SetSysOptionValue("数据库奖池总开关", "关");
                 tran = db.GetTransaction();
                 conn = tran.Connection;
                 db.ExecuteNonQuery(tran, sql.ToString());
                 tran.Commit();
+                // This call runs only after the update commits and is not part of the transaction.
+                GlobalHelper._Global.SetSysOptionValue("数据库奖池总开关", "关");
 
                 message = "关闭成功";
                 return true;
@@ -227,7 +226,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Prize
                     // prefixed, so "edu_manage_server" becomes
                     // "edu_manage_server.dbo.sysPrizeConfigure". The name is placed directly into
                     // the SQL text.
-                    db.ExecuteNonQuery(tran, string.Format("UPDATE {0}.dbo.sysPrizeConfigure SET value = 1 where keystr in (" + 24 + ")", conn_.Replace(".dbo", "")));
+                    db.ExecuteNonQuery(tran, string.Format("UPDATE {0}.dbo.sysPrizeConfigure SET value = 1 where keystr in ('" + 24 + "')", conn_.Replace(".dbo", "")));
                 }
 
                 tran.Commit();
