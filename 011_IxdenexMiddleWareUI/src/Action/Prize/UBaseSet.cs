@@ -66,9 +66,9 @@ namespace Ixdenex.MiddleWare.UI.Action.Prize
             {
                 string responseInfo = "";
 
-                string MiddleWareUrl = GlobalHelper._Global.GetSysOptionValue("MODE", "");
+                string MiddleWareUrl = tb_MiddleWareUrl.Text;
 
-                string BranchMiddleWareUrl = GlobalHelper._Global.GetSysOptionValue("MODE", "");
+                string BranchMiddleWareUrl = tb_BranchMidderWareUrl.Text;
 
                 if (string.IsNullOrEmpty(MiddleWareUrl))
                 {
