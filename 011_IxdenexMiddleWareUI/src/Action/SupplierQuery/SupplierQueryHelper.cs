@@ -80,18 +80,19 @@ namespace Ixdenex.MiddleWare.UI.Action.SupplierQuery
                 ProductType productType = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
                 if (productType == ProductType.TigerV3)
                 {
-                    sql_string = "select AttributeString SupplierQueryInstance from tiger_xmloption where name=N'SupplierQueryInstance'";
+                    sql_string = "select name QueryName, AttributeString SupplierQueryInstance from tiger_xmloption where name=N'SupplierQueryInstance'";
                 }
                 else
                 {
-                    sql_string = "select QueryName SupplierQueryInstance from tiger_querylist_new where id=-1 and QueryName=N'SupplierQueryInstance'";
+                    sql_string = productType == ProductType.TigerV5
+                        ? "select QueryName, QueryProc SupplierQueryInstance from tiger_querylist_new where id=-1 and QueryName=N'SupplierQueryInstance'"
+                        : "select QueryName, QueryProc SupplierQueryInstance from tiger_querylist_UTF8 where id=-1 and QueryName=N'SupplierQueryInstance'";
                 }
                 foreach (DataRow dr in GlobalHelper._Global.GetDBHelper().ExecuteDataSet(sql_string, null).Tables[0].Rows)
                 {
-                    string queryName = dr["SupplierQueryInstance"].ToString().Trim();
-                    // The selected column holds QueryName on the non-V3 branch, so only rows whose
-                    // value is exactly the marker name are read; on V3 the column holds the saved
-                    // value and rows are skipped unless it equals the name.
+                    string queryName = dr["QueryName"].ToString().Trim();
+                    // Only rows whose name column is exactly the marker name are read; the
+                    // SupplierQueryInstance column holds the saved value.
                     if (queryName != "SupplierQueryInstance")
                     {
                         continue;
