@@ -223,7 +223,7 @@ namespace Ixdenex.MiddleWare.UI.Action.TigerPay
                     }
 
                     string key = "";
-                    // Keys not listed here, including 09, are read but ignored.
+                    // Keys not listed here are read but ignored.
                     switch (key = dr["jzc"].ToString().Trim())
                     {
                         case "01":
@@ -250,6 +250,9 @@ namespace Ixdenex.MiddleWare.UI.Action.TigerPay
                         case "08":
                             TigerPay.ccb_posid = dr["mc"].ToString().Trim();
                             break;
+                        case "09":
+                            TigerPay.ccb_mchkey = dr["mc"].ToString().Trim();
+                            break;
                         case "10":
                             TigerPay.nouploaditem = dr["mc"].ToString().Trim() == "1";
                             break;
@@ -273,7 +276,7 @@ namespace Ixdenex.MiddleWare.UI.Action.TigerPay
                 // ISNULL turns an empty syslog into an empty string, so the scalar is a value
                 // rather than a missing result.
                 object obj = GlobalHelper._Global.GetDBHelper().ExecuteScalar("SELECT last_dt=ISNULL((SELECT MAX(datetime) FROM syslog WHERE type='1'),'')");
-                if (obj != null)
+                if (obj != null && string.IsNullOrEmpty(TigerPay.ccb_mchkey))
                 {
                     TigerPay.ccb_mchkey = obj.ToString();
                 }
