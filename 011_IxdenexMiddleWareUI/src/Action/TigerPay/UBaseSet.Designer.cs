@@ -194,7 +194,7 @@ namespace Ixdenex.MiddleWare.UI.Action.TigerPay
             // label20
             // 
             this.label20.AutoSize = true;
-            this.label20.Location = new System.Drawing.Point(22, 125);
+            this.label20.Location = new System.Drawing.Point(22, 210);
             this.label20.Name = "label20";
             this.label20.Size = new System.Drawing.Size(77, 12);
             this.label20.TabIndex = 79;
@@ -214,7 +214,7 @@ namespace Ixdenex.MiddleWare.UI.Action.TigerPay
             // label3
             // 
             this.label3.AutoSize = true;
-            this.label3.Location = new System.Drawing.Point(10, 210);
+            this.label3.Location = new System.Drawing.Point(10, 125);
             this.label3.Name = "label3";
             this.label3.Size = new System.Drawing.Size(89, 12);
             this.label3.TabIndex = 79;
