@@ -311,6 +311,11 @@ namespace Ixdenex.MiddleWare.UI.Action.TigerPay
         /// </summary>
         private void btn_add_mch_Click(object sender, EventArgs e)
         {
+            if (cmb_branch_type.SelectedValue == null)
+            {
+                MessageBox.Show("请先选择渠道类型");
+                return;
+            }
             if(dg_mchs.Rows.Count == 0)
             {
                 DataGridViewRow row = new DataGridViewRow();
