@@ -133,7 +133,9 @@ namespace Ixdenex.MiddleWare.UI.Action.TigerSelfPay {
             MemoryStream ms = new MemoryStream(Bytes);
             try {
                 //将用于创建此图像的字节数组写入到内存类中  
-                return Image.FromStream(ms);
+                using (Image img = Image.FromStream(ms)) {
+                    return new Bitmap(img);
+                }
             } finally {
                 if (ms != null) {
                     ms.Dispose();
@@ -143,10 +145,9 @@ namespace Ixdenex.MiddleWare.UI.Action.TigerSelfPay {
 
         private void UBanner_Load(object sender, EventArgs e) {
             try {
-                // The stored interval is parsed as an int, so a stored value with a decimal part,
-                // like the default "3.0", throws here; the catch then skips loading the banner
-                // list as well.
-                numericUpDown1.Value = int.Parse(GlobalHelper._Global.GetSysOptionValue("BannerSwitchSecond", "3.0"));
+                // The stored interval is parsed as a decimal, so a stored value with a decimal part,
+                // like the default "3.0", is accepted.
+                numericUpDown1.Value = decimal.Parse(GlobalHelper._Global.GetSysOptionValue("BannerSwitchSecond", "3.0"));
                 comboBox1.SelectedItem = "显示条标准";
                 // sources is replaced by the stored list before the rows are built, so each grid
                 // row matches one loaded entry through its guid.
