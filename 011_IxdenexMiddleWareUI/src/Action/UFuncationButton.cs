@@ -265,10 +265,10 @@ namespace Ixdenex.MiddleWare.UI.Action
 
             if (this.FuncationHandler.CloseFunction(ref this.Message))
             {
-                // Sets the state to on after a successful close, the same as opening does, so the
-                // label still reads open and the buttons are left as they were. Because the form's
+                // Sets the state to off after a successful close, so the label reads closed and the
+                // close and test buttons are disabled. Because the form's
                 // DialogResult is set, a modal parent dialog closes.
-                this.FunctionState = true;
+                this.FunctionState = false;
                 this.FindForm().DialogResult = DialogResult.OK;
             }
 
