@@ -209,7 +209,7 @@ namespace Ixdenex.MiddleWare.UI.Action.UMpay
 
                 string sql = "";
                 var product = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
-                sql = "select Code,Code_Value from TB_OptionCode_Location where Code like 'OpenTool10%' ";
+                sql = "select Code,Code_Value from TB_OptionCode_Location where Code like '100%' or Code in ('Z6001','Z9002','Z9003') ";
 
                 // Each row's trimmed Code is matched exactly against the case labels. Codes with
                 // no case are ignored. A later row with the same code overwrites an earlier one.
