@@ -400,7 +400,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Wechat
                         // [_] matches a literal underscore; a bare _ in LIKE would match any
                         // character.
                         sb.Append("\r\ndelete from sys_para where [key] like '%[_]Wx[_]Branch[_]Cid' and site_id = (select site_id from site where id = 1)");
-                        foreach (var itr in wechat.BranchWechats.Keys)
+                        foreach (var itr in wechat.BranchWechats?.Keys ?? Enumerable.Empty<string>())
                         {
                             sb.Append("\r\n");
                             // The branch key is itself a parameter, so each entry takes two new
@@ -464,7 +464,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Wechat
                         sb.Append("\r\n");
                         sb.Append(string.Format("insert into sys_para([key], value) values('Web_Option_Is_Upload_Item', {0})", AddParameter(parameters, wechat.NoUploadItem ? "Y" : "N")));
                         sb.Append("\r\ndelete from sys_para where [key] like '%[_]Wx[_]Branch[_]Cid'");
-                        foreach (var itr in wechat.BranchWechats.Keys)
+                        foreach (var itr in wechat.BranchWechats?.Keys ?? Enumerable.Empty<string>())
                         {
                             sb.Append("\r\n");
                             sb.Append(string.Format("insert into sys_para([key], value) values(" + AddParameter(parameters, itr + "_Wx_Branch_Cid") + ", {0})", AddParameter(parameters, wechat.BranchWechats[itr])));
