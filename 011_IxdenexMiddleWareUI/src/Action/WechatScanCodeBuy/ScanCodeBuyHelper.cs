@@ -107,7 +107,7 @@ namespace Ixdenex.MiddleWare.UI.Action.WechatScanCodeBuy
                 else
                 {
                     //扫码购参数从 门店常规设置表取得
-                    strWhere = @"SELECT F.KEY_, F.VALUE_ VALUE FROM s_Sys_Werks_Common F  WHERE F.TYPE_='ScanCodeBuy' and  VALUE_<>'' and KEY_ in('IsOpenScanCodeOrder', 'ScanCodeOrderUrl')  ";
+                    strWhere = @"SELECT F.KEY_, F.VALUE_ VALUE FROM s_Sys_Werks_Common F  WHERE F.TYPE_='ScanCodeBuy' and  VALUE_<>'' and KEY_ in('IsOpenScanCodeOrder', 'ScanCodeOrderUrl', 'ScanCodeOrderAppID')  ";
                 }
 
               DataSet dt = GlobalHelper._Global.GetDBHelper().ExecuteDataSet(strWhere);
@@ -467,11 +467,11 @@ order by TABLE_NAME,COLUMN_NAME";
             {
                 StringBuilder text = new StringBuilder();
 
-                // One UPDATE is built per entry. The key is used twice: bracket-quoted as the
-                // table name and escaped as the keyid value.
+                // One UPDATE of Sys_Bas_Prarmenter is built per entry. The key is escaped as the
+                // keyid value.
                 foreach (var key in vals.Keys)
                 {
-                    text.Append(@"update " + QuoteIdentifier(key) + @" set [");
+                    text.Append(@"update Sys_Bas_Prarmenter set [");
                     text.Append(@"value");
                     text.Append("]=" + "'" + EscapeSql(vals[key]) + "' where [");
                     text.Append(@"keyid");
