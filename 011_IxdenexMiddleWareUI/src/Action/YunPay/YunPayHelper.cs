@@ -70,7 +70,7 @@ namespace Ixdenex.MiddleWare.UI.Action.YunPay
                 switch (GlobalHelper._Global._MiddleWareArgs.Product.ProductType)
                 {
                     case Tiger.Utility.Product.ProductType.WRGLXT:
-                        strSql.Append("update tbl_WFXPaySetting set BranchMiddleWareUrl='{0}' ");
+                        strSql.Append(string.Format("update tbl_WFXPaySetting set BranchMiddleWareUrl='{0}' ", SqlText(url)));
                         strSql.Append(string.Format("where MiddleWareUrl='{0}' ", SqlText(url)));
                         break;
 
@@ -80,7 +80,7 @@ namespace Ixdenex.MiddleWare.UI.Action.YunPay
                         return true;
 
                     default:
-                        strSql.Append("update tbl_BranchPaySetting set BranchMiddleWareUrl='{0}' ");
+                        strSql.Append(string.Format("update tbl_BranchPaySetting set BranchMiddleWareUrl='{0}' ", SqlText(url)));
                         strSql.Append(string.Format("where MiddleWareUrl='{0}' ", SqlText(url)));
                         break;
                 }
@@ -191,6 +191,11 @@ namespace Ixdenex.MiddleWare.UI.Action.YunPay
                     case Tiger.Utility.Product.ProductType.WRGLXT:
 
                         sql = "select * from tbl_WFXPaySetting ";
+
+                        break;
+                    case Tiger.Utility.Product.ProductType.TOB:
+
+                        sql = "select * from tbl_tobpaySetting ";
 
                         break;
 
