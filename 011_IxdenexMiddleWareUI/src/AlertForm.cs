@@ -32,7 +32,7 @@ namespace Ixdenex.MiddleWare.UI
         /// <summary>
         /// 是否已经打开。
         /// </summary>
-        private bool _isOpened;
+        private volatile bool _isOpened;
         /// <summary>
         /// 窗口展示的纵向坐标点
         /// </summary>
@@ -154,7 +154,7 @@ namespace Ixdenex.MiddleWare.UI
                             // UI updates are skipped whenever the form has no window handle, for
                             // example after it has been disposed.
                             if (this.IsHandleCreated)
-                                this.Invoke(new MethodInvoker(() =>
+                                this.SafeInvoke(new MethodInvoker(() =>
                                     {
                                         // Invoke blocks until the UI thread has run the delegate,
                                         // so i still holds this iteration's value when it is read
@@ -183,7 +183,7 @@ namespace Ixdenex.MiddleWare.UI
                         {
                             Thread.Sleep(this._showKeepCloseTimeUnit);
                             if (this.IsHandleCreated)
-                                this.Invoke(new MethodInvoker(() =>
+                                this.SafeInvoke(new MethodInvoker(() =>
                                     {
                                         // 随着时间的增加逐渐减少透明度显示出来
                                         changeOpcation = (float)i / (float)sleepOpenNumber;
@@ -206,8 +206,8 @@ namespace Ixdenex.MiddleWare.UI
                     new System.Threading.Thread(() =>
                     {
                         // Closing waits until the open animation sets the opened flag on its final
-                        // step. Only then does the keep time start counting.
-                        while (!this._isOpened)
+                        // step, or until the form is disposed. Only then does the keep time start counting.
+                        while (!this._isOpened && !this.IsDisposed)
                         {
                             Thread.Sleep(this._showKeepCloseTimeUnit);
                         }
@@ -222,7 +222,7 @@ namespace Ixdenex.MiddleWare.UI
                             {
                                 Thread.Sleep(this._showKeepCloseTimeUnit);
                                 if (this.IsHandleCreated)
-                                    this.Invoke(new MethodInvoker(() =>
+                                    this.SafeInvoke(new MethodInvoker(() =>
                                         {
                                             // The last step of the slide-down disposes the form.
                                             if (i == reduceHeight)
@@ -245,12 +245,12 @@ namespace Ixdenex.MiddleWare.UI
                             {
                                 Thread.Sleep(this._showKeepCloseTimeUnit);
                                 if (this.IsHandleCreated)
-                                    this.Invoke(new MethodInvoker(() =>
+                                    this.SafeInvoke(new MethodInvoker(() =>
                                         {
                                             // i counts down, so opacity falls from 1 to 0. For
                                             // example, a close time of 1000 with a step time of 50
                                             // gives 20, which means 21 updates.
-                                            changeOpcation = (float) i/(float) sleepCloseNumber;
+                                            changeOpcation = sleepCloseNumber == 0 ? 0 : (float) i/(float) sleepCloseNumber;
                                             // Opacity reaching 0 happens only on the last
                                             // iteration. That step clears the opened flag and
                                             // disposes the form.
@@ -270,6 +270,20 @@ namespace Ixdenex.MiddleWare.UI
                 #endregion
             }
             catch (Exception ex)
+            {
+            }
+        }
+
+        private void SafeInvoke(MethodInvoker action)
+        {
+            try
+            {
+                this.Invoke(action);
+            }
+            catch (ObjectDisposedException)
+            {
+            }
+            catch (InvalidOperationException)
             {
             }
         }
