@@ -80,9 +80,9 @@ namespace Ixdenex.MiddleWare.UI.CloudPay
             this.versionCheckSucced = true;
             if (curVersion != null)
             {
-                // The check passes when this assembly's file version is equal to or newer than the
+                // The check passes when this assembly's file version is equal to or older than the
                 // server's apiVersion.
-                this.versionCheckSucced = (version >= curVersion);
+                this.versionCheckSucced = (version <= curVersion);
             }
 
             lblNoTransResultDesc.Font = new Font(lblNoTransResultDesc.Font, FontStyle.Bold);
