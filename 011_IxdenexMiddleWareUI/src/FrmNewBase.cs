@@ -439,11 +439,12 @@ namespace Ixdenex.MiddleWare.UI
         {
             try
             {
+                //执行要开线程的业务方法
+                GlobalHelper._GlobalState = true;
+                if (businessEvent != null) businessEvent(null, null);
                 //数据获取成功,进行数据回显
                 if (GlobalHelper._GlobalState)
                 {
-                    //执行要开线程的业务方法
-                    if (businessEvent != null) businessEvent(null, null);
                     //回显方法不为空,执行回显方法
                     if ((uiEvent != null) && this.IsHandleCreated)
                         this.Invoke(new MethodInvoker(() => { uiEvent(null, null); }));
