@@ -131,7 +131,7 @@ namespace Ixdenex.MiddleWare.UI
                     StringBuilder stringBuilder = new StringBuilder();
                     string _str = "";
 
-                    fs = new FileStream(xmlPath, FileMode.Open);
+                    fs = new FileStream(xmlPath, FileMode.Open, FileAccess.Read);
                     sr = new StreamReader(fs);
                     while (_str != null)
                     {
