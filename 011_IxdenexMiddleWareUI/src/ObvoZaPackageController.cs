@@ -12,6 +12,7 @@ namespace Ixdenex.MiddleWare.UI
     {
         string fileType = "";
         byte[] fileContent = null;
+        string versionNo = null;
 
         private System.ComponentModel.IContainer components = null;
         private ComboBox cmb_package_type;
@@ -142,6 +143,7 @@ namespace Ixdenex.MiddleWare.UI
             // copy, not the file on disk at upload time.
             fileContent = System.IO.File.ReadAllBytes(fileinfo.FullName);
             fileType = fileinfo.Extension;
+            versionNo = sta.ToString();
 
             tb_package_path.Text = fileinfo.Name;
         }
@@ -164,6 +166,7 @@ namespace Ixdenex.MiddleWare.UI
                     FileType = fileType,
                     PackType = (PackageType)Enum.Parse(typeof(PackageType), cmb_package_type.Text),
                     PackageLength = fileContent.Length,
+                    VersionNo = versionNo,
                 };
                 W82RetMsg result = GlobalHelper._Global.AddPackageInfo(package, fileContent);
                 if (result.State)
@@ -193,6 +196,9 @@ namespace Ixdenex.MiddleWare.UI
                 // The GUID is kept on the row rather than in a cell so the delete handler can find
                 // the package without a visible column.
                 dr.Tag = package.packageGuid;
+
+                DataGridViewCheckBoxCell chk_select = new DataGridViewCheckBoxCell();
+                dr.Cells.Add(chk_select);
 
                 DataGridViewTextBoxCell txt_GUID1 = new DataGridViewTextBoxCell();
                 txt_GUID1.Value = package.PackType.ToString();
@@ -239,7 +245,7 @@ namespace Ixdenex.MiddleWare.UI
             // The name tested here is the Name set on the delete column in InitializeComponent
             // ("optionDelete", lowercase o), not the field name OptionDelete, so the two must stay
             // in sync.
-            if (e != null && e.ColumnIndex > -1 && dg_object.Columns[e.ColumnIndex].Name == "optionDelete")
+            if (e != null && e.ColumnIndex > -1 && e.RowIndex > -1 && dg_object.Columns[e.ColumnIndex].Name == "optionDelete")
             {
                 // The row Tag carries the package GUID set in BindDataGrid, and the server deletes
                 // by that GUID, not by any visible cell value.
