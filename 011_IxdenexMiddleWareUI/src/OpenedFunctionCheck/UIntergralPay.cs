@@ -212,7 +212,7 @@ namespace Ixdenex.MiddleWare.UI.OpenedFunctionCheck {
             // tb_branchNo
             // 
             tb_branchNo.Location = new System.Drawing.Point(187, 43);
-            tb_branchNo.MaxLength = 2;
+            tb_branchNo.MaxLength = 32767;
             tb_branchNo.Name = "tb_branchNo";
             tb_branchNo.Size = new Size(243, 21);
             tb_branchNo.TabIndex = 114;
