@@ -110,9 +110,12 @@ namespace Ixdenex.MiddleWare.UI
         private void btn_find_file_Click(object sender, EventArgs e)
         {
             OpenFileDialog fileDialog = new OpenFileDialog();
-            // The text is checked against the placeholder entry. Any other selection limits the
-            // dialog to zip files.
-            if (cmb_package_type.Text.Contains("-请选择-"))
+            // The placeholder entry or a non-update package type allows installer files. An
+            // update package type limits the dialog to zip files.
+            if (cmb_package_type.Text.Contains("-请选择-")
+                || (cmb_package_type.Text != Models.PackageType.Update.ToString()
+                    && cmb_package_type.Text != Models.PackageType.PluginUpdate.ToString()
+                    && cmb_package_type.Text != Models.PackageType.ServiceUpdate.ToString()))
             {
                 fileDialog.Filter = "安装文件|*.exe|更新文件|*.zip|所有文件|*.*";
             }
