@@ -175,8 +175,8 @@ namespace Ixdenex.MiddleWare.Upgrade
                 Message = "结束相关进程";
                 this.Invoke(setvalue);
 
-                 KillProcess("MySDK.Service.exe");
-                 KillProcess("LanvaVia.EquipmentManage.exe");
+                 KillProcess("MySDK.Service");
+                 KillProcess("LanvaVia.EquipmentManage");
                  KillProcess("ViewSDK");
                  KillProcess("ChromeMid");
                 KillProcess("IxdenexMiddleService");
@@ -184,7 +184,7 @@ namespace Ixdenex.MiddleWare.Upgrade
                  KillProcess("LanvaVia.PACS.Service.231123a");
                  KillProcess("MainForm");
                 KillProcess("Controller");
-                KillProcess("IxdenexMiddleService.exe");
+                KillProcess("IxdenexMiddleService");
                 Thread.Sleep(2000);
                 progVal += 10;
 
@@ -388,7 +388,7 @@ namespace Ixdenex.MiddleWare.Upgrade
             {
                 progressBar1.Update();
             }
-            if (progVal == progMaxnum)
+            if (isError)
             {
                 btn_reUpgrade.Visible = true;
             }
