@@ -139,7 +139,7 @@ namespace Ixdenex.MiddleWare.WinService
                     base.Install(new System.Collections.Hashtable());//安装Winows服务
                 }
                 string serviceName = "IxdenexWin";
-                using (Microsoft.Win32.RegistryKey OpenSubKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Control\Session Manager\Virtualization" + serviceName, true))
+                using (Microsoft.Win32.RegistryKey OpenSubKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Control\Session Manager\Virtualization\" + serviceName, true))
                 {
                     // If the key cannot be opened, the exception is caught below and the install
                     // still completes.
