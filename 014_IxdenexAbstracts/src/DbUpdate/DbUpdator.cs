@@ -140,7 +140,11 @@ namespace Ixdenex.Abstracts.DbUpdate
                     // Only rejects a repeated ExecuteIndex inside one version. The order of
                     // execution is taken from the list exactly as it arrives.
                     if (false == ValidateSqlList(sqllist, out message))
-                        return DbUpdateResult.CreateError(new Exception(message), log);//操作错误
+                    {
+                        ex = new Exception(message);
+                        OnUpdateError(ex);
+                        return DbUpdateResult.CreateError(ex, log);//操作错误
+                    }
 
                     var baseLog = "ExecuteUpdateSql";
                     foreach (var sql in sqllist)
@@ -168,7 +172,11 @@ namespace Ixdenex.Abstracts.DbUpdate
                     //验证DbObject可用性
                     log = "ValidateDbObjects";
                     if (false == ValidateDbObjects(allDbObjects, out message))
-                        return DbUpdateResult.CreateError(new Exception(message), log);//操作错误
+                    {
+                        ex = new Exception(message);
+                        OnUpdateError(ex);
+                        return DbUpdateResult.CreateError(ex, log);//操作错误
+                    }
                 }
 
                 var insertRecords = new List<DbObjectRecord>();
