@@ -17,13 +17,14 @@ namespace Ixdenex.Abstracts
             return sb.ToString();
         }
 
-        private static MD5 md5Instance = HashAlgorithm.Create("MD5") as MD5;
+        [ThreadStatic]
+        private static MD5 md5Instance;
 
         public static string GetMd5(string fname, out int fileSize, MD5 md5 = null)
         {
             if (md5 == null)
             {
-                md5 = md5Instance;
+                md5 = md5Instance ?? (md5Instance = HashAlgorithm.Create("MD5") as MD5);
             }
             using (var fs = File.OpenRead(fname))
             {
@@ -36,7 +37,7 @@ namespace Ixdenex.Abstracts
         {
             if (md5 == null)
             {
-                md5 = md5Instance;
+                md5 = md5Instance ?? (md5Instance = HashAlgorithm.Create("MD5") as MD5);
             }
             return GetString(md5.ComputeHash(stream));
         }
@@ -45,7 +46,7 @@ namespace Ixdenex.Abstracts
         {
             if (md5 == null)
             {
-                md5 = md5Instance;
+                md5 = md5Instance ?? (md5Instance = HashAlgorithm.Create("MD5") as MD5);
             }
             if (encoding == null)
             {
