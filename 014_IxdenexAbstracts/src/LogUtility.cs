@@ -126,6 +126,7 @@ namespace Ixdenex.Abstracts
                 if (sw_sys != null)
                 {
                     sw_sys.Close();
+                    sw_sys = null;
                 }
 
                 sysDate = now;
@@ -176,6 +177,7 @@ namespace Ixdenex.Abstracts
                 if (sw_err != null)
                 {
                     sw_err.Close();
+                    sw_err = null;
                 }
 
                 errorDate = date;
