@@ -93,12 +93,12 @@ namespace Ixdenex.Abstracts.Product
             {
                 // Only added when appName is non-empty, so the driver's own default application
                 // name applies otherwise.
-                sb.Append(string.Format("Application Name = {0}", appName));
+                sb.Append(string.Format("Application Name = {0};", appName));
             }
             // A null timeout leaves the driver's default in place.
             if (connectionTimeout != null)
             {
-                sb.Append(string.Format("Connect Timeout= = {0}", connectionTimeout.Value));
+                sb.Append(string.Format("Connect Timeout = {0};", connectionTimeout.Value));
             }
             return sb.ToString();
         }
