@@ -21,7 +21,13 @@ namespace Ixdenex.Abstracts.Reflection
 
         public static IMethodInvoker GetInvoker(this MethodInfo mi)
         {
-            if (!cache.TryGetValue(mi, out IMethodInvoker invoker))
+            IMethodInvoker invoker;
+            bool found;
+            lock (cache)
+            {
+                found = cache.TryGetValue(mi, out invoker);
+            }
+            if (!found)
             {
                 // The second lookup inside the lock ensures only one invoker is added per method.
                 // Dictionary.Add throws on a duplicate key.
