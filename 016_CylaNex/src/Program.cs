@@ -62,9 +62,9 @@ namespace CylaNex
             }
             catch (Exception)
             {
-                // Any startup failure ends the process with exit code 0, so the calling middleware
-                // sees no error code.
-                Environment.Exit(0);
+                // Any startup failure ends the process with a non-zero exit code, so the calling
+                // middleware sees the error.
+                Environment.Exit(1);
             }
             
             // Keeps the process alive while the opened service runs; Main ends once a line is read
