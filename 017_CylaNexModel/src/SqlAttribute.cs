@@ -128,9 +128,10 @@ namespace CylaNex.Model
                 msg = "找不到定义的参数类型";
                 return false;
             }
-            if (ParAliasNames.Count() != ParNames.Count() 
-                && ParNames.Count() != ParTypes.Count()
-                && ParTypes.Count() != ParDefaultValues.Count())
+            if (ParAliasNames == null || ParNames == null || ParDefaultValues == null
+                || ParAliasNames.Count() != ParNames.Count() 
+                || ParNames.Count() != ParTypes.Count()
+                || ParTypes.Count() != ParDefaultValues.Count())
             {
                 msg = "键值关系不对应！";
                 return false;
