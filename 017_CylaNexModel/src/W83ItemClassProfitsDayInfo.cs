@@ -24,10 +24,10 @@ namespace CylaNex.Model
 'big_class_name' = bigcls.class_name,
 'class_no' =  midcls.class_no ,
 'class_name'= midcls.class_name,
-'total_salestock_qty' = sum(case when trans_no = 'd' then -1 else 1 end * f.real_qty ),
-'total_salestock_amt' = sum(case when f.trans_no = 'd' then -f.sheet_amt when f.trans_no = 'h' then 0 else f.sheet_amt end),
-'total_salestock_costamt' = sum((case when f.trans_no = 'd' then -f.real_qty else f.real_qty end) * isnull(f.current_costpx,0)),
-'c_profit_amt_notax' = sum((case when trans_no = 'd' then -1 else 1 end) * isnull(sheet_amt,0) / (1 + isnull(bi.sale_tax,0)) - f.real_qty * isnull(f.current_costpx,0) / (1 +  isnull(bi.buy_tax,0))),
+'total_salestock_qty' = sum(f.sale_qty),
+'total_salestock_amt' = sum(f.sale_amt),
+'total_salestock_costamt' = sum(f.cost_amt),
+'c_profit_amt_notax' = sum(f.net_sheet_amt / (1 + isnull(bi.sale_tax,0)) - f.cost_amt / (1 +  isnull(bi.buy_tax,0))),
 'stock_qty' = sum(s.stock_qty),
 'stock_amt' = sum(s.stock_qty * s.cost_price),
 'cls_qty' = (select count(1) from wh_stock aa,item bb where aa.item_no = bb.item_no and aa.branch_no = branch.branch_no and aa.stock_qty <> 0 and left(bb.class_no, 4) = midcls.class_no)
@@ -35,10 +35,16 @@ from item bi
 inner join ba_stock_info branch on 1=1
 left join ba_cls_info bigcls on left(bi.class_no,2) = bigcls.class_no
 left join ba_cls_info midcls on left(bi.class_no, 4) = midcls.class_no
-inner join wh_inout_flow f on bi.item_no = f.item_no and branch.branch_no = f.branch_no and f.trans_no in( 's', 'i', 'd', 'h')
+inner join (select item_no, branch_no,
+	sale_qty = sum(case when trans_no = 'd' then -1 else 1 end * real_qty),
+	sale_amt = sum(case when trans_no = 'd' then -sheet_amt when trans_no = 'h' then 0 else sheet_amt end),
+	cost_amt = sum((case when trans_no = 'd' then -real_qty else real_qty end) * isnull(current_costpx,0)),
+	net_sheet_amt = sum((case when trans_no = 'd' then -1 else 1 end) * isnull(sheet_amt,0))
+	from wh_inout_flow
+	where trans_no in( 's', 'i', 'd', 'h') and oper_date between @start_date and @end_date
+	group by item_no, branch_no) f on bi.item_no = f.item_no and branch.branch_no = f.branch_no
 inner join wh_stock s on bi.item_no = s.item_no and branch.branch_no = s.branch_no
 where 0=0
-and f.oper_date between @start_date and @end_date  
 and (@class_no='****' or bi.class_no=@class_no)
 and (@counter_no='****' or bi.counter_no=@counter_no) 
 and (@depart_no='****' or bi.depart_no=@depart_no) 
