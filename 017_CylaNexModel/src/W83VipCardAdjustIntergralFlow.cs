@@ -60,9 +60,9 @@ namespace CylaNex.Model
 		/// </summary>
 		[ObjectDoc("AddType", "decimal", "冲减类型（1:冲减 2:奖励 3:转储值）", ObjectDocForeColor.Black, 18, "[numeric](14, 4)  NULL", typeof(decimal))] 
 		[Gallatra("add_type", "add_type", "", true, false, false, true)] 
-		[TigerV26("(case when trans_no='JL' then '2' when trans_no='CJ' then '1')", "add_type", "", true, false, false, true)] 
-		[TigerV25("(case when trans_no='JL' then '2' when trans_no='CJ' then '1')", "add_type", "", true, false, false, true)] 
-		[TigerV61("(case when trans_no='JL' then '2' when trans_no='CJ' then '1')", "add_type", "", true, false, false, true)] 
+		[TigerV26("(case when trans_no='JL' then '2' when trans_no='CJ' then '1' end)", "add_type", "", true, false, false, true)] 
+		[TigerV25("(case when trans_no='JL' then '2' when trans_no='CJ' then '1' end)", "add_type", "", true, false, false, true)] 
+		[TigerV61("(case when trans_no='JL' then '2' when trans_no='CJ' then '1' end)", "add_type", "", true, false, false, true)] 
 		public string AddType { get; set; }
 		/// <summary>
 		/// SavingId
