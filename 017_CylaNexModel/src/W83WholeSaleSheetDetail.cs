@@ -100,7 +100,7 @@ namespace CylaNex.Model
 		/// applies.
 		/// </summary>
 		[ObjectDoc("BatchNo", "decimal", "当前成本价(只允许获取)", "Black", 18, "", typeof(decimal))]
-        [DefaultCustom("(select current_costpx from wh_inout_flow where  voucher_no is not null and left(voucher_no,2)='SO' and real_qty=co_salesheet_detail.sale_qty and  wh_inout_flow.voucher_no=co_salesheet_detail.sheet_no and wh_inout_flow.item_no=co_salesheet_detail.item_no) ", "cost_price", "0", true, false, false, false)]
+        [DefaultCustom("(select max(current_costpx) from wh_inout_flow where  voucher_no is not null and left(voucher_no,2)='SO' and real_qty=co_salesheet_detail.sale_qty and  wh_inout_flow.voucher_no=co_salesheet_detail.sheet_no and wh_inout_flow.item_no=co_salesheet_detail.item_no) ", "cost_price", "0", true, false, false, false)]
         public decimal CostPrice { get; set; }
         #endregion
         #endregion
