@@ -260,7 +260,7 @@ namespace CylaNex.Service.BaseOverride
                     if (defaultAttr != null)
                     {
                         // Only properties marked IsDelete may serve as delete keys; conditions on
-                        // other properties are silently dropped.
+                        // other properties are rejected.
                         if (defaultAttr.IsDelete == true)
                         {
                             if (listCon != null)
@@ -277,6 +277,11 @@ namespace CylaNex.Service.BaseOverride
                                     sbPars.Append(" " + defaultAttr.CoulumnsName + " " + GetRelation(con.Symbols, con.AttributeName) + " " + con.Relation.ToString());
                                 }
                             }
+                        }
+                        else if (listCon != null && listCon.Any(a => a.AttributeName == p.Name))
+                        {
+                            msg = "删除条件字段不是删除键！";
+                            return false;
                         }
                     }
                 }
@@ -494,6 +499,7 @@ namespace CylaNex.Service.BaseOverride
                     DefaultCustomAttribute defaultAttr = GetAttribute(p.GetCustomAttributes(typeof(DefaultCustomAttribute), true)) as DefaultCustomAttribute;
                     if (defaultAttr != null)
                     {
+                        if (defaultAttr.IsSelect == true)
                         {
                             if (p.PropertyType == typeof(bool))
                             {
@@ -606,11 +612,11 @@ namespace CylaNex.Service.BaseOverride
                         object val1;
                         if (val0.ToString().Trim() == "0")
                         {
-                            val1 = DBHelper.ExecuteScalar(tran, "select sheet_value from sys_sheet_no where sheet_ID=@sheetType", new SqlParameter[] { new SqlParameter("@sheetType", sheetType.Trim()) });
+                            val1 = DBHelper.ExecuteScalar(tran, "select sheet_value from sys_sheet_no with (updlock, holdlock) where sheet_ID=@sheetType", new SqlParameter[] { new SqlParameter("@sheetType", sheetType.Trim()) });
                         }
                         else
                         {
-                            val1 = DBHelper.ExecuteScalar(tran, "select value_id from sys_sheet_no_detail where sheet_no=@sheetType and sheet_date='" + DateTime.Now.ToString("yyyy-MM-dd") + "'", new SqlParameter[] { new SqlParameter("@sheetType", sheetType.Trim()) });
+                            val1 = DBHelper.ExecuteScalar(tran, "select value_id from sys_sheet_no_detail with (updlock, holdlock) where sheet_no=@sheetType and sheet_date='" + DateTime.Now.ToString("yyyy-MM-dd") + "'", new SqlParameter[] { new SqlParameter("@sheetType", sheetType.Trim()) });
                         }
                         if (val1 != null)
                         {
