@@ -3052,7 +3052,7 @@ namespace CylaNex.Service
         /// <summary>
         /// Adds pay records to a bulk-purchase sheet that already exists, under the SheetNo the
         /// caller supplies. Nothing checks here that the master row exists. When approved, it marks
-        /// the master approved but does not write sale or pay flows, even though payFlows is built.
+        /// the master approved and writes the pay flows built from the records, but no sale flows.
         /// </summary>
         public static W83ResultInfo InsertBigBuySheetPayRecordsInfo(W83BigBuySheet sheet)
         {
@@ -3101,10 +3101,8 @@ namespace CylaNex.Service
                     // Line numbers start at 1 for this call. Pay records already stored under the
                     // same sheet are not counted, so a second call again starts at 1.
                     var flowid = 0;
-                    // The guard reads sheet.Details. When Details is null the expression throws,
-                    // and when it is empty no pay records are written, even though pay records
-                    // were sent.
-                    if (sheet.PayRecords != null && sheet.Details.Count > 0)
+                    // Only a null PayRecords list skips this block.
+                    if (sheet.PayRecords != null)
                     {
                         foreach (W83BigBuySheetPayRecord payrecord in sheet.PayRecords)
                         {
@@ -3168,10 +3166,30 @@ namespace CylaNex.Service
                                 Message = "审核单据失败!"
                             };
                         }
+                        foreach (var payFlow in payFlows)
+                        {
+                            lsqlp.Clear();
+                            if (!GlobalHelper.InsertOfRetrieveInfo(payFlow, ref sql, ref lsqlp, ref outsql))
+                            {
+                                return new W83ResultInfo()
+                                {
+                                    State = false,
+                                    Message = outsql
+                                };
+                            }
+                            if (!DBHelper.ExecuteNonQuery(trans, sql, lsqlp.ToArray()))
+                            {
+                                return new W83ResultInfo()
+                                {
+                                    State = false,
+                                    Message = "添加零售收银信息失败！"
+                                };
+                            }
+                        }
                     }
-                    // Commit is reached only if every pay record and the optional approval
-                    // succeeded. Earlier returns leave the transaction to be discarded with the
-                    // connection.
+                    // Commit is reached only if every pay record, the optional approval and its
+                    // pay flows succeeded. Earlier returns leave the transaction to be discarded
+                    // with the connection.
                     trans.Commit();
                     return new W83ResultInfo()
                     {
@@ -3801,13 +3819,16 @@ namespace CylaNex.Service
         /// </summary>
         public static W83ResultInfo InsertVipCardAdjustIntergralFlow(W83VipCardAdjustIntergralFlow flow)
         {
+            SqlTransaction trans = null;
+            SqlConnection conn = null;
             try
             {
                 string msg = "", sql = "";
                 List<SqlParameter> lsqlp = new List<SqlParameter>();
                 // The transaction comes from DBHelper. The card lookup below runs outside it,
                 // through the non-transactional ExecuteDataSet.
-                SqlTransaction trans = DBHelper.GetTransaction();
+                trans = DBHelper.GetTransaction();
+                conn = trans.Connection;
 
                 //先查询是否存在会员卡
                 var conditions = new List<Conditions>() {
@@ -3951,6 +3972,11 @@ namespace CylaNex.Service
                     };
                 }
 
+            }
+            finally
+            {
+                trans?.Dispose();
+                conn?.Dispose();
             }
         }
 
@@ -4875,7 +4901,7 @@ namespace CylaNex.Service
             {
                 string msg = "", sql = "";
                 List<SqlParameter> lsqlp = new List<SqlParameter>();
-                if (GlobalHelper.GetSelectSqlOfAutoSql(new W83CustItemSaleSummaryInfo(), ref sql, where, ref lsqlp, ref msg))
+                if (GlobalHelper.GetSelectSqlOfAutoSql(new W83ItemClassProfitsDayInfo(), ref sql, where, ref lsqlp, ref msg))
                 {
                     List<W83ItemClassProfitsDayInfo> litem = new List<W83ItemClassProfitsDayInfo>();
                     DataSet ds = DBHelper.ExecuteDataSet(sql, lsqlp.ToArray());
