@@ -56,15 +56,17 @@ namespace CylaNex.Service {
         /// <param name="tempFileFullName">源文件（备份数据库）全名（包含路径）</param>
         /// <param name="zipFileName">压缩文件压缩全名（包含路径）</param>
         public static int CompressionFile(string tempFileFullName, string zipFileName) {
-            string directpath = Path.GetDirectoryName(tempFileFullName);
             int alllength = 0;
             if (!File.Exists(tempFileFullName))//备份后的数据库文件不存在
                 return 0;
             try
             {
-                ICSharpCode.SharpZipLib.Zip.FastZip fz = new ICSharpCode.SharpZipLib.Zip.FastZip();
-                fz.CreateEmptyDirectories = true;
-                fz.CreateZip(zipFileName, directpath, true, "");
+                using (ICSharpCode.SharpZipLib.Zip.ZipFile zf = ICSharpCode.SharpZipLib.Zip.ZipFile.Create(zipFileName))
+                {
+                    zf.BeginUpdate();
+                    zf.Add(tempFileFullName, Path.GetFileName(tempFileFullName));
+                    zf.CommitUpdate();
+                }
                 File.Delete(tempFileFullName);
                 // Cast to int, so the size is only right for zips under 2 GB.
                 alllength = (int)new FileInfo(zipFileName).Length;
@@ -123,8 +125,8 @@ namespace CylaNex.Service {
                 }
                 else
                 {
-                    // Null values become an empty string, not DBNull.
-                    sqlParameters.Add(new SqlParameter("@" + p.Name.Trim(), value == null ? "" : value));
+                    // Null strings become an empty string; other null values become DBNull.
+                    sqlParameters.Add(new SqlParameter("@" + p.Name.Trim(), value ?? (p.PropertyType == typeof(string) ? (object)"" : DBNull.Value)));
                 }
             }
             sql = sql.Substring(0, sql.Length - 1) + ")";
