@@ -25,14 +25,17 @@ namespace CylaNex.Service
         private ProcDefinitions()
         {
             #region 前台通用卡系统
-            // Front-desk stored-value card payment. Result codes: 0 success, 7 database error, 31
-            // wrong password, 32 balance too low. A configured card prefix or suffix is removed
+            // Front-desk stored-value card payment. Result codes: 0 success, 7 database error, 21
+            // missing or inactive card, 22 outside the validity dates, 31 wrong password, 32
+            // balance too low. A configured card prefix or suffix is removed
             // before lookup, e.g. prefix 88 turns card 88123456 into 123456. An empty option has
             // length 0, so left(card,0) equals '' and the id is kept whole. A password is demanded
             // only when SAVECARD_PASS is 1 and the amount is at least SAVECARD_SAMT_PASS. That
             // threshold defaults to 0, so with the check on, every payment needs the password. The
             // flow row keeps the balance read before the deduction. The balance returned to the
-            // caller is re-read after the update, e.g. 100 before paying 30 gives 70 back.
+            // caller is re-read after the update, e.g. 100 before paying 30 gives 70 back. It runs
+            // in the caller's transaction (SaveCardHelper), which keeps the flow row and the
+            // deduction together; the updlock holds the card row until that transaction ends.
             _proclist.Add(new ProcedureInfo()
             {
                 ExecuteIndex = 1,
@@ -76,10 +79,21 @@ namespace CylaNex.Service
                         end
                         select  @card_status = card_status, @start_date = card_start_date,@end_date = card_end_date,@db_pwd=other3,
                                 @residual_amt = cast(dbo.uf_enpty80(isnull(residual_amt,'vutk')) as decimal(18,6))
-                            from pos_saving_card_info where card_id=@card_id
+                            from pos_saving_card_info with (updlock) where card_id=@card_id
                         if @@error<>0
                         begin
                             select @info = '服务器数据库访问异常(余额解密)',@res = 7
+                            return
+                        end
+                        if @card_status is null or @card_status <> '1'
+                        begin
+                            select @info = '卡号不存在，或已停用',@res = 21
+                            return
+                        end
+                        if not(convert(char(10),getdate(),120) >= convert(char(10),@start_date,120)
+                                and convert(char(10),getdate(),120) <= convert(char(10),@end_date,120))
+                        begin
+                            select @info = '过期卡',@res = 22
                             return
                         end
                         if @sc_pass = '1' and @pay_amt >= @sc_samt_pass
@@ -202,6 +216,11 @@ namespace CylaNex.Service
                         end
                         insert into vip_salepay_flow(com_date,oper_date,vip_type,account_id,card_id,voucher_no,shop_type,branch_no,pos_id,sale_type,sale_amt,sale_integral,pay_amt)
 		                    values(getdate(),@pay_date,'wk',@AccountId,@card_id,@voucher_no,'I',@branch_no,substring(@voucher_no,1,2),'P',0,0,@pay_amt)
+                        if @@error <> 0
+                        begin
+                            select @info = '服务器数据库访问异常(支付记录)',@res = 7
+                            return
+                        end
 	                    select  @residual_amt = cast(dbo.uf_enpty80(residual_amt) as decimal(18,6))  from vip_account_info where card_id = @card_id   	       
 	                    if @@error <> 0 
                         begin
