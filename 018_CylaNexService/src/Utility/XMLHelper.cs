@@ -141,6 +141,10 @@ namespace CylaNex.Service.Utility
                                         switch (itemSummary.Name)
                                         {
                                             case "param":
+                                                if (summery.ParInstructions == null)
+                                                {
+                                                    summery.ParInstructions = new List<string>();
+                                                }
                                                 summery.ParInstructions.Add(itemSummary.Attributes["name"].Value + "：" + itemSummary.InnerXml.Replace("<!--", "").Replace("-->", ""));
                                                 break;
                                             case "summary":
