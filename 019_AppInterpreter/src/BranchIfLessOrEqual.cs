@@ -20,9 +20,9 @@ namespace App.Interpreter
 			bool flag = false;
 			if (value2.IsOfTypeInt16())
 			{
-				// Convert rounds fractional right operands half to even, so 2.5 compares as 2
+				// The right operand is widened to double, so 2.5 compares as 2.5
 				// against a short.
-				flag = ((short)value2.Get() <= Convert.ToInt16(value.Get()));
+				flag = ((short)value2.Get() <= ToDouble(value.Get()));
 			}
 			else if (value2.IsOfTypeInt32())
 			{
@@ -74,7 +74,7 @@ namespace App.Interpreter
 			}
 			else if (value2.IsOfTypeByte())
 			{
-				flag = ((byte)value2.Get() <= Convert.ToByte(value.Get()));
+				flag = ((byte)value2.Get() <= ToDouble(value.Get()));
 			}
 			else if (value2.IsOfTypeDecimal())
 			{

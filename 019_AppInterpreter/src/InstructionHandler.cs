@@ -55,5 +55,14 @@ namespace App.Interpreter
         {
             return method.Invoke(target, parameters);
         }
+
+        /// <summary>
+        /// A value as a double for comparisons; a char counts as its code, which Convert.ToDouble
+        /// refuses.
+        /// </summary>
+        protected static double ToDouble(object value)
+        {
+            return value is char ? (char)value : Convert.ToDouble(value);
+        }
     }
 }
