@@ -22,7 +22,7 @@ namespace App.Interpreter
 			bool flag = false;
 			if (value2.IsOfTypeInt16())
 			{
-				flag = ((short)value2.Get() < Convert.ToInt16(value.Get()));
+				flag = ((short)value2.Get() < Convert.ToInt32(value.Get()));
 			}
 			else if (value2.IsOfTypeInt32())
 			{
