@@ -20,9 +20,9 @@ namespace App.Interpreter
 			}
 			else if (value.IsOfTypeNumber())
 			{
-				// Numbers go through Convert.ToInt32, which rounds half to even, so 0.4 and 0.5
-				// both count as false.
-				flag = (Convert.ToInt32(obj) != 0);
+				// Numbers are compared against zero as doubles, so any nonzero fraction
+				// counts as true.
+				flag = (ToDouble(obj) != 0);
 			}
 			else if (obj != null)
 			{
