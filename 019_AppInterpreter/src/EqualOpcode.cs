@@ -24,9 +24,9 @@ namespace App.Interpreter
             {
                 if (left.IsInt16())
                 {
-                    // Convert rounds a fractional right value, so short 3 equals double 3.4. A
-                    // right value outside the Int16 range throws OverflowException.
-                    vmContext.Stack.Push((short)left.GetValue() == System.Convert.ToInt16(right.GetValue()) ? 1 : 0);
+                    // Values are compared exactly, so short 3 does not equal double 3.4. A
+                    // right value outside the Int16 range gives 0.
+                    vmContext.Stack.Push(NumericEquals((short)left.GetValue(), right.GetValue()) ? 1 : 0);
                 }
                 else if (left.IsInt32() && right.IsInt32())
                 {
@@ -48,8 +48,8 @@ namespace App.Interpreter
                     }
                     else
                     {
-                        // The uint's bits are read as int, so uint 4294967295 equals int -1.
-                        vmContext.Stack.Push((int)(uint)left.GetValue() == (int)right.GetValue() ? 1 : 0);
+                        // Values are compared by number, so uint 4294967295 does not equal int -1.
+                        vmContext.Stack.Push(NumericEquals((uint)left.GetValue(), right.GetValue()) ? 1 : 0);
                     }
                 }
                 else if (left.IsUInt64())
@@ -60,7 +60,8 @@ namespace App.Interpreter
                     }
                     else
                     {
-                        vmContext.Stack.Push((long)(ulong)left.GetValue() == (long)right.GetValue() ? 1 : 0);
+                        ulong unsignedLeft = (ulong)left.GetValue();
+                        vmContext.Stack.Push(unsignedLeft <= long.MaxValue ? (NumericEquals((long)unsignedLeft, right.GetValue()) ? 1 : 0) : (right.IsDouble() && (double)right.GetValue() == unsignedLeft ? 1 : 0));
                     }
                 }
                 else if (left.IsDouble())
@@ -77,7 +78,7 @@ namespace App.Interpreter
                 }
                 else if (left.IsByte())
                 {
-                    vmContext.Stack.Push((byte)left.GetValue() == System.Convert.ToByte(right.GetValue()) ? 1 : 0);
+                    vmContext.Stack.Push(NumericEquals((byte)left.GetValue(), right.GetValue()) ? 1 : 0);
                 }
                 else if (left.IsDecimal())
                 {
@@ -105,11 +106,15 @@ namespace App.Interpreter
                 else if (left.IsBoolean())
                 {
                     // true becomes 1 and false becomes 0, so a boolean equals numeric 1 or 0.
-                    vmContext.Stack.Push(System.Convert.ToByte(left.GetValue()) == System.Convert.ToByte(right.GetValue()) ? 1 : 0);
+                    vmContext.Stack.Push(NumericEquals(System.Convert.ToInt64(left.GetValue()), right.GetValue()) ? 1 : 0);
+                }
+                else if (left.IsInt32() || left.IsInt64())
+                {
+                    vmContext.Stack.Push(NumericEquals(System.Convert.ToInt64(left.GetValue()), right.GetValue()) ? 1 : 0);
                 }
                 else
                 {
-                    // Reached by type pairs with no branch above, such as Int32 against Int64.
+                    // Reached by type pairs with no branch above.
                     // Object == compares references, so two separately boxed values give 0.
                     if (left.GetValue() == right.GetValue())
                     {
@@ -136,6 +141,23 @@ namespace App.Interpreter
             // A comparison always moves on to the next instruction and never branches.
             state = ExecutionState.Continue;
             vmContext.InstructionIndex++;
+        }
+
+        private static bool NumericEquals(long left, object right)
+        {
+            if (right is double || right is float)
+            {
+                return System.Convert.ToDouble(right) == left;
+            }
+            if (right is decimal)
+            {
+                return (decimal)right == left;
+            }
+            if (right is ulong)
+            {
+                return left >= 0 && (ulong)right == (ulong)left;
+            }
+            return left == System.Convert.ToInt64(right);
         }
     }
 }
