@@ -47,9 +47,9 @@ namespace App.Interpreter
                     }
                     else
                     {
-                        // The int's bits are read as uint, so -1 becomes 4294967295, and every
-                        // uint left except that one is less than it.
-                        vmContext.Stack.Push((uint)left.GetValue() < (uint)(int)right.GetValue() ? 1 : 0);
+                        // Right is converted to int and its bits are read as uint, so -1 becomes
+                        // 4294967295, and every uint left except that one is less than it.
+                        vmContext.Stack.Push((uint)left.GetValue() < (uint)System.Convert.ToInt32(right.GetValue()) ? 1 : 0);
                     }
                 }
                 else if (left.IsUInt64())
@@ -60,8 +60,8 @@ namespace App.Interpreter
                     }
                     else
                     {
-                        // The long's bits are read as ulong, so -1 becomes 18446744073709551615.
-                        vmContext.Stack.Push((ulong)left.GetValue() < (ulong)(long)right.GetValue() ? 1 : 0);
+                        // Right is converted to long and its bits are read as ulong, so -1 becomes 18446744073709551615.
+                        vmContext.Stack.Push((ulong)left.GetValue() < (ulong)System.Convert.ToInt64(right.GetValue()) ? 1 : 0);
                     }
                 }
                 else if (left.IsDouble())
