@@ -107,9 +107,9 @@ namespace Ixdenex.eShopCore.Abstracts.DbBatchTools
 
         protected virtual void Format(SyncEntityProperty p, StringBuilder sb, object v)
         {
-            // Wraps ToString() in double quotes. Quotes inside the value are not escaped here.
+            // Wraps ToString() in double quotes. Backslashes and quotes inside the value are escaped.
             sb.Append('"');
-            sb.Append(v.ToString());
+            sb.Append(v.ToString().Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("'", "\\'"));
             sb.Append('"');
         }
     }
