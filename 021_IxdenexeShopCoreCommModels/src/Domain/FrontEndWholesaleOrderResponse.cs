@@ -70,9 +70,9 @@ namespace Ixdenex.eShopCore.CommModels.Domain
             get
             {
                 // A return is allowed only for a paid WechatMini order that is not already being
-                // returned and is not fully returned (state 3). Partly returned orders (state 1)
-                // may still return again.
-                if (IsReturningFlag || ReturnState == 3 || !PaidFlag
+                // returned and is neither partly returned (state 1) nor fully returned (state 3).
+                // Partly returned orders (state 1) may not return again.
+                if (IsReturningFlag || ReturnState == 1 || ReturnState == 3 || !PaidFlag
                     || PaymentType != PaymentType.WechatMini)
                 {
                     return false;
