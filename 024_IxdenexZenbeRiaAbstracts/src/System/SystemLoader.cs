@@ -11,16 +11,16 @@ namespace Ixdenex.ZenbeRia.Abstracts.System
     /// </summary>
     public static class SystemLoader
     {
-        private static bool initFlag = false;
+        private static volatile bool initFlag = false;
+        private static readonly object initLock = new object();
         private static Dictionary<int, Dictionary<int, Module[]>> allFunctionsDic = new Dictionary<int, Dictionary<int, Module[]>>();
 
         private static void Init()
         {
-            // The flag is set before any work is done, so an exception later in Init leaves a
-            // partly filled catalogue that is never rebuilt. Nothing here locks, so two threads
-            // arriving together can both pass the check and both run Init.
+            // The flag is set only after the catalogue is complete, and any partial content left
+            // by an earlier failed attempt is cleared first. Callers hold initLock while running Init.
             if (initFlag) return;
-            initFlag = true;
+            allFunctionsDic.Clear();
 
             var moduleIdType = typeof(ModuleId);
             var functionIdType = typeof(FunctionId);
@@ -177,6 +177,7 @@ namespace Ixdenex.ZenbeRia.Abstracts.System
                 allFunctionsDic.Add((int)category, dic);
             }
             #endregion
+            initFlag = true;
         }
         public static Dictionary<int, Dictionary<int, Module[]>> AllFunctions
         {
@@ -186,7 +187,10 @@ namespace Ixdenex.ZenbeRia.Abstracts.System
                 // changes they make alter the catalogue for everyone.
                 if (!initFlag)
                 {
-                    Init();
+                    lock (initLock)
+                    {
+                        Init();
+                    }
                 }
                 return allFunctionsDic;
             }
