@@ -137,9 +137,9 @@ namespace Ixdenex.ZenbeRia.Abstracts.OfflineSystem
 		/// </summary>
 		public void Dispose()
 		{
-			// A handle whose commit or rollback threw is not disposed, so Rollback here throws
-			// ObjectDisposedException.
-			if (this.disposed)
+			// A handle whose commit or rollback threw is not disposed but stays in dispose, so it
+			// is left as is here.
+			if (this.disposed || this.inDispose)
 			{
 				return;
 			}
