@@ -387,7 +387,7 @@ namespace Ixdenex.Middleware.Plugins.Components.DbUpdate
                        CreateTime           datetime             not null,
                        ModifierId           varchar(32)          not null,
                        ModifyTime           datetime             not null,
-                       constraint PK_ESC_OFFLINE_ITEM primary key nonclustered (TenantId, ShopNo)
+                       constraint PK_ESC_OFFLINE_ITEM primary key nonclustered (TenantId, ShopNo, OfflineItemNo)
                     )
                 end","线下商品"),
                 new UpdateSql(14,@"
