@@ -128,7 +128,7 @@ namespace Ixdenex.Middleware.Plugins.Components.DbUpdate
                    TenantId             varchar(20)          not null,
                    DeliveryNo           varchar(20)          not null,
                    OrderNo              varchar(20)          not null,
-                   ShopNo               varchar(6)           not null,
+                   ShopNo               varchar(10)          not null,
                    CusName              varchar(80)          null,
                    VipCardId            varchar(20)          null,
                    AddressId            varchar(32)          null,
