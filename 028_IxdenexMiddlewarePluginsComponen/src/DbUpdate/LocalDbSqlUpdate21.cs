@@ -19,8 +19,8 @@ namespace Ixdenex.Middleware.Plugins.Components.DbUpdate
         }
 
         /// <summary>
-        /// The alter fails if any row still has a NULL District, or a value longer than 50
-        /// characters.
+        /// A NULL District is set to an empty string first; the alter fails on a value longer
+        /// than 50 characters.
         /// </summary>
         protected override List<UpdateSql> GetSqlList(SystemType systemType)
         {
@@ -29,6 +29,7 @@ namespace Ixdenex.Middleware.Plugins.Components.DbUpdate
             new UpdateSql(1, @"
                 if exists(select 1 from syscolumns where id=object_id('esc_shop') and name='District')
                 begin
+                    UPDATE esc_shop SET District = '' WHERE District IS NULL;
                     ALTER TABLE esc_shop ALTER COLUMN District varchar(50) NOT NULL;
                 end
                 ", @""),
