@@ -125,7 +125,7 @@ namespace Ixdenex.Middleware.Plugins.Components.DbUpdate
 							where a.Price !=b.Price or a.OriginalPrice != b.OriginalPrice 
 
 							insert esc_offline_item_price (Id,TenantId,ShopNo,SchemeNo,OfflineItemNo,Price,OriginalPrice,ModifyTime)
-                            select lower(REPLACE(NEWID(),'-','')),@tenantId, branch_no,SchemeNo,OfflineItemNo,Price,Price,@currtime
+                            select lower(REPLACE(NEWID(),'-','')),@tenantId, branch_no,SchemeNo,OfflineItemNo,Price,OriginalPrice,@currtime
                             from #itemprice b
                             where not exists (select 1 from esc_offline_item_price a where a.ShopNo = b.branch_no and a.SchemeNo = b.SchemeNo and a.OfflineItemNo = b.OfflineItemNo and a.TenantId = @tenantId)
                             drop table #itemprice
@@ -204,7 +204,7 @@ namespace Ixdenex.Middleware.Plugins.Components.DbUpdate
                                         return   
                                      end
      
-                                     if(@temp_pay_password<>@pay_password)
+                                     if(isnull(@temp_pay_password,'')<>isnull(@pay_password,''))
 	                                 begin
 		                                select @info = '支付密码错误' ,@res = 33	
 		                                return  
@@ -276,9 +276,9 @@ namespace Ixdenex.Middleware.Plugins.Components.DbUpdate
                             select @info = '服务器数据库访问异常(余额解密)',@res = 7
                             return
                         end
-                        if @card_status is null
+                        if @card_status is null or @card_status <> '1'
                         begin
-                            select @info = '卡号不存在',@res = -1
+                            select @info = '卡号不存在，或已停用',@res = -1
                             return
                         end
                         if @pay_amt > @residual_amt
@@ -287,7 +287,7 @@ namespace Ixdenex.Middleware.Plugins.Components.DbUpdate
                             return
                         end
                         select @temp_residual_amt = cast(dbo.uf_es_enpty80(residual_amt) as decimal(18,6)) - @pay_amt,@consum_amt =consum_amt from pos_saving_card_info where card_id = @card_id
-                        if exists (select 1 from sc_pay_flow where card_id=@card_id and voucher_no = @voucher_no and pay_amt= @pay_amt and oper_date > getdate())
+                        if exists (select 1 from sc_pay_flow where card_id=@card_id and voucher_no = @voucher_no and pay_amt= @pay_amt and oper_date <= getdate())
 						begin
 							select @residual_amt = cast(dbo.uf_es_enpty80(residual_amt) as decimal(18,6))  from pos_saving_card_info where card_id=@card_id
 							select @info = '付款成功', @res = 1
@@ -543,7 +543,7 @@ namespace Ixdenex.Middleware.Plugins.Components.DbUpdate
 									select @info = '过期卡',@res = 22
 									return
 								end
-								if exists (select 1 from pos_saving_card_addmoney where card_id = @card_id and num1 =10)
+								if @give_type = '10' and exists (select 1 from pos_saving_card_addmoney where card_id = @card_id and num1 =10)
 								begin
 									select @info = '储值已赠送',@res = 0
 									return
@@ -1474,7 +1474,7 @@ namespace Ixdenex.Middleware.Plugins.Components.DbUpdate
 			                    id =(select id from sysobjects where name='pm_spec_price' and xtype='u') and name='sup_no')
 			                    set @tmpsql=@tmpsql + ' and isnull(sup_no,'''') = isnull(@as_supcust,'''')  '
 		                    execute sp_executesql @tmpsql,
-			                    N'@price decimal output,@li_dm_inpx_before_days int,@li_dm_inpx_after_days int,@as_itemno varchar(20),@ls_branch_no varchar(20),@as_supcust varchar(20)',
+			                    N'@price decimal(16,4) output,@li_dm_inpx_before_days int,@li_dm_inpx_after_days int,@as_itemno varchar(20),@ls_branch_no varchar(20),@as_supcust varchar(20)',
 			                    @price output,@li_dm_inpx_before_days,@li_dm_inpx_after_days,@as_itemno,@ls_branch_no,@as_supcust
 	                    end
 	                    else if @ls_pxtype='SPECSALEPX'
@@ -2400,6 +2400,7 @@ namespace Ixdenex.Middleware.Plugins.Components.DbUpdate
                                     begin
                                         insert es_option(option_key,option_name,option_val,update_time)
                                         select 'es_coupon_serial_com_no'  ,'es_coupon_serial_com_no'  ,'0',getdate()
+                                        set @flow_no = '0'
                                     end
 	                                if convert(int,CONVERT(decimal(12,2) ,@flow_no))+ @send_qty > 999999 
 	                                begin 
@@ -2890,7 +2891,14 @@ namespace Ixdenex.Middleware.Plugins.Components.DbUpdate
 										FROM sys_sheet_no_detail
 										WHERE Lower(sheet_no) = Lower('DJ') AND convert(varchar(10),sheet_date,120) = convert(varchar(10),getdate(),120) ;
 									IF @sheet_value > 9999 set @sheet_value = 0
-									update sys_sheet_no set sheet_value = @sheet_value  where sheet_id = 'DJ'
+									IF @sheet_no_day = '0'
+										update sys_sheet_no set sheet_value = @sheet_value  where sheet_id = 'DJ'
+									ELSE
+									begin
+										update sys_sheet_no_detail set value_id = @sheet_value WHERE Lower(sheet_no) = Lower('DJ') AND convert(varchar(10),sheet_date,120) = convert(varchar(10),getdate(),120)
+										if @@rowcount = 0
+											insert into sys_sheet_no_detail(sheet_no,sheet_date,value_id) values('DJ',convert(char(10),getdate(),120),@sheet_value)
+									end
 									set  @dj_sheet_no = 'DJ00' + substring(convert(char(10),getdate(),112),3,6)   + right('00000' + convert(varchar,@sheet_value),4)
 
 								   --begin tran tru_table
@@ -2976,6 +2984,7 @@ namespace Ixdenex.Middleware.Plugins.Components.DbUpdate
 									fetch ls_voucher_no into @voucher_no
 									while  @@fetch_status=0
 									begin
+									   select @cust_no=null,@sheet_amt=null
 									   select @cust_no=supcust_no,@sheet_amt=sheet_amt-paid_amt from ac_payrec_flow  where voucher_no=@voucher_no
 									   if @cust_no is null 
 									   begin 
