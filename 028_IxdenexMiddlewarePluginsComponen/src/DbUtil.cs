@@ -72,7 +72,7 @@ namespace Ixdenex.Middleware.Plugins.Components
                 return cn.Query<T>(sql, param, trans, bufferd, commandTimeout, commandType);
             else
                 using (cn = CreateConnection())
-                    return cn.Query<T>(sql, param, trans, bufferd, commandTimeout, commandType);
+                    return cn.Query<T>(sql, param, trans, true, commandTimeout, commandType);
         }
         /// <summary>
         /// Throws when the query returns no rows.
