@@ -286,7 +286,7 @@ namespace Ixdenex.Middleware.Plugins.Components
 							d.Updated.Add(0, pv);
 							// Batches start with an empty Deleted array. Slice i corresponds to
 							// deleted[i], the cut-off it was gathered up to.
-							if (d.DeleteFlag)  //增量删除记录要与更新记录在一起合并
+							if (detail.DeleteFlag)  //增量删除记录要与更新记录在一起合并
 								d.Deleted = new KeyValuePair<string, DateTime>[] { detail.Deleted[i] };
 							details.Add(d);
 							syntime++;
@@ -305,7 +305,7 @@ namespace Ixdenex.Middleware.Plugins.Components
 							Updated = new Dictionary<int, object[]>()
 						};
 						d.Updated.Add(0, vv);
-						if (d.DeleteFlag)  //增量删除记录要与更新记录在一起合并
+						if (detail.DeleteFlag)  //增量删除记录要与更新记录在一起合并
 							d.Deleted = new KeyValuePair<string, DateTime>[] { detail.Deleted[i] };
 						details.Add(d);
 						syntime++;
