@@ -233,13 +233,13 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                             {
                                 shopNo = eshop_branch_no;
                                 #region 调度单生成调拨单
-                                conn.Execute("exec pr_esc_devilery_to_transfer", new { tenantId = tenantId, deliveryNo = deliveryNo, shopNo = shopNo }, tran);
+                                conn.Execute("exec pr_esc_devilery_to_transfer @tenantId,@deliveryNo,@shopNo", new { tenantId = tenantId, deliveryNo = deliveryNo, shopNo = shopNo }, tran);
                                 #endregion
                             }
                             #region 调度单生成大老板销售单
-                            // The procedure takes the parameter as deliverNo, not deliveryNo as
-                            // the transfer procedure does.
-                            conn.Execute("exec pr_esc_devilery_to_pos", new { tenantId = tenantId, deliverNo = deliveryNo, shopNo = shopNo }, tran);
+                            // The values are passed by position, in the procedure's parameter
+                            // order (tenant, delivery, branch).
+                            conn.Execute("exec pr_esc_devilery_to_pos @tenantId,@deliverNo,@shopNo", new { tenantId = tenantId, deliverNo = deliveryNo, shopNo = shopNo }, tran);
                             #endregion
                         }
                         tran.Commit();
@@ -248,7 +248,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                 }
                 catch (Exception ex)
                 {
-                    if (tran != null)
+                    if (tran != null && tran.Connection != null)
                     {
                         tran.Rollback();
                     }
@@ -291,13 +291,13 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                                 shopNo = eshop_branch_no;
                                 #region 退货单生成调拨单
                                 // Unlike the delivery transfer, this procedure is given no shopNo.
-                                conn.Execute("exec pr_esc_devilery_to_transfer_return", new { tenantId = tenantId, deliveryNo = returnNo }, tran);
+                                conn.Execute("exec pr_esc_devilery_to_transfer_return @tenantId,@deliveryNo", new { tenantId = tenantId, deliveryNo = returnNo }, tran);
                                 #endregion
                             }
                             #region 退货单生成大老板销售单
                             // This runs after any return transfer so the return is booked under
                             // the branch chosen above.
-                            conn.Execute("exec pr_esc_devilery_to_pos_rerurn", new { tenantId = tenantId, deliverNo = returnNo, shopNo = shopNo }, tran);
+                            conn.Execute("exec pr_esc_devilery_to_pos_rerurn @tenantId,@deliverNo,@shopNo", new { tenantId = tenantId, deliverNo = returnNo, shopNo = shopNo }, tran);
                             #endregion
                         }
                         tran.Commit();
@@ -306,7 +306,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                 }
                 catch (Exception ex)
                 {
-                    if (tran != null)
+                    if (tran != null && tran.Connection != null)
                     {
                         tran.Rollback();
                     }
@@ -513,7 +513,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                }
                catch (Exception ex)
                {
-                   if(tran!=null)
+                   if(tran!=null && tran.Connection!=null)
                    {
                        tran.Rollback();
                    }
