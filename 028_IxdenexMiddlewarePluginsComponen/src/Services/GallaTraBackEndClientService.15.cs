@@ -168,8 +168,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                             var otherSchemes = dbConn.Query<ShareRewardScheme>(sqlOther, new { TenantId = session.ValidTenantKey }).ToList(); otherSchemes.AddRange(schemes);
                             foreach (var scheme in schemes)
                             {
-                                var other = otherSchemes.Where(t => t.SchemeType == scheme.SchemeType && t.ScenesType == scheme.ScenesType && t.Id != scheme.Id).FirstOrDefault();
-                                if (other != null)
+                                foreach (var other in otherSchemes.Where(t => t.SchemeType == scheme.SchemeType && t.ScenesType == scheme.ScenesType && t.Id != scheme.Id))
                                 {
                                     if (scheme.SchemeType == ShareSchemeType.Normal)
                                     {
