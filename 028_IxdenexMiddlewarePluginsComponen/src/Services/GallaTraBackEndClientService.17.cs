@@ -46,11 +46,10 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                         var item = conn.Query<ShopItemRequest>(sqlItem, new { itemNo, TenantId = session.ValidTenantKey }).FirstOrDefault();
                         if (item != null)
                         {
-                            // This store row is read by tenant and item number only, with no shop
-                            // filter. If several shops have rows, FirstOrDefault takes whichever
-                            // comes back first. When there is none, Price and Enabled keep the
+                            // This store row is read by tenant, item number and the requested
+                            // shop. When there is none, Price and Enabled keep the
                             // values read from esc_item.
-                            var shopItem = conn.Query<ShopItem>($@"select Price,Enabled from esc_shop_item where TenantId = @TenantId and itemNo = @itemNo", new { itemNo, TenantId = session.ValidTenantKey }).FirstOrDefault();
+                            var shopItem = conn.Query<ShopItem>($@"select Price,Enabled from esc_shop_item where TenantId = @TenantId and itemNo = @itemNo and ShopNo = @shopNo", new { itemNo, shopNo, TenantId = session.ValidTenantKey }).FirstOrDefault();
                             if (shopItem != null)
                             {
                                 item.Enabled = shopItem.Enabled;
