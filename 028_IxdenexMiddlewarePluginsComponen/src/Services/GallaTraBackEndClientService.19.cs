@@ -296,7 +296,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                 catch (Exception ex)
                 {
                     Logger.Error(nameof(GallaTraBackEndClientService), nameof(QueryWarehousePage), "", ex);
-                    return new ShopCorePageResponse<CommModels.WarehouseResponse>((IEnumerable<CommModels.WarehouseResponse>)null, 1);
+                    return ShopCoreResponseFactory.PageError<CommModels.WarehouseResponse>(ex.Message);
                 }
             });
         }
@@ -314,8 +314,8 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                         {
                             return ShopCoreResponseFactory.Error($"新增失败，仓库编号{shop.WarehouseNo}已存在");
                         }
-                        string checkSql1 = "select count(1) from esc_warehouse where WarehouseName = @WarehouseName";
-                        int checkRes1 = connection.QueryFirst<int>(checkSql1, new { WarehouseName = shop.WarehouseName });
+                        string checkSql1 = "select count(1) from esc_warehouse where TenantId = @TenantId and WarehouseName = @WarehouseName";
+                        int checkRes1 = connection.QueryFirst<int>(checkSql1, new { TenantId = shop.TenantId, WarehouseName = shop.WarehouseName });
                         if (checkRes1 > 0)
                         {
                             return ShopCoreResponseFactory.Error($"新增失败，仓库名称{shop.WarehouseName}已存在");
@@ -344,8 +344,8 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                 {
                     using (DbConnection connection = DbUtil.CreateConnectionAndOpen())
                     {
-                        string checkSql = "select count(1) from esc_warehouse where WarehouseName = @WarehouseName and WarehouseNo != @WarehouseNo";
-                        int checkRes = connection.QueryFirst<int>(checkSql, new { WarehouseName = warehouse.WarehouseName, WarehouseNo = warehouse.WarehouseNo });
+                        string checkSql = "select count(1) from esc_warehouse where TenantId = @TenantId and WarehouseName = @WarehouseName and WarehouseNo != @WarehouseNo";
+                        int checkRes = connection.QueryFirst<int>(checkSql, new { TenantId = warehouse.TenantId, WarehouseName = warehouse.WarehouseName, WarehouseNo = warehouse.WarehouseNo });
                         if (checkRes > 0)
                         {
                             return ShopCoreResponseFactory.Error($"修改仓库：'{warehouse.WarehouseName}'失败，仓库名称已存在");
