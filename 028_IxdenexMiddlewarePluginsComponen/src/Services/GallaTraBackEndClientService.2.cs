@@ -28,7 +28,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                 if (request.Details != null && request.Details.Count > 0)
                 {
                     var coupons = request.Details.Where(a => a.Coupons != null).SelectMany(a => a.Coupons).Select(a => a.CouponId);
-                    if (!request.CouponPool.Any(a => coupons.Contains(a.CouponId)))
+                    if (!coupons.All(c => request.CouponPool.Any(a => object.Equals(a.CouponId, c))))
                     {
                         return ShopCoreResponseFactory.Error("方案明细的券类别不在券类别设定池子里,请检查！");
                     }
@@ -86,7 +86,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                                 updatePools.Add(p);
                             }
                         }
-                        foreach (var d in request.Details)
+                        foreach (var d in request.Details ?? Enumerable.Empty<CouponBuySchemeDetailRequest>())
                         {
                             if (string.IsNullOrEmpty(d.Id))
                             {
@@ -136,14 +136,14 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                         }
 
                         #region 删除
-                        var idsDet = request.Details.Where(t => !string.IsNullOrEmpty(t.Id)).Select(a => a.Id).ToList();
+                        var idsDet = (request.Details ?? Enumerable.Empty<CouponBuySchemeDetailRequest>()).Where(t => !string.IsNullOrEmpty(t.Id)).Select(a => a.Id).ToList();
                         if (idsDet.Count > 0)
                         {
                             conn.Execute("delete esc_coupon_buy_scheme_coupon_detail where SchemeNo = @SchemeNo and DetailId not in @idsDet;" +
                                 "delete esc_coupon_buy_scheme_detail where SchemeNo = @SchemeNo and Id not in @idsDet",
                                 new { SchemeNo = request.Id, idsDet = idsDet }, tran);
                         }
-                        var idsCouponDet = request.Details.Where(t => !string.IsNullOrEmpty(t.Id) && t.Coupons != null && t.Coupons.Count > 0)
+                        var idsCouponDet = (request.Details ?? Enumerable.Empty<CouponBuySchemeDetailRequest>()).Where(t => !string.IsNullOrEmpty(t.Id) && t.Coupons != null && t.Coupons.Count > 0)
                             .SelectMany(a => a.Coupons).Select(a => a.Id).ToList();
                         if (idsCouponDet.Count > 0)
                         {
@@ -286,10 +286,10 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                 {
                     using (DbConnection conn = DbUtil.CreateConnectionAndOpen())
                     {
-                        string sql = @"select * from esc_coupon_buy_scheme_detail where SchemeNo=@SchemeNo ;
-                                    select d.*,c.coupon_name as CouponName from esc_coupon_buy_scheme_coupon_detail d left join dzq_coupon_type c on d.CouponId=c.coupon_type where SchemeNo=@SchemeNo;
+                        string sql = @"select * from esc_coupon_buy_scheme_detail where SchemeNo=@SchemeNo and exists (select 1 from esc_coupon_buy_scheme s where s.Id=@SchemeNo and s.TenantId=@TenantId) ;
+                                    select d.*,c.coupon_name as CouponName from esc_coupon_buy_scheme_coupon_detail d left join dzq_coupon_type c on d.CouponId=c.coupon_type where d.SchemeNo=@SchemeNo and exists (select 1 from esc_coupon_buy_scheme s where s.Id=@SchemeNo and s.TenantId=@TenantId);
                                     ";
-                        var gridReader = conn.QueryMultiple(sql, new { SchemeNo = schemeId });
+                        var gridReader = conn.QueryMultiple(sql, new { SchemeNo = schemeId, TenantId = tenantId });
                         var list = gridReader.Read<CouponBuySchemeDetailInfoResponse>().ToList();
                         var coupons = gridReader.Read<CouponBuySchemeCouponDetailResponse>().ToLookup(a => a.DetailId);
                         foreach (var l in list)
