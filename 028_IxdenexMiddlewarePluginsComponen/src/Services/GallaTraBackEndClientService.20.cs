@@ -438,7 +438,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                                          select @auto_gen_custno_num =convert(int,CONVERT(decimal(12,2) ,system_value)) from sys_option where system_id= 'auto_gen_custno_num'
                                          if @auto_gen_custno_num is null or @auto_gen_custno_num<1
                                           set @auto_gen_custno_num=5
-                                         select @flow_no = OptVal from esc_option where OptKey='sys_cust_serial_no'  
+                                         select @flow_no = OptVal from esc_option with (updlock, holdlock) where OptKey='sys_cust_serial_no'  
 
                                          if not exists( select 1 from esc_option where OptKey='sys_cust_serial_no')
                                          begin
@@ -451,7 +451,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                                         SELECT @StartNumber = convert(int,CONVERT(decimal(12,2) ,@flow_no))+1
                                         SELECT @EndNumber = @StartNumber + @num - 1
    
-                                        DECLARE @NewCustomerID VARCHAR(5),@CustomerApplyIdTmp VARCHAR(32),@addnum int
+                                        DECLARE @NewCustomerID VARCHAR(10),@CustomerApplyIdTmp VARCHAR(32),@addnum int
                                         set @addnum=0
                                          WHILE @addnum < @num
                                             BEGIN      
