@@ -65,6 +65,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                         {
                             DynamicParameters parameters = new DynamicParameters();
                             parameters.Add("TenantKey", session.TenantKey);
+                            parameters.Add("cus_no", parameter.CustomerNo);
 
                             // This condition is shared by the count and the page query, so any
                             // filter added here narrows both.
