@@ -90,8 +90,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
 
                             foreach (var scheme in schemes)
                             {
-                                var scheme2 = otherSchemes.Where(t => t.SchemeType == scheme.SchemeType && t.Id != scheme.Id).FirstOrDefault();
-                                if (scheme2 != null)
+                                foreach (var scheme2 in otherSchemes.Where(t => t.SchemeType == scheme.SchemeType && t.Id != scheme.Id))
                                 {
                                     //日常
                                     if (scheme.SchemeType == ShareSchemeType.Normal)
