@@ -296,9 +296,10 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
 
                         var flow_val = multi.ReadFirstOrDefault<string>();
                         // The transaction begins only after every validity check has passed, so a
-                        // rejected coupon never opens one. The counter value was read before the
-                        // transaction, outside it.
+                        // rejected coupon never opens one. The counter value is read again inside
+                        // the transaction under a held update lock, so concurrent redemptions wait.
                         tran= conn.BeginTransaction(System.Data.IsolationLevel.ReadCommitted);
+                        flow_val = conn.QueryFirstOrDefault<string>("select option_val from es_option with (updlock, holdlock) where option_key ='es_dzqlp_flow_id'", null, tran);
 
                         var flow = 0;                        
                         var nextFlow = string.Empty;
