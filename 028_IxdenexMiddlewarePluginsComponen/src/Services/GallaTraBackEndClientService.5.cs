@@ -112,8 +112,8 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                     }
                     if (request.VipBalance > decimal.Zero)
                     {
-                        from += " left join pos_saving_card_info s with(nolock) on v.card_id = s.card_id ";
-                        where += " and convert(decimal(10,2), case when s.residual_amt is not null then dbo.uf_enpty80(s.residual_amt) else 0.0 end) >= @VipBalance";
+                        from += " left join pos_saving_card_info sc with(nolock) on v.card_id = sc.card_id ";
+                        where += " and convert(decimal(10,2), case when sc.residual_amt is not null then dbo.uf_enpty80(sc.residual_amt) else 0.0 end) >= @VipBalance";
                         ps.Add("VipBalance", request.VipBalance);
                     }
                     if (!string.IsNullOrEmpty(request.ConsumeItemClassNo) || request.ConsumeAmountPass > decimal.Zero || request.ConsumeTimesPass > 0)
@@ -121,7 +121,8 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                         from = @" from pos_t_saleflow s
                                             inner join pos_t_payflow p on s.flow_no = p.flow_no and s.branch_no=p.branch_no
                                             inner join item i on i.item_no = s.item_no
-                                            inner join pos_vip_info v with(nolock) on p.vip_no = v.card_id ";
+                                            inner join pos_vip_info v with(nolock) on p.vip_no = v.card_id "
+                            + (request.VipBalance > decimal.Zero ? " left join pos_saving_card_info sc with(nolock) on v.card_id = sc.card_id " : "");
                         where += @" and p.flow_id = 1 and s.sale_way='A' and isnull(p.vip_no,'') <> '' and s.oper_date between @stDate and @endDate ";
                         if (!string.IsNullOrEmpty(request.ConsumeItemClassNo))
                         {
@@ -182,7 +183,8 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                     }
 
                     int allQty = memberCardList.Count * request.SendQty;
-                    SqlConnection conn = new SqlConnection(dbConnectionStr);
+                    using (SqlConnection conn = new SqlConnection(dbConnectionStr))
+                    {
                     conn.Open();
 
                     DataSet ds = new DataSet();
@@ -219,7 +221,8 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                     flowsql.Append(@"insert into esc_coupon_send_master(Id,TenantId,SheetNo,CouponId,SendBranchNo,SendTitle,BeginDate,EndDate,SendQty,Remark,CreatorId,CreateTime) 
                                    values(@Id,@TenantId,@SheetNo,@CouponId,@SendBranchNo,@SendTitle,@BeginDate,@EndDate,@SendQty,@Remark,@CreatorId,getdate())");
 
-                    SqlTransaction trans = conn.BeginTransaction();
+                    using (SqlTransaction trans = conn.BeginTransaction())
+                    {
 
                     using (SqlBulkCopy copy = new SqlBulkCopy(conn, SqlBulkCopyOptions.Default, trans))
                     {
@@ -248,6 +251,8 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                     }
                     trans.Commit();
                     return ShopCoreResponseFactory.Success();
+                    }
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -266,7 +271,11 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                     using (DbConnection db = DbUtil.CreateConnectionAndOpen())
                     {
                         string sql = "update dzq_coupon_info set status='2',use_flow_no=@OrderNo,use_date = getdate() where coupon_no = @Coupono and status != '2'";
-                        db.Execute(sql, new { Coupono = request.Coupono, OrderNo = request.OrderNo });
+                        var affected = db.Execute(sql, new { Coupono = request.Coupono, OrderNo = request.OrderNo });
+                        if (affected == 0)
+                        {
+                            return ShopCoreResponseFactory.Error("优惠券不存在或已使用");
+                        }
                         return ShopCoreResponseFactory.Success();
                     }
                 }
