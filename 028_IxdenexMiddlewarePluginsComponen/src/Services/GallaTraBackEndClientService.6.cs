@@ -128,7 +128,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                     // tran is set only after the connection opens, so a failure while opening
                     // skips the rollback.
                     if (tran != null)
-                        tran.Rollback();
+                        try { tran.Rollback(); } catch (Exception) { }
                     Logger.Error("GallaTraBackEndClientService", "AddItemAttrGroup", "", ex);
                     return ShopCoreResponseFactory.Error(ex.ToString());
                 }
@@ -198,7 +198,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                 catch (Exception ex)
                 {
                     if (tran != null)
-                        tran.Rollback();
+                        try { tran.Rollback(); } catch (Exception) { }
                     Logger.Error("GallaTraBackEndClientService", "EditItemAttrGroup", "", ex);
                     return ShopCoreResponseFactory.Error(ex.ToString());
                 }
@@ -237,7 +237,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                 catch (Exception ex)
                 {
                     if (tran != null)
-                        tran.Rollback();
+                        try { tran.Rollback(); } catch (Exception) { }
                     Logger.Error("GallaTraBackEndClientService", "DeleteItemAttrGroup", "", ex);
                     return ShopCoreResponseFactory.Error(ex.ToString());
                 }
