@@ -317,7 +317,14 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                     // so there is nothing to roll back.
                     if (tran != null)
                     {
-                        tran.Rollback();
+                        try
+                        {
+                            tran.Rollback();
+                        }
+                        catch (Exception)
+                        {
+                            // Disposing the connection has already ended the transaction.
+                        }
                     }
                     Logger.Error("GallaTraBackEndClientService", "AddItem", "", e);
                     // The full exception text is returned, unlike GetItemPage, which returns only
