@@ -128,7 +128,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                             /* 保存地点商品映射，删除 */
 
 
-                            var cc = subItem.OfflineItemList.Select(a => a.ItemNo);
+                            var cc = subItem.OfflineItemList?.Select(a => a.ItemNo) ?? Enumerable.Empty<string>();
 
                             // Finds the stock links of this variant whose store item is no longer
                             // in the list. With an empty list, Dapper turns "not in
@@ -258,11 +258,10 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
 
                                 /* 1、删除子商品属性，除掉当前属性 */
                                 string attrDelSql = @"select Id from esc_subitem_attr 
-                                            where TenantId = @TenantId and SubItemNo = @SubItemNo and AttrId not in @AttrId and AttrDetailId not in @AttrDetailId";
+                                            where TenantId = @TenantId and SubItemNo = @SubItemNo and (AttrId not in @AttrId or AttrDetailId not in @AttrDetailId)";
 
-                                // A row is selected only when both its AttrId and its AttrDetailId
-                                // are outside the current sets. A row that shares either one is
-                                // kept.
+                                // A row is selected when its AttrId or its AttrDetailId is outside
+                                // the current sets. Only a row that shares both is kept.
                                 var delSubAttr = channel.Query<string>(attrDelSql, new { TenantId = itemRequest.TenantId, SubItemNo = subItem.SubItemNo, AttrId = attrIds, AttrDetailId = detailIds }, tran).ToList();
 
                                 if (delSubAttr != null && delSubAttr.Count > 0)
@@ -272,7 +271,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
 
                                 // Uses the same condition as the select so the recorded ids match
                                 // the deleted rows.
-                                attrDelSql = @"delete from esc_subitem_attr where TenantId = @TenantId and SubItemNo = @SubItemNo and AttrId not in @AttrId and AttrDetailId not in @AttrDetailId";
+                                attrDelSql = @"delete from esc_subitem_attr where TenantId = @TenantId and SubItemNo = @SubItemNo and (AttrId not in @AttrId or AttrDetailId not in @AttrDetailId)";
 
                                 channel.Execute(attrDelSql, new { TenantId = itemRequest.TenantId, SubItemNo = subItem.SubItemNo, AttrId = attrIds, AttrDetailId = detailIds }, tran);
 
