@@ -153,6 +153,8 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                             {
                                 t.AttrId = itemAttr.AttrId;
                                 t.Id = GuidService.GetGuid32();
+                                t.CreatorId = t.ModifierId = itemAttr.ModifierId;
+                                t.TenantId = itemAttr.TenantId;
                                 con.Execute(insertItemAttrDetailSql, t, tran);
                             }
                             else
@@ -161,10 +163,10 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                             }
                         });
                         var canDelPropertList = itemAttr.ItemAttrDetail.Where(t => !string.IsNullOrEmpty(t.Id)).Select(a => a.Id).ToList();
-                        if (canDelPropertList.Count > 0)
+                        var idFilter = canDelPropertList.Count > 0 ? "Id not in @ids and " : "";
                         {
-                            var deleteIdSource = con.Query<string>("select Id from esc_item_attr_detail where Id not in @ids and AttrId=@AttrId and TenantId=@TenantId", new { ids = canDelPropertList, itemAttr.AttrId, itemAttr.TenantId }, tran).ToList();
-                            var sqlDel = "delete from esc_item_attr_detail where Id not in @ids and AttrId=@AttrId and TenantId=@TenantId";
+                            var deleteIdSource = con.Query<string>("select Id from esc_item_attr_detail where " + idFilter + "AttrId=@AttrId and TenantId=@TenantId", new { ids = canDelPropertList, itemAttr.AttrId, itemAttr.TenantId }, tran).ToList();
+                            var sqlDel = "delete from esc_item_attr_detail where " + idFilter + "AttrId=@AttrId and TenantId=@TenantId";
                             con.Execute(sqlDel, new { ids = canDelPropertList, itemAttr.AttrId, itemAttr.TenantId }, tran);
                             DeletedKeysService.AddDeletedKeyRange(Ixdenex.eShopCore.SyncModels.SyncObjectType.ItemAttrDetail, itemAttr.TenantId, deleteIdSource, con, tran);
                         }
