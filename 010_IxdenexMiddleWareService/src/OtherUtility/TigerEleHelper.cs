@@ -57,15 +57,13 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             string suffix = string.Empty;
             if (!string.IsNullOrEmpty(onceKey))
             {
-                // The Contains check runs outside the lock, so two threads with the same key can
-                // both pass it and each write once.
-                needWrite = !dbLogKeys.Contains(onceKey);
+                // The key is checked and added under one lock, so only the first caller writes.
+                lock (dbLogKeys)
+                {
+                    needWrite = dbLogKeys.Add(onceKey);
+                }
                 if (needWrite)
                 {
-                    lock (dbLogKeys)
-                    {
-                        dbLogKeys.Add(onceKey);
-                    }
                     suffix = "(仅记录一次)";
                 }
             }
