@@ -199,7 +199,8 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             }catch(Exception ex){
                 LogService.Logger.WritePayLog("KsCouponHelper.CouponVerify", string.Format("请求参数:{0}{1}返回结果:{2}{3}异常:{4}", content, Environment.NewLine, num, Environment.NewLine, ex));
                 Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("KsCouponHelper.CouponVerify",ex.ToString());
-                return CreateFaildResult(ex.Message);
+                // The coupon may already be redeemed, so the outcome is reported as Exception, not Fail.
+                return CreateExceptionResult(ex.Message);
             }
             // The success log is written before State is checked, so Failed and Exception replies
             // are logged here too.
