@@ -330,4 +330,31 @@ namespace Store.Tests
             }
         }
     }
+
+    /// <summary>PosLoggerService sweeps the day folders (yyyyMMdd) of the till logs older than ten days.</summary>
+    public class Part010_PosLoggerServiceTests
+    {
+        [Fact]
+        public void Day_folders_older_than_ten_days_are_removed_at_start()
+        {
+            string till = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PosLog", "T" + Guid.NewGuid().ToString("N").Substring(0, 8) + "_01");
+            string old = Path.Combine(till, DateTime.Now.AddDays(-30).ToString("yyyyMMdd"));
+            string today = Path.Combine(till, DateTime.Now.ToString("yyyyMMdd"));
+            Directory.CreateDirectory(old);
+            Directory.CreateDirectory(today);
+            try
+            {
+                new Ixdenex.MiddleWare.Service.OtherUtility.PosLoggerService();
+                DateTime deadline = DateTime.Now.AddSeconds(10);
+                while (DateTime.Now < deadline && Directory.Exists(old))
+                    Thread.Sleep(100);
+                Assert.False(Directory.Exists(old));
+                Assert.True(Directory.Exists(today));
+            }
+            finally
+            {
+                Directory.Delete(till, true);
+            }
+        }
+    }
 }
