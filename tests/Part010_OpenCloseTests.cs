@@ -358,5 +358,67 @@ namespace Store.Tests
             Assert.Equal(2, server.SpeedTest.errTimes);
             Assert.Equal(0, server.SpeedTest.avgSpeed);
         }
+
+        [Fact]
+        public void Hiboos_weight_maps_and_class_list_load_from_their_tables()
+        {
+            // LoadConfig reads both through Dapper into key/value pairs; the Hiboos sync starts only
+            // once they load.
+            using (var cn = new System.Data.SQLite.SQLiteConnection("Data Source=:memory:"))
+            {
+                cn.Open();
+                var cmd = cn.CreateCommand();
+                cmd.CommandText = "create table SET_GOODS_WRITE_CODE (WRITE_CODE text, COLOR text); insert into SET_GOODS_WRITE_CODE values ('21', 'Green'), ('22', 'purple');"
+                    + " create table md_kind (classid text, classname text); insert into md_kind values ('01', '食品');";
+                cmd.ExecuteNonQuery();
+                Type helper = typeof(Ixdenex.MiddleWare.Service.OtherUtility.TigerHiboosHelper);
+                var weights = (System.Collections.Generic.Dictionary<string, int>)helper.GetMethod("RefreshWeightMaps", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { cn });
+                Assert.Equal(500, weights["21"]);
+                Assert.Equal(1, weights["22"]);
+                var classes = (System.Collections.Generic.Dictionary<string, string>)helper.GetMethod("RefreshClasses", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { cn });
+                Assert.Equal("食品", classes["01"]);
+            }
+        }
+
+        [Fact]
+        public void Dynamic_key_check_sends_the_token_as_cmd()
+        {
+            // A plain socket answers (Mono's HttpListener refuses a POST without a length).
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            string requestLine = null;
+            var server = new Thread(() =>
+            {
+                using (var client = listener.AcceptTcpClient())
+                {
+                    var stream = client.GetStream();
+                    var reader = new StreamReader(stream);
+                    requestLine = reader.ReadLine();
+                    while (!string.IsNullOrEmpty(reader.ReadLine()))
+                    {
+                    }
+                    byte[] body = System.Text.Encoding.UTF8.GetBytes(requestLine.Contains("?cmd=T1&") ? "{\"code\":\"0000\",\"msg\":\"ok\"}" : "{\"code\":\"1001\",\"msg\":\"bad cmd\"}");
+                    byte[] head = System.Text.Encoding.ASCII.GetBytes("HTTP/1.0 200 OK\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n");
+                    stream.Write(head, 0, head.Length);
+                    stream.Write(body, 0, body.Length);
+                }
+            }) { IsBackground = true };
+            server.Start();
+            try
+            {
+                Type helper = typeof(Ixdenex.MiddleWare.Service.SmsService.LJServiceHelper);
+                helper.GetField("_Service", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null,
+                    new Ixdenex.MiddleWare.Service.SmsService.LJService { ManUrl = "http://127.0.0.1:" + port + "/", CheckDKey = "checkdkey" });
+                var ret = Ixdenex.MiddleWare.Service.SmsService.LJServiceHelper.CheckDKey("T1", "U1", "W1");
+                Assert.True(server.Join(10000));
+                Assert.StartsWith("POST /checkdkey?cmd=T1&userID=U1&userWriteID=W1 ", requestLine);
+                Assert.True(ret.State, ret.Msg);
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
     }
 }
