@@ -289,14 +289,14 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                 {
                     using (var conn = DbUtil.CreateConnectionAndOpen())
                     {
-                        // Both duplicate checks look across every tenant, not just the shop's own
-                        // tenant. A number or name already used by another tenant therefore also
-                        // blocks the insert.
+                        // The number check looks across every tenant, so a number already used by
+                        // another tenant also blocks the insert; the name check is limited to the
+                        // shop's tenant.
                         if (conn.QueryFirst<int>($@"select count(1) from esc_shop where ShopNo = @ShopNo", new { shop.ShopNo }) > 0)
                         {
                             return ShopCoreResponseFactory.Error($@"新增机构失败，机构编号" + shop.ShopNo + "已存在");
                         }
-                        if (conn.QueryFirst<int>($@"select count(1) from esc_shop where ShopName = @ShopName", new { shop.ShopName }) > 0)
+                        if (conn.QueryFirst<int>($@"select count(1) from esc_shop where TenantId=@TenantId and ShopName = @ShopName", new { shop.ShopName, shop.TenantId }) > 0)
                         {
                             return ShopCoreResponseFactory.Error($@"新增机构失败，机构名称" + shop.ShopName + "已存在");
                         }
