@@ -132,11 +132,12 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                     #region 基本验证
                     if (request.Details != null && request.Details.Count > 0)
                     {
-                        // Every coupon in the pool must appear in at least one detail's Coupons.
+                        // Every coupon in the pool must appear in at least one detail's Coupons,
+                        // and every detail coupon must be in the pool.
                         // The check runs only when details exist, and a detail with null Coupons
                         // throws here and ends as an Error response.
                         var couponIds = request.Details.SelectMany(a => a.Coupons).Select(a => a.CouponId);
-                        if (request.CouponPool.Any(a => !couponIds.Contains(a.CouponId)))
+                        if (request.CouponPool.Any(a => !couponIds.Contains(a.CouponId)) || !couponIds.All(c => request.CouponPool.Any(a => a.CouponId == c)))
                         {
                             return ShopCoreResponseFactory.Error("方案明细的券类别不在券类别设定池子里,请检查！");
                         }
