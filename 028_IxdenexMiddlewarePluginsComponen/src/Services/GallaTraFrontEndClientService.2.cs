@@ -102,7 +102,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                 {
                     // The transaction is null if the connection could not be opened, hence the
                     // null check before rolling back.
-                    transaction?.Rollback();
+                    try { transaction?.Rollback(); } catch (Exception) { }
                     Logger.Error("GallaTraFrontEndClientService", "CreateShareRewardRelevanceRecord", "", ex);
                     return ShopCoreResponseFactory.Error<bool>(ex.ToString());
                 }
@@ -361,7 +361,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                 {
                     // The transaction is null when opening the connection failed, hence the null
                     // check before rolling back.
-                    transaction?.Rollback();
+                    try { transaction?.Rollback(); } catch (Exception) { }
                     Logger.Error("GallaTraFrontEndClientService", "GiveOrderShareReward", "", ex);
                     // The full exception text, including the stack, is returned to the caller.
                     return ShopCoreResponseFactory.Error<bool>(ex.ToString());

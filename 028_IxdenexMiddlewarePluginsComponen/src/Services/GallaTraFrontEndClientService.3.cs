@@ -62,7 +62,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                 }
                 catch (Exception e)
                 {
-                    if (transaction != null) { transaction.Rollback(); }
+                    if (transaction != null) { try { transaction.Rollback(); } catch (Exception) { } }
                     Logger.Error(this.GetType().Name, "CreateCustDepositOrder", "", e);
                     return ShopCoreResponseFactory.Error<bool>(e.ToString());
                 }
@@ -224,7 +224,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                 {
                     // Rollback is reached only if the transaction was started. Errors raised in
                     // the exchange path or before BeginTransaction have nothing to undo.
-                    if (transaction != null) { transaction.Rollback(); }
+                    if (transaction != null) { try { transaction.Rollback(); } catch (Exception) { } }
                     Logger.Error(this.GetType().Name, "AfterReturnSuccessOperate", "", e);
 
                     return ShopCoreResponseFactory.Error(e.ToString());
@@ -252,7 +252,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                 }
                 catch (Exception e)
                 {
-                    if (transaction != null) { transaction.Rollback(); }
+                    if (transaction != null) { try { transaction.Rollback(); } catch (Exception) { } }
                     Logger.Error(this.GetType().Name, "CreateCPOrder", "", e);
                     return ShopCoreResponseFactory.Error<bool>(e.ToString());
                 }
