@@ -1,6 +1,10 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using Ixdenex.Abstracts;
 using Ixdenex.Abstracts.DbUpdate.Models;
+using Ixdenex.eShopCore.CommModels.SyncModels;
+using Ixdenex.Middleware.Plugins.Components;
 using Ixdenex.Middleware.Plugins.Components.DbUpdate;
 using Xunit;
 
@@ -32,6 +36,28 @@ namespace Store.Tests
             Assert.Null(err);
             Assert.Empty(none);
             Assert.NotEmpty(instance.GetDbObjects(SystemType.tiger80));
+        }
+
+        [Fact]
+        public void LocalDataSync_SplitBatchesKeepTheDeletionOfTheirSlice()
+        {
+            // One deletion between two slices of updated rows, as GetSyncChangedRecords reads
+            // them: slice 0 up to the deletion, slice 1 up to the sentinel stamped "now".
+            var deletedAt = new DateTime(2024, 5, 6, 10, 0, 0);
+            var detail = new SyncChangedDetail
+            {
+                TenantId = "T1",
+                UploadPointDate = deletedAt.AddHours(1),
+                Updated = new Dictionary<int, object[]> { { 0, new object[] { 1, 2, 3 } }, { 1, new object[] { 4 } } },
+                Deleted = new[] { new KeyValuePair<string, DateTime>("K1", deletedAt), new KeyValuePair<string, DateTime>("", deletedAt.AddHours(1)) }
+            };
+
+            var batches = new LocalDataSyncService().GetSyncLocalDataDetailCompletedData(detail, 2);
+
+            // Slice 0 is cut into two batches, slice 1 fits in one; each carries its slice's cut-off.
+            Assert.Equal(3, batches.Count);
+            Assert.All(batches, b => Assert.Equal(3, b.MaxSyncTimes));
+            Assert.Equal(new[] { "K1", "K1", "" }, batches.Select(b => b.Deleted.Single().Key).ToArray());
         }
     }
 }
