@@ -40,5 +40,15 @@ namespace Store.Tests
             Assert.Equal(typeof(byte), type.UnderlyingType);
             Assert.Equal(typeof(int), accessor.Properties.Single(p => p.Property.Name == "Sort").UnderlyingType);
         }
+
+        // A synced text value with a quote or a backslash stays one MySQL string literal.
+        [Fact]
+        public void MysqlBatchTextEscapesQuotesAndBackslashesInValues()
+        {
+            var path = MysqlSyncEntityAccessor.Get(typeof(ItemResource)).Properties.Single(p => p.Property.Name == "Path");
+            var sb = new System.Text.StringBuilder();
+            path.Writer.Write(path, sb, "C:\\img\\\"a\".png");
+            Assert.Equal("\"C:\\\\img\\\\\\\"a\\\".png\"", sb.ToString());
+        }
     }
 }

@@ -137,5 +137,30 @@ namespace Store.Tests
             Assert.Equal("1 p1|2 p2|3 p3|4 p4|5 p5|6 p6|7 p7", read(typeof(DbProxy<Part, Part, Part, Part, Part, Part, Part>),
                 (Func<Part, Part, Part, Part, Part, Part, Part, string>)((a, b, c, d, e, f, g) => s(new[] { a, b, c, d, e, f, g })), "id,id,id,id,id,id"));
         }
+
+        private class CommitFailsClientDb : LoopClientDb, IClientDb
+        {
+            public new int CommitTrans(DbTransProxy trans) { throw new InvalidOperationException("commit failed"); }
+        }
+
+        // A commit that fails inside a using block reaches the caller as the database's own error,
+        // not as an ObjectDisposedException thrown by Dispose.
+        [Fact]
+        public void FailedCommitInsideUsing_SurfacesTheDatabaseError()
+        {
+            var db = new DbProxy(new CommitFailsClientDb());
+            var pc = new ParameterContainer(new { code = "A1" });
+            pc.Add("@out", null, DbType.Int32, ParameterDirection.Output);
+            var ex = Record.Exception(() =>
+            {
+                using (var trans = db.GetTrans())
+                {
+                    db.ExecuteNonQuery("update x set a=@code", pc, trans);
+                    trans.Commit();
+                }
+            });
+            Assert.IsType<InvalidOperationException>(ex);
+            Assert.Equal("commit failed", ex.Message);
+        }
     }
 }
