@@ -55,7 +55,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                         // Only a copy from this base directory is killed. Any failure here,
                         // including MainModule access errors, is ignored so the start below still
                         // happens.
-                        var oldConsole = System.Diagnostics.Process.GetProcessesByName(@"Tiger.Global.Console.exe").FirstOrDefault(p => p.MainModule.FileName.Contains(AppDomain.CurrentDomain.BaseDirectory));
+                        var oldConsole = System.Diagnostics.Process.GetProcessesByName(@"Tiger.Global.Console").FirstOrDefault(p => p.MainModule.FileName.Contains(AppDomain.CurrentDomain.BaseDirectory));
                         if (oldConsole != null)
                         {
                             oldConsole.Kill();
@@ -84,7 +84,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                 {
                     while (true)
                     {
-                        var processes = System.Diagnostics.Process.GetProcessesByName(@"Tiger.Global.Console.exe");
+                        var processes = System.Diagnostics.Process.GetProcessesByName(@"Tiger.Global.Console");
                         bool bFind = false;
                         if (processes.Length > 0)
                         {
@@ -234,7 +234,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                 {
                     while (true)
                     {
-                        var processes = System.Diagnostics.Process.GetProcessesByName(@"Tiger.ScanCodeConsole.Demo.exe");
+                        var processes = System.Diagnostics.Process.GetProcessesByName(@"Tiger.ScanCodeConsole.Demo");
                         int find = 0;
                         if (processes.Length > 0)
                         {
