@@ -317,5 +317,30 @@ namespace Store.Tests
 
             Assert.Equal(DialogResult.OK, result);
         }
+
+        /// <summary>
+        /// 美团's screen (MeituanConfig, as its tab opens it) lays the unmatched-items box into the
+        /// item-management panel, not into the settings panel (panel3), which it would cover.
+        /// </summary>
+        [Fact]
+        public void MeituanScreenKeepsTheUnmatchedItemsInTheItemPanel()
+        {
+            string parent = null;
+            Exception error = null;
+            var thread = new Thread(() =>
+            {
+                try
+                {
+                    using (var screen = new Ixdenex.MiddleWare.UI.Action.MeiTuan.MeituanConfig())
+                        parent = screen.Controls.Find("dgvUnMatchedItems", true).Single().Parent.Parent.Name;
+                }
+                catch (Exception ex) { error = ex; }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            Assert.True(thread.Join(60000), "the screen was not built");
+            Assert.Null(error);
+            Assert.Equal("panelItemManager", parent);
+        }
     }
 }
