@@ -160,10 +160,10 @@ namespace Ixdenex.MiddleWare.UI.Action.Ele
 
         private void items_LastPage_Click(object sender, EventArgs e)
         {
-            // This loads the last page by the page count from the previous load, then records it
-            // as the current index.
-            this.LoadItems(this.items_sumPage, false);
+            // The last page is loaded by the page count from the previous load; the index is set
+            // before loading so a page-size change can reset it.
             this.items_pageindex = this.items_sumPage;
+            this.LoadItems(this.items_pageindex, false);
         }
         private void items_refresh_Click(object sender, EventArgs e)
         {
@@ -312,10 +312,10 @@ namespace Ixdenex.MiddleWare.UI.Action.Ele
 
         private void no_items_LastPage_Click(object sender, EventArgs e)
         {
-            // The page count comes from the previous load, and the index is updated after the
-            // load.
-            this.LoadNoItems(this.no_items_sumPage, false);
+            // The page count comes from the previous load, and the index is set before loading
+            // so a page-size change can reset it.
             this.no_items_pageindex = this.no_items_sumPage;
+            this.LoadNoItems(this.no_items_pageindex, false);
         }
 
         private void no_items_refresh_Click(object sender, EventArgs e)
