@@ -201,10 +201,10 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
 
         private void items_LastPage_Click(object sender, EventArgs e)
         {
-            // The last page is loaded first, and the index is set afterwards from the same
-            // items_sumPage value.
-            LoadItems(items_sumPage, false);
+            // The index is set from items_sumPage before the last page is loaded, so a page-size
+            // change can reset it.
             items_pageindex = items_sumPage;
+            LoadItems(items_pageindex, false);
         }
 
         /// <summary>
@@ -368,8 +368,8 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
 
         private void no_items_LastPage_Click(object sender, EventArgs e)
         {
-            LoadNoItems(no_items_sumPage, false);
             no_items_pageindex = no_items_sumPage;
+            LoadNoItems(no_items_pageindex, false);
         }
 
         private void no_items_refresh_Click(object sender, EventArgs e)
