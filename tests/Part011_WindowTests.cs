@@ -342,5 +342,61 @@ namespace Store.Tests
             Assert.Null(error);
             Assert.Equal("panelItemManager", parent);
         }
+
+        /// <summary>
+        /// 海博系统's settings (HiboosConfigEditor) opened on the SQL Server stand-in with no Hiboos log
+        /// folder beside the program, as at first activation: the screen loads with an empty log list
+        /// and its load raises nothing (the window's handler in Program.Main would end the window).
+        /// </summary>
+        [Fact]
+        public void HiboosSettingsOpenWithoutALogFolder()
+        {
+            Assert.False(Directory.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Hiboos")));
+            string dir = TestSupport.TempDir("Part011_hiboos_");
+            var sql = new SqlServer.TdsServer(0, TextWriter.Null);
+            sql.Start();
+            try
+            {
+                string config = WindowConfig(dir, "127.0.0.1," + sql.Port);
+                string[] seen = TestSupport.InDomain(config, (HiboosRunner r) => r.Open());
+                Assert.Equal(new[] { "", "0" }, seen);
+            }
+            finally
+            {
+                sql.Dispose();
+                Directory.Delete(dir, true);
+            }
+        }
+
+        /// <summary>The Hiboos screen in a domain whose settings file reaches the stand-in.</summary>
+        public class HiboosRunner : MarshalByRefObject
+        {
+            /// <summary>The load's exceptions, then the number of logs the screen lists.</summary>
+            public string[] Open()
+            {
+                bool state = true;
+                var msg = new Ixdenex.MiddleWare.Business.Message();
+                new Ixdenex.MiddleWare.Business.GlobalHelper("Store.Tests", ref state, ref msg);
+                var errors = new System.Collections.Generic.List<string>();
+                string logs = null;
+                Application.ThreadException += (s, e) => errors.Add(e.Exception.GetType().Name);
+                try
+                {
+                    RunWindow(() =>
+                    {
+                        var host = new Form();
+                        host.Controls.Add(new Ixdenex.MiddleWare.UI.Action.Hiboos.HiboosConfigEditor { Dock = DockStyle.Fill });
+                        return host;
+                    }, (host, ticks) =>
+                    {
+                        logs = ((ComboBox)host.Controls.Find("cbxLogs", true).Single()).Items.Count.ToString();
+                        return true;
+                    }, 40);
+                }
+                // xunit's and the forms' exceptions do not cross the domain.
+                catch (Exception ex) { errors.Add(ex.InnerException?.GetType().Name ?? ex.GetType().Name); }
+                return new[] { string.Join(",", errors), logs };
+            }
+        }
     }
 }
