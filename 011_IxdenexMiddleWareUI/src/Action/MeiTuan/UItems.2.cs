@@ -231,10 +231,9 @@ offset @page rows fetch next @page_count rows only;"
         /// </summary>
         private void err_items_LastPage_Click(object sender, EventArgs e)
         {
-            // The page is loaded before the index is updated, so the index moves only after the
-            // load.
-            LoadErrItems(err_items_sumPage, false);
+            // The index is set before loading, so a page-size change in the load can reset it.
             err_items_pageindex = err_items_sumPage;
+            LoadErrItems(err_items_pageindex, false);
         }
 
         /// <summary>
