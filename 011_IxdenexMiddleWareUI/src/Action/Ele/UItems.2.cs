@@ -42,7 +42,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Ele
                     " * from #err_stock where rwid > ",
                     (page - 1) * err_items_show_count,
                     " order by rwid option (recompile) ; select count(1) from #err_stock ; drop table #err_stock "
-                }), new SqlParameter("@content", err_items_query_content), new SqlParameter("@branchid", branchid));
+                }), new SqlParameter("@content", "%" + err_items_query_content + "%"), new SqlParameter("@branchid", branchid));
                 foreach (DataRow dr in ds.Tables[0].Rows)
                 {
                     // Cells are added by position, so their order must match the grid's column
