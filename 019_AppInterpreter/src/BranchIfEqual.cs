@@ -19,7 +19,7 @@ namespace App.Interpreter
 			bool flag = false;
 			if (value2.IsOfTypeInt16())
 			{
-				flag = ((short)value2.Get() == Convert.ToInt16(value.Get()));
+				flag = ((short)value2.Get() == ToDouble(value.Get()));
 			}
 			else if (value2.IsOfTypeInt32())
 			{
@@ -42,7 +42,7 @@ namespace App.Interpreter
 				else
 				{
 					// Both sides are reinterpreted as int, so uint 4294967295 equals int -1.
-					flag = ((int)((uint)value2.Get()) == (int)value.Get());
+					flag = ((int)((uint)value2.Get()) == Convert.ToInt32(value.Get()));
 				}
 			}
 			else if (value2.IsOfTypeLong())
@@ -54,7 +54,7 @@ namespace App.Interpreter
 				else
 				{
 					// The same happens through long: ulong 18446744073709551615 equals long -1.
-					bool flag2 = (long)((ulong)value2.Get()) == (long)value.Get();
+					bool flag2 = (long)((ulong)value2.Get()) == Convert.ToInt64(value.Get());
 					flag = flag2;
 				}
 			}
@@ -72,9 +72,7 @@ namespace App.Interpreter
 			}
 			else if (value2.IsOfTypeByte())
 			{
-				// Convert.ToByte throws OverflowException for a right operand outside 0 to 255,
-				// e.g. 300 or -1.
-				flag = ((byte)value2.Get() == Convert.ToByte(value.Get()));
+				flag = ((byte)value2.Get() == ToDouble(value.Get()));
 			}
 			else if (value2.IsOfTypeDecimal())
 			{

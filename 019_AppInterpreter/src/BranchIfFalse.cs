@@ -25,7 +25,7 @@ namespace App.Interpreter
 			}
 			else if (value.IsOfTypeNumber())
 			{
-				flag = (Convert.ToInt32(obj) == 0);
+				flag = (ToDouble(obj) == 0);
 			}
 			// A non-null value that is neither bool nor number leaves flag false and falls
 			// through.

@@ -22,9 +22,8 @@ namespace App.Interpreter
 			bool flag = false;
 			if (value2.IsOfTypeInt16())
 			{
-				// The right operand is converted to the left's type. Convert throws
-				// OverflowException when it doesn't fit, e.g. 40000 into short.
-				flag = ((short)value2.Get() >= Convert.ToInt16(value.Get()));
+				// The right operand is widened to double, so 40000 or 2.5 compare by value.
+				flag = ((short)value2.Get() >= ToDouble(value.Get()));
 			}
 			else if (value2.IsOfTypeInt32())
 			{
@@ -46,9 +45,9 @@ namespace App.Interpreter
 				}
 				else
 				{
-					// A non-uint right operand must be a boxed int, and negatives wrap: -1
+					// A non-uint right operand is converted to int, and negatives wrap: -1
 					// compares as 4294967295.
-					flag = ((uint)value2.Get() >= (uint)((int)value.Get()));
+					flag = ((uint)value2.Get() >= (uint)Convert.ToInt32(value.Get()));
 				}
 			}
 			else if (value2.IsOfTypeLong())
@@ -59,7 +58,7 @@ namespace App.Interpreter
 				}
 				else
 				{
-					flag = ((ulong)value2.Get() >= (ulong)((long)value.Get()));
+					flag = ((ulong)value2.Get() >= (ulong)Convert.ToInt64(value.Get()));
 				}
 			}
 			else if (value2.IsOfTypeFloat())
@@ -87,7 +86,7 @@ namespace App.Interpreter
 			}
 			else if (value2.IsOfTypeByte())
 			{
-				flag = ((byte)value2.Get() >= Convert.ToByte(value.Get()));
+				flag = ((byte)value2.Get() >= ToDouble(value.Get()));
 			}
 			else if (value2.IsOfTypeDecimal())
 			{

@@ -20,7 +20,7 @@ namespace App.Interpreter
 			bool flag = false;
 			if (value2.IsOfTypeInt16())
 			{
-				flag = ((short)value2.Get() > Convert.ToInt16(value.Get()));
+				flag = ((short)value2.Get() > ToDouble(value.Get()));
 			}
 			else if (value2.IsOfTypeInt32())
 			{
@@ -42,9 +42,9 @@ namespace App.Interpreter
 				}
 				else
 				{
-					// Unboxing a right operand that isn't an int throws InvalidCastException here.
-					// A negative int wraps, so -1 becomes 4294967295.
-					flag = ((uint)value2.Get() > (uint)((int)value.Get()));
+					// The right operand is converted to int, and a negative one wraps, so -1
+					// becomes 4294967295.
+					flag = ((uint)value2.Get() > (uint)Convert.ToInt32(value.Get()));
 				}
 			}
 			else if (value2.IsOfTypeLong())
@@ -56,7 +56,7 @@ namespace App.Interpreter
 				else
 				{
 					// The same wrap applies to ulong: a long -1 compares as 18446744073709551615.
-					flag = ((ulong)value2.Get() > (ulong)((long)value.Get()));
+					flag = ((ulong)value2.Get() > (ulong)Convert.ToInt64(value.Get()));
 				}
 			}
 			else if (value2.IsOfTypeFloat())
@@ -84,7 +84,7 @@ namespace App.Interpreter
 			}
 			else if (value2.IsOfTypeByte())
 			{
-				flag = ((byte)value2.Get() > Convert.ToByte(value.Get()));
+				flag = ((byte)value2.Get() > ToDouble(value.Get()));
 			}
 			else if (value2.IsOfTypeDecimal())
 			{

@@ -44,7 +44,7 @@ namespace App.Interpreter
 				}
 				else
 				{
-					flag = ((uint)value2.Get() <= (uint)((int)value.Get()));
+					flag = ((uint)value2.Get() <= (uint)Convert.ToInt32(value.Get()));
 				}
 			}
 			else if (value2.IsOfTypeLong())
@@ -55,9 +55,9 @@ namespace App.Interpreter
 				}
 				else
 				{
-					// A right operand that isn't a ulong must be a boxed long, and negatives wrap
+					// A right operand that isn't a ulong is converted to long, and negatives wrap
 					// to huge unsigned values.
-					flag = ((ulong)value2.Get() <= (ulong)((long)value.Get()));
+					flag = ((ulong)value2.Get() <= (ulong)Convert.ToInt64(value.Get()));
 				}
 			}
 			else if (value2.IsOfTypeDouble())

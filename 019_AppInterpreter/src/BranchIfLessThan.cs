@@ -22,7 +22,7 @@ namespace App.Interpreter
 			bool flag = false;
 			if (value2.IsOfTypeInt16())
 			{
-				flag = ((short)value2.Get() < Convert.ToInt32(value.Get()));
+				flag = ((short)value2.Get() < ToDouble(value.Get()));
 			}
 			else if (value2.IsOfTypeInt32())
 			{
@@ -46,7 +46,7 @@ namespace App.Interpreter
 				}
 				else
 				{
-					flag = ((uint)value2.Get() < (uint)((int)value.Get()));
+					flag = ((uint)value2.Get() < (uint)Convert.ToInt32(value.Get()));
 				}
 			}
 			else if (value2.IsOfTypeLong())
@@ -57,9 +57,9 @@ namespace App.Interpreter
 				}
 				else
 				{
-					// The left value is unboxed as ulong. A long right operand of -1 becomes
-					// 18446744073709551615, so nearly every left value is below it.
-					flag = ((ulong)value2.Get() < (ulong)((long)value.Get()));
+					// The left value is unboxed as ulong and the right converted to long. A right
+					// operand of -1 becomes 18446744073709551615, so nearly every left value is below it.
+					flag = ((ulong)value2.Get() < (ulong)Convert.ToInt64(value.Get()));
 				}
 			}
 			else if (value2.IsOfTypeDouble())
@@ -75,7 +75,7 @@ namespace App.Interpreter
 			}
 			else if (value2.IsOfTypeByte())
 			{
-				flag = ((byte)value2.Get() < Convert.ToByte(value.Get()));
+				flag = ((byte)value2.Get() < ToDouble(value.Get()));
 			}
 			else if (value2.IsOfTypeDecimal())
 			{

@@ -23,9 +23,9 @@ namespace App.Interpreter
             {
                 if (left.IsInt16())
                 {
-                    // Right is converted to Int16 with rounding, so short 3 > double 2.6 gives 0.
-                    // A right value outside Int16 throws OverflowException.
-                    vmContext.Stack.Push((short)left.GetValue() > System.Convert.ToInt16(right.GetValue()) ? 1 : 0);
+                    // Right is widened to double, so short 3 > double 2.6 gives 1, and a right
+                    // value outside Int16 compares by value.
+                    vmContext.Stack.Push((short)left.GetValue() > ToDouble(right.GetValue()) ? 1 : 0);
                 }
                 else if (left.IsInt32() && right.IsInt32())
                 {
@@ -86,7 +86,7 @@ namespace App.Interpreter
                 }
                 else if (left.IsByte())
                 {
-                    vmContext.Stack.Push((byte)left.GetValue() > System.Convert.ToByte(right.GetValue()) ? 1 : 0);
+                    vmContext.Stack.Push((byte)left.GetValue() > ToDouble(right.GetValue()) ? 1 : 0);
                 }
                 else if (left.IsDecimal())
                 {
@@ -121,7 +121,7 @@ namespace App.Interpreter
                 else if (left.IsBoolean())
                 {
                     // true counts as 1 and false as 0, so true > false gives 1.
-                    vmContext.Stack.Push(System.Convert.ToByte(left.GetValue()) > System.Convert.ToByte(right.GetValue()) ? 1 : 0);
+                    vmContext.Stack.Push(ToDouble(left.GetValue()) > ToDouble(right.GetValue()) ? 1 : 0);
                 }
                 else
                 {

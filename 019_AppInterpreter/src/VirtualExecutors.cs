@@ -929,7 +929,7 @@ vmContext.Stack.push(obj);
             // comparison of the boxed objects. In that case equal values held in separate
             // instances do not branch.
             if(arg1.isInt16())
-                bEquals = (Int16)arg1.getValue() == Convert.ToInt16(arg0.getValue());
+                bEquals = (Int16)arg1.getValue() == ToDouble(arg0.getValue());
             else if(arg1.isInt32())
                 bEquals = (Int32)arg1.getValue() == Convert.ToInt32(arg0.getValue());
             else if(arg1.isInt64())
@@ -940,20 +940,20 @@ vmContext.Stack.push(obj);
             {
                 // A UInt32 compared with anything else is reinterpreted as Int32. In the default
                 // unchecked context, 4294967295u becomes -1 and equals Int32 -1. The right operand
-                // must then be a boxed Int32, or the unboxing throws InvalidCastException.
+                // is converted to Int32.
                 if(arg0.isUInt32())
                     bEquals = (UInt32)arg1.getValue() == Convert.ToUInt32(arg0.getValue());
                 else
-                    bEquals = (Int32)(UInt32)arg1.getValue() == (Int32)arg0.getValue();
+                    bEquals = (Int32)(UInt32)arg1.getValue() == Convert.ToInt32(arg0.getValue());
             }
             else if(arg1.isUInt64())
             {
                 // This branch follows the same rule for 64-bit values: 18446744073709551615ul
-                // matches Int64 -1, and the right operand must be a boxed Int64.
+                // matches Int64 -1, and the right operand is converted to Int64.
                 if(arg0.isUInt64())
                     bEquals = (UInt64)arg1.getValue() == Convert.ToUInt64(arg0.getValue());
                 else
-                    bEquals = (Int64)(UInt64)arg1.getValue() == (Int64)arg0.getValue();
+                    bEquals = (Int64)(UInt64)arg1.getValue() == Convert.ToInt64(arg0.getValue());
             }
             else if(arg1.isDouble())
             {
@@ -966,7 +966,7 @@ vmContext.Stack.push(obj);
             }
             else if(arg1.isByte())
             {
-                bEquals = (Byte)arg1.getValue() == Convert.ToByte(arg0.getValue());
+                bEquals = (Byte)arg1.getValue() == ToDouble(arg0.getValue());
             }
             else if(arg1.isDecimal())
                 bEquals = (Decimal)arg1.getValue() == Convert.ToDecimal(arg0.getValue());
