@@ -548,16 +548,18 @@ namespace Ixdenex.Global
         /// <param name="zipFileName">生成的压缩文件名，需要包含完成路径</param>
         public static int CompressionFile(string tempFileFullName, string zipFileName)
         {
-            var directory = Path.GetDirectoryName(tempFileFullName);
             if (!File.Exists(tempFileFullName))
             {
                 return 0;
             }
             else
             {
-                FastZip zip = new FastZip();
-                zip.CreateEmptyDirectories = true;
-                zip.CreateZip(zipFileName, directory, true, "");
+                using (ICSharpCode.SharpZipLib.Zip.ZipFile zip = ICSharpCode.SharpZipLib.Zip.ZipFile.Create(zipFileName))
+                {
+                    zip.BeginUpdate();
+                    zip.Add(tempFileFullName, Path.GetFileName(tempFileFullName));
+                    zip.CommitUpdate();
+                }
             }
             File.Delete(tempFileFullName);
             return (int)(new FileInfo(zipFileName).Length);
