@@ -234,5 +234,22 @@ namespace Store.Tests
                 Assert.True(served.Wait(TimeSpan.FromSeconds(10)));
             }
         }
+
+        [Fact]
+        public void RunUpdate_with_two_objects_of_one_name_reports_the_error_to_OnUpdateError()
+        {
+            var inst = new Instance();
+            inst.Objects.Add(DbObject.CreateView(1, "v_a", "create view v_a as select 1", null));
+            inst.Objects.Add(DbObject.CreateView(2, "v_a", "create view v_a as select 2", null));
+            var up = new MemoryUpdator(inst);
+
+            var r = up.RunUpdate();
+
+            Assert.False(r.Succed);
+            Assert.Equal("ValidateDbObjects", r.ErrorStep);
+            Assert.True(up.Failed);
+            Assert.False(up.Completed);
+            Assert.Empty(up.Executed);
+        }
     }
 }

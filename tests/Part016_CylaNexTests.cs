@@ -244,5 +244,16 @@ namespace Store.Tests
             Assert.False(APIController.ValidateAPIArgs(new APIArgs { Port = 9008, DatabaseServer = "127.0.0.1", Product = null }));
             Assert.DoesNotContain(APIController.SupportSystems(), p => p.ProductType == ProductType.Retail);
         }
+
+        [Fact]
+        public void Part018_DeleteOnAColumnThatIsNoDeleteKey_IsRefused()
+        {
+            // W83BranchStock (wh_stock) marks no column as a delete key, so the condition would be
+            // dropped and "delete wh_stock" would empty the whole table.
+            RightsHelper.SetRightsByOcs("1111111111111111");
+            var result = new CylaNexBase().DeleteItemStockInfo("[{\"AttributeName\":\"ItemNo\",\"Symbols\":0,\"Relation\":0,\"Value\":\"A1\"}]");
+            Assert.False(result.State);
+            Assert.Equal("删除条件字段不是删除键！", result.Message);
+        }
     }
 }

@@ -80,5 +80,20 @@ namespace Store.Tests
                 Assert.Equal(1, frame.InstructionIndex);
             }
         }
+
+        [Fact]
+        public void Equal_UnsignedAgainstOtherIntegerTypes_ComparesTheValues()
+        {
+            // uint 5 against long 5 and ulong 5 against int 5: the right value was unboxed as
+            // int/long, which threw InvalidCastException.
+            var equal = new Instruction(0, new EqualOpcode());
+            ExecutionState state;
+            foreach (var pair in new[] { new object[] { 5u, 5L }, new object[] { 5UL, 5 } })
+            {
+                var frame = Frame(new[] { equal }, pair);
+                equal.Handler.Execute(frame, equal, out state);
+                Assert.Equal(1, frame.Stack.Pop().GetValue());
+            }
+        }
     }
 }
