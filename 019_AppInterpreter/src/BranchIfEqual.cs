@@ -41,8 +41,8 @@ namespace App.Interpreter
 				}
 				else
 				{
-					// Both sides are reinterpreted as int, so uint 4294967295 equals int -1.
-					flag = ((int)((uint)value2.Get()) == Convert.ToInt32(value.Get()));
+					// Compared by value, as EqualOpcode does, so uint 4294967295 does not equal int -1.
+					flag = ((uint)value2.Get() == ToDouble(value.Get()));
 				}
 			}
 			else if (value2.IsOfTypeLong())
@@ -53,8 +53,8 @@ namespace App.Interpreter
 				}
 				else
 				{
-					// The same happens through long: ulong 18446744073709551615 equals long -1.
-					bool flag2 = (long)((ulong)value2.Get()) == Convert.ToInt64(value.Get());
+					// The same through ulong: 18446744073709551615 does not equal long -1.
+					bool flag2 = (ulong)value2.Get() == ToDouble(value.Get());
 					flag = flag2;
 				}
 			}

@@ -938,22 +938,20 @@ vmContext.Stack.push(obj);
                 bEquals = (UInt16)arg1.getValue() == Convert.ToUInt16(arg0.getValue());
             else if(arg1.isUInt32())
             {
-                // A UInt32 compared with anything else is reinterpreted as Int32. In the default
-                // unchecked context, 4294967295u becomes -1 and equals Int32 -1. The right operand
-                // is converted to Int32.
+                // A UInt32 compared with anything else is compared by value, as EqualOpcode does,
+                // so 4294967295u does not equal Int32 -1.
                 if(arg0.isUInt32())
                     bEquals = (UInt32)arg1.getValue() == Convert.ToUInt32(arg0.getValue());
                 else
-                    bEquals = (Int32)(UInt32)arg1.getValue() == Convert.ToInt32(arg0.getValue());
+                    bEquals = (UInt32)arg1.getValue() == ToDouble(arg0.getValue());
             }
             else if(arg1.isUInt64())
             {
-                // This branch follows the same rule for 64-bit values: 18446744073709551615ul
-                // matches Int64 -1, and the right operand is converted to Int64.
+                // The same rule for 64-bit values: 18446744073709551615ul does not match Int64 -1.
                 if(arg0.isUInt64())
                     bEquals = (UInt64)arg1.getValue() == Convert.ToUInt64(arg0.getValue());
                 else
-                    bEquals = (Int64)(UInt64)arg1.getValue() == Convert.ToInt64(arg0.getValue());
+                    bEquals = (UInt64)arg1.getValue() == ToDouble(arg0.getValue());
             }
             else if(arg1.isDouble())
             {
