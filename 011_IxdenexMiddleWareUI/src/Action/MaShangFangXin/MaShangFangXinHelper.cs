@@ -58,19 +58,6 @@ namespace Ixdenex.MiddleWare.UI.Action.MaShangFangXin
         }
 
         /// <summary>
-        /// 本机IPv4地址
-        /// </summary>
-        public static string GetIPAddress()
-        {
-            foreach (System.Net.IPAddress ip in System.Net.Dns.GetHostAddresses(System.Net.Dns.GetHostName()))
-            {
-                if (ip.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork)
-                    return ip.ToString();
-            }
-            return "";
-        }
-
-        /// <summary>
         /// 获取连接
         /// </summary>
         /// <returns>连接</returns>

@@ -22,7 +22,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MaShangFangXin
 
 马上放心相关数据将上传至外网，请谨慎选择！
 
-" + MaShangFangXinHelper.GetIPAddress() + @"
+" + Ixdenex.MiddleWare.Service.BLL.OtherHelper.getip() + @"
 
 是否确认操作？", "确认", MessageBoxButtons.OKCancel);
               if (dr != DialogResult.OK)
