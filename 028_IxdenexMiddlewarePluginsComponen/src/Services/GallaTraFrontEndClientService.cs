@@ -172,7 +172,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                         var vipInfo= response.FirstOrDefault(a => a.VipCardTypeCode == session.CardType);
                         foreach (var item in response)
                         {
-                            if (item.CardAmoumt < vipInfo.CardAmoumt)
+                            if (vipInfo != null && item.CardAmoumt < vipInfo.CardAmoumt)
                                 continue;
                             list.Add(item);
                             if (session.CardType == item.VipCardTypeCode)
