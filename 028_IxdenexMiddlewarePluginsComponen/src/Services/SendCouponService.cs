@@ -209,6 +209,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
             return Task.Factory.StartNew(() =>
             {
                 SqlTransaction tran = null;
+                SqlConnection conn = null;
                 // Coupon validity by valid_active_way. With '1', validity starts now and ends
                 // valid_day days later at 23:59:59, so valid_day 7 issued on the 10th ends on the
                 // 17th. With '2' everything shifts one day. With '4', validity starts on the 1st
@@ -364,7 +365,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                     // with Quantity 2 gives 100 coupon rows.
                     int currentTakeCount = vipNoList.Count * request.AutoGiveCoupon.Quantity;
 
-                    var conn = new SqlConnection(contextStr);
+                    conn = new SqlConnection(contextStr);
                     conn.Open();
 
                     var sqlAdapter = new SqlDataAdapter(new SqlCommand(
@@ -374,6 +375,8 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
 
                     var ds = new System.Data.DataSet();
                     sqlAdapter.Fill(ds);
+                    sqlAdapter.SelectCommand.Dispose();
+                    sqlAdapter.Dispose();
                     var dt = ds.Tables[0];
                     var dt2 = ds.Tables[1];
 
@@ -471,6 +474,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                     commond.Parameters.Add(new SqlParameter("GiveSchemeId", request.AutoGiveCoupon.Id));
                     commond.Parameters.Add(new SqlParameter("CreatorId", "1001"));
                     commond.ExecuteNonQuery();
+                    commond.Dispose();
                     tran.Commit();
                     return ShopCoreResponseFactory.Success(new AutoGiveCouponMark() { GiveSchemeId = request.AutoGiveCoupon.Id, GiveTime = DateTime.Now, GiveType = GiveType.Auto }, "操作成功");
                 }
@@ -482,6 +486,11 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                         tran.Rollback();
                     }
                     return ShopCoreResponseFactory.Error<AutoGiveCouponMark>(ex.ToString());
+                }
+                finally
+                {
+                    tran?.Dispose();
+                    conn?.Dispose();
                 }
             });
         }
