@@ -124,14 +124,14 @@ namespace Ixdenex.Middleware.Plugins.Components.Services.ShopCore
                                 var giveAmounted = schemeRecord.Sum(t => t.GiveAmount);
                                 // Caps the grant at the remaining allowance. Example: max 100,
                                 // already given 80, tier 30 gives 20. If past grants already
-                                // exceed the max, the result is negative.
+                                // exceed the max, the result is zero.
                                 if (giveAmounted + currDetail.GiveStoredAmount < scheme.GiveStoredMax)
                                 {
                                     shareRewardMete.Stored = currDetail.GiveStoredAmount;
                                 }
                                 else
                                 {
-                                    shareRewardMete.Stored = scheme.GiveStoredMax - giveAmounted;
+                                    shareRewardMete.Stored = Math.Max(0m, scheme.GiveStoredMax - giveAmounted);
                                 }
                             }
                         }
@@ -147,7 +147,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services.ShopCore
                                 }
                                 else
                                 {
-                                    shareRewardMete.Integral = scheme.GiveIntegralMax - giveIntegraled;
+                                    shareRewardMete.Integral = Math.Max(0m, scheme.GiveIntegralMax - giveIntegraled);
                                 }
                             }
                         }
