@@ -323,7 +323,7 @@ where TenantId=@TenantId and isnull(OfflineClassNo,'')='' and ItemType = 0", new
                                             update ba_supcust_item set oper_date=getdate() where oper_date is null
                                             alter table ba_supcust_item enable trigger all
 
-                                             select ItemNo = ltrim(rtrim(a.item_no)),ltrim(rtrim(a.supcust_no)) as CustomerCode,order_price as Price
+                                             select distinct ItemNo = ltrim(rtrim(a.item_no)),ltrim(rtrim(a.supcust_no)) as CustomerCode,order_price as Price
                                              ,CONVERT(datetime,CONVERT(varchar(10),case when a.contract_b_date is null then '2000-12-30' else a.contract_b_date end,120)+' 00:00:00') as BeginDate
                                              ,CONVERT(datetime,CONVERT(varchar(10),case when a.contract_date is null then '2099-12-30' else a.contract_date end,120)+' 23:59:59') as EndDate 
                                              into #item_contract_price
