@@ -646,6 +646,7 @@ namespace Ixdenex.Middleware.Plugins.EShopCore
                             catch (Exception ex)
                             {
                                 Logger.Error("DataSyncRunner", "CompleteCurrentUpload", "上传数据失败proxy.SyncData", ex);
+                                return false;
                             }
                         }
 
