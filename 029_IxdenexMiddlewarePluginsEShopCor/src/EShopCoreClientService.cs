@@ -226,7 +226,7 @@ namespace Ixdenex.Middleware.Plugins.EShopCore
                         isChanged = true;
                         Logger.Information($"缓冲区文件{shortFileName} 与服务端大小不一致，需要下载");
                     }
-                    else if (Ixdenex.Abstracts.HashUtility.GetMd5(fileName, out var _) != plugin.Md5)
+                    else if (Ixdenex.Abstracts.HashUtility.GetMd5(clientBufferFile, out var _) != plugin.Md5)
                     {
                         isChanged = true;
                         Logger.Information($"缓冲区文件{shortFileName} Md5与服务端不一致，需要下载");
