@@ -17,12 +17,12 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia
             HttpWebRequest request = WebRequest.Create(url) as HttpWebRequest;
             request.Method = "POST";
             request.ContentType = ContentType;
-            using (System.IO.StreamWriter writer = new System.IO.StreamWriter(request.GetRequestStream()))
-            {
-                writer.Write(jsonRequest);
-            }
             try
             {
+                using (System.IO.StreamWriter writer = new System.IO.StreamWriter(request.GetRequestStream()))
+                {
+                    writer.Write(jsonRequest);
+                }
                 using (HttpWebResponse response = request.GetResponse() as HttpWebResponse)
                 {
                     using (System.IO.StreamReader sr = new System.IO.StreamReader(response.GetResponseStream()))
@@ -33,6 +33,11 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia
             }
             catch (WebException ex) //response 返回 500 抛出异常
             {
+                if (ex.Response == null)
+                {
+                    message = ex.Message;
+                    return "";
+                }
                 using (System.IO.StreamReader sr = new System.IO.StreamReader(ex.Response.GetResponseStream()))
                 {
                     message = sr.ReadToEnd();
@@ -150,7 +155,7 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia
         {
             // 计算校验位
             int sum = 0;
-            int[] weights = { 3, 7, 9, 10, 5, 8, 4, 2, 1, 6, 7, 9, 10 };
+            int[] weights = { 1, 3, 1, 3, 1, 3, 1, 3, 1, 3, 1, 3, 1 };
             for (int i = 0; i < barcode.Length; i++)
             {
                 int digit = int.Parse(barcode[i].ToString());
