@@ -203,7 +203,7 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia.DbUpdate
                         --为sheet_no赋值
                         declare @ls_sheet_max_rk varchar(10),@ls_sheet_rk char(14) 
                         select   @ls_branch_no = max(isnull(branch_no,'')),@ls_cust_no = max(isnull(supcust_no,'')),@remark1= max(isnull(remark1,'')),@ls_valid_date = max(isnull(valid_date,getdate())),@ls_oper_date = max(isnull(oper_date,getdate())),@ls_work_date = max(isnull(start_date,getdate())) from #item_info
-                        select @ld_real_amt = sum(qty1*price1) from #item_info
+                        select @ld_real_amt = sum(#item_info.qty1*#item_info.price1) from #item_info inner join item on #item_info.item_no=item.item_no left join item_branch bib on bib.item_no = item.item_no and bib.branch_no = @ls_branch_no where isnull(bib.display_flag, item.display_flag) = '0'
                         if @edit_sheet_no=''
                         begin
 							if @sys_sheet_no='1'
@@ -267,6 +267,7 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia.DbUpdate
                               item_branch bib
                            on bib.item_no = item.item_no and  bib.branch_no = @ls_branch_no
                         where isnull(bib.display_flag, item.display_flag) = '0' 
+                        if @@error > 0 goto error_label
                         if @approved =1
                         begin
                                 update wh_inout_master set approve_flag='1', approve_id=@oper_id, oper_date=getdate(),  work_date = convert(char(10), work_date, 120) + substring(convert(varchar, getdate(), 121), 11, 14) where (approve_flag is null or approve_flag<>'1') and sheet_no=@ls_sheet_rk
@@ -354,6 +355,7 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia.DbUpdate
                          left join item_branch bib
                            on bib.item_no = item.item_no and  bib.branch_no = @ls_branch_no
                         where isnull(bib.display_flag, item.display_flag) = '0' 
+                        if @@error > 0 goto error_label
                         if @approved =1 
                         begin
                                 update wh_inout_master set approve_flag='1', approve_id=@oper_id, oper_date=getdate(),  work_date = convert(char(10), work_date, 120) + substring(convert(varchar, getdate(), 121), 11, 14) where (approve_flag is null or approve_flag<>'1') and sheet_no=@ls_sheet_th
@@ -618,6 +620,7 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia.DbUpdate
                          left join item_branch bib
                            on bib.item_no = item.item_no and  bib.branch_no = @ls_branch_no
                         where isnull(bib.display_flag, item.display_flag) = '0' 
+                        if @@error > 0 goto error_label
                         if @approved =1 
                         begin
                                 --审核操作
@@ -636,6 +639,7 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia.DbUpdate
                                 if @paid_amt>0
                                 begin
 	                                INSERT INTO ac_payrec_record ( branch_no , sheet_no , settle_no , sale_way , supcust_no , settle_date , sheet_amt , coin_no , pay_way , approve_flag , oper_id , oper_date , flag_post , other1 , other2 , other3 , discount , total_amt , handle_id , km_no , approve_id ) VALUES (@ls_branch_no , @ls_sk_sheetno , @ls_sheet_so, 'A' ,@ls_cust_no , getdate ( ) , @paid_amt , 'RMB' , 'A' , '0' , @oper_id , getdate ( ) , '0' , '' , '' , '' , 1.00000000 , @paid_amt, @oper_id , '' , @oper_id ) 
+                                        if @@error > 0 goto error_label
                                 end
                                 update ac_payrec_record set approve_flag ='1' where sheet_no =@ls_sk_sheetno
                                 select @ls_base_price=isnull ( sum ( ( sheet_amt - paid_amt ) *pay_type ) , 0 ) from ac_payrec_flow where supcust_no =@ls_cust_no and other3 ='C' 
@@ -721,6 +725,7 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia.DbUpdate
                          left join item_branch bib
                            on bib.item_no = item.item_no and  bib.branch_no = @ls_branch_no
                         where isnull(bib.display_flag, item.display_flag) = '0' 
+                        if @@error > 0 goto error_label
                         if @approved =1 
                         begin
                                 update co_salesheet set approve_flag='1', approve_id=@oper_id, oper_date=getdate(), work_date = convert(char(10), work_date, 120) + substring(convert(varchar, getdate(), 121), 11, 14) where (approve_flag is null or approve_flag<>'1') and sheet_no=@ls_sheet_ri
@@ -747,7 +752,7 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia.DbUpdate
                 begin
                         --为sheet_no赋值
                         declare @ls_sheet_max_ap varchar(10),@ls_sheet_ap char(14)
-                        select   @ls_branch_no = max(isnull(branch_no,'')),@ls_work_date = max(isnull(start_date,getdate())) from #item_info
+                        select   @ls_branch_no = max(isnull(branch_no,'')),@ls_oper_date = max(isnull(oper_date,getdate())),@ls_work_date = max(isnull(start_date,getdate())) from #item_info
                         
                         if @ls_branch_no ='' 
 							begin
