@@ -239,7 +239,7 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia
         {
             var branches = new List<TenantBranch>();
 
-            if (!ui.isAdmin||edition==ZenbeRiaEdition.Supplier)
+            if (ui.isAdmin||edition==ZenbeRiaEdition.Supplier||edition==ZenbeRiaEdition.MobilePos)
             {
                 branches = cn.Query<TenantBranch>("select rtrim(branch_no) as Id,branch_no as Code,branch_name as Name from ba_stock_info where len(branch_no) = 2", null).ToList();
             }
