@@ -606,7 +606,7 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia
                 if (format.Substring(0, 2) == "{0")
                 {
                     string p = @"(?<=(,))[\d|\-]*?(?=(\:))";//匹配,|-|数字|字符|数字到:
-                    width = Convert.ToInt32(Regex.Match(format, p).Value);
+                    int.TryParse(Regex.Match(format, p).Value, out width);
                     double _val = Convert.ToDouble(value);
                     p = @"(?<=(f))[\d|\-]*?(?=(\}))";//匹配f后的数字到}
                     if (Convert.ToInt32(Regex.Match(format, p).Value) == 0)
@@ -616,7 +616,7 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia
                     text = string.Format(format, _val);
                 }
                 // "{1,w:fN}" renders only the fractional part, as "." followed by N digits. Each
-                // pass multiplies by ten and rounds to an integer. The width grows by one to leave
+                // pass multiplies by ten, and the result is rounded to an integer once. The width grows by one to leave
                 // room for the point.
                 if (format.Substring(0, 2) == "{1")
                 {
@@ -626,11 +626,12 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia
                     int Precision = Convert.ToInt32(Regex.Match(format, p).Value);
                     for (var i = 1; i <= Precision; i++)
                     {
-                        _val = Convert.ToInt32(_val * 10);
+                        _val = _val * 10;
                     }
+                    _val = Convert.ToInt32(_val);
                     p = @"(?<=(,))[\d|\-]*?(?=(\:))";//匹配,|-|数字|字符|数字到:
-                    width = Convert.ToInt32(Regex.Match(format, p).Value);
-                    text = "." + _val.ToString().PadRight(Precision, '0');
+                    int.TryParse(Regex.Match(format, p).Value, out width);
+                    text = "." + _val.ToString().PadLeft(Precision, '0');
                     width = Math.Abs(width) + 1;
                 }
                 // "{2,w}" pads the raw value unchanged. Its width is read up to the closing brace
@@ -638,7 +639,7 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia
                 if (format.Substring(0, 2) == "{2")
                 {
                     string p = @"(?<=(,))[\d|\-]*?(?=(\}))";//匹配,后的数字到}
-                    width = Convert.ToInt32(Regex.Match(format, p).Value);
+                    int.TryParse(Regex.Match(format, p).Value, out width);
                     text = value.ToString();
                 }
                 // Padding always uses the absolute width. Left or right placement inside the box
@@ -655,17 +656,18 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia
                 StringAlignment sa = StringAlignment.Near;
 
                 int width = 0;
-                // Format must be non-null and at least two characters long, or Substring throws.
+                // A null format or one shorter than two characters centres the text.
                 // Text elements of types 1, 2 and 7 always come through here.
+                if (string.IsNullOrEmpty(format) || format.Length < 2) return StringAlignment.Center;
                 if (format.Substring(0, 2) == "{0" || format.Substring(0, 2) == "{1")
                 {
                     string p = @"(?<=(,))[\d|\-]*?(?=(\:))";//匹配,|-|数字|字符|数字到:
-                    width = Convert.ToInt32(Regex.Match(format, p).Value);
+                    int.TryParse(Regex.Match(format, p).Value, out width);
                 }
                 if (format.Substring(0, 2) == "{2")
                 {
                     string p = @"(?<=(,))[\d|\-]*?(?=(\}))";//匹配,后的数字到}
-                    width = Convert.ToInt32(Regex.Match(format, p).Value);
+                    int.TryParse(Regex.Match(format, p).Value, out width);
                 }
                 // A positive width aligns right and a negative width aligns left. Zero, which
                 // includes a format of none of the three kinds, centres the text.
@@ -734,9 +736,8 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia
             private Image CreateBarcode(string code, int width,int height,BarcodeLib.TYPE barformat)
             {
                 BarcodeWriter _250x250Barcode = new BarcodeWriter();
-                // The symbology follows the text length: exactly 13 characters gives EAN-13,
-                // anything else Code 128.
-                _250x250Barcode.Format = (code.Length == 13) ? BarcodeFormat.EAN_13 : BarcodeFormat.CODE_128;
+                // The symbology follows the configured barcode format.
+                _250x250Barcode.Format = ZxFormat(barformat);
                 ZXing.Common.EncodingOptions _250x250Barcode_Option = new ZXing.Common.EncodingOptions();
                 _250x250Barcode_Option.Width = width;
                 _250x250Barcode_Option.Height = height;
@@ -745,6 +746,18 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia
                 _250x250Barcode_Option.PureBarcode = mw_barcode ? false : true;
                 _250x250Barcode.Options = _250x250Barcode_Option;
                 return _250x250Barcode.Write(code);
+            }
+            private static BarcodeFormat ZxFormat(BarcodeLib.TYPE t)
+            {
+                switch (t)
+                {
+                    case BarcodeLib.TYPE.CODE39: return BarcodeFormat.CODE_39;
+                    case BarcodeLib.TYPE.EAN13: return BarcodeFormat.EAN_13;
+                    case BarcodeLib.TYPE.EAN8: return BarcodeFormat.EAN_8;
+                    case BarcodeLib.TYPE.UPCA: return BarcodeFormat.UPC_A;
+                    case BarcodeLib.TYPE.UPCE: return BarcodeFormat.UPC_E;
+                    default: return BarcodeFormat.CODE_128;
+                }
             }
             private BarcodeLib.TYPE BaFormat(string format,int len)
             {
