@@ -431,9 +431,9 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia
                     }
                     else if (len > totalLen)
                     {
-                        // Over-long centered text keeps only the first (len - totalLen)
-                        // characters.
-                        text = text.Substring(0, len - totalLen);
+                        // Over-long centered text is cut like near-aligned text, keeping the
+                        // first (totalLen - len + chars) characters.
+                        text = text.Substring(0, Math.Max(0, totalLen - len + text.Length));
                     }
                     break;
                 case StringAlignment.Far:
