@@ -30,13 +30,16 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia
 
         public static ZKMTemplate GetTemplateCache(string serial_no)
         {
-            // Reads happen without the lock. Once 2 minutes pass with no update, every lookup
+            // Reads take the same lock as writes. Once 2 minutes pass with no update, every lookup
             // returns null even though the entries stay in the dictionary.
-            if (DateTime.Now.Subtract(lastUpdate).TotalMinutes < 2)
+            lock (_obj)
             {
-                if (_cache.ContainsKey(serial_no))
+                if (DateTime.Now.Subtract(lastUpdate).TotalMinutes < 2)
                 {
-                    return _cache[serial_no];
+                    if (_cache.ContainsKey(serial_no))
+                    {
+                        return _cache[serial_no];
+                    }
                 }
             }
 
