@@ -141,6 +141,11 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia
                 else
                 {
                     Logger.Information(string.Format("断开连接{0} {1}", e.CloseReason, e.Exception));
+
+                    if (isRunning)
+                    {
+                        Restart((RpcTcpClient)o);
+                    }
                 }
             };
             client.Error += (o, e) =>
@@ -437,6 +442,7 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia
 
         public void Stop()
         {
+            isRunning = false;
             rpcClient?.StopService();
         }
 
