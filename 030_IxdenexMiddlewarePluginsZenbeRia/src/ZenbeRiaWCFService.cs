@@ -54,7 +54,7 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia
             return resp;
         }
         [OperationContract]
-        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json, RequestFormat = WebMessageFormat.Json)]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, ResponseFormat = WebMessageFormat.Json, RequestFormat = WebMessageFormat.Json)]
         public async Task<LoginResult> WxLogin(string tenantKey, string userId)
         {
             var loginSrv = this.host.GetService<IMBClientService>();
