@@ -21,9 +21,9 @@ namespace Ixdenex.MobileReport.Console.DBAccessHelper
             // Stays -1 if no set has items, but then flag stays false and the version is not
             // saved.
             int ver = -1; //数据库脚本的最大版本号
-            // Only the last item run sets this value. An earlier failure followed by a success
-            // still saves the version.
+            // Only the last item run sets this value; failed records whether any item failed.
             bool flag = false;  //执行是否成功，成功才更新版本号
+            bool failed = false;
 
             try
             {
@@ -47,6 +47,7 @@ namespace Ixdenex.MobileReport.Console.DBAccessHelper
                         catch (System.Exception ex)
                         {
                             flag = false;
+                            failed = true;
                             Ixdenex.MobileReport.Console.LogService.LogHelper.WriteErrorLog("[手机报表严重错误]", s + "严重错误，错误信息：" + ex.Message);
                         }
                     }
@@ -72,6 +73,7 @@ namespace Ixdenex.MobileReport.Console.DBAccessHelper
                         catch (System.Exception ex)
                         {
                             flag = false;
+                            failed = true;
                             Ixdenex.MobileReport.Console.LogService.LogHelper.WriteErrorLog("[手机报表严重错误]", s + "严重错误，错误信息：" + ex.Message);
                         }
                     }
@@ -94,6 +96,7 @@ namespace Ixdenex.MobileReport.Console.DBAccessHelper
                         catch (System.Exception ex)
                         {
                             flag = false;
+                            failed = true;
                             Ixdenex.MobileReport.Console.LogService.LogHelper.WriteErrorLog("[手机报表严重错误]", s + "严重错误，错误信息：" + ex.Message);
                         }
                     }
@@ -116,14 +119,15 @@ namespace Ixdenex.MobileReport.Console.DBAccessHelper
                         catch (System.Exception ex)
                         {
                             flag = false;
+                            failed = true;
                             Ixdenex.MobileReport.Console.LogService.LogHelper.WriteErrorLog("[手机报表严重错误]", s + "严重错误，错误信息：" + ex.Message);
                         }
                     }
                 }
 
-                if (flag)
+                if (flag && !failed)
                 {
-                    // Saved under mrp_main_var only if the last item run succeeded.
+                    // Saved under mrp_main_var only if every item run succeeded.
                     GlobalHelper.SetSysOptionValue("mrp_main_var", ver.ToString());
                 }
             }
