@@ -88,7 +88,7 @@ namespace Ixdenex.MobileReport.Console
                 //序列化对象
                 binaryFormatter.Serialize(ms, ds);
                 ms.Seek(0, SeekOrigin.Begin);
-                return ms.GetBuffer();
+                return ms.ToArray();
             }
             catch (Exception ex)
             {
@@ -201,7 +201,7 @@ namespace Ixdenex.MobileReport.Console
                 
                 ms.Seek(0, SeekOrigin.Begin);
 
-                return Convert.ToBase64String(ms.GetBuffer());
+                return Convert.ToBase64String(ms.ToArray());
             }
             catch (Exception ex)
             {
