@@ -433,16 +433,18 @@ namespace Ixdenex.MobileReport.Console
 		{
 			try
 			{
-				if (!proxy.CheckState(serialNo))
+				while (true)
 				{
-					HttpStartMain(proxy, serialNo);
-					Thread.Sleep(TimeSpan.FromSeconds(30.0));
+					if (!proxy.CheckState(serialNo))
+					{
+						HttpStartMain(proxy, serialNo);
+						Thread.Sleep(TimeSpan.FromSeconds(30.0));
+					}
+					else
+					{
+						Thread.Sleep(TimeSpan.FromSeconds(60.0));
+					}
 				}
-				else
-				{
-					Thread.Sleep(TimeSpan.FromSeconds(60.0));
-				}
-				HttpCheckInitState(proxy, serialNo);
 			}
 			catch (Exception ex)
 			{
@@ -582,13 +584,13 @@ namespace Ixdenex.MobileReport.Console
 										decimal sum = default(decimal);
 										for (int j = 0; j < filteredRows.Length; j++)
 										{
-											sum += decimal.Parse(filteredRows[j][sumColumnName].ToString());
+											sum += filteredRows[j].IsNull(sumColumnName) ? 0m : decimal.Parse(filteredRows[j][sumColumnName].ToString());
 										}
 										clientMobileReportResult.Result.TotalFooterSum.Add("{ \"field\": \"" + sumColumnName + "\", \"value\":\"" + sum + "\" }");
 										sum = default(decimal);
 										for (int k = 0; k < pageRows.Length; k++)
 										{
-											sum += decimal.Parse(pageRows[k][sumColumnName].ToString());
+											sum += pageRows[k].IsNull(sumColumnName) ? 0m : decimal.Parse(pageRows[k][sumColumnName].ToString());
 										}
 										clientMobileReportResult.Result.PageFooterSum.Add("{ \"field\": \"" + sumColumnName + "\", \"value\":\"" + sum + "\" }");
 									}
@@ -763,6 +765,7 @@ namespace Ixdenex.MobileReport.Console
 				try
 				{
 					dbTransaction = GlobalHelper.GetDBHelper().GetTransaction();
+					conn = dbTransaction.Connection;
 					DataSet dataSet = GlobalHelper.GetDBHelper().ExecuteDataSet(dbTransaction, action.Request.Command, parameters.ToArray());
 					dbTransaction.Commit();
 					stringBuilder.AppendLine().Append("Response:").Append(GetDatasetText(dataSet));
@@ -944,26 +947,28 @@ namespace Ixdenex.MobileReport.Console
 
 		private void HttpSendWechatMessage(HttpMobileReport.MobileReportActionServiceChannel proxy)
 		{
-			try
+			while (true)
 			{
-				List<openid_obj> openIds = new List<openid_obj>();
-				IEnumerable<ls_wechat_msg> wechatMessageContent = GlobalHelper.GetWechatMessageContent(ref openIds);
-				foreach (ls_wechat_msg message in wechatMessageContent)
+				try
 				{
-					if (proxy.SendWechatMessage(message.msg_type, JsonTools.JavaObjectToJson(openIds), JsonTools.JavaObjectToJson(message.content)))
+					List<openid_obj> openIds = new List<openid_obj>();
+					IEnumerable<ls_wechat_msg> wechatMessageContent = GlobalHelper.GetWechatMessageContent(ref openIds);
+					foreach (ls_wechat_msg message in wechatMessageContent)
 					{
-						GlobalHelper.SetWechatMessage(message);
+						if (proxy.SendWechatMessage(message.msg_type, JsonTools.JavaObjectToJson(openIds), JsonTools.JavaObjectToJson(message.content)))
+						{
+							GlobalHelper.SetWechatMessage(message);
+						}
 					}
 				}
-			}
-			catch (Exception ex)
-			{
-				LogHelper.WriteErrorLog("[手机报表一般日志]", "发送公众号消息发生错误，具体错误信息：" + ex.Message);
-			}
-			finally
-			{
-				Thread.Sleep(TimeSpan.FromMinutes(5.0));
-				HttpSendWechatMessage(proxy);
+				catch (Exception ex)
+				{
+					LogHelper.WriteErrorLog("[手机报表一般日志]", "发送公众号消息发生错误，具体错误信息：" + ex.Message);
+				}
+				finally
+				{
+					Thread.Sleep(TimeSpan.FromMinutes(5.0));
+				}
 			}
 		}
 
@@ -1121,7 +1126,7 @@ namespace Ixdenex.MobileReport.Console
 							else
 							{
 								totalRows = dataSet.Tables[0].Rows.Count;
-								filteredRows = dataSet.Tables[0].AsEnumerable().ToArray();
+								filteredRows = dataSet.Tables[0].DefaultView.ToTable().AsEnumerable().ToArray();
 							}
 							DataRow[] pageRows = filteredRows.Skip(clientMobileReportResult.Result.offset).Take(clientMobileReportResult.Result.limit).ToArray();
 							foreach (DataRow sourceRow in pageRows)
@@ -1336,6 +1341,7 @@ namespace Ixdenex.MobileReport.Console
 				try
 				{
 					dbTransaction = GlobalHelper.GetDBHelper().GetTransaction();
+					conn = dbTransaction.Connection;
 					DataSet dataSet = GlobalHelper.GetDBHelper().ExecuteDataSet(dbTransaction, action.Request.Command, parameters.ToArray());
 					dbTransaction.Commit();
 					stringBuilder.AppendLine().Append("Response:").Append(GetDatasetText(dataSet));
@@ -1570,16 +1576,18 @@ namespace Ixdenex.MobileReport.Console
 		{
 			try
 			{
-				if (!bool.Parse(PostWebRequest(url + "/CheckState", "serialNo=" + serialNo)))
+				while (true)
 				{
-					WebServiceStartMain(url, serialNo);
-					Thread.Sleep(TimeSpan.FromSeconds(20.0));
+					if (!bool.Parse(PostWebRequest(url + "/CheckState", "serialNo=" + serialNo)))
+					{
+						WebServiceStartMain(url, serialNo);
+						Thread.Sleep(TimeSpan.FromSeconds(20.0));
+					}
+					else
+					{
+						Thread.Sleep(TimeSpan.FromSeconds(60.0));
+					}
 				}
-				else
-				{
-					Thread.Sleep(TimeSpan.FromSeconds(60.0));
-				}
-				WebServiceCheckInitState(url, serialNo);
 			}
 			catch (Exception ex)
 			{
@@ -1642,6 +1650,7 @@ namespace Ixdenex.MobileReport.Console
 					try
 					{
 						dbTransaction = GlobalHelper.GetDBHelper().GetTransaction();
+						conn = dbTransaction.Connection;
 						DataSet dataSet = GlobalHelper.GetDBHelper().ExecuteDataSet(dbTransaction, clientMobileReportResult.Result.Request.Command, parameters.ToArray());
 						dbTransaction.Commit();
 						stringBuilder.AppendLine().Append("Response:").Append(GetDatasetText(dataSet));
@@ -1687,7 +1696,7 @@ namespace Ixdenex.MobileReport.Console
 										filter += condition;
 									}
 								}
-								filteredRows = dataSet.Tables[0].Select(filter);
+								filteredRows = dataSet.Tables[0].Select(filter, defaultView.Sort);
 								totalRows = filteredRows.Count();
 							}
 							else
