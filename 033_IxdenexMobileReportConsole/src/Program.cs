@@ -248,7 +248,14 @@ namespace Ixdenex.MobileReport.Console
             {
                 LogHelper.WriteLog("Socket", "已连接");
 
-                this.OnConnected();
+                this.OnConnected().ContinueWith((t) =>
+                {
+                    if (t.IsFaulted)
+                    {
+                        LogHelper.WriteErrorLog("SocketClientInstance.OnConnected", t.Exception.ToString());
+                        this.StopAndRestart(20);
+                    }
+                });
             };
             client.Disconnected += (o, e) =>
             {
