@@ -126,6 +126,7 @@ namespace Ixdenex.MobileReport.Console.Services
                                     decimal one = 0;
                                     foreach (DataRow row in rows)
                                     {
+                                        if (row.IsNull(columnName)) continue;
                                         one += decimal.Parse(row[columnName].ToString());
                                     }
 
@@ -134,6 +135,7 @@ namespace Ixdenex.MobileReport.Console.Services
                                     one = 0;
                                     foreach (DataRow row in selectRows)
                                     {
+                                        if (row.IsNull(columnName)) continue;
                                         one += decimal.Parse(row[columnName].ToString());
                                     }
                                     footerSum2.Add(@"{ ""field"": """ + columnName + @""", ""value"":""" + one + @""" }");
