@@ -198,6 +198,10 @@ namespace Ixdenex.MobileReport.Console.Services
             decimal sum = 0;
             foreach (DataRow row in rows)
             {
+                if (row.IsNull(column))
+                {
+                    continue;
+                }
                 sum += decimal.Parse(row[column].ToString());
             }
             return sum;
