@@ -76,10 +76,18 @@ namespace Ixdenex.MobileReport.Console
 
             client.AttachService<IMobileReportClient>(mrpClientHandler);
 
-            client.Connected += delegate
+            client.Connected += async delegate
             {
                 LogHelper.WriteLog("Socket", "已连接");
-                this.OnConnected();
+                try
+                {
+                    await this.OnConnected();
+                }
+                catch (Exception ex)
+                {
+                    LogHelper.WriteErrorLog("SocketClientInstance.OnConnected", ex.ToString());
+                    StopAndRestart(20);
+                }
             };
 
             client.Disconnected += (o, e) =>
@@ -195,6 +203,14 @@ namespace Ixdenex.MobileReport.Console
                 }
             }
 
+            lock (WechatTaskLocker)
+            {
+                if (WechatMessageTaskAlreadyRun)
+                {
+                    return;
+                }
+                WechatMessageTaskAlreadyRun = true;
+            }
             WechatClientService.SendWechatMessage(GetRpcTcpClient);
         }
     }
