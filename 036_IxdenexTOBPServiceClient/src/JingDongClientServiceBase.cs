@@ -306,18 +306,21 @@ namespace Ixdenex.TOBPService.Client
                 #endregion
 
                 #region 处理未完成订单
-                // options here holds whatever the last lookup in the loops above left in it, so
-                // this check depends on the last branch that was looked up.
-                if (options != null && options.AutoWriteOffOrder)
+                // The pass runs when any tenant has auto write-off enabled; each branch is then
+                // checked against its own tenant's options.
+                if (tenantOptions.Values.Any(a => a != null && a.AutoWriteOffOrder))
                 {
                     now = DateTime.Now;
                     if (now.Subtract(lastProcessError).TotalHours >= uncompletedOrdersProcessPeriodHours)
                     {
                         foreach (var branch in branches.Where(a => a.Initialized))
                         {
-                            // The lookup result is ignored on purpose. Orders are retried even
-                            // without tenant options, while refunds below require them.
-                            tenantOptions.TryGetValue(branch.tenant_id, out options);
+                            // Branches whose tenant has no options or has auto write-off disabled
+                            // are skipped.
+                            if (!tenantOptions.TryGetValue(branch.tenant_id, out options) || options == null || !options.AutoWriteOffOrder)
+                            {
+                                continue;
+                            }
                             //处理已经下载完成的
                             ProcessUncompletedOrder(branch, options);
 
@@ -474,6 +477,7 @@ namespace Ixdenex.TOBPService.Client
             if (!resp.Succed)
             {
                 Logger.Error("SaveMapResult异常" + JsonSerializer.SerializeObject(maps), resp.Message);
+                return AjaxResult.CreateFaild("保存商品映射失败: " + resp.Message);
             }
             if (maps.Count == req.skuInfoList.Count)
             {
@@ -1389,14 +1393,14 @@ namespace Ixdenex.TOBPService.Client
 
                         if (jdorderPage == null || jdorderPage.resultList == null || jdorderPage.totalCount == 0)
                         {
-                            // An empty answer stops the whole run, not just this order.
-                            break;
+                            // An empty answer skips only this order.
+                            continue;
                         }
                         JdOrderInfo jdorder = jdorderPage.resultList[0];
                         if (jdorder != null)
                         {
                             var parseResp = ParseRefundOrderFromJson(conn, branch, options, order.order_id, jdorder);
-                            if (parseResp.Status == RefundOrderResponseStatus.NetError || parseResp.Status == RefundOrderResponseStatus.RespError)
+                            if (parseResp.Status != RefundOrderResponseStatus.Succed || parseResp.DbOrder == null)
                             {
                                 xiaotaoji.AppendLine("下载" + order.order_id + "的退款记录失败: " + parseResp.msg);
                                 continue;
