@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
+using System.Net;
 using System.Text;
 using Ixdenex.TOBPService.Client;
 using Ixdenex.TOBPService.Client.Abstracts;
@@ -63,7 +64,8 @@ namespace Store.Tests
             string[] call = host.Calls[0];
             Assert.Equal("application/x-www-form-urlencoded", call[2]);
             Assert.StartsWith("app_poi_code=poi9&stocks=", call[1]);
-            byte[] zipped = Convert.FromBase64String(call[1].Substring("app_poi_code=poi9&stocks=".Length));
+            // The body is form-encoded: the server form-decodes the value before reading the Base64.
+            byte[] zipped = Convert.FromBase64String(WebUtility.UrlDecode(call[1].Substring("app_poi_code=poi9&stocks=".Length)));
             using (var gz = new GZipStream(new MemoryStream(zipped), CompressionMode.Decompress))
             using (var reader = new StreamReader(gz, Encoding.UTF8))
                 Assert.Equal(JsonConvert.SerializeObject(stocks), reader.ReadToEnd());
