@@ -206,6 +206,8 @@ namespace Ixdenex.TOBPService.Client
             #region 调度开始
             while (true) //不停循环
             {
+                try
+                {
 
                 // This stamp is the heartbeat read by IsRunning. It is refreshed before each
                 // branch and inside long paging loops, so one slow branch does not make the
@@ -344,19 +346,18 @@ namespace Ixdenex.TOBPService.Client
                     lastRefundOrderSyncTime = DateTime.Now;
                 }
                 _lastAliveSyncTime = DateTime.Now;
-                // At this point options holds whatever the last TryGetValue above returned. The
-                // hourly retry pass is gated on that value's AutoWriteOffOrder.
-                if (options != null)
+                // The hourly retry pass runs for each branch whose own options have
+                // AutoWriteOffOrder on.
+                if (DateTime.Now.Subtract(lastProcessUncompleteOrdersTime).TotalHours >= uncompletedOrdersProcessPeriodHours)
                 {
                     //处理核销异常的单据
-                    if (options.AutoWriteOffOrder && DateTime.Now.Subtract(lastProcessUncompleteOrdersTime).TotalHours >= uncompletedOrdersProcessPeriodHours)
                     {
                         foreach (var branch in allBranches.Where(a => a.Initialized))
                         {
                             _lastAliveSyncTime = DateTime.Now;
-                            // Branches without options leave options null. ProcessUncompletedOrder
-                            // is still called with null, while the refund retry is skipped.
-                            tenantOptions.TryGetValue(branch.Key, out options);
+                            // Branches without options, or with AutoWriteOffOrder off, are skipped.
+                            if (!tenantOptions.TryGetValue(branch.tenant_id, out options) || !options.AutoWriteOffOrder)
+                                continue;
                             ProcessUncompletedOrder(branch, options);
                             if (options != null)
                                 ProcessUncompletedRefundOrder(branch, options);
@@ -367,6 +368,11 @@ namespace Ixdenex.TOBPService.Client
                 }
 
                 _lastAliveSyncTime = DateTime.Now;
+                }
+                catch (Exception ex)
+                {
+                    Logger?.Error("美团同步服务", ex);
+                }
                 //睡眠1分钟
                 Logger?.Info("美团同步服务", "等待下一次同步循环");
                 // Sleeps one minute in total, in one-second steps.
@@ -637,7 +643,7 @@ namespace Ixdenex.TOBPService.Client
                 };
             }
             MeituanClientOptions options = null;
-            if (!tenantOptions.TryGetValue(tenantId, out options))
+            if (!tenantOptions.TryGetValue(branch.tenant_id, out options))
             {
                 return new
                 {
@@ -1392,7 +1398,7 @@ namespace Ixdenex.TOBPService.Client
                     };
                 }
                 AjaxResult<bool> writeoffCompleteResp = DbProvider.IsOrderWriteOff(cn, branch, order_id);
-                if (writeoffCompleteResp.Succed)
+                if (writeoffCompleteResp.Succed && writeoffCompleteResp.Data)
                 {
                     return new
                     {
@@ -1659,6 +1665,7 @@ namespace Ixdenex.TOBPService.Client
                                 else
                                 {
                                     SaveOrderDownloadState(branch, startTime.Date.AddDays(1), "");
+                                    nextVernier = "";
                                     hasMore = false;
                                 }
                             }
@@ -2002,6 +2009,11 @@ namespace Ixdenex.TOBPService.Client
                             }
                             else
                             {
+                                if (resp2.order == null)
+                                {
+                                    strLog.AppendLine("未下载到订单:" + dborder.order_id);
+                                    continue;
+                                }
                                 dborder = resp2.order;
                                 DbProvider.SavePlatformOrder(cn, branch, dborder);
                             }
