@@ -4,13 +4,12 @@ using RalriTix.ClientModels;
 namespace RalriTix.Client.Model.ClientDataModels
 {
     /// <summary>
-    /// Key named in DataDescribe is ComNo, while the property is com_no; lookups that are case- or
-    /// spelling-sensitive will not match.
+    /// Key named in DataDescribe is com_no, matching the property name exactly.
     /// </summary>
     [Serializable]
     [QueryPanel(true, false, false, false, true, true, false, false)]
     [DataShowTypeInfo(DataChartType.默认)]
-    [DataDescribe(true, DataClickType.属性详情, "ComNo", true, false, false, false, true, false, true, true)]
+    [DataDescribe(true, DataClickType.属性详情, "com_no", true, false, false, false, true, false, true, true)]
     public class TigerFileInfo
     {
         [DataColumnDescribe(1, "Option", "操作", true,true,50,50, "click", "left")]
