@@ -4,10 +4,10 @@ using RalriTix.ClientModels;
 namespace RalriTix.Client.Model.ClientDataModels
 {
     /// <summary>
-    /// DataDescribe names com_no as key, but this class only has ComNo.
+    /// DataDescribe names ComNo as key.
     /// </summary>
     [Serializable]
-    [DataDescribe(true, DataClickType.属性详情, "com_no", true, false, false, false, true, false, true, true)]
+    [DataDescribe(true, DataClickType.属性详情, "ComNo", true, false, false, false, true, false, true, true)]
     public class TigerPayAccountInfo
     {
         /// <summary>
