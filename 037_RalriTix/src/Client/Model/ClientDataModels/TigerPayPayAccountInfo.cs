@@ -4,11 +4,11 @@ using RalriTix.ClientModels;
 namespace RalriTix.Client.Model.ClientDataModels
 {
     /// <summary>
-    /// Key named com_no does not exist here; the column is ComNo, a string unlike the int in
+    /// The key column is ComNo, a string unlike the int in
     /// TigerPayAccountInfo.
     /// </summary>
     [Serializable]
-    [DataDescribe(true, DataClickType.属性详情, "com_no", true, false, false, false, true, false, true, true)]
+    [DataDescribe(true, DataClickType.属性详情, "ComNo", true, false, false, false, true, false, true, true)]
     public class TigerPayPayAccountInfo
     {
         [DataColumnDescribe(1, "ComNo", "进件资料编号", true, true, 50, 50, "left")]
