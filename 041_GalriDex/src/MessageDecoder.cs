@@ -142,14 +142,14 @@ namespace GalriDex
                             offset += packetHeadLen;
                             length -= packetHeadLen;
 
+                            if (msgDesc.BodyLength <= 0 || msgDesc.BodyLength > MAX_MSG_LEN)
+                            {
+                                throw new System.NotSupportedException();
+                            }
+
                             if (length == 0)
                             {
                                 return;
-                            }
-
-                            if (msgDesc.BodyLength == 0 || msgDesc.BodyLength > MAX_MSG_LEN)
-                            {
-                                throw new System.NotSupportedException();
                             }
                         }
                         else
@@ -181,14 +181,14 @@ namespace GalriDex
                         offset += needed;
                         length -= needed;
 
+                        if (msgDesc.BodyLength <= 0 || msgDesc.BodyLength > MAX_MSG_LEN)
+                        {
+                            throw new System.NotSupportedException();
+                        }
+
                         if (length == 0)
                         {
                             return;
-                        }
-
-                        if (msgDesc.BodyLength == 0)
-                        {
-                            throw new System.NotSupportedException();
                         }
                     }
                     else
@@ -257,6 +257,7 @@ namespace GalriDex
             NeedBodySize = 0;
             NeedHead = true;
             GotHeadSize = 0;
+            BodyBuffer = null;
             handshakeObject?.Reset();
         }
     }
