@@ -30,20 +30,18 @@ namespace GalriDex._Proxies
         Dictionary<string, LocalInterfaceCache> instances = new Dictionary<string, LocalInterfaceCache>();
 
         /// <summary>
-        /// Builds one invoker per task result type; the second lookup inside the lock keeps two
+        /// Builds one invoker per task result type; the lookup inside the lock keeps two
         /// threads from both building and storing an invoker for the same type.
         /// </summary>
         private static IMethodInvoker GetInvokerByResultType(Type type)
         {
-            if (!taskMethodInvokders.TryGetValue(type, out var r))
+            IMethodInvoker r;
+            lock (taskMethodInvokders)
             {
-                lock (taskMethodInvokders)
+                if (!taskMethodInvokders.TryGetValue(type, out r))
                 {
-                    if (!taskMethodInvokders.TryGetValue(type, out r))
-                    {
-                        r = FastMethodInvoker.GetInvoker(method.MakeGenericMethod(type));
-                        taskMethodInvokders[type] = r;
-                    }
+                    r = FastMethodInvoker.GetInvoker(method.MakeGenericMethod(type));
+                    taskMethodInvokders[type] = r;
                 }
             }
 
@@ -56,15 +54,13 @@ namespace GalriDex._Proxies
         /// </summary>
         private static IMethodInvoker CreateMethodInvoker(MethodInfo mi)
         {
-            if (!methodInvokders.TryGetValue(mi, out var r))
+            IMethodInvoker r;
+            lock (taskMethodInvokders)
             {
-                lock (taskMethodInvokders)
+                if (!methodInvokders.TryGetValue(mi, out r))
                 {
-                    if (!methodInvokders.TryGetValue(mi, out r))
-                    {
-                        r = FastMethodInvoker.GetInvoker(mi);
-                        methodInvokders[mi] = r;
-                    }
+                    r = FastMethodInvoker.GetInvoker(mi);
+                    methodInvokders[mi] = r;
                 }
             }
 
@@ -77,15 +73,13 @@ namespace GalriDex._Proxies
         /// </summary>
         private static MethodInfo[] GetMethods(Type type)
         {
-            if (!methodsCache.TryGetValue(type, out var r))
+            MethodInfo[] r;
+            lock (taskMethodInvokders)
             {
-                lock (taskMethodInvokders)
+                if (!methodsCache.TryGetValue(type, out r))
                 {
-                    if (!methodsCache.TryGetValue(type, out r))
-                    {
-                        r = ProxyBuilder.GetInterfaceMethods(type);
-                        methodsCache[type] = r;
-                    }
+                    r = ProxyBuilder.GetInterfaceMethods(type);
+                    methodsCache[type] = r;
                 }
             }
 
