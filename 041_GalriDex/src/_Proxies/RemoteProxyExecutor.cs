@@ -18,20 +18,18 @@ namespace GalriDex._Proxies
         public ServiceType GetRemoteProxy<ServiceType>(GalriDex.Models.IBaseChannel channel) where ServiceType : class
         {
             Type type = typeof(ServiceType);
-            // Double-checked lookup: the first read is outside the lock, and the second read
-            // inside it keeps two threads from both building a proxy for one type.
-            if (!proxyInstances.TryGetValue(type, out var instance))
+            // The lookup is done inside the lock, which keeps two threads from both building a
+            // proxy for one type.
+            object instance;
+            lock (proxyInstances)
             {
-                lock (proxyInstances)
+                if (!proxyInstances.TryGetValue(type, out instance))
                 {
-                    if (!proxyInstances.TryGetValue(type, out instance))
-                    {
-                        // The built proxy must implement IRemoteProxy, or the SetChannel call on
-                        // the next line fails on a null reference.
-                        instance = ProxyBuilder.CreateProxy(type);
-                        (instance as IRemoteProxy).SetChannel(channel);
-                        proxyInstances[type] = instance;
-                    }
+                    // The built proxy must implement IRemoteProxy, or the SetChannel call on
+                    // the next line fails on a null reference.
+                    instance = ProxyBuilder.CreateProxy(type);
+                    (instance as IRemoteProxy).SetChannel(channel);
+                    proxyInstances[type] = instance;
                 }
             }
             return (ServiceType)instance;
@@ -60,7 +58,10 @@ namespace GalriDex._Proxies
 
         public void Clear()
         {
-            proxyInstances.Clear();
+            lock (proxyInstances)
+            {
+                proxyInstances.Clear();
+            }
             invokeCaches.Clear();
         }
 
