@@ -123,15 +123,15 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
                 {
                     using (DbConnection conn = DbUtil.CreateConnectionAndOpen())
                     {
-                        // Read committed isolation: the pending record is not locked against a
-                        // second concurrent call for the same order.
+                        // Read committed isolation: the pending record is read with an update
+                        // lock, so a second concurrent call for the same order waits.
                         transaction = conn.BeginTransaction(IsolationLevel.ReadCommitted);
 
                         //统一档案 校验开关是否开启 
                         var boolCondition = true;
 
                         //获取待发放奖励记录
-                        var sql_query_record_remake = @"select * from esc_share_reward_scheme_relevance_record where StateFlag = 0 and ScenesType = @ScenesType and TenantId=@TenantId and OrderNo = @OrderNo;
+                        var sql_query_record_remake = @"select * from esc_share_reward_scheme_relevance_record with(updlock) where StateFlag = 0 and ScenesType = @ScenesType and TenantId=@TenantId and OrderNo = @OrderNo;
                                                               select card_type from pos_vip_info a with(nolock) inner join esc_share_reward_scheme_relevance_record b on b.UserIdB=a.card_id where b.StateFlag = 0 and b.ScenesType = @ScenesType and b.TenantId=@TenantId and b.OrderNo = @OrderNo  ";
                         // Two result sets use the same filter. The first gives the pending record
                         // and the second gives the referred member's card type, which selects the
