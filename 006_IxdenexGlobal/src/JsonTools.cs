@@ -182,7 +182,7 @@ namespace Ixdenex.Global
                 {
                     memStream.Seek(0, SeekOrigin.Begin);
                 }
-                return (byte[])memStream.GetBuffer();
+                return memStream.ToArray();
             }
             finally
             {
@@ -307,7 +307,7 @@ namespace Ixdenex.Global
                 {
                     memStream.Seek(0, SeekOrigin.Begin);
                 }
-                return Convert.ToBase64String(memStream.GetBuffer());
+                return Convert.ToBase64String(memStream.ToArray());
             }
             catch (Exception e)
             {
@@ -343,9 +343,9 @@ namespace Ixdenex.Global
                 }
                 if (isCompress)
                 {
-                    return GZipCompression(memStream.GetBuffer(), CompressionMode.Compress);
+                    return GZipCompression(memStream.ToArray(), CompressionMode.Compress);
                 }
-                return (byte[])memStream.GetBuffer();
+                return memStream.ToArray();
             }
             catch (Exception e)
             {
