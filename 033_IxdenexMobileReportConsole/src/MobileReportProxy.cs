@@ -840,13 +840,13 @@ namespace Ixdenex.MobileReport.Console
 									decimal sum = default(decimal);
 									for (int j = 0; j < filteredRows.Length; j++)
 									{
-										sum += decimal.Parse(filteredRows[j][sumColumnName].ToString());
+										sum += filteredRows[j].IsNull(sumColumnName) ? 0m : decimal.Parse(filteredRows[j][sumColumnName].ToString());
 									}
 									action.TotalFooterSum.Add("{ \"field\": \"" + sumColumnName + "\", \"value\":\"" + sum + "\" }");
 									sum = default(decimal);
 									for (int k = 0; k < pageRows.Length; k++)
 									{
-										sum += decimal.Parse(pageRows[k][sumColumnName].ToString());
+										sum += pageRows[k].IsNull(sumColumnName) ? 0m : decimal.Parse(pageRows[k][sumColumnName].ToString());
 									}
 									action.PageFooterSum.Add("{ \"field\": \"" + sumColumnName + "\", \"value\":\"" + sum + "\" }");
 								}
@@ -1002,16 +1002,18 @@ namespace Ixdenex.MobileReport.Console
 		{
 			try
 			{
-				if (!proxy.CheckState(serialNo))
+				while (true)
 				{
-					HttpsStartMain(proxy, serialNo);
-					Thread.Sleep(TimeSpan.FromSeconds(20.0));
+					if (!proxy.CheckState(serialNo))
+					{
+						HttpsStartMain(proxy, serialNo);
+						Thread.Sleep(TimeSpan.FromSeconds(20.0));
+					}
+					else
+					{
+						Thread.Sleep(TimeSpan.FromSeconds(60.0));
+					}
 				}
-				else
-				{
-					Thread.Sleep(TimeSpan.FromSeconds(60.0));
-				}
-				HttpsCheckInitState(proxy, serialNo);
 			}
 			catch (Exception ex)
 			{
@@ -1076,6 +1078,7 @@ namespace Ixdenex.MobileReport.Console
 					try
 					{
 						dbTransaction = GlobalHelper.GetDBHelper().GetTransaction();
+						conn = dbTransaction.Connection;
 						DataSet dataSet = GlobalHelper.GetDBHelper().ExecuteDataSet(dbTransaction, clientMobileReportResult.Result.Request.Command, parameters.ToArray());
 						dbTransaction.Commit();
 						stringBuilder.AppendLine().Append("Response:").Append(GetDatasetText(dataSet));
@@ -1120,7 +1123,7 @@ namespace Ixdenex.MobileReport.Console
 										filter += condition;
 									}
 								}
-								filteredRows = dataSet.Tables[0].Select(filter);
+								filteredRows = dataSet.Tables[0].Select(filter, dataSet.Tables[0].DefaultView.Sort);
 								totalRows = filteredRows.Count();
 							}
 							else
@@ -1149,13 +1152,13 @@ namespace Ixdenex.MobileReport.Console
 										decimal sum = default(decimal);
 										for (int j = 0; j < filteredRows.Length; j++)
 										{
-											sum += decimal.Parse(filteredRows[j][sumColumnName].ToString());
+											sum += filteredRows[j].IsNull(sumColumnName) ? 0m : decimal.Parse(filteredRows[j][sumColumnName].ToString());
 										}
 										clientMobileReportResult.Result.TotalFooterSum.Add("{ \"field\": \"" + sumColumnName + "\", \"value\":\"" + sum + "\" }");
 										sum = default(decimal);
 										for (int k = 0; k < pageRows.Length; k++)
 										{
-											sum += decimal.Parse(pageRows[k][sumColumnName].ToString());
+											sum += pageRows[k].IsNull(sumColumnName) ? 0m : decimal.Parse(pageRows[k][sumColumnName].ToString());
 										}
 										clientMobileReportResult.Result.PageFooterSum.Add("{ \"field\": \"" + sumColumnName + "\", \"value\":\"" + sum + "\" }");
 									}
@@ -1416,13 +1419,13 @@ namespace Ixdenex.MobileReport.Console
 									decimal sum = default(decimal);
 									for (int j = 0; j < filteredRows.Length; j++)
 									{
-										sum += decimal.Parse(filteredRows[j][sumColumnName].ToString());
+										sum += filteredRows[j].IsNull(sumColumnName) ? 0m : decimal.Parse(filteredRows[j][sumColumnName].ToString());
 									}
 									action.TotalFooterSum.Add("{ \"field\": \"" + sumColumnName + "\", \"value\":\"" + sum + "\" }");
 									sum = default(decimal);
 									for (int k = 0; k < pageRows.Length; k++)
 									{
-										sum += decimal.Parse(pageRows[k][sumColumnName].ToString());
+										sum += pageRows[k].IsNull(sumColumnName) ? 0m : decimal.Parse(pageRows[k][sumColumnName].ToString());
 									}
 									action.PageFooterSum.Add("{ \"field\": \"" + sumColumnName + "\", \"value\":\"" + sum + "\" }");
 								}
@@ -1523,26 +1526,28 @@ namespace Ixdenex.MobileReport.Console
 
 		private void HttpsSendWechatMessage(HttpsMobileReport.MobileReportActionServiceChannel proxy)
 		{
-			try
+			while (true)
 			{
-				List<openid_obj> openIds = new List<openid_obj>();
-				IEnumerable<ls_wechat_msg> wechatMessageContent = GlobalHelper.GetWechatMessageContent(ref openIds);
-				foreach (ls_wechat_msg message in wechatMessageContent)
+				try
 				{
-					if (proxy.SendWechatMessage(message.msg_type, JsonTools.JavaObjectToJson(openIds), JsonTools.JavaObjectToJson(message.content)))
+					List<openid_obj> openIds = new List<openid_obj>();
+					IEnumerable<ls_wechat_msg> wechatMessageContent = GlobalHelper.GetWechatMessageContent(ref openIds);
+					foreach (ls_wechat_msg message in wechatMessageContent)
 					{
-						GlobalHelper.SetWechatMessage(message);
+						if (proxy.SendWechatMessage(message.msg_type, JsonTools.JavaObjectToJson(openIds), JsonTools.JavaObjectToJson(message.content)))
+						{
+							GlobalHelper.SetWechatMessage(message);
+						}
 					}
 				}
-			}
-			catch (Exception ex)
-			{
-				LogHelper.WriteErrorLog("[手机报表一般日志]", "发送公众号消息发生错误，具体错误信息：" + ex.Message);
-			}
-			finally
-			{
-				Thread.Sleep(TimeSpan.FromMinutes(5.0));
-				HttpsSendWechatMessage(proxy);
+				catch (Exception ex)
+				{
+					LogHelper.WriteErrorLog("[手机报表一般日志]", "发送公众号消息发生错误，具体错误信息：" + ex.Message);
+				}
+				finally
+				{
+					Thread.Sleep(TimeSpan.FromMinutes(5.0));
+				}
 			}
 		}
 
@@ -1725,13 +1730,13 @@ namespace Ixdenex.MobileReport.Console
 										decimal sum = default(decimal);
 										for (int j = 0; j < filteredRows.Length; j++)
 										{
-											sum += decimal.Parse(filteredRows[j][sumColumnName].ToString());
+											sum += filteredRows[j].IsNull(sumColumnName) ? 0m : decimal.Parse(filteredRows[j][sumColumnName].ToString());
 										}
 										clientMobileReportResult.Result.TotalFooterSum.Add("{ \"field\": \"" + sumColumnName + "\", \"value\":\"" + sum + "\" }");
 										sum = default(decimal);
 										for (int k = 0; k < pageRows.Length; k++)
 										{
-											sum += decimal.Parse(pageRows[k][sumColumnName].ToString());
+											sum += pageRows[k].IsNull(sumColumnName) ? 0m : decimal.Parse(pageRows[k][sumColumnName].ToString());
 										}
 										clientMobileReportResult.Result.PageFooterSum.Add("{ \"field\": \"" + sumColumnName + "\", \"value\":\"" + sum + "\" }");
 									}
@@ -1903,6 +1908,7 @@ namespace Ixdenex.MobileReport.Console
 				try
 				{
 					dbTransaction = GlobalHelper.GetDBHelper().GetTransaction();
+					conn = dbTransaction.Connection;
 					DataSet dataSet = GlobalHelper.GetDBHelper().ExecuteDataSet(dbTransaction, action.Request.Command, parameters.ToArray());
 					dbTransaction.Commit();
 					stringBuilder.AppendLine().Append("Response:").Append(GetDatasetText(dataSet));
@@ -1948,7 +1954,7 @@ namespace Ixdenex.MobileReport.Console
 									filter += condition;
 								}
 							}
-							filteredRows = dataSet.Tables[0].Select(filter);
+							filteredRows = dataSet.Tables[0].Select(filter, defaultView.Sort);
 							totalRows = filteredRows.Count();
 						}
 						else
@@ -1977,13 +1983,13 @@ namespace Ixdenex.MobileReport.Console
 									decimal sum = default(decimal);
 									for (int j = 0; j < filteredRows.Length; j++)
 									{
-										sum += decimal.Parse(filteredRows[j][sumColumnName].ToString());
+										sum += filteredRows[j].IsNull(sumColumnName) ? 0m : decimal.Parse(filteredRows[j][sumColumnName].ToString());
 									}
 									action.TotalFooterSum.Add("{ \"field\": \"" + sumColumnName + "\", \"value\":\"" + sum + "\" }");
 									sum = default(decimal);
 									for (int k = 0; k < pageRows.Length; k++)
 									{
-										sum += decimal.Parse(pageRows[k][sumColumnName].ToString());
+										sum += pageRows[k].IsNull(sumColumnName) ? 0m : decimal.Parse(pageRows[k][sumColumnName].ToString());
 									}
 									action.PageFooterSum.Add("{ \"field\": \"" + sumColumnName + "\", \"value\":\"" + sum + "\" }");
 								}
@@ -2077,26 +2083,28 @@ namespace Ixdenex.MobileReport.Console
 
 		private void WebServiceSendWechatMessage(string url)
 		{
-			try
+			while (true)
 			{
-				List<openid_obj> openIds = new List<openid_obj>();
-				IEnumerable<ls_wechat_msg> wechatMessageContent = GlobalHelper.GetWechatMessageContent(ref openIds);
-				foreach (ls_wechat_msg message in wechatMessageContent)
+				try
 				{
-					if (bool.Parse(PostWebRequest(url + "/SendWechatMessage", "type=" + message.msg_type + "&openid=" + HttpUtility.UrlEncode(JsonTools.JavaObjectToJson(openIds)) + "&content=" + HttpUtility.UrlEncode(JsonTools.JavaObjectToJson(message.content)))))
+					List<openid_obj> openIds = new List<openid_obj>();
+					IEnumerable<ls_wechat_msg> wechatMessageContent = GlobalHelper.GetWechatMessageContent(ref openIds);
+					foreach (ls_wechat_msg message in wechatMessageContent)
 					{
-						GlobalHelper.SetWechatMessage(message);
+						if (bool.Parse(PostWebRequest(url + "/SendWechatMessage", "type=" + message.msg_type + "&openid=" + HttpUtility.UrlEncode(JsonTools.JavaObjectToJson(openIds)) + "&content=" + HttpUtility.UrlEncode(JsonTools.JavaObjectToJson(message.content)))))
+						{
+							GlobalHelper.SetWechatMessage(message);
+						}
 					}
 				}
-			}
-			catch (Exception ex)
-			{
-				LogHelper.WriteErrorLog("[手机报表一般日志]", "发送公众号消息发生错误，具体错误信息：" + ex.Message);
-			}
-			finally
-			{
-				Thread.Sleep(TimeSpan.FromMinutes(5.0));
-				WebServiceSendWechatMessage(url);
+				catch (Exception ex)
+				{
+					LogHelper.WriteErrorLog("[手机报表一般日志]", "发送公众号消息发生错误，具体错误信息：" + ex.Message);
+				}
+				finally
+				{
+					Thread.Sleep(TimeSpan.FromMinutes(5.0));
+				}
 			}
 		}
 
