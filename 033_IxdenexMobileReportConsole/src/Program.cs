@@ -394,6 +394,14 @@ namespace Ixdenex.MobileReport.Console
             }
 
             //发送微信消息
+            lock (WechatTaskLocker)
+            {
+                if (WechatMessageTaskAlreadyRun)
+                {
+                    return;
+                }
+                WechatMessageTaskAlreadyRun = true;
+            }
             WechatClientService.SendWechatMessage(this.GetRpcTcpClient);
         }
     }
