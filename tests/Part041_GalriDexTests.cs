@@ -139,6 +139,46 @@ namespace Store.Tests
             }
         }
 
+        /// <summary>A server message as RpcTcpServer frames it: length with header, type, no compression.</summary>
+        private static byte[] Frame(int type, string body)
+        {
+            var b = System.Text.Encoding.UTF8.GetBytes(body);
+            int len = b.Length + 8;
+            return new byte[] { (byte)(len >> 24), (byte)(len >> 16), (byte)(len >> 8), (byte)len, 0, (byte)type, 0, 0 }.Concat(b).ToArray();
+        }
+
+        [Fact]
+        public void Client_reconnects_after_the_link_drops_inside_a_message()
+        {
+            // The server's side is played on the socket: handshake response (5), then connect response (1).
+            var hello = Frame(5, "**rpc handshake response**").Concat(Frame(1, "{\"MsgType\":1,\"Value\":1}")).ToArray();
+            var listener = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var connected = new SemaphoreSlim(0);
+            using (var client = new RpcTcpClient("tenant-1", "127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port))
+            {
+                client.Connected += (o, e) => connected.Release();
+                client.StartServiceAsync();
+                using (var first = listener.AcceptTcpClient())
+                {
+                    var ns = first.GetStream();
+                    ns.Write(hello, 0, hello.Length);
+                    Assert.True(connected.Wait(Wait), "first connect");
+                    // The link drops after 4 bytes of a 13-byte call result.
+                    ns.Write(Frame(4, new string('x', 13)), 0, 12);
+                    first.Client.Shutdown(System.Net.Sockets.SocketShutdown.Send);
+                    ns.ReadTimeout = 15000;
+                    while (ns.Read(new byte[4096], 0, 4096) > 0) { }
+                }
+                using (var second = listener.AcceptTcpClient())
+                {
+                    second.GetStream().Write(hello, 0, hello.Length);
+                    Assert.True(connected.Wait(TimeSpan.FromSeconds(5)), "client did not reconnect");
+                }
+            }
+            listener.Stop();
+        }
+
         [Fact]
         public async Task Refused_token_leaves_the_client_disconnected()
         {
