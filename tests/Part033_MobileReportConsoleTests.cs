@@ -215,6 +215,14 @@ namespace Store.Tests
                 await s.Report.SignedIn.Task.WithTimeout(Wait);
                 Assert.True(s.Disconnected.Wait(Wait), "console kept a connection whose update failed");
             }
+
+            // The sign-in call itself fails on the server: the console logs it and restarts.
+            using (var s = Start(r => throw new InvalidOperationException("sign-in failed")))
+            {
+                Assert.True(s.Connected.Wait(Wait), "console did not connect");
+                Assert.True(s.Disconnected.Wait(Wait), "console stayed connected after its sign-in failed");
+                Assert.True(s.Report.SignedIn.Task.IsCompleted);
+            }
         }
 
         // ---- paging of a report page by the console (sidePagination "server") -----------------
@@ -255,6 +263,13 @@ namespace Store.Tests
             Assert.Equal(new[] { "d 5% x" }, names(found));
             Assert.Equal(new object[] { "{ \"field\": \"qty\", \"value\":\"5\" }" }, found.TotalFooterSum);
             Assert.Equal(new object[] { "{ \"field\": \"qty\", \"value\":\"4\" }" }, found.PageFooterSum);
+
+            // A null in a summed column adds nothing; the page still comes back.
+            t.Rows.Add("e", DBNull.Value);
+            var withNull = page(new ActionBase { sidePagination = "server", ordername = "name", order = "asc", offset = 3, limit = 2, SumColumnNames = new[] { "qty" } });
+            Assert.True(withNull.ResultState);
+            Assert.Equal(new object[] { "{ \"field\": \"qty\", \"value\":\"10\" }" }, withNull.TotalFooterSum);
+            Assert.Equal(new object[] { "{ \"field\": \"qty\", \"value\":\"4\" }" }, withNull.PageFooterSum);
         }
     }
 
