@@ -220,7 +220,7 @@ namespace Ixdenex.TOBPService.Client
                     _lastAliveSyncTime = DateTime.Now;
                     EnsureStartItemSync(branch);
                     //完成初始化条件了
-                    if (tenantOptions.TryGetValue(branch.Key, out options))
+                    if (tenantOptions.TryGetValue(branch.tenant_id, out options))
                     {
                         SyncItemsByBranch(branch, options);
                         // A branch counts as initialized once one download has finished
@@ -265,7 +265,7 @@ namespace Ixdenex.TOBPService.Client
                             BranchesNeedToSyncItems.Remove(branch.Key);
                         }
                     }
-                    if (tenantOptions.TryGetValue(branch.Key, out options))
+                    if (tenantOptions.TryGetValue(branch.tenant_id, out options))
                     {
                         // Downloading continues only for a task in a download, spu or auto-mapping
                         // stage. A branch in user mapping is only checked for whether mapping has
@@ -287,7 +287,7 @@ namespace Ixdenex.TOBPService.Client
                     foreach (var branch in allBranches.Where(a => a.Initialized))
                     {
                         _lastAliveSyncTime = DateTime.Now;
-                        if (!tenantOptions.TryGetValue(branch.Key, out options))
+                        if (!tenantOptions.TryGetValue(branch.tenant_id, out options))
                             continue;
                         if (options.AutoSyncPrice)
                         {
@@ -305,7 +305,7 @@ namespace Ixdenex.TOBPService.Client
                     foreach (var branch in allBranches.Where(a => a.Initialized))
                     {
                         _lastAliveSyncTime = DateTime.Now;
-                        if (!tenantOptions.TryGetValue(branch.Key, out options))
+                        if (!tenantOptions.TryGetValue(branch.tenant_id, out options))
                             continue;
                         if (options.AutoSyncStock)
                         {
@@ -321,7 +321,7 @@ namespace Ixdenex.TOBPService.Client
                     foreach (var branch in allBranches.Where(a => a.Initialized))
                     {
                         _lastAliveSyncTime = DateTime.Now;
-                        if (!tenantOptions.TryGetValue(branch.Key, out options))
+                        if (!tenantOptions.TryGetValue(branch.tenant_id, out options))
                             continue;
                         if (options.AutoWriteOffOrder)
                         {
@@ -336,7 +336,7 @@ namespace Ixdenex.TOBPService.Client
                     foreach (var branch in allBranches.Where(a => a.Initialized))
                     {
                         _lastAliveSyncTime = DateTime.Now;
-                        if (!tenantOptions.TryGetValue(branch.Key, out options))
+                        if (!tenantOptions.TryGetValue(branch.tenant_id, out options))
                             continue;
                         if (options.AutoWriteOffOrder)
                         {
