@@ -691,6 +691,7 @@ namespace Ixdenex.TOBPService.Client
             if (!saveResp.Succed)
             {
                 Logger.Error("SaveMapResult异常" + JsonSerializer.SerializeObject(mapResult), saveResp.Message);
+                return AjaxResult.CreateFaild("保存商品映射失败: " + saveResp.Message);
             }
 
             // Full success only when every requested item was accepted. Only then is the batch
