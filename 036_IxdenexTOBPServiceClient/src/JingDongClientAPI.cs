@@ -495,7 +495,15 @@ namespace Ixdenex.TOBPService.Client
                 }
                 break;
             }
-            var resultJson = serializer.DeserializeObject<Dictionary<string, object>>(result);
+            Dictionary<string, object> resultJson;
+            try
+            {
+                resultJson = serializer.DeserializeObject<Dictionary<string, object>>(result);
+            }
+            catch (Exception)
+            {
+                resultJson = null;
+            }
             if (resultJson == null)
             {
                 resp.Status = OrdeResponseStatus.RespError;
