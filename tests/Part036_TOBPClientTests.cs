@@ -102,6 +102,9 @@ namespace Store.Tests
 
             host.Reply = url => "{\"data\":{\"status\":4}}";
             Assert.Equal(OrdeResponseStatus.RespError, api.DownloadOrderDetail(Branch, "80").Status);
+
+            host.Reply = url => "<html><body>502 Bad Gateway</body></html>";
+            Assert.Equal(OrdeResponseStatus.RespError, api.DownloadOrderDetail(Branch, "81").Status);
         }
 
         [Fact]
