@@ -185,6 +185,8 @@ namespace Ixdenex.TOBPService.Client
             JingDongClientOptions options = null;
             while (true)
             {
+                try
+                {
                 #region 配置未初始化的门店
                 foreach (var branch in branches.Where(a => !a.Initialized))
                 {
@@ -334,6 +336,11 @@ namespace Ixdenex.TOBPService.Client
                     }
                 }
                 #endregion
+                }
+                catch (Exception ex)
+                {
+                    Logger.Error("京东同步服务", ex);
+                }
 
                 // The loop runs one pass about every minute, plus however long the tasks
                 // themselves take.
