@@ -620,8 +620,8 @@ namespace ObmeNia.Service.Tool
         {
             ZXing.BarcodeWriter writer = new ZXing.BarcodeWriter();
 
-            // The barcode is always encoded as Code 128 whatever type is passed in.
-            writer.Format = ZXing.BarcodeFormat.CODE_128;
+            // The symbology follows the configured barcode format.
+            writer.Format = ZxFormat(barformat);
 
             ZXing.Common.EncodingOptions options = new ZXing.Common.EncodingOptions
             {
@@ -634,6 +634,18 @@ namespace ObmeNia.Service.Tool
             writer.Options = options;
             Bitmap bmp = writer.Write(code);
             return bmp;
+        }
+        private static ZXing.BarcodeFormat ZxFormat(BarcodeLib.TYPE t)
+        {
+            switch (t)
+            {
+                case BarcodeLib.TYPE.CODE39: return ZXing.BarcodeFormat.CODE_39;
+                case BarcodeLib.TYPE.EAN13: return ZXing.BarcodeFormat.EAN_13;
+                case BarcodeLib.TYPE.EAN8: return ZXing.BarcodeFormat.EAN_8;
+                case BarcodeLib.TYPE.UPCA: return ZXing.BarcodeFormat.UPC_A;
+                case BarcodeLib.TYPE.UPCE: return ZXing.BarcodeFormat.UPC_E;
+                default: return ZXing.BarcodeFormat.CODE_128;
+            }
         }
         //条形码格式
         private BarcodeLib.TYPE BaFormat(string format, int len)
