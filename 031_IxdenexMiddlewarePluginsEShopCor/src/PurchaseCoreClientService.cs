@@ -194,7 +194,7 @@ namespace Ixdenex.Middleware.Plugins.EShopCore
                         requireUpdate = true;
                         Logger.Information($"缓冲区文件{filename} 与服务端大小不一致，需要下载");
                     }
-                    else if (HashUtility.GetMd5(localTigerPath, out _) != meta.Md5)
+                    else if (HashUtility.GetMd5(localUgradePath, out _) != meta.Md5)
                     {
                         requireUpdate = true;
                         Logger.Information($"缓冲区文件{filename} Md5与服务端不一致，需要下载");
