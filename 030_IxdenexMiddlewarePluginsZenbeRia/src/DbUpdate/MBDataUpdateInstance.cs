@@ -114,7 +114,7 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia.DbUpdate
 									set @err_str = '导入数据失败，导入仓库或供应商为空'
 									goto error_label
 							end
-							select @ld_real_amt = sum(qty1*price1) from #item_info
+							select @ld_real_amt = sum(#item_info.qty1*#item_info.price1) from #item_info inner join item on #item_info.item_no=item.item_no left join item_branch bib on bib.item_no = item.item_no and bib.branch_no = @ls_branch_no where case when isnull(bib.display_flag, '')='' then item.display_flag else bib.display_flag end = '0'
                         if @edit_sheet_no =''
                         begin
 							if @sys_sheet_no='1'
@@ -290,7 +290,7 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia.DbUpdate
                         --为sheet_no赋值
                         declare @ls_sheet_max_th varchar(4),@ls_sheet_th char(14) 
                         select   @ls_branch_no = max(isnull(branch_no,'')),@ls_cust_no = max(isnull(supcust_no,'')),@remark1=max(isnull(remark1,'')),@ls_valid_date = max(isnull(valid_date,getdate())),@ls_oper_date = max(isnull(oper_date,getdate())),@ls_work_date = max(isnull(start_date,getdate())) from #item_info
-                        select @ld_real_amt = sum(qty1*price1) from #item_info
+                        select @ld_real_amt = sum(#item_info.qty1*#item_info.price1) from #item_info inner join item on #item_info.item_no=item.item_no left join item_branch bib on bib.item_no = item.item_no and bib.branch_no = @ls_branch_no where isnull(bib.display_flag, item.display_flag) = '0'
 
                         if @edit_sheet_no=''
                         begin
@@ -471,7 +471,7 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia.DbUpdate
 									set @err_str = '导入数据失败，导入仓库或客户为空'
 									goto error_label
 							end
-							select @ld_real_amt = sum(qty1*price1) from #item_info
+							select @ld_real_amt = sum(#item_info.qty1*#item_info.price1) from #item_info inner join item on #item_info.item_no=item.item_no left join item_branch bib on bib.item_no = item.item_no and bib.branch_no = @ls_branch_no where isnull(bib.display_flag, item.display_flag) = '0'
                         if @edit_sheet_no =''
                         begin
 							if @sys_sheet_no='1'
@@ -555,7 +555,7 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia.DbUpdate
                         declare @ls_sheet_max_so varchar(10),@ls_sheet_so char(14),@ls_base_price decimal(14,4)
                         declare @ls_sheet_value int,@ls_sk_sheetno char(14)
                         select   @ls_branch_no = max(isnull(branch_no,'')),@ls_cust_no = max(isnull(supcust_no,'')),@ls_valid_date = max(isnull(valid_date,getdate())),@ls_oper_date = max(isnull(oper_date,getdate())),@ls_work_date = max(isnull(start_date,getdate())) from #item_info
-                        select @ld_real_amt = sum(qty1*price1) from #item_info
+                        select @ld_real_amt = sum(#item_info.qty1*#item_info.price1) from #item_info inner join item on #item_info.item_no=item.item_no left join item_branch bib on bib.item_no = item.item_no and bib.branch_no = @ls_branch_no where isnull(bib.display_flag, item.display_flag) = '0'
 
                         if @edit_sheet_no=''
                         begin
@@ -662,7 +662,7 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia.DbUpdate
                 begin
                 declare @ls_sheet_max_ri varchar(10),@ls_sheet_ri char(14),@voucher_no char(14)
                 select   @ls_branch_no = max(isnull(branch_no,'')),@ls_cust_no = max(isnull(supcust_no,'')),@voucher_no= max(isnull(remark1,'')),@ls_valid_date = max(isnull(valid_date,getdate())),@ls_oper_date = max(isnull(oper_date,getdate())),@ls_work_date = max(isnull(start_date,getdate())) from #item_info
-                select @ld_real_amt = sum(qty1*price1) from #item_info
+                select @ld_real_amt = sum(#item_info.qty1*#item_info.price1) from #item_info inner join item on #item_info.item_no=item.item_no left join item_branch bib on bib.item_no = item.item_no and bib.branch_no = @ls_branch_no where isnull(bib.display_flag, item.display_flag) = '0'
                   if @edit_sheet_no=''
                         begin
 							--为sheet_no赋值
