@@ -32,5 +32,12 @@ namespace Store.Tests
                 }
             }
         }
+
+        [Fact]
+        public void DiscountCode_GetsTheEan13CheckDigit()
+        {
+            // The discount code (prefix, branch, 8-digit counter) is printed as an EAN-13 barcode.
+            Assert.Equal("6901234567892", BusinessClientUtil.GenerateEAN13("690123456789"));
+        }
     }
 }
