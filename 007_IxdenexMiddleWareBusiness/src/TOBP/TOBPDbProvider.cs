@@ -1009,12 +1009,9 @@ sql, new { order_ids }).ToArray());
 			var sql = @"SELECT Color FROM   [dbo].ReceiptInfo_Z WHERE  CONVERT(VARCHAR(64),FlowNo)=@order_id";
 			try
 			{
-				// A missing row reads as 0. Any Color of 0 or less gives a failure result instead
-				// of a false value.
+				// A missing row reads as 0. Any Color of 0 or less reads as not written off.
 				bool ret = cn.ExecuteScalar<int>(sql, new { order_id }) > 0;
-				if (ret)
-					return AjaxResult.CreateSucced(ret);
-				return AjaxResult.CreateFaild<bool>("");
+				return AjaxResult.CreateSucced(ret);
 			}
 			catch (Exception ex)
 			{
