@@ -297,7 +297,7 @@ namespace Ixdenex.TOBPService.Client
             var json = serializer.SerializeObject(spuStocks);
             string param = Convert.ToBase64String(GZipCompression(Encoding.UTF8.GetBytes(json), CompressionMode.Compress));
 
-            param = "mch_id="+branch.mch_id+"&shop_id="+branch.shop_id+"&stocks=" + param.Replace("+", "%2B").Replace("/", "%2F").Replace("=", "%3D");		//原始请求数据
+            param = "mch_id="+branch.mch_id+"&shop_id="+branch.shop_id+"&stocks=" + Uri.EscapeDataString(param);		//原始请求数据
 
 
             var tryCount = 0;
@@ -390,7 +390,7 @@ namespace Ixdenex.TOBPService.Client
             var json = serializer.SerializeObject(spuPrices);
             // This uses the same payload format as the stock upload, sent in the items form field.
             string param = Convert.ToBase64String(GZipCompression(Encoding.UTF8.GetBytes(json), CompressionMode.Compress));
-            param = "mch_id=" + branch.mch_id + "&shop_id=" + branch.shop_id + "&items=" + param.Replace("+", "%2B").Replace("/", "%2F").Replace("=", "%3D");		//原始请求数据
+            param = "mch_id=" + branch.mch_id + "&shop_id=" + branch.shop_id + "&items=" + Uri.EscapeDataString(param);		//原始请求数据
             // This has the same retry rule as the stock upload: four attempts, one second apart,
             // retrying only on exceptions.
             while (true)

@@ -323,7 +323,7 @@ namespace Ixdenex.TOBPService.Client
             // form field.
             string stocks = Convert.ToBase64String(GZipCompression(Encoding.UTF8.GetBytes(jsonData), CompressionMode.Compress));
             //application/x-www-form-urlencoded
-            var postData = "app_poi_code=" + branch.app_poi_code + "&stocks=" + (stocks.Replace("+", "%2B").Replace("/", "%2F").Replace("=", "%3D"));
+            var postData = "app_poi_code=" + branch.app_poi_code + "&stocks=" + Uri.EscapeDataString(stocks);
 
             string resultContent;
 
@@ -441,7 +441,7 @@ namespace Ixdenex.TOBPService.Client
             string items = Convert.ToBase64String(GZipCompression(Encoding.UTF8.GetBytes(jsonData), CompressionMode.Compress));
 
 
-            var postData = "app_poi_code=" + branch.app_poi_code + "&items=" + (items.Replace("+", "%2B").Replace("/", "%2F").Replace("=", "%3D"));
+            var postData = "app_poi_code=" + branch.app_poi_code + "&items=" + Uri.EscapeDataString(items);
 
             string resultContent;
 
