@@ -247,14 +247,14 @@ namespace Communication.Core.Socket.Server
                 return;
             }
             // IsRunning is cleared before any client socket is closed. The receive callbacks those
-            // closes trigger then return at their IsRunning check and never remove entries while
-            // Stop is still enumerating SocketAbsorberDic.
+            // closes trigger then return at their IsRunning check; one already past it (a client
+            // that left just before) can still remove its entry, so Stop walks a copy.
             IsRunning = false;
 
             //关闭所有客户端连接
             lock (SocketAbsorberDic)
             {
-                foreach (SocketAbsorberManager socketAbsorber in SocketAbsorberDic.Values)
+                foreach (SocketAbsorberManager socketAbsorber in SocketAbsorberDic.Values.ToList())
                 {
                     DoStop(socketAbsorber.CurrentSocket);
                 }
