@@ -118,6 +118,10 @@ namespace Store.Tests
             }
             finally
             {
+                // A thread the job started a moment before is let start first: Mono's unload can
+                // abort a thread still starting in the domain, which ends the whole process
+                // (an assertion on its ThreadAbortException, seen in CI).
+                Thread.Sleep(500);
                 AppDomain.Unload(domain);
             }
         }
