@@ -1,0 +1,360 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using Ixdenex.MiddleWare.Service.BLL.BalanceEditPriceServer;
+using Ixdenex.MiddleWare.Service.BLL.WebServer;
+using Newtonsoft.Json;
+using Xunit;
+
+namespace Store.Tests
+{
+    /// <summary>Invoice QR print commands (InvoiceController.GetPrintCmd) for the ESC bitmap formats.</summary>
+    public class InvoicePrintTests
+    {
+        private static byte[] WhitePng(int width, int height)
+        {
+            using (var bmp = new System.Drawing.Bitmap(width, height))
+            using (var ms = new MemoryStream())
+            {
+                using (var g = System.Drawing.Graphics.FromImage(bmp))
+                    g.Clear(System.Drawing.Color.White);
+                bmp.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
+                return ms.ToArray();
+            }
+        }
+
+        // Each band is the 5-byte ESC * header, the column bytes (1 a column for 8-dot modes,
+        // 3 for 24-dot modes) and a line feed, after the 16-byte lead-in.
+        [Theory]
+        [InlineData("36", 1, 2)]
+        [InlineData("37", 1, 2)]
+        [InlineData("34", 3, 1)]
+        [InlineData("35", 3, 1)]
+        public void EscBitmapSendsOnlyTheDotBytesOfEachColumn(string format, int bytesPerColumn, int bands)
+        {
+            byte[] cmd = Ixdenex.MiddleWare.Service.BLL.Invoice.InvoiceController.GetPrintCmd(WhitePng(10, 16), format);
+            Assert.Equal(16 + bands * (5 + 10 * bytesPerColumn + 1), cmd.Length);
+        }
+    }
+
+    /// <summary>The OMC web server (self-service pages) that MiddleWareController starts, on loopback.</summary>
+    public class OmcWebServerTests
+    {
+        private static readonly object Gate = new object();
+        private static int port;
+
+        private static void EnsureStarted()
+        {
+            lock (Gate)
+            {
+                if (port != 0)
+                    return;
+                string root = Path.Combine(Path.GetTempPath(), "omc_" + Guid.NewGuid().ToString("N"));
+                Directory.CreateDirectory(root);
+                File.WriteAllText(Path.Combine(root, "index.html"), "omc-index");
+                File.WriteAllText(Path.Combine(root, "welcome.html"), "omc-welcome");
+                File.WriteAllText(Path.Combine(root, "order_menu.html"), "omc-menu");
+                File.WriteAllText(Path.Combine(root, "other.html"), "omc-other");
+                int p = TestSupport.FreePort();
+                Assert.True(OMCWebServer.Initialize(p, root).Start());
+                port = p;
+            }
+        }
+
+        private static Tuple<int, string> Get(string path)
+        {
+            EnsureStarted();
+            var request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + port + path);
+            request.Timeout = 10000;
+            request.ReadWriteTimeout = 10000;
+            HttpWebResponse response;
+            try
+            {
+                response = (HttpWebResponse)request.GetResponse();
+            }
+            catch (WebException ex) when (ex.Response != null)
+            {
+                response = (HttpWebResponse)ex.Response;
+            }
+            using (response)
+            using (var reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+            {
+                return Tuple.Create((int)response.StatusCode, reader.ReadToEnd());
+            }
+        }
+
+        [Fact]
+        public void Pages_are_served_once_the_self_service_is_opened()
+        {
+            OMCWebServer.OmcChange = false;
+            var closed = Get("/");
+            Assert.Equal(203, closed.Item1);
+            Assert.Equal("自助服务未开启", closed.Item2);
+
+            // The welcome page needs no opening.
+            var welcome = Get("/welcome.html");
+            Assert.Equal(200, welcome.Item1);
+            Assert.Equal("omc-welcome", welcome.Item2);
+
+            OMCWebServer.OmcChange = true;
+            var index = Get("/");
+            Assert.Equal(200, index.Item1);
+            Assert.Equal("omc-index", index.Item2);
+        }
+
+        [Fact]
+        public void Order_pages_ask_for_the_terminal_code()
+        {
+            OMCWebServer.OmcChange = true;
+            var noCode = Get("/order_menu.html");
+            Assert.Equal(203, noCode.Item1);
+            Assert.Equal("缺少终端标识", noCode.Item2);
+
+            // A code starting with "0" is not a licensed self-service machine: no licence count is asked.
+            var withCode = Get("/order_menu.html?code=0001");
+            Assert.Equal(200, withCode.Item1);
+            Assert.Equal("omc-menu", withCode.Item2);
+        }
+
+        [Fact]
+        public void Unknown_pages_and_missing_files_are_refused()
+        {
+            OMCWebServer.OmcChange = true;
+            var unknown = Get("/other.html");
+            Assert.Equal(203, unknown.Item1);
+            Assert.Equal("页面不存在", unknown.Item2);
+
+            var missing = Get("/nothing.html");
+            Assert.Equal(404, missing.Item1);
+            Assert.Equal("404 not found", missing.Item2);
+        }
+    }
+
+    /// <summary>The scale price-change TCP server (BalanceService) and its signed JSON protocol, on loopback.</summary>
+    public class ScaleServerTests
+    {
+        private static readonly object Gate = new object();
+        private static int port;
+
+        private static void EnsureStarted()
+        {
+            lock (Gate)
+            {
+                if (port != 0)
+                    return;
+                int p = TestSupport.FreePort();
+                var thread = new Thread(() => BalanceService.Start(p)) { IsBackground = true };
+                thread.Start();
+                port = p;
+            }
+        }
+
+        private static int CountInLog(string part)
+        {
+            return TestSupport.Count(TestSupport.ReadLogs("服务处理_LogFile_" + DateTime.Now.ToString("yyyyMM") + ".log"), part);
+        }
+
+        /// <summary>Sends one message and waits (bounded) until the server's log holds one more line with the text.</summary>
+        private static bool SendAndWaitForLog(string message, string expected)
+        {
+            EnsureStarted();
+            int before = CountInLog(expected);
+            DateTime deadline = DateTime.Now.AddSeconds(20);
+            bool sent = false;
+            while (DateTime.Now < deadline)
+            {
+                if (!sent)
+                {
+                    try
+                    {
+                        using (var client = new TcpClient())
+                        {
+                            client.Connect(IPAddress.Loopback, port);
+                            byte[] bytes = Encoding.UTF8.GetBytes(message);
+                            client.GetStream().Write(bytes, 0, bytes.Length);
+                        }
+                        sent = true;
+                    }
+                    catch (SocketException)
+                    {
+                        // The listener thread may not be listening yet.
+                    }
+                }
+                if (sent && CountInLog(expected) > before)
+                    return true;
+                Thread.Sleep(200);
+            }
+            return false;
+        }
+
+        /// <summary>The signature the scale sends: CRC-32/MPEG-2 of the hex of the message's JSON with the magic word.</summary>
+        private static string Sign(NotifyRequestModel body)
+        {
+            var crc = JsonConvert.DeserializeObject<NotifyRequestCrcModel>(JsonConvert.SerializeObject(body));
+            crc.magic = "xyjhdpt00110";
+            var sb = new StringBuilder();
+            foreach (byte b in Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(crc)))
+                sb.Append(b.ToString("X2"));
+            return Crc32.CRC32_MPEG_2_Str(sb.ToString());
+        }
+
+        private static NotifyRequestModel Message(string storeId, string ean, string priceValue)
+        {
+            return new NotifyRequestModel
+            {
+                timestamp = "20260101120000",
+                storeid = storeId,
+                deviceid = "scale-" + Guid.NewGuid().ToString("N"),
+                merchantid = "m1",
+                items = new System.Collections.Generic.List<items>
+                {
+                    new items { id = "1", ean = ean, name = "apple", price = new System.Collections.Generic.List<price> { new price { type = "v1", uom = "kg", value = priceValue } } }
+                }
+            };
+        }
+
+        [Fact]
+        public void Signature_is_crc32_mpeg2_of_the_hex_text()
+        {
+            // The standard check value of CRC-32/MPEG-2 for "123456789".
+            Assert.Equal("0376E6E7", Crc32.CRC32_MPEG_2_Str("313233343536373839"));
+            Assert.Equal("FFFFFFFF", Crc32.CRC32_MPEG_2_Str(""));
+        }
+
+        [Fact]
+        public void Message_with_a_wrong_signature_is_refused()
+        {
+            var body = Message("S1", "690000000001", "1.50");
+            body.signature = "00000000";
+            Assert.True(SendAndWaitForLog(JsonConvert.SerializeObject(body), "传入签=>00000000，生成签=>" + Sign(body)));
+        }
+
+        [Fact]
+        public void Signed_message_passes_to_the_store_and_price_checks()
+        {
+            var noStore = Message("", "690000000002", "1.50");
+            noStore.signature = Sign(noStore);
+            Assert.True(SendAndWaitForLog(JsonConvert.SerializeObject(noStore), "未获取到门店ID"));
+
+            string ean = "69" + DateTime.Now.Ticks.ToString().Substring(8);
+            var badPrice = Message("S1", ean, "abc");
+            badPrice.signature = Sign(badPrice);
+            Assert.True(SendAndWaitForLog(JsonConvert.SerializeObject(badPrice), "价格格式错误，商品信息=>{\"id\":\"1\",\"ean\":\"" + ean + "\""));
+        }
+
+        [Fact]
+        public void Message_split_in_two_writes_and_a_reset_client_do_not_lose_messages()
+        {
+            EnsureStarted();
+            // A client that resets its connection must not stop the listener.
+            for (DateTime until = DateTime.Now.AddSeconds(20); ; Thread.Sleep(200))
+            {
+                try
+                {
+                    using (var reset = new TcpClient())
+                    {
+                        reset.Connect(IPAddress.Loopback, port);
+                        reset.LingerState = new LingerOption(true, 0);
+                    }
+                    break;
+                }
+                catch (SocketException) when (DateTime.Now < until)
+                {
+                    // The listener thread may not be listening yet.
+                }
+            }
+
+            // A message that arrives in two segments is read whole.
+            var body = Message("S1", "690000000003", "1.50");
+            body.signature = "11111111";
+            string text = JsonConvert.SerializeObject(body);
+            int before = CountInLog("传入签=>11111111，生成签=>" + Sign(body));
+            using (var client = new TcpClient())
+            {
+                client.NoDelay = true;
+                client.Connect(IPAddress.Loopback, port);
+                byte[] bytes = Encoding.UTF8.GetBytes(text);
+                int half = bytes.Length / 2;
+                client.GetStream().Write(bytes, 0, half);
+                client.GetStream().Flush();
+                Thread.Sleep(500);
+                client.GetStream().Write(bytes, half, bytes.Length - half);
+                DateTime deadline = DateTime.Now.AddSeconds(20);
+                while (DateTime.Now < deadline && CountInLog("传入签=>11111111，生成签=>" + Sign(body)) == before)
+                    Thread.Sleep(200);
+            }
+            Assert.True(CountInLog("传入签=>11111111，生成签=>" + Sign(body)) > before);
+
+            // And the listener still takes the next message.
+            var next = Message("S1", "690000000004", "1.50");
+            next.signature = "22222222";
+            Assert.True(SendAndWaitForLog(JsonConvert.SerializeObject(next), "传入签=>22222222，生成签=>" + Sign(next)));
+        }
+    }
+
+    /// <summary>CreateSqlHelper maps data rows and records onto models by property name.</summary>
+    public class CreateSqlHelperTests
+    {
+        public class Flags
+        {
+            public bool Enabled { get; set; }
+            public string Name { get; set; }
+        }
+
+        private static object Call(string method, object obj, object source)
+        {
+            var type = typeof(BalanceService).Assembly.GetType("Ixdenex.MiddleWare.Service.BLL.CreateSqlHelper", true);
+            return type.GetMethod(method).Invoke(null, new[] { obj, source });
+        }
+
+        [Fact]
+        public void Bit_columns_holding_false_are_read_back_as_false()
+        {
+            var table = new System.Data.DataTable();
+            table.Columns.Add("Enabled", typeof(bool));
+            table.Columns.Add("Name", typeof(string));
+            table.Rows.Add(false, "off");
+            table.Rows.Add(true, "on");
+
+            var off = (Flags)Call("SetVal", new Flags { Enabled = true }, table.Rows[0]);
+            Assert.False(off.Enabled);
+            Assert.True(((Flags)Call("SetVal", new Flags(), table.Rows[1])).Enabled);
+
+            using (var reader = table.CreateDataReader())
+            {
+                Assert.True(reader.Read());
+                Assert.False(((Flags)Call("cst", new Flags { Enabled = true }, reader)).Enabled);
+            }
+        }
+    }
+
+    /// <summary>PosLoggerService sweeps the day folders (yyyyMMdd) of the till logs older than ten days.</summary>
+    public class PosLoggerServiceTests
+    {
+        [Fact]
+        public void Day_folders_older_than_ten_days_are_removed_at_start()
+        {
+            string till = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PosLog", "T" + Guid.NewGuid().ToString("N").Substring(0, 8) + "_01");
+            string old = Path.Combine(till, DateTime.Now.AddDays(-30).ToString("yyyyMMdd"));
+            string today = Path.Combine(till, DateTime.Now.ToString("yyyyMMdd"));
+            Directory.CreateDirectory(old);
+            Directory.CreateDirectory(today);
+            try
+            {
+                new Ixdenex.MiddleWare.Service.OtherUtility.PosLoggerService();
+                DateTime deadline = DateTime.Now.AddSeconds(10);
+                while (DateTime.Now < deadline && Directory.Exists(old))
+                    Thread.Sleep(100);
+                Assert.False(Directory.Exists(old));
+                Assert.True(Directory.Exists(today));
+            }
+            finally
+            {
+                Directory.Delete(till, true);
+            }
+        }
+    }
+}

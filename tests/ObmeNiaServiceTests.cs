@@ -1,0 +1,112 @@
+using Newtonsoft.Json.Linq;
+using ObmeNia.Service;
+using Xunit;
+
+namespace Store.Tests
+{
+    public class ObmeNiaServiceTests
+    {
+        [Fact]
+        public void Prices_on_tags_and_scale_codes_come_out_as_given()
+        {
+            // A price tag's decimal pattern of two places cuts 12.349 to 12.34.
+            Assert.Equal("12.34", ObmeNia.Service.Tool.PriceTag2Image.FormatWithoutRounding(12.349m, 2));
+
+            // An 18-digit scale code of the TYPE18_C layout: unit price 12.50, weight 1.500 kg.
+            var decode = typeof(ObmeNia.Service.Request.select_zkm_request).GetMethod("GetFreshItemPrice",
+                System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            var setting = new ObmeNia.Service.Request.PosPluFreshInfo { PosPluFreshNO = "21", PosPluFreshAMT = 2, PosPluFreshType = "TYPE13_A", PosPluFreshType18 = "TYPE18_C" };
+            object[] args = { setting, "210000101250015000", "1", true, 0m, 0m, 0m, 0m, false, false };
+            decode.Invoke(null, args);
+            Assert.Equal(1.5m, (decimal)args[5]);
+            Assert.Equal(18.75m, (decimal)args[7]);
+        }
+
+        // The store database the middleware hands to the REST service: SQL Server on this
+        // machine, which is not running here (port 1 refuses at once).
+        private const string Unreachable = "Data Source=127.0.0.1,1;Initial Catalog=store;User ID=sa;Password=none;Connect Timeout=3";
+
+        [Fact]
+        public void Request_is_dispatched_by_name_as_the_middleware_calls_it()
+        {
+            var service = new ClientService(Unreachable, true);
+
+            // Device registration asks no database in middleware mode: no licences are loaded,
+            // so the answer is "init_none".
+            var answer = JObject.Parse(service.Execute("sign_register_request", "{\"serial_no\":\"S1\",\"direction\":\"0\"}"));
+            Assert.False((bool)answer["Result"]);
+            Assert.Equal("init_none", (string)answer["ErrKey"]);
+
+            // A name that is no request class is refused by text.
+            string unknown = service.Execute("no_such_request", "{}");
+            Assert.Contains("[no_such_request]", unknown);
+        }
+
+        [Fact]
+        public void Unreachable_database_gives_a_failed_result()
+        {
+            var service = new ClientService(Unreachable, true);
+
+            var answer = JObject.Parse(service.Execute("ba_brand_request", "{\"page\":1,\"pageSize\":10}"));
+
+            // The channel's first schema check cannot reach SQL Server; the request answers with
+            // the failure instead of throwing.
+            Assert.False((bool)answer["Result"]);
+            string message = (string)answer["ErrMessage"];
+            Assert.False(string.IsNullOrEmpty(message));
+            Assert.DoesNotContain("NullReferenceException", message);
+        }
+
+        [Fact]
+        public void Page_totals_round_up_and_clamp_the_page()
+        {
+            var total = ObmeNia.Service.Utility.Utility.GetTotal(9, 10, 21);
+            Assert.Equal(3, total.TotalPage);
+            Assert.Equal(3, total.Page);
+            Assert.Equal(21, total.TotalCount);
+
+            Assert.Equal(1, ObmeNia.Service.Utility.Utility.GetTotal(0, 10, 0).Page);
+        }
+
+        [Fact]
+        public void Count_sql_is_built_only_for_paged_queries()
+        {
+            string sql = ObmeNia.Service.Utility.Utility.GetCountSql("FROM ba_brand", "brand_no = '1'", "", 10);
+            Assert.Contains("SELECT COUNT(1) AS cnt FROM ba_brand WHERE brand_no = '1'", sql);
+            Assert.Equal("", ObmeNia.Service.Utility.Utility.GetCountSql("FROM ba_brand", "", "", 0));
+        }
+
+        // Printer image commands: the pixels of a picture must reach the printer, and an ESC
+        // picture must end with the printer's reset bytes.
+        [Fact]
+        public void Cpcl_image_packs_dark_pixels_into_its_bytes()
+        {
+            using (var bitmap = new System.Drawing.Bitmap(8, 1))
+            {
+                for (int x = 0; x < 8; x++)
+                {
+                    bitmap.SetPixel(x, 0, x == 0 || x == 7 ? System.Drawing.Color.Black : System.Drawing.Color.White);
+                }
+
+                byte[] command = new ObmeNia.Service.Request.CpclBuilder().imageCG(bitmap, 0, 0).build();
+
+                const string header = "CG 1 1 0 0 ";
+                Assert.Equal(header, System.Text.Encoding.ASCII.GetString(command, 0, header.Length));
+                // The leftmost pixel is the highest bit: black, six white, black gives 0x81.
+                Assert.Equal(0x81, command[header.Length]);
+            }
+        }
+
+        [Fact]
+        public void Esc_image_ends_with_the_reset_bytes()
+        {
+            using (var bitmap = new System.Drawing.Bitmap(8, 1))
+            {
+                var command = new ObmeNia.Service.Request.print_image_request().ESCPrintPic(bitmap);
+
+                byte[] data = System.Convert.FromBase64String(command.base64.Replace("a1a", "/"));
+                Assert.Equal(new byte[] { 0x1b, 0x40 }, new[] { data[data.Length - 2], data[data.Length - 1] });
+            }
+        }
+    }
+}
