@@ -58,7 +58,7 @@ namespace Store.Tests
             Assert.False(cache.TryGetServer(4).MaintainceFlag);
         }
 
-        // The registration form (011 FrmRegister) shows the message of a refused check.
+        // The registration form (FrmRegister) shows the message of a refused check.
         [Fact]
         public void Registration_check_refuses_a_bad_serial_or_register_number()
         {
@@ -80,7 +80,7 @@ namespace Store.Tests
         }
 
         // The middleware's version (APP_Version, the database connection's application name) is
-        // 007's own file version, split as main.minor.line(5 digits).build.
+        // The business library's own file version, split as main.minor.line(5 digits).build.
         [Fact]
         public void Version_is_read_from_the_file_version()
         {

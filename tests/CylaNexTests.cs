@@ -15,7 +15,7 @@ using Xunit;
 namespace Store.Tests
 {
     /// <summary>
-    /// The CylaNex console (016-018) as the middleware starts it: CylaNex.exe with a base64 JSON argument.
+    /// The CylaNex console as the middleware starts it: CylaNex.exe with a base64 JSON argument.
     /// Its database is a TdsServer of the test's own (or an address where nothing answers).
     /// </summary>
     [Collection("CylaNex")]

@@ -10,7 +10,7 @@ using Xunit;
 namespace Store.Tests
 {
     /// <summary>
-    /// A plug-in run by the plug-in host (027) as its own process under Mono, from a folder that
+    /// A plug-in run by the plug-in host as its own process under Mono, from a folder that
     /// holds the plug-in library and the libraries it uses; what the plug-in logs is read from the
     /// host's console.
     /// </summary>

@@ -116,7 +116,7 @@ namespace Store.Tests
         [Fact]
         public void UpdateDb_DecodesTheServersCompressedBatchAndRunsItAgainstTheStoreDatabase()
         {
-            // The eShop server packs an update batch as 005 DbProxy.UpdateDb does: serialized, then
+            // The eShop server packs an update batch as Ixdenex.eShop DbProxy.UpdateDb does: serialized, then
             // Snappy-compressed, in a MemoryStream.
             var data = new DbUpdateData
             {

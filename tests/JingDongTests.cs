@@ -10,7 +10,7 @@ using Xunit;
 namespace Store.Tests
 {
     /// <summary>
-    /// 京东秒送接口's settings screen (011 JingDongConfig) on the SQL Server stand-in, in a domain of
+    /// 京东秒送接口's settings screen (JingDongConfig) on the SQL Server stand-in, in a domain of
     /// its own whose settings file is the window's pointed at the stand-in.
     /// </summary>
     public class JingDongTests

@@ -8,7 +8,7 @@ namespace Store.Tests
 {
     public class LoggerTests
     {
-        // 010's threads (e.g. InvoiceController.LoadInvoiceConfig's at start-up) write platform and
+        // The middleware service's threads (e.g. InvoiceController.LoadInvoiceConfig's at start-up) write platform and
         // function logs at once. A map lookup that overlaps another thread's add (most often the
         // map's first add) threw NullReferenceException in Dictionary.FindEntry. The logs go to the
         // logger's own folders beside the test binaries; the ids are fixed, so reruns reuse the files.

@@ -21,7 +21,7 @@ using Xunit;
 namespace Store.Tests
 {
     /// <summary>
-    /// The mobile-report console (033/034): its start from arguments or args.data, run as its own
+    /// The mobile-report console: its start from arguments or args.data, run as its own
     /// process, and its RPC client joined to a GalriDex server on loopback standing in for the
     /// report server (port 9991, the mobile-assistant port the console dials).
     /// </summary>

@@ -7,7 +7,7 @@ namespace Store.Tests
 {
     public class ModelsTests
     {
-        // The upgrade service (010 FileUpgradeService) lists the provider's files and then asks for
+        // The upgrade service (FileUpgradeService) lists the provider's files and then asks for
         // each by name and publish time.
         [Fact]
         public void Upgrade_provider_serves_first_list_then_stamps_the_second_once_and_finds_by_name_and_time()
@@ -32,7 +32,7 @@ namespace Store.Tests
             Assert.Throws<InvalidOperationException>(() => provider.GetFile(ssl.FileName, ssl.PublishTime.AddSeconds(1)));
         }
 
-        // The service's register check (010 CheckSelfPosRegister) keys the licence counts by
+        // The service's register check (CheckSelfPosRegister) keys the licence counts by
         // terminal kind, and takes the cloud's screen counts (Monitor, CyberMarket, StoreTv) only
         // for its OMC screen kinds; the coupon queries wait on NotFound/NotExists alike.
         [Fact]

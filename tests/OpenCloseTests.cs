@@ -12,7 +12,7 @@ using Xunit;
 namespace Store.Tests
 {
     /// <summary>
-    /// MiddleWareController.Open and Close as the window (011) runs them, with the window's own
+    /// MiddleWareController.Open and Close as the window runs them, with the window's own
     /// settings pointed at a database of the test's own (the SQL Server stand-in, or a port that
     /// drops every connection) and a free service port, in an application domain of their own so
     /// the controller's static state is the test's alone.
@@ -48,7 +48,7 @@ namespace Store.Tests
         public class Runner : MarshalByRefObject
         {
             /// <summary>
-            /// Open with the database answering: the hosts deploy, a REST request of 003 is
+            /// Open with the database answering: the hosts deploy, a REST request of ObmeNia.Service is
             /// dispatched by name through /ObmeNiaService, the pay console starts; then Close.
             /// </summary>
             public Served ServeAndClose()
@@ -269,7 +269,7 @@ namespace Store.Tests
             }
             Assert.True(seen.Opened);
             Assert.Equal(CommunicationState.Opened, seen.StateAfterOpen);
-            // 003's sign_register_request, reached by name: no registration rows, so no licence.
+            // ObmeNia.Service's sign_register_request, reached by name: no registration rows, so no licence.
             Assert.Contains("init_none", seen.Reply);
             Assert.True(seen.PayConsoleRan, "the pay console did not start");
             Assert.Equal(CommunicationState.Closed, seen.StateAfterClose);
@@ -281,7 +281,7 @@ namespace Store.Tests
         public void Open_without_the_database_retries_in_the_background_and_Close_ends_it()
         {
             // No SQL Server answers: a loopback port that drops each connection at once (a refused
-            // port costs SqlClient under Mono the whole 60 s connect timeout 007 gives it).
+            // port costs SqlClient under Mono the whole 60 s connect timeout GlobalHelper gives it).
             var dropping = new TcpListener(IPAddress.Loopback, 0);
             dropping.Start();
             new Thread(() =>

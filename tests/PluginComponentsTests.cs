@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Store.Tests
 {
-    /// <summary>The plug-in components (028): the local database update that DbService runs.</summary>
+    /// <summary>The plug-in components: the local database update that DbService runs.</summary>
     public class PluginComponentsTests
     {
         private static DbUpdateInstance LocalDbUpdate()

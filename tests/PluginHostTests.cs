@@ -12,7 +12,7 @@ using Xunit;
 namespace Store.Tests
 {
     /// <summary>
-    /// The plug-in host (027) run as its own process under Mono, as the middleware starts it.
+    /// The plug-in host run as its own process under Mono, as the middleware starts it.
     /// Each test runs a private copy of the host whose settings point its OCS addresses at a
     /// loopback port of the test.
     /// </summary>

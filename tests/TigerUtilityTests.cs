@@ -15,7 +15,7 @@ using Xunit;
 namespace Store.Tests
 {
     /// <summary>
-    /// The maker's framework (042): SQL Server executors without a server, product lookup and the
+    /// The maker's framework (Tiger.Utility): SQL Server executors without a server, product lookup and the
     /// licence check, database updates, settings saved to the config file, log files, enum descriptions
     /// and labels.
     /// </summary>

@@ -14,7 +14,7 @@ using Xunit;
 namespace Store.Tests
 {
     /// <summary>
-    /// The middleware window (011) under Xvfb: each test runs its form on an STA thread with a
+    /// The middleware window under Xvfb: each test runs its form on an STA thread with a
     /// message loop, and a timer looks at the forms and ends the loop, so no test waits unbounded.
     /// </summary>
     public class WindowTests

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Store.Tests
 {
-    /// <summary>The ZenbeRia plug-in (030): its price tag drawing and its link to the ZenbeRia server.</summary>
+    /// <summary>The ZenbeRia plug-in: its price tag drawing and its link to the ZenbeRia server.</summary>
     public class ZenbeRiaPrintTests
     {
         [Fact]
