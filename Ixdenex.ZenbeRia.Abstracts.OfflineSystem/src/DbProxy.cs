@@ -11,7 +11,7 @@ using Ixdenex.eShop.Abstracts.Rpc;
 
 namespace Ixdenex.ZenbeRia.Abstracts.OfflineSystem
 {
-    using System = global::System; // 024 holds a namespace Ixdenex.ZenbeRia.Abstracts.System
+    using System = global::System; // Ixdenex.ZenbeRia.Abstracts holds a namespace Ixdenex.ZenbeRia.Abstracts.System
     /// <summary>
     /// 数据库代理
     /// </summary>

@@ -2,7 +2,7 @@ namespace Ixdenex.ZenbeRia.Abstracts.OfflineSystem
 {
     /// <summary>
     /// The two-byte tag that Extensions.WriteObject/ReadObject put after TypeCode.Object (the same
-    /// values as the eShop abstracts' one, which is internal to 005).
+    /// values as the eShop abstracts' one, which is internal to Ixdenex.eShop).
     /// </summary>
     internal enum ObjectType:short
     {

@@ -12,7 +12,7 @@ namespace Ixdenex.Middleware.Plugins.Components.Services
 {
     /// <summary>
     /// Front-end operations that the contract (IEShopFrontEndClientService and its wholesale part)
-    /// declares and that this store client does not carry: the first commit holds no code for
+    /// declares and that this store client does not carry: this source holds no code for
     /// them, so each answers UNAVAILABLE to the eShop server instead of doing the work; the two
     /// that the client carries under other names (SendCouponToVip, GetStoredRechargeGiveAmount)
     /// are handed on to them.

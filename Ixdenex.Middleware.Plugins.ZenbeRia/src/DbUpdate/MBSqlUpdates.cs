@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Ixdenex.Abstracts;
 using Ixdenex.Abstracts.DbUpdate.Models;
 
-// The first commit lists the update sets MBSqlUpdate01 to MBSqlUpdate08 (MBDataUpdateInstance) but
+// This source lists the update sets MBSqlUpdate01 to MBSqlUpdate08 (MBDataUpdateInstance) but
 // holds none of them, and nothing else in the project tells their statements. Each set here keeps
 // only its version number and has no step, so the update runs the module's procedures and records
 // the versions; the sets' own statements are open (see the README).
