@@ -38,12 +38,12 @@ namespace Ixdenex.eShop.DbSchema.Models
             var returnValue = new List<DbObject>();
             // Views go first, then functions, then procedures; ExecuteIndex orders only within
             // each kind, never across kinds.
-            var list1 = GetViews().OrderBy(a=>a.ExecuteIndex).ToList();
-            returnValue.AddRange(list1);
-            var list2 = GetFunctions().OrderBy(a => a.ExecuteIndex).ToList();
-            returnValue.AddRange(list2);
-            var list3 = GetProcdures().OrderBy(a => a.ExecuteIndex).ToList();
-            returnValue.AddRange(list3);
+            var views = GetViews().OrderBy(a=>a.ExecuteIndex).ToList();
+            returnValue.AddRange(views);
+            var functions = GetFunctions().OrderBy(a => a.ExecuteIndex).ToList();
+            returnValue.AddRange(functions);
+            var procedures = GetProcdures().OrderBy(a => a.ExecuteIndex).ToList();
+            returnValue.AddRange(procedures);
             return returnValue;
         }
 
