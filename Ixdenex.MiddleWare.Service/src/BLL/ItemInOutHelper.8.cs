@@ -1,6 +1,0 @@
-namespace Ixdenex.MiddleWare.Service.BLL
-{
-    public partial class ItemInOutHelper
-    {
-    }
-}

@@ -1,6 +1,0 @@
-namespace Ixdenex.MiddleWare.Service.BLL.LeShua
-{
-    public partial class SubmitOrderAndPayHelper
-    {
-    }
-}
