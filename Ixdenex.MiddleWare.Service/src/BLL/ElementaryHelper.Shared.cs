@@ -3,8 +3,7 @@ using System.Data;
 namespace Ixdenex.MiddleWare.Service.BLL
 {
     /// <summary>
-    /// Member of ElementaryHelper that its pieces call and the first commit does not hold, written
-    /// from those callers.
+    /// Members of ElementaryHelper that its pieces call.
     /// </summary>
     internal partial class ElementaryHelper
     {

@@ -13,7 +13,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
     }
 
     /// <summary>
-    /// The SQL text resource that _168shlPayHelper._168Init reads by name; the first commit holds
+    /// The SQL text resource that _168shlPayHelper._168Init reads by name; this source holds
     /// no such resource, so the name stands for itself as "#name" (a text that is no SQL): the
     /// query fails, the caller's catch logs it and no 168 store is loaded.
     /// </summary>

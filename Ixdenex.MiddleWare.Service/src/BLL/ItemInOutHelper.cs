@@ -15,7 +15,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
     {
         public static List<W82ItemInfo> ListItems;
 
-        /// <summary>One slice of the item download (MiddleWareBase.GetItemInfo); its body is not in the first commit.</summary>
+        /// <summary>One slice of the item download (MiddleWareBase.GetItemInfo); its body is not part of this source.</summary>
         public static W82ItemInfo[] GetItemInfo(int itemIndex)
         {
             throw new NotSupportedException("ItemInOutHelper.GetItemInfo");

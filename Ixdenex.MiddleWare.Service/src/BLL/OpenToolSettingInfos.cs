@@ -1,9 +1,8 @@
 using System.Text;
 
-// Settings of the UMPay and NaHuaSuan gateways as the middleware's pay helpers (010 BLL/UMPay,
-// BLL/NaHuaSuan) read them, next to the BestPay/YunPay ones of src/Models/PaySettingInfos.cs;
-// missing from the first commit, written from those callers (the window, 011, fills the same
-// properties from its setting pages).
+// Settings of the UMPay and NaHuaSuan gateways as the middleware's pay helpers (BLL/UMPay,
+// BLL/NaHuaSuan) read them, next to the BestPay/YunPay ones of src/Models/PaySettingInfos.cs
+// (the window, Ixdenex.MiddleWare.UI, fills the same properties from its setting pages).
 namespace Ixdenex.MiddleWare.Models.OpenToolInfo
 {
     public class UMPaySettingInfo

@@ -1,8 +1,7 @@
 namespace Ixdenex.MiddleWare.Service.BLL
 {
     /// <summary>
-    /// The statement CreateSqlHelper.GetAttributeSql builds from a model's members. Missing from the
-    /// first commit, written from its callers.
+    /// The statement CreateSqlHelper.GetAttributeSql builds from a model's members.
     /// </summary>
     public enum SqlType
     {

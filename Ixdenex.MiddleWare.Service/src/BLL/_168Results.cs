@@ -1,9 +1,8 @@
 using System.Runtime.Serialization;
 
 // The replies of the 168 health-pay service (_168shlPayHelper reads them from its JSON and the
-// SOAP service hands them to the till); missing from the first commit, written from those
-// callers. _168_vip_info takes its members from the window's service reference (011
-// ServiceReference1), the client copy of the same contract.
+// SOAP service hands them to the till). _168_vip_info takes its members from the window's service
+// reference (Ixdenex.MiddleWare.UI ServiceReference1), the client copy of the same contract.
 namespace Ixdenex.MiddleWare.Service.BLL
 {
     [DataContract]

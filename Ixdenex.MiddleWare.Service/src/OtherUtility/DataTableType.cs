@@ -2,7 +2,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
 {
     /// <summary>
     /// The tables a downloaded Wxd order is written to (IxdenexWxdOrderHelper keys its key columns,
-    /// SQL and order numbers by it); missing from the first commit, written from that caller.
+    /// SQL and order numbers by it).
     /// </summary>
     public enum DataTableType
     {

@@ -1,7 +1,7 @@
 namespace Ixdenex.MiddleWare.Service.OtherUtility
 {
     /// <summary>
-    /// The texts that IxdenexWxdOrderHelper reads: a resource file the first commit does not hold.
+    /// The texts that IxdenexWxdOrderHelper reads: a resource file this source does not hold.
     /// Its SQL (the e-shop order tables, inserts and queries of the store database), its deploy
     /// type values and its log texts cannot be rebuilt from the callers, so each stays null and the
     /// helper's jobs stop at their first query, which they log. Only the scheme test is plain from

@@ -5,9 +5,8 @@ using Ixdenex.MiddleWare.Business.LogService;
 namespace Ixdenex.MiddleWare.Service.OtherUtility
 {
     // The log writers that TigerEleHelper calls (EleHelper.WriteErrorLog, WriteLogToFile, and
-    // LogHelper.WriteLog on an open connection); missing from the first commit, written from those
-    // calls: file logs go to the middleware's platform log under "饿了么", the connection's log to
-    // the database error log.
+    // LogHelper.WriteLog on an open connection): file logs go to the middleware's platform log under
+    // "饿了么", the connection's log to the database error log.
     public partial class TigerEleHelper
     {
         private static void WriteLogToFile(string title, string msg)

@@ -10,11 +10,11 @@ using Newtonsoft.Json;
 
 namespace Ixdenex.MiddleWare.Service.OtherUtility
 {
-    // Members that the Ele retail pieces of TigerEleHelper (IxdenexEleHelper*.cs) call and the
-    // first commit does not hold; written from those calls and joined to the helper's own request
-    // building (BuildRequestQueryString, GetResponse). Where a body is lost (the retail order API's
-    // signed address, the order-to-sheet conversion, the off-shelf call) the member says so and
-    // fails; its callers catch and log the failure.
+    // Members that the Ele retail pieces of TigerEleHelper (IxdenexEleHelper*.cs) call, joined to the
+    // helper's own request building (BuildRequestQueryString, GetResponse). Where the body is not part
+    // of this source (the retail order API's signed address, the order-to-sheet conversion, the
+    // off-shelf call) the member is a stand-in that says so and fails; its callers catch and log the
+    // failure.
     public partial class TigerEleHelper
     {
         private static NotSupportedException Lost(string member)

@@ -6,9 +6,8 @@ using Ixdenex.Global;
 
 namespace Ixdenex.MiddleWare.Service.OtherUtility
 {
-    // Members of TigerEleHelper that its pieces call and the first commit does not hold, written
-    // from those calls with the helper's own requests (BuildRequestQueryString, UpdateItemPrice,
-    // UploadPrice, UploadStock, ConvertOrder).
+    // Members of TigerEleHelper that its pieces call, built on the helper's own requests
+    // (BuildRequestQueryString, UpdateItemPrice, UploadPrice, UploadStock, ConvertOrder).
     public partial class TigerEleHelper
     {
         /// <summary>A cached authorisation is reused while its token is valid.</summary>
@@ -37,8 +36,8 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
         }
 
         /// <summary>
-        /// Pushes one item to the platform for GetItem. Which platform call it makes is not in the
-        /// first commit and is not guessed: it fails, and GetItem reports the scan as failed.
+        /// Pushes one item to the platform for GetItem. Which platform call it makes is not part of this
+        /// source and is not guessed: this stand-in fails, and GetItem reports the scan as failed.
         /// </summary>
         private static void SaveGoods(string item_no, string item_name, string price, string stock, int ser_id)
         {

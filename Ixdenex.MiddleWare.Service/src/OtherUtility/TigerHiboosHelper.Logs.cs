@@ -4,8 +4,7 @@ using Ixdenex.MiddleWare.Business.LogService;
 namespace Ixdenex.MiddleWare.Service.OtherUtility
 {
     // The log writers that TigerHiboosHelper calls (slog, Log with LogEnum, Log4NetHelper,
-    // FileLogHelper); missing from the first commit, written from those calls. Each writes to the
-    // middleware's platform log under "Hiboos".
+    // FileLogHelper). Each writes to the middleware's platform log under "Hiboos".
     public static partial class TigerHiboosHelper
     {
         private const string LogPlatform = "Hiboos";

@@ -4,13 +4,13 @@ using System.Collections.Generic;
 namespace Ixdenex.MiddleWare.Service.OtherUtility
 {
     // Members of TigerHiboosHelper's settings, cache and messages that its pieces read and write
-    // and the first commit's classes lack; written from those uses (types as the uses take them).
+    // (types as the uses take them).
     public static partial class TigerHiboosHelper
     {
         partial class HiboosConfig
         {
             /// <summary>
-            /// The settings file that the constructor reads is not in the first commit: the
+            /// The settings file that the constructor reads is not part of this source: the
             /// defaults stay, and LoadConfig fills the settings from the database.
             /// </summary>
             private void InitFromXmlFile(HiboosConfig config)

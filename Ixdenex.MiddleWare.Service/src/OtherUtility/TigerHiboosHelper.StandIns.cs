@@ -8,12 +8,12 @@ using Ixdenex.MiddleWare.Models;
 
 namespace Ixdenex.MiddleWare.Service.OtherUtility
 {
-    // Members of TigerHiboosHelper that its pieces call and the first commit does not hold,
-    // written from those calls and joined to the helper's own jobs where one does the work
-    // (LoadConfig, UpdateDb, ItemIncrementalUpdate, PriceUpdate, InventoryUpdate, CostUpdate).
-    // Where a body is lost and no job of the helper does it (the head-office order service, the
-    // order import into the POS, the order-source bookkeeping, the branch trigger, the price SQL),
-    // the member says so and fails; its callers log the failure.
+    // Members of TigerHiboosHelper that its pieces call, joined to the helper's own jobs where one
+    // does the work (LoadConfig, UpdateDb, ItemIncrementalUpdate, PriceUpdate, InventoryUpdate,
+    // CostUpdate). Where the body is not part of this source and no job of the helper does it (the
+    // head-office order service, the order import into the POS, the order-source bookkeeping, the
+    // branch trigger, the price SQL), the member is a stand-in that says so and fails; its callers
+    // log the failure.
     public static partial class TigerHiboosHelper
     {
         private static NotSupportedException Lost(string member)
@@ -53,7 +53,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             return HttpUtility.UrlEncode(Convert.ToString(body), Encoding.UTF8);
         }
 
-        /// <summary>The SQL that wraps and builds the price upload is not in the first commit.</summary>
+        /// <summary>The SQL that wraps and builds the price upload is not part of this source.</summary>
         private static readonly string BeginConnectionLine = "";
         private static readonly string EndConnectionLine = "";
 
@@ -107,7 +107,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             }
         }
 
-        /// <summary>The order sync service that RunOrderSyncTask runs is not in the first commit: it logs that and ends.</summary>
+        /// <summary>The order sync service that RunOrderSyncTask runs is not part of this source: this stand-in logs that and ends.</summary>
         private static class Order_S_OrderHelper
         {
             public static void Start()

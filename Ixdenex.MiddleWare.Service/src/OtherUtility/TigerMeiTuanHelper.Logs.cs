@@ -4,8 +4,8 @@ using Ixdenex.MiddleWare.Business.LogService;
 namespace Ixdenex.MiddleWare.Service.OtherUtility
 {
     // The log writers that TigerMeiTuanHelper calls (LogTextHelper, PFileLogHelper, ApplicationLog,
-    // OrderLog, UploadStockLog, WriteExceptionToLog); missing from the first commit, written from
-    // those calls. Each writes to the middleware's platform log under "美团".
+    // OrderLog, UploadStockLog, WriteExceptionToLog). Each writes to the middleware's platform log
+    // under "美团".
     public partial class TigerMeiTuanHelper
     {
         private const string LogPlatform = "美团";

@@ -7,12 +7,12 @@ using Ixdenex.MiddleWare.Business.LogService;
 
 namespace Ixdenex.MiddleWare.Service.OtherUtility
 {
-    // Members of TigerMeiTuanHelper that its pieces call and the first commit does not hold,
-    // written from those calls and joined to the helper's own jobs where one does the work
-    // (UploadPrice, DownloadOrder, DownloadRefundOrder, StartUploadAllStock, GetItem,
-    // DoStockUpload, UpdateItemPrice, SyncOrderRefund). Where a body is lost and no job of the
-    // helper does it (the platform's product pull and API calls, the order download by month and
-    // page, the item repair), the member says so and fails; its callers log the failure.
+    // Members of TigerMeiTuanHelper that its pieces call, joined to the helper's own jobs where one
+    // does the work (UploadPrice, DownloadOrder, DownloadRefundOrder, StartUploadAllStock, GetItem,
+    // DoStockUpload, UpdateItemPrice, SyncOrderRefund). Where the body is not part of this source and
+    // no job of the helper does it (the platform's product pull and API calls, the order download by
+    // month and page, the item repair), the member is a stand-in that says so and fails; its callers
+    // log the failure.
     public partial class TigerMeiTuanHelper
     {
         /// <summary>The order-detail addresses, settings of these names in appSettings.</summary>
@@ -79,7 +79,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             }
         }
 
-        /// <summary>After the first upload a store is uploaded again each pass; no finer rule is in the first commit.</summary>
+        /// <summary>After the first upload a store is uploaded again each pass; no finer rule is part of this source.</summary>
         private static bool NeedStockUpload(object branchNo, object app_poi_code, bool forceFullSync, object pollingJudge, object minInterval)
         {
             return true;
@@ -123,7 +123,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             }
         }
 
-        /// <summary>The platform's product pull (SycnItem): its client is not in the first commit.</summary>
+        /// <summary>The platform's product pull (SycnItem): its client is not part of this source.</summary>
         private static class MeiTuanConfig
         {
             public static string Host { get { return ConfigurationManager.AppSettings["MeiTuanHost"] ?? ""; } }
@@ -151,7 +151,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             }
         }
 
-        /// <summary>The order-number request of GetOrderNo: its controller and login are not in the first commit.</summary>
+        /// <summary>The order-number request of GetOrderNo: its controller and login are not part of this source.</summary>
         private interface MiddleWareLogin
         {
             string loginName { get; }
@@ -180,7 +180,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             public int count;
         }
 
-        /// <summary>One repair worker: what it sent for its share of rows is not in the first commit, so it logs that and ends.</summary>
+        /// <summary>One repair worker: what it sent for its share of rows is not part of this source, so it logs that and ends.</summary>
         private class RepairWorker
         {
             public RepairTask task;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 
 // The contracts of the middleware's upgrade services (FileUpgradeService, SoftUpgradeService) and
-// their results; missing from the first commit, written from those callers.
+// their results.
 namespace Ixdenex.MiddleWare.Service.OtherUtility
 {
     public enum VersionQueryError

@@ -1,10 +1,9 @@
 namespace Ixdenex.MiddleWare.Service.OtherUtility
 {
     /// <summary>
-    /// SOAP client of the 星河 (MHC) gateway that MHCHelper.InvokeService calls; the web reference
-    /// is missing from the first commit, so this is written from that caller: one RPC operation,
-    /// invokeService(key, funName, xmlBody), returning the gateway's text. Its WSDL (namespace and
-    /// part names) is not in the first commit; the names are those of the call.
+    /// SOAP client of the 星河 (MHC) gateway that MHCHelper.InvokeService calls, as that caller uses
+    /// it: one RPC operation, invokeService(key, funName, xmlBody), returning the gateway's text. Its
+    /// WSDL (namespace and part names) is not part of this source; the names are those of the call.
     /// </summary>
     [System.Web.Services.WebServiceBindingAttribute(Name = "gatewaySoapBinding", Namespace = "")]
     public class gateway : System.Web.Services.Protocols.SoapHttpClientProtocol

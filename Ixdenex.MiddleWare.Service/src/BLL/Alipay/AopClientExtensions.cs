@@ -7,8 +7,8 @@ using Ixdenex.Global;
 namespace Ixdenex.MiddleWare.Service.BLL.Alipay
 {
     /// <summary>
-    /// WrappExecute as the Pay and Query of SubmitOrderAndPayHelper call it; missing from the first
-    /// commit, written from those callers: the gateway call of the client, its HTTP outcome kept
+    /// WrappExecute as the Pay and Query of SubmitOrderAndPayHelper call it: the gateway call of the
+    /// client, its HTTP outcome kept
     /// apart from the parsed reply (AliHttpResponse). A failure before the request went out is a
     /// connect error; one after it (timeout, broken reply) leaves the outcome unknown (Unknow), so
     /// the callers query the order again; any other failure is an Exception. The flag and the

@@ -3,9 +3,8 @@ using Ixdenex.MiddleWare.Business;
 namespace Ixdenex.MiddleWare.Service.BLL.Alipay
 {
     /// <summary>
-    /// Members of Config that the Alipay helpers read and the first commit does not hold, written
-    /// from those callers: switches and the service-provider id are this store's system options
-    /// ("1" turns a switch on).
+    /// Members of Config that the Alipay helpers read: switches and the service-provider id are this
+    /// store's system options ("1" turns a switch on).
     /// </summary>
     public partial class Config
     {

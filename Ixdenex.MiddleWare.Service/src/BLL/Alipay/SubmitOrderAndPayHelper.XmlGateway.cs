@@ -1,8 +1,8 @@
 namespace Ixdenex.MiddleWare.Service.BLL.Alipay
 {
     /// <summary>
-    /// Members of SubmitOrderAndPayHelper that its pieces call and the first commit does not hold,
-    /// written from those callers.
+    /// Members of SubmitOrderAndPayHelper that its pieces call, with stand-ins for the Alipay retail
+    /// XML gateway.
     /// </summary>
     internal partial class SubmitOrderAndPayHelper
     {
@@ -54,8 +54,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
     }
 
     /// <summary>
-    /// The gateway and error-log helpers the refund pieces call as Alipay.Util; missing from the first
-    /// commit, written from those callers.
+    /// The gateway and error-log helpers the refund pieces call as Alipay.Util.
     /// </summary>
     internal static class Util
     {

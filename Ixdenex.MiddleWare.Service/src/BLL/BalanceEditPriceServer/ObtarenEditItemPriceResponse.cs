@@ -19,7 +19,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.BalanceEditPriceServer
         [DataMember]
         public ObtarenEditItemPriceResponseData data { get; set; }
 
-        // The REST routes (010 ObmeNiaService) set the code and message under these names.
+        // The REST routes (ObmeNiaService) set the code and message under these names.
         public int ret { get { return code; } set { code = value; } }
 
         public string msg { get { return message; } set { message = value; } }

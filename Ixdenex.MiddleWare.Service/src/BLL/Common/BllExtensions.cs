@@ -11,14 +11,13 @@ using Ixdenex.Global;
 namespace Ixdenex.MiddleWare.Service.BLL
 {
     /// <summary>
-    /// Extension methods that the BLL files call and the first commit does not hold; written from
-    /// their callers (null and DBNull count as empty everywhere).
+    /// Extension methods that the BLL files call (null and DBNull count as empty everywhere).
     /// </summary>
     public static class BllExtensions
     {
         /// <summary>
-        /// Text of a numbered message. The first commit ships no language table, so the given
-        /// default text is used, formatted with args when there are any.
+        /// Text of a numbered message. This source ships no language table, so the given default text
+        /// is used, formatted with args when there are any.
         /// </summary>
         public static string ToTranslate(this int id, string text, params object[] args)
         {

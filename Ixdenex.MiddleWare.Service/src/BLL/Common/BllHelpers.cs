@@ -3,8 +3,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Text;
 
-// Small helpers that the BLL files call by these names and the first commit does not hold;
-// written from their callers, with only the members they call.
+// Small helpers that the BLL files call by these names, with only the members they call.
 namespace Ixdenex.MiddleWare.Service.BLL
 {
     /// <summary>Text of a database or form value: null and DBNull give "".</summary>
@@ -16,8 +15,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
         }
 
         /// <summary>
-        /// Text of a language key. The first commit ships no language table, so the key stands
-        /// for itself.
+        /// Text of a language key. This source ships no language table, so the key stands for itself.
         /// </summary>
         public static string GetLangValue(string key)
         {

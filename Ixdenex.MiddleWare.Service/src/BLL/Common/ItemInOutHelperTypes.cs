@@ -3,7 +3,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
     /// <summary>
     /// The worker that ItemInOutHelper.GetVIPInfoOfFile starts on its own thread: it builds the
     /// day's member file through ItemInOutHelper.ExportDataIntoDBF, which sets FileByte and clears
-    /// IsCreateFile when done. Missing from the first commit, written from that caller.
+    /// IsCreateFile when done.
     /// </summary>
     public class hy
     {
@@ -18,7 +18,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
     /// <summary>
     /// Settings that ItemInOutHelper.CheckItemWeight reads by key and group
     /// (GetValue("python_cal", "w82scale")): the program's appSettings entry of that key, null
-    /// when unset (read as 0). Missing from the first commit, written from that caller.
+    /// when unset (read as 0).
     /// </summary>
     public static class U82ConfigHelper
     {
@@ -30,7 +30,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 
     /// <summary>
     /// The company code that opens an out-stock split order number (ItemInOutHelper
-    /// .GetOutStockSplitOrderNo). Its body is not in the first commit and its caller doesn't show
+    /// .GetOutStockSplitOrderNo). Its body is not part of this source and its caller doesn't show
     /// where the code is kept: it fails with NotSupportedException naming itself.
     /// </summary>
     public static class W82AppParamHandler

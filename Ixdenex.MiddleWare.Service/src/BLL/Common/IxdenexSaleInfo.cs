@@ -3,9 +3,9 @@ using System;
 namespace Ixdenex.MiddleWare.Service.BLL
 {
     /// <summary>
-    /// The card sale-flow queries of the 2015-04-10 card report (SaveCardHelper). Missing from the
-    /// first commit, and their callers don't show the SQL they build: each fails with
-    /// NotSupportedException naming itself, which the callers catch and log.
+    /// The card sale-flow queries of the 2015-04-10 card report (SaveCardHelper). Their callers
+    /// don't show the SQL they build: each fails with NotSupportedException naming itself, which the
+    /// callers catch and log.
     /// </summary>
     public static class IxdenexSaleInfo
     {

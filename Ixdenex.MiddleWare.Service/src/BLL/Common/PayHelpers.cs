@@ -1,8 +1,7 @@
 using System;
 using Ixdenex.MiddleWare.Business;
 
-// Pay-helper support that the BLL pay files call by these names and the first commit does not
-// hold; written from their callers, with only the members they call.
+// Pay-helper support that the BLL pay files call by these names, with only the members they call.
 namespace Ixdenex.MiddleWare.Service.BLL
 {
     /// <summary>System variables of the pay helpers: fixed protocol values, and the settings of

@@ -1,6 +1,5 @@
 // Replies of the BestPay and NaHuaSuan gateways as the pay helpers (BLL/BastPay, BLL/NaHuaSuan)
-// read them from JSON; missing from the first commit, written from those callers with the
-// members they read (JSON names as the helpers spell them).
+// read them from JSON, with the members they read (JSON names as the helpers spell them).
 namespace Ixdenex.MiddleWare.Models
 {
     public class BestPayResultInfo

@@ -4,9 +4,9 @@ namespace Ixdenex.MiddleWare.Service.BLL
 {
     /// <summary>
     /// The sale kind of the served system, which SaveCardHelper.GetSaveCardInfo reads to pick the
-    /// card table. Missing from the first commit, written from that caller: a kind is the system
-    /// of the same name in Tiger.Utility.Product.ProductType; a system with no kind of its name
-    /// gives 0, which no case takes, so the caller answers its own "判断产品类型,发生错误".
+    /// card table: a kind is the system of the same name in Tiger.Utility.Product.ProductType; a
+    /// system with no kind of its name gives 0, which no case takes, so the caller answers its own
+    /// "判断产品类型,发生错误".
     /// </summary>
     public static class Product
     {

@@ -7,10 +7,9 @@ using Org.BouncyCastle.OpenSsl;
 using Org.BouncyCastle.Pkcs;
 using Org.BouncyCastle.Security;
 
-// Signing helpers that the BLL pay files call by these names and the first commit does not hold;
-// written from their callers. Digest signatures are lower-case hex MD5 of the text joined to the
-// key as "&key=..." (the form the other pay helpers of this folder use); certificate signatures
-// are RSA with the store's key file.
+// Signing helpers that the BLL pay files call by these names. Digest signatures are lower-case hex
+// MD5 of the text joined to the key as "&key=..." (the form the other pay helpers of this folder
+// use); certificate signatures are RSA with the store's key file.
 namespace Ixdenex.MiddleWare.Service.BLL
 {
     public static class Sign

@@ -1,9 +1,9 @@
 namespace Ixdenex.MiddleWare.Service.BLL
 {
     /// <summary>
-    /// The session data that SaveCardHelper.GetChargePlan reads (SysData.Session.BranchNo).
-    /// Missing from the first commit; the middleware serves no signed-in session, so the branch is
-    /// the store's own, from the program's appSettings "BranchNo" ("" when unset).
+    /// The session data that SaveCardHelper.GetChargePlan reads (SysData.Session.BranchNo). The
+    /// middleware serves no signed-in session, so the branch is the store's own, from the program's
+    /// appSettings "BranchNo" ("" when unset).
     /// </summary>
     internal static class SysData
     {

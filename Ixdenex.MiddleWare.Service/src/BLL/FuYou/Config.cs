@@ -6,9 +6,8 @@ namespace Ixdenex.MiddleWare.Service.BLL.FuYou
 {
     /// <summary>
     /// Settings of the FuYou gateway as SubmitOrderAndPayHelper and the REST setting check
-    /// (ObmeNiaService, LoadData) read them; missing from the first commit, written from those
-    /// callers on the pattern of LeShua.Config: values come from the system options, the host is
-    /// switched by DoMainTest.
+    /// (ObmeNiaService, LoadData) read them, on the pattern of LeShua.Config: values come from the
+    /// system options, the host is switched by DoMainTest.
     /// </summary>
     public class Config
     {

@@ -1,8 +1,7 @@
 namespace Ixdenex.MiddleWare.Service.BLL.Invoice
 {
     /// <summary>
-    /// Member of InvoiceController that Start calls and the first commit does not hold, written
-    /// from its callers. The invoice settings come from the SaaS invoice cloud (host), which is not
+    /// The invoice settings that Start loads come from the SaaS invoice cloud (host), which is not
     /// reachable from here: this stand-in loads none, so invoicing stays closed (invoice_flag false)
     /// and every SendInvoic answers the failure with error_msg.
     /// </summary>

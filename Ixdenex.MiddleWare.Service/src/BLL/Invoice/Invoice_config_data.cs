@@ -2,8 +2,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Invoice
 {
     /// <summary>
     /// One branch's invoice settings (an empty branch_no is the default for every branch); the
-    /// InvoiceController picks one per request. Missing from the first commit, written from that
-    /// caller.
+    /// InvoiceController picks one per request.
     /// </summary>
     public class Invoice_config_data
     {

@@ -3,10 +3,9 @@ using Ixdenex.MiddleWare.Business;
 namespace Ixdenex.MiddleWare.Service.BLL.LeShua
 {
     /// <summary>
-    /// Members of Config that the LeShua helpers read and the first commit does not hold, written
-    /// from those callers: the gateway keys and addresses are this store's settings (system
-    /// options of the same name, empty when unset); the request field names of the refund query
-    /// are the callers' names in the gateway's camel case.
+    /// Members of Config that the LeShua helpers read: the gateway keys and addresses are this
+    /// store's settings (system options of the same name, empty when unset); the request field names
+    /// of the refund query are the callers' names in the gateway's camel case.
     /// </summary>
     public partial class Config
     {

@@ -3,15 +3,14 @@ using System;
 namespace Ixdenex.MiddleWare.Service.BLL.LeShua
 {
     /// <summary>
-    /// Members of SubmitOrderAndPayHelper that its pieces call and the first commit does not hold,
-    /// written from those callers.
+    /// Members of SubmitOrderAndPayHelper that its pieces call.
     /// </summary>
     public partial class SubmitOrderAndPayHelper
     {
         /// <summary>
-        /// The background loop the static constructor starts once per process. Its body is not in
-        /// the first commit and its callers don't show what it does: it logs that and ends (a
-        /// throw here would end the process, as no caller catches it).
+        /// The background loop the static constructor starts once per process. Its body is not part of
+        /// this source and its callers don't show what it does: it logs that and ends (a throw here
+        /// would end the process, as no caller catches it).
         /// </summary>
         private static void RunBackgroundTask()
         {
@@ -26,9 +25,9 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
     }
 
     /// <summary>
-    /// The gateway's store code of a branch and terminal. Missing from the first commit, and its
-    /// caller doesn't show the mapping: it fails with NotSupportedException naming itself, which
-    /// the caller catches (the request then goes without store_code).
+    /// The gateway's store code of a branch and terminal. Its caller doesn't show the mapping: it
+    /// fails with NotSupportedException naming itself, which the caller catches (the request then
+    /// goes without store_code).
     /// </summary>
     internal static class TransGatewayHelper
     {
@@ -42,9 +41,8 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
 namespace Ixdenex.MiddleWare.Service.BLL
 {
     /// <summary>
-    /// The store code of a branch (LeShua Pay). Missing from the first commit, and its caller
-    /// doesn't show the mapping: it fails with NotSupportedException naming itself, which the
-    /// caller's catch reports as the pay's failure.
+    /// The store code of a branch (LeShua Pay). Its caller doesn't show the mapping: it fails with
+    /// NotSupportedException naming itself, which the caller's catch reports as the pay's failure.
     /// </summary>
     internal static class Service1
     {

@@ -4,9 +4,9 @@ using System.Linq;
 using System.Text;
 using System.Xml;
 
-// The OK-pay gateway's message: named values sent and read as a flat <xml> document; missing from
-// the first commit, written from OKPayApi and MicroPay. Values are kept sorted by name, which is
-// also the order in which they are signed (lib.SignedPayData).
+// The OK-pay gateway's message as OKPayApi and MicroPay use it: named values sent and read as a
+// flat <xml> document. Values are kept sorted by name, which is also the order in which they are
+// signed (lib.SignedPayData).
 namespace Ixdenex.MiddleWare.Service.BLL.OkPaySDK
 {
     public class OKPayData : lib.SignedPayData

@@ -1,7 +1,6 @@
 // The OK-pay request parameters as MicroPay and SubmitOrderAndPayHelper fill them (a payment, and
-// an order query); missing from the first commit, written from those callers. ToPayData puts each
-// set value into the message under its own name; the pay code also goes as auth_code, the name
-// OKPayApi.Micropay checks it under.
+// an order query). ToPayData puts each set value into the message under its own name; the pay
+// code also goes as auth_code, the name OKPayApi.Micropay checks it under.
 namespace Ixdenex.MiddleWare.Service.BLL.OkPaySDK
 {
     public abstract class ParameterBase

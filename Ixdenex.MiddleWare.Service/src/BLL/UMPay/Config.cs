@@ -7,9 +7,9 @@ namespace Ixdenex.MiddleWare.Service.BLL.UMPay
 {
     /// <summary>
     /// Settings of the UMPay gateway as UMPayHelper, NormalUMPayHelper and OtherUMPayHelper read
-    /// them; missing from the first commit. They are the OpenTool10xxx rows that the window's UMPay
-    /// page (011 UMpayHelper) saves; read once, on first use. A failed read is logged and leaves
-    /// the defaults (empty Type selects OtherUMPayHelper, as the callers say).
+    /// them. They are the OpenTool10xxx rows that the window's UMPay page (Ixdenex.MiddleWare.UI
+    /// UMpayHelper) saves; read once, on first use. A failed read is logged and leaves the defaults
+    /// (empty Type selects OtherUMPayHelper, as the callers say).
     /// </summary>
     public class Config
     {

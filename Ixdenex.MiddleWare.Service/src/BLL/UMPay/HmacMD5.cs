@@ -3,9 +3,9 @@ using System.IO;
 namespace Ixdenex.MiddleWare.Service.BLL.UMPay
 {
     /// <summary>
-    /// The incremental MD5 that NormalSignUtil builds its HMAC with (init, update, finalize);
-    /// missing from the first commit, written from that caller on the framework's MD5: update
-    /// collects bytes, finalize gives the digest of all bytes since init and starts again.
+    /// The incremental MD5 that NormalSignUtil builds its HMAC with (init, update, finalize), on the
+    /// framework's MD5: update collects bytes, finalize gives the digest of all bytes since init and
+    /// starts again.
     /// </summary>
     public class HmacMD5
     {

@@ -14,11 +14,11 @@ namespace Ixdenex.MiddleWare.Service.BLL.YunPay
 {
     /// <summary>
     /// Signing, sending and checking of the UnionPay gateway's form messages as YunPayHelper calls
-    /// them (Sign, Post, Validate), with the Cert holder beside it; missing from the first commit,
-    /// written from those callers. Messages are the gateway's RSA-SHA256 form: the values sorted by
-    /// name as "k=v&amp;...", its lower-case hex SHA-256 signed with the store's PFX certificate
-    /// (Config: SignCertPath, SignCertPwd), certId the certificate's serial number. A reply is
-    /// taken as valid when its signature verifies against the certificate it carries.
+    /// them (Sign, Post, Validate), with the Cert holder beside it. Messages are the gateway's
+    /// RSA-SHA256 form: the values sorted by name as "k=v&amp;...", its lower-case hex SHA-256 signed
+    /// with the store's PFX certificate (Config: SignCertPath, SignCertPwd), certId the certificate's
+    /// serial number. A reply is taken as valid when its signature verifies against the certificate
+    /// it carries.
     /// </summary>
     public static class AcpService
     {

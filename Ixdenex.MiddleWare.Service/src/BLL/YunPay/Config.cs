@@ -6,10 +6,10 @@ using Ixdenex.MiddleWare.Models.OpenToolInfo;
 namespace Ixdenex.MiddleWare.Service.BLL.YunPay
 {
     /// <summary>
-    /// Settings of the UnionPay gateway as YunPayHelper and AcpService read them; missing from the
-    /// first commit. They are the rows (SysNo, value) that the window's YunPay page (011
-    /// YunPayHelper) saves, each row setting the property of its name; read once, on first use.
-    /// A failed read is logged and leaves what was read so far.
+    /// Settings of the UnionPay gateway as YunPayHelper and AcpService read them. They are the rows
+    /// (SysNo, value) that the window's YunPay page (Ixdenex.MiddleWare.UI YunPayHelper) saves, each
+    /// row setting the property of its name; read once, on first use. A failed read is logged and
+    /// leaves what was read so far.
     /// </summary>
     public class Config
     {

@@ -5,10 +5,10 @@ using Ixdenex.MiddleWare.Service.BLL.lib;
 namespace Ixdenex.MiddleWare.Service.BLL.business
 {
     /// <summary>
-    /// WeChat refund query (Wechat SubmitOrderAndPayHelper.Wechat1QueryRefundOrder). Missing from
-    /// the first commit, written from that caller on WxPayApi like OrderQuery: the first given of
-    /// refund id, refund sheet, pay sheet and trade number picks the refund; its status maps to the
-    /// states OrderQuery uses (1 refunded, 2 in progress, 4 closed, 0 not found or failed).
+    /// WeChat refund query (Wechat SubmitOrderAndPayHelper.Wechat1QueryRefundOrder), on WxPayApi like
+    /// OrderQuery: the first given of refund id, refund sheet, pay sheet and trade number picks the
+    /// refund; its status maps to the states OrderQuery uses (1 refunded, 2 in progress, 4 closed, 0
+    /// not found or failed).
     /// </summary>
     public class RefundQuery
     {

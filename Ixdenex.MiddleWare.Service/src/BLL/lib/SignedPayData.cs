@@ -7,7 +7,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.lib
     /// <summary>
     /// Named values of a pay gateway's message, kept sorted by name (the order they are signed in),
     /// and the gateways' MD5 signature over them; WxPayData and OKPayData (OkPaySDK) add each
-    /// gateway's own XML form. Missing from the first commit, written from their callers.
+    /// gateway's own XML form.
     /// </summary>
     public class SignedPayData
     {

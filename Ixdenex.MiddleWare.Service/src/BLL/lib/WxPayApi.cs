@@ -7,7 +7,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.lib
 {
     /// <summary>
     /// Calls of the WeChat Pay v2 gateway as the helpers in business/ and Wechat/business/ make
-    /// them; missing from the first commit beside WxPayConfig, written from those callers. Every
+    /// them. Every
     /// call runs for one branch in service-provider mode: appid/mch_id of WxPayConfig, sub_appid and
     /// sub_mch_id (the face-pay one when asked) of the branch's WechatMchInfo; the host follows
     /// WxPayConfig.NetWork, whose switch DoMainTest is told each call's outcome.

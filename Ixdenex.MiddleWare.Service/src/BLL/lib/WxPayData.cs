@@ -5,10 +5,10 @@ using System.Xml;
 namespace Ixdenex.MiddleWare.Service.BLL.lib
 {
     /// <summary>
-    /// Parameters of a WeChat Pay v2 request or reply (sorted by name, as the signature needs);
-    /// missing from the first commit beside WxPayConfig, written from the callers in business/
-    /// and Wechat/business/ with the members they call. The signature is the gateway's MD5 one:
-    /// upper-case MD5 of "k=v&amp;..." of the non-empty values, sign left out, plus "&amp;key=KEY".
+    /// Parameters of a WeChat Pay v2 request or reply (sorted by name, as the signature needs), with
+    /// the members that the callers in business/ and Wechat/business/ call. The signature is the
+    /// gateway's MD5 one: upper-case MD5 of "k=v&amp;..." of the non-empty values, sign left out,
+    /// plus "&amp;key=KEY".
     /// </summary>
     public class WxPayData : SignedPayData
     {
