@@ -19,7 +19,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
     {
         private static NotSupportedException Lost(string member)
         {
-            return new NotSupportedException(member + ": not in the first commit.");
+            return new NotSupportedException(member + ": not part of this source.");
         }
 
         /// <summary>The signed request text of an action, as the helper builds it for its router calls.</summary>

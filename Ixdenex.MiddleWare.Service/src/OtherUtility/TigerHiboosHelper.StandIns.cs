@@ -18,7 +18,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
     {
         private static NotSupportedException Lost(string member)
         {
-            return new NotSupportedException(member + ": not in the first commit.");
+            return new NotSupportedException(member + ": not part of this source.");
         }
 
         /// <summary>True when the Hiboos setting holds "1".</summary>

@@ -22,7 +22,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
 
         private static NotSupportedException Lost(string member)
         {
-            return new NotSupportedException(member + ": not in the first commit.");
+            return new NotSupportedException(member + ": not part of this source.");
         }
 
         /// <summary>Every sync_time minutes: prices, orders, and once a day after refundTime the refunds.</summary>

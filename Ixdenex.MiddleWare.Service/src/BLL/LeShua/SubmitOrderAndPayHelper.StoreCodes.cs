@@ -14,7 +14,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
         /// </summary>
         private static void RunBackgroundTask()
         {
-            Ixdenex.MiddleWare.Business.LogService.Logger.WritePayLog("LeShua SubmitOrderAndPayHelper.RunBackgroundTask", "not in the first commit; nothing runs");
+            Ixdenex.MiddleWare.Business.LogService.Logger.WritePayLog("LeShua SubmitOrderAndPayHelper.RunBackgroundTask", "not part of this source; nothing runs");
         }
 
         /// <summary>The LeShua organisation id sent with each request: the store's OrgId setting (appSettings "OrgId").</summary>
