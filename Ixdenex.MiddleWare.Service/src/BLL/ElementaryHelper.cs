@@ -26,23 +26,23 @@ namespace Ixdenex.MiddleWare.Service.BLL
 					// The connection is refreshed before querying and disposed in the finally
 					// block, so it is released even if reading fails.
 					ElementaryHelper.RefreshConnection(safeDbConnection);
-					string text = "SELECT * FROM TY_UNITTCLASS";
+					string sql = "SELECT * FROM TY_UNITTCLASS";
 					SqlParameter sqlParameter = null;
 					if (!endDate.IsNullOrEmpty())
 					{
 						// Given endDate, only rows whose UPDATEDATE differs from it are returned,
 						// not rows changed after it; with no endDate every row is returned.
-						text = "SELECT * FROM TY_UNITTCLASS WHERE UPDATEDATE!=@UPDATEDATE";
+						sql = "SELECT * FROM TY_UNITTCLASS WHERE UPDATEDATE!=@UPDATEDATE";
 						sqlParameter = new SqlParameter("@UPDATEDATE", endDate);
 					}
 					IDataReader dataReader;
 					if (sqlParameter == null)
 					{
-						dataReader = GlobalHelper._Global.GetDBHelper().ExecuteReader(safeDbConnection, text, null);
+						dataReader = GlobalHelper._Global.GetDBHelper().ExecuteReader(safeDbConnection, sql, null);
 					}
 					else
 					{
-						dataReader = GlobalHelper._Global.GetDBHelper().ExecuteReader(safeDbConnection, text, new IDbDataParameter[]
+						dataReader = GlobalHelper._Global.GetDBHelper().ExecuteReader(safeDbConnection, sql, new IDbDataParameter[]
 						{
 							sqlParameter
 						});
@@ -125,7 +125,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 			W82RetMsg result = default(W82RetMsg);
 			// The key column is always assigned to itself first, so each edited column can be
 			// appended as ",COL=@COL" without tracking whether a comma is needed.
-			string text = "UPDATE TY_UNITTCLASS SET CLASSNO=@CLASSNO";
+			string sql = "UPDATE TY_UNITTCLASS SET CLASSNO=@CLASSNO";
 			// Rejects a null or empty key and an empty column list before any SQL is built; the
 			// cast to string[] below requires editColumns to be a string array.
 			if (classNo.IsNullOrEmpty() || editColumns == null || ((IEnumerable<string>)editColumns).Count() == 0)
@@ -136,43 +136,43 @@ namespace Ixdenex.MiddleWare.Service.BLL
 			}
 			Type type = newClassInfo.GetType();
 			List<SqlParameter> list = new List<SqlParameter>();
-			string[] array = (string[])editColumns;
-			for (int num = 0; num < array.Length; num++)
+			string[] columns = (string[])editColumns;
+			for (int i = 0; i < columns.Length; i++)
 			{
-				string text2 = array[num];
+				string column = columns[i];
 				// Each entry must name a public property of the record exactly, untrimmed; the
 				// same name, trimmed, becomes both the column and the parameter name, so property
 				// and column names must match.
-				PropertyInfo property = type.GetProperty(text2);
+				PropertyInfo property = type.GetProperty(column);
 				object value = property.GetValue(newClassInfo, null);
-				text = string.Concat(new string[]
+				sql = string.Concat(new string[]
 				{
-					text,
+					sql,
 					",",
-					text2.Trim(),
+					column.Trim(),
 					"=@",
-					text2.Trim()
+					column.Trim()
 				});
 				// Booleans are stored as "0" or "1"; the value's text is passed to IsFalseValue,
 				// which decides which of the two is written.
 				if (property.PropertyType == typeof(bool))
 				{
-					list.Add(new SqlParameter("@" + text2.Trim(), IsFalseValue(value.ToString()) ? "0" : "1"));
+					list.Add(new SqlParameter("@" + column.Trim(), IsFalseValue(value.ToString()) ? "0" : "1"));
 				}
 				else
 				{
 					// Non-boolean values are sent as trimmed text and null becomes an empty
 					// string, so a column cannot be set to NULL through this path.
-					list.Add(new SqlParameter("@" + text2.Trim(), (value == null) ? "" : value.ToString().Trim()));
+					list.Add(new SqlParameter("@" + column.Trim(), (value == null) ? "" : value.ToString().Trim()));
 				}
 			}
 			// The key parameter is added after the loop; if editColumns also names the key column,
 			// @CLASSNO is added twice to the same command.
-			text += " WHERE CLASSNO=@CLASSNO";
+			sql += " WHERE CLASSNO=@CLASSNO";
 			list.Add(new SqlParameter("@CLASSNO", classNo));
 			try
 			{
-				GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(text, list.ToArray());
+				GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(sql, list.ToArray());
 				result.State = true;
 				result.Msg = "成功。";
 			}
@@ -197,22 +197,22 @@ namespace Ixdenex.MiddleWare.Service.BLL
 				try
 				{
 					ElementaryHelper.RefreshConnection(safeDbConnection);
-					string text = "SELECT * FROM TY_UNITTINFO";
+					string sql = "SELECT * FROM TY_UNITTINFO";
 					SqlParameter sqlParameter = null;
 					if (!endDate.IsNullOrEmpty())
 					{
 						// Returns only rows whose UPDATEDATE is not equal to endDate.
-						text = "SELECT * FROM TY_UNITTINFO WHERE UPDATEDATE!=@UPDATEDATE";
+						sql = "SELECT * FROM TY_UNITTINFO WHERE UPDATEDATE!=@UPDATEDATE";
 						sqlParameter = new SqlParameter("@UPDATEDATE", endDate);
 					}
 					IDataReader dataReader;
 					if (sqlParameter == null)
 					{
-						dataReader = GlobalHelper._Global.GetDBHelper().ExecuteReader(safeDbConnection, text, null);
+						dataReader = GlobalHelper._Global.GetDBHelper().ExecuteReader(safeDbConnection, sql, null);
 					}
 					else
 					{
-						dataReader = GlobalHelper._Global.GetDBHelper().ExecuteReader(safeDbConnection, text, new IDbDataParameter[]
+						dataReader = GlobalHelper._Global.GetDBHelper().ExecuteReader(safeDbConnection, sql, new IDbDataParameter[]
 						{
 							sqlParameter
 						});
@@ -289,7 +289,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 			W82RetMsg result = default(W82RetMsg);
 			// Same construction as TYUpdateClassInfo, keyed on UNITNO: the key is assigned to
 			// itself so every edited column can be appended with a leading comma.
-			string text = "UPDATE TY_UNITTINFO SET UNITNO=@UNITNO";
+			string sql = "UPDATE TY_UNITTINFO SET UNITNO=@UNITNO";
 			if (unitNo.IsNullOrEmpty() || editColumns == null || ((IEnumerable<string>)editColumns).Count() == 0)
 			{
 				result.State = false;
@@ -298,34 +298,34 @@ namespace Ixdenex.MiddleWare.Service.BLL
 			}
 			Type type = newUnitInfo.GetType();
 			List<SqlParameter> list = new List<SqlParameter>();
-			string[] array = (string[])editColumns;
-			for (int num = 0; num < array.Length; num++)
+			string[] columns = (string[])editColumns;
+			for (int i = 0; i < columns.Length; i++)
 			{
-				string text2 = array[num];
-				PropertyInfo property = type.GetProperty(text2);
+				string column = columns[i];
+				PropertyInfo property = type.GetProperty(column);
 				object value = property.GetValue(newUnitInfo, null);
-				text = string.Concat(new string[]
+				sql = string.Concat(new string[]
 				{
-					text,
+					sql,
 					",",
-					text2.Trim(),
+					column.Trim(),
 					"=@",
-					text2.Trim()
+					column.Trim()
 				});
 				if (property.PropertyType == typeof(bool))
 				{
-					list.Add(new SqlParameter("@" + text2.Trim(), IsFalseValue(value.ToString()) ? "0" : "1"));
+					list.Add(new SqlParameter("@" + column.Trim(), IsFalseValue(value.ToString()) ? "0" : "1"));
 				}
 				else
 				{
-					list.Add(new SqlParameter("@" + text2.Trim(), (value == null) ? "" : value.ToString().Trim()));
+					list.Add(new SqlParameter("@" + column.Trim(), (value == null) ? "" : value.ToString().Trim()));
 				}
 			}
-			text += " WHERE UNITNO=@UNITNO";
+			sql += " WHERE UNITNO=@UNITNO";
 			list.Add(new SqlParameter("@UNITNO", unitNo));
 			try
 			{
-				GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(text, list.ToArray());
+				GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(sql, list.ToArray());
 				result.State = true;
 				result.Msg = "成功。";
 			}

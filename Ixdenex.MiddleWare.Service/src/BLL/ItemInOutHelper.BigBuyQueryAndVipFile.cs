@@ -26,7 +26,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
         /// <returns></returns>
         public static W82RetMsg GetCoBigBuySheetByOne(out byte[] data,bool isCompress, string startDate, string endDate)
         {
-            W82RetMsg obj = new W82RetMsg();
+            W82RetMsg result = new W82RetMsg();
             List<W82CoBigBuySheet> sheetList = new List<W82CoBigBuySheet>();
             W82CoBigBuySheetMaster sheetMaster;
             List<W82CoBigBuySheetDetail> sheetDetails;
@@ -37,9 +37,9 @@ namespace Ixdenex.MiddleWare.Service.BLL
             if (string.IsNullOrWhiteSpace(sql_check))
             {
                 data = null;
-                obj.State = false;
-                obj.Msg = "数据保存格式有问题";
-                return obj;
+                result.State = false;
+                result.Msg = "数据保存格式有问题";
+                return result;
             }
             //原始方式操作sql
             string wheresql = "";
@@ -70,8 +70,8 @@ namespace Ixdenex.MiddleWare.Service.BLL
                                 sheetMaster = (W82CoBigBuySheetMaster)CreateSqlHelper.SetVal(sheetMaster, item);
                                 if (string.IsNullOrWhiteSpace(sheetMaster.sheet_no))
                                 {
-                                    obj.State = false;
-                                    obj.Msg = "数据保存格式有问题";
+                                    result.State = false;
+                                    result.Msg = "数据保存格式有问题";
                                     break;
                                 }
                                 else
@@ -86,8 +86,8 @@ namespace Ixdenex.MiddleWare.Service.BLL
                                     detail = (W82CoBigBuySheetDetail)CreateSqlHelper.SetVal(detail, rows[i]);
                                     if (string.IsNullOrWhiteSpace(detail.item_no))
                                     {
-                                        obj.State = false;
-                                        obj.Msg = "数据保存格式有问题";
+                                        result.State = false;
+                                        result.Msg = "数据保存格式有问题";
                                     }
                                     sheetDetails.Add(detail);
                                 }
@@ -104,17 +104,17 @@ namespace Ixdenex.MiddleWare.Service.BLL
                     {
                         data = Encoding.UTF8.GetBytes(sheetList.ToJson());
                     }
-                    obj.State = true;
-                    return obj;
+                    result.State = true;
+                    return result;
                 }
             }
             catch (Exception ex)
             {
                 Tiger.Utility.LogHelper.WriteLog("GetCoBigBuySheetByOne", "Exception:" + ex.ToString());
                 data = null;
-                obj.Msg = "数据保存时发生异常";
-                obj.State = false;
-                return obj;
+                result.Msg = "数据保存时发生异常";
+                result.State = false;
+                return result;
             }
         }
 

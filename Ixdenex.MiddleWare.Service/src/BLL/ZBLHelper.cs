@@ -145,60 +145,60 @@ namespace Ixdenex.MiddleWare.Service.BLL
                     case 200:
                         if (result.data != null)
                         {
-                            W82RetMsg result2 = new W82RetMsg();
-                            result2.State = true;
-                            result2.Msg = "保存会员信息成功";
-                            return result2;
+                            W82RetMsg retMsg = new W82RetMsg();
+                            retMsg.State = true;
+                            retMsg.Msg = "保存会员信息成功";
+                            return retMsg;
                         }
                         else
                         {
-                            W82RetMsg result2 = new W82RetMsg();
-                            result2.State = false;
-                            result2.Msg = "返回数据为空：" + r;
-                            return result2;
+                            W82RetMsg retMsg = new W82RetMsg();
+                            retMsg.State = false;
+                            retMsg.Msg = "返回数据为空：" + r;
+                            return retMsg;
                         }
 
                     case 201:
                         {
-                            W82RetMsg result2 = new W82RetMsg();
-                            result2.State = false; result2.Msg = "错误：ZBLSecretKey参数不能为空！";
-                            return result2;
+                            W82RetMsg retMsg = new W82RetMsg();
+                            retMsg.State = false; retMsg.Msg = "错误：ZBLSecretKey参数不能为空！";
+                            return retMsg;
                         }
 
                     case 401:
                         {
-                            W82RetMsg result2 = new W82RetMsg();
+                            W82RetMsg retMsg = new W82RetMsg();
                             isSendKey = false;
-                            result2.State = false; result2.Msg = "错误：ZBLSecretKey操作超时，请重新获取！";
-                            return result2;
+                            retMsg.State = false; retMsg.Msg = "错误：ZBLSecretKey操作超时，请重新获取！";
+                            return retMsg;
                         }
 
                     case 403:
                         {
-                            W82RetMsg result2 = new W82RetMsg();
-                            result2.State = false; result2.Msg = "错误：当前操作用户没有操作此功能的权限！";
-                            return result2;
+                            W82RetMsg retMsg = new W82RetMsg();
+                            retMsg.State = false; retMsg.Msg = "错误：当前操作用户没有操作此功能的权限！";
+                            return retMsg;
                         }
 
                     case 404:
                         {
-                            W82RetMsg result2 = new W82RetMsg();
-                            result2.State = false; result2.Msg = "错误：请求接口不存在，查询的配置信息不存在！";
-                            return result2;
+                            W82RetMsg retMsg = new W82RetMsg();
+                            retMsg.State = false; retMsg.Msg = "错误：请求接口不存在，查询的配置信息不存在！";
+                            return retMsg;
                         }
                     default:
                         {
-                            W82RetMsg result2 = new W82RetMsg();
-                            result2.State = false; result2.Msg = r;
-                            return result2;
+                            W82RetMsg retMsg = new W82RetMsg();
+                            retMsg.State = false; retMsg.Msg = r;
+                            return retMsg;
                         }
                 }
             }
             catch (Exception err)
             {
-               W82RetMsg result2 = new W82RetMsg();
-               result2.State = false; result2.Msg = err.Message;
-               return result2;
+               W82RetMsg retMsg = new W82RetMsg();
+               retMsg.State = false; retMsg.Msg = err.Message;
+               return retMsg;
             }
         }
 

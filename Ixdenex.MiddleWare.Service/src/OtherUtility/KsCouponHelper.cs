@@ -186,25 +186,25 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             req.forceVerfiy = param != null ? param.force_verify : false;
             
             string content = JsonConvert.SerializeObject(req);
-            string num =null;
+            string reply =null;
             KsCouponVerifyResponse response;
             try
             {
                 string url = string.Format("{0}/api/verify", "http://coupon-gateway.example:9020");
-                num = HttpHelper.PostWebRequest(url, content, System.Text.Encoding.UTF8, GlobalHelper._Global._MiddleWareArgs.HttpsTls, "application/json");
-                response = JsonConvert.DeserializeObject<KsCouponVerifyResponse>(num);
+                reply = HttpHelper.PostWebRequest(url, content, System.Text.Encoding.UTF8, GlobalHelper._Global._MiddleWareArgs.HttpsTls, "application/json");
+                response = JsonConvert.DeserializeObject<KsCouponVerifyResponse>(reply);
                 // A missing MoneyUsed is normalised to 0, so the extend_params passed on always
                 // carry a number.
                 if(response.MoneyUsed == null)response.MoneyUsed = 0m;
             }catch(Exception ex){
-                LogService.Logger.WritePayLog("KsCouponHelper.CouponVerify", string.Format("请求参数:{0}{1}返回结果:{2}{3}异常:{4}", content, Environment.NewLine, num, Environment.NewLine, ex));
+                LogService.Logger.WritePayLog("KsCouponHelper.CouponVerify", string.Format("请求参数:{0}{1}返回结果:{2}{3}异常:{4}", content, Environment.NewLine, reply, Environment.NewLine, ex));
                 Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("KsCouponHelper.CouponVerify",ex.ToString());
                 // The coupon may already be redeemed, so the outcome is reported as Exception, not Fail.
                 return CreateExceptionResult(ex.Message);
             }
             // The success log is written before State is checked, so Failed and Exception replies
             // are logged here too.
-            LogService.Logger.WritePayLog("KsCouponHelper.CouponVerify", string.Format("请求参数:{0}返回结果:{1}", content, num));
+            LogService.Logger.WritePayLog("KsCouponHelper.CouponVerify", string.Format("请求参数:{0}返回结果:{1}", content, reply));
 
             if (response.State == CouponResponseState.Failed)
             {
@@ -256,21 +256,21 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             req.ks_uid = branch.ks_uid;
             string body = JsonConvert.SerializeObject(req);
             
-            string num = null;
+            string reply = null;
             KsCouponVerifyResponse result;
             try
             {
-                num = HttpHelper.PostWebRequest(url, body, System.Text.Encoding.UTF8, GlobalHelper._Global._MiddleWareArgs.HttpsTls, "application/json");
-                result = JsonConvert.DeserializeObject<KsCouponVerifyResponse>(num);
+                reply = HttpHelper.PostWebRequest(url, body, System.Text.Encoding.UTF8, GlobalHelper._Global._MiddleWareArgs.HttpsTls, "application/json");
+                result = JsonConvert.DeserializeObject<KsCouponVerifyResponse>(reply);
                 if (result.MoneyUsed == null) result.MoneyUsed = 0m;
             }catch(Exception ex){
-                LogService.Logger.WritePayLog("KsCouponHelper.CouponPayQuery", string.Format("请求参数:{0}{1}返回结果:{2}{3}异常:{4}", body, Environment.NewLine, num, Environment.NewLine, ex));
+                LogService.Logger.WritePayLog("KsCouponHelper.CouponPayQuery", string.Format("请求参数:{0}{1}返回结果:{2}{3}异常:{4}", body, Environment.NewLine, reply, Environment.NewLine, ex));
                 Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("KsCouponHelper.CouponPayQuery",ex.ToString());
                 // A transport or parse failure is reported as Exception rather than Fail, so the
                 // outcome of the redemption is left undecided instead of being treated as refused.
                 return CreateExceptionResult(ex.Message);
             }
-            LogService.Logger.WritePayLog("KsCouponHelper.CouponPayQuery", string.Format("请求参数:{0}返回结果:{1}", body, num));
+            LogService.Logger.WritePayLog("KsCouponHelper.CouponPayQuery", string.Format("请求参数:{0}返回结果:{1}", body, reply));
 
             if (result.State == CouponResponseState.Failed)
             {

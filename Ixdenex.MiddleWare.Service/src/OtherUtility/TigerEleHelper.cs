@@ -221,26 +221,26 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             // Keys are sorted ordinally so both sides hash the pairs in the same order; action,
             // app_id, body, nonce, request_id, sign, sign_method, timestamp.
             keys.Sort();
-            string text = "";
+            string query = "";
             foreach (string key in keys)
             {
                 if (string.IsNullOrEmpty(key) || key == "key")
                 {
                     continue;
                 }
-                if (!string.IsNullOrEmpty(text))
+                if (!string.IsNullOrEmpty(query))
                 {
-                    text += "&";
+                    query += "&";
                 }
-                text = text + key + "=" + hashtable2[key];
+                query = query + key + "=" + hashtable2[key];
             }
             // The MD5 is taken over the sorted pairs including sign=secret, so the secret enters
             // the hash; the digest is appended as "key", which is why a "key" entry is skipped in
             // the loop.
-            text = text + "&key=" + MD5Helper.GetMD5HashFromByte(Encoding.UTF8.GetBytes(text)).ToUpper();
+            query = query + "&key=" + MD5Helper.GetMD5HashFromByte(Encoding.UTF8.GetBytes(query)).ToUpper();
             // Removes the secret pair from the outgoing string after hashing; the text sent
             // carries the hash but not the secret itself.
-            return text.Replace("&sign=" + secret, "");
+            return query.Replace("&sign=" + secret, "");
         }
 
         /// <summary>

@@ -42,21 +42,21 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             // The digest covers the raw body text, surrounded on both sides by the app secret.
             sb.Append(GetString(220736)).Append(cache.Config.AppId).Append(GetString(220752)).Append(body).Append(GetString(220768)).Append(ticks);
             sb.Append(cache.Config.AppSecrect);
-            byte[] array = Encoding.UTF8.GetBytes(sb.ToString());
-            byte[] array2 = md5.ComputeHash(array);
+            byte[] bytes = Encoding.UTF8.GetBytes(sb.ToString());
+            byte[] hash = md5.ComputeHash(bytes);
 
             sb.Clear();
             // The sent string carries the body after passing it through YKxooBz62UmiN1kNxsH, while
             // the hash was taken over the unaltered body.
             sb.Append(GetString(220736)).Append(cache.Config.AppId).Append(GetString(220752)).Append(YKxooBz62UmiN1kNxsH(body)).Append(GetString(220768)).Append(ticks);
             sb.Append(GetString(220794));
-            int num = 0;
+            int i = 0;
             // Each of the 16 MD5 bytes is appended as formatted text, making the signature that
             // follows the parameters.
-            while (num < array2.Length)
+            while (i < hash.Length)
             {
-                sb.Append(array2[num].ToString(GetString(136246)));
-                num++;
+                sb.Append(hash[i].ToString(GetString(136246)));
+                i++;
             }
             return sb.ToString();
         }

@@ -30,14 +30,14 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                  [MethodImpl(MethodImplOptions.NoInlining)]
         private static bool UpdateItemPrice(object branch_no, object app_poi_code, object ls_items)
                  {
-            int num = 0;
+            int attempt = 0;
             bool result;
                         while (true)
                  {
             try
             {
-                num++;
-                string str = DecryptString(327672);
+                attempt++;
+                string url = DecryptString(327672);
                 Hashtable hashtable = new Hashtable();
                 hashtable.Add("app_poi_code", app_poi_code);
                 // The items go out as JSON, UTF-8 encoded, gzip-compressed and then
@@ -54,7 +54,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                     }
                     requestParameter = requestParameter + key + DecryptString(222022) + hashtable[key];
                 }
-                string request = HttpHelper.PostWebRequest(str, requestParameter, DecryptString(55062), Encoding.UTF8, false);
+                string request = HttpHelper.PostWebRequest(url, requestParameter, DecryptString(55062), Encoding.UTF8, false);
                 Dictionary<string, object> dictionary = JsonTools.JavaJsonToObject<Dictionary<string, object>>(request);
                 if ((dictionary != null) && dictionary.ContainsKey(DecryptString(68866)) && (dictionary[DecryptString(68866)] != null) && (dictionary[DecryptString(68866)].ToString().Trim() == "success"))
                 {
@@ -62,11 +62,11 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                     result = true;
                     break;
                 }
-                object obj;
-                // Only a PARAM_ERROR reply is retried, after a one-second pause. Since num is
-                // raised before each attempt, there are at most four attempts in total. Any other
+                object code;
+                // Only a PARAM_ERROR reply is retried, after a one-second pause. Since attempt is
+                // raised before each try, there are at most four attempts in total. Any other
                 // failure is logged and returns false at once.
-                if ((num < 4) && dictionary.TryGetValue(DecryptString(134988), out obj) && (obj != null) && (obj.ToString() == "PARAM_ERROR"))
+                if ((attempt < 4) && dictionary.TryGetValue(DecryptString(134988), out code) && (code != null) && (code.ToString() == "PARAM_ERROR"))
                 {
                     Thread.Sleep(1000);
                     continue;
@@ -146,11 +146,11 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                 }
                 if (task.count != 0)
                 {
-                    for (int num = 0; num < 5; num++)
+                    for (int i = 0; i < 5; i++)
                     {
                         RepairWorker worker = new RepairWorker();
                         worker.task = task;
-                        worker.index = num;
+                        worker.index = i;
                         // Worker threads are started but never joined. The method returns true as
                         // soon as they are launched, so true means the repair started, not that it
                         // finished.
@@ -174,39 +174,39 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                 {
             try
             {
-                bool flag2 = true;
+                bool success = true;
                 List<IDbDataParameter> parameters = new List<IDbDataParameter>();
                 string condition = BranchCondition(branch_no, parameters);
                 DataSet ds = GlobalHelper._Global.GetDataSet(DecryptString(232406) + condition, parameters.ToArray());
                 foreach (DataRow current in ds.Tables[0].Rows)
                 {
-                    string str = current[DecryptString(40266)].ToString().Trim();
-                    string str2 = current["app_poi_code"].ToString().Trim();
-                    if (string.IsNullOrEmpty(str2))
+                    string branchNo = current[DecryptString(40266)].ToString().Trim();
+                    string appPoiCode = current["app_poi_code"].ToString().Trim();
+                    if (string.IsNullOrEmpty(appPoiCode))
                     {
                         continue;
                     }
-                    string str3 = current["order_id"].ToString();
+                    string orderId = current["order_id"].ToString();
                     DateTime now = DateTime.Now;
                     int month = now.ToString("MM").ToInt();
                     int page = 1;
                     // When a stored order_id is present and contains the marker, it holds
                     // "month_page" as a resume point. For example, "5_3" resumes at month 5, page
                     // 3. With isAll, the current month and page 1 are always used.
-                    if (!isAll && !string.IsNullOrEmpty(str3) && str3.Contains(DecryptString(30842)))
+                    if (!isAll && !string.IsNullOrEmpty(orderId) && orderId.Contains(DecryptString(30842)))
                     {
-                        page = str3.Split(new char[] { '_' })[1].ToInt();
-                        month = str3.Split(new char[] { '_' })[0].ToInt();
+                        page = orderId.Split(new char[] { '_' })[1].ToInt();
+                        month = orderId.Split(new char[] { '_' })[0].ToInt();
                     }
                     // The first branch whose download fails stops the remaining branches, and the
                     // result becomes false.
-                    if (!DownloadOrder(str, str2, month, page))
+                    if (!DownloadOrder(branchNo, appPoiCode, month, page))
                     {
-                        flag2 = false;
+                        success = false;
                         break;
                     }
                 }
-                return flag2;
+                return success;
             }
             catch (Exception exception)
             {
@@ -220,7 +220,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                 {
             try
             {
-                bool flag2 = true;
+                bool success = true;
                 List<IDbDataParameter> parameters = new List<IDbDataParameter>();
                 string condition = BranchCondition(branch_no, parameters);
                 DataSet ds = GlobalHelper._Global.GetDataSet(DecryptString(232406) + condition, parameters.ToArray());
@@ -236,17 +236,17 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                     // failing branch ends the loop.
                     if (!SyncOrderRefund(branchNo, appPoiCode))
                     {
-                        flag2 = false;
+                        success = false;
                         break;
                     }
                 }
                 // Unlike DownloadOrder, this method always returns a ResultPair, with a message
                 // that differs for success and failure.
-                if (flag2)
+                if (success)
                 {
-                    return new ResultPair<bool, string>(flag2, DecryptString(328482));
+                    return new ResultPair<bool, string>(success, DecryptString(328482));
                 }
-                return new ResultPair<bool, string>(flag2, DecryptString(328506));
+                return new ResultPair<bool, string>(success, DecryptString(328506));
             }
             catch (Exception exception)
             {

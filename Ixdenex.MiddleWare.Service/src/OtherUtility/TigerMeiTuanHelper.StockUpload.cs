@@ -46,14 +46,14 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                 GlobalHelper._Global.GetSysOptionValue(DecryptString(320060), DecryptString(36556));
                 GlobalHelper._Global.GetSysOptionValue(DecryptString(320104), DecryptString(23866));
                 sqlConnection = (SqlConnection)GlobalHelper._Global.GetDBHelper().GetConnection();
-                string str2 = DecryptString(320144);
-                string log2 = string.Empty;
+                string sql = DecryptString(320144);
+                string log = string.Empty;
                 DynamicParameters para = new DynamicParameters();
                 para.Add(DecryptString(37832), branchNo, DbType.AnsiString, ParameterDirection.Input);
                 SkuStockInfo[] skuInfos;
                 try
                 {
-                    skuInfos = sqlConnection.Query<SkuStockInfo>(str2, para).ToArray();
+                    skuInfos = sqlConnection.Query<SkuStockInfo>(sql, para).ToArray();
                 }
                 catch (Exception ex)
                 {
@@ -76,8 +76,8 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                 while (remainSpuCount > 0)
                 {
                     recallCount++;
-                    log2 = string.Format(DecryptString(321762), recallCount);
-                    UploadStockLog(DecryptString(34550), string.Concat(DecryptString(316526), branchNo, DecryptString(44784), app_poi_code), log2);
+                    log = string.Format(DecryptString(321762), recallCount);
+                    UploadStockLog(DecryptString(34550), string.Concat(DecryptString(316526), branchNo, DecryptString(44784), app_poi_code), log);
                     DynamicParameters para2 = new DynamicParameters();
                     para2.Add(DecryptString(37832), branchNo, DbType.AnsiString, ParameterDirection.Input);
                     // Batches are taken by position. remainSpuCount drops by the batch length on
@@ -140,14 +140,14 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                         skus.Add(stock_Info);
                     }
                     updateSkuWxVisitCornItems.Append(DecryptString(209804));
-                    log2 = string.Format(DecryptString(322106), recallCount);
+                    log = string.Format(DecryptString(322106), recallCount);
                     // Sale status is reopened before the stock for the same batch is posted.
                     if (unselectSpu.Count > 0)
                     {
                         var unselectItems = JsonConvert.SerializeObject(unselectSpu);
                         UpdateSellStatus(branchNo, app_poi_code, unselectItems, 1);
                     }
-                    log2 = string.Format(DecryptString(322140), recallCount);
+                    log = string.Format(DecryptString(322140), recallCount);
                     Hashtable items = new Hashtable();
                     items.Add(DecryptString(315620), app_poi_code);
                     // The stock list is serialized to JSON, UTF-8 encoded, compressed and then
@@ -164,7 +164,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                         }
                         else args += itemKey + DecryptString(222022) + items[itemKey];
                     }
-                    log2 = string.Format(DecryptString(322194), recallCount);
+                    log = string.Format(DecryptString(322194), recallCount);
                     string result;
                     // Each batch gets at most four attempts, one second apart. When the fourth
                     // fails, the whole store returns -1, although earlier batches have already
@@ -190,7 +190,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                             }
                         }
                     }
-                    log2 = string.Format(DecryptString(322368), recallCount);
+                    log = string.Format(DecryptString(322368), recallCount);
                     Dictionary<string, object> mapData = JsonTools.JavaJsonToObject<Dictionary<string, object>>(result);
                     bool doRecall = false;
                     if (mapData != null && mapData.ContainsKey(DecryptString(68866)) && mapData[DecryptString(68866)] != null && mapData[DecryptString(68866)].ToString().Trim() == DecryptString(322398))
@@ -210,7 +210,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                     // the success value, so the recorded stock reflects only accepted batches.
                     if (!doRecall)
                     {
-                        log2 = string.Format(DecryptString(322422), recallCount);
+                        log = string.Format(DecryptString(322422), recallCount);
                         try
                         {
                             sqlConnection.Execute(updateSkuWxVisitCornItems.ToString(), para2, null, 20000, CommandType.Text);

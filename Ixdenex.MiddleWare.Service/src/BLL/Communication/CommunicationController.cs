@@ -111,10 +111,10 @@ namespace Ixdenex.MiddleWare.Service.BLL.Communication
         }
         private void DoConnectionRemote()
         {
-            string str1;
-            str1 = string.Format("cmw={0}&datatime={1}&siteName={2}&siteCode={3}&uid={4}&CompanyId={5}&username={6}&OfficeName={7}",
+            string postData;
+            postData = string.Format("cmw={0}&datatime={1}&siteName={2}&siteCode={3}&uid={4}&CompanyId={5}&username={6}&OfficeName={7}",
                 SerialNo, UserId);
-            byte[] byteArray = Encoding.ASCII.GetBytes(str1);
+            byte[] byteArray = Encoding.ASCII.GetBytes(postData);
             try
             {
                 // This is a process-wide setting that affects every ServicePoint created after it,

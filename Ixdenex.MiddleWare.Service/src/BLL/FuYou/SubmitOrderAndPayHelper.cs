@@ -201,41 +201,41 @@ namespace Ixdenex.MiddleWare.Service.BLL.FuYou
                 else
                 {
                     strParam = System.Web.HttpUtility.UrlDecode(strParam, System.Text.Encoding.GetEncoding(Config.Charset));
-                    var dic1 = JsonTools.FromXml(strParam);
-                    if (dic1.ContainsKey("ap_inner_resp"))
+                    var reply = JsonTools.FromXml(strParam);
+                    if (reply.ContainsKey("ap_inner_resp"))
                     {
-                        var result2 = new W82OrderResult
+                        var result = new W82OrderResult
                         {
-                            TradeNO = dic1.ContainsKey("ps_orderid") ? dic1["ps_orderid"].ToString() : "",
-                            Code = dic1.ContainsKey("ps_orderid") ? dic1["ps_orderid"].ToString() : "",
-                            Desc = (dic1.ContainsKey("result_code") ? dic1["result_code"].ToString() + "：" : "") + GetErrorDescribe(dic1["ap_inner_resp"].ToString()) + (dic1.ContainsKey("scanpay_info") ? dic1["scanpay_info"].ToString() : ""),
-                            BuyerLogonID = dic1.ContainsKey("buyer_id") ? dic1["buyer_id"].ToString() : ""
+                            TradeNO = reply.ContainsKey("ps_orderid") ? reply["ps_orderid"].ToString() : "",
+                            Code = reply.ContainsKey("ps_orderid") ? reply["ps_orderid"].ToString() : "",
+                            Desc = (reply.ContainsKey("result_code") ? reply["result_code"].ToString() + "：" : "") + GetErrorDescribe(reply["ap_inner_resp"].ToString()) + (reply.ContainsKey("scanpay_info") ? reply["scanpay_info"].ToString() : ""),
+                            BuyerLogonID = reply.ContainsKey("buyer_id") ? reply["buyer_id"].ToString() : ""
                         };
 
                         if (payType == "WECHAT")
-                            result2.TradeNO = "wx@" + result2.TradeNO;
+                            result.TradeNO = "wx@" + result.TradeNO;
                         else if (payType == "ALIPAY")
-                            result2.TradeNO = "alipay@" + result2.TradeNO;
+                            result.TradeNO = "alipay@" + result.TradeNO;
 
-                        switch (dic1["ap_inner_resp"].ToString())
+                        switch (reply["ap_inner_resp"].ToString())
                         {
                             case "000001":
                             case "200504":
                             case "200212":
-                                result2.State = 2;
+                                result.State = 2;
                                 break;
                             case "000000":
-                                result2.State = 4;
+                                result.State = 4;
                                 break;
                             case "200900":
                             case "200211":
                             case "000005":
                             case "100202":
                             default:
-                                result2.State = -1;
+                                result.State = -1;
                                 break;
                         }
-                        return result2;
+                        return result;
                     }
                     else
                         return new W82OrderResult()
@@ -317,36 +317,36 @@ namespace Ixdenex.MiddleWare.Service.BLL.FuYou
                 else
                 {
                     strParam = System.Web.HttpUtility.UrlDecode(strParam, System.Text.Encoding.GetEncoding(Config.Charset));
-                    var dic1 = JsonTools.FromXml(strParam);
-                    if (dic1.ContainsKey("ap_inner_resp"))
+                    var reply = JsonTools.FromXml(strParam);
+                    if (reply.ContainsKey("ap_inner_resp"))
                     {
-                        var result2 = new W82OrderResult
+                        var result = new W82OrderResult
                         {
-                            TradeNO = dic1.ContainsKey("ps_orderid") ? dic1["ps_orderid"].ToString() : "",
-                            Code = dic1.ContainsKey("ps_orderid") ? dic1["ps_orderid"].ToString() : "",
-                            Desc = (dic1.ContainsKey("result_code") ? dic1["result_code"].ToString() + "：" : "") + GetErrorDescribe(dic1["ap_inner_resp"].ToString()) + (dic1.ContainsKey("scanpay_info") ? dic1["scanpay_info"].ToString() : ""),
-                            BuyerLogonID = dic1.ContainsKey("buyer_id") ? dic1["buyer_id"].ToString() : ""
+                            TradeNO = reply.ContainsKey("ps_orderid") ? reply["ps_orderid"].ToString() : "",
+                            Code = reply.ContainsKey("ps_orderid") ? reply["ps_orderid"].ToString() : "",
+                            Desc = (reply.ContainsKey("result_code") ? reply["result_code"].ToString() + "：" : "") + GetErrorDescribe(reply["ap_inner_resp"].ToString()) + (reply.ContainsKey("scanpay_info") ? reply["scanpay_info"].ToString() : ""),
+                            BuyerLogonID = reply.ContainsKey("buyer_id") ? reply["buyer_id"].ToString() : ""
                         };
 
-                        switch (dic1["ap_inner_resp"].ToString())
+                        switch (reply["ap_inner_resp"].ToString())
                         {
                             case "000001":
                             case "200504":
                             case "200212":
-                                result2.State = 2;
+                                result.State = 2;
                                 break;
                             case "000000":
-                                result2.State = 4;
+                                result.State = 4;
                                 break;
                             case "200900":
                             case "200211":
                             case "000005":
                             case "100202":
                             default:
-                                result2.State = -1;
+                                result.State = -1;
                                 break;
                         }
-                        return result2;
+                        return result;
                     }
                     else
                         return new W82OrderResult()
@@ -412,60 +412,60 @@ namespace Ixdenex.MiddleWare.Service.BLL.FuYou
                 else
                 {
                     strParam = System.Web.HttpUtility.UrlDecode(strParam, System.Text.Encoding.GetEncoding(Config.Charset));
-                    var dic1 = JsonTools.FromXml(strParam);
-                    if (dic1.ContainsKey("ap_inner_resp"))
+                    var reply = JsonTools.FromXml(strParam);
+                    if (reply.ContainsKey("ap_inner_resp"))
                     {
-                        var result2 = new W82QueryResult
+                        var result = new W82QueryResult
                         {
-                            TradeNO = dic1.ContainsKey("ps_orderid") ? dic1["ps_orderid"].ToString() : "",
-                            Code = dic1.ContainsKey("ap_inner_resp") ? dic1["ap_inner_resp"].ToString() : "",
-                            Desc = GetErrorDescribe(dic1["ap_inner_resp"].ToString()) + (dic1.ContainsKey("scanpay_info") ? dic1["scanpay_info"].ToString() : ""),
+                            TradeNO = reply.ContainsKey("ps_orderid") ? reply["ps_orderid"].ToString() : "",
+                            Code = reply.ContainsKey("ap_inner_resp") ? reply["ap_inner_resp"].ToString() : "",
+                            Desc = GetErrorDescribe(reply["ap_inner_resp"].ToString()) + (reply.ContainsKey("scanpay_info") ? reply["scanpay_info"].ToString() : ""),
                         };
                         if (paytype == "WECHAT")
-                            result2.TradeNO = "wx@" + result2.TradeNO;
+                            result.TradeNO = "wx@" + result.TradeNO;
                         else if (paytype == "ALIPAY")
-                            result2.TradeNO = "alipay@" + result2.TradeNO;
+                            result.TradeNO = "alipay@" + result.TradeNO;
 
-                        switch (dic1["ap_inner_resp"].ToString())
+                        switch (reply["ap_inner_resp"].ToString())
                         {
                             case "000001":
                             case "200504":
-                                if (dic1.ContainsKey("transaction_status"))
+                                if (reply.ContainsKey("transaction_status"))
                                 {
-                                    switch (dic1["transaction_status"].ToString().ToUpper())
+                                    switch (reply["transaction_status"].ToString().ToUpper())
                                     {
                                         case "00":
-                                            result2.State = 1;
+                                            result.State = 1;
                                             break;
                                         case "Y":
-                                            result2.State = 2;
+                                            result.State = 2;
                                             break;
                                         case "Z":
                                         case "03":
                                         case "E":
                                         case "20":
                                         case "04":
-                                            result2.State = 0;
+                                            result.State = 0;
                                             break;
                                         default:
-                                            result2.State = 4;
+                                            result.State = 4;
                                             break;
                                     }
                                 }
                                 else
-                                    result2.State = 4;
+                                    result.State = 4;
                                 break;
                             case "200212":
-                                result2.State = 2;
+                                result.State = 2;
                                 break;
                             case "000000":
-                                result2.State = 4;
+                                result.State = 4;
                                 break;
                             default:
-                                result2.State = 0;
+                                result.State = 0;
                                 break;
                         }
-                        return result2;
+                        return result;
                     }
                     else
                         return new W82QueryResult()
@@ -538,33 +538,33 @@ namespace Ixdenex.MiddleWare.Service.BLL.FuYou
                 else
                 {
                     strParam = System.Web.HttpUtility.UrlDecode(strParam, System.Text.Encoding.GetEncoding(Config.Charset));
-                    var dic1 = JsonTools.FromXml(strParam);
-                    if (dic1.ContainsKey("ap_inner_resp"))
+                    var reply = JsonTools.FromXml(strParam);
+                    if (reply.ContainsKey("ap_inner_resp"))
                     {
-                        var result2 = new W82RefundResult
+                        var result = new W82RefundResult
                         {
-                            TradeNO = dic1.ContainsKey("ps_refund_orderid") ? dic1["ps_refund_orderid"].ToString() : "",
-                            Code = dic1.ContainsKey("ap_inner_resp") ? dic1["ap_inner_resp"].ToString() : "",
-                            Desc = GetErrorDescribe(dic1["ap_inner_resp"].ToString()) + (dic1.ContainsKey("scanpay_info") ? dic1["scanpay_info"].ToString() : "")
+                            TradeNO = reply.ContainsKey("ps_refund_orderid") ? reply["ps_refund_orderid"].ToString() : "",
+                            Code = reply.ContainsKey("ap_inner_resp") ? reply["ap_inner_resp"].ToString() : "",
+                            Desc = GetErrorDescribe(reply["ap_inner_resp"].ToString()) + (reply.ContainsKey("scanpay_info") ? reply["scanpay_info"].ToString() : "")
                         };
 
-                        switch (dic1["ap_inner_resp"].ToString())
+                        switch (reply["ap_inner_resp"].ToString())
                         {
                             case "000001":
                             case "200504":
-                                result2.State = 1;
+                                result.State = 1;
                                 break;
                             case "200212":
-                                result2.State = 2;
+                                result.State = 2;
                                 break;
                             case "000000":
-                                result2.State = 4;
+                                result.State = 4;
                                 break;
                             default:
-                                result2.State = 0;
+                                result.State = 0;
                                 break;
                         }
-                        return result2;
+                        return result;
                     }
                     else
                         return new W82RefundResult()

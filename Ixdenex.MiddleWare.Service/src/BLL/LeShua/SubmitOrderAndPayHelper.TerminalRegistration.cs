@@ -148,7 +148,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
                     serialNo = current;
                 }
                 // client_sn is sent empty and action is fixed at "1" for every registration.
-                var terminalIdentity1 = new PayTerminalIdentity()
+                var terminalIdentity = new PayTerminalIdentity()
                 {
                     action = "1",
                     serial_no = current.ToString().PadLeft(20, '0'),
@@ -177,21 +177,21 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
                 // Every other result state ends the loop by returning or throwing. Only
                 // StopService goes round again.
                 var attempts = 1;
-                var result1 = CreateDeviceId(terminalIdentity1);
+                var registration = CreateDeviceId(terminalIdentity);
                 while (true)
                 {
-                    var state = result1.state;
+                    var state = registration.state;
                     switch (state)
                     {
                         case TerminalActionResult.Succed:
                             {
                                 //第一次申请设备，保存
-                                SaveDevice(terminalIdentity1, result1.result);
+                                SaveDevice(terminalIdentity, registration.result);
                                 // The device is cached only after the insert returns. If
                                 // SaveDevice throws, the id is not cached and the next call
                                 // registers the terminal again.
-                                dic[branchnoPosno] = result1.result;
-                                return result1.result;
+                                dic[branchnoPosno] = registration.result;
+                                return registration.result;
                             }
                         case TerminalActionResult.StopService:
                             {
@@ -203,15 +203,15 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
                                     throw new Exception("乐刷终端服务暂停，请稍后再试");
                                 }
                                 attempts++;
-                                result1 = CreateDeviceId(terminalIdentity1);
+                                registration = CreateDeviceId(terminalIdentity);
                                 continue;
                             }
-                        case TerminalActionResult.Faild: { throw new Exception("申请乐刷终端设备失败：" + result1.message); }
+                        case TerminalActionResult.Faild: { throw new Exception("申请乐刷终端设备失败：" + registration.message); }
                         // The merchant stays blocked for the life of the process, because nothing
                         // shown ever removes an entry from errorMchIds.
-                        case TerminalActionResult.ErrorMchId: { errorMchIds.TryAdd(terminalIdentity1.mch_id, 0); throw new Exception("ErrorMchId"); }
+                        case TerminalActionResult.ErrorMchId: { errorMchIds.TryAdd(terminalIdentity.mch_id, 0); throw new Exception("ErrorMchId"); }
                         case TerminalActionResult.Retry: { throw new Exception("乐刷终端设备申请需要重试"); }
-                        case TerminalActionResult.LocalError: { throw new Exception(result1.message); }
+                        case TerminalActionResult.LocalError: { throw new Exception(registration.message); }
                         default:
                             throw new Exception("未知的终端设备申请结果");
                     }

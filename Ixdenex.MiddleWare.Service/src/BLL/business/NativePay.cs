@@ -75,22 +75,22 @@ namespace Ixdenex.MiddleWare.Service.BLL.business
                 data.SetValue("product_id", "123456789");//商品ID
                 #region 支付结果提交
 
-                WxPayData result1 = WxPayApi.UnifiedOrder(branchNo, data, 30);//调用统一下单接口
+                WxPayData reply = WxPayApi.UnifiedOrder(branchNo, data, 30);//调用统一下单接口
 
                 // A response with no return_code, or with return_code FAIL, skips this block and
                 // ends in the State -1 path below.
-                if (result1.IsSet("return_code") && result1.GetValue("return_code").ToString() != "FAIL")
+                if (reply.IsSet("return_code") && reply.GetValue("return_code").ToString() != "FAIL")
                 {
                     // The response signature is checked before any business field is read. If the
                     // check throws, the catch below returns State 0.
-                    result1.CheckSign();
-                    if (result1.GetValue("return_code").ToString() == "SUCCESS" && result1.GetValue("result_code").ToString() == "SUCCESS")
+                    reply.CheckSign();
+                    if (reply.GetValue("return_code").ToString() == "SUCCESS" && reply.GetValue("result_code").ToString() == "SUCCESS")
                     {
                         result.State = 1;
                         // resultDesc is optional. When present, it is appended after a colon.
-                        result.Desc = "下单成功" + (result1.GetValue("resultDesc") == null ? "" : "：" + result1.GetValue("resultDesc").ToString());
-                        result.Code = result1.GetValue("return_code").ToString();
-                        result.Qrcode = result1.GetValue("code_url").ToString();
+                        result.Desc = "下单成功" + (reply.GetValue("resultDesc") == null ? "" : "：" + reply.GetValue("resultDesc").ToString());
+                        result.Code = reply.GetValue("return_code").ToString();
+                        result.Qrcode = reply.GetValue("code_url").ToString();
                         // If the QR image cannot be built, State drops to 0, but Qrcode and Code
                         // keep the gateway values. Desc may then be replaced by the helper through
                         // the ref argument.
@@ -102,13 +102,13 @@ namespace Ixdenex.MiddleWare.Service.BLL.business
                     }
                     // When the call succeeded but the business result failed without an err_code,
                     // return_msg is appended to Desc if present.
-                    if (result1.GetValue("err_code") == null)
+                    if (reply.GetValue("err_code") == null)
                     {
                         result.State = 0;
-                        result.Desc = "微信支付业务处理支付异常" + (result1.GetValue("return_msg") == null ? "" : result1.GetValue("return_msg"));
+                        result.Desc = "微信支付业务处理支付异常" + (reply.GetValue("return_msg") == null ? "" : reply.GetValue("return_msg"));
                         return result;
                     }
-                    string errCode = result1.GetValue("err_code").ToString();
+                    string errCode = reply.GetValue("err_code").ToString();
                     // Only USERPAYING gives a non-zero State (2). Every listed code gives State 0
                     // with a fixed message and leaves Code unset.
                     switch (errCode)
@@ -209,8 +209,8 @@ namespace Ixdenex.MiddleWare.Service.BLL.business
                         // logged, and the text the helper returns becomes Desc.
                         default:
                             result.State = 0;
-                            result.Code = result1.GetValue("err_code").ToString();
-                            result.Desc = Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("NativePay", "未知错误" + result1.ToPrintStr());
+                            result.Code = reply.GetValue("err_code").ToString();
+                            result.Desc = Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("NativePay", "未知错误" + reply.ToPrintStr());
                             break;
                     }
                     return result;
@@ -218,8 +218,8 @@ namespace Ixdenex.MiddleWare.Service.BLL.business
                 // State -1 marks a failed or missing return_code. State 0 marks a business
                 // failure, and State 2 marks USERPAYING.
                 result.State = -1;
-                result.Code = result1.GetValue("return_code").ToString();
-                result.Desc = Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("NativePay", string.Format("支付状态异常{0}", result1.ToPrintStr()));
+                result.Code = reply.GetValue("return_code").ToString();
+                result.Desc = Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase("NativePay", string.Format("支付状态异常{0}", reply.ToPrintStr()));
                 return result; 
                 #endregion
             }
