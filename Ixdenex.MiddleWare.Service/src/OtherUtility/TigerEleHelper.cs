@@ -216,8 +216,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             hashtable.Add("action", action);
             hashtable.Add("body", body);
             hashtable.Add("sign", secret);
-            Hashtable hashtable2 = hashtable;
-            ArrayList keys = new ArrayList(hashtable2.Keys);
+            ArrayList keys = new ArrayList(hashtable.Keys);
             // Keys are sorted ordinally so both sides hash the pairs in the same order; action,
             // app_id, body, nonce, request_id, sign, sign_method, timestamp.
             keys.Sort();
@@ -232,7 +231,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                 {
                     query += "&";
                 }
-                query = query + key + "=" + hashtable2[key];
+                query = query + key + "=" + hashtable[key];
             }
             // The MD5 is taken over the sorted pairs including sign=secret, so the secret enters
             // the hash; the digest is appended as "key", which is why a "key" entry is skipped in

@@ -131,7 +131,6 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             scope.branch_no = branch_no;
             try
             {
-                bool flag;
                 RepairTask task = new RepairTask();
                 task.scope = scope;
                 task.url = DecryptString(327946);
@@ -159,8 +158,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                 }
                 // Reaching this point reports success for this branch whether or not any worker
                 // was started.
-                flag = true;
-                return flag;
+                return true;
             }
             catch (Exception exception)
             {

@@ -14,7 +14,6 @@ namespace Ixdenex.MiddleWare.Service.BLL.OkPaySDK
         {
             OKPayData ret;
             W82OrderResult result;
-            W82OrderResult result2;
             try
             {
                 para.clientNo = PayConfig.clientNo;
@@ -27,31 +26,28 @@ namespace Ixdenex.MiddleWare.Service.BLL.OkPaySDK
                 if (ret.GetValue("code").ToString() == "00000" && ret.GetValue("desc").ToString() == "00005")
                 {
                     OKLog.Debug("OKPAY", "OKPayApi.Micropay:" + ret.ToXml());
-                    result2 = new W82OrderResult();
-                    result2.State = 1;
-                    result2.Desc = "指令发送成功";
-                    result2.Code = ret.GetValue("code").ToString();
-                    result2.TradeNO = ret.GetValue("orderno").ToString();
-                    result = result2;
+                    result = new W82OrderResult();
+                    result.State = 1;
+                    result.Desc = "指令发送成功";
+                    result.Code = ret.GetValue("code").ToString();
+                    result.TradeNO = ret.GetValue("orderno").ToString();
                 }
                 else
                 {
                     OKLog.Error("OKPAY", "MicroPay:" + ret.ToXml());
-                    result2 = new W82OrderResult();
-                    result2.State = 0;
-                    result2.Code = ret.GetValue("code").ToString();
-                    result2.Desc = ret.GetValue("desc").ToString();
-                    result = result2;
+                    result = new W82OrderResult();
+                    result.State = 0;
+                    result.Code = ret.GetValue("code").ToString();
+                    result.Desc = ret.GetValue("desc").ToString();
                 }
             }
             catch (Exception exp)
             {
                 OKLog.Error("OKPAY", "MicroPay:" + exp.Message);
-                result2 = new W82OrderResult();
-                result2.Desc = "OKPAY接口异常:" + exp.ToString();
-                result2.Code = "999";
-                result2.State = -1;
-                result = result2;
+                result = new W82OrderResult();
+                result.Desc = "OKPAY接口异常:" + exp.ToString();
+                result.Code = "999";
+                result.State = -1;
             }
             return result;
         }
@@ -96,52 +92,50 @@ namespace Ixdenex.MiddleWare.Service.BLL.OkPaySDK
             try
             {
                 OKPayData ret = OKPayApi.OrderQuery(QueryPara.ToPayData(), PayConfig.clientKey, PayConfig.MainUrl, 6);
-                W82QueryResult result2 = new W82QueryResult();
+                result = new W82QueryResult();
                 string code = ret.GetValue("code").ToString();
                 if (code == "00000")
                 {
                     string TransStatus = ret.GetValue("TransStatus").ToString();
                     if (TransStatus == "00024")
                     {
-                        result2.State = 1;
-                        result2.Desc = "指令发送成功";
-                        result2.Code = ret.GetValue("code").ToString();
-                        result2.TradeNO = ret.GetValue("orderno").ToString();
+                        result.State = 1;
+                        result.Desc = "指令发送成功";
+                        result.Code = ret.GetValue("code").ToString();
+                        result.TradeNO = ret.GetValue("orderno").ToString();
                     }
                     else if (TransStatus == "00026")//旧指令待发送状态
                     {
-                        result2.State = 2;
-                        result2.Desc = "指令待发送";
-                        result2.Code = ret.GetValue("code").ToString();
-                        result2.TradeNO = ret.GetValue("orderno").ToString();
+                        result.State = 2;
+                        result.Desc = "指令待发送";
+                        result.Code = ret.GetValue("code").ToString();
+                        result.TradeNO = ret.GetValue("orderno").ToString();
                     }
                     else
                     {
                         // Any status other than 00024 or 00026 is reported as still processing
                         // rather than as failed.
-                        result2.State = 5;
-                        result2.Desc = "指令处理中";
-                        result2.Code = ret.GetValue("code").ToString();
-                        result2.TradeNO = ret.GetValue("orderno").ToString();
+                        result.State = 5;
+                        result.Desc = "指令处理中";
+                        result.Code = ret.GetValue("code").ToString();
+                        result.TradeNO = ret.GetValue("orderno").ToString();
                     }
                 }
                 else
                 {
-                    result2.State = 0;
-                    result2.Desc = ret.GetValue("desc").ToString();
-                    result2.Code = ret.GetValue("code").ToString();
+                    result.State = 0;
+                    result.Desc = ret.GetValue("desc").ToString();
+                    result.Code = ret.GetValue("code").ToString();
                 }
-                result = result2;
             }
             catch (Exception exp)
             {
                 // An exception during the query gives State -1 and code "999". The description
                 // still says processing, so the payment outcome is unknown.
-                W82QueryResult result2 = new W82QueryResult();
-                result2.Desc = "指令处理中:" + exp.ToString();
-                result2.Code = "999";
-                result2.State = -1;
-                result = result2;
+                result = new W82QueryResult();
+                result.Desc = "指令处理中:" + exp.ToString();
+                result.Code = "999";
+                result.State = -1;
             }
             return result;
         }
