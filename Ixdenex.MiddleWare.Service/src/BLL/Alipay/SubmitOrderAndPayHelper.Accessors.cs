@@ -17,15 +17,15 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
 		/// InvalidCastException, and a null reply throws NullReferenceException.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object GetPayTradeNo(object a)
+		internal static object GetPayTradeNo(object response)
 		{
-			return ((AlipayTradePayResponse)a).TradeNo;
+			return ((AlipayTradePayResponse)response).TradeNo;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object GetPayBuyerLogonId(object a)
+		internal static object GetPayBuyerLogonId(object response)
 		{
-			return ((AlipayTradePayResponse)a).BuyerLogonId;
+			return ((AlipayTradePayResponse)response).BuyerLogonId;
 		}
 
 		/// <summary>
@@ -33,77 +33,77 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
 		/// TrimText.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static int GetStringLength(object a)
+		internal static int GetStringLength(object text)
 		{
-			return ((string)a).Length;
+			return ((string)text).Length;
 		}
 
 		/// <summary>
-		/// b is the start index and c the length. A negative value, or b + c past the end, throws
-		/// ArgumentOutOfRangeException. For "ABCDEF", b = 2 and c = 3 give "CDE".
+		/// A negative startIndex or length, or startIndex + length past the end, throws
+		/// ArgumentOutOfRangeException. For "ABCDEF", startIndex = 2 and length = 3 give "CDE".
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object ExtractSubstring(object a, int b, int c)
+		internal static object ExtractSubstring(object text, int startIndex, int length)
 		{
-			return ((string)a).Substring(b, c);
+			return ((string)text).Substring(startIndex, length);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object GetPayBuyerUserId(object a)
+		internal static object GetPayBuyerUserId(object response)
 		{
-			return ((AlipayTradePayResponse)a).BuyerUserId;
+			return ((AlipayTradePayResponse)response).BuyerUserId;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static int CountFundBills(object a)
+		internal static int CountFundBills(object fundBills)
 		{
-			return ((List<TradeFundBill>)a).Count;
+			return ((List<TradeFundBill>)fundBills).Count;
 		}
 
 		/// <summary>
-		/// b must be an object[]. Any other non-null type throws InvalidCastException, and a
+		/// args must be an object[]. Any other non-null type throws InvalidCastException, and a
 		/// placeholder index past its last element throws FormatException.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object FormatText(object a, object b)
+		internal static object FormatText(object format, object args)
 		{
-			return string.Format((string)a, (object[])b);
+			return string.Format((string)format, (object[])args);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object InvokeCancel(object a, object b)
+		internal static object InvokeCancel(object bizContent, object branchNo)
 		{
-			return Cancel(a, b);
+			return Cancel(bizContent, branchNo);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object GetResponseBody(object a)
+		internal static object GetResponseBody(object response)
 		{
-			return ((AopResponse)a).Body;
+			return ((AopResponse)response).Body;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object GetCancelTradeNo(object a)
+		internal static object GetCancelTradeNo(object response)
 		{
-			return ((AlipayTradeCancelResponse)a).TradeNo;
+			return ((AlipayTradeCancelResponse)response).TradeNo;
 		}
 
 		/// <summary>
 		/// Unlike the other string helpers, a null argument does not throw here; it hashes to 0.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static uint HashString(object a)
+		internal static uint HashString(object text)
 		{
-			return global::StringHasher.ComputeStringHash((string)a);
+			return global::StringHasher.ComputeStringHash((string)text);
 		}
 
 		/// <summary>
 		/// A null part is joined as an empty string instead of throwing.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object ConcatFour(object a, object b, object c, object d)
+		internal static object ConcatFour(object first, object second, object third, object fourth)
 		{
-			return string.Concat((string)a, (string)b, (string)c, (string)d);
+			return string.Concat((string)first, (string)second, (string)third, (string)fourth);
 		}
 
 		/// <summary>
@@ -111,15 +111,15 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
 		/// already be the serialized request.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetPrecreateBizContent(object a, object b)
+		internal static void SetPrecreateBizContent(object request, object bizContent)
 		{
-			((AlipayTradePrecreateRequest)a).BizContent = (string)b;
+			((AlipayTradePrecreateRequest)request).BizContent = (string)bizContent;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetCancelBizContent(object a, object b)
+		internal static void SetCancelBizContent(object request, object bizContent)
 		{
-			((AlipayTradeCancelRequest)a).BizContent = (string)b;
+			((AlipayTradeCancelRequest)request).BizContent = (string)bizContent;
 		}
 
 		/// <summary>
@@ -127,133 +127,133 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
 		/// ArgumentOutOfRangeException.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SleepMilliseconds(int a)
+		internal static void SleepMilliseconds(int milliseconds)
 		{
-			Thread.Sleep(a);
+			Thread.Sleep(milliseconds);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object GetCancelRetryFlag(object a)
+		internal static object GetCancelRetryFlag(object response)
 		{
-			return ((AlipayTradeCancelResponse)a).RetryFlag;
+			return ((AlipayTradeCancelResponse)response).RetryFlag;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetQueryBizContent(object a, object b)
+		internal static void SetQueryBizContent(object request, object bizContent)
 		{
-			((AlipayTradeQueryRequest)a).BizContent = (string)b;
+			((AlipayTradeQueryRequest)request).BizContent = (string)bizContent;
 		}
 
 		/// <summary>
-		/// Setting c to true ignores case under the current culture. Only the sign of the result
+		/// Setting ignoreCase to true ignores case under the current culture. Only the sign of the result
 		/// means anything, so compare it with 0.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static int CompareStrings(object a, object b, bool c)
+		internal static int CompareStrings(object left, object right, bool ignoreCase)
 		{
-			return string.Compare((string)a, (string)b, c);
+			return string.Compare((string)left, (string)right, ignoreCase);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object GetQueryTradeStatus(object a)
+		internal static object GetQueryTradeStatus(object response)
 		{
-			return ((AlipayTradeQueryResponse)a).TradeStatus;
+			return ((AlipayTradeQueryResponse)response).TradeStatus;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object GetQueryOutTradeNo(object a)
+		internal static object GetQueryOutTradeNo(object response)
 		{
-			return ((AlipayTradeQueryResponse)a).OutTradeNo;
+			return ((AlipayTradeQueryResponse)response).OutTradeNo;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object GetQueryTradeNo(object a)
+		internal static object GetQueryTradeNo(object response)
 		{
-			return ((AlipayTradeQueryResponse)a).TradeNo;
+			return ((AlipayTradeQueryResponse)response).TradeNo;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object GetQueryBuyerUserId(object a)
+		internal static object GetQueryBuyerUserId(object response)
 		{
-			return ((AlipayTradeQueryResponse)a).BuyerUserId;
+			return ((AlipayTradeQueryResponse)response).BuyerUserId;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object GetQueryBuyerLogonId(object a)
+		internal static object GetQueryBuyerLogonId(object response)
 		{
-			return ((AlipayTradeQueryResponse)a).BuyerLogonId;
+			return ((AlipayTradeQueryResponse)response).BuyerLogonId;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static Ixdenex.Alipay.Trade.W82QueryResult InvokeQueryOrder(object a, object b)
+		internal static Ixdenex.Alipay.Trade.W82QueryResult InvokeQueryOrder(object branchNo, object sheetNo)
 		{
-			return QueryOrder(a, b);
+			return QueryOrder(branchNo, sheetNo);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object TrimText(object a)
+		internal static object TrimText(object text)
 		{
-			return ((string)a).Trim();
+			return ((string)text).Trim();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object InvokeRefund(object a, object b)
+		internal static object InvokeRefund(object bizContent, object branchNo)
 		{
-			return Refund((string)a, (string)b);
+			return Refund((string)bizContent, (string)branchNo);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object GetRefundTradeNo(object a)
+		internal static object GetRefundTradeNo(object response)
 		{
-			return ((AlipayTradeRefundResponse)a).TradeNo;
+			return ((AlipayTradeRefundResponse)response).TradeNo;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object GetRefundBuyerUserId(object a)
+		internal static object GetRefundBuyerUserId(object response)
 		{
-			return ((AlipayTradeRefundResponse)a).BuyerUserId;
+			return ((AlipayTradeRefundResponse)response).BuyerUserId;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object GetRefundBuyerLogonId(object a)
+		internal static object GetRefundBuyerLogonId(object response)
 		{
-			return ((AlipayTradeRefundResponse)a).BuyerLogonId;
+			return ((AlipayTradeRefundResponse)response).BuyerLogonId;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static int GetBuilderLength(object a)
+		internal static int GetBuilderLength(object builder)
 		{
-			return ((StringBuilder)a).Length;
+			return ((StringBuilder)builder).Length;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object InvokeQueryRefund(object a, object b)
+		internal static object InvokeQueryRefund(object bizContent, object branchNo)
 		{
-			return QueryRefund((string)a, (string)b);
+			return QueryRefund((string)bizContent, (string)branchNo);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object GetRefundQueryTradeNo(object a)
+		internal static object GetRefundQueryTradeNo(object response)
 		{
-			return ((AlipayTradeFastpayRefundQueryResponse)a).TradeNo;
+			return ((AlipayTradeFastpayRefundQueryResponse)response).TradeNo;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object GetRefundReason(object a)
+		internal static object GetRefundReason(object response)
 		{
-			return ((AlipayTradeFastpayRefundQueryResponse)a).RefundReason;
+			return ((AlipayTradeFastpayRefundQueryResponse)response).RefundReason;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetRefundBizContent(object a, object b)
+		internal static void SetRefundBizContent(object request, object bizContent)
 		{
-			((AlipayTradeRefundRequest)a).BizContent = (string)b;
+			((AlipayTradeRefundRequest)request).BizContent = (string)bizContent;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetRefundQueryBizContent(object a, object b)
+		internal static void SetRefundQueryBizContent(object request, object bizContent)
 		{
-			((AlipayTradeFastpayRefundQueryRequest)a).BizContent = (string)b;
+			((AlipayTradeFastpayRefundQueryRequest)request).BizContent = (string)bizContent;
 		}
 	}
 }

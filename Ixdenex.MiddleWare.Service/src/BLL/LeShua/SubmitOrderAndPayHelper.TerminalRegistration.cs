@@ -300,61 +300,61 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
         /// Parsing follows the current culture. A null or non-numeric value throws instead of
         /// returning a default.
         /// </summary>
-        internal static double ParseDouble(object a)
+        internal static double ParseDouble(object text)
         {
-            return double.Parse((string)a);
+            return double.Parse((string)text);
         }
 
         /// <summary>
         /// Math.Round defaults to banker's rounding, so 2.345 rounded to two places can give 2.34,
         /// not 2.35.
         /// </summary>
-        internal static double RoundDouble(double a, int b)
+        internal static double RoundDouble(double value, int digits)
         {
-            return Math.Round(a, b);
+            return Math.Round(value, digits);
         }
 
-        internal static object ToJson(object a)
+        internal static object ToJson(object value)
         {
-            return JsonTools.JavaObjectToJson((object)a);
+            return JsonTools.JavaObjectToJson((object)value);
         }
 
-        internal static void SetGoodsId(object a, object b)
+        internal static void SetGoodsId(object item, object goodsId)
         {
-            var new_item = (SubmitOrderAndPayHelper.new_item) a;
-            new_item.goods_id = (string) b;
+            var new_item = (SubmitOrderAndPayHelper.new_item) item;
+            new_item.goods_id = (string) goodsId;
         }
 
-        internal static void SetGoodsName(object a, object b)
+        internal static void SetGoodsName(object item, object goodsName)
         {
-            var new_item = (SubmitOrderAndPayHelper.new_item) a;
-            new_item.goods_name = (string) b;
+            var new_item = (SubmitOrderAndPayHelper.new_item) item;
+            new_item.goods_name = (string) goodsName;
         }
 
         /// <summary>
         /// The price is stored as an int. Any conversion from a decimal amount has to happen before
         /// this call.
         /// </summary>
-        internal static void SetPrice(object a, int value)
+        internal static void SetPrice(object item, int value)
         {
-            var new_item = (SubmitOrderAndPayHelper.new_item) a;
+            var new_item = (SubmitOrderAndPayHelper.new_item) item;
             new_item.price = (int) value;
         }
 
-        internal static void SetQuantity(object a, int value)
+        internal static void SetQuantity(object item, int value)
         {
-            var new_item = (SubmitOrderAndPayHelper.new_item) a;
+            var new_item = (SubmitOrderAndPayHelper.new_item) item;
             new_item.quantity = (int) value;
         }
 
-        internal static object ConcatThree(object a, object b, object c)
+        internal static object ConcatThree(object first, object second, object third)
         {
-            return (object) string.Concat((string) a, (string) b, (string) c);
+            return (object) string.Concat((string) first, (string) second, (string) third);
         }
 
-        internal static object CallGetTerminalInfo(object a, object b, object c)
+        internal static object CallGetTerminalInfo(object mchId, object branchNo, object posNo)
         {
-            return GetTerminalInfo((string)a, (string)b, (string)c);
+            return GetTerminalInfo((string)mchId, (string)branchNo, (string)posNo);
         }
 
         internal static Guid CreateGuid()
@@ -362,14 +362,14 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
             return Guid.NewGuid();
         }
 
-        internal static object ConcatTwo(object a, object b)
+        internal static object ConcatTwo(object first, object second)
         {
-            return (object) string.Concat((string) a, (string) b);
+            return (object) string.Concat((string) first, (string) second);
         }
 
-        internal static object ConcatFour(object a, object b, object c, object d)
+        internal static object ConcatFour(object first, object second, object third, object fourth)
         {
-            return (object) string.Concat((string) a, (string) b, (string) c, (string) d);
+            return (object) string.Concat((string) first, (string) second, (string) third, (string) fourth);
         }
 
         internal static object GetUtf8Encoding()
@@ -382,37 +382,37 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
             return GlobalHandler.GetPayConfig();
         }
 
-        internal static object GetLeshuaKey(object a)
+        internal static object GetLeshuaKey(object payConfig)
         {
-            return (object) ((GlobalHandler.PayConfig) a).leshua_key;
+            return (object) ((GlobalHandler.PayConfig) payConfig).leshua_key;
         }
 
-        internal static object EncodeBytes(object a, object b)
+        internal static object EncodeBytes(object encoding, object text)
         {
-            return (object) ((Encoding) a).GetBytes((string) b);
+            return (object) ((Encoding) encoding).GetBytes((string) text);
         }
 
-        internal static object Md5FromBytes(object a)
+        internal static object Md5FromBytes(object bytes)
         {
-            return (object) MD5Helper.GetMD5HashFromByte((byte[]) a);
+            return (object) MD5Helper.GetMD5HashFromByte((byte[]) bytes);
         }
 
         /// <summary>
         /// ToUpper uses the current culture, which can change letters such as "i" in some locales.
         /// </summary>
-        internal static object ToUpperText(object a)
+        internal static object ToUpperText(object text)
         {
-            return (object) ((string) a).ToUpper();
+            return (object) ((string) text).ToUpper();
         }
 
-        internal static object GetEncodingByName(object a)
+        internal static object GetEncodingByName(object name)
         {
-            return (object) Encoding.GetEncoding((string) a);
+            return (object) Encoding.GetEncoding((string) name);
         }
 
-        internal static bool GetHttpsTls(object a)
+        internal static bool GetHttpsTls(object args)
         {
-            return (bool) ((MiddleWareArgs) a).HttpsTls;
+            return (bool) ((MiddleWareArgs) args).HttpsTls;
         }
 
         internal static void SetDomainTest(bool state)
@@ -420,66 +420,66 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
             Config.DoMainTest(state);
         }
 
-        internal static object ConcatArray(object a)
+        internal static object ConcatArray(object parts)
         {
-            return (object) string.Concat((string[]) a);
+            return (object) string.Concat((string[]) parts);
         }
 
-        internal static void WritePayLog(object a, object b)
+        internal static void WritePayLog(object title, object message)
         {
-            LogService.Logger.WritePayLog((string) a, (string) b);
+            LogService.Logger.WritePayLog((string) title, (string) message);
         }
 
-        internal static object ConcatObjects(object a)
+        internal static object ConcatObjects(object parts)
         {
-            return (object) string.Concat((object[]) a);
+            return (object) string.Concat((object[]) parts);
         }
 
         /// <summary>
         /// This uses ordinal string comparison, so two nulls are equal and text differing only in
         /// case is not.
         /// </summary>
-        internal static bool NotEqualText(object a, object b)
+        internal static bool NotEqualText(object left, object right)
         {
-            return (string) a != (string) b;
+            return (string) left != (string) right;
         }
 
-        internal static object WriteErrorLog(object a, object b)
+        internal static object WriteErrorLog(object title, object message)
         {
-            return (object) Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase((string) a, (string) b);
+            return (object) Ixdenex.MiddleWare.Business.GlobalHelper.WriterErrorLogToDataBase((string) title, (string) message);
         }
 
-        internal static object GetExceptionMessage(object a)
+        internal static object GetExceptionMessage(object exception)
         {
-            return (object) ((Exception) a).Message;
+            return (object) ((Exception) exception).Message;
         }
 
         /// <summary>
         /// A null argument throws NullReferenceException instead of returning 0.
         /// </summary>
-        internal static int GetTextLength(object a)
+        internal static int GetTextLength(object text)
         {
-            return (int) ((string) a).Length;
+            return (int) ((string) text).Length;
         }
 
         /// <summary>
         /// A string already at or over the given width comes back unchanged and is never cut short.
         /// </summary>
-        internal static object PadLeftText(object a, int b, char c)
+        internal static object PadLeftText(object text, int totalWidth, char paddingChar)
         {
-            return (object) ((string) a).PadLeft((int) b, c);
+            return (object) ((string) text).PadLeft((int) totalWidth, paddingChar);
         }
 
-        internal static object FormatText(object a, object b, object c, object d)
+        internal static object FormatText(object format, object arg0, object arg1, object arg2)
         {
             // The format string must use only the placeholders {0} to {2}. A higher index throws
             // FormatException.
-            return (object) string.Format((string) a, b, c, d);
+            return (object) string.Format((string) format, arg0, arg1, arg2);
         }
 
-        internal static object CallBuildReturnOrder(object a)
+        internal static object CallBuildReturnOrder(object sheetNo)
         {
-            return BuildReturnOrder(a);
+            return BuildReturnOrder(sheetNo);
         }
     }
 }
