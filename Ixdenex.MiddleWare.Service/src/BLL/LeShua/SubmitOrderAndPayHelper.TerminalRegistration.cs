@@ -316,7 +316,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
 
         internal static object ToJson(object value)
         {
-            return JsonTools.JavaObjectToJson((object)value);
+            return JsonTools.JavaObjectToJson(value);
         }
 
         internal static void SetGoodsId(object item, object goodsId)
@@ -338,13 +338,13 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
         internal static void SetPrice(object item, int value)
         {
             var new_item = (SubmitOrderAndPayHelper.new_item) item;
-            new_item.price = (int) value;
+            new_item.price = value;
         }
 
         internal static void SetQuantity(object item, int value)
         {
             var new_item = (SubmitOrderAndPayHelper.new_item) item;
-            new_item.quantity = (int) value;
+            new_item.quantity = value;
         }
 
         internal static object ConcatThree(object first, object second, object third)
@@ -412,7 +412,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
 
         internal static bool GetHttpsTls(object args)
         {
-            return (bool) ((MiddleWareArgs) args).HttpsTls;
+            return ((MiddleWareArgs) args).HttpsTls;
         }
 
         internal static void SetDomainTest(bool state)
@@ -459,7 +459,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
         /// </summary>
         internal static int GetTextLength(object text)
         {
-            return (int) ((string) text).Length;
+            return ((string) text).Length;
         }
 
         /// <summary>
@@ -467,7 +467,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
         /// </summary>
         internal static object PadLeftText(object text, int totalWidth, char paddingChar)
         {
-            return (object) ((string) text).PadLeft((int) totalWidth, paddingChar);
+            return (object) ((string) text).PadLeft(totalWidth, paddingChar);
         }
 
         internal static object FormatText(object format, object arg0, object arg1, object arg2)
