@@ -7,7 +7,7 @@ using System.Windows.Forms;
 namespace Ixdenex.MiddleWare.UI.Action.MaShangFangXin
 {
     /// <summary>
-    /// The controls and members the settings code (UBaseSet.cs, UBaseSet.2.cs) uses and its designer
+    /// The controls and members the settings code (UBaseSet.cs, UBaseSet.UploadRecords.cs) uses and its designer
     /// file does not declare: the branch and supplier key lists with their sync buttons, the sync
     /// interval and the upload start date on a second page, and the upload-record filters above the
     /// record grid. Missing from the first commit; created from InitializeComponent.

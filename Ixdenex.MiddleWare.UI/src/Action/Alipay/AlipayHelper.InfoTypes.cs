@@ -50,7 +50,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
         /// </summary>
         public string ImagePath { get; set; }
 
-        // The names the upload (AlipayHelper.4) sets the same three values under.
+        // The names the upload (AlipayHelper.ShopCreation.cs) sets the same three values under.
         public string LLBaseImageNo { get { return ImageID; } set { ImageID = value; } }
         public string Image_Name { get { return ImageName; } set { ImageName = value; } }
         public string Image_Path { get { return ImagePath; } set { ImagePath = value; } }

@@ -1,8 +1,0 @@
-namespace Ixdenex.MiddleWare.UI.Action.Alipay
-{
-    using System;
-    using System.Windows.Forms;
-    public partial class UCreateShop : UserControl
-    {
-    }
-}
