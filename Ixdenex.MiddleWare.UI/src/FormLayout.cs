@@ -1,7 +1,7 @@
 namespace Ixdenex.MiddleWare.UI
 {
     /// <summary>
-    /// The plainest layout for the forms whose designer code the first commit lacks (the settings
+    /// The plainest layout for the forms whose designer code is not part of this source (the settings
     /// form, the cloud-pay form): captions beside their boxes in rows, function tiles in a flow.
     /// </summary>
     internal static class FormLayout

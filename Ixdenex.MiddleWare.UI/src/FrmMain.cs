@@ -65,7 +65,7 @@ namespace Ixdenex.MiddleWare.UI
         private void btn_register_Click(object sender, EventArgs e)
         {
             // The serial, register number and rights are the ones the middleware's licence check
-            // read (010 CheckRegister); FrmRegister checks a new code before it saves it.
+            // read (CheckRegister); FrmRegister checks a new code before it saves it.
             FrmRegister frm = new FrmRegister();
             frm.SerialNo = CheckRegister._serialNo;
             frm.MainSerialNo = CheckRegister._MainSerialNo;

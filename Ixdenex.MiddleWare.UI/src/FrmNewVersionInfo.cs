@@ -7,7 +7,7 @@ namespace Ixdenex.MiddleWare.UI
 {
     /// <summary>
     /// 最新版本: opened from the help menu of FrmNewBase (tsb_newVersion); its button starts the
-    /// upgrade form (012 FrmUpGrade).
+    /// upgrade form (FrmUpGrade).
     /// </summary>
     public class FrmNewVersionInfo : Form
     {

@@ -9,8 +9,7 @@ using Tiger.Utility.Product;
 namespace Ixdenex.MiddleWare.UI
 {
     /// <summary>
-    /// The members the settings form's code calls and the first commit does not hold: its
-    /// constructor, the product list, the two save buttons and the close handler.
+    /// The settings form's constructor, the product list, the two save buttons and the close handler.
     /// </summary>
     public partial class FrmSvrSetting : FrmNewBase
     {

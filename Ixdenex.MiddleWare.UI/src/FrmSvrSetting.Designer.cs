@@ -32,7 +32,7 @@ namespace Ixdenex.MiddleWare.UI
         {
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FrmSvrSetting));
-            // The first commit holds no layout for this form: the controls its code reads are
+            // The controls the form's code reads are
             // created here in the plainest form, one tab page a group, a caption beside each box.
             this.panel_right = new System.Windows.Forms.Panel();
             this.panel_tips = new System.Windows.Forms.Panel();

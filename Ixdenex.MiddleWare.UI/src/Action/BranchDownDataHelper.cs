@@ -9,7 +9,7 @@ namespace Ixdenex.MiddleWare.UI.Action
     /// <summary>
     /// Which branches take the data of a function (FrmBranchDownData): the branches of the store
     /// database (branch, as TigerPayHelper reads them) and one row a function and branch in t_mw_branch_down_data, a table
-    /// the first commit names nowhere and that is created on first use (read or save).
+    /// that is created on first use (read or save).
     /// </summary>
     public static class BranchDownDataHelper
     {

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 namespace Ixdenex.MiddleWare.UI.CloudPay
 {
     /// <summary>
-    /// The first commit holds no layout for the cloud-pay form: the controls its code reads and
+    /// The cloud-pay form's layout: the controls its code reads and
     /// the buttons of its handlers are created here in the plainest form. The outer pages (opened /
     /// not opened) and the transform pages (none / pending) are chosen in code, not by the user.
     /// </summary>

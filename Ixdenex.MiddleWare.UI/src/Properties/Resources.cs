@@ -3,7 +3,7 @@ using System.Drawing;
 namespace Ixdenex.MiddleWare.UI.Properties
 {
     /// <summary>
-    /// The window's resources. The first commit holds no image files, so each image the forms load
+    /// The window's resources. This source holds no image files, so each image the forms load
     /// is a blank placeholder drawn in code.
     /// </summary>
     internal static class Resources
@@ -26,7 +26,7 @@ namespace Ixdenex.MiddleWare.UI.Properties
         internal static Bitmap 最小化 => Blank(27, 26);
 
         // The SQL texts, table field names and messages of the Alipay screens (AlipayHelper): their
-        // resource file is not in the first commit. Nothing is put in their place: each reads as
+        // resource file is not part of this source. Nothing is put in their place: each reads as
         // an opaque marker naming it, so a job that needs one stops where it is read.
         private static string Absent(string name)
         {

@@ -3,7 +3,7 @@ using System.ServiceModel;
 namespace Ixdenex.MiddleWare.UI.ServiceReference1
 {
     /// <summary>
-    /// Client side of the middleware's SOAP contract (010 Ixdenex.MiddleWare.Service.IMiddleWare),
+    /// Client side of the middleware's SOAP contract (Ixdenex.MiddleWare.Service.IMiddleWare),
     /// with the operations the window calls. The endpoint is "BasicHttpBinding_IMiddleWare" in
     /// App.config; WCFClient.GetClient sets the binding and address in code.
     /// </summary>

@@ -23,7 +23,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
     internal static class LocalSettingHelper
     {
         /// <summary>
-        /// The body the address answers to a GET (006 HttpHelper.GetHttp), waiting at most timeout
+        /// The body the address answers to a GET (HttpHelper.GetHttp), waiting at most timeout
         /// milliseconds; an address that cannot be reached answers an empty text.
         /// </summary>
         public static string getUrl(MiddleWareArgs args, string url, int timeout)

@@ -6,7 +6,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
     /// <summary>
     /// 支付宝基础配置: the Alipay link's record (AlipayHelper._AlipayInfo: app id, partner id,
     /// keys and tokens) shown field by field; 保存 keeps it for the shop screens and writes it
-    /// (AlipayHelper.SaveAlipaySetting). The panel UAlipayTab opens; missing from the first commit.
+    /// (AlipayHelper.SaveAlipaySetting). The panel UAlipayTab opens.
     /// </summary>
     public class UBaseSet : USettingGrid<Alipay>
     {

@@ -7,7 +7,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
     /// <summary>
     /// 花呗分期商家承担费率: the seller's share (percent) of the 3, 6 and 12 instalment fees, kept
     /// in the system options the middleware's Alipay settings read (ap_hb_fq_ratio_three, _six,
-    /// _twelve; default 4). The panel UAlipayTab opens; missing from the first commit.
+    /// _twelve; default 4). The panel UAlipayTab opens.
     /// </summary>
     public class UFQSellerSet : UserControl
     {

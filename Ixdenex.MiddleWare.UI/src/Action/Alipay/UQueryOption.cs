@@ -8,8 +8,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
 {
     /// <summary>
     /// 申请单查询: the shop applications registered with Alipay between two dates, one page at a
-    /// time (AlipayHelper.QueryInformation). The panel UAlipayTab opens; missing from the first
-    /// commit.
+    /// time (AlipayHelper.QueryInformation). The panel UAlipayTab opens.
     /// </summary>
     public class UQueryOption : UserControl
     {

@@ -3,7 +3,7 @@ namespace Ixdenex.MiddleWare.UI.Action.BestPay
     /// <summary>
     /// Names of the Best Pay (翼支付) link's rows in SysOption, as Best2PayHelper writes and reads
     /// them. The value keys (K3) are the option names the middleware service reads back
-    /// (010 Bast2PayHelper: BestPayUserID, BestPayEncoding, BestPayZoneShareRule, BestPaySignPwd,
+    /// (Bast2PayHelper: BestPayUserID, BestPayEncoding, BestPayZoneShareRule, BestPaySignPwd,
     /// BestPaySignPath, BestPayUrl).
     /// </summary>
     internal static class ToolGlobalVariable

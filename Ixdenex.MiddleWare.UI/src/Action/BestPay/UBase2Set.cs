@@ -3,7 +3,7 @@ namespace Ixdenex.MiddleWare.UI.Action.BestPay
 {
     /// <summary>
     /// 翼支付(二)基础配置: the settings that Best2PayHelper reads and saves (Best2PaySettingInfo), shown field by field;
-    /// 保存 writes them (the panel the tab opens; missing from the first commit).
+    /// 保存 writes them (the panel the tab opens).
     /// </summary>
     public class UBase2Set : USettingGrid<Best2PaySettingInfo>
     {

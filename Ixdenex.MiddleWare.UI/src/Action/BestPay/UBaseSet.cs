@@ -3,7 +3,7 @@ namespace Ixdenex.MiddleWare.UI.Action.BestPay
 {
     /// <summary>
     /// 翼支付基础配置: the settings that BestPayHelper reads and saves (BestPaySettingInfo), shown field by field;
-    /// 保存 writes them (the panel the tab opens; missing from the first commit).
+    /// 保存 writes them (the panel the tab opens).
     /// </summary>
     public class UBaseSet : USettingGrid<BestPaySettingInfo>
     {

@@ -16,7 +16,7 @@ namespace Ixdenex.MiddleWare.UI.Action.DouyinCoupon
             planUtility = new CouponPlansUtility(couponType);
         }
 
-        // Layout of the fields the class declares (the designer file is not in the first commit):
+        // Layout of the fields the class declares:
         // the top bar (headquarters serial, share, plan buttons, result), the plan list at the
         // left and the plan editor with its two item grids.
         private void InitializeComponent()

@@ -4,7 +4,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Ele
 {
     public partial class UItems : UserControl
     {
-        // Layout of the list screen (the designer file is not in the first commit): the branch
+        // Layout of the list screen: the branch
         // choice and one tab a list, each with its search box, paging buttons and grid.
         public UItems()
         {

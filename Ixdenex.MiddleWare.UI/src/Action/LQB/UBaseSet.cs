@@ -3,7 +3,7 @@ namespace Ixdenex.MiddleWare.UI.Action.LQB
 {
     /// <summary>
     /// 零钱宝基础配置: the settings that LQBHelper reads and saves (LQBSettingInfo), shown field by field;
-    /// 保存 writes them (the panel the tab opens; missing from the first commit).
+    /// 保存 writes them (the panel the tab opens).
     /// </summary>
     public class UBaseSet : USettingGrid<LQBSettingInfo>
     {

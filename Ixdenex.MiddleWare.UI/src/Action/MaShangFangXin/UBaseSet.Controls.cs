@@ -10,7 +10,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MaShangFangXin
     /// The controls and members the settings code (UBaseSet.cs, UBaseSet.UploadRecords.cs) uses and its designer
     /// file does not declare: the branch and supplier key lists with their sync buttons, the sync
     /// interval and the upload start date on a second page, and the upload-record filters above the
-    /// record grid. Missing from the first commit; created from InitializeComponent.
+    /// record grid; created from InitializeComponent.
     /// </summary>
     public partial class UBaseSet
     {
@@ -32,7 +32,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MaShangFangXin
 
         /// <summary>
         /// The stored keys of the branches (Tables[0]) and suppliers (Tables[1]) that the sync
-        /// compares the lists with; nothing in the first commit loads it, so it starts empty.
+        /// compares the lists with; nothing here loads it, so it starts empty.
         /// </summary>
         private DataSet dsData = new DataSet();
 
@@ -55,7 +55,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MaShangFangXin
 
         /// <summary>
         /// Stand-in for the key lookup of the 码上放心 service: its address (url) is one of the
-        /// strings the first commit hides, so no key can be fetched; it answers null, the case the
+        /// hidden strings, so no key can be fetched; it answers null, the case the
         /// callers skip.
         /// </summary>
         private Dictionary<string, object> getentinfo(string entid, string serial_no, string branch_no, string url, string markmethod, LoadingForm loadingForm)

@@ -6,8 +6,7 @@ namespace Ixdenex.MiddleWare.UI
     /// <summary>
     /// The short control reads and writes the window's screens call (MeituanConfig, UCreateShop):
     /// each sets or reads the one property its name gives. GetDescr answers a message by its number;
-    /// those texts are not in the first commit, so it gives the hidden-string marker. Missing from
-    /// the first commit.
+    /// those texts are not part of this source, so it gives the hidden-string marker.
     /// </summary>
     internal static class ControlExtensions
     {

@@ -229,7 +229,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
             // Ignoring stays disabled when the branch info is missing; otherwise it is enabled only
             // when there is at least one page. The store's fresh-cut test (attributes.isfresh_cut_format
             // through serializer.Deserialize against TOBPItemSyncStatus.isFresh_Cut) names a store
-            // attribute set that no part holds, so it is left out.
+            // attribute set that this source does not hold, so it is left out.
             if (branchInfo == null)
                 btnIgnoreUnmatchedItems.Enabled = false;
             else

@@ -5,7 +5,7 @@ namespace Ixdenex.MiddleWare.UI
 {
     /// <summary>
     /// The message boxes the window's screens show through UIHelper (MeituanConfig's match, ignore
-    /// and sync buttons); missing from the first commit.
+    /// and sync buttons).
     /// </summary>
     internal static class UIHelper
     {

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
 {
-    // The handlers UItems.Designer.cs wires and no file of the first commit holds. Each one that
+    // The handlers UItems.Designer.cs wires. Each one that
     // the names and the existing request builders (UItems.RequestHandlers.cs) explain goes through them; the
     // others keep their wiring and say that the operation has no handler, as UFuncationButton does.
     public partial class UItems : UserControl

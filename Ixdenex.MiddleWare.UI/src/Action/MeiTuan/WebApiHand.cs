@@ -5,8 +5,7 @@ namespace Ixdenex.MiddleWare.UI
     /// <summary>
     /// Posts one action to the middleware's web API (MiddleWareArgs.WebApiUrl), as MeituanConfig's
     /// item-match, ignore and stock-sync buttons call it: the body goes to {url}/{action} as JSON
-    /// text (006 HttpHelper.JsonPostWebRequest, no TLS hand-off) and the reply text comes back.
-    /// Missing from the first commit.
+    /// text (HttpHelper.JsonPostWebRequest, no TLS hand-off) and the reply text comes back.
     /// </summary>
     internal static class WebApiHand
     {

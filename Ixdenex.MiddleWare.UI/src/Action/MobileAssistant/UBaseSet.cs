@@ -4,7 +4,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MobileAssistant
 {
     /// <summary>
     /// 手机助手基础设置: the address and web-service switch that MobileAssistantHelper reads and
-    /// saves (the panel UMobileAssistantTab opens; missing from the first commit).
+    /// saves (the panel UMobileAssistantTab opens).
     /// </summary>
     public class UBaseSet : USettingAddress<TigerMobileAssistantInfo>
     {

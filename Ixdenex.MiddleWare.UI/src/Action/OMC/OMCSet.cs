@@ -5,8 +5,8 @@ using System.Windows.Forms;
 namespace Ixdenex.MiddleWare.UI.Action.OMC
 {
     /// <summary>
-    /// 运营监控中心基础设置 (the panel OMCTab opens; missing from the first commit). The OMC pages
-    /// are served by the middleware's own web server on its port (010 OMCWebServer, started by
+    /// 运营监控中心基础设置 (the panel OMCTab opens). The OMC pages
+    /// are served by the middleware's own web server on its port (OMCWebServer, started by
     /// MiddleWareController), so the panel has nothing to save: it shows that address.
     /// </summary>
     public class OMCSet : UserControl

@@ -5,7 +5,7 @@ namespace Ixdenex.MiddleWare.UI.Action.OkPay
 {
     /// <summary>
     /// 华联OK支付基础设置: the gateway settings that OkPayHelper reads and saves (the panel
-    /// OkPayTab opens; missing from the first commit).
+    /// OkPayTab opens).
     /// </summary>
     public class OkPaySet : USettingFields<OkpaySettingInfo>
     {

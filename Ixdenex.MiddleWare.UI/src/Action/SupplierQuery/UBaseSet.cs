@@ -4,7 +4,7 @@ namespace Ixdenex.MiddleWare.UI.Action.SupplierQuery
 {
     /// <summary>
     /// 供应链查询基础设置: the address and web-service switch that SupplierQueryHelper reads and
-    /// saves (the panel USupplierQueryTab opens; missing from the first commit).
+    /// saves (the panel USupplierQueryTab opens).
     /// </summary>
     public class UBaseSet : USettingAddress<TigerSupplierQueryInfo>
     {

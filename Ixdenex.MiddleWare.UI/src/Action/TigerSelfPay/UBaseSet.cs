@@ -6,7 +6,7 @@ namespace Ixdenex.MiddleWare.UI.Action.TigerSelfPay
 {
     /// <summary>
     /// 自助收银基础设置: the value that IxdenexSelfPayHelper saves under hospital_setting 'ixdenex_self_pay'
-    /// (the panel UTigerSelfPayTab opens; missing from the first commit). The same one-value panel
+    /// (the panel UTigerSelfPayTab opens). The same one-value panel
     /// serves 掌上收银 (UBaseSet1).
     /// </summary>
     public class UBaseSet : USettingPanel<string>

@@ -4,7 +4,7 @@ namespace Ixdenex.MiddleWare.UI.Action.TigerSelfPay
 {
     /// <summary>
     /// 掌上收银基础设置: the value that IxdenexSelfPayHelper saves under hospital_setting 'ixdenex_mobile_pay'
-    /// (the panel UTigerMobilePayTab opens; missing from the first commit). The helper reads no
+    /// (the panel UTigerMobilePayTab opens). The helper reads no
     /// stored value back, so the box starts empty.
     /// </summary>
     public class UBaseSet1 : UBaseSet

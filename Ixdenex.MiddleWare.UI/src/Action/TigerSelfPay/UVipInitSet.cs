@@ -5,7 +5,7 @@ namespace Ixdenex.MiddleWare.UI.Action.TigerSelfPay
     /// <summary>
     /// 会员初始化设置 of the self-checkout and mobile-pay tabs (UTigerSelfPayTab,
     /// UTigerMobilePayTab): the membership-card keys that IxdenexSelfPayHelper reads and saves.
-    /// Missing from the first commit; the same panel as WechatScanCodeBuy.UVipInitSet, on the
+    /// The same panel as WechatScanCodeBuy.UVipInitSet, on the
     /// self-pay helper's own member tables.
     /// </summary>
     public class UVipInitSet : WechatScanCodeBuy.UVipInitSet

@@ -5,7 +5,7 @@ namespace Ixdenex.MiddleWare.UI.Action.UMpay
 {
     /// <summary>
     /// The tab strip's start-up look (UUMpayTab, UWechatTab): its buttons get the window-text colour the other
-    /// function tabs set in their designers. Missing from the first commit.
+    /// function tabs set in their designers.
     /// </summary>
     internal static class Tools
     {

@@ -5,7 +5,7 @@ namespace Ixdenex.MiddleWare.UI.Action.UMpay
 {
     /// <summary>
     /// 移动和包支付基础设置: the gateway settings that UMpayHelper reads and saves (the panel
-    /// UUMpayTab opens; missing from the first commit).
+    /// UUMpayTab opens).
     /// </summary>
     public class UMPaySet : USettingFields<UMPaySettingInfo>
     {

@@ -8,7 +8,7 @@ namespace Ixdenex.MiddleWare.UI.Action.WechatScanCodeBuy
 {
     /// <summary>
     /// 扫码购基础配置: the address, AppID and open stores that ScanCodeBuyHelper reads and saves
-    /// (the panel UScanCodeBuyTab opens; missing from the first commit).
+    /// (the panel UScanCodeBuyTab opens).
     /// </summary>
     public class UBaseSet : USettingPanel<ScanCodeBuySettingInfo>
     {
