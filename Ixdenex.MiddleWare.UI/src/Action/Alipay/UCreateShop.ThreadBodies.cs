@@ -8,12 +8,12 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
 {
     public partial class UCreateShop : System.Windows.Forms.UserControl
     {
-        private void xg()
+        private void RunGetShopID()
         {
             GetShopID();
         }
 
-        void xh()
+        void ReloadDataAfterPause()
         {
             Thread.Sleep(100);
 

@@ -7,13 +7,13 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
 {
     public partial class JingDongConfig : UserControl
     {
-        private sealed partial class br
+        private sealed partial class SkuRowMapper
         {
             /// <summary>
             /// Flattens one pending record into a display row; SPU fields come from sku.SPU, so a
             /// record whose SPU is null throws here rather than yielding a partial row.
             /// </summary>
-            internal DisplaySku ry(TOBPTempSku sku)
+            internal DisplaySku ToDisplaySku(TOBPTempSku sku)
             {
                 // The source field keeps the original record so the row can be mapped back to it.
                 return new DisplaySku()
@@ -33,28 +33,28 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
                 };
             }
 
-            internal string rz(DisplaySku a)
+            internal string GetBatchNo(DisplaySku a)
             {
                 return ((DisplaySku)a).batch_no;
             }
         }
 
-        private sealed class bs
+        private sealed class MonitorTaskStarter
         {
             public object prev;
-            public JingDongConfig sa;
+            public JingDongConfig page;
 
-            internal void sb()
+            internal void Run()
             {
-                ((JingDongConfig)sa).RunMonitorTask((BranchBindInfo)prev);
+                ((JingDongConfig)page).RunMonitorTask((BranchBindInfo)prev);
             }
         }
 
-        private sealed class bt
+        private sealed class UIRunActionHandler
         {
             public string branch_no;
 
-            internal void sc(object sender, EventArgs e)
+            internal void Run(object sender, EventArgs e)
             {
                 string result = "";
                 // The store's branch number is the only varying argument; the remaining strings
