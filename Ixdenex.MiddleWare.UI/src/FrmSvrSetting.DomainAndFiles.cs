@@ -130,29 +130,29 @@ namespace Ixdenex.MiddleWare.UI
 		{
 			try
 			{
-				Ping obj = new Ping();
+				Ping ping = new Ping();
 				bool result = true;
-				if (obj.Send(tb_alipay_domain.Text).Status != IPStatus.Success)
+				if (ping.Send(tb_alipay_domain.Text).Status != IPStatus.Success)
 				{
 					result = false;
 					tb_alipay_domain_msg.Visible = true;
 				}
-				if (obj.Send(tb_wechat_domain.Text).Status != IPStatus.Success)
+				if (ping.Send(tb_wechat_domain.Text).Status != IPStatus.Success)
 				{
 					result = false;
 					tb_wechat_domain_msg.Visible = true;
 				}
-				if (obj.Send(tb_wechat_domain2.Text).Status != IPStatus.Success)
+				if (ping.Send(tb_wechat_domain2.Text).Status != IPStatus.Success)
 				{
 					result = false;
 					tb_wechat_domain2_msg.Visible = true;
 				}
-				if (obj.Send(tb_leshua_domain.Text).Status != IPStatus.Success)
+				if (ping.Send(tb_leshua_domain.Text).Status != IPStatus.Success)
 				{
 					result = false;
 					tb_leshua_domain_msg.Visible = true;
 				}
-				if (obj.Send(tb_leshua_domain2.Text).Status != IPStatus.Success)
+				if (ping.Send(tb_leshua_domain2.Text).Status != IPStatus.Success)
 				{
 					result = false;
 					tb_leshua_domain2_msg.Visible = true;
@@ -195,13 +195,13 @@ namespace Ixdenex.MiddleWare.UI
 			DeleteFile(Application.StartupPath + "\\Config\\wechat_wap_log.txt");
 			DeleteFile(Application.StartupPath + "\\Config\\alipay_wap_log.txt");
 			DeleteFile(Application.StartupPath + "\\Config\\leshua_wap_log.txt");
-			string text = Application.StartupPath + "\\Config\\";
-			if (Directory.Exists(text))
+			string configFolder = Application.StartupPath + "\\Config\\";
+			if (Directory.Exists(configFolder))
 			{
-				string[] array = Directory.GetFiles(text);
-				for (int i = 0; i < array.Length; i++)
+				string[] files = Directory.GetFiles(configFolder);
+				for (int i = 0; i < files.Length; i++)
 				{
-					DeleteFile(array[i]);
+					DeleteFile(files[i]);
 				}
 			}
 			// The form is hidden before the restart so it is not left on screen while StartService
@@ -272,14 +272,14 @@ namespace Ixdenex.MiddleWare.UI
 					return;
 				}
 			}
-			string text = null;
-			if (LocationService.SaveCoordinate(GlobalHelper._Global._MiddleWareArgs.ProductType, GlobalHelper._Global.GetDBHelper(), list, out text))
+			string message = null;
+			if (LocationService.SaveCoordinate(GlobalHelper._Global._MiddleWareArgs.ProductType, GlobalHelper._Global.GetDBHelper(), list, out message))
 			{
 				MessageBox.Show("保存成功！");
 			}
 			else
 			{
-				MessageBox.Show(text, "失败", MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
+				MessageBox.Show(message, "失败", MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
 			}
 		}
 	}

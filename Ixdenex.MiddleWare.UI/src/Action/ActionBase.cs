@@ -39,8 +39,8 @@ namespace Ixdenex.MiddleWare.UI.Action
         /// <returns></returns>
         public bool OpenLineBranch(string url, string key, string name, ref string msg)
         {
-            object obj = null;
-            string text = "";
+            object dlbmValue = null;
+            string dlbm = "";
             bool result = false;
             try
             {
@@ -49,8 +49,8 @@ namespace Ixdenex.MiddleWare.UI.Action
                 {
                     // Reads W1130DLBM from ITEM; with several rows only the first value comes
                     // back, and with no rows or a null result it becomes an empty string.
-                    obj = GlobalHelper._Global.GetDBHelper().ExecuteScalar("SELECT W1130DLBM FROM ITEM", new IDbDataParameter[0]);
-                    text = (obj != null) ? obj.ToString() : "";
+                    dlbmValue = GlobalHelper._Global.GetDBHelper().ExecuteScalar("SELECT W1130DLBM FROM ITEM", new IDbDataParameter[0]);
+                    dlbm = (dlbmValue != null) ? dlbmValue.ToString() : "";
                     _LineBranchSqls.Append("SELECT '' FROM DUAL\r\n");
                     // The delete runs before the insert, so registering the same key again
                     // replaces its row instead of adding a duplicate.
@@ -65,12 +65,12 @@ namespace Ixdenex.MiddleWare.UI.Action
                     _LineBranchSqls.Append("SELECT '' FROM DUAL\r\n");
                     // @NewId is only set in the Warehouse script, after the insert. The ITEM
                     // insert in the other branch quotes '@NewId' as a literal string.
-                    _LineBranchSqls.Append("SET @NewId='" + SqlText(text) + "'\r\n");
+                    _LineBranchSqls.Append("SET @NewId='" + SqlText(dlbm) + "'\r\n");
                 }
                 else if (productType != ProductType.Tool)
                 {
-                    obj = GlobalHelper._Global.GetDBHelper().ExecuteScalar("SELECT W1130DLBM FROM ITEM", new IDbDataParameter[0]);
-                    text = (obj != null) ? obj.ToString() : "";
+                    dlbmValue = GlobalHelper._Global.GetDBHelper().ExecuteScalar("SELECT W1130DLBM FROM ITEM", new IDbDataParameter[0]);
+                    dlbm = (dlbmValue != null) ? dlbmValue.ToString() : "";
                     _LineBranchSqls.Append("\r\n");
                     _LineBranchSqls.Append(string.Format("DELETE FROM Pbc_Define_Tb WHERE TableName='" + SqlText(key) + "'\r\n"));
                     _LineBranchSqls.Append("\r\n");
@@ -78,7 +78,7 @@ namespace Ixdenex.MiddleWare.UI.Action
                     _LineBranchSqls.Append("\r\n");
                     _LineBranchSqls.Append(string.Format("SELECT '' FROM DUAL\r\n"));
                     _LineBranchSqls.Append("\r\n");
-                    _LineBranchSqls.Append(string.Format("   \r\nINSERT INTO ITEM(W113ID,W1130SPID,W1130DLBM,W1130FLBM,W1130MC,W1130MCS,W1130TEXT,W1130YJBZ,W1130TS,W1130BZXX,W1130XXZ,W1130CZLX,W1130RKBS,W1130XGBS,W1130SCBS,W1130QTZB,W1130FZJGBZ,W1130ZYBS,W1130SJGL,W1130JLDW,W1130DZDW1,W1130DZXS1,W1130DZDW2,W1130DZXS2,W1130XSQZ,W1130XSHZ,W1130PD,W1130PDS,W1130BBID,W1130BZSL,W1130GJC,W1130SYA,W1130SYB,W1130SYC,W1130SYD,W1130NR,W1130TP,W113YSK1,W113YSK2,W113YSK3,W1130ZH)\r\nSELECT '@NewId','1','{0}','0000','','',\r\n'','0','0','0','a','RVINSRT','RVUPDT','RVDELT','0',\r\n'0','1','0','0','0','1','1','1','0','','','0','1','0','','0','','','','',\r\n'',NULL,'','','','0'\r\n", SqlText(text)));
+                    _LineBranchSqls.Append(string.Format("   \r\nINSERT INTO ITEM(W113ID,W1130SPID,W1130DLBM,W1130FLBM,W1130MC,W1130MCS,W1130TEXT,W1130YJBZ,W1130TS,W1130BZXX,W1130XXZ,W1130CZLX,W1130RKBS,W1130XGBS,W1130SCBS,W1130QTZB,W1130FZJGBZ,W1130ZYBS,W1130SJGL,W1130JLDW,W1130DZDW1,W1130DZXS1,W1130DZDW2,W1130DZXS2,W1130XSQZ,W1130XSHZ,W1130PD,W1130PDS,W1130BBID,W1130BZSL,W1130GJC,W1130SYA,W1130SYB,W1130SYC,W1130SYD,W1130NR,W1130TP,W113YSK1,W113YSK2,W113YSK3,W1130ZH)\r\nSELECT '@NewId','1','{0}','0000','','',\r\n'','0','0','0','a','RVINSRT','RVUPDT','RVDELT','0',\r\n'0','1','0','0','0','1','1','1','0','','','0','1','0','','0','','','','',\r\n'',NULL,'','','','0'\r\n", SqlText(dlbm)));
                 }
                 result = true;
             }

@@ -39,7 +39,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
         /// <returns>成功返回云购版本，否则返回空字符串。</returns>
         public static string GetVersion()
         {
-            object obj;
+            object versionValue;
             string strReturn;
 
             try
@@ -67,16 +67,16 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
                         }
                 }
 
-                obj = ((DbExecutor)GlobalHelper._Global.GetDBHelper()).ExecuteScalar(sqlStr);
+                versionValue = ((DbExecutor)GlobalHelper._Global.GetDBHelper()).ExecuteScalar(sqlStr);
                 // A missing row returns an empty string. Any database error is also swallowed and
                 // gives an empty string, so the caller cannot tell "not configured" apart from
                 // "query failed".
-                if (obj == null)
+                if (versionValue == null)
                 {
                     return "";
                 }
 
-                strReturn = obj.ToString();
+                strReturn = versionValue.ToString();
             }
             catch (Exception)
             {
@@ -208,8 +208,8 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
                         {
                             // When no company id row exists, compId becomes empty rather than
                             // null. That empty id is still written into the last statement.
-                            object obj = ((DbExecutor)DbHelper).ExecuteScalar(GetText(51924));
-                            string compId = obj == null ? "" : obj.ToString();
+                            object compIdValue = ((DbExecutor)DbHelper).ExecuteScalar(GetText(51924));
+                            string compId = compIdValue == null ? "" : compIdValue.ToString();
 
                             stbSQL.Append(GetText(52074));
                             // Each fragment closes with the same tail after the literal 1. Only
@@ -236,8 +236,8 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
                         }
                     default:
                         {
-                            object obj = ((DbExecutor)DbHelper).ExecuteScalar(GetText(54076));
-                            string compId = obj == null ? "" : obj.ToString();
+                            object compIdValue = ((DbExecutor)DbHelper).ExecuteScalar(GetText(54076));
+                            string compId = compIdValue == null ? "" : compIdValue.ToString();
 
                             stbSQL.Append(GetText(54218));
                             stbSQL.Append(string.Format(GetText(296812) + 1 + GetText(59410)));

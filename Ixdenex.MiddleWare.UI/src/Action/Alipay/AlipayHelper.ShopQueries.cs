@@ -90,21 +90,21 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
             {
                 case 1:
                 {
-                    List<AlipayBranchItemTypeInfo> list = new List<AlipayBranchItemTypeInfo>();
-                    list.Add(new AlipayBranchItemTypeInfo { category_id = "2015050700000003", alias_name = "现代服务；生活服务；美容/美发/SPA", category_name = "现代服务；生活服务；美容/美发/SPA", branch_type = "现代服务；生活服务；美容/美发/SPA", category_level = "现代服务；生活服务；美容/美发/SPA" });
-                    return list;
+                    List<AlipayBranchItemTypeInfo> itemTypes = new List<AlipayBranchItemTypeInfo>();
+                    itemTypes.Add(new AlipayBranchItemTypeInfo { category_id = "2015050700000003", alias_name = "现代服务；生活服务；美容/美发/SPA", category_name = "现代服务；生活服务；美容/美发/SPA", branch_type = "现代服务；生活服务；美容/美发/SPA", category_level = "现代服务；生活服务；美容/美发/SPA" });
+                    return itemTypes;
                 }
                 case 2:
                 {
-                    List<AlipayBranchItemTypeInfo> list2 = new List<AlipayBranchItemTypeInfo>();
-                    list2.Add(new AlipayBranchItemTypeInfo { category_id = "2015050700000003", alias_name = "现代服务；生活服务；美容/美发/SPA", category_name = "现代服务；生活服务；美容/美发/SPA", branch_type = "现代服务；生活服务；美容/美发/SPA", category_level = "现代服务；生活服务；美容/美发/SPA" });
-                    return list2;
+                    List<AlipayBranchItemTypeInfo> itemTypes = new List<AlipayBranchItemTypeInfo>();
+                    itemTypes.Add(new AlipayBranchItemTypeInfo { category_id = "2015050700000003", alias_name = "现代服务；生活服务；美容/美发/SPA", category_name = "现代服务；生活服务；美容/美发/SPA", branch_type = "现代服务；生活服务；美容/美发/SPA", category_level = "现代服务；生活服务；美容/美发/SPA" });
+                    return itemTypes;
                 }
                 case 3:
                 {
-                    List<AlipayBranchItemTypeInfo> list3 = new List<AlipayBranchItemTypeInfo>();
-                    list3.Add(new AlipayBranchItemTypeInfo { category_id = "2015050700000003", alias_name = "现代服务；生活服务；美容/美发/SPA", category_name = "现代服务；生活服务；美容/美发/SPA", branch_type = "现代服务；生活服务；美容/美发/SPA", category_level = "现代服务；生活服务；美容/美发/SPA" });
-                    return list3;
+                    List<AlipayBranchItemTypeInfo> itemTypes = new List<AlipayBranchItemTypeInfo>();
+                    itemTypes.Add(new AlipayBranchItemTypeInfo { category_id = "2015050700000003", alias_name = "现代服务；生活服务；美容/美发/SPA", category_name = "现代服务；生活服务；美容/美发/SPA", branch_type = "现代服务；生活服务；美容/美发/SPA", category_level = "现代服务；生活服务；美容/美发/SPA" });
+                    return itemTypes;
                 }
             }
             List<AlipayBranchItemTypeInfo> branchItemTypes = new List<AlipayBranchItemTypeInfo>();

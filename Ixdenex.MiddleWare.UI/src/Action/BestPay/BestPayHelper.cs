@@ -441,7 +441,7 @@ namespace Ixdenex.MiddleWare.UI.Action.BestPay
             string result;
             try
             {
-                object obj;
+                object versionValue;
                 string sql="";
                 ProductType product = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
                 // Each product reads the version of its own download type. Products other than
@@ -459,12 +459,12 @@ namespace Ixdenex.MiddleWare.UI.Action.BestPay
                     sql = "SELECT MAX([Version]) as [Version] from OpenDownload where TypeID='10400'";
                 }
 
-                obj = GlobalHelper._Global.GetDBHelper().ExecuteScalar(sql);
+                versionValue = GlobalHelper._Global.GetDBHelper().ExecuteScalar(sql);
                 // When no rows match, MAX returns a single DBNull rather than null.
                 // DBNull.ToString() gives "", so the result is "" in either case.
-                if (obj != null)
+                if (versionValue != null)
                 {
-                    result = obj.ToString();
+                    result = versionValue.ToString();
                 }
                 else
                 {

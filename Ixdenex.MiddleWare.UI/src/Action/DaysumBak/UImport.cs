@@ -191,12 +191,12 @@ namespace Ixdenex.MiddleWare.UI.Action.DaysumBak
                         fs.Close();
                     }
                 }
-                catch (Exception e1)
+                catch (Exception importError)
                 {
                     this.Invoke(new MethodInvoker(delegate
                     {
                         btn_delete_import.Enabled = true;
-                        richTextBox1.AppendText(Environment.NewLine + e1.Message);
+                        richTextBox1.AppendText(Environment.NewLine + importError.Message);
                     }));
                     // This drop runs without the transaction, because by this point the
                     // transaction has been abandoned by the exception.

@@ -19,21 +19,21 @@ namespace Ixdenex.MiddleWare.UI.Action.DouyinCoupon
 	[MethodImpl(MethodImplOptions.NoInlining)]
         private void RefreshUnloadItems(string code)
         {
-            List<CouponItemsPlanInfo> list = this.bsAllItems.DataSource as List<CouponItemsPlanInfo>;
-            List<string> list2;
+            List<CouponItemsPlanInfo> items = this.bsAllItems.DataSource as List<CouponItemsPlanInfo>;
+            List<string> codes;
             AjaxResult<coupon_items_plan[]> ajaxResult;
             // Only items whose CornerMarker is non-empty are batched, capped at the first 10, so
             // one round trip prefetches a few plans without requesting the whole list.
-            list2 = (from x in list
+            codes = (from x in items
                      where !string.IsNullOrEmpty(x.CornerMarker)
                      select x.code).Take(10).ToList<string>();
             // The requested code is appended when it is not among those 10, so the batch can reach
             // 11 codes; the current item's plan is always requested.
-            if (!list2.Contains(code))
+            if (!codes.Contains(code))
             {
-                list2.Add(code);
+                codes.Add(code);
             }
-            ajaxResult = this.planUtility.GetItemPlans(this.serialNo, this.shopId, list2.ToArray());
+            ajaxResult = this.planUtility.GetItemPlans(this.serialNo, this.shopId, codes.ToArray());
             // On failure nothing is assigned, so the current item keeps a null Plan and the editor
             // falls back to the Empty placeholder.
             if (!ajaxResult.Succed)
@@ -43,7 +43,7 @@ namespace Ixdenex.MiddleWare.UI.Action.DouyinCoupon
             }
             // ToDictionary throws on a duplicate code, so codes in the bound list must be unique;
             // the indexer below also throws if the service returns a code that is not in the list.
-            Dictionary<string, CouponItemsPlanInfo> dictionary = list.ToDictionary((CouponItemsPlanInfo k) => k.code, (CouponItemsPlanInfo v) => v);
+            Dictionary<string, CouponItemsPlanInfo> dictionary = items.ToDictionary((CouponItemsPlanInfo k) => k.code, (CouponItemsPlanInfo v) => v);
             coupon_items_plan[] data = ajaxResult.Data;
             for (int i = 0; i < data.Length; i++)
             {

@@ -119,21 +119,21 @@ namespace Ixdenex.MiddleWare.UI.Action.Ele
         /// </summary>
         private void CheckPageIndex()
         {
-            int a;
+            int typedPage;
             if (this.items_pageindex.ToString() != this.items_Page.Text)
             {
-                int.TryParse(this.items_Page.Text, out a);
-                if (a <= 1)
+                int.TryParse(this.items_Page.Text, out typedPage);
+                if (typedPage <= 1)
                 {
                     this.items_Page.Text = this.items_pageindex.ToString();
                 }
-                else if (a >= this.items_sumPage)
+                else if (typedPage >= this.items_sumPage)
                 {
                     this.items_Page.Text = this.items_pageindex.ToString();
                 }
                 else
                 {
-                    this.items_pageindex = a;
+                    this.items_pageindex = typedPage;
                 }
             }
         }
@@ -263,7 +263,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Ele
         /// </summary>
         private void NoCheckPageIndex()
         {
-            int a;
+            int typedPage;
             if (this.no_items_pageindex.ToString() != this.no_items_Page.Text)
             {
                 if (this.no_items_Page.Text == "")
@@ -271,22 +271,22 @@ namespace Ixdenex.MiddleWare.UI.Action.Ele
                     this.no_items_Page.Text = this.no_items_pageindex.ToString();
                     return;
                 }
-                if (!int.TryParse(this.no_items_Page.Text, out a))
+                if (!int.TryParse(this.no_items_Page.Text, out typedPage))
                 {
                     this.no_items_Page.Text = this.no_items_pageindex.ToString();
                     return;
                 }
-                if (a <= 1)
+                if (typedPage <= 1)
                 {
                     this.no_items_Page.Text = this.no_items_pageindex.ToString();
                     return;
                 }
-                if (a >= this.no_items_sumPage)
+                if (typedPage >= this.no_items_sumPage)
                 {
                     this.no_items_Page.Text = this.no_items_pageindex.ToString();
                     return;
                 }
-                this.no_items_pageindex = a;
+                this.no_items_pageindex = typedPage;
             }
         }
         private void no_items_PreviousPage_Click(object sender, EventArgs e)

@@ -66,15 +66,15 @@ namespace Ixdenex.MiddleWare.UI.Action.Hiboos
                 string v = "select vendor_id from payvendor where person_id=@code or payvendor_name=@code";
                 using (var conn = GlobalHelper._Global.GetDBHelper().GetConnection())
                 {
-                    var obj = conn.Query<string>(v, new { code = a }).ToArray().FirstOrDefault();
-                    if(obj == null)
+                    var vendorId = conn.Query<string>(v, new { code = a }).ToArray().FirstOrDefault();
+                    if(vendorId == null)
                     {
                         MessageBox.Show("请输入正确的支付工具编码");
                         return false;
                     }
                     // The code is accepted only when its vendor_id trims to "0". An unknown code
                     // is rejected by the null check above.
-                    if (obj.Trim() != "0")
+                    if (vendorId.Trim() != "0")
                     {
                         MessageBox.Show("仅支持选择微回吧支付工具");
                         return false;

@@ -51,10 +51,10 @@ namespace Ixdenex.MiddleWare.UI.Action.IntegralPay
                 sqls.Add(string.Format("update SysOption set ItemValue = '{0}'  where ItemName = 'MiddleWareUrl'", EscapeSqlValue(url)));
 
                 //删除积分规格
-                object obj = ((DbExecutor)GlobalHelper._Global.GetDBHelper()).ExecuteScalar("select StuffID from Stuffinfo where StuffName = '积分' and StuffType = '保留'");
+                object stuffIdValue = ((DbExecutor)GlobalHelper._Global.GetDBHelper()).ExecuteScalar("select StuffID from Stuffinfo where StuffName = '积分' and StuffType = '保留'");
                 // When no matching stuff row exists, the delete below runs with StuffID = ''
                 // instead of failing.
-                string stuffid = obj == null ? "" : obj.ToString();
+                string stuffid = stuffIdValue == null ? "" : stuffIdValue.ToString();
                 sqls.Add(string.Format("delete from StuffAttributesValues where StuffID = '{0}'", EscapeSqlValue(stuffid)));
 
                 sqlTrans = sqlHelper.GetTransaction();

@@ -135,9 +135,9 @@ namespace Ixdenex.MiddleWare.UI.Action.IxdenexSelfPay
             try
             {
                 string sql = "select * from ixdenex_self_pay_bags";
-                object oo = GlobalHelper._Global.GetDBHelper().ExecuteDataSet(sql, null);
+                object bagsData = GlobalHelper._Global.GetDBHelper().ExecuteDataSet(sql, null);
                 bags = new List<string>();
-                foreach (DataRow row in ((DataSet)oo).Tables[0].Rows)
+                foreach (DataRow row in ((DataSet)bagsData).Tables[0].Rows)
                 {
                     bags.Add(row["bag"].ToString());
                 }
@@ -169,8 +169,8 @@ namespace Ixdenex.MiddleWare.UI.Action.IxdenexSelfPay
                     sql = "select * from hospital_setting where item_name='ixdenex_self_pay'";
                 }
                 // Both product branches run the same query.
-                object oo = GlobalHelper._Global.GetDBHelper().ExecuteDataSet(sql, null);
-                foreach (DataRow row in ((DataSet)oo).Tables[0].Rows)
+                object settingsData = GlobalHelper._Global.GetDBHelper().ExecuteDataSet(sql, null);
+                foreach (DataRow row in ((DataSet)settingsData).Tables[0].Rows)
                 {
                     itemName = row["item_name"].ToString().Trim();
                     if (itemName == "ixdenex_self_pay")

@@ -71,21 +71,21 @@ namespace Ixdenex.MiddleWare.UI.Action.IxdenexSelfPay
         {
             try
             {
-                string text = "";
+                string message = "";
                 List<string> list = new List<string>();
                 // The whole list is sent on save, in display order; an empty list is passed
                 // through as is.
-                foreach (object obj in list_Bags.Items)
+                foreach (object item in list_Bags.Items)
                 {
-                    ListViewItem listViewItem = (ListViewItem)obj;
+                    ListViewItem listViewItem = (ListViewItem)item;
                     list.Add(listViewItem.Text);
                 }
-                if (IxdenexSelfPayHelper._scbHelper.SaveIxdenexSelfPayBags(list, ref text))
+                if (IxdenexSelfPayHelper._scbHelper.SaveIxdenexSelfPayBags(list, ref message))
                 {
                     // DialogResult is set only on success, and the message is shown either way.
                     base.FindForm().DialogResult = DialogResult.OK;
                 }
-                MessageBox.Show(text);
+                MessageBox.Show(message);
             }
             catch (Exception ex)
             {

@@ -190,7 +190,7 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
         void ItemSyncMonitorSchedule()
         {
             BranchBindInfo prev = null;
-            int num;
+            int waitCount;
             // Runs until monitorInfo reports it is stopped; with no branch bound it only waits and
             // checks again.
             while (!monitorInfo.Stop)
@@ -203,17 +203,17 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
                     // noticed by the wait loop below.
                     this.Invoke(new MethodInvoker(() => RunMonitorTask(prev)));
                 }
-                num = 0;
+                waitCount = 0;
                 // Waits up to 80 x 500 ms (about 40 seconds) before the next refresh, but leaves
                 // early once the selected branch changes, so a new selection is shown within about
                 // half a second.
-                while (num < 80 && monitorInfo.CurrentBranch == prev)
+                while (waitCount < 80 && monitorInfo.CurrentBranch == prev)
                 {
                     System.Threading.Thread.Sleep(500);
                     // Checked after every sleep so the thread ends within about 500 ms of a stop
                     // request instead of waiting out the full interval.
                     if (monitorInfo.Stop) return;
-                    num++;
+                    waitCount++;
                 }
             }
         }
@@ -222,7 +222,7 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
         /// </summary>
         BranchBindInfo RunMonitorTask(BranchBindInfo bindBranch)
         {
-            string text;
+            string statusText;
             // The item panel is only usable while a branch is selected.
             panelItemManager.Enabled = bindBranch != null;
             if (bindBranch == null)
@@ -245,16 +245,16 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
             lblWarning.Text = "";
             if (task != null)
             {
-                text = "";
-                text = Enum.GetName(typeof(TOBPItemSyncStatus), (int)task.Status);
+                statusText = "";
+                statusText = Enum.GetName(typeof(TOBPItemSyncStatus), (int)task.Status);
                 // Shows ExecIndex when it is positive; otherwise ExecPages * 200, so 3 pages gives
                 // 600.
-                text += string.Format("\r\n当前页：{0}", task.CompletedItems > 0 ? task.CompletedItems : task.CompletedPages * 200);
+                statusText += string.Format("\r\n当前页：{0}", task.CompletedItems > 0 ? task.CompletedItems : task.CompletedPages * 200);
                 if (task.Status == TOBPItemSyncStatus.Terminated)
                 {
                     lblWarning.Text = "金蝶(京东)门店(仓库)因下列泰格门店同时对接而被终止";
                 }
-                txtCurrentStatus.Text = text;
+                txtCurrentStatus.Text = statusText;
             }
             else
             {

@@ -49,7 +49,7 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
             try
             {
                 bool enabled = false;
-                int num = 5;
+                int syncMinutes = 5;
                 // Boolean options are stored as the strings "true"/"false"; any other stored text
                 // reads as unchecked.
                 this.cb_3_stock_sync.Checked = (string) GlobalHelper._Global.GetSysOptionValue("京东三代_跟踪第三方库存出入库", "false") == "true";
@@ -58,12 +58,12 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
                 this.cb_update_sell_status.Checked = (string) GlobalHelper._Global.GetSysOptionValue("京东三代_销售状态更新货品信息", "false") == "true";
                 // A failed read only shows the message; the controls below still load, using the
                 // defaults false and 5 minutes.
-                if (!((JingDongHelper) JingDongHelper._JingDongHelper).GetDatabaseInfo(ref enabled, ref num, ref msg))
+                if (!((JingDongHelper) JingDongHelper._JingDongHelper).GetDatabaseInfo(ref enabled, ref syncMinutes, ref msg))
                 {
                     MessageBox.Show(msg);
                 }
                 this.cb_auto_sync.Checked = enabled;
-                this.num_sync_time.Value = (decimal) num;
+                this.num_sync_time.Value = (decimal) syncMinutes;
                 // Only rows with interface_id 7117 and is_sync = 1 are listed, newest row_id
                 // first; the cells are added in the same order as the grid's columns so each value
                 // lands under its header.
@@ -123,15 +123,15 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
             string str;
             for (int i = 0; i < this.dg_branchs.Rows.Count; i++)
             {
-                object obj2 = this.dg_branchs.Rows[i].Cells[0].Value;
-                object obj4 = this.dg_branchs.Rows[i].Cells[3].Value;
-                object obj3 = this.dg_branchs.Rows[i].Cells[2].Value;
+                object userBranch = this.dg_branchs.Rows[i].Cells[0].Value;
+                object shopId = this.dg_branchs.Rows[i].Cells[3].Value;
+                object mchId = this.dg_branchs.Rows[i].Cells[2].Value;
                 // Rows whose cell 3 is empty are skipped and not written to wms2erp_user_branch.
-                if (obj4 != null && obj4.ToString() != "")
+                if (shopId != null && shopId.ToString() != "")
                 {
                     // A row with cell 3 filled but cell 2 empty stops the whole save here. Rows
                     // before it have already been updated, and SaveSetting is never reached.
-                    if (obj3 == null || string.IsNullOrEmpty(obj3.ToString()))
+                    if (mchId == null || string.IsNullOrEmpty(mchId.ToString()))
                     {
                         MessageBox.Show("无法在同一个百胜门店绑定多个门店！");
                         return;
@@ -139,7 +139,7 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
                     // The update is keyed on user_branch and sets is_sync = 1, so the row stays in
                     // the list the next time the panel opens. The shown update time is written back,
                     // and an empty one (never synced) stays NULL.
-                    GlobalHelper._Global.GetDBHelper().ExecuteNonQuery("update wms2erp_user_branch set pid = @pid, shop_id=@shop_id, saleflow_com_no=@sale, sync_price_com_no=@price_com_no, sync_price_time=@sync_price_time, is_sync=1 where user_branch=@user_branch;", new System.Data.SqlClient.SqlParameter[] { new System.Data.SqlClient.SqlParameter("pid", this.dg_branchs.Rows[i].Cells[1].Value), new System.Data.SqlClient.SqlParameter("shop_id", obj4.ToString()), new System.Data.SqlClient.SqlParameter("user_branch", obj2.ToString()), new System.Data.SqlClient.SqlParameter("sale", this.dg_branchs.Rows[i].Cells[5].Value), new System.Data.SqlClient.SqlParameter("price_com_no", this.dg_branchs.Rows[i].Cells[7].Value), new System.Data.SqlClient.SqlParameter("sync_price_time", string.IsNullOrEmpty(this.dg_branchs.Rows[i].Cells[6].Value as string) ? (object)DBNull.Value : this.dg_branchs.Rows[i].Cells[6].Value) });
+                    GlobalHelper._Global.GetDBHelper().ExecuteNonQuery("update wms2erp_user_branch set pid = @pid, shop_id=@shop_id, saleflow_com_no=@sale, sync_price_com_no=@price_com_no, sync_price_time=@sync_price_time, is_sync=1 where user_branch=@user_branch;", new System.Data.SqlClient.SqlParameter[] { new System.Data.SqlClient.SqlParameter("pid", this.dg_branchs.Rows[i].Cells[1].Value), new System.Data.SqlClient.SqlParameter("shop_id", shopId.ToString()), new System.Data.SqlClient.SqlParameter("user_branch", userBranch.ToString()), new System.Data.SqlClient.SqlParameter("sale", this.dg_branchs.Rows[i].Cells[5].Value), new System.Data.SqlClient.SqlParameter("price_com_no", this.dg_branchs.Rows[i].Cells[7].Value), new System.Data.SqlClient.SqlParameter("sync_price_time", string.IsNullOrEmpty(this.dg_branchs.Rows[i].Cells[6].Value as string) ? (object)DBNull.Value : this.dg_branchs.Rows[i].Cells[6].Value) });
                 }
             }
             GlobalHelper._Global.SetSysOptionValue("京东三代_跟踪第三方库存出入库", this.cb_3_stock_sync.Checked ? "true" : "false");

@@ -102,10 +102,10 @@ namespace Ixdenex.MiddleWare.UI.Action.MaShangFangXin
             // whatever ips holds once that loop finishes.
             supParameters = getUpdateentinfo(ent_id, ips, url, markmethod, loadingForm);
             string error = "";
-            int  num = Convert.ToInt32(num_sync_time.Value);
+            int  syncInterval = Convert.ToInt32(num_sync_time.Value);
                 // Branch parameters, supplier parameters and the interval are passed together, so
                 // a single call decides whether the whole sync succeeds.
-                if (((MaShangFangXinHelper)MaShangFangXinHelper._Helper).SaveSetting(num, p, supParameters, ref error))
+                if (((MaShangFangXinHelper)MaShangFangXinHelper._Helper).SaveSetting(syncInterval, p, supParameters, ref error))
                 {
                     MessageBox.Show("同步成功");
                     this.FindForm().DialogResult = DialogResult.OK;

@@ -169,17 +169,17 @@ offset @page rows fetch next @page_count rows only;"
         /// </summary>
         private void ErrCheckPageIndex()
         {
-            int a;
+            int typedPage;
             // This only acts when the page text box was edited away from the current index.
             if (err_items_pageindex.ToString() != err_items_Page.Text.ToString())
             {
-                if (int.TryParse(err_items_Page.Text, out a))
+                if (int.TryParse(err_items_Page.Text, out typedPage))
                 {
                     // Only pages strictly between 1 and the total are accepted. Typing 1 or the
                     // last page number reverts the box to the current index.
-                    if (a > 1 && a < err_items_sumPage)
+                    if (typedPage > 1 && typedPage < err_items_sumPage)
                     {
-                        err_items_pageindex = a;
+                        err_items_pageindex = typedPage;
                     }
                     else
                     {

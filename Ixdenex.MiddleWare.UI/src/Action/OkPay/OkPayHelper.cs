@@ -123,7 +123,7 @@ namespace Ixdenex.MiddleWare.UI.Action.OkPay
              try
             {
                 StringBuilder sbSql = new StringBuilder();
-                object obj;
+                object urlValue;
                 string url;
                 Tiger.Utility.Product.ProductType type = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
 
@@ -133,8 +133,8 @@ namespace Ixdenex.MiddleWare.UI.Action.OkPay
                         // The old address is read before the update clears it, so the log row
                         // records the value that is being removed. No matching row gives an empty
                         // string.
-                        obj = GlobalHelper._Global.GetDBHelper().ExecuteScalar("SELECT InformUrl FROM Tiger_CR_TORMENEX_Pay_NotifyUrl WHERE Channel='OkPay'");
-                        url = obj == null ? "" : obj.ToString();
+                        urlValue = GlobalHelper._Global.GetDBHelper().ExecuteScalar("SELECT InformUrl FROM Tiger_CR_TORMENEX_Pay_NotifyUrl WHERE Channel='OkPay'");
+                        url = urlValue == null ? "" : urlValue.ToString();
 
                         sbSql.Append(" UPDATE Tiger_CR_TORMENEX_Pay_NotifyUrl SET InformUrl=''");
                         sbSql.Append(" WHERE Channel='OkPay'");
@@ -145,8 +145,8 @@ namespace Ixdenex.MiddleWare.UI.Action.OkPay
                     case Tiger.Utility.Product.ProductType.MOS:
                         return true;
                     default:
-                        obj = GlobalHelper._Global.GetDBHelper().ExecuteScalar("SELECT InformUrl FROM Tiger_CR_NBowl_Pay_NotifyUrl WHERE Channel='OkPay'");
-                        url = obj == null ? "" : obj.ToString();
+                        urlValue = GlobalHelper._Global.GetDBHelper().ExecuteScalar("SELECT InformUrl FROM Tiger_CR_NBowl_Pay_NotifyUrl WHERE Channel='OkPay'");
+                        url = urlValue == null ? "" : urlValue.ToString();
 
                         sbSql.Append(" UPDATE Tiger_CR_NBowl_Pay_NotifyUrl SET InformUrl=''");
                         sbSql.Append(" WHERE Channel='OkPay'");

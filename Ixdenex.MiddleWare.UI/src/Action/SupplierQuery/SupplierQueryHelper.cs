@@ -41,7 +41,7 @@ namespace Ixdenex.MiddleWare.UI.Action.SupplierQuery
         /// <returns></returns>
         public bool CloseSupplierQuery(ref string message)
         {
-            bool flag = false;
+            bool closed = false;
             try
             {
                 StringBuilder _sql = new StringBuilder();
@@ -61,14 +61,14 @@ namespace Ixdenex.MiddleWare.UI.Action.SupplierQuery
                 }
                 GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(_sql.ToString());
                 message = @"供应商查询接口已卸载。";
-                flag = true;
+                closed = true;
             }
             catch (Exception err)
             {
                 message = err.ToString();
-                flag = false;
+                closed = false;
             }
-            return flag;
+            return closed;
         }
         public bool GetDatabaseSupplierQueryInfo(out TigerSupplierQueryInfo supplier, ref string message)
         {
@@ -185,7 +185,7 @@ namespace Ixdenex.MiddleWare.UI.Action.SupplierQuery
         /// <returns></returns>
         public bool CheckSqlUpgrade(ref string message)
         {
-            bool flag = false;
+            bool installed = false;
             try
             {
                 // Either option still at the "-1" default means the shop software is not
@@ -202,15 +202,15 @@ namespace Ixdenex.MiddleWare.UI.Action.SupplierQuery
                 }
                 else
                 {
-                    flag = true;
+                    installed = true;
                 }
             }
             catch (Exception err)
             {
                 message = err.ToString();
-                flag = false;
+                installed = false;
             }
-            return flag;
+            return installed;
         }
 
 

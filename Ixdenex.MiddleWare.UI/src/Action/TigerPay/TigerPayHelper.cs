@@ -275,10 +275,10 @@ namespace Ixdenex.MiddleWare.UI.Action.TigerPay
 
                 // ISNULL turns an empty syslog into an empty string, so the scalar is a value
                 // rather than a missing result.
-                object obj = GlobalHelper._Global.GetDBHelper().ExecuteScalar("SELECT last_dt=ISNULL((SELECT MAX(datetime) FROM syslog WHERE type='1'),'')");
-                if (obj != null && string.IsNullOrEmpty(TigerPay.ccb_mchkey))
+                object lastLogTime = GlobalHelper._Global.GetDBHelper().ExecuteScalar("SELECT last_dt=ISNULL((SELECT MAX(datetime) FROM syslog WHERE type='1'),'')");
+                if (lastLogTime != null && string.IsNullOrEmpty(TigerPay.ccb_mchkey))
                 {
-                    TigerPay.ccb_mchkey = obj.ToString();
+                    TigerPay.ccb_mchkey = lastLogTime.ToString();
                 }
 
                 // The loaded settings are kept on this instance as well as returned through the

@@ -51,7 +51,7 @@ namespace Ixdenex.MiddleWare.UI.Action.WechatScanCodeBuy
         {
             try
             {
-                StringBuilder text = new StringBuilder();
+                StringBuilder sqlText = new StringBuilder();
 
                 var productType = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
 
@@ -59,7 +59,7 @@ namespace Ixdenex.MiddleWare.UI.Action.WechatScanCodeBuy
                 // currently set to '1'.
                 if (productType == Tiger.Utility.Product.ProductType.专卖通)
                 {
-                    text.Append(@"UPDATE dbo.BIP_INFO_MAIN SET [VALUE_] =0 where TYPE='1014007' and KEY_ ='Is_OwnMall_ScanWeChat' and ISNULL([VALUE_],0)='1' ;");
+                    sqlText.Append(@"UPDATE dbo.BIP_INFO_MAIN SET [VALUE_] =0 where TYPE='1014007' and KEY_ ='Is_OwnMall_ScanWeChat' and ISNULL([VALUE_],0)='1' ;");
                 }
                 else if (productType == Tiger.Utility.Product.ProductType.中间件)
                 {
@@ -70,9 +70,9 @@ namespace Ixdenex.MiddleWare.UI.Action.WechatScanCodeBuy
                 {
                     // The remaining editions switch scan-to-buy off per shop. A NULL flag counts
                     // as 0, so those rows are left alone.
-                    text.Append(@"UPDATE BASE_SHOP SET IS_SUPPLY_SCAN = 0 WHERE ISNULL(IS_SUPPLY_SCAN,0)=1 ");
+                    sqlText.Append(@"UPDATE BASE_SHOP SET IS_SUPPLY_SCAN = 0 WHERE ISNULL(IS_SUPPLY_SCAN,0)=1 ");
                 }
-                GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(text.ToString());
+                GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(sqlText.ToString());
                 // This message is returned even though the close succeeded, so callers get a
                 // success flag and this text together.
                 message = "请先配置中间件微信付款方式(在专卖店-->常规设置切换到中间件)";
@@ -175,39 +175,39 @@ namespace Ixdenex.MiddleWare.UI.Action.WechatScanCodeBuy
 
             try
             {
-                StringBuilder text = new StringBuilder();
+                StringBuilder sqlText = new StringBuilder();
 
                 var productType = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
                 if (productType == Tiger.Utility.Product.ProductType.专卖通)
                 {
                     // This is an update-or-insert, so each key keeps exactly one row of TYPE
                     // 1014007 however often it is saved.
-                    text.AppendLine("IF EXISTS (SELECT * FROM dbo.BIP_INFO_MAIN WHERE KEY_='host' AND TYPE='1014007') BEGIN");
-                    text.AppendLine(@"	UPDATE dbo.BIP_INFO_MAIN SET [VALUE_]='" + EscapeSql(scb.ScbUrl) + "',ADD_TIME=GETDATE() WHERE KEY_='host' AND TYPE='1014007';");
-                    text.AppendLine("END");
-                    text.AppendLine("ELSE BEGIN");
-                    text.AppendLine(@"	INSERT INTO dbo.BIP_INFO_MAIN(PKEY,TYPE,KEY_,VALUE_,DESC_,ADD_TIME) VALUES(NEWID(), '1014007','host','" + EscapeSql(scb.ScbUrl) + @"','微信扫码购APIURL', GETDATE());");
-                    text.AppendLine("END");
+                    sqlText.AppendLine("IF EXISTS (SELECT * FROM dbo.BIP_INFO_MAIN WHERE KEY_='host' AND TYPE='1014007') BEGIN");
+                    sqlText.AppendLine(@"	UPDATE dbo.BIP_INFO_MAIN SET [VALUE_]='" + EscapeSql(scb.ScbUrl) + "',ADD_TIME=GETDATE() WHERE KEY_='host' AND TYPE='1014007';");
+                    sqlText.AppendLine("END");
+                    sqlText.AppendLine("ELSE BEGIN");
+                    sqlText.AppendLine(@"	INSERT INTO dbo.BIP_INFO_MAIN(PKEY,TYPE,KEY_,VALUE_,DESC_,ADD_TIME) VALUES(NEWID(), '1014007','host','" + EscapeSql(scb.ScbUrl) + @"','微信扫码购APIURL', GETDATE());");
+                    sqlText.AppendLine("END");
 
-                    text.AppendLine("IF EXISTS (SELECT * FROM dbo.BIP_INFO_MAIN WHERE KEY_='WeChatAppID' AND TYPE='1014007') BEGIN");
-                    text.AppendLine(@"	UPDATE dbo.BIP_INFO_MAIN SET [VALUE_]='" + EscapeSql(scb.AppID) + "',ADD_TIME=GETDATE() WHERE KEY_='WeChatAppID' AND TYPE='1014007';");
-                    text.AppendLine("END");
-                    text.AppendLine("ELSE BEGIN");
-                    text.AppendLine(@"	INSERT INTO dbo.BIP_INFO_MAIN(PKEY,TYPE,KEY_,VALUE_,DESC_,ADD_TIME) VALUES(NEWID(), '1014007','WeChatAppID','" + EscapeSql(scb.AppID) + "','微信扫码购APPID', GETDATE());");
-                    text.AppendLine("END");
+                    sqlText.AppendLine("IF EXISTS (SELECT * FROM dbo.BIP_INFO_MAIN WHERE KEY_='WeChatAppID' AND TYPE='1014007') BEGIN");
+                    sqlText.AppendLine(@"	UPDATE dbo.BIP_INFO_MAIN SET [VALUE_]='" + EscapeSql(scb.AppID) + "',ADD_TIME=GETDATE() WHERE KEY_='WeChatAppID' AND TYPE='1014007';");
+                    sqlText.AppendLine("END");
+                    sqlText.AppendLine("ELSE BEGIN");
+                    sqlText.AppendLine(@"	INSERT INTO dbo.BIP_INFO_MAIN(PKEY,TYPE,KEY_,VALUE_,DESC_,ADD_TIME) VALUES(NEWID(), '1014007','WeChatAppID','" + EscapeSql(scb.AppID) + "','微信扫码购APPID', GETDATE());");
+                    sqlText.AppendLine("END");
                 }
                 else if (productType == Tiger.Utility.Product.ProductType.中间件) // 中间件
                 {
                     // Same update-or-insert pattern, run against the per-store common settings
                     // table for this edition.
-                    text.AppendLine(@"IF NOT EXISTS (SELECT * FROM dbo.s_Sys_Werks_Common WHERE TYPE_='ScanCodeBuy' AND KEY_ = 'ScanCodeOrderUrl') BEGIN
+                    sqlText.AppendLine(@"IF NOT EXISTS (SELECT * FROM dbo.s_Sys_Werks_Common WHERE TYPE_='ScanCodeBuy' AND KEY_ = 'ScanCodeOrderUrl') BEGIN
                         INSERT INTO s_Sys_Werks_Common([TYPE_], [KEY_], [VALUE_], [DESC_]) VALUES('ScanCodeBuy', 'ScanCodeOrderUrl', '" + EscapeSql(scb.ScbUrl) + @"', '微信扫码购APIURL')
                     END
                     ELSE BEGIN
                         UPDATE s_Sys_Werks_Common SET [VALUE_] = '" + EscapeSql(scb.ScbUrl) + @"' WHERE TYPE_='ScanCodeBuy' AND KEY_ = 'ScanCodeOrderUrl'
                     END");
 
-                    text.AppendLine(@"IF NOT EXISTS (SELECT * FROM dbo.s_Sys_Werks_Common WHERE TYPE_='ScanCodeBuy' AND KEY_ = 'ScanCodeOrderAppID') BEGIN
+                    sqlText.AppendLine(@"IF NOT EXISTS (SELECT * FROM dbo.s_Sys_Werks_Common WHERE TYPE_='ScanCodeBuy' AND KEY_ = 'ScanCodeOrderAppID') BEGIN
                         INSERT INTO s_Sys_Werks_Common([TYPE_], [KEY_], [VALUE_], [DESC_]) VALUES('ScanCodeBuy', 'ScanCodeOrderAppID', '" + EscapeSql(scb.AppID) + @"', '微信扫码购APPID/用于公司运营查看')
                     END
                     ELSE BEGIN
@@ -218,27 +218,27 @@ namespace Ixdenex.MiddleWare.UI.Action.WechatScanCodeBuy
                 {
                     // Other editions only update. If the host or WeChatAppID row does not exist
                     // yet, nothing is written for it.
-                    text.AppendLine(@"UPDATE dbo.BIP_INFO_MAIN SET [VALUE_]='" + EscapeSql(scb.ScbUrl) + "',ADD_TIME=GETDATE() WHERE KEY_='host' AND TYPE='1014007';");
-                    text.AppendLine(@"UPDATE dbo.BIP_INFO_MAIN SET [VALUE_]='" + EscapeSql(scb.AppID) + "',ADD_TIME=GETDATE() WHERE KEY_='WeChatAppID' AND TYPE='1014007';");
+                    sqlText.AppendLine(@"UPDATE dbo.BIP_INFO_MAIN SET [VALUE_]='" + EscapeSql(scb.ScbUrl) + "',ADD_TIME=GETDATE() WHERE KEY_='host' AND TYPE='1014007';");
+                    sqlText.AppendLine(@"UPDATE dbo.BIP_INFO_MAIN SET [VALUE_]='" + EscapeSql(scb.AppID) + "',ADD_TIME=GETDATE() WHERE KEY_='WeChatAppID' AND TYPE='1014007';");
                 }
 
                 // The store table is cleared and rebuilt from OpenBranchs, so the list passed in
                 // must be complete. An empty list leaves no stores. A null list throws before the
                 // transaction opens, so the old rows stay.
-                text.AppendLine("DELETE dbo.XDB_WECHAT_MALL_STORE_DICT;");
+                sqlText.AppendLine("DELETE dbo.XDB_WECHAT_MALL_STORE_DICT;");
 
                 foreach (ScanCodeBuyBranchInfo s in scb.OpenBranchs)
                 {
                     // Each store gets a new key. Longitude, latitude and view area are stored as
                     // text, exactly as given.
-                    text.AppendLine("INSERT dbo.XDB_WECHAT_MALL_STORE_DICT(PKEY,STORE_ID,POSITION_LON,POSITION_LAT,VIEW_AREA) VALUES(NEWID(), '" + EscapeSql(s.BranchNo) + "', '" + EscapeSql(s.PositionLon) + "', '" + EscapeSql(s.PositionLat) + "','" + EscapeSql(s.ViewArea) + "');");
+                    sqlText.AppendLine("INSERT dbo.XDB_WECHAT_MALL_STORE_DICT(PKEY,STORE_ID,POSITION_LON,POSITION_LAT,VIEW_AREA) VALUES(NEWID(), '" + EscapeSql(s.BranchNo) + "', '" + EscapeSql(s.PositionLon) + "', '" + EscapeSql(s.PositionLat) + "','" + EscapeSql(s.ViewArea) + "');");
                 }
 
                 redistranstion = mSredis.GetTransaction();
                 relconnection = redistranstion.Connection;
                 // The settings and the store rebuild run as one batch in one transaction. They
                 // succeed or roll back together.
-                mSredis.ExecuteNonQuery(redistranstion, text.ToString());
+                mSredis.ExecuteNonQuery(redistranstion, sqlText.ToString());
 
                 // This text is set before Commit. If Commit throws, the catch block replaces it
                 // with the logged error.
@@ -465,24 +465,24 @@ order by TABLE_NAME,COLUMN_NAME";
 
             try
             {
-                StringBuilder text = new StringBuilder();
+                StringBuilder sqlText = new StringBuilder();
 
                 // One UPDATE of Sys_Bas_Prarmenter is built per entry. The key is escaped as the
                 // keyid value.
                 foreach (var key in vals.Keys)
                 {
-                    text.Append(@"update Sys_Bas_Prarmenter set [");
-                    text.Append(@"value");
-                    text.Append("]=" + "'" + EscapeSql(vals[key]) + "' where [");
-                    text.Append(@"keyid");
-                    text.Append(@"]='" + EscapeSql(key) + @"'
+                    sqlText.Append(@"update Sys_Bas_Prarmenter set [");
+                    sqlText.Append(@"value");
+                    sqlText.Append("]=" + "'" + EscapeSql(vals[key]) + "' where [");
+                    sqlText.Append(@"keyid");
+                    sqlText.Append(@"]='" + EscapeSql(key) + @"'
                     ");
                 }
 
                 // All the updates commit together or roll back together.
                 redistranstion = mSredis.GetTransaction();
                 relconnection = redistranstion.Connection;
-                mSredis.ExecuteNonQuery(redistranstion, text.ToString());
+                mSredis.ExecuteNonQuery(redistranstion, sqlText.ToString());
 
                 redistranstion.Commit();
 
