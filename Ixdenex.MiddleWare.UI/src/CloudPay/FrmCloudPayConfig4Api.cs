@@ -229,8 +229,8 @@ namespace Ixdenex.MiddleWare.UI.CloudPay
         {
             // The arguments are reloaded first so the cancel uses the current TransId.
             utility.GetCloudPayArgs(cloudPayArgs);
-            var str = cloudPayArgs.TransId;
-            var r = utility.DeleteTrans(str);
+            var transId = cloudPayArgs.TransId;
+            var r = utility.DeleteTrans(transId);
             if (r.Succed == false)
             {
                 WriteMessage(lblHasTransResultDesc, false, r.Message);

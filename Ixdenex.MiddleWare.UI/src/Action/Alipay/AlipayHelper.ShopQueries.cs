@@ -24,8 +24,8 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
                 // REGISTERED, so only applications in that state are returned.
                 request.BizContent = ("{" + (("\"mode\":\"" + mode + "\",") + "\"biz_type\":\"" + type + "\",")) + ("\"start_time\":\"" + startDate + "\",") + ("\"end_time\":\"" + endDate + "\",") + ("\"order_status\":\"REGISTERED\",") + ("\"page\":\"" + page + "\"") + "}";
                 AlipayOfflineMarketApplyorderBatchqueryResponse response = AlipayClient.Execute<AlipayOfflineMarketApplyorderBatchqueryResponse>(request, null, this._AlipayInfo.alipay_appId);
-                string str = response.Code;
-                if (str == "10000")
+                string code = response.Code;
+                if (code == "10000")
                 {
                     // A successful call with no orders is reported as success with sumPage "0" and
                     // an empty list, so callers get an empty list rather than null.
@@ -176,8 +176,8 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
                 AlipayOfflineMarketShopQuerydetailRequest request = new AlipayOfflineMarketShopQuerydetailRequest();
                 request.BizContent = "{\"shop_id\":\"" + shopID + "\"}";
                 AlipayOfflineMarketShopQuerydetailResponse response = AlipayClient.Execute<AlipayOfflineMarketShopQuerydetailResponse>(request, null, this._AlipayInfo.alipay_appId);
-                string str = response.Code;
-                if (str != "10000")
+                string code = response.Code;
+                if (code != "10000")
                 {
                     message = "错误代码：" + response.Code + ",错误原因：" + response.SubCode + "\r\n" + response.SubMsg;
                     return false;

@@ -34,7 +34,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Invoice
             InitializeComponent();
 
             string errMsg = "";
-            string str = "";
+            string configJson = "";
             try
             {
                 List<ListSource> list = new List<ListSource>();
@@ -52,16 +52,16 @@ namespace Ixdenex.MiddleWare.UI.Action.Invoice
                     new { value = "增值税电子发票", key = "0" }
                 };
 
-                str = "";
-                if (BaseHelper._BaseHelper.GetDatabaseSettingInfo(ref str, ref errMsg) == true)
+                configJson = "";
+                if (BaseHelper._BaseHelper.GetDatabaseSettingInfo(ref configJson, ref errMsg) == true)
                 {
-                    if (!string.IsNullOrEmpty(str))
+                    if (!string.IsNullOrEmpty(configJson))
                     {
                         // On a parse failure only a message is shown, and the grid keeps no rows.
-                        configs = JsonTools.JavaJsonToObject<List<Invoice_config_data>>(str);
+                        configs = JsonTools.JavaJsonToObject<List<Invoice_config_data>>(configJson);
                         if (configs == null)
                         {
-                            MessageBox.Show("请检查设置文件【invoice_config.json】是否存在相应的门店数据！" + str);
+                            MessageBox.Show("请检查设置文件【invoice_config.json】是否存在相应的门店数据！" + configJson);
                         }
                         else
                         {

@@ -120,7 +120,7 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
         /// </summary>
         private void btn_enter_Click(object sender, EventArgs e)
         {
-            string str;
+            string message;
             for (int i = 0; i < this.dg_branchs.Rows.Count; i++)
             {
                 object userBranch = this.dg_branchs.Rows[i].Cells[0].Value;
@@ -150,12 +150,12 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
             GlobalHelper._Global.SetSysOptionValue("京东三代_同步价格方案", this.cmb_price_type.SelectedValue.ToString());
             GlobalHelper._Global.SetSysOptionValue("京东三代_同步价格", this.cb_sync_price.Checked ? "true" : "false");
             GlobalHelper._Global.SetSysOptionValue("京东三代_同步规格", this.cb_sync_spec.Checked ? "true" : "false");
-            str = "";
+            message = "";
             // The auto-check flag and its interval in minutes (3 to 1000, from num_sync_time's
             // limits) are saved through JingDongHelper, separately from the system options above.
-            if (!((JingDongHelper) JingDongHelper._JingDongHelper).SaveSetting(this.cb_auto_sync.Checked, (int)this.num_sync_time.Value, ref str))
+            if (!((JingDongHelper) JingDongHelper._JingDongHelper).SaveSetting(this.cb_auto_sync.Checked, (int)this.num_sync_time.Value, ref message))
             {
-                MessageBox.Show(str);
+                MessageBox.Show(message);
                 return;
             }
             // Setting DialogResult to OK on the containing form closes it when it was shown with

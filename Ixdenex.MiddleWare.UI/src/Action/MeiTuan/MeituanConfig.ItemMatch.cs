@@ -82,8 +82,8 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
             string jsonItems = JsonConvert.SerializeObject(request);
             try
             {
-                string str = WebApiHand.PostWebApi(GlobalHelper._Global._MiddleWareArgs.WebApiUrl, "TOBPItemMatch", jsonItems);
-                var res = JsonTools.JavaJsonToObject<AjaxResult>(str);
+                string reply = WebApiHand.PostWebApi(GlobalHelper._Global._MiddleWareArgs.WebApiUrl, "TOBPItemMatch", jsonItems);
+                var res = JsonTools.JavaJsonToObject<AjaxResult>(reply);
                 // On a failed or thrown post the method returns before the lock, so the matching
                 // flag and the read-only column are left as they were and the staff can correct
                 // the codes and save again.
@@ -154,7 +154,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
             string branch_no = monitorInfo.BranchCode;
             try
             {
-                string str = WebApiHand.PostWebApi(GlobalHelper._Global._MiddleWareArgs.WebApiUrl,
+                string reply = WebApiHand.PostWebApi(GlobalHelper._Global._MiddleWareArgs.WebApiUrl,
                     "TOBPSyncStock", branch_no);
                 // This reports only that the command was sent; the service's reply text is not
                 // checked.

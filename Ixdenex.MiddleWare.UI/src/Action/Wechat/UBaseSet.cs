@@ -47,19 +47,19 @@ namespace Ixdenex.MiddleWare.UI.Action.Wechat
 
                         if (tSetting.BranchWechats != null && tSetting.BranchWechats.Count > 0)
                         {
-                            foreach (string str in tSetting.BranchWechats.Keys)
+                            foreach (string branchNo in tSetting.BranchWechats.Keys)
                             {
                                 DataGridViewRow row = new DataGridViewRow();
 
                                 DataGridViewTextBoxCell cell = new DataGridViewTextBoxCell();
 
-                                cell.Value = str.Trim();
+                                cell.Value = branchNo.Trim();
                                 row.Cells.Add(cell);
 
                                 cell = new DataGridViewTextBoxCell();
                                 // Missing parts fall back to empty, e.g. "wx1,100" gives appid
                                 // "wx1", mch1 "100" and an empty mch2.
-                                string[] cs = tSetting.BranchWechats[str].Trim().Split(',');
+                                string[] cs = tSetting.BranchWechats[branchNo].Trim().Split(',');
                                 cell.Value = (cs.Length > 0 ? cs[0] : "");
                                 row.Cells.Add(cell);
 
