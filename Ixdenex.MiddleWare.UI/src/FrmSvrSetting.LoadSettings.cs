@@ -114,13 +114,13 @@ namespace Ixdenex.MiddleWare.UI
                     // connection is up. Otherwise a missing-file message is shown instead.
                     if (ConnectionState)
                     {
-                        if (string.IsNullOrEmpty((string)GlobalHelper._Global.GetSysOptionValue("YunPayAddress", "")))
+                        if (string.IsNullOrEmpty(GlobalHelper._Global.GetSysOptionValue("YunPayAddress", "")))
                         {
                             ubtn_yunpay.Visible = false;
                         }
 
-                        string localAddress = (string)GlobalHelper._Global.GetSysOptionValue("LocalServiceAddress", "");
-                        string internetAddress = (string)GlobalHelper._Global.GetSysOptionValue("InternetServiceAddress", "");
+                        string localAddress = GlobalHelper._Global.GetSysOptionValue("LocalServiceAddress", "");
+                        string internetAddress = GlobalHelper._Global.GetSysOptionValue("InternetServiceAddress", "");
 
                         // This only warns and jumps to the base tab. Loading goes on, and the
                         // empty address simply fails to parse below.

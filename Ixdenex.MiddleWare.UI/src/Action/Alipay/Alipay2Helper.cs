@@ -47,7 +47,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
                 string sqlStr = "";
                 // Each edition reads from its own SQL. Tiger has its own text, and every other
                 // edition, including Dys, uses the same query.
-                Tiger.Utility.Product.ProductType frodProductType = ((MiddleWareArgs)GlobalHelper._Global._MiddleWareArgs).Product.ProductType;
+                Tiger.Utility.Product.ProductType frodProductType = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
                 switch (frodProductType)
                 {
                     case Tiger.Utility.Product.ProductType.Tiger:
@@ -140,7 +140,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
             try
             {
                 string sqlStr = "";
-                Tiger.Utility.Product.ProductType frodProductType = ((MiddleWareArgs)GlobalHelper._Global._MiddleWareArgs).Product.ProductType;
+                Tiger.Utility.Product.ProductType frodProductType = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
                 switch (frodProductType)
                 {
                     case Tiger.Utility.Product.ProductType.Tiger:
@@ -199,7 +199,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
             IDbConnection DBConnection = null;
             try
             {
-                Tiger.Utility.Product.ProductType frodProductType = ((MiddleWareArgs)GlobalHelper._Global._MiddleWareArgs).Product.ProductType;
+                Tiger.Utility.Product.ProductType frodProductType = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
 
                 StringBuilder stbSQL = new StringBuilder();
                 switch (frodProductType)
@@ -299,7 +299,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
                 alipay.BranchMiddleWareUrl = ((Business.GlobalHelper)GlobalHelper._Global).GetSysOptionValue(GetText(13288), "").Replace(GetText(56972), "");
 
                 string sqlStr = "";
-                Tiger.Utility.Product.ProductType frodProductType = ((MiddleWareArgs)GlobalHelper._Global._MiddleWareArgs).Product.ProductType;
+                Tiger.Utility.Product.ProductType frodProductType = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
                 if (frodProductType == Tiger.Utility.Product.ProductType.Tiger)
                 {
                     sqlStr = GetText(298460);
@@ -383,7 +383,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
             try
             {
                 StringBuilder stbSQL = new StringBuilder();
-                Tiger.Utility.Product.ProductType frodProductType = ((MiddleWareArgs)GlobalHelper._Global._MiddleWareArgs).Product.ProductType;
+                Tiger.Utility.Product.ProductType frodProductType = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
 
                 switch (frodProductType)
                 {
@@ -435,7 +435,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
             try
             {
                 StringBuilder stbSQL = new StringBuilder();
-                Tiger.Utility.Product.ProductType frodProductType = ((MiddleWareArgs)GlobalHelper._Global._MiddleWareArgs).Product.ProductType;
+                Tiger.Utility.Product.ProductType frodProductType = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
                 switch (frodProductType)
                 {
                     case Tiger.Utility.Product.ProductType.Dys:

@@ -71,7 +71,7 @@ namespace Ixdenex.MiddleWare.UI.Action.IntegralPay
 
                 // Runs after the stored settings so that the system option wins: branch sharing is
                 // forced on and the checkbox is hidden, so the user cannot turn it off.
-                if ((string)GlobalHelper._Global.GetSysOptionValue("isuseBranchMiddleware", "") == "1")
+                if (GlobalHelper._Global.GetSysOptionValue("isuseBranchMiddleware", "") == "1")
                 {
                     cb_OpenBranch.Checked = true;
                     cb_OpenBranch.Visible = false;
@@ -94,8 +94,8 @@ namespace Ixdenex.MiddleWare.UI.Action.IntegralPay
             try
             {
                 string Message = "";
-                string Masterurl = (string)GlobalHelper._Global.GetSysOptionValue("MiddleWareUrl", "");
-                Branchurl = (string)GlobalHelper._Global.GetSysOptionValue("MiddleWareUrl", "");
+                string Masterurl = GlobalHelper._Global.GetSysOptionValue("MiddleWareUrl", "");
+                Branchurl = GlobalHelper._Global.GetSysOptionValue("MiddleWareUrl", "");
                 if (string.IsNullOrEmpty(Masterurl))
                 {
                     MessageBox.Show("请先设置中间件地址");

@@ -15,8 +15,8 @@ namespace Ixdenex.MiddleWare.UI.Action.IntegralPay
         {
             try
             {
-                var IntegralPayMode = (string)GlobalHelper._Global.GetSysOptionValue("积分扣款方式", "");
-                var selectValueStr3 = (string)GlobalHelper._Global.GetSysOptionValue("门诊收费是否显示本地积分扣款录入框", "");
+                var IntegralPayMode = GlobalHelper._Global.GetSysOptionValue("积分扣款方式", "");
+                var selectValueStr3 = GlobalHelper._Global.GetSysOptionValue("门诊收费是否显示本地积分扣款录入框", "");
                 // The deduction mode is required only when the local points entry box option is
                 // not exactly "是".
                 if (string.IsNullOrEmpty(selectValueStr3) || selectValueStr3 != "是")
@@ -74,10 +74,10 @@ namespace Ixdenex.MiddleWare.UI.Action.IntegralPay
         {
             try
             {
-                if (string.IsNullOrEmpty((string)GlobalHelper._Global.GetSysOptionValue("开窗积分扣款方式", "")))
+                if (string.IsNullOrEmpty(GlobalHelper._Global.GetSysOptionValue("开窗积分扣款方式", "")))
                 {
-                    if (string.IsNullOrEmpty((string)GlobalHelper._Global.GetSysOptionValue("积分来源", ""))
-                        && string.IsNullOrEmpty((string)GlobalHelper._Global.GetSysOptionValue("积分扣款设置", "")))
+                    if (string.IsNullOrEmpty(GlobalHelper._Global.GetSysOptionValue("积分来源", ""))
+                        && string.IsNullOrEmpty(GlobalHelper._Global.GetSysOptionValue("积分扣款设置", "")))
                     {
                         MessageBox.Show("请设置机构积分扣款方式");
                         // Close does not stop this method; btn_base_Click still runs afterwards.

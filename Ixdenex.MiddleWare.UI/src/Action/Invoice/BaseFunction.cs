@@ -20,7 +20,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Invoice
         public override bool CheckFunctionState()
         {
             // The feature counts as enabled only while the local Dis_Name option is non-empty.
-            return !string.IsNullOrEmpty((string)GlobalHelper._Global.GetSysOptionValue("Dis_Name", ""));
+            return !string.IsNullOrEmpty(GlobalHelper._Global.GetSysOptionValue("Dis_Name", ""));
         }
 
         /// <summary>

@@ -52,13 +52,13 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
                 int syncMinutes = 5;
                 // Boolean options are stored as the strings "true"/"false"; any other stored text
                 // reads as unchecked.
-                this.cb_3_stock_sync.Checked = (string) GlobalHelper._Global.GetSysOptionValue("京东三代_跟踪第三方库存出入库", "false") == "true";
-                this.tb_init_stock.Text = (string) GlobalHelper._Global.GetSysOptionValue("京东三代_库存同步初始库存", "65535");
-                this.tb_class_no.Text = (string) GlobalHelper._Global.GetSysOptionValue("京东三代_库存同步分类编码", "");
-                this.cb_update_sell_status.Checked = (string) GlobalHelper._Global.GetSysOptionValue("京东三代_销售状态更新货品信息", "false") == "true";
+                this.cb_3_stock_sync.Checked = GlobalHelper._Global.GetSysOptionValue("京东三代_跟踪第三方库存出入库", "false") == "true";
+                this.tb_init_stock.Text = GlobalHelper._Global.GetSysOptionValue("京东三代_库存同步初始库存", "65535");
+                this.tb_class_no.Text = GlobalHelper._Global.GetSysOptionValue("京东三代_库存同步分类编码", "");
+                this.cb_update_sell_status.Checked = GlobalHelper._Global.GetSysOptionValue("京东三代_销售状态更新货品信息", "false") == "true";
                 // A failed read only shows the message; the controls below still load, using the
                 // defaults false and 5 minutes.
-                if (!((JingDongHelper) JingDongHelper._JingDongHelper).GetDatabaseInfo(ref enabled, ref syncMinutes, ref msg))
+                if (!JingDongHelper._JingDongHelper.GetDatabaseInfo(ref enabled, ref syncMinutes, ref msg))
                 {
                     MessageBox.Show(msg);
                 }
@@ -101,12 +101,12 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
                 this.cmb_price_type.DataSource = new System.Collections.Generic.List<ListSource> { new ListSource { Name = "零售价", Value = "零售价" }, new ListSource { Name = "会员卡价", Value = "会员卡价" }, new ListSource { Name = "维护价", Value = "维护价" }, new ListSource { Name = "促销价", Value = "促销价" }, new ListSource { Name = "批发价", Value = "批发价" }, new ListSource { Name = "会员价", Value = "会员价" }, new ListSource { Name = "协议价", Value = "协议价" } };
                 this.cmb_price_type.DisplayMember = "Name";
                 this.cmb_price_type.ValueMember = "Value";
-                this.cb_sync_stock.Checked = (string) GlobalHelper._Global.GetSysOptionValue("京东三代_同步库存", "false") == "true";
+                this.cb_sync_stock.Checked = GlobalHelper._Global.GetSysOptionValue("京东三代_同步库存", "false") == "true";
                 // Falls back to 维护价 when no scheme has been saved yet.
                 this.cmb_price_type.SelectedValue = GlobalHelper._Global.GetSysOptionValue("京东三代_同步价格方案", "维护价");
-                this.cb_sync_price.Checked = (string) GlobalHelper._Global.GetSysOptionValue("京东三代_同步价格", "false") == "true";
-                this.cb_sync_spec.Checked = (string) GlobalHelper._Global.GetSysOptionValue("京东三代_同步规格", "false") == "true";
-                this.cb_update_sell_status.Checked = (string) GlobalHelper._Global.GetSysOptionValue("京东三代_销售状态更新货品信息", "false") == "true";
+                this.cb_sync_price.Checked = GlobalHelper._Global.GetSysOptionValue("京东三代_同步价格", "false") == "true";
+                this.cb_sync_spec.Checked = GlobalHelper._Global.GetSysOptionValue("京东三代_同步规格", "false") == "true";
+                this.cb_update_sell_status.Checked = GlobalHelper._Global.GetSysOptionValue("京东三代_销售状态更新货品信息", "false") == "true";
             }
             catch (Exception exception)
             {
@@ -153,7 +153,7 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
             message = "";
             // The auto-check flag and its interval in minutes (3 to 1000, from num_sync_time's
             // limits) are saved through JingDongHelper, separately from the system options above.
-            if (!((JingDongHelper) JingDongHelper._JingDongHelper).SaveSetting(this.cb_auto_sync.Checked, (int)this.num_sync_time.Value, ref message))
+            if (!JingDongHelper._JingDongHelper.SaveSetting(this.cb_auto_sync.Checked, (int)this.num_sync_time.Value, ref message))
             {
                 MessageBox.Show(message);
                 return;

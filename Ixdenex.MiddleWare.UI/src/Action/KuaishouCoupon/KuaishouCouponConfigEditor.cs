@@ -45,7 +45,7 @@ namespace Ixdenex.MiddleWare.UI.Action.KuaishouCoupon
 
             // The poi_Bind_Type option decides the button text. Saving while it is not "1" sets it
             // to "1" afterwards.
-            isOpend = (string)GlobalHelper._Global.GetSysOptionValue("poi_Bind_Type", "0") == "1";
+            isOpend = GlobalHelper._Global.GetSysOptionValue("poi_Bind_Type", "0") == "1";
             btnSave.Text = isOpend ? "保存" : "查看";
         }
 

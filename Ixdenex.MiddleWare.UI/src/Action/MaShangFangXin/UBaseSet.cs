@@ -105,7 +105,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MaShangFangXin
             int  syncInterval = Convert.ToInt32(num_sync_time.Value);
                 // Branch parameters, supplier parameters and the interval are passed together, so
                 // a single call decides whether the whole sync succeeds.
-                if (((MaShangFangXinHelper)MaShangFangXinHelper._Helper).SaveSetting(syncInterval, p, supParameters, ref error))
+                if (MaShangFangXinHelper._Helper.SaveSetting(syncInterval, p, supParameters, ref error))
                 {
                     MessageBox.Show("同步成功");
                     this.FindForm().DialogResult = DialogResult.OK;
@@ -304,7 +304,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MaShangFangXin
             }
              string error = "";
             // The date is saved as yyyy-MM-dd with no time part.
-            if (!((MaShangFangXinHelper)MaShangFangXinHelper._Helper).SaveStartUplaodDateSetting(dtStartUploadDate.Value.ToString("yyyy-MM-dd"), ref error))
+            if (!MaShangFangXinHelper._Helper.SaveStartUplaodDateSetting(dtStartUploadDate.Value.ToString("yyyy-MM-dd"), ref error))
             {
                 MessageBox.Show(error);
                 return;

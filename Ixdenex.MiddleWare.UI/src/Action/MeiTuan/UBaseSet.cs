@@ -90,7 +90,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
                 int nAutoSyncTime = 5;
                 // A failed read only shows the message. The local defaults (off, 5) are still
                 // applied below.
-                if (!((MeiTuanHelper)MeiTuanHelper._MeiTuanHelper).GetDatabaseInfo(ref isAutoSync, ref nAutoSyncTime, ref _Msg))
+                if (!MeiTuanHelper._MeiTuanHelper.GetDatabaseInfo(ref isAutoSync, ref nAutoSyncTime, ref _Msg))
                 {
                     MessageBox.Show(_Msg);
                 }
@@ -206,7 +206,7 @@ namespace Ixdenex.MiddleWare.UI.Action.MeiTuan
             // Reset so that only a message set by SaveSetting is shown.
             _Msg = "";
             // The decimal is cast to int. The box range keeps the value between 3 and 1000.
-            if (!((MeiTuanHelper)MeiTuanHelper._MeiTuanHelper).SaveSetting(cb_auto_sync.Checked, (int)(num_sync_time.Value), ref _Msg))
+            if (!MeiTuanHelper._MeiTuanHelper.SaveSetting(cb_auto_sync.Checked, (int)(num_sync_time.Value), ref _Msg))
             {
                 MessageBox.Show(_Msg);
                 // On failure the host form is not given DialogResult.OK and stays open.

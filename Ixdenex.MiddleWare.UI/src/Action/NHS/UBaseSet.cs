@@ -79,8 +79,8 @@ namespace Ixdenex.MiddleWare.UI.Action.NHS
             { 
                  // Both addresses come from system options, not from the text boxes, which are
                  // disabled; the boxes only serve as a comparison against what is saved.
-                 string middleWareUrl = (string)GlobalHelper._Global.GetSysOptionValue("MiddleWare", "");                
-                string branchMiddleWareUrl = (string)GlobalHelper._Global.GetSysOptionValue("MiddleWareOut", "");
+                 string middleWareUrl = GlobalHelper._Global.GetSysOptionValue("MiddleWare", "");                
+                string branchMiddleWareUrl = GlobalHelper._Global.GetSysOptionValue("MiddleWareOut", "");
 
                 if (string.IsNullOrEmpty(middleWareUrl))
                 {

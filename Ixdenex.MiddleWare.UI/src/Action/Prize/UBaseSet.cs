@@ -28,7 +28,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Prize
             {
                 // An empty address leaves its text box blank rather than overwriting it. A failed
                 // read only shows errorinfo, and the mode check below still runs.
-                if (((PrizeHelper)PrizeHelper._prizeHelper).GetDatabasePrizeInfo(ref PrizeUrl, ref BranchPrizeUrl, ref errorinfo))
+                if (PrizeHelper._prizeHelper.GetDatabasePrizeInfo(ref PrizeUrl, ref BranchPrizeUrl, ref errorinfo))
                 {
                     if (!string.IsNullOrEmpty(PrizeUrl))
                     {
@@ -111,7 +111,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Prize
 
                 // Both addresses get the same service path suffix. The checkbox state is saved
                 // alongside them.
-                if (((PrizeHelper)PrizeHelper._prizeHelper).SavePrizeSetting(MiddleWareUrl + "UNREADABLE_SERVICE_PATH", cb_OpenBranch.Checked, BranchMiddleWareUrl + "UNREADABLE_SERVICE_PATH", ref responseInfo))
+                if (PrizeHelper._prizeHelper.SavePrizeSetting(MiddleWareUrl + "UNREADABLE_SERVICE_PATH", cb_OpenBranch.Checked, BranchMiddleWareUrl + "UNREADABLE_SERVICE_PATH", ref responseInfo))
                 {
                     // The host form closes with OK only on success. The response text is shown
                     // either way.

@@ -110,8 +110,8 @@ namespace Ixdenex.MiddleWare.UI.Action.Wechat
                 return;
             }
 
-            string middleWareUrl = (string)GlobalHelper._Global.GetSysOptionValue("MiddleWareUrl", "");
-            string Url = (string)GlobalHelper._Global.GetSysOptionValue("WechatPath", "");
+            string middleWareUrl = GlobalHelper._Global.GetSysOptionValue("MiddleWareUrl", "");
+            string Url = GlobalHelper._Global.GetSysOptionValue("WechatPath", "");
 
             if (string.IsNullOrEmpty(middleWareUrl))
             {
@@ -297,7 +297,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Wechat
         {
             try
             {
-                this.tb_MiddleWareUrl.Text = (string)GlobalHelper._Global.GetSysOptionValue("MiddleWareUrl", "");
+                this.tb_MiddleWareUrl.Text = GlobalHelper._Global.GetSysOptionValue("MiddleWareUrl", "");
 
             }
             catch (Exception ex)
