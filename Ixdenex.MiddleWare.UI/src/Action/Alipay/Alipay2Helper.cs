@@ -47,8 +47,8 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
                 string sqlStr = "";
                 // Each edition reads from its own SQL. Tiger has its own text, and every other
                 // edition, including Dys, uses the same query.
-                Tiger.Utility.Product.ProductType frodProductType = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
-                switch (frodProductType)
+                Tiger.Utility.Product.ProductType productType = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
+                switch (productType)
                 {
                     case Tiger.Utility.Product.ProductType.Tiger:
                         {
@@ -140,8 +140,8 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
             try
             {
                 string sqlStr = "";
-                Tiger.Utility.Product.ProductType frodProductType = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
-                switch (frodProductType)
+                Tiger.Utility.Product.ProductType productType = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
+                switch (productType)
                 {
                     case Tiger.Utility.Product.ProductType.Tiger:
                         {
@@ -199,10 +199,10 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
             IDbConnection DBConnection = null;
             try
             {
-                Tiger.Utility.Product.ProductType frodProductType = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
+                Tiger.Utility.Product.ProductType productType = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
 
                 StringBuilder stbSQL = new StringBuilder();
-                switch (frodProductType)
+                switch (productType)
                 {
                     case Tiger.Utility.Product.ProductType.Tiger:
                         {
@@ -299,8 +299,8 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
                 alipay.BranchMiddleWareUrl = ((Business.GlobalHelper)GlobalHelper._Global).GetSysOptionValue(GetText(13288), "").Replace(GetText(56972), "");
 
                 string sqlStr = "";
-                Tiger.Utility.Product.ProductType frodProductType = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
-                if (frodProductType == Tiger.Utility.Product.ProductType.Tiger)
+                Tiger.Utility.Product.ProductType productType = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
+                if (productType == Tiger.Utility.Product.ProductType.Tiger)
                 {
                     sqlStr = GetText(298460);
                 }
@@ -383,9 +383,9 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
             try
             {
                 StringBuilder stbSQL = new StringBuilder();
-                Tiger.Utility.Product.ProductType frodProductType = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
+                Tiger.Utility.Product.ProductType productType = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
 
-                switch (frodProductType)
+                switch (productType)
                 {
                     case Tiger.Utility.Product.ProductType.Tiger:
                         {
@@ -435,8 +435,8 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
             try
             {
                 StringBuilder stbSQL = new StringBuilder();
-                Tiger.Utility.Product.ProductType frodProductType = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
-                switch (frodProductType)
+                Tiger.Utility.Product.ProductType productType = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
+                switch (productType)
                 {
                     case Tiger.Utility.Product.ProductType.Dys:
                         {
