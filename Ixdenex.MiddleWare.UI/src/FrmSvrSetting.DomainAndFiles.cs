@@ -19,8 +19,8 @@ namespace Ixdenex.MiddleWare.UI
 		{
 			try
 			{
-				Dictionary<string, string> dictionary = new Dictionary<string, string>();
-				List<string> list = new List<string>();
+				Dictionary<string, string> domainAddresses = new Dictionary<string, string>();
+				List<string> unmappedDomains = new List<string>();
 
 				// The marker value shown in an address box blocks the whole write, so no hosts
 				// entries are changed until every box holds something else.
@@ -33,13 +33,13 @@ namespace Ixdenex.MiddleWare.UI
 				// one maps the domain to that address.
 				if (string.IsNullOrEmpty(tb_alipay_domain_ip.Text.Trim()))
 				{
-					list.Add(tb_alipay_domain.Text);
+					unmappedDomains.Add(tb_alipay_domain.Text);
 				}
 				else
 				{
 					// Dictionary.Add throws if two domain boxes hold the same text, and the catch
 					// below shows that exception instead of writing.
-					dictionary.Add(tb_alipay_domain.Text, tb_alipay_domain_ip.Text.Trim());
+					domainAddresses.Add(tb_alipay_domain.Text, tb_alipay_domain_ip.Text.Trim());
 				}
 
 				if (!string.IsNullOrEmpty(tb_wechat_domain_ip.Text) && tb_wechat_domain_ip.Text == InvalidHostAddress)
@@ -49,11 +49,11 @@ namespace Ixdenex.MiddleWare.UI
 				}
 				if (string.IsNullOrEmpty(tb_wechat_domain_ip.Text.Trim()))
 				{
-					list.Add(tb_wechat_domain.Text);
+					unmappedDomains.Add(tb_wechat_domain.Text);
 				}
 				else
 				{
-					dictionary.Add(tb_wechat_domain.Text, tb_wechat_domain_ip.Text.Trim());
+					domainAddresses.Add(tb_wechat_domain.Text, tb_wechat_domain_ip.Text.Trim());
 				}
 
 				if (!string.IsNullOrEmpty(tb_wechat_domain2_ip.Text) && tb_wechat_domain2_ip.Text == InvalidHostAddress)
@@ -63,11 +63,11 @@ namespace Ixdenex.MiddleWare.UI
 				}
 				if (string.IsNullOrEmpty(tb_wechat_domain2_ip.Text.Trim()))
 				{
-					list.Add(tb_wechat_domain2.Text);
+					unmappedDomains.Add(tb_wechat_domain2.Text);
 				}
 				else
 				{
-					dictionary.Add(tb_wechat_domain2.Text, tb_wechat_domain2_ip.Text.Trim());
+					domainAddresses.Add(tb_wechat_domain2.Text, tb_wechat_domain2_ip.Text.Trim());
 				}
 
 				if (!string.IsNullOrEmpty(tb_leshua_domain_ip.Text) && tb_leshua_domain_ip.Text == InvalidHostAddress)
@@ -77,11 +77,11 @@ namespace Ixdenex.MiddleWare.UI
 				}
 				if (string.IsNullOrEmpty(tb_leshua_domain_ip.Text.Trim()))
 				{
-					list.Add(tb_leshua_domain.Text);
+					unmappedDomains.Add(tb_leshua_domain.Text);
 				}
 				else
 				{
-					dictionary.Add(tb_leshua_domain.Text, tb_leshua_domain_ip.Text.Trim());
+					domainAddresses.Add(tb_leshua_domain.Text, tb_leshua_domain_ip.Text.Trim());
 				}
 
 				if (!string.IsNullOrEmpty(tb_leshua_domain2_ip.Text) && tb_leshua_domain2_ip.Text == InvalidHostAddress)
@@ -91,14 +91,14 @@ namespace Ixdenex.MiddleWare.UI
 				}
 				if (string.IsNullOrEmpty(tb_leshua_domain2_ip.Text.Trim()))
 				{
-					list.Add(tb_leshua_domain2.Text);
+					unmappedDomains.Add(tb_leshua_domain2.Text);
 				}
 				else
 				{
-					dictionary.Add(tb_leshua_domain2.Text, tb_leshua_domain2_ip.Text.Trim());
+					domainAddresses.Add(tb_leshua_domain2.Text, tb_leshua_domain2_ip.Text.Trim());
 				}
 
-				HostsHelper.WriteHostRecords(dictionary, list);
+				HostsHelper.WriteHostRecords(domainAddresses, unmappedDomains);
 				MessageBox.Show("配置成功！");
 			}
 			catch (Exception ex)
@@ -241,10 +241,10 @@ namespace Ixdenex.MiddleWare.UI
 			// Commits any cell still being edited so its value reaches the bound list before
 			// validation reads it.
 			dgvCoordinates.EndEdit();
-			List<BranchCordinate> list = bsCoordinates.DataSource as List<BranchCordinate>;
-			for (int i = 0; i < list.Count; i++)
+			List<BranchCordinate> coordinates = bsCoordinates.DataSource as List<BranchCordinate>;
+			for (int i = 0; i < coordinates.Count; i++)
 			{
-				BranchCordinate branchCordinate = list[i];
+				BranchCordinate branchCordinate = coordinates[i];
 				// A row with both coordinates empty is skipped, and so is a row with only a
 				// latitude; only a longitude without a latitude is rejected.
 				if (string.IsNullOrEmpty(branchCordinate.latitude))
@@ -273,7 +273,7 @@ namespace Ixdenex.MiddleWare.UI
 				}
 			}
 			string message = null;
-			if (LocationService.SaveCoordinate(GlobalHelper._Global._MiddleWareArgs.ProductType, GlobalHelper._Global.GetDBHelper(), list, out message))
+			if (LocationService.SaveCoordinate(GlobalHelper._Global._MiddleWareArgs.ProductType, GlobalHelper._Global.GetDBHelper(), coordinates, out message))
 			{
 				MessageBox.Show("保存成功！");
 			}

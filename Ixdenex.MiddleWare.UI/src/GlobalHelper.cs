@@ -128,19 +128,19 @@ namespace Ixdenex.MiddleWare.UI
                 {
                     StreamReader sr = null;
                     FileStream fs = null;
-                    StringBuilder stringBuilder = new StringBuilder();
-                    string _str = "";
+                    StringBuilder xmlText = new StringBuilder();
+                    string line = "";
 
                     fs = new FileStream(xmlPath, FileMode.Open, FileAccess.Read);
                     sr = new StreamReader(fs);
-                    while (_str != null)
+                    while (line != null)
                     {
-                        _str = sr.ReadLine();
-                        if (_str != null)
+                        line = sr.ReadLine();
+                        if (line != null)
                         {
                             // This returns the whole config text, with every line ending in
                             // "\r\n", and not a parsed version.
-                            stringBuilder.Append(_str + "\r\n");
+                            xmlText.Append(line + "\r\n");
                         }
                     }
 
@@ -149,7 +149,7 @@ namespace Ixdenex.MiddleWare.UI
                     fs.Close();
                     fs.Dispose();
 
-                    return stringBuilder.ToString();
+                    return xmlText.ToString();
                 }
                 else
                 {

@@ -121,10 +121,10 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
         {
             // BranchType is scanned twice: FindAll only decides whether a match exists, and the
             // Where/First below picks the first one in list order.
-            List<AlipayBranchItemTypeInfo> list = this.BranchType.FindAll(delegate (AlipayBranchItemTypeInfo s) {
+            List<AlipayBranchItemTypeInfo> matches = this.BranchType.FindAll(delegate (AlipayBranchItemTypeInfo s) {
                 return s.itemTypeID == itemTypeID;
             });
-            if (list.Count > 0)
+            if (matches.Count > 0)
             {
                 return this.BranchType.Where<AlipayBranchItemTypeInfo>(delegate (AlipayBranchItemTypeInfo p)
                 {

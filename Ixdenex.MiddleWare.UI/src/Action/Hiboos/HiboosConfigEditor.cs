@@ -287,7 +287,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Hiboos
             cbxLogs.Items.Clear();
 
             var path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Hiboos");
-            var list = new List<string>();
+            var logNames = new List<string>();
             // A missing Hiboos folder under the base directory yields an empty log list.
             var files = Directory.Exists(path) ? Directory.GetFiles(path) : new string[0];
             for (int i = 0; i < files.Length; i++)
@@ -298,11 +298,11 @@ namespace Ixdenex.MiddleWare.UI.Action.Hiboos
                     // This drops "Hiboos" plus one separator character. For example, "Hiboos.abc"
                     // is shown as "abc".
                     var display = fname.Substring("Hiboos".Length + 1);
-                    list.Add(display);
+                    logNames.Add(display);
                 }
             }
             // Names are listed in descending string order.
-            foreach (var fname in list.OrderByDescending(p => p))
+            foreach (var fname in logNames.OrderByDescending(p => p))
             {
                 cbxLogs.Items.Add(fname);
             }

@@ -37,10 +37,10 @@ namespace Ixdenex.MiddleWare.UI.Action.Invoice
             string configJson = "";
             try
             {
-                List<ListSource> list = new List<ListSource>();
-                if (BaseHelper._BaseHelper.GetBranchList(ref list, ref errMsg) == true)
+                List<ListSource> branches = new List<ListSource>();
+                if (BaseHelper._BaseHelper.GetBranchList(ref branches, ref errMsg) == true)
                 {
-                    cmb_branch_type.DataSource = list;
+                    cmb_branch_type.DataSource = branches;
                     cmb_branch_type.DisplayMember = "key";
                     cmb_branch_type.ValueMember = "value";
                 }

@@ -19,20 +19,20 @@ namespace Ixdenex.MiddleWare.UI.Action.IxdenexSelfPay
             InitializeComponent();
             try
             {
-                string @string = "";
-                List<string> list = new List<string>();
+                string message = "";
+                List<string> bags = new List<string>();
                 // Each code is added with itself as the item key, so later lookups by key match
                 // the text shown.
-                if (IxdenexSelfPayHelper._scbHelper.GetDatabaseIxdenexSelfPayBagsInfo(ref list, ref @string))
+                if (IxdenexSelfPayHelper._scbHelper.GetDatabaseIxdenexSelfPayBagsInfo(ref bags, ref message))
                 {
-                    foreach (string i in list)
+                    foreach (string bag in bags)
                     {
-                        list_Bags.Items.Add(i, i, -1);
+                        list_Bags.Items.Add(bag, bag, -1);
                     }
                 }
                 else
                 {
-                    MessageBox.Show(@string);
+                    MessageBox.Show(message);
                 }
             }
             catch (Exception ex)

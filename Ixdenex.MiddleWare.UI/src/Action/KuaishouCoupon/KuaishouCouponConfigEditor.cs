@@ -78,14 +78,14 @@ order by t.branch_no;
             var dynSql = string.Format(sqlFormat, branchFilter);
             using (var connection = GlobalHelper._Global.GetDBHelper().GetConnection())
             {
-                var list = connection.Query<BranchInfo>(dynSql, null);
+                var branches = connection.Query<BranchInfo>(dynSql, null);
                 // sourceBranches holds clones taken before the grid is bound, so edits in the grid
                 // change only the bound objects and CheckModifyType can compare the edited row
                 // against the loaded values.
-                sourceBranches = list.ToDictionary(itm => itm.branch_no, itm => itm.Clone());
+                sourceBranches = branches.ToDictionary(itm => itm.branch_no, itm => itm.Clone());
                 // Rows with a coupon or shop role already ticked are listed first. The bound array
                 // is what btnSave_Click reads back, so it must stay a BranchInfo[].
-                bindingSource1.DataSource = list.OrderByDescending(itm => itm.coupon_role).ThenByDescending(itm => itm.eshop_role).ToArray();
+                bindingSource1.DataSource = branches.OrderByDescending(itm => itm.coupon_role).ThenByDescending(itm => itm.eshop_role).ToArray();
             }
             dataGridView1.DataSource = bindingSource1;
             dataGridView1.Refresh();

@@ -30,12 +30,12 @@ namespace Ixdenex.MiddleWare.UI.Action.TigerPay
                 tabControl1.TabPages.Remove(tab_ccb);
                 tabControl1.TabPages.Remove(tab_fy);
                 tabControl1.TabPages.Remove(tab_cib);
-                List<ListSource> list = new List<ListSource>();
+                List<ListSource> branches = new List<ListSource>();
                 // If loading the branch list fails, the channel-type combo stays unbound. The add
                 // button then has no selected value to read.
-                if (TigerPayHelper._TigerPayHelper.GetBranchList(ref list, ref error))
+                if (TigerPayHelper._TigerPayHelper.GetBranchList(ref branches, ref error))
                 {
-                    cmb_branch_type.DataSource = list;
+                    cmb_branch_type.DataSource = branches;
                     cmb_branch_type.DisplayMember = "VALUE2";
                     cmb_branch_type.ValueMember = "VALUE1";
                 }
