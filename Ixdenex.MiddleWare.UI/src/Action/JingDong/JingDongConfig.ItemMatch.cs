@@ -163,8 +163,8 @@ namespace Ixdenex.MiddleWare.UI.Action.JingDong
             this.btnSaveMatch.Enabled = false;
             this.btnCancelMatch.Enabled = false;
             // Ignore is offered when a branch is current. The branch's JD match-way test
-            // (ConfigData(serializer).JD.MatchWay against NoSkuNo) names a config that no part
-            // holds, so it is left out, as in MeituanConfig's fresh-cut test.
+            // (ConfigData(serializer).JD.MatchWay against NoSkuNo) names a config that this source does not
+            // hold, so it is left out, as in MeituanConfig's fresh-cut test.
             this.btnIgnoreUnmatchedItems.Enabled = branch != null;
 
             if (inMatch)
