@@ -2,8 +2,7 @@ namespace Ixdenex.Global
 {
     /// <summary>
     /// The Douyin coupon service's API version, put into the DouyinCouponServiceUrl setting where
-    /// that address names it with Key; missing from the first commit, written from its caller
-    /// (010's DouyinCouponHelper).
+    /// that address names it with Key (the middleware service's DouyinCouponHelper).
     /// </summary>
     public static class DouyinCouponSharedConstant
     {

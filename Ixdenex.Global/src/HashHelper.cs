@@ -4,8 +4,7 @@ using System.Text;
 namespace Ixdenex.Global
 {
     /// <summary>
-    /// Digests of a UTF-8 text as hex, as the middleware's pay helpers (010 LeShua) call them;
-    /// missing from the first commit, written from those calls.
+    /// Digests of a UTF-8 text as hex, as the middleware service's pay helpers (LeShua) call them.
     /// </summary>
     public static class HashHelper
     {

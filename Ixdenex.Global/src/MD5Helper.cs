@@ -7,8 +7,8 @@ using Org.BouncyCastle.Security;
 namespace Ixdenex.Global
 {
     /// <summary>
-    /// Hash, sign and cipher helpers as the middleware's callers (010 pay helpers, registration
-    /// checks, coupon helpers) call them; missing from the first commit, written from those calls:
+    /// Hash, sign and cipher helpers as the middleware service's pay helpers, registration checks
+    /// and coupon helpers call them:
     /// hex texts are lower case (callers upper-case them where a gateway wants it), cipher texts are
     /// Base64 unless a flag says hex.
     /// </summary>

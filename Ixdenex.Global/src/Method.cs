@@ -5,8 +5,8 @@ using System.Text;
 namespace Ixdenex.Global
 {
     /// <summary>
-    /// The shared log call of the middleware's OMC requests (010 ObmeNiaService: Method.Log(title,
-    /// text)); missing from the first commit, written from those callers: one text file a day under
+    /// The shared log call of the middleware service's OMC requests (ObmeNiaService: Method.Log(title,
+    /// text)): one text file a day under
     /// the program's Log folder.
     /// </summary>
     public static class Method

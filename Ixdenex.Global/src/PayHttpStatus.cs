@@ -13,7 +13,7 @@ namespace Ixdenex.Global
         SendError=2,
         ReceiveError=3,
         OtherError=4,
-        // The names the middleware's Alipay helpers (010) read the same outcomes by; the ones
+        // The names the middleware service's Alipay helpers read the same outcomes by; the ones
         // that no status above stands for are numbered after the highest.
         Ok = Succed,
         Succeeded = Succed,

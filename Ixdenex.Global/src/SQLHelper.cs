@@ -6,8 +6,7 @@ namespace Ixdenex.Global
     /// <summary>
     /// SQL Server calls on a connection string, each on a connection of its own that is closed
     /// before returning; values travel as parameters. A bare name (no blank in it) runs as a stored
-    /// procedure, anything else as SQL text. Missing from the first commit, written from its
-    /// callers (010's platform helpers).
+    /// procedure, anything else as SQL text.
     /// </summary>
     public static class SQLHelper
     {

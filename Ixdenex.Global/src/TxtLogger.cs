@@ -6,8 +6,7 @@ namespace Ixdenex.Global
 {
     /// <summary>
     /// Appends dated lines to a text log, one file a name and day under Log\{folder} beside the
-    /// program; a write that fails is dropped. Missing from the first commit, written from its
-    /// callers (010's platform helpers).
+    /// program; a write that fails is dropped.
     /// </summary>
     public class TxtLogger
     {

@@ -1,8 +1,8 @@
 namespace Ixdenex.Global
 {
     /// <summary>
-    /// Lenient conversions of database and JSON values; missing from the first commit, written from
-    /// its callers (010's platform helpers): null gives "" or 0, text that is not a number gives 0.
+    /// Lenient conversions of database and JSON values, as the middleware service's platform helpers
+    /// use them: null gives "" or 0, text that is not a number gives 0.
     /// </summary>
     public static class TypeHelper
     {

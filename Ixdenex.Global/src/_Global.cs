@@ -3,8 +3,8 @@ using System.Text.RegularExpressions;
 namespace Ixdenex.Global
 {
     /// <summary>
-    /// Text helpers as the middleware's pay helpers (010 LeShua) call them through
-    /// Ixdenex.Global._Global; missing from the first commit, written from that caller.
+    /// Text helpers as the middleware service's pay helpers (LeShua) call them through
+    /// Ixdenex.Global._Global.
     /// </summary>
     public static class _Global
     {

@@ -13,7 +13,8 @@ using Tiger.Utility.Product;
 namespace Ixdenex.MiddleWare.Business
 {
     /// <summary>
-    /// Members the other GlobalHelper pieces call and no piece holds.
+    /// The loading of the served product and of the settings, the connection monitor, and the small
+    /// helpers the other GlobalHelper files call.
     /// </summary>
     public partial class GlobalHelper
     {

@@ -8,9 +8,8 @@ using Tiger.Utility.Product;
 namespace Ixdenex.MiddleWare.Business
 {
     /// <summary>
-    /// Members the service (010) and the window (011) call on the middleware's GlobalHelper and
-    /// no other piece holds: queries on a connection of their own that run a bare name as a
-    /// stored procedure, and the few settings and notices the callers read from it.
+    /// Members the middleware service and window call on GlobalHelper: queries on a connection of
+    /// their own that run a bare name as a stored procedure, and the few settings and notices the callers read from it.
     /// </summary>
     public partial class GlobalHelper
     {
@@ -87,7 +86,7 @@ namespace Ixdenex.MiddleWare.Business
         public IDataExecutor CreateCommonHandler() { return new ConnectionHandler(GetDBHelper().GetConnection()); }
 
         /// <summary>
-        /// The rows of a named setting in the given state. The first commit holds no body and its
+        /// The rows of a named setting in the given state. Its body is not part of this source and its
         /// caller (TigerEleHelper.UploadPrice) doesn't show the table it reads, so it fails naming
         /// itself; the caller catches it.
         /// </summary>

@@ -28,7 +28,7 @@ namespace Ixdenex.MiddleWare.Business
 
         /// <summary>
         /// The ERP's real-time monitoring data for a monitor identifier (cmd), a customer and a
-        /// supplier. The first commit holds no body and its callers don't show the queries it
+        /// supplier. Its body is not part of this source and its callers don't show the queries it
         /// runs, so it fails naming itself (ObmeNiaService.GetMonitoerData catches and logs it).
         /// </summary>
         public static W82NewRetMsg GetMonitorData(string cmd, string customerid, string partnerid)

@@ -397,7 +397,7 @@ namespace Ixdenex.MiddleWare.Models
         /// </summary>
         泰格配送中心显示屏=8,
 
-        // The names the service (010) uses: one that is a kind above under another name takes its
+        // The names the middleware service uses: one that is a kind above under another name takes its
         // number; the others are numbered here, after the highest, as the code keeps them apart.
         TelroVo = 泰格自助收银,
         WeChat = 微信自助收银,

@@ -5,8 +5,8 @@ using Tiger.Utility.Product;
 namespace Ixdenex.MiddleWare.Models
 {
     /// <summary>
-    /// The settings and jobs the service (010) and the window (011) call that MiddleWareArgs.cs
-    /// does not hold.
+    /// The settings and jobs the middleware service and window call beside those in
+    /// MiddleWareArgs.cs.
     /// </summary>
     public partial class MiddleWareArgs
     {

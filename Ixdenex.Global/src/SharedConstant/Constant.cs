@@ -1,10 +1,9 @@
 namespace Ixdenex.Global.SharedConstant
 {
     /// <summary>
-    /// Shared settings keys that the middleware reads from T_SM_SysOption; missing from the first
-    /// commit, written from their callers (010's DouyinCouponHelper) and from the window's Douyin
-    /// settings (011), which keep the same options: the shop is set up when DouyinCouponStoreName
-    /// holds a value, and IsVerifyAll is "1" or "0".
+    /// Shared settings keys that the middleware reads from T_SM_SysOption (the service's
+    /// DouyinCouponHelper and the window's Douyin settings keep the same options): the shop is set
+    /// up when DouyinCouponStoreName holds a value, and IsVerifyAll is "1" or "0".
     /// </summary>
     public static class Constant
     {

@@ -106,7 +106,7 @@ namespace Ixdenex.MiddleWare.Business.CloudPay
         /// 主管已审核转型交易
         /// </summary>
         Approved,
-        // The names the cloud-pay service (010) reads: an approved transfer is the one that
+        // The names the middleware service's cloud pay reads: an approved transfer is the one that
         // succeeded; a cancelled one is numbered here, after the highest.
         Succeeded = Approved,
         Cancelled = 4

@@ -45,7 +45,7 @@ namespace Ixdenex.Open.Abstract.Invoice
     public enum InvoiceType
     {
         Baiwang = 1,
-        // The kinds the middleware's invoice module (010 InvoiceController) tells apart: E goes
+        // The kinds the middleware service's invoice module (InvoiceController) tells apart: E goes
         // through the extended online service, G through the local tool. Their numbers are not
         // known; they follow the highest.
         E = 2,

@@ -5,7 +5,7 @@ namespace ObmeNia.Service.Resources
 {
     /// <summary>
     /// The database scripts that CheckAndUpdateDB runs on a store database (create or update
-    /// the app's procedures, functions and menu tables). The first commit does not hold their
+    /// the app's procedures, functions and menu tables). This source does not hold their
     /// texts: each is read from Resources/Utility/&lt;name&gt;.sql beside the assembly, and a
     /// script that is not there reads as empty.
     /// </summary>

@@ -1,7 +1,7 @@
 namespace ObmeNia.Service.Tool
 {
     /// <summary>
-    /// Numbered texts of the batch-sale query; hidden in the first commit (stand-in: 002 Crypto.Resources.EmbeddedCrypto).
+    /// Numbered texts of the batch-sale query; hidden in the code (stand-in: Globals' Crypto.Resources.EmbeddedCrypto).
     /// </summary>
     public static class LanguageHelper
     {

@@ -21,7 +21,7 @@ namespace ObmeNia.Service.Tool
         }
 
         /// <summary>
-        /// Keyed text of the service (queries and messages; the first commit does not hold them):
+        /// Keyed text of the service (queries and messages; this source does not hold them):
         /// the program's appSettings entry of that key, or the key itself when none is set.
         /// </summary>
         public static string GetStringByKey(string key)

@@ -3,7 +3,7 @@ using System.Configuration;
 namespace ObmeNia.Service.Utility
 {
     /// <summary>
-    /// SQL texts and names that the first commit names but does not hold: each is a setting of
+    /// SQL texts and names that the code names but this source does not hold: each is a setting of
     /// the program (appSettings, key "Class.Member"); one that is not set reads as empty.
     /// </summary>
     public static class SqlTexts

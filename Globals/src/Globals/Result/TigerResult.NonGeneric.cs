@@ -22,7 +22,7 @@ namespace Globals.Result
 
         public string info { get; set; }
 
-        // The middleware's sync and verify calls (010 AgenHelper) read and fill these.
+        // The middleware service's sync and verify calls (AgenHelper) read and fill these.
         public bool Result { get; set; }
 
         public int ErrKey { get; set; }

@@ -36,7 +36,7 @@ namespace Ixdenex.TOBPService.Client.Abstracts.ApiModels
         public List<JdItemMatchRequestInfo> skuInfoList { get; set; } 
 
         /// <summary>
-        /// 京东账号 (the platform account the matched SKUs belong to; 011 JingDongConfig)
+        /// 京东账号 (the platform account the matched SKUs belong to; the window's JingDongConfig)
         /// </summary>
         public string user_no { get; set; }
     }
@@ -58,7 +58,7 @@ namespace Ixdenex.TOBPService.Client.Abstracts.ApiModels
         public string upc { get; set; }
 
         /// <summary>
-        /// 泰格货号 (the store's own item code the SKU is matched to; 011 JingDongConfig)
+        /// 泰格货号 (the store's own item code the SKU is matched to; the window's JingDongConfig)
         /// </summary>
         public string TOBPSkuNo { get; set; }
 

@@ -109,7 +109,7 @@ namespace Ixdenex.TOBPService.Client.Abstracts.Models {
         public string branch_no { get; set; }
         public string batch_no { get; set; }
         public ItemMatchRequestInfo[] items { get; set; }
-        // The platform store of the matched rows (011 MeituanConfig's item match).
+        // The platform store of the matched rows (the window's MeituanConfig item match).
         public string user_id { get; set; }
     }
     /// <summary>
@@ -117,7 +117,7 @@ namespace Ixdenex.TOBPService.Client.Abstracts.Models {
     /// </summary>
     public class ItemMatchRequestInfo : UpdateAppFoodCodeByNameAndSpecRequest {
         public long sku_com_no { get; set; }
-        // One row of a staff match as 011 MeituanConfig posts it: the platform sku and the local item.
+        // One row of a staff match as the window's MeituanConfig posts it: the platform sku and the local item.
         public string hts_sku_code { get; set; }
         public string user_item_sku { get; set; }
         public string user_item_sku_id { get; set; }

@@ -5,8 +5,8 @@ namespace Ixdenex.TOBPService.Client.Abstracts.Models
 {
     public partial class TOBPBranchInfo
     {
-        /// <summary>The bound JD store's name as the window's JingDong settings screen (011
-        /// JingDongConfig) may type it beside shop_id; no store table keeps it, so a loaded branch
+        /// <summary>The bound JD store's name as the window's JingDong settings screen
+        /// (JingDongConfig) may type it beside shop_id; no store table keeps it, so a loaded branch
         /// has none. Neither serialized nor shown as a grid column.</summary>
         [IgnoreDataMember, Browsable(false)]
         public string OriginBranchName { get; set; }

@@ -169,7 +169,7 @@ namespace Ixdenex.TOBPService.Client.Abstracts.Models
 
         public TOBPItemSyncStatus Status { get; set; }
 
-        // Shown by 011 MeituanConfig's monitor: seconds since the start (to the completion once
+        // Shown by the window's MeituanConfig monitor: seconds since the start (to the completion once
         // done) and the task's place in the service's queue.
         public int ElapsedSeconds { get { return (int)((CompletedTime ?? DateTime.Now) - StartTime).TotalSeconds; } }
 

@@ -16,7 +16,7 @@ namespace Ixdenex.TOBPService.Client.Abstracts.Models
         [Description("人工处理商品映射")]
         UserMapping = 3,
         // The stage a sync ends in when the platform store is also bound to another branch, and
-        // the match way that matches items without a SKU number (011 JingDongConfig).
+        // the match way that matches items without a SKU number (the window's JingDongConfig).
         [Description("已终止")]
         Terminated = 4,
         [Description("无SKU编码匹配")]

@@ -27,7 +27,7 @@ namespace Tiger.Utility
             return value != null && decimal.TryParse(value.ToString(), out result) ? result : 0m;
         }
 
-        /// <summary>The object as JSON text (011 JingDong item match request).</summary>
+        /// <summary>The object as JSON text (the window's JingDong item match request).</summary>
         public static string TOJsonString(this object value)
         {
             return Newtonsoft.Json.JsonConvert.SerializeObject(value);

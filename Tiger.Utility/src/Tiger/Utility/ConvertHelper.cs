@@ -5,7 +5,7 @@ namespace Tiger.Utility
     /// </summary>
     public static class ConvertHelper
     {
-        /// <summary>The whole number in the text (010 sheet numbers); throws as int.Parse does.</summary>
+        /// <summary>The whole number in the text (the middleware service's sheet numbers); throws as int.Parse does.</summary>
         public static int ToInt32(string value)
         {
             return int.Parse(value.Trim());

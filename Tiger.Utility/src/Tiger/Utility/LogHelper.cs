@@ -19,7 +19,7 @@ namespace Tiger.Utility
             Append(DailyFile(""), msg);
         }
 
-        /// <summary>Log lines of an object as JSON under a title (010 IxdenexActionBackByte).</summary>
+        /// <summary>Log lines of an object as JSON under a title (the middleware service's IxdenexActionBackByte).</summary>
         public sealed class WriteTxtLog
         {
             public static readonly WriteTxtLog Instance = new WriteTxtLog();
@@ -36,7 +36,7 @@ namespace Tiger.Utility
         }
 
         /// <summary>
-        /// A line under a title and a category (011 MaShangFangXin's key sync).
+        /// A line under a title and a category (the window's MaShangFangXin key sync).
         /// </summary>
         public static void WriteLog(string title, string category, string msg)
         {
@@ -73,7 +73,7 @@ namespace Tiger.Utility
             WriteErrorLog(title, msg);
         }
 
-        /// <summary>The named-log writer (010 ItemInOutHelper: GetLogHelper().ErrToLocal(name, msg)).</summary>
+        /// <summary>The named-log writer (the middleware service's ItemInOutHelper: GetLogHelper().ErrToLocal(name, msg)).</summary>
         public static LocalLog GetLogHelper()
         {
             return LocalLog.Instance;

@@ -4,7 +4,7 @@ namespace Tiger.NewHandler.Handler
 {
     /// <summary>
     /// The framework's coupon (DZQ, 得物券) calculations on the store database: reckon, redeem and
-    /// create. Their bodies (the store's own stored procedures) are not in the first commit and
+    /// create. Their bodies (the store's own stored procedures) are not part of this source and
     /// their callers do not show them: each fails with NotSupportedException naming itself, which
     /// the middleware's callers catch and answer as a failed result.
     /// </summary>

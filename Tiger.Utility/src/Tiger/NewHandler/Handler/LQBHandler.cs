@@ -4,7 +4,7 @@ namespace Tiger.NewHandler.Handler
 {
     /// <summary>
     /// The framework's prepaid-card (LQB) and vip-points payments on the store database. Their
-    /// bodies (the store's own stored procedures) are not in the first commit and their callers do
+    /// bodies (the store's own stored procedures) are not part of this source and their callers do
     /// not show them: each fails with NotSupportedException naming itself, which the middleware's
     /// callers catch and answer as a failed payment.
     /// </summary>

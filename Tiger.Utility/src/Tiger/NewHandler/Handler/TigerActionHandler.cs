@@ -7,7 +7,7 @@ namespace Tiger.NewHandler.Handler
     /// The framework's dispatcher of the middleware's generic actions (IMiddleWare.TigerActionBack*:
     /// an action type and up to seven text and two binary arguments). The only action its callers
     /// show is "txt" of TigerActionBackByte, whose first argument is a file path and whose answer is
-    /// that file's bytes; the other action tables are not in the first commit, so any other type
+    /// that file's bytes; the other action tables are not part of this source, so any other type
     /// fails with NotSupportedException naming it (the middleware's callers catch and log).
     /// </summary>
     public static class TigerActionHandler

@@ -114,7 +114,7 @@ namespace Tiger.NewHandler.Handler
 
         /// <summary>
         /// The old cloud pay flow's barcode encryption (its text closes "extend:{"encode":"...").
-        /// Its algorithm and key are not in the first commit and are not rebuilt, so that flow
+        /// Its algorithm and key are not part of this source and are not rebuilt, so that flow
         /// stops here with this error; the new flow sends the barcode as it is.
         /// </summary>
         public static string EncryptCloudPayBarcode(string barcode)

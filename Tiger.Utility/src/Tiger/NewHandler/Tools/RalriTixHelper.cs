@@ -8,7 +8,7 @@ namespace Tiger.NewHandler.Tools
     public class RalriTixHelper
     {
         /// <summary>
-        /// The cloud's current time (010 MiddleWareController.SnycDateTime). The cloud is not
+        /// The cloud's current time (the middleware service's MiddleWareController.SnycDateTime). The cloud is not
         /// reachable from here: it throws, and the caller retries later.
         /// </summary>
         public static System.DateTime GetTigerServiceDateTime(int tryTimes)
@@ -16,13 +16,13 @@ namespace Tiger.NewHandler.Tools
             throw new System.InvalidOperationException("RalriTix cloud service not available");
         }
 
-        /// <summary>An item's PLU data from the cloud's app mall (010 MiddleWareBase.GetItemPlu); not reachable, so it throws.</summary>
+        /// <summary>An item's PLU data from the cloud's app mall (the middleware service's MiddleWareBase.GetItemPlu); not reachable, so it throws.</summary>
         public static object GetItemPluInfo(string itemNo, int tryTimes)
         {
             throw new System.InvalidOperationException("RalriTix cloud service not available");
         }
 
-        /// <summary>A registered product's action on the cloud (010 pay settings: BestPay, CIB); not reachable, so it throws and the settings stay closed.</summary>
+        /// <summary>A registered product's action on the cloud (the middleware service's pay settings: BestPay, CIB); not reachable, so it throws and the settings stay closed.</summary>
         public string GetTigerNormalAction(string serialNo, string action, bool httpsTls, int tryTimes)
         {
             throw new System.InvalidOperationException("RalriTix cloud service not available");
@@ -37,7 +37,7 @@ namespace Tiger.NewHandler.Tools
             return new RalriTix.ClientModels.ResultInfo(false, "RalriTix cloud service not available");
         }
 
-        /// <summary>Whether the cloud lets these merchants (a JSON list) pay as another ISV's shops (010 YunPayHelper); not reachable, so it answers no and payment stays closed.</summary>
+        /// <summary>Whether the cloud lets these merchants (a JSON list) pay as another ISV's shops (the middleware service's YunPayHelper); not reachable, so it answers no and payment stays closed.</summary>
         public static RalriTix.ClientModels.ResultInfo CheckAlipayOtherISVShopPay(string merIdsJson, int tryTimes)
         {
             return new RalriTix.ClientModels.ResultInfo(false, "RalriTix cloud service not available");

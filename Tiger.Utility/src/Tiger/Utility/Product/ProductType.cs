@@ -59,7 +59,7 @@ namespace Tiger.Utility.Product
         tiger = 1028,
         zhuang = 1029,
         MiddleWare = 1030,
-        // Systems the middleware window (011) names; numbered on from 1031.
+        // Systems the middleware window names; numbered on from 1031.
         AYD = 1031,
         Basic = 1032,
         BasketPay = 1033,
@@ -153,7 +153,7 @@ namespace Tiger.Utility.Product
         邑品荟云商通 = 1121,
         CY = 1122,
         JE = 1123,
-        // Systems the middleware service (010) names; numbers unknown, numbered on from 1124.
+        // Systems the middleware service names; numbers unknown, numbered on from 1124.
         AccountOne_Standard = 1124,
         BackstageOperation = 1125,
         BeautyManageSystem = 1126,
@@ -329,7 +329,7 @@ namespace Tiger.Utility.Product
         GoldenHouse = 1296,
         CdGoldenHouse = 1297,
         StandardStore = 1298,
-        /// <summary>The LeShua official edition (010 BLL/LeShua/Config); numbered after the highest.</summary>
+        /// <summary>The LeShua official edition (the middleware service's BLL/LeShua/Config); numbered after the highest.</summary>
         LSGf_pro = 1299
     }
 }

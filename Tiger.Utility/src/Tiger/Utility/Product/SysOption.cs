@@ -18,7 +18,7 @@ namespace Tiger.Utility.Product
         public const string BoolOff = "0";
         public const string BoolDefaultValue1 = BoolOff;
         public const string DecimalDefaultValue1 = "0";
-        // Key of the middleware's own address, as the pay helpers read it (010 BestPay: "MiddleWareUrl").
+        // Key of the middleware's own address, as the pay helpers read it (the middleware service's BestPay: "MiddleWareUrl").
         public const string MiddleWare = "MiddleWareUrl";
 
         public static Dictionary<string, string> GetSysOptions(IDbConnection cn, ProductType prodType, params string[] keys)
