@@ -28,27 +28,27 @@ namespace Ixdenex.Global
 				}
 				if (!isRar)
 				{
-					FileStream fileStream = new FileStream(fullName, FileMode.Open);
-					FileStream fileStream2 = new FileStream(newFile, FileMode.CreateNew);
-					int num2 = 0;
+					FileStream sourceStream = new FileStream(fullName, FileMode.Open);
+					FileStream targetStream = new FileStream(newFile, FileMode.CreateNew);
+					int chunk = 0;
 					// Same chunked copy as in CopyFileToStartPath. Both streams open only after
 					// any old target is deleted, since CreateNew throws if the file still exists.
-					while (num2 <= fileInfo.Length / 1024L)
+					while (chunk <= fileInfo.Length / 1024L)
 					{
-						if ((long)((num2 + 1) * 1024) > fileInfo.Length)
+						if ((long)((chunk + 1) * 1024) > fileInfo.Length)
 						{
-							byte[] array = new byte[(int)fileInfo.Length];
-							fileStream.Read(array, num2 * 1024, array.Length - num2 * 1024);
-							fileStream2.Write(array, num2 * 1024, array.Length - num2 * 1024);
+							byte[] lastBuffer = new byte[(int)fileInfo.Length];
+							sourceStream.Read(lastBuffer, chunk * 1024, lastBuffer.Length - chunk * 1024);
+							targetStream.Write(lastBuffer, chunk * 1024, lastBuffer.Length - chunk * 1024);
 							break;
 						}
-						byte[] array2 = new byte[num2 * 1024 + 1024];
-						fileStream.Read(array2, num2 * 1024, 1024);
-						fileStream2.Write(array2, num2 * 1024, 1024);
-						num2++;
+						byte[] buffer = new byte[chunk * 1024 + 1024];
+						sourceStream.Read(buffer, chunk * 1024, 1024);
+						targetStream.Write(buffer, chunk * 1024, 1024);
+						chunk++;
 					}
-					fileStream.Close();
-					fileStream2.Close();
+					sourceStream.Close();
+					targetStream.Close();
 				}
 				else
 				{
@@ -75,9 +75,9 @@ namespace Ixdenex.Global
 				Image image = Image.FromFile(sFile);
 				ImageFormat rawFormat = image.RawFormat;
 				Size size = new Size(image.Width, image.Height);
-				int num = size.Width;
-				int num2 = size.Height;
-				Bitmap bitmap = new Bitmap(num, num2);
+				int width = size.Width;
+				int height = size.Height;
+				Bitmap bitmap = new Bitmap(width, height);
 				Graphics graphics = Graphics.FromImage(bitmap);
 				graphics.Clear(Color.WhiteSmoke);
 				graphics.CompositingQuality = System.Drawing.Drawing2D.CompositingQuality.HighQuality;
@@ -85,14 +85,14 @@ namespace Ixdenex.Global
 				graphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
 				// The target matches the source size, so the offsets are zero and the image is
 				// redrawn at full size over a WhiteSmoke background.
-				graphics.DrawImage(image, new Rectangle((num - num) / 2, (num2 - num2) / 2, num, num2), 0, 0, image.Width, image.Height, GraphicsUnit.Pixel);
+				graphics.DrawImage(image, new Rectangle((width - width) / 2, (height - height) / 2, width, height), 0, 0, image.Width, image.Height, GraphicsUnit.Pixel);
 				graphics.Dispose();
 				EncoderParameters encoderParameters = new EncoderParameters();
-				long[] array = new long[]
+				long[] qualityValues = new long[]
 				{
 					(long)flag
 				};
-				EncoderParameter encoderParameter = new EncoderParameter(Encoder.Quality, array);
+				EncoderParameter encoderParameter = new EncoderParameter(Encoder.Quality, qualityValues);
 				encoderParameters.Param[0] = encoderParameter;
 				try
 				{
@@ -157,28 +157,28 @@ namespace Ixdenex.Global
 					{
 						File.Delete(newFile);
 					}
-					FileStream fileStream = new FileStream(fullName, FileMode.Open);
-					FileStream fileStream2 = new FileStream(newFile, FileMode.CreateNew);
-					int num = 0;
+					FileStream sourceStream = new FileStream(fullName, FileMode.Open);
+					FileStream targetStream = new FileStream(newFile, FileMode.CreateNew);
+					int chunk = 0;
 					// Copies in 1024-byte steps. For a 2500-byte file, steps 0 and 1 copy 2048
 					// bytes and step 2 copies the last 452. A length that is an exact multiple of
 					// 1024 ends with a zero-byte step.
-					while (num <= fileInfo.Length / 1024L)
+					while (chunk <= fileInfo.Length / 1024L)
 					{
-						if ((long)((num + 1) * 1024) > fileInfo.Length)
+						if ((long)((chunk + 1) * 1024) > fileInfo.Length)
 						{
-							byte[] array = new byte[(int)fileInfo.Length];
-							fileStream.Read(array, num * 1024, array.Length - num * 1024);
-							fileStream2.Write(array, num * 1024, array.Length - num * 1024);
+							byte[] lastBuffer = new byte[(int)fileInfo.Length];
+							sourceStream.Read(lastBuffer, chunk * 1024, lastBuffer.Length - chunk * 1024);
+							targetStream.Write(lastBuffer, chunk * 1024, lastBuffer.Length - chunk * 1024);
 							break;
 						}
-						byte[] array2 = new byte[num * 1024 + 1024];
-						fileStream.Read(array2, num * 1024, 1024);
-						fileStream2.Write(array2, num * 1024, 1024);
-						num++;
+						byte[] buffer = new byte[chunk * 1024 + 1024];
+						sourceStream.Read(buffer, chunk * 1024, 1024);
+						targetStream.Write(buffer, chunk * 1024, 1024);
+						chunk++;
 					}
-					fileStream.Close();
-					fileStream2.Close();
+					sourceStream.Close();
+					targetStream.Close();
 					message = "";
 					result = true;
 				}

@@ -1283,12 +1283,12 @@ namespace Ixdenex.Global
                 StreamReader streamReader = new StreamReader(responseStream, true);
                 char[] buffer = new char[1024];
                 StringBuilder builder = new StringBuilder();
-                int num;
+                int count;
                 // Reads 1024 characters at a time. result is rebuilt after each chunk, so it ends
                 // up holding the full text, and it stays unchanged if the body is empty.
-                while ((num = streamReader.Read(buffer, 0, 1024)) > 0)
+                while ((count = streamReader.Read(buffer, 0, 1024)) > 0)
                 {
-                    builder.Append(buffer, 0, num);
+                    builder.Append(buffer, 0, count);
                     result = builder.ToString();
                 }
                 httpWebRequest.Abort();

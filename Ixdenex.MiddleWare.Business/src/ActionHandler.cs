@@ -91,24 +91,24 @@ namespace Ixdenex.MiddleWare.Business
             try
             {
                 List<ClientDataInteractionInfo> clientDataInteractionInfos = new List<ClientDataInteractionInfo>();
-                int num = 0;
+                int partIndex = 0;
                 // Parts are 20 * 1024 = 20480 bytes; e.g. 50000 bytes gives parts 0 and 1 of 20480
                 // and part 2 of 9040, so the reported count is 3.
                 int unitLength = 20;
                 int length = result.Length;
                 // An empty array never enters the loop, so an empty list is stored and the count
                 // is 0.
-                while (num * unitLength * 1024 < length)
+                while (partIndex * unitLength * 1024 < length)
                 {
                     // Every part but the last is full size; the last takes only the bytes that
                     // remain.
-                    if ((num + 1) * unitLength * 1024 < length)
+                    if ((partIndex + 1) * unitLength * 1024 < length)
                     {
                         clientDataInteractionInfos.Add(new ClientDataInteractionInfo()
                         {
                             ActionGuid = guid,
-                            CurrentIndex = num,
-                            CurrentData = result.ToList<byte>().GetRange(num * unitLength * 1024, unitLength * 1024).ToArray(),
+                            CurrentIndex = partIndex,
+                            CurrentData = result.ToList<byte>().GetRange(partIndex * unitLength * 1024, unitLength * 1024).ToArray(),
                             UnitLength = unitLength * 1024,
                             DataTotalCount = result.Length
                         });
@@ -118,13 +118,13 @@ namespace Ixdenex.MiddleWare.Business
                         clientDataInteractionInfos.Add(new ClientDataInteractionInfo()
                         {
                             ActionGuid = guid,
-                            CurrentIndex = num,
-                            CurrentData = result.ToList<byte>().GetRange(num * unitLength * 1024, result.Length - num * unitLength * 1024).ToArray(),
+                            CurrentIndex = partIndex,
+                            CurrentData = result.ToList<byte>().GetRange(partIndex * unitLength * 1024, result.Length - partIndex * unitLength * 1024).ToArray(),
                             UnitLength = unitLength * 1024,
                             DataTotalCount = result.Length
                         });
                     }
-                    num++;
+                    partIndex++;
                 }
                 // Dictionary.Add throws if the guid is already present, so a repeated guid comes
                 // back as a failed result with count 0 and the stored parts stay as they were.

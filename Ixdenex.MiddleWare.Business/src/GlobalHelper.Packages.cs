@@ -254,14 +254,14 @@ namespace Ixdenex.MiddleWare.Business
                 // Scale factor is the smaller of 600/height and 600/width, so the longer side
                 // lands on 600. Example: 1200x800 gives 600/800=0.75 and 600/1200=0.5; 0.5 wins,
                 // result 600x400.
-                decimal num2 = 600m / (decimal)img1.Height;
-                if (num2 > (600m / ((decimal)img1.Width)))
+                decimal scale = 600m / (decimal)img1.Height;
+                if (scale > (600m / ((decimal)img1.Width)))
                 {
-                    num2 = 600m / ((decimal)img1.Width);
+                    scale = 600m / ((decimal)img1.Width);
                 }
                 // The cast to int truncates, so a side can come out one pixel short of the exact
                 // product, e.g. 0.333 times 1000 gives 333.
-                Image image = new Bitmap((int)(img1.Width * num2), (int)(img1.Height * num2));
+                Image image = new Bitmap((int)(img1.Width * scale), (int)(img1.Height * scale));
                 Graphics graphics = Graphics.FromImage(image);
                 try
                 {
@@ -272,14 +272,14 @@ namespace Ixdenex.MiddleWare.Business
                     // Closing the source stream is done only after DrawImage has read all pixels
                     // from img1.
                     upStream.Close();
-                    MemoryStream stream2 = new MemoryStream();
+                    MemoryStream resizedStream = new MemoryStream();
                     // The output format comes from GetImageFormat, not from the uploaded file, so
                     // the returned bytes may be in a different format than the input.
-                    image.Save(stream2, GetImageFormat());
+                    image.Save(resizedStream, GetImageFormat());
                     image.Dispose();
                     img1.Dispose();
-                    image_data = stream2.ToArray();
-                    stream2.Close();
+                    image_data = resizedStream.ToArray();
+                    resizedStream.Close();
                 }
                 finally
                 {

@@ -89,8 +89,8 @@ namespace ObmeNia.Service
                     // Lock-free add: retry until no other thread swapped the delegate between the
                     // read and the CompareExchange, so a concurrent subscribe or unsubscribe is
                     // never lost.
-                    EventHandler value2 = (EventHandler)Delegate.Combine(newStateChanged, value);
-                    stateChanged = Interlocked.CompareExchange<EventHandler>(ref cv, value2, newStateChanged);
+                    EventHandler combined = (EventHandler)Delegate.Combine(newStateChanged, value);
+                    stateChanged = Interlocked.CompareExchange<EventHandler>(ref cv, combined, newStateChanged);
                 }
                 while (stateChanged != newStateChanged);
             }
@@ -103,8 +103,8 @@ namespace ObmeNia.Service
                     newStateChanged = stateChanged;
                     // Same retry loop as add; removing a handler that was never added leaves the
                     // list unchanged.
-                    EventHandler value2 = (EventHandler)Delegate.Remove(newStateChanged, value);
-                    stateChanged = Interlocked.CompareExchange<EventHandler>(ref cv, value2, newStateChanged);
+                    EventHandler remaining = (EventHandler)Delegate.Remove(newStateChanged, value);
+                    stateChanged = Interlocked.CompareExchange<EventHandler>(ref cv, remaining, newStateChanged);
                 }
                 while (stateChanged != newStateChanged);
             }

@@ -262,19 +262,19 @@ namespace ObmeNia.Service.Request
                 List<byte> list = new List<byte>();
                 // Image rows are packed as eight pixels per byte, so a width that is not a
                 // multiple of 8 loses its remainder columns.
-                int num = bitmap.Width / 8;
+                int byteWidth = bitmap.Width / 8;
                 int height = bitmap.Height;
                 for (int i = 0; i < height; i++)
                 {
-                    for (int j = 0; j < num; j++)
+                    for (int j = 0; j < byteWidth; j++)
                     {
-                        int num2 = 0;
+                        int packed = 0;
                         for (int k = 0; k < 8; k++)
                         {
                             int x = j * 8 + k;
-                            num2 |= BitmapExtensions.Px2Byte(x, i, bitmap) << (7 - k);
+                            packed |= BitmapExtensions.Px2Byte(x, i, bitmap) << (7 - k);
                         }
-                        list.Add(Convert.ToByte(num2));
+                        list.Add(Convert.ToByte(packed));
                     }
                 }
                 return list.ToArray();
@@ -285,19 +285,19 @@ namespace ObmeNia.Service.Request
             {
                 Bitmap bitmap = (Bitmap)image;
                 int width = bitmap.Width;
-                int num = bitmap.Height;
+                int height = bitmap.Height;
                 List<byte> list = new List<byte>();
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < height; i++)
                 {
                     for (int j = 0; j < width / 8; j++)
                     {
-                        int num2 = 0;
+                        int packed = 0;
                         for (int k = 0; k < 8; k++)
                         {
                             int x = j * 8 + k;
-                            num2 |= BitmapExtensions.Px2Byte(x, i, bitmap) << (7 - k);
+                            packed |= BitmapExtensions.Px2Byte(x, i, bitmap) << (7 - k);
                         }
-                        list.Add(Convert.ToByte(string.Format("{0}", num2)));
+                        list.Add(Convert.ToByte(string.Format("{0}", packed)));
                     }
                 }
                 return list.ToArray();

@@ -70,11 +70,11 @@ namespace ObmeNia.Service.Request
                     text += string.Format(FuzzyKeyword.CmKeyword2, EscapeSql(this.cust_no));
                 }
                 string sufWhereSql = Name.PosBatchSaleSufWhere;
-                string text2 = Version.Five + tb;
+                string columns = Version.Five + tb;
                 string wherestr = "";
                 string sql = Version.Four;
                 List<DbParameter> list = new List<DbParameter>();
-                string sql2 = new SqlTextSelect(DatabaseType.MSSQL, fieldsSql, text, wherestr, sql, sufWhereSql, text2.Split(new char[]
+                string sql2 = new SqlTextSelect(DatabaseType.MSSQL, fieldsSql, text, wherestr, sql, sufWhereSql, columns.Split(new char[]
                 {
                     '&'
                 }), pageSize, this.page).ToString(out list);
@@ -97,9 +97,9 @@ namespace ObmeNia.Service.Request
                     };
                 }
                 string value = JsonConvert.SerializeObject(data.Data.Tables[0]);
-                string value2 = JsonConvert.SerializeObject(data.Data.Tables[1]);
+                string detailsJson = JsonConvert.SerializeObject(data.Data.Tables[1]);
                 orderlist = JsonConvert.DeserializeObject<List<PosBatchSale>>(value);
-                List<PosBatchSaleDetail> details = JsonConvert.DeserializeObject<List<PosBatchSaleDetail>>(value2);
+                List<PosBatchSaleDetail> details = JsonConvert.DeserializeObject<List<PosBatchSaleDetail>>(detailsJson);
                 foreach (PosBatchSale order in orderlist)
                 {
                     if (details != null)
@@ -115,8 +115,8 @@ namespace ObmeNia.Service.Request
                     order.total_qty = order.details.Sum((PosBatchSaleDetail a) => a.sale_qty);
                     if (!string.IsNullOrEmpty(order.sheet_no))
                     {
-                        string text3 = order.sheet_no.Substring(0, 2);
-                        switch (text3)
+                        string sheetPrefix = order.sheet_no.Substring(0, 2);
+                        switch (sheetPrefix)
                         {
                             case "XS":
                                 order.doc_type = "销售";

@@ -392,7 +392,7 @@ namespace ObmeNia.Service.Tool
             if (string.IsNullOrEmpty(member)) return "";
             if (this.SourceData == null) return "";
             if (this.SourceData.Count == 0) return "";
-            DataRow item1 = null;
+            DataRow row = null;
             string column = member;
             // A "table.column" member picks a named row; an unknown table name yields an empty
             // value. A bare column name reads from the first row in the dictionary.
@@ -402,27 +402,27 @@ namespace ObmeNia.Service.Tool
                 column = member.Split('.')[1];
                 if (this.SourceData.ContainsKey(table))
                 {
-                    item1 = this.SourceData[table];
+                    row = this.SourceData[table];
                 }
             }
             else
             {
-                item1 = this.SourceData.Values.First();
+                row = this.SourceData.Values.First();
             }
-            if (item1 == null)
+            if (row == null)
             {
                 return "";
             }
             // Missing columns and database nulls both become an empty string rather than an error.
-            if (item1.Table.Columns.IndexOf(column) < 0)
+            if (row.Table.Columns.IndexOf(column) < 0)
             {
                 return "";
             }
-            if (item1[column] == DBNull.Value)
+            if (row[column] == DBNull.Value)
             {
                 return "";
             }
-            return item1[column];
+            return row[column];
         }
         /// <summary>
         /// 格式化值
