@@ -226,20 +226,20 @@ namespace ObmeNia.Service.Request
                 }
                 finally
                 {
-                    IDisposable disposable2 = pfh_enumerator as IDisposable;
-                    if (disposable2 != null)
+                    IDisposable disposable = pfh_enumerator as IDisposable;
+                    if (disposable != null)
                     {
-                        disposable2.Dispose();
+                        disposable.Dispose();
                     }
                 }
             }
 
 
-            TigerResult<List<dsctbar_list>> success2 = new TigerResult<List<dsctbar_list>>();
-            success2.Result = true;
-            success2.Data = dsctbar_list;
+            TigerResult<List<dsctbar_list>> success = new TigerResult<List<dsctbar_list>>();
+            success.Result = true;
+            success.Data = dsctbar_list;
 
-            return Newtonsoft.Json.JsonConvert.SerializeObject(success2);
+            return Newtonsoft.Json.JsonConvert.SerializeObject(success);
 
         }
 
