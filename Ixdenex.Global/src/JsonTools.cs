@@ -62,8 +62,7 @@ namespace Ixdenex.Global
             //设置最大长度
             s.MaxJsonLength = int.MaxValue;
             //转换成对象 
-            T obj = s.Deserialize<T>(Encoding.UTF8.GetString(jsonString));
-            return obj;
+            return s.Deserialize<T>(Encoding.UTF8.GetString(jsonString));
         }
 
         /// <summary>
@@ -128,8 +127,7 @@ namespace Ixdenex.Global
             //设置最大长度
             s.MaxJsonLength = int.MaxValue;
             //转换成对象 
-            T obj = s.Deserialize<T>(jsonString);
-            return obj;
+            return s.Deserialize<T>(jsonString);
         }
 
         /// <summary>
