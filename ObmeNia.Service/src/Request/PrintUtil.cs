@@ -234,12 +234,12 @@ namespace ObmeNia.Service.Request
                     {
                         automaticResultList.Add(new AutomaticResult(text.Substring(0, index), len - sum));
                     }
-                    string str = text.Substring(index, text.Length - index);
-                    if (string.IsNullOrEmpty(str))
+                    string rest = text.Substring(index, text.Length - index);
+                    if (string.IsNullOrEmpty(rest))
                     {
                         continue;
                     }
-                    automaticResultList.AddRange(GetAutomaticLine(str, maxlen, c_len, line));
+                    automaticResultList.AddRange(GetAutomaticLine(rest, maxlen, c_len, line));
                     break;
                 }
                 // The running width lands exactly on the limit, so the line is full and the rest
@@ -248,12 +248,12 @@ namespace ObmeNia.Service.Request
                 {
                     sum += leng;
                     automaticResultList.Add(new AutomaticResult(text.Substring(0, i), len - sum));
-                    string str2 = text.Substring(i, text.Length - i);
-                    if (string.IsNullOrEmpty(str2))
+                    string rest = text.Substring(i, text.Length - i);
+                    if (string.IsNullOrEmpty(rest))
                     {
                         continue;
                     }
-                    automaticResultList.AddRange(GetAutomaticLine(str2, maxlen, c_len, line));
+                    automaticResultList.AddRange(GetAutomaticLine(rest, maxlen, c_len, line));
                     break;
                 }
                 sum += leng;

@@ -47,34 +47,34 @@ namespace ObmeNia.Service.Request
                 List<PosBatchSale> orderlist;
                 string tb = Version.Six + DateTime.Now.Ticks.ToString();
                 string fieldsSql = Name.PosBatchSale;
-                string text = Name.PosBatchSaleJoin;
+                string filterSql = Name.PosBatchSaleJoin;
                 if (!string.IsNullOrEmpty(this.branch_no))
                 {
-                    text += string.Format(FuzzyKeyword.PosBatchBranch, EscapeSql(this.branch_no));
+                    filterSql += string.Format(FuzzyKeyword.PosBatchBranch, EscapeSql(this.branch_no));
                 }
                 if (!string.IsNullOrEmpty(this.approve))
                 {
                     Convert.ToInt32(this.approve);
-                    text += string.Format(FuzzyKeyword.Approve, this.approve);
+                    filterSql += string.Format(FuzzyKeyword.Approve, this.approve);
                 }
                 if (!string.IsNullOrEmpty(this.sheet_no))
                 {
-                    text += string.Format(FuzzyKeyword.PosBatchSheet, EscapeSql(this.sheet_no));
+                    filterSql += string.Format(FuzzyKeyword.PosBatchSheet, EscapeSql(this.sheet_no));
                 }
                 if (!string.IsNullOrEmpty(this.search))
                 {
-                    text += string.Format(FuzzyKeyword.CmKeyword, EscapeSql(this.search));
+                    filterSql += string.Format(FuzzyKeyword.CmKeyword, EscapeSql(this.search));
                 }
                 if (!string.IsNullOrEmpty(this.cust_no))
                 {
-                    text += string.Format(FuzzyKeyword.CmKeyword2, EscapeSql(this.cust_no));
+                    filterSql += string.Format(FuzzyKeyword.CmKeyword2, EscapeSql(this.cust_no));
                 }
                 string sufWhereSql = Name.PosBatchSaleSufWhere;
                 string columns = Version.Five + tb;
                 string wherestr = "";
                 string sql = Version.Four;
                 List<DbParameter> list = new List<DbParameter>();
-                string sql2 = new SqlTextSelect(DatabaseType.MSSQL, fieldsSql, text, wherestr, sql, sufWhereSql, columns.Split(new char[]
+                string sql2 = new SqlTextSelect(DatabaseType.MSSQL, fieldsSql, filterSql, wherestr, sql, sufWhereSql, columns.Split(new char[]
                 {
                     '&'
                 }), pageSize, this.page).ToString(out list);
@@ -86,7 +86,7 @@ namespace ObmeNia.Service.Request
                 sql2 += "\r\n";
                 sql2 += tb;
                 sql2 += Version.Three;
-                string countSql = Utility.Utility.GetCountSql(fieldsSql, text, wherestr, pageSize);
+                string countSql = Utility.Utility.GetCountSql(fieldsSql, filterSql, wherestr, pageSize);
                 sql2 += countSql;
                 IxdenexResult<DataSet> data = DataService.ExecuteDataSet(this.dbHelper, sql2, list.ToArray());
                 if (!data.Result)
@@ -158,12 +158,12 @@ namespace ObmeNia.Service.Request
 
         private string GetDetailSql(string tb)
         {
-            string text = string.Format(Name.PosBatchSaleDetail, tb);
+            string sql = string.Format(Name.PosBatchSaleDetail, tb);
             if (!string.IsNullOrEmpty(this.search))
             {
-                text += string.Format(FuzzyKeyword.CmKeyword, EscapeSql(this.search));
+                sql += string.Format(FuzzyKeyword.CmKeyword, EscapeSql(this.search));
             }
-            return text;
+            return sql;
         }
 
         private static string EscapeSql(string value)
