@@ -342,8 +342,7 @@ namespace Ixdenex.DataAccessEx
                         comm.Transaction = (SqlTransaction)m_Trans;
                     }
                     base.AttachParameters(comm, sqlParams);
-                    object val = comm.ExecuteScalar();
-                    return val;
+                    return comm.ExecuteScalar();
                 }
             }
             catch (Exception e)

@@ -76,8 +76,7 @@ namespace Ixdenex.Global
             //设置最大长度
             s.MaxJsonLength = int.MaxValue;
             //转换成json格式的字符串
-            string strResult = s.Serialize(obj);
-            return strResult;
+            return s.Serialize(obj);
         }
 
 

@@ -837,8 +837,7 @@ namespace Ixdenex.TOBPService.Client
             }
             else
             {
-                AjaxResult resp = AjaxResult.CreateFaild("当前门店没有处于下载中的任务");
-                return resp;
+                return AjaxResult.CreateFaild("当前门店没有处于下载中的任务");
             }
         }
         /// <summary>

@@ -483,8 +483,7 @@ ELSE
             {
                 string reqJson = JsonConvert.SerializeObject(request);
                 string resText = HttpHelper.JsonPostWebRequest(url, reqJson, System.Text.Encoding.UTF8, false);
-                ActionResp<Guid> ret = JsonConvert.DeserializeObject<ActionResp<Guid>>(resText);
-                return ret;
+                return JsonConvert.DeserializeObject<ActionResp<Guid>>(resText);
             }
             catch (Exception ex)
             {
@@ -499,8 +498,7 @@ ELSE
             {
                 string reqJson = JsonConvert.SerializeObject(request);
                 string resText = HttpHelper.JsonPostWebRequest(url, reqJson, System.Text.Encoding.UTF8, false);
-                ActionResp ret = JsonConvert.DeserializeObject<ActionResp>(resText);
-                return ret;
+                return JsonConvert.DeserializeObject<ActionResp>(resText);
             }
             catch (Exception ex)
             {
@@ -514,8 +512,7 @@ ELSE
             try
             {
                 string resText = HttpHelper.GetHttp(url, false, 180000);
-                ActionResp<TransformQueryResponse> ret = JsonConvert.DeserializeObject<ActionResp<TransformQueryResponse>>(resText);
-                return ret;
+                return JsonConvert.DeserializeObject<ActionResp<TransformQueryResponse>>(resText);
             }
             catch (Exception ex)
             {

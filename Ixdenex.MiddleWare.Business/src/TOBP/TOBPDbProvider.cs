@@ -474,8 +474,7 @@ where  s.spu_com_no in  @spuComNos", new
 						var skuArray = one.ToArray();
 						itemsDict[one.Key].Skus = skuArray;
 					}
-					var result = AjaxResult.CreateSucced(itemsDict.Values.ToArray());
-					return result;
+					return AjaxResult.CreateSucced(itemsDict.Values.ToArray());
 				}
 			}
 			catch (Exception ex)

@@ -310,8 +310,7 @@ namespace ObmeNia.Service.Request
                     throw new Exception(insertres.ErrKey + ":" + insertres.ErrMessage);
                 }
 
-                var msg = pr_app_mrp_import_data(guid, sheet.sheet_no, sheet.sheet_type, sheet.sale_man, sheet.approve_flag, oper_id);
-                return msg;
+                return pr_app_mrp_import_data(guid, sheet.sheet_no, sheet.sheet_type, sheet.sale_man, sheet.approve_flag, oper_id);
             }
             catch (Exception error)
             {

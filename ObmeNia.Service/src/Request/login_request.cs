@@ -393,8 +393,7 @@ namespace ObmeNia.Service.Request
         }
         public string RequestName()
         {
-            String temp = "user_login";
-            return temp;
+            return "user_login";
         }
 
         private m_power[] powerConvert(List<power> powers)

@@ -47,8 +47,7 @@ namespace ObmeNia.Service.Request
             sql = string.Format(sql, SqlText(query_type), SqlText(branch_no), SqlText(itemno), SqlText(barcode));
             try
             {
-                string rows = JsonConvert.SerializeObject(DataService.GetDataForSql<DataTable>(dbHelper, sql));
-                return rows;
+                return JsonConvert.SerializeObject(DataService.GetDataForSql<DataTable>(dbHelper, sql));
             }
             catch (Exception ex)
             {

@@ -605,8 +605,7 @@ namespace ObmeNia.Service.Tool
                 Margin = 1
             };
             writer.Options = options;
-            Bitmap bmp = writer.Write(text);
-            return bmp;
+            return writer.Write(text);
         }
         /// <summary>
         /// 调用条码生成
@@ -632,8 +631,7 @@ namespace ObmeNia.Service.Tool
             };
 
             writer.Options = options;
-            Bitmap bmp = writer.Write(code);
-            return bmp;
+            return writer.Write(code);
         }
         private static ZXing.BarcodeFormat ZxFormat(BarcodeLib.TYPE t)
         {
