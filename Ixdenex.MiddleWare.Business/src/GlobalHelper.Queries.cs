@@ -62,7 +62,7 @@ namespace Ixdenex.MiddleWare.Business
         }
 
         /// <summary>
-        /// Called by the window once it has saved the Alipay settings ("更新缓存"): no part keeps
+        /// Called by the window once it has saved the Alipay settings ("更新缓存"): nothing keeps
         /// them in memory, so there is nothing to reload.
         /// </summary>
         public void LoadAlipaySetting()
