@@ -154,7 +154,7 @@ namespace Ixdenex.Global
         }
         #region CodeGenerator
 
-        internal static string GetMessage(int index) { return (string)Resources2.ResourceLookup.HoWxXgoKb(index); }
+        internal static string GetMessage(int index) { return (string)Resources2.ResourceLookup.Get(index); }
         #endregion
     }
 }

@@ -234,7 +234,7 @@ namespace Ixdenex.Global
                 PropertyInfo p = ps[i];
                 txtSQL = txtSQL + p.Name.Trim() + ",";
             }
-            txtSQL = txtSQL.Substring(0, txtSQL.Length - 1) + Resources2.ResourceLookup.HoWxXgoKb(1306);
+            txtSQL = txtSQL.Substring(0, txtSQL.Length - 1) + Resources2.ResourceLookup.Get(1306);
             ps = obj.GetType().GetProperties();
             for (int i = 0; i < ps.Length; i++)
             {
@@ -243,12 +243,12 @@ namespace Ixdenex.Global
                 object objValue = p.GetValue(obj, null);
                 if (p.PropertyType == typeof(bool))
                 {
-                    sqlParameters.Add(new SqlParameter(("@" + p.Name.Trim()), bool.Parse(objValue.ToString()) ? Resources2.ResourceLookup.HoWxXgoKb(1338) : Resources2.ResourceLookup.HoWxXgoKb(1332)));
+                    sqlParameters.Add(new SqlParameter(("@" + p.Name.Trim()), bool.Parse(objValue.ToString()) ? Resources2.ResourceLookup.Get(1338) : Resources2.ResourceLookup.Get(1332)));
                     continue;//跳过本次循环
                 }
                 sqlParameters.Add(new SqlParameter(("@" + p.Name.Trim()), objValue == null ? "" : objValue));
             }
-            txtSQL = txtSQL.Substring(0, txtSQL.Length - 1) + Resources2.ResourceLookup.HoWxXgoKb(1344);
+            txtSQL = txtSQL.Substring(0, txtSQL.Length - 1) + Resources2.ResourceLookup.Get(1344);
             return txtSQL;
         }
         #endregion

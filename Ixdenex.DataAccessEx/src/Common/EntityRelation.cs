@@ -70,7 +70,7 @@ namespace Ixdenex.DataAccessEx.Common
         internal static object LookupText(int id)
         {
             // Resource texts are fetched by number each time the relation text is built.
-            return ResourceStore.StringTable.HoWxXgoKb(id);
+            return ResourceStore.StringTable.Get(id);
         }
     }
 }

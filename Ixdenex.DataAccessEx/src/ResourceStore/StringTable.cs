@@ -8,7 +8,7 @@ namespace Ixdenex.DataAccessEx.ResourceStore
     /// </summary>
     internal static class StringTable
     {
-        internal static object HoWxXgoKb(int id)
+        internal static object Get(int id)
         {
             return global::Crypto.Resources.EmbeddedCrypto.ReadEmbeddedString(id);
         }

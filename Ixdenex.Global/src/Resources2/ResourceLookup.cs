@@ -9,7 +9,7 @@ namespace Ixdenex.Global.Resources2
     /// </summary>
     internal static class ResourceLookup
     {
-        internal static object HoWxXgoKb(int id)
+        internal static object Get(int id)
         {
             return "#" + id;
         }

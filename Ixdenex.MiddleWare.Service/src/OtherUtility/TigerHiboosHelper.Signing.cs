@@ -46,9 +46,9 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
             byte[] hash = md5.ComputeHash(bytes);
 
             sb.Clear();
-            // The sent string carries the body after passing it through YKxooBz62UmiN1kNxsH, while
+            // The sent string carries the body after passing it through UrlEncodeBody, while
             // the hash was taken over the unaltered body.
-            sb.Append(GetString(220736)).Append(cache.Config.AppId).Append(GetString(220752)).Append(YKxooBz62UmiN1kNxsH(body)).Append(GetString(220768)).Append(ticks);
+            sb.Append(GetString(220736)).Append(cache.Config.AppId).Append(GetString(220752)).Append(UrlEncodeBody(body)).Append(GetString(220768)).Append(ticks);
             sb.Append(GetString(220794));
             int i = 0;
             // Each of the 16 MD5 bytes is appended as formatted text, making the signature that
@@ -82,7 +82,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
 
         private static string GetString(int id)
         {
-            return (string)zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(id);
+            return HiddenText.Get(id);
         }
         #endregion
     }

@@ -48,7 +48,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
         }
 
         /// <summary>The signed body's form value: the body text URL-encoded.</summary>
-        private static string YKxooBz62UmiN1kNxsH(object body)
+        private static string UrlEncodeBody(object body)
         {
             return HttpUtility.UrlEncode(Convert.ToString(body), Encoding.UTF8);
         }

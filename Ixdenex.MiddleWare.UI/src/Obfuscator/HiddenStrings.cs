@@ -1,18 +1,17 @@
 // Stand-ins for the obfuscator's pieces that this assembly's files call. Its lookup of the hidden
-// strings (zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb: Alipay2Helper.GetText, the property
-// names of the ServiceReference1 replies) is the middleware service's one (010 HiddenText.cs),
-// and the texts by number below hand on to the suite's one hidden-string stand-in (002
-// Crypto.Resources.EmbeddedCrypto): nothing is decoded, each number answers the marker "#n", a
-// text that equals no real value.
-namespace AEJ1l2HXek8M6gJJN1
+// strings (Alipay2Helper.GetText, the property names of the ServiceReference1 replies) is the
+// middleware service's HiddenText.Get, and the texts by number below hand on to the suite's one
+// hidden-string stand-in (Globals' Crypto.Resources.EmbeddedCrypto): nothing is decoded, each
+// number answers the marker "#n", a text that equals no real value.
+namespace Ixdenex.MiddleWare.UI.Obfuscator
 {
     /// <summary>
     /// Stand-in for the obfuscator's runtime start-up that the ServiceReference1 reply types call
     /// first in their constructors; there is nothing to start here.
     /// </summary>
-    internal static class i8QO9lNqVxxLTYJrQy
+    internal static class ObfuscatorRuntime
     {
-        internal static void kEd0MiJzSdgEA()
+        internal static void Start()
         {
         }
     }
@@ -26,14 +25,14 @@ namespace Ixdenex.MiddleWare.UI.ServiceReference1
     /// </summary>
     public partial class NoCashierStoreBindItemNoResultInfo
     {
-        private static void lCXuoLGa9fo8ara7Jcv(NoCashierStoreBindItemNoResultInfo info)
+        private static void SetUpInstance(NoCashierStoreBindItemNoResultInfo info)
         {
         }
     }
 
     public partial class NoCashierStoreResultInfo
     {
-        private static void Mq64J52n4NfviEmctCO(NoCashierStoreResultInfo info)
+        private static void SetUpInstance(NoCashierStoreResultInfo info)
         {
         }
     }

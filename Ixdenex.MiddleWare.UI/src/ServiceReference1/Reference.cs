@@ -32,10 +32,10 @@ namespace Ixdenex.MiddleWare.UI.ServiceReference1 {
         public NoCashierStoreBindItemNoResultInfo() {
             // Runs before any field is set, so every instance goes through it, including ones
             // built by the serializer's default construction path.
-            AEJ1l2HXek8M6gJJN1.i8QO9lNqVxxLTYJrQy.kEd0MiJzSdgEA();
+            Obfuscator.ObfuscatorRuntime.Start();
             // Further construction steps on this instance come after the call above; keep them in
             // this order.
-            lCXuoLGa9fo8ara7Jcv(this);
+            SetUpInstance(this);
         }
         
         /// <summary>
@@ -69,7 +69,7 @@ namespace Ixdenex.MiddleWare.UI.ServiceReference1 {
                     this.MessageField = value;
                     // The notification name comes from a lookup rather than a literal. Message
                     // shares the same key in both reply types, so the two stay consistent.
-                    this.RaisePropertyChanged(((string)(zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(31582))));
+                    this.RaisePropertyChanged(Ixdenex.MiddleWare.Service.HiddenText.Get(31582));
                 }
             }
         }
@@ -86,7 +86,7 @@ namespace Ixdenex.MiddleWare.UI.ServiceReference1 {
                 if ((this.StateField.Equals(value) != true)) {
                     this.StateField = value;
                     // State shares this key with the other reply type.
-                    this.RaisePropertyChanged(((string)(zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(31328))));
+                    this.RaisePropertyChanged(Ixdenex.MiddleWare.Service.HiddenText.Get(31328));
                 }
             }
         }
@@ -184,8 +184,8 @@ namespace Ixdenex.MiddleWare.UI.ServiceReference1 {
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public NoCashierStoreResultInfo() {
             // Runs before the instance's own setup, the same as in the other reply type.
-            AEJ1l2HXek8M6gJJN1.i8QO9lNqVxxLTYJrQy.kEd0MiJzSdgEA();
-            Mq64J52n4NfviEmctCO(this);
+            Obfuscator.ObfuscatorRuntime.Start();
+            SetUpInstance(this);
         }
         
         /// <summary>
@@ -213,7 +213,7 @@ namespace Ixdenex.MiddleWare.UI.ServiceReference1 {
             set {
                 if ((object.ReferenceEquals(this.FlowNoField, value) != true)) {
                     this.FlowNoField = value;
-                    this.RaisePropertyChanged(((string)(zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(33372))));
+                    this.RaisePropertyChanged(Ixdenex.MiddleWare.Service.HiddenText.Get(33372));
                 }
             }
         }
@@ -228,7 +228,7 @@ namespace Ixdenex.MiddleWare.UI.ServiceReference1 {
             set {
                 if ((object.ReferenceEquals(this.ItemsField, value) != true)) {
                     this.ItemsField = value;
-                    this.RaisePropertyChanged(((string)(zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(32762))));
+                    this.RaisePropertyChanged(Ixdenex.MiddleWare.Service.HiddenText.Get(32762));
                 }
             }
         }
@@ -245,7 +245,7 @@ namespace Ixdenex.MiddleWare.UI.ServiceReference1 {
                     this.MessageField = value;
                     // Same key as Message in the bind reply, so both types raise the same name for
                     // this property.
-                    this.RaisePropertyChanged(((string)(zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(31582))));
+                    this.RaisePropertyChanged(Ixdenex.MiddleWare.Service.HiddenText.Get(31582));
                 }
             }
         }
@@ -263,7 +263,7 @@ namespace Ixdenex.MiddleWare.UI.ServiceReference1 {
                 if ((this.StateField.Equals(value) != true)) {
                     this.StateField = value;
                     // Same key as State in the bind reply.
-                    this.RaisePropertyChanged(((string)(zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(31328))));
+                    this.RaisePropertyChanged(Ixdenex.MiddleWare.Service.HiddenText.Get(31328));
                 }
             }
         }
@@ -280,7 +280,7 @@ namespace Ixdenex.MiddleWare.UI.ServiceReference1 {
                 // raises no notification; assign a new array for bound views to refresh.
                 if ((object.ReferenceEquals(this.TradeImageField, value) != true)) {
                     this.TradeImageField = value;
-                    this.RaisePropertyChanged(((string)(zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(33388))));
+                    this.RaisePropertyChanged(Ixdenex.MiddleWare.Service.HiddenText.Get(33388));
                 }
             }
         }
@@ -295,7 +295,7 @@ namespace Ixdenex.MiddleWare.UI.ServiceReference1 {
             set {
                 if ((object.ReferenceEquals(this.TradeImageContentField, value) != true)) {
                     this.TradeImageContentField = value;
-                    this.RaisePropertyChanged(((string)(zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(33412))));
+                    this.RaisePropertyChanged(Ixdenex.MiddleWare.Service.HiddenText.Get(33412));
                 }
             }
         }
@@ -310,7 +310,7 @@ namespace Ixdenex.MiddleWare.UI.ServiceReference1 {
             set {
                 if ((object.ReferenceEquals(this.TradeNoField, value) != true)) {
                     this.TradeNoField = value;
-                    this.RaisePropertyChanged(((string)(zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(33450))));
+                    this.RaisePropertyChanged(Ixdenex.MiddleWare.Service.HiddenText.Get(33450));
                 }
             }
         }

@@ -115,7 +115,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
         /// </summary>
         private static string GetText(int id)
         {
-            return (string)zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(id);
+            return Ixdenex.MiddleWare.Service.HiddenText.Get(id);
         }
 
         /// <summary>

@@ -50,7 +50,7 @@ namespace Ixdenex.MiddleWare.UI
 
         internal static string GetDescr(this int id)
         {
-            return (string)zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(id);
+            return Ixdenex.MiddleWare.Service.HiddenText.Get(id);
         }
     }
 }

@@ -9,7 +9,7 @@ namespace Ixdenex.MiddleWare.UI.Action.YunPay
     {
         internal static string GetString(int id)
         {
-            return (string)zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(id);
+            return Ixdenex.MiddleWare.Service.HiddenText.Get(id);
         }
     }
 }
