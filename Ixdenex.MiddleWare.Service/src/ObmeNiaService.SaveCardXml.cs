@@ -26,7 +26,7 @@ namespace Ixdenex.MiddleWare.Service
         /// GetSaveCardPayVoucherRequest before the lookup, so only the voucher number and branch
         /// number reach the helper.
         /// </summary>
-        [OperationContract(Name = "GetSaveCardPayVoucherXml")] // the REST form (ObmeNiaService.15.cs) holds the plain name
+        [OperationContract(Name = "GetSaveCardPayVoucherXml")] // the REST form (ObmeNiaService.SaveCards.cs) holds the plain name
         public W82NewRetMsg GetSaveCardPayVoucher(string Xml)
         {
             var request = Xml.ConvertToObject<GetSaveCardPayVoucherRequest>();
@@ -37,7 +37,7 @@ namespace Ixdenex.MiddleWare.Service
         /// Service operation for paying from a stored-value card; the result type is W82RetMsg,
         /// unlike the W82NewRetMsg returned by the voucher lookup above.
         /// </summary>
-        [OperationContract(Name = "SaveCardPayXml")] // the REST form (ObmeNiaService.15.cs) holds the plain name
+        [OperationContract(Name = "SaveCardPayXml")] // the REST form (ObmeNiaService.SaveCards.cs) holds the plain name
         public W82RetMsg SaveCardPay(string Xml)
         {
             var request = Xml.ConvertToObject<SaveCardPayRequest>();
