@@ -1,8 +1,8 @@
 using Ixdenex.MiddleWare.Business;
 using Ixdenex.MiddleWare.Models;
 
-// Stand-in: the middleware's automatic business tasks, missing from the first commit, written from
-// their callers (GlobalHelper.ReCreateGlobalHelper, MiddleWareController.Open, GlobalConsoleHandler).
+// Stand-in: the middleware's automatic business tasks, as their callers use them
+// (GlobalHelper.ReCreateGlobalHelper, MiddleWareController.Open, GlobalConsoleHandler).
 // The downloads (upgrade package, companion consoles, monitor file) and the cloud-dongle login reach
 // the maker's upgrade and licence clouds, which these machines lack and which are not rebuilt: a
 // download fetches nothing and answers false (the callers then use what is already on disk), and

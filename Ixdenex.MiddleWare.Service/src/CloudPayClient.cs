@@ -6,7 +6,7 @@ namespace Ixdenex.MiddleWare.Service
 {
     /// <summary>
     /// The self-service pay requests' view of the cloud pay service (ObmeNiaService: IsOpen, Pay,
-    /// FacePay, Authority); missing from the first commit, written from those callers: it hands each
+    /// FacePay, Authority): it hands each
     /// pay on to CloudPayService and gives its reply as the till's W82OrderResult.
     /// </summary>
     public class CloudPayClient

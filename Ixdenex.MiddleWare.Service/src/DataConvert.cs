@@ -4,7 +4,7 @@ namespace Ixdenex.MiddleWare.Service
 {
     /// <summary>
     /// The maker's value conversions as the REST requests call them (dt.isnull, dt.ToString,
-    /// dt.ToDecimal, dt.ToInt32); missing from the first commit, written from those callers: null,
+    /// dt.ToDecimal, dt.ToInt32): null,
     /// DBNull and blank text count as empty, and an empty value converts to "" or 0.
     /// </summary>
     public static class dt

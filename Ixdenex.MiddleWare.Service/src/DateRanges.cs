@@ -3,7 +3,7 @@ using System;
 namespace Ixdenex.MiddleWare.Service
 {
     // The OMC reports' periods (ObmeNiaService.CalcDateRnage: Yesterday, Today, ThisWeek, ThisMonth,
-    // LastMonth), each from a day's date; missing from the first commit, written from that caller.
+    // LastMonth), each from a day's date.
     // The end is the period's last day, which DateRange takes to the end of that day.
 
     public class Yesterday : DateRange
@@ -49,8 +49,7 @@ namespace Ixdenex.MiddleWare.Service
 {
     /// <summary>
     /// The reply of the app requests (ObmeNiaService.AppExecute, and the app login it reads back):
-    /// flag, code, message, value and the login's parameter text; missing from the first commit,
-    /// written from those callers.
+    /// flag, code, message, value and the login's parameter text.
     /// </summary>
     public class TigerResult
     {

@@ -2,9 +2,9 @@ namespace Ixdenex.MiddleWare.Service
 {
     /// <summary>
     /// The request field names the REST requests read (their names are the JSON keys), and the pay
-    /// helpers' refund state "still processing"; missing from the first commit, written from those
-    /// callers. The refund helpers report a refund still being processed as State 4
-    /// (AutoPaySubmitOrderAndPayHelper), so that is the state that sends a refund on to the query.
+    /// helpers' refund state "still processing". The refund helpers report a refund still being
+    /// processed as State 4 (AutoPaySubmitOrderAndPayHelper), so that is the state that sends a
+    /// refund on to the query.
     /// </summary>
     public static class EnumHelper
     {

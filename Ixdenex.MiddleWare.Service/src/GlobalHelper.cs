@@ -32,8 +32,7 @@ namespace Ixdenex.MiddleWare.Service
         internal static Dictionary<string, TrasferedRequest> transfer_http_result;
         private static Timer cleanTimer;
 
-        // Messages and helpers the service's requests read from here; missing from the first
-        // commit, written from those callers (texts as their comments give them).
+        // Messages and helpers the service's requests read from here (texts as their comments give them).
         public static readonly string ServiceNotAvailable = "服务暂未开放";
         public static readonly string UpGradeMessage = "服务器需要升级";
         public static readonly string MustUpGradeMsg = "必须升级";
@@ -48,7 +47,7 @@ namespace Ixdenex.MiddleWare.Service
         /// <summary>A helper's log line, written under its source name.</summary>
         public static void WriteLogs(string source, object title, object msg) => Logger.LogInfo(source + " " + title, Convert.ToString(msg));
 
-        /// <summary>The query of the LeShua serial number of an organisation (BLL/LeShua); its SQL is not in the first commit, so it fails naming itself (the caller catches).</summary>
+        /// <summary>The query of the LeShua serial number of an organisation (BLL/LeShua); its SQL is not part of this source, so it fails naming itself (the caller catches).</summary>
         public static string LeshuaSerialNoSql(string orgId) => throw new NotSupportedException("GlobalHelper.LeshuaSerialNoSql");
 
         [MethodImpl(MethodImplOptions.NoInlining)]

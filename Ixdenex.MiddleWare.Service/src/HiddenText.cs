@@ -1,7 +1,7 @@
-// Stand-in for the texts the first commit keeps hidden behind numbers: the obfuscator's lookup
-// (zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(n), also the window's (011) one) and the
+// Stand-in for the texts the code keeps hidden behind numbers: the obfuscator's lookup
+// (zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(n), also the one of Ixdenex.MiddleWare.UI) and the
 // per-class readers that call it (DecryptString(n), GetText(n)). Nothing is decoded: each hands
-// on to the suite's one hidden-string stand-in (002 Crypto.Resources.EmbeddedCrypto), whose
+// on to the suite's one hidden-string stand-in (Globals' Crypto.Resources.EmbeddedCrypto), whose
 // marker "#n" equals no real value, so a job that needs the hidden text stops where it is used.
 global using static Ixdenex.MiddleWare.Service.HiddenText;
 

@@ -1,7 +1,7 @@
 using Newtonsoft.Json;
 
-// The maker's JSON helper as the REST requests call it (Ixdenex.JsonHelper.JsonHelper), missing
-// from the first commit, written from those callers: an object to its JSON text.
+// The maker's JSON helper as the REST requests call it (Ixdenex.JsonHelper.JsonHelper): an object
+// to its JSON text.
 namespace Ixdenex.JsonHelper
 {
     public static class JsonHelper

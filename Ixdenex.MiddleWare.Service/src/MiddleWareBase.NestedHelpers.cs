@@ -9,10 +9,10 @@ using Ixdenex.MiddleWare.Models;
 namespace Ixdenex.MiddleWare.Service
 {
     /// <summary>
-    /// More pieces the SOAP operations of MiddleWareBase call on their own class and the first
-    /// commit lacks, written from those callers (see MiddleWareBase.Support.cs for the first ones).
-    /// Store logic whose body is lost and whose callers do not show it fails with
-    /// NotSupportedException naming itself; the operations catch and log it.
+    /// Nested helper classes the SOAP operations of MiddleWareBase call on their own class (see
+    /// MiddleWareBase.ServiceGates.cs for the gates). Store logic whose body is not part of this
+    /// source and whose callers do not show it fails with NotSupportedException naming itself; the
+    /// operations catch and log it.
     /// </summary>
     public partial class MiddleWareBase
     {
@@ -22,7 +22,7 @@ namespace Ixdenex.MiddleWare.Service
             public static readonly string FileName = "TigerAction";
         }
 
-        /// <summary>Continues a suspended payment; its body is not in the first commit.</summary>
+        /// <summary>Continues a suspended payment; its body is not part of this source.</summary>
         private static string PayContinue(string par1, string par2, string par3)
         {
             throw new NotSupportedException("MiddleWareBase.PayContinue");
@@ -76,7 +76,7 @@ namespace Ixdenex.MiddleWare.Service
             }
         }
 
-        /// <summary>The middleware's own file, action and image lookups; bodies not in the first commit.</summary>
+        /// <summary>The middleware's own file, action and image lookups; bodies not part of this source.</summary>
         private static class MiddleWareBLL
         {
             public static string CheckFilesInfo(string content, string par1, string par2)
@@ -129,7 +129,7 @@ namespace Ixdenex.MiddleWare.Service
 
         /// <summary>
         /// The password the middleware and its clients share for zipped replies: the maker's secret,
-        /// not in the first commit; without it nothing is zipped (the caller logs and answers null).
+        /// not part of this source; without it nothing is zipped (the caller logs and answers null).
         /// </summary>
         private static class RetHander
         {

@@ -10,8 +10,8 @@ using Ixdenex.MiddleWare.Service.BLL.NaHuaSuan;
 namespace Ixdenex.MiddleWare.Service
 {
     /// <summary>
-    /// IMiddleWare operations that the first commit declares and whose work its helpers hold, but
-    /// that MiddleWareBase lacked; each hands on to that helper (which keeps its own checks).
+    /// IMiddleWare operations whose work the service's helpers hold; each hands on to that helper
+    /// (which keeps its own checks).
     /// </summary>
     public partial class MiddleWareBase
     {
@@ -82,7 +82,7 @@ namespace Ixdenex.MiddleWare.Service
             return NoCashierStoreHelper.ChectPayState(guid, tradeNo, parameters);
         }
 
-        // The first commit holds no work behind these two operations (no helper, table or caller):
+        // This source holds no work behind these two operations (no helper, table or caller):
         // they answer that the function is not available.
         public virtual W82RetMsg CreateCertImage(string parameters, byte[] content)
         {

@@ -4,8 +4,8 @@ using System.IO;
 using System.Linq;
 using System.Text;
 
-// Pieces MiddleWareController.RunMiddleWareOperation calls and the first commit lacks, written from
-// that caller: the DLL checksum record, the domain-address service and the function console.
+// Pieces MiddleWareController.RunMiddleWareOperation calls: the DLL checksum record, the
+// domain-address service and the function console.
 namespace Ixdenex.MiddleWare.Service
 {
     public partial class MiddleWareController

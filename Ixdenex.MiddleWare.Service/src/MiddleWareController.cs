@@ -325,7 +325,7 @@ namespace Ixdenex.MiddleWare.Service
                 var serviceEndpointUpgraded = UpgradedHost.AddServiceEndpoint(typeof(IUpgradeService), webbindingUpgraded, new System.Uri(string.Format("http://localhost:{0}/TigerUpgradedService", GlobalHelper._Global._MiddleWareArgs.Port)));
                 serviceEndpointUpgraded.Behaviors.Add(new MessageInspectorEndpointBehavior());
                 serviceEndpointUpgraded.Behaviors.Add(new WebHttpBehavior());
-                // The new-POS data service (its work in 040 TelroVo, on the store database), at http://localhost:{Port}/DataService.
+                // The new-POS data service (its work in TelroVo.Service, on the store database), at http://localhost:{Port}/DataService.
                 TelroVo.Service.EntryServiceFactory.Instance.InitDatabase(GlobalHelper._Global.GetConnectionString());
                 posHosts.Add(CreateNewPosWCFHost<DataService>("DataService"));
                 try

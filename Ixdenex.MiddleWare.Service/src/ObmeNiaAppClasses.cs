@@ -9,12 +9,11 @@ using System.Web;
 using Ixdenex.MiddleWare.Models;
 using Newtonsoft.Json;
 
-// The classes the REST requests of ObmeNiaService (src/ObmeNiaService*.cs, AppService.svc.cs) call
-// and the first commit lacks, written from those callers. Store logic whose body was lost and
-// whose callers don't show what it does fails with NotSupportedException naming itself (the
-// requests catch and log it); the response ciphers of the app protocol are not in the first commit
-// either, so they fail the same way; outside clouds and sign-in services answer the callers'
-// own failure reply.
+// The classes the REST requests of ObmeNiaService (src/ObmeNiaService*.cs, AppService.svc.cs) call.
+// Store logic whose body is not part of this source and whose callers don't show what it does
+// fails with NotSupportedException naming itself (the requests catch and log it); the response
+// ciphers of the app protocol are not part of it either, so they fail the same way; outside
+// clouds and sign-in services answer the callers' own failure reply.
 namespace Ixdenex.MiddleWare.Service
 {
     /// <summary>The caller of the app requests (user-centre, statistics-centre and staff calls).</summary>
@@ -121,7 +120,7 @@ namespace Ixdenex.MiddleWare.Service
         }
     }
 
-    /// <summary>The app protocol's ciphers (replies and codes); not in the first commit.</summary>
+    /// <summary>The app protocol's ciphers (replies and codes); not part of this source.</summary>
     public static class Unique
     {
         public static string EncryptString(string text) { throw new NotSupportedException("Unique.EncryptString"); }
@@ -178,7 +177,7 @@ namespace Ixdenex.MiddleWare.Service
         public static string GetItemPluUrl(string itemNo, int kind) { throw new NotSupportedException("Common.GetItemPluUrl"); }
 
         /// <summary>
-        /// The "category" names of IxdenexActionBackByte. Their texts are not in the first commit:
+        /// The "category" names of IxdenexActionBackByte. Their texts are not part of this source:
         /// the ones whose comments give a php request number take it, the others their own name.
         /// </summary>
         public static class Int32Helper
@@ -312,7 +311,7 @@ namespace Ixdenex.MiddleWare.Service
 
         /// <summary>
         /// The follow-up of a redeem, run on its own thread; its body (the store's own update) is
-        /// not in the first commit. It must not throw on that thread, so it logs that it did nothing.
+        /// not part of this source. It must not throw on that thread, so it logs that it did nothing.
         /// </summary>
         public void DzqUsedzqCalcUpdateExphandler()
         {
@@ -337,7 +336,7 @@ namespace Ixdenex.MiddleWare.Service
     }
 
     /// <summary>
-    /// Stand-in for the aggregate pay cloud's direct channel, which the first commit lacks and which
+    /// Stand-in for the aggregate pay cloud's direct channel, which is not part of this source and
     /// is not rebuilt: never paid.
     /// </summary>
     public static class AggregatePayHelper

@@ -8,12 +8,11 @@ using Newtonsoft.Json;
 namespace Ixdenex.MiddleWare.Service
 {
     /// <summary>
-    /// Members the REST requests of ObmeNiaService call on their own class and the first commit
-    /// lacks. Three kinds: readers of a request body (written from their callers); the WeChat
-    /// menu/JS-API, hospital and pay-channel clouds, which are not rebuilt (stand-ins that answer
-    /// the callers' own failure reply, never success); and store logic whose body was lost and
-    /// whose callers don't show what it does, which fails with NotSupportedException naming
-    /// itself (the callers catch and log it).
+    /// Members the REST requests of ObmeNiaService call on their own class. Three kinds: readers of
+    /// a request body; the WeChat menu/JS-API, hospital and pay-channel clouds, which are not rebuilt
+    /// (stand-ins that answer the callers' own failure reply, never success); and store logic whose
+    /// body is not part of this source and whose callers don't show what it does, which fails with
+    /// NotSupportedException naming itself (the callers catch and log it).
     /// </summary>
     public partial class ObmeNiaService
     {
@@ -65,10 +64,10 @@ namespace Ixdenex.MiddleWare.Service
         private static W82OrderResult Channel2SubmitOrderAndPay(string sheetNo, string subject, decimal amount, string userBarcode, string cashierNo, string branchNo, string terminalId, string itemStr) { return PayChannelUnavailable("Channel2SubmitOrderAndPay"); }
         private static W82OrderResult Channel3SubmitOrderAndPay(string sheetNo, string subject, decimal amount, string userBarcode, string cashierNo, string branchNo, string terminalId, string itemStr) { return PayChannelUnavailable("Channel3SubmitOrderAndPay"); }
 
-        /// <summary>The encrypted reply of the item requests; its cipher is not in the first commit.</summary>
+        /// <summary>The encrypted reply of the item requests; its cipher is not part of this source.</summary>
         private static string CipherText(object reply) { throw new NotSupportedException("ObmeNiaService.CipherText"); }
 
-        // Store logic whose body the first commit lost.
+        // Store logic whose body is not part of this source.
         private static object BackYoukeApply(NameValueCollection columns) { throw new NotSupportedException("ObmeNiaService.BackYoukeApply"); }
         private static object BackYoukeChangeAddress(NameValueCollection columns) { throw new NotSupportedException("ObmeNiaService.BackYoukeChangeAddress"); }
         private static object MasterRecognitionForAddress(NameValueCollection columns) { throw new NotSupportedException("ObmeNiaService.MasterRecognitionForAddress"); }

@@ -10,7 +10,7 @@ namespace Ixdenex.MiddleWare.Service
 {
     /// <summary>
     /// The small helpers the REST requests of ObmeNiaService (and AppService.svc.cs) call on their own
-    /// class; missing from the first commit, written from those callers: reading a request body
+    /// class: reading a request body
     /// (form or JSON), writing a reply (JSON text or stream) and logging.
     /// </summary>
     public partial class ObmeNiaService

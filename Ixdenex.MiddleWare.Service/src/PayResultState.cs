@@ -1,9 +1,9 @@
 namespace Ixdenex.MiddleWare.Service
 {
     /// <summary>
-    /// State of one pay call as the middleware reports it (TigerPayResult.state); missing from the
-    /// first commit, written from its callers. The first four keep the order of the pay console's
-    /// own PayResultState, so a state number means the same on both sides.
+    /// State of one pay call as the middleware reports it (TigerPayResult.state). The first four
+    /// keep the order of the pay console's own PayResultState, so a state number means the same on
+    /// both sides.
     /// </summary>
     public enum PayResultState
     {

@@ -5,8 +5,8 @@ namespace Ixdenex.MiddleWare.Service
 {
     /// <summary>
     /// The collection of the tills' logs through the REST service (ObmeNiaService.StartPosLogTask,
-    /// PushPosLog, OpenState); missing from the first commit under this name: it hands on to the
-    /// first commit's PosLoggerService, which keeps the tasks (a till's log of one day), publishes
+    /// PushPosLog, OpenState): it hands on to
+    /// PosLoggerService, which keeps the tasks (a till's log of one day), publishes
     /// those still waiting as JSON for the tills and stores each pushed log under PosLog\.
     /// </summary>
     public class PosLogManager

@@ -5,7 +5,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 {
     /// <summary>
     /// The stored-value card pay of the REST request (ObmeNiaService "SaveCardPay": card, order,
-    /// amount, store, POS, operator, remark). Its body is not in the first commit and its caller
+    /// amount, store, POS, operator, remark). Its body is not part of this source and its caller
     /// doesn't show how these fields map onto the account pay: it fails with NotSupportedException
     /// naming itself, which the request catches and answers as a failure.
     /// </summary>

@@ -10,7 +10,7 @@ namespace Ixdenex.MiddleWare.Service
 {
     /// <summary>
     /// The maker's small extension methods as the service's requests call them (request bodies,
-    /// replies, texts, dates); missing from the first commit, written from those callers.
+    /// replies, texts, dates).
     /// </summary>
     public static class ServiceExtensions
     {

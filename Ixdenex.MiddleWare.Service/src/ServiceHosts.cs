@@ -8,11 +8,11 @@ using System.ServiceModel.Dispatcher;
 using System.ServiceModel.Web;
 using Ixdenex.MiddleWare.Service.OtherUtility;
 
-// What MiddleWareController.Open hosts and the first commit lacks, written from Open and the
-// classes it joins: the REST app service ObmeNiaService is its own service contract (AppService.svc.cs),
-// so its contract type IObmeNia names the class itself; the upgrade service at /TigerUpgradedService hands
-// the file upgrade calls on to GlobalHelper.fileSvc; the two behaviours put the CORS headers on
-// every reply, so browser pages (the OMC, the new-POS web pages) may call the hosts.
+// What MiddleWareController.Open hosts, as Open and the classes it joins use it: the REST app
+// service ObmeNiaService is its own service contract (AppService.svc.cs), so its contract type
+// IObmeNia names the class itself; the upgrade service at /TigerUpgradedService hands the file
+// upgrade calls on to GlobalHelper.fileSvc; the two behaviours put the CORS headers on every reply,
+// so browser pages (the OMC, the new-POS web pages) may call the hosts.
 
 namespace Ixdenex.MiddleWare.Service
 {

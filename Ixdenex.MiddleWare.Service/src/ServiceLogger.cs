@@ -3,8 +3,8 @@ using System.IO;
 using System.Text;
 
 // The service's own logs as its requests write them (GlobalHelper.Logger.SetLogPath/LogInfo/SaveLog,
-// LogManager, LogInfoService, LogFile, LogUtils, TigerLog, PosDataLoader.LogPath); missing from the
-// first commit, written from those callers: one text file a day and title under the log folder.
+// LogManager, LogInfoService, LogFile, LogUtils, TigerLog, PosDataLoader.LogPath):
+// one text file a day and title under the log folder.
 namespace Ixdenex.MiddleWare.Service
 {
     public class ServiceLogger

@@ -1,5 +1,5 @@
 // The asynchronous-call types of the ThirdWebservice SOAP client (the card system at
-// www.mirolin.com) that its generated pieces name and the first commit lacks: the missing
+// www.mirolin.com) that its generated pieces name: the
 // XxxCompleted events, their delegates and event-argument classes (the 13 argument classes in
 // Ixdenex/MiddleWare/wsCardSvc.cs get only their constructor here), and the SecurityHeader SOAP
 // header. Written in the shape wsdl.exe gives them, from the operations' End methods.

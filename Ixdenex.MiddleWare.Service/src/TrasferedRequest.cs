@@ -8,7 +8,6 @@ namespace Ixdenex.MiddleWare.Service
     /// own thread (RecursiveRequest) and leaves its result in GlobalHelper.transfer_http_result
     /// under its token, where get_transfer_http_result picks it up (code 0 answered, 2 failed; a
     /// token not there yet reads as 3). Entries older than ten minutes are dropped by GlobalHelper.
-    /// Missing from the first commit, written from those callers.
     /// </summary>
     public class TrasferedRequest
     {

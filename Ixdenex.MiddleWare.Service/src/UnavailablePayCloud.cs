@@ -4,7 +4,7 @@ namespace Ixdenex.MiddleWare.Service
 {
     /// <summary>
     /// Stand-in for the clients of the pay and coupon clouds that NewPay, QueryOrder and
-    /// CouponCancelVerify hand the MSYH, LSPAY and JHCP types to, which the first commit lacks and
+    /// CouponCancelVerify hand the MSYH, LSPAY and JHCP types to, which are not part of this source and
     /// which are not rebuilt: every call answers the callers' own failure result (not paid, nothing
     /// verified), naming the channel.
     /// </summary>

@@ -1,8 +1,8 @@
 namespace Ixdenex.MiddleWare.Service
 {
     /// <summary>
-    /// Stand-in for the client of the UnionPay cloud (SendovoparkData), which the first commit
-    /// lacks and which is not rebuilt: every request is answered as not paid.
+    /// Stand-in for the client of the UnionPay cloud (SendovoparkData), which is not part of this
+    /// source and is not rebuilt: every request is answered as not paid.
     /// </summary>
     public static class UnionPayHelper
     {

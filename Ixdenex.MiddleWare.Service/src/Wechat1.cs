@@ -4,7 +4,7 @@ namespace Ixdenex.MiddleWare.Service
 {
     /// <summary>
     /// Stand-in for the client of the Alipay refund query cloud (REST refund query, ALIPAY), which
-    /// the first commit lacks and which is not rebuilt: no refund is ever reported as done.
+    /// is not part of this source and is not rebuilt: no refund is ever reported as done.
     /// </summary>
     public static class Wechat1
     {

@@ -4,7 +4,7 @@ namespace Ixdenex.MiddleWare.Service
 {
     /// <summary>
     /// Stand-in for the client of the WeChat pay cloud's order query (the app's scan query), which
-    /// the first commit lacks and which is not rebuilt: the order always reads as not paid.
+    /// is not part of this source and is not rebuilt: the order always reads as not paid.
     /// </summary>
     public static class WeiXinPayService
     {

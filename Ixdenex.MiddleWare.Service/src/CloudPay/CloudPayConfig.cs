@@ -4,8 +4,7 @@ namespace Ixdenex.MiddleWare.Service.CloudPay
 {
     /// <summary>
     /// The cloud-pay state that CloudPayService keeps as JSON: the chosen server, the distributed
-    /// server and the time of the last local data sync. Missing from the first commit, written from
-    /// its callers.
+    /// server and the time of the last local data sync.
     /// </summary>
     public class CloudPayConfig
     {

@@ -4,8 +4,7 @@ namespace Ixdenex.MiddleWare.Service.CloudPay
 {
     /// <summary>
     /// What CloudPayPublisherService serves on net.pipe://localhost/cloudpay{guid} to the pay
-    /// console: the cloud-pay data (CloudPayService.GetCloudpayData). Missing from the first commit,
-    /// written from its host and its one implementation.
+    /// console: the cloud-pay data (CloudPayService.GetCloudpayData).
     /// </summary>
     [ServiceContract]
     public interface ICloudPayPublisher

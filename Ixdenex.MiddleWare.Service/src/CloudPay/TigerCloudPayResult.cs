@@ -1,8 +1,8 @@
 using Ixdenex.MiddleWare.Business.CloudPay;
 
 // The cloud pay server's reply as CloudPayHttpUtility and CloudPayService read it, and the
-// delegates CloudPayHttpUtility.Initialize takes; missing from the first commit, written from those
-// callers. The reply has the fields of 007's IxdenexCloudPayResult, but its state set is this
+// delegates CloudPayHttpUtility.Initialize takes. The reply has the fields of
+// Ixdenex.MiddleWare.Business' IxdenexCloudPayResult, but its state set is this
 // service's own, so it stands here beside its callers.
 namespace Ixdenex.MiddleWare.Service.CloudPay
 {
@@ -21,8 +21,9 @@ namespace Ixdenex.MiddleWare.Service.CloudPay
     }
 
     /// <summary>
-    /// The server's state codes keep the numbers of 007's CloudPayResultState (Unknow and Failure
-    /// are its Unknown and Fail); the others, set only on this side, are numbered after its highest.
+    /// The server's state codes keep the numbers of Ixdenex.MiddleWare.Business'
+    /// CloudPayResultState (Unknow and Failure are its Unknown and Fail); the others, set only on
+    /// this side, are numbered after its highest.
     /// </summary>
     public enum CloudPayResultState
     {

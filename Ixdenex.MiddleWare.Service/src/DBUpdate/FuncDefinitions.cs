@@ -5,8 +5,8 @@ namespace Ixdenex.MiddleWare.Service.DBUpdate
 {
     /// <summary>
     /// The SQL functions the middleware's database update creates (MiddleWareBase.UpdateDataBase),
-    /// beside SqlDefinitions and ProcDefinitions; missing from the first commit, written from that
-    /// caller. The first commit defines no function scripts for the middleware, so the list is empty.
+    /// beside SqlDefinitions and ProcDefinitions. This source defines no function scripts for the
+    /// middleware, so the list is empty.
     /// </summary>
     public class FuncDefinitions
     {

@@ -2,10 +2,10 @@ using System;
 using System.Runtime.Serialization;
 
 // The affiliate data-upload requests of the middleware's SOAP service (IMiddleWare UploadItems,
-// UploadJxcflows, UploadUnapprovedJxcflows, UploadStock) and their rows, beside 008's ClassRequest
-// and SupplierRequest; missing from the first commit, written from BLL/JMDUploadDataHelper.
-// AffiliateItem and JxcFlow take their members from the window's service reference (011
-// ServiceReference1), the client copy of the same contracts.
+// UploadJxcflows, UploadUnapprovedJxcflows, UploadStock) and their rows, beside
+// Ixdenex.MiddleWare.Models' ClassRequest and SupplierRequest, as BLL/JMDUploadDataHelper uses
+// them. AffiliateItem and JxcFlow take their members from the window's service reference
+// (Ixdenex.MiddleWare.UI ServiceReference1), the client copy of the same contracts.
 namespace Ixdenex.MiddleWare.Models
 {
     [DataContract]

@@ -1,5 +1,5 @@
-// The OMC (store monitor screen) results that BLL/Monitoer/MonitoerHelper builds; missing from the
-// first commit, written from that caller (field names and types as it sets them).
+// The OMC (store monitor screen) results that BLL/Monitoer/MonitoerHelper builds (field names and
+// types as it sets them).
 
 using Newtonsoft.Json;
 

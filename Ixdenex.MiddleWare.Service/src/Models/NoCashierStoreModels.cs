@@ -2,9 +2,9 @@ using System;
 using System.Runtime.Serialization;
 
 // The unattended-store (NoCashierStore) results of the middleware's SOAP service and the pay flow
-// the helper builds; missing from the first commit, written from their callers (IMiddleWare,
-// BLL/NoCashierStoreHelper). Where the window's service reference (011 ServiceReference1) holds
-// the client copy, its members are taken from there.
+// the helper builds, as IMiddleWare and BLL/NoCashierStoreHelper use them. Where the window's
+// service reference (Ixdenex.MiddleWare.UI ServiceReference1) holds the client copy, its members
+// are taken from there.
 namespace Ixdenex.MiddleWare.Models
 {
     [DataContract]

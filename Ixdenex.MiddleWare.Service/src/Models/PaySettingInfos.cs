@@ -1,9 +1,8 @@
 using System.Text;
 
 // Settings of the BestPay (three integrations) and YunPay gateways as the middleware's pay helpers
-// (010 BLL/BastPay, BLL/YunPay) and the window's setting pages (011 Action/BestPay, Action/YunPay)
-// read and fill them from the OpenTool / system options; missing from the first commit, written
-// from those callers, with the members they use.
+// (BLL/BastPay, BLL/YunPay) and the window's setting pages (Ixdenex.MiddleWare.UI Action/BestPay,
+// Action/YunPay) read and fill them from the OpenTool / system options, with the members they use.
 namespace Ixdenex.MiddleWare.Models.OpenToolInfo
 {
     public class BestPaySettingInfo

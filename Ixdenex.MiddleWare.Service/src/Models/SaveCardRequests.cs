@@ -2,8 +2,7 @@ using System;
 using System.Runtime.Serialization;
 
 // The JSON requests and replies of ObmeNiaService's card and medicine calls (GetSaveCardInfo,
-// GetSaveCardPayVoucher, SaveCardPay, GetMedicineItemPlu); missing from the first commit, written
-// from those callers.
+// GetSaveCardPayVoucher, SaveCardPay, GetMedicineItemPlu).
 namespace Ixdenex.MiddleWare.Models
 {
     [DataContract]

@@ -2,7 +2,7 @@ namespace Ixdenex.MiddleWare.Models
 {
     /// <summary>
     /// The SMS platform settings kept as key/value rows of the SmsSender table (SendSmsHelper reads
-    /// and saves them). Missing from the first commit, written from that caller.
+    /// and saves them).
     /// </summary>
     public class SmsSender
     {

@@ -1,7 +1,7 @@
-// Data contracts of the middleware's SOAP service (IMiddleWare) and its helpers that the first
-// commit names in Ixdenex.MiddleWare.Models and lacks; written from their callers in this part.
-// Where the window's service reference (011 ServiceReference1) holds the client copy of a
-// contract, its members are taken from there, as they are what goes over the wire.
+// Data contracts of the middleware's SOAP service (IMiddleWare) and its helpers, named in
+// Ixdenex.MiddleWare.Models, as their callers in this project use them. Where the window's service
+// reference (Ixdenex.MiddleWare.UI ServiceReference1) holds the client copy of a contract, its
+// members are taken from there, as they are what goes over the wire.
 using System;
 using System.Data;
 using System.Runtime.Serialization;
@@ -865,7 +865,7 @@ namespace Ixdenex.MiddleWare.Models
         [DataMember]
         public string sheet_no { get; set; }
 
-        // The line number the PELVORA port (010 BLL) numbers the lines with.
+        // The line number the PELVORA port (the middleware service's BLL) numbers the lines with.
         [DataMember]
         public int line_no { get; set; }
 
@@ -915,8 +915,8 @@ namespace Ixdenex.MiddleWare.Models
     [DataContract]
     public class W82CoSaleSheet
     {
-        // The head is 008's W82CoSaleSheetMaster, a struct; the helpers test a sheet's head for
-        // null (none read or sent), so it is held nullable.
+        // The head is Ixdenex.MiddleWare.Models' W82CoSaleSheetMaster, a struct; the helpers test a
+        // sheet's head for null (none read or sent), so it is held nullable.
         [DataMember]
         public W82CoSaleSheetMaster? Master { get; set; }
 
@@ -924,7 +924,7 @@ namespace Ixdenex.MiddleWare.Models
         public W82CoSaleSheetDetail[] Details { get; set; }
     }
 
-    /// <summary>An item class row; the code fills it by column name from a query whose text the first commit hides, so no column is known here.</summary>
+    /// <summary>An item class row; the code fills it by column name from a query whose text the code hides, so no column is known here.</summary>
     [DataContract]
     public class W82TYClassInfo
     {

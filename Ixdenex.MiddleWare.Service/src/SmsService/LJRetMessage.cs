@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
-// The membership platform's reply as LJServiceHelper reads it; missing from the first commit,
-// written from that caller: code "0000" is success, msg the platform's text, data its named fields.
+// The membership platform's reply as LJServiceHelper reads it: code "0000" is success, msg the
+// platform's text, data its named fields.
 namespace Ixdenex.MiddleWare.Service.SmsService
 {
     public class LJRetMessage

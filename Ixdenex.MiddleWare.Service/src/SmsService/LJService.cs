@@ -1,5 +1,5 @@
 // The membership platform's addresses as LJServiceHelper reads them from syspara (Link_URL_*);
-// missing from the first commit, written from that caller. ManUrl is the base address, the others
+// ManUrl is the base address, the others
 // are appended to it; all start empty.
 namespace Ixdenex.MiddleWare.Service.SmsService
 {

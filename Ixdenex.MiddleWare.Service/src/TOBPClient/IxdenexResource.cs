@@ -1,6 +1,6 @@
 // The labels that PBProductMeituanClientService writes into Meituan sale sheets (operator,
 // approver, sale way, pay way, currency, memo, default sale man): a resource of the maker's
-// Ixdenex.HttpWebApi library, which the first commit does not hold. Its values cannot be rebuilt
+// Ixdenex.HttpWebApi library, which is not part of this source. Its values cannot be rebuilt
 // from the callers, so each stays null (written to the sheet as an empty field).
 namespace Ixdenex.HttpWebApi.IxdenexResource
 {

@@ -3,7 +3,7 @@ namespace Ixdenex.MiddleWare.Service.TOBPClient
     public partial class PBProductJingDongClientService
     {
         /// <summary>
-        /// The constructor hands the new instance to Init, which the first commit does not hold
+        /// The constructor hands the new instance to Init, which is not part of this source
         /// (nothing in the JingDong client base takes it either), so it stays a declaration only
         /// and the call does nothing.
         /// </summary>
