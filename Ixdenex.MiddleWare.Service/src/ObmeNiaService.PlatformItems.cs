@@ -31,38 +31,34 @@ namespace Ixdenex.MiddleWare.Service
             // An empty string is returned both for null or empty input and when any segment fails
             // to parse, so callers cannot tell the two apart.
             string destStr = "";
-            string[] arr2;
+            string[] items;
             if (!dt.isnull(item_str))
             {
                 // Items are separated by '^'. Dropping empty entries means a trailing "^" adds no
                 // item, so "a|b|1|2.5^" gives one item.
-                arr2 = dt.ToString(item_str).Split(new string[] { "^", "^" }, StringSplitOptions.RemoveEmptyEntries);
+                items = dt.ToString(item_str).Split(new string[] { "^", "^" }, StringSplitOptions.RemoveEmptyEntries);
 
                 List<object> data = new List<object>();
-                string[] arr;
-                string str;
-                string[] arr3;
+                string[] fields;
                 try
                 {
-                    arr = (string[])arr2;
-                    foreach (var str1 in arr)
+                    foreach (var item in items)
                     {
-                        str = str1;
-                        if (dt.isnull(str))
+                        if (dt.isnull(item))
                         {
                             continue;
                         }
                         // Each item is name|title|qty|fee. A segment with fewer than four fields
                         // is skipped rather than rejected.
-                        arr3 = str.Split(new string[] { "|", "|" }, StringSplitOptions.RemoveEmptyEntries);
-                        if (arr3.Length >= 4)
+                        fields = item.Split(new string[] { "|", "|" }, StringSplitOptions.RemoveEmptyEntries);
+                        if (fields.Length >= 4)
                         {
                             data.Add(new
                             {
-                                name = arr3[0].ToString(),
-                                title = arr3[1].ToString(),
-                                qty = dt.ToInt32(dt.ToDecimal(arr3[2])),
-                                fee = dt.ToDecimal(arr3[3])
+                                name = fields[0].ToString(),
+                                title = fields[1].ToString(),
+                                qty = dt.ToInt32(dt.ToDecimal(fields[2])),
+                                fee = dt.ToDecimal(fields[3])
                             });
                         }
                     }
@@ -87,36 +83,32 @@ namespace Ixdenex.MiddleWare.Service
         private static string GetWXItem(object item_str)
         {
             string destStr = "";
-            string[] arr2;
+            string[] items;
             if (!dt.isnull(item_str))
             {
-                arr2 = dt.ToString(item_str).Split(new string[] { "^", "^" }, StringSplitOptions.RemoveEmptyEntries);
+                items = dt.ToString(item_str).Split(new string[] { "^", "^" }, StringSplitOptions.RemoveEmptyEntries);
 
                 List<object> data = new List<object>();
-                string[] arr;
-                string str;
-                string[] arr3;
+                string[] fields;
                 try
                 {
-                    arr = (string[])arr2;
-                    foreach (var str1 in arr)
+                    foreach (var item in items)
                     {
-                        str = str1;
-                        if (dt.isnull(str))
+                        if (dt.isnull(item))
                         {
                             continue;
                         }
                         // The fields are goods id, name, quantity and fee, in the same order as
                         // the Alipay items.
-                        arr3 = str.Split(new string[] { "|", "|" }, StringSplitOptions.RemoveEmptyEntries);
-                        if (arr3.Length >= 4)
+                        fields = item.Split(new string[] { "|", "|" }, StringSplitOptions.RemoveEmptyEntries);
+                        if (fields.Length >= 4)
                         {
                             data.Add(new
                             {
-                                goods_id = arr3[0].ToString(),
-                                goods_name = arr3[1].ToString().Replace("#", "").Replace("@", "").Replace("\"", ""),
-                                goods_num = dt.ToInt32(dt.ToDecimal(arr3[2])),
-                                goods_fee = Convert.ToInt32(Math.Round(dt.ToDecimal(arr3[3]) * 100, 0))
+                                goods_id = fields[0].ToString(),
+                                goods_name = fields[1].ToString().Replace("#", "").Replace("@", "").Replace("\"", ""),
+                                goods_num = dt.ToInt32(dt.ToDecimal(fields[2])),
+                                goods_fee = Convert.ToInt32(Math.Round(dt.ToDecimal(fields[3]) * 100, 0))
                             });
                         }
                     }
@@ -141,34 +133,30 @@ namespace Ixdenex.MiddleWare.Service
         private static string GetDouyinItem(object item_str)
         {
             string destStr = "";
-            string[] arr2;
+            string[] items;
             if (!dt.isnull(item_str))
             {
-                arr2 = dt.ToString(item_str).Split(new string[] { "^", "^" }, StringSplitOptions.RemoveEmptyEntries);
+                items = dt.ToString(item_str).Split(new string[] { "^", "^" }, StringSplitOptions.RemoveEmptyEntries);
 
                 List<object> data = new List<object>();
-                string[] arr;
-                string str;
-                string[] arr3;
+                string[] fields;
                 try
                 {
-                    arr = (string[])arr2;
-                    foreach (var str1 in arr)
+                    foreach (var item in items)
                     {
-                        str = str1;
-                        if (dt.isnull(str))
+                        if (dt.isnull(item))
                         {
                             continue;
                         }
-                        arr3 = str.Split(new string[] { "|", "|" }, StringSplitOptions.RemoveEmptyEntries);
-                        if (arr3.Length >= 4)
+                        fields = item.Split(new string[] { "|", "|" }, StringSplitOptions.RemoveEmptyEntries);
+                        if (fields.Length >= 4)
                         {
                             data.Add(new
                             {
-                                item_code = arr3[0].ToString(),
-                                item_name = arr3[1].ToString().Replace("#", "").Replace("@", "").Replace("\"", ""),
-                                record_num = dt.ToDecimal(arr3[2]),
-                                record_price = (dt.ToDecimal(arr3[3]) * 100)
+                                item_code = fields[0].ToString(),
+                                item_name = fields[1].ToString().Replace("#", "").Replace("@", "").Replace("\"", ""),
+                                record_num = dt.ToDecimal(fields[2]),
+                                record_price = (dt.ToDecimal(fields[3]) * 100)
                             });
                         }
                     }
@@ -197,35 +185,31 @@ namespace Ixdenex.MiddleWare.Service
              匹配表达式：^(\w+\|\w+\|\w+\|\w+\^)+$ (可为空或多个)
              */
             string destStr = "";
-            string[] arr2;
+            string[] items;
             if (!dt.isnull(item_str))
             {
-                arr2 = dt.ToString(item_str).Split(new string[] { "^", "^" }, StringSplitOptions.RemoveEmptyEntries);
+                items = dt.ToString(item_str).Split(new string[] { "^", "^" }, StringSplitOptions.RemoveEmptyEntries);
                 List<object> data = new List<object>();
-                string[] arr;
-                string str;
-                string[] arr3;
+                string[] fields;
                 try
                 {
-                    arr = (string[])arr2;
-                    foreach (var str1 in arr)
+                    foreach (var item in items)
                     {
-                        str = str1;
-                        if (dt.isnull(str))
+                        if (dt.isnull(item))
                         {
                             continue;
                         }
                         // The third field is the fee and the fourth the quantity, which is the
                         // reverse of the other channels.
-                        arr3 = str.Split(new string[] { "|", "|" }, StringSplitOptions.RemoveEmptyEntries);// 1|1|1|1
-                        if (arr3.Length >= 4)
+                        fields = item.Split(new string[] { "|", "|" }, StringSplitOptions.RemoveEmptyEntries);// 1|1|1|1
+                        if (fields.Length >= 4)
                         {
                             data.Add(new
                             {
-                                goodsid = arr3[0].ToString(),
-                                title = arr3[1].ToString().Replace("#", "").Replace("@", "").Replace("\"", ""),
-                                fee = dt.ToInt32(dt.ToDecimal(arr3[2])).ToString(),      //墨西哥等非精确几位金额都是整型
-                                qty = arr3[3]
+                                goodsid = fields[0].ToString(),
+                                title = fields[1].ToString().Replace("#", "").Replace("@", "").Replace("\"", ""),
+                                fee = dt.ToInt32(dt.ToDecimal(fields[2])).ToString(),      //墨西哥等非精确几位金额都是整型
+                                qty = fields[3]
                             });
                             
                         }
