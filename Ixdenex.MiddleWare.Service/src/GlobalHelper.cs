@@ -75,10 +75,10 @@ namespace Ixdenex.MiddleWare.Service
                       DateTime now = DateTime.Now;
                       // Copies the values first, because removing keys while enumerating the
                       // dictionary itself would throw.
-                      var array = transfer_http_result.Values.ToArray();
-                      for (int i = 0; i < array.Length; i++)
+                      var requests = transfer_http_result.Values.ToArray();
+                      for (int i = 0; i < requests.Length; i++)
                       {
-                          var req = array[i];
+                          var req = requests[i];
                           TimeSpan trans_time = now.Subtract(req.RequestTime);
                           if (trans_time.TotalSeconds > 600)
                           {

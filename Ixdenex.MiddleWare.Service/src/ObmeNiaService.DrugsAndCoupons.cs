@@ -325,9 +325,9 @@ namespace Ixdenex.MiddleWare.Service
                     }
                 }
 
-                var obj = new { retcode = isOk, retMsg = dzqcalc_result, aryRet };
+                var reply = new { retcode = isOk, retMsg = dzqcalc_result, aryRet };
 
-                return JsonConvert.SerializeObject(obj);
+                return JsonConvert.SerializeObject(reply);
             }
             catch (Exception ex)
             {

@@ -5,18 +5,18 @@ internal sealed class StringHasher
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	internal static uint ComputeStringHash(string s)
 	{
-		uint num = 0u;
+		uint hash = 0u;
 		// Null hashes to 0. Other input starts from the FNV-1a offset basis, and overflow wraps
 		// modulo 2^32.
 		if (s != null)
 		{
-			num = 2166136261u;
+			hash = 2166136261u;
 			for (int i = 0; i < StringHasher.GetLength(s); i++)
 			{
-				num = (StringHasher.CharAt(s, i) ^ num) * 16777619u;
+				hash = (StringHasher.CharAt(s, i) ^ hash) * 16777619u;
 			}
 		}
-		return num;
+		return hash;
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]

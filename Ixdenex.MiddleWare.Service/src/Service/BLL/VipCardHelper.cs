@@ -447,11 +447,11 @@ namespace Ixdenex.MiddleWare.Service.Service.BLL
                         return retMsg;
                     }
                     //验证密码是否正确
-                    object obj = GlobalHelper._Global.GetDBHelper().ExecuteScalar("select top 1 1 from T_VipInfo where CardNo=@CardNo and Valid = '1' and @pwd = " + pwdTypeColumn,
+                    object matched = GlobalHelper._Global.GetDBHelper().ExecuteScalar("select top 1 1 from T_VipInfo where CardNo=@CardNo and Valid = '1' and @pwd = " + pwdTypeColumn,
                     new SqlParameter[] { new SqlParameter("@CardNo", cardId.ToString().Trim()), new SqlParameter("@pwd", passWord.ToString().Trim()) });
                     // The query yields 1 only when a valid card has a matching password. Otherwise
                     // it yields no row, so null means a failed login.
-                    if (obj == null || string.IsNullOrEmpty(obj.ToString().Trim()))
+                    if (matched == null || string.IsNullOrEmpty(matched.ToString().Trim()))
                     {
                         retMsg.State = false;
                         retMsg.Msg = "卡号不存在或者密码错误";
@@ -502,11 +502,11 @@ namespace Ixdenex.MiddleWare.Service.Service.BLL
                     }
 
                     //验证密码是否正确
-                    object obj = GlobalHelper._Global.GetDBHelper().ExecuteScalar("exec sp_VipAccountLogin @CardNo, @pwd, " + pwdTypeColumn,
+                    object loginResult = GlobalHelper._Global.GetDBHelper().ExecuteScalar("exec sp_VipAccountLogin @CardNo, @pwd, " + pwdTypeColumn,
                     new SqlParameter[] { new SqlParameter("@CardNo", cardId.ToString().Trim()), new SqlParameter("@pwd", passWord.ToString().Trim()) });
                     // Success here means the procedure returned a non-null value whose text is
                     // empty; any other result counts as a failed login.
-                    if (obj != null && string.IsNullOrEmpty(obj.ToString()))
+                    if (loginResult != null && string.IsNullOrEmpty(loginResult.ToString()))
                     {
                         retMsg.State = true;
                         retMsg.Msg = "登录成功";
@@ -664,8 +664,8 @@ namespace Ixdenex.MiddleWare.Service.Service.BLL
                 // Mobile. Zero falls through and treats the value as a card number.
                 if (!string.IsNullOrEmpty(cardID) && cardID.Length == 11 && cardID.Substring(0, 1) == "1")
                 {
-                    object obj = SqlHelper.ExecuteScalar("select count(1) from T_VipInfo where Mobile=@CardNo and Valid='1'", new SqlParameter[] { new SqlParameter("@CardNo", cardID.Trim()) });
-                    if (Convert.ToInt32(obj) > 1)
+                    object cardCount = SqlHelper.ExecuteScalar("select count(1) from T_VipInfo where Mobile=@CardNo and Valid='1'", new SqlParameter[] { new SqlParameter("@CardNo", cardID.Trim()) });
+                    if (Convert.ToInt32(cardCount) > 1)
                     {
                         return new W82NewRetMsg()
                         {
@@ -673,7 +673,7 @@ namespace Ixdenex.MiddleWare.Service.Service.BLL
                             Message = "该手机号对应多个会员卡，请使用会员卡号！"
                         };
                     }
-                    if (Convert.ToInt32(obj) == 1)
+                    if (Convert.ToInt32(cardCount) == 1)
                     {
                         isMobile = true;
                     }
