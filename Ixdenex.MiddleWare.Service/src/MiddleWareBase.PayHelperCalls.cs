@@ -23,9 +23,9 @@ namespace Ixdenex.MiddleWare.Service
         /// helper takes. An argument of any other type throws InvalidCastException before the
         /// helper runs. Null passes a string or array cast and reaches the helper as null.
         /// </summary>
-        internal static void WritePayLogEntry(object a, object b)
+        internal static void WritePayLogEntry(object title, object msg)
         {
-            LogService.Logger.WritePayLog((string)a, (string)b);
+            LogService.Logger.WritePayLog((string)title, (string)msg);
         }
 
         /// <summary>
@@ -43,9 +43,9 @@ namespace Ixdenex.MiddleWare.Service
         /// Trim strips Unicode white space from both ends and returns a new string, so "  ab \t"
         /// becomes "ab". A null argument throws NullReferenceException.
         /// </summary>
-        internal static object TrimText(object a)
+        internal static object TrimText(object text)
         {
-            return ((string)a).Trim();
+            return ((string)text).Trim();
         }
 
         /// <summary>
@@ -53,14 +53,14 @@ namespace Ixdenex.MiddleWare.Service
         /// still fails the cast. The amount is handed on unchanged, with no rounding or sign check
         /// here.
         /// </summary>
-        internal static W82OrderResult SubmitOkPayOrder(object a, object b, decimal sheetAmt, object c, object d, object e, object f)
+        internal static W82OrderResult SubmitOkPayOrder(object sheetNo, object subject, decimal sheetAmt, object userBarcode, object branchNo, object terminalID, object otherParameters)
         {
-            return SubmitOrderAndPayHelper.SubmitOrderAndPay((string)a, (string)b, sheetAmt, (string)c, (string)d, (string)e, (string[])f);
+            return SubmitOrderAndPayHelper.SubmitOrderAndPay((string)sheetNo, (string)subject, sheetAmt, (string)userBarcode, (string)branchNo, (string)terminalID, (string[])otherParameters);
         }
 
-        internal static W82QueryResult QueryOkPaySheetState(object a, object b)
+        internal static W82QueryResult QueryOkPaySheetState(object sheetNo, object tradeNo)
         {
-            return SubmitOrderAndPayHelper.QuerySheetState((string)a, (string)b);
+            return SubmitOrderAndPayHelper.QuerySheetState((string)sheetNo, (string)tradeNo);
         }
 
         internal static bool IsZyeSaleEnabled(object a)
@@ -68,73 +68,73 @@ namespace Ixdenex.MiddleWare.Service
             return ((RightsInfo)a).ZYESale;
         }
 
-        internal static QUALEVEXLoginUser ESaleLogin(object a, object b, object c, object d, object e)
+        internal static QUALEVEXLoginUser ESaleLogin(object branchNo, object terminalNo, object verData, object shopData, object timeData)
         {
-            return ESaleHelper.LoginIn((string)a, (string)b, (string)c, (string)d, (string)e);
+            return ESaleHelper.LoginIn((string)branchNo, (string)terminalNo, (string)verData, (string)shopData, (string)timeData);
         }
 
-        internal static W82RetMsg ESaleLogout(object a, object b, object c, object d, object e)
+        internal static W82RetMsg ESaleLogout(object branchNo, object terminalNo, object verData, object shopData, object timeData)
         {
-            return ESaleHelper.LoginOut((string)a, (string)b, (string)c, (string)d, (string)e);
+            return ESaleHelper.LoginOut((string)branchNo, (string)terminalNo, (string)verData, (string)shopData, (string)timeData);
         }
 
-        internal static W82RetMsg ESaleSubmitTrade(object a, object b, object c, object d, object e, object f, object g, object j, object n, object o, object p)
+        internal static W82RetMsg ESaleSubmitTrade(object branchNo, object terminalNo, object verData, object shopData, object timeData, object userData, object cardData, object proofData, object addressData, object cartData, object serviceData)
         {
-            return ESaleHelper.SubmitTrade((string)a, (string)b, (string)c, (string)d, (string)e, (string)f, (string)g, (string)j, (string)n, (string)o, (string)p);
+            return ESaleHelper.SubmitTrade((string)branchNo, (string)terminalNo, (string)verData, (string)shopData, (string)timeData, (string)userData, (string)cardData, (string)proofData, (string)addressData, (string)cartData, (string)serviceData);
         }
 
-        internal static W82RetMsg ESaleRegisterUser(object a, object b, object c, object d, object e, object f, object g, object j, object n, object o, object p)
+        internal static W82RetMsg ESaleRegisterUser(object branchNo, object terminalNo, object verData, object shopData, object timeData, object userData, object cardData, object proofData, object addressData, object cartData, object serviceData)
         {
-            return ESaleHelper.RegeditUser((string)a, (string)b, (string)c, (string)d, (string)e, (string)f, (string)g, (string)j, (string)n, (string)o, (string)p);
+            return ESaleHelper.RegeditUser((string)branchNo, (string)terminalNo, (string)verData, (string)shopData, (string)timeData, (string)userData, (string)cardData, (string)proofData, (string)addressData, (string)cartData, (string)serviceData);
         }
 
-        internal static W82RetMsg ESaleGetUserInfo(object a, object b, object c, object d, object e, object f, object g, object j)
+        internal static W82RetMsg ESaleGetUserInfo(object branchNo, object terminalNo, object verData, object shopData, object timeData, object userData, object cardData, object addressData)
         {
-            return ESaleHelper.GetEUserInfo((string)a, (string)b, (string)c, (string)d, (string)e, (string)f, (string)g, (string)j);
+            return ESaleHelper.GetEUserInfo((string)branchNo, (string)terminalNo, (string)verData, (string)shopData, (string)timeData, (string)userData, (string)cardData, (string)addressData);
         }
 
-        internal static W82RetMsg ESaleResetCustomerPassword(object a, object b, object c, object d, object e, object f)
+        internal static W82RetMsg ESaleResetCustomerPassword(object branchNo, object terminalNo, object verData, object shopData, object timeData, object userData)
         {
-            return ESaleHelper.ResCustomerPwd((string)a, (string)b, (string)c, (string)d, (string)e, (string)f);
+            return ESaleHelper.ResCustomerPwd((string)branchNo, (string)terminalNo, (string)verData, (string)shopData, (string)timeData, (string)userData);
         }
 
-        internal static W82RetMsg ESaleSubmitReturnRecord(object a, object b, object c, object d, object e, object f, object g, object j, object n, object o)
+        internal static W82RetMsg ESaleSubmitReturnRecord(object branchNo, object terminalNo, object verData, object shopData, object timeData, object userData, object cardData, object proofData, object addressData, object cartData)
         {
-            return ESaleHelper.SubmitReturnRecord((string)a, (string)b, (string)c, (string)d, (string)e, (string)f, (string)g, (string)j, (string)n, (string)o);
+            return ESaleHelper.SubmitReturnRecord((string)branchNo, (string)terminalNo, (string)verData, (string)shopData, (string)timeData, (string)userData, (string)cardData, (string)proofData, (string)addressData, (string)cartData);
         }
 
-        internal static W82RetMsg ESaleChangeCasherPassword(object a, object b, object c, object d, object e)
+        internal static W82RetMsg ESaleChangeCasherPassword(object branchNo, object terminalNo, object verData, object shopData, object timeData)
         {
-            return ESaleHelper.ChangeCasherPwd((string)a, (string)b, (string)c, (string)d, (string)e);
+            return ESaleHelper.ChangeCasherPwd((string)branchNo, (string)terminalNo, (string)verData, (string)shopData, (string)timeData);
         }
 
-        internal static W82RetMsg ESaleAddOrModifyCasherInfo(object a, object b, object c, object d, object e)
+        internal static W82RetMsg ESaleAddOrModifyCasherInfo(object branchNo, object terminalNo, object verData, object shopData, object timeData)
         {
-            return ESaleHelper.AddOrModifyCasherInfo((string)a, (string)b, (string)c, (string)d, (string)e);
+            return ESaleHelper.AddOrModifyCasherInfo((string)branchNo, (string)terminalNo, (string)verData, (string)shopData, (string)timeData);
         }
 
-        internal static W82RetMsg ESaleAddStorageInfo(object a, object b, object c, object d, object e, object f)
+        internal static W82RetMsg ESaleAddStorageInfo(object branchNo, object terminalNo, object verData, object shopData, object timeData, object cartData)
         {
-            return ESaleHelper.AddStorageInfo((string)a, (string)b, (string)c, (string)d, (string)e, (string)f);
+            return ESaleHelper.AddStorageInfo((string)branchNo, (string)terminalNo, (string)verData, (string)shopData, (string)timeData, (string)cartData);
         }
 
-        internal static W82RetMsg ESaleAddGoodsStocksInfo(object a, object b, object c, object d, object e, object f)
+        internal static W82RetMsg ESaleAddGoodsStocksInfo(object branchNo, object terminalNo, object verData, object shopData, object timeData, object cartData)
         {
-            return ESaleHelper.AddGoodsStocksInfo((string)a, (string)b, (string)c, (string)d, (string)e, (string)f);
+            return ESaleHelper.AddGoodsStocksInfo((string)branchNo, (string)terminalNo, (string)verData, (string)shopData, (string)timeData, (string)cartData);
         }
 
-        internal static CalculatorReturnOrderInfo ESaleCalculateReturnOrder(object a, object b, object c, object d, object e, object f, object g, object j, object n)
+        internal static CalculatorReturnOrderInfo ESaleCalculateReturnOrder(object branchNo, object terminalNo, object verData, object shopData, object timeData, object userData, object cardData, object addressData, object cartData)
         {
-            return ESaleHelper.ReturnCalculator((string)a, (string)b, (string)c, (string)d, (string)e, (string)f, (string)g, (string)j, (string)n);
+            return ESaleHelper.ReturnCalculator((string)branchNo, (string)terminalNo, (string)verData, (string)shopData, (string)timeData, (string)userData, (string)cardData, (string)addressData, (string)cartData);
         }
 
         /// <summary>
         /// Both dates go through as given, including their time parts, and no range check is made
         /// here.
         /// </summary>
-        internal static object GetSupplierItemInOutFlows(object a, DateTime startDate, DateTime endDate)
+        internal static object GetSupplierItemInOutFlows(object supNo, DateTime startDate, DateTime endDate)
         {
-            return ItemInOutHelper.GetSupItemInOutFlows((string)a, startDate, endDate);
+            return ItemInOutHelper.GetSupItemInOutFlows((string)supNo, startDate, endDate);
         }
 
         internal static W82ItemInfo[] download_ItemInfo(int itemIndex)
@@ -142,9 +142,9 @@ namespace Ixdenex.MiddleWare.Service
             return ItemInOutHelper.GetItemInfo(itemIndex);
         }
 
-        internal static W82RetItemImageMsg download_GetItemImage(object a)
+        internal static W82RetItemImageMsg download_GetItemImage(object itemNo)
         {
-            return ItemInOutHelper.GetItemImage((string)a);
+            return ItemInOutHelper.GetItemImage((string)itemNo);
         }
 
         internal static object GetParameterInfoByType(int type)
@@ -152,176 +152,176 @@ namespace Ixdenex.MiddleWare.Service
             return ItemInOutHelper.GetParameterInfo(type);
         }
 
-        internal static object GetVipInfoOfFile(object a)
+        internal static object GetVipInfoOfFile(object operDate)
         {
-            return ItemInOutHelper.GetVIPInfoOfFile((string)a);
+            return ItemInOutHelper.GetVIPInfoOfFile((string)operDate);
         }
 
         /// <summary>
         /// These master-data wrappers hand their object arguments through uncast, so this layer
         /// imposes no type on them.
         /// </summary>
-        internal static W82RetMsg DeleteTyClassInfo(object a)
+        internal static W82RetMsg DeleteTyClassInfo(object classNo)
         {
-            return BLL.ElementaryHelper.TYDeleteClassInfo(a);
+            return BLL.ElementaryHelper.TYDeleteClassInfo(classNo);
         }
 
-        internal static W82RetMsg UpdateTyClassInfo(object a, object b, W82TYClassInfo newClassInfo)
+        internal static W82RetMsg UpdateTyClassInfo(object classNo, object editColumns, W82TYClassInfo newClassInfo)
         {
-            return BLL.ElementaryHelper.TYUpdateClassInfo(a, b, newClassInfo);
+            return BLL.ElementaryHelper.TYUpdateClassInfo(classNo, editColumns, newClassInfo);
         }
 
-        internal static W82RetMsg DeleteTyUnitInfo(object a)
+        internal static W82RetMsg DeleteTyUnitInfo(object unitNo)
         {
-            return BLL.ElementaryHelper.TYDeleteUnitInfo(a);
+            return BLL.ElementaryHelper.TYDeleteUnitInfo(unitNo);
         }
 
-        internal static W82RetMsg UpdateTyUnitInfo(object a, object b, W82TYUnitInfo newUnitInfo)
+        internal static W82RetMsg UpdateTyUnitInfo(object unitNo, object editColumns, W82TYUnitInfo newUnitInfo)
         {
-            return BLL.ElementaryHelper.TYUpdateUnitInfo(a, b, newUnitInfo);
+            return BLL.ElementaryHelper.TYUpdateUnitInfo(unitNo, editColumns, newUnitInfo);
         }
 
-        internal static W82RetMsg DeleteTyBrandInfo(object a)
+        internal static W82RetMsg DeleteTyBrandInfo(object brandNo)
         {
-            return BLL.ElementaryHelper.TYDeleteBrandInfo(a);
+            return BLL.ElementaryHelper.TYDeleteBrandInfo(brandNo);
         }
 
-        internal static W82RetMsg UpdateTyBrandInfo(object a, object b, W82TYBrandInfo newBrandInfo)
+        internal static W82RetMsg UpdateTyBrandInfo(object brandNo, object editColumns, W82TYBrandInfo newBrandInfo)
         {
-            return BLL.ElementaryHelper.TYUpdateBrandInfo(a, b, newBrandInfo);
+            return BLL.ElementaryHelper.TYUpdateBrandInfo(brandNo, editColumns, newBrandInfo);
         }
 
-        internal static W82RetMsg DeleteTySupInfo(object a)
+        internal static W82RetMsg DeleteTySupInfo(object supNo)
         {
-            return BLL.ElementaryHelper.TYDeleteSupInfo(a);
+            return BLL.ElementaryHelper.TYDeleteSupInfo(supNo);
         }
 
-        internal static W82RetMsg UpdateTySupInfo(object a, object b, W82HLSupInfo newSupInfo)
+        internal static W82RetMsg UpdateTySupInfo(object supNo, object editColumns, W82HLSupInfo newSupInfo)
         {
-            return BLL.ElementaryHelper.TYUpdateSupInfo(a, b, newSupInfo);
+            return BLL.ElementaryHelper.TYUpdateSupInfo(supNo, editColumns, newSupInfo);
         }
 
-        internal static W82RetMsg DeleteTyCustInfo(object a)
+        internal static W82RetMsg DeleteTyCustInfo(object custNo)
         {
-            return BLL.ElementaryHelper.TYDeleteCustInfo(a);
+            return BLL.ElementaryHelper.TYDeleteCustInfo(custNo);
         }
 
-        internal static W82RetMsg UpdateTyCustInfo(object a, object b, W82CustInfo newSupInfo)
+        internal static W82RetMsg UpdateTyCustInfo(object custNo, object editColumns, W82CustInfo newSupInfo)
         {
-            return BLL.ElementaryHelper.TYUpdateCustInfo(a, b, newSupInfo);
+            return BLL.ElementaryHelper.TYUpdateCustInfo(custNo, editColumns, newSupInfo);
         }
 
-        internal static W82RetMsg DeleteTyItemInfo(object a)
+        internal static W82RetMsg DeleteTyItemInfo(object itemNo)
         {
-            return BLL.ElementaryHelper.TYDeleteItemInfo(a);
+            return BLL.ElementaryHelper.TYDeleteItemInfo(itemNo);
         }
 
-        internal static W82RetMsg UpdateTyItemInfo(object a, object b, object c)
+        internal static W82RetMsg UpdateTyItemInfo(object itemNo, object editColumns, object newItemInfo)
         {
-            return BLL.ElementaryHelper.TYUpdateItemInfo(a, b, c);
+            return BLL.ElementaryHelper.TYUpdateItemInfo(itemNo, editColumns, newItemInfo);
         }
 
         /// <summary>
         /// The argument must be an array whose runtime element type is W82ShopsSaleflow or a type
         /// derived from it. A List or an object[] throws InvalidCastException.
         /// </summary>
-        internal static W82RetMsg UploadMerchantSalePayflow(object a)
+        internal static W82RetMsg UploadMerchantSalePayflow(object flows)
         {
-            return ItemInOutHelper.UpLoadMerchantSalePayflow((W82ShopsSaleflow[])a);
+            return ItemInOutHelper.UpLoadMerchantSalePayflow((W82ShopsSaleflow[])flows);
         }
 
-        internal static W82RetMsg SmsUserRegister(object a, object b)
+        internal static W82RetMsg SmsUserRegister(object token, object mobile)
         {
-            return LJServiceHelper.UserRegister((string)a, (string)b);
+            return LJServiceHelper.UserRegister((string)token, (string)mobile);
         }
 
-        internal static W82RetMsg SmsGetUserInfo(object a, object b)
+        internal static W82RetMsg SmsGetUserInfo(object token, object mobile)
         {
-            return LJServiceHelper.GerUserInfo((string)a, (string)b);
+            return LJServiceHelper.GerUserInfo((string)token, (string)mobile);
         }
 
-        internal static W82RetMsg SmsGetCheckId(object a, object b)
+        internal static W82RetMsg SmsGetCheckId(object token, object mobile)
         {
-            return LJServiceHelper.GetCheckID((string)a, (string)b);
+            return LJServiceHelper.GetCheckID((string)token, (string)mobile);
         }
 
-        internal static W82RetMsg SmsCheckId(object a, object b, object c, object d)
+        internal static W82RetMsg SmsCheckId(object token, object mobile, object checkID, object userWriteID)
         {
-            return LJServiceHelper.CheckID((string)a, (string)b, (string)c, (string)d);
+            return LJServiceHelper.CheckID((string)token, (string)mobile, (string)checkID, (string)userWriteID);
         }
 
-        internal static W82RetMsg SmsCheckDKey(object a, object b, object c)
+        internal static W82RetMsg SmsCheckDKey(object token, object userID, object userWriteID)
         {
-            return LJServiceHelper.CheckDKey((string)a, (string)b, (string)c);
+            return LJServiceHelper.CheckDKey((string)token, (string)userID, (string)userWriteID);
         }
 
-        internal static W82RetMsg SmsSubmitOrder(object a, object b, object c, object d, object e, object f)
+        internal static W82RetMsg SmsSubmitOrder(object token, object mobile, object checkID, object key, object summery, object items)
         {
-            return LJServiceHelper.SubmitOrder((string)a, (string)b, (string)c, (string)d, (string)e, (string)f);
+            return LJServiceHelper.SubmitOrder((string)token, (string)mobile, (string)checkID, (string)key, (string)summery, (string)items);
         }
 
-        internal static W82NewRetMsg GetJcVipCardId(object a)
+        internal static W82NewRetMsg GetJcVipCardId(object cardIDorMobileNo)
         {
-            return BLL.JCCardHelper.JCGetVipCardID(a);
+            return BLL.JCCardHelper.JCGetVipCardID(cardIDorMobileNo);
         }
 
-        internal static W82RetMsg InsertJcCardFlow(object a, object b, object c, object d, object e, int operNumber, object f, int changeNum, decimal changePrice, object g)
+        internal static W82RetMsg InsertJcCardFlow(object branchNo, object flowNo, object jCCardNo, object itemNo, object actionType, int operNumber, object itemNoChange, int changeNum, decimal changePrice, object operName)
         {
-            return BLL.JCCardHelper.JCCardFlowInsert(a, b, c, d, e, operNumber, f, changeNum, changePrice, g);
+            return BLL.JCCardHelper.JCCardFlowInsert(branchNo, flowNo, jCCardNo, itemNo, actionType, operNumber, itemNoChange, changeNum, changePrice, operName);
         }
 
-        internal static object GetSaleflowsByOneFlow(object a, object b)
+        internal static object GetSaleflowsByOneFlow(object branchNO, object flowNO)
         {
-            return BLL.ElementaryHelper.TYGetSaleflowsByOneFlow(a, b);
+            return BLL.ElementaryHelper.TYGetSaleflowsByOneFlow(branchNO, flowNO);
         }
 
-        internal static object GetSaveCardInfoFromJson(object a)
+        internal static object GetSaveCardInfoFromJson(object cardID)
         {
-            return BLL.SaveCardHelper.GetSaveCardInfoOfJson((string)a);
+            return BLL.SaveCardHelper.GetSaveCardInfoOfJson((string)cardID);
         }
 
         /// <summary>
         /// The decimal amounts and the isResult flag pass through unchanged; no arithmetic relating
         /// payAmt to residualAmount happens in this layer.
         /// </summary>
-        internal static object SaveCardPayAndResult(object a, object b, object c, object d, object e, decimal payAmt, decimal residualAmount, object f, bool isResult)
+        internal static object SaveCardPayAndResult(object accountId, object cardId, object payDate, object voucherNo, object branchNo, decimal payAmt, decimal residualAmount, object pwd, bool isResult)
         {
-            return BLL.SaveCardHelper.SaveCardPayAndResult((string)a, (string)b, (string)c, (string)d, (string)e, payAmt, residualAmount, (string)f, isResult);
+            return BLL.SaveCardHelper.SaveCardPayAndResult((string)accountId, (string)cardId, (string)payDate, (string)voucherNo, (string)branchNo, payAmt, residualAmount, (string)pwd, isResult);
         }
 
-        internal static object SaveCardCharge(object a, object b, decimal addAmount, decimal realAmount, decimal ResidualAmount, object c, bool isResult)
+        internal static object SaveCardCharge(object operID, object cardID, decimal addAmount, decimal realAmount, decimal ResidualAmount, object branchNo, bool isResult)
         {
-            return BLL.SaveCardHelper.SaveCardCharge((string)a, (string)b, addAmount, realAmount, ResidualAmount, (string)c, isResult);
+            return BLL.SaveCardHelper.SaveCardCharge((string)operID, (string)cardID, addAmount, realAmount, ResidualAmount, (string)branchNo, isResult);
         }
 
-        internal static object GetSaveCardInfoBySend(object a, object b)
+        internal static object GetSaveCardInfoBySend(object startDate, object endDate)
         {
-            return BLL.SaveCardHelper.GetSaveCardInfoBySend((string)a, (string)b);
+            return BLL.SaveCardHelper.GetSaveCardInfoBySend((string)startDate, (string)endDate);
         }
 
-        internal static object GetSaveCardInfoByEdit(object a, object b)
+        internal static object GetSaveCardInfoByEdit(object startDate, object endDate)
         {
-            return BLL.SaveCardHelper.GetSaveCardInfoByEdit((string)a, (string)b);
+            return BLL.SaveCardHelper.GetSaveCardInfoByEdit((string)startDate, (string)endDate);
         }
 
-        internal static object GetCardSaleFlowRecords(object a, object b, object c)
+        internal static object GetCardSaleFlowRecords(object cardID, object startDate, object endDate)
         {
-            return BLL.SaveCardHelper.GetCardSaleFlowOf20150410((string)a, (string)b, (string)c);
+            return BLL.SaveCardHelper.GetCardSaleFlowOf20150410((string)cardID, (string)startDate, (string)endDate);
         }
 
-        internal static object GetSaveCardAddMoneyFlow(object a, object b, object c)
+        internal static object GetSaveCardAddMoneyFlow(object cardID, object startDate, object endDate)
         {
-            return BLL.SaveCardHelper.GetSaveCardAddMoneyFlowOf20150410((string)a, (string)b, (string)c);
+            return BLL.SaveCardHelper.GetSaveCardAddMoneyFlowOf20150410((string)cardID, (string)startDate, (string)endDate);
         }
 
-        internal static object GetSaveCardReplaceLog(object a, object b)
+        internal static object GetSaveCardReplaceLog(object startDate, object endDate)
         {
-            return BLL.SaveCardHelper.GetSaveCardReplaceLog20150410((string)a, (string)b);
+            return BLL.SaveCardHelper.GetSaveCardReplaceLog20150410((string)startDate, (string)endDate);
         }
 
-        internal static void WriteErrorLogEntry(object a, object b)
+        internal static void WriteErrorLogEntry(object title, object msg)
         {
-            LogService.Logger.WriteErrorLog((string)a, (string)b);
+            LogService.Logger.WriteErrorLog((string)title, (string)msg);
         }
 
         /// <summary>
@@ -329,18 +329,18 @@ namespace Ixdenex.MiddleWare.Service
         /// UTF-8 bytes, and an emoji outside the Basic Multilingual Plane gives 2. A null argument
         /// throws NullReferenceException.
         /// </summary>
-        internal static int GetTextLength(object a)
+        internal static int GetTextLength(object text)
         {
-            return ((string)a).Length;
+            return ((string)text).Length;
         }
 
         /// <summary>
         /// A Thread can be started only once. Calling this again on the same thread, or on one that
         /// has finished, throws ThreadStateException.
         /// </summary>
-        internal static void StartThread2(object a)
+        internal static void StartThread2(object thread)
         {
-            ((System.Threading.Thread)a).Start();
+            ((System.Threading.Thread)thread).Start();
         }
 
         /// <summary>
@@ -352,9 +352,9 @@ namespace Ixdenex.MiddleWare.Service
             return Encoding.UTF8;
         }
 
-        internal static object ConvertJavaObjectToJson(object a)
+        internal static object ConvertJavaObjectToJson(object value)
         {
-            return JsonTools.JavaObjectToJson(a);
+            return JsonTools.JavaObjectToJson(value);
         }
 
         /// <summary>
@@ -362,9 +362,9 @@ namespace Ixdenex.MiddleWare.Service
         /// ArgumentNullException rather than return an empty array. With UTF-8, "aé" yields 3 bytes
         /// although its Length is 2.
         /// </summary>
-        internal static object GetEncodedBytes(object a, object b)
+        internal static object GetEncodedBytes(object encoding, object text)
         {
-            return ((Encoding)a).GetBytes((string)b);
+            return ((Encoding)encoding).GetBytes((string)text);
         }
 
         /// <summary>
@@ -372,14 +372,14 @@ namespace Ixdenex.MiddleWare.Service
         /// ordinally and case-sensitively rather than comparing references. Two nulls count as
         /// equal, while null and "" count as different, as do "A" and "a".
         /// </summary>
-        internal static bool IsTextDifferent(object a, object b)
+        internal static bool IsTextDifferent(object text, object other)
         {
-            return (string)a != (string)b;
+            return (string)text != (string)other;
         }
 
-        internal static object GetItemPluInfo(object a, int b)
+        internal static object GetItemPluInfo(object itemNo, int tryTimes)
         {
-            return RalriTixHelper.GetItemPluInfo((string)a, b);
+            return RalriTixHelper.GetItemPluInfo((string)itemNo, tryTimes);
         }
 
         internal static bool IsBestPayEnabled(object a)
@@ -387,28 +387,28 @@ namespace Ixdenex.MiddleWare.Service
             return ((RightsInfo)a).BestPay;
         }
 
-        internal static W82OrderResult SubmitBastPayOrder(object a, object b, decimal amount, decimal attachAmount, object c, object d, object e, object f, object g)
+        internal static W82OrderResult SubmitBastPayOrder(object sheetNo, object subject, decimal amount, decimal attachAmount, object userBarcode, object cashierNo, object branchNo, object terminalID, object itemString)
         {
-            return BastPayHelper.SubmitOrderAndPay((string)a, (string)b, amount, attachAmount, (string)c, (string)d, (string)e, (string)f, (string)g);
+            return BastPayHelper.SubmitOrderAndPay((string)sheetNo, (string)subject, amount, attachAmount, (string)userBarcode, (string)cashierNo, (string)branchNo, (string)terminalID, (string)itemString);
         }
 
-        internal static W82QueryResult QueryBastPayOrder(object a)
+        internal static W82QueryResult QueryBastPayOrder(object sheetNo)
         {
-            return BastPayHelper.QueryOrder((string)a);
+            return BastPayHelper.QueryOrder((string)sheetNo);
         }
 
         /// <summary>
         /// orderAmount goes on unchanged, and this layer does not compare it with the amount of the
         /// original order.
         /// </summary>
-        internal static W82RefundResult RefundBastPayOrder(object a, decimal orderAmount)
+        internal static W82RefundResult RefundBastPayOrder(object sheetNo, decimal orderAmount)
         {
-            return BastPayHelper.RefundOrder((string)a, orderAmount);
+            return BastPayHelper.RefundOrder((string)sheetNo, orderAmount);
         }
 
-        internal static W82RefundResult ReverseBastPayOrder(object a, decimal orderAmount)
+        internal static W82RefundResult ReverseBastPayOrder(object sheetNo, decimal orderAmount)
         {
-            return BastPayHelper.ReverseOrder((string)a, orderAmount);
+            return BastPayHelper.ReverseOrder((string)sheetNo, orderAmount);
         }
 
         internal static bool IsUmPayEnabled(object a)
@@ -416,29 +416,29 @@ namespace Ixdenex.MiddleWare.Service
             return ((RightsInfo)a).UMPay;
         }
 
-        internal static W82OrderResult SubmitUmPayOrder(object a, object b, decimal amount, decimal attachAmount, object c, object d, object e, object f, object g)
+        internal static W82OrderResult SubmitUmPayOrder(object sheetNo, object subject, decimal amount, decimal attachAmount, object userBarcode, object cashierNo, object branchNo, object terminalID, object itemString)
         {
-            return UMPayHelper.SubmitOrderAndPay((string)a, (string)b, amount, attachAmount, (string)c, (string)d, (string)e, (string)f, (string)g);
+            return UMPayHelper.SubmitOrderAndPay((string)sheetNo, (string)subject, amount, attachAmount, (string)userBarcode, (string)cashierNo, (string)branchNo, (string)terminalID, (string)itemString);
         }
 
-        internal static W82QueryResult QueryUmPayOrder(object a)
+        internal static W82QueryResult QueryUmPayOrder(object sheetNo)
         {
-            return UMPayHelper.QueryOrder((string)a);
+            return UMPayHelper.QueryOrder((string)sheetNo);
         }
 
-        internal static W82RefundResult RefundUmPayOrder(object a, decimal orderAmount)
+        internal static W82RefundResult RefundUmPayOrder(object sheetNo, decimal orderAmount)
         {
-            return UMPayHelper.RefundOrder((string)a, orderAmount);
+            return UMPayHelper.RefundOrder((string)sheetNo, orderAmount);
         }
 
-        internal static W82RefundResult ReverseUmPayOrder(object a, decimal orderAmount)
+        internal static W82RefundResult ReverseUmPayOrder(object sheetNo, decimal orderAmount)
         {
-            return UMPayHelper.ReverseOrder((string)a, orderAmount);
+            return UMPayHelper.ReverseOrder((string)sheetNo, orderAmount);
         }
 
-        internal static W82RefundResult GetUmPayOrderDetail(object a)
+        internal static W82RefundResult GetUmPayOrderDetail(object orderDate)
         {
-            return UMPayHelper.UMPayGetOrderDetail((string)a);
+            return UMPayHelper.UMPayGetOrderDetail((string)orderDate);
         }
 
         internal static bool IsNaHuanSuanEnabled(object a)
@@ -450,24 +450,24 @@ namespace Ixdenex.MiddleWare.Service
         /// Unlike the other payment providers, the NaHuaSuan wrappers pass every argument through
         /// uncast, so the accepted argument types are whatever NaHuaSuanPayHelper takes.
         /// </summary>
-        internal static W82OrderResult SubmitNaHuaSuanOrder(object a, object b, decimal amount, object c, object d, object e, object f, object g)
+        internal static W82OrderResult SubmitNaHuaSuanOrder(object sheetNo, object subject, decimal amount, object userBarcode, object cashierNo, object branchNo, object terminalID, object itemStr)
         {
-            return NaHuaSuanPayHelper.SubmitOrderAndPay(a, b, amount, c, d, e, f, g);
+            return NaHuaSuanPayHelper.SubmitOrderAndPay(sheetNo, subject, amount, userBarcode, cashierNo, branchNo, terminalID, itemStr);
         }
 
-        internal static W82QueryResult QueryNaHuaSuanOrder(object a)
+        internal static W82QueryResult QueryNaHuaSuanOrder(object sheetNo)
         {
-            return NaHuaSuanPayHelper.QueryOrder(a);
+            return NaHuaSuanPayHelper.QueryOrder(sheetNo);
         }
 
-        internal static W82RefundResult RefundNaHuaSuanOrder(object a, decimal orderAmount)
+        internal static W82RefundResult RefundNaHuaSuanOrder(object sheetNo, decimal orderAmount)
         {
-            return NaHuaSuanPayHelper.RefundOrder(a, orderAmount);
+            return NaHuaSuanPayHelper.RefundOrder(sheetNo, orderAmount);
         }
 
-        internal static W82CancelResult CancelNaHuaSuanOrder(object a)
+        internal static W82CancelResult CancelNaHuaSuanOrder(object sheetNo)
         {
-            return NaHuaSuanPayHelper.CancelOrder(a);
+            return NaHuaSuanPayHelper.CancelOrder(sheetNo);
         }
     }
 }

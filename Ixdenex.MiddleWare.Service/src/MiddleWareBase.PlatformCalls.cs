@@ -22,12 +22,12 @@ namespace Ixdenex.MiddleWare.Service
         /// null passes through every cast to a reference type, so null handling is left to the
         /// callee.
         /// </summary>
-        internal static Ixdenex.Alipay.Trade.W82QueryResult ZblPayQuery(object arg1, object arg2, object arg3, object arg4, object arg5, object arg6)
+        internal static Ixdenex.Alipay.Trade.W82QueryResult ZblPayQuery(object branch_no, object flow_no, object shop_id, object other1, object other2, object other3)
         {
             Ixdenex.Alipay.Trade.W82QueryResult result;
             // All six arguments must be strings or null. Whatever the query result holds is
             // returned as is.
-            result = Ixdenex.MiddleWare.Service.BLL.ZBLHelper.ZBLPayQuery((string)arg1, (string)arg2, (string)arg3, (string)arg4, (string)arg5, (string)arg6);
+            result = Ixdenex.MiddleWare.Service.BLL.ZBLHelper.ZBLPayQuery((string)branch_no, (string)flow_no, (string)shop_id, (string)other1, (string)other2, (string)other3);
             return result;
         }
 
@@ -120,12 +120,12 @@ namespace Ixdenex.MiddleWare.Service
             return result;
         }
 
-        internal static System.Object InvokeTigerActionBackByte(System.Object arg1, System.Object arg2, System.Object arg3, System.Object arg4, System.Object arg5, System.Object arg6, System.Object arg7, System.Object arg8, System.Object data1, System.Object data2)
+        internal static System.Object InvokeTigerActionBackByte(System.Object type, System.Object par1, System.Object par2, System.Object par3, System.Object par4, System.Object par5, System.Object par6, System.Object par7, System.Object data1, System.Object data2)
         {
             System.Object result;
             // The first eight arguments are cast to string and the last two to byte[]. The three
             // InvokeTigerAction wrappers differ only in which handler method they call.
-            result = Tiger.NewHandler.Handler.TigerActionHandler.TigerActionBackByte((string)arg1, (string)arg2, (string)arg3, (string)arg4, (string)arg5, (string)arg6, (string)arg7, (string)arg8, (byte[])data1, (byte[])data2);
+            result = Tiger.NewHandler.Handler.TigerActionHandler.TigerActionBackByte((string)type, (string)par1, (string)par2, (string)par3, (string)par4, (string)par5, (string)par6, (string)par7, (byte[])data1, (byte[])data2);
             return result;
         }
 
@@ -137,18 +137,18 @@ namespace Ixdenex.MiddleWare.Service
             return result;
         }
 
-        internal static System.Object CallavioVipPay(System.Object arg1, System.Object arg2, System.Object arg3, System.Object arg4)
+        internal static System.Object CallavioVipPay(System.Object sheet_no, System.Object userid, System.Object source_amount, System.Object pay_amount)
         {
             System.Object result;
             // The arguments are forwarded uncast, in the same order.
-            result = Ixdenex.MiddleWare.Service.BLL.CALLAVIOCardHelper.VipPay(arg1, arg2, arg3, arg4);
+            result = Ixdenex.MiddleWare.Service.BLL.CALLAVIOCardHelper.VipPay(sheet_no, userid, source_amount, pay_amount);
             return result;
         }
 
-        internal static System.Object CallavioRefund(System.Object arg1, System.Object arg2, System.Object arg3)
+        internal static System.Object CallavioRefund(System.Object sheet_no, System.Object userid, System.Object amount)
         {
             System.Object result;
-            result = Ixdenex.MiddleWare.Service.BLL.CALLAVIOCardHelper.Refund(arg1, arg2, arg3);
+            result = Ixdenex.MiddleWare.Service.BLL.CALLAVIOCardHelper.Refund(sheet_no, userid, amount);
             return result;
         }
 
@@ -169,40 +169,40 @@ namespace Ixdenex.MiddleWare.Service
             return result;
         }
 
-        internal static System.Object WsHardCreate(System.Object arg1, System.Object arg2, decimal amount)
+        internal static System.Object WsHardCreate(System.Object sheet_no, System.Object open_id, decimal amount)
         {
             System.Object result;
             // The amount is already a decimal, for example the result of ParseDecimal. Only the
             // first two arguments stay uncast.
-            result = Ixdenex.MiddleWare.Service.BLL.WSHardHelper.Create(arg1, arg2, amount);
+            result = Ixdenex.MiddleWare.Service.BLL.WSHardHelper.Create(sheet_no, open_id, amount);
             return result;
         }
 
-        internal static System.Object WsHardPay(System.Object arg1, System.Object arg2, System.Object arg3)
+        internal static System.Object WsHardPay(System.Object sheet_no, System.Object pay_id, System.Object code)
         {
             System.Object result;
-            result = Ixdenex.MiddleWare.Service.BLL.WSHardHelper.Pay(arg1, arg2, arg3);
+            result = Ixdenex.MiddleWare.Service.BLL.WSHardHelper.Pay(sheet_no, pay_id, code);
             return result;
         }
 
-        internal static System.Object WsHardQuery(System.Object arg1, System.Object arg2)
+        internal static System.Object WsHardQuery(System.Object sheet_no, System.Object pay_id)
         {
             System.Object result;
-            result = Ixdenex.MiddleWare.Service.BLL.WSHardHelper.Query(arg1, arg2);
+            result = Ixdenex.MiddleWare.Service.BLL.WSHardHelper.Query(sheet_no, pay_id);
             return result;
         }
 
-        internal static System.Object WsHardRefund(System.Object arg1, System.Object arg2, System.Object arg3)
+        internal static System.Object WsHardRefund(System.Object sheet_no, System.Object pay_id, System.Object refund_sheet_no)
         {
             System.Object result;
-            result = Ixdenex.MiddleWare.Service.BLL.WSHardHelper.Refund(arg1, arg2, arg3);
+            result = Ixdenex.MiddleWare.Service.BLL.WSHardHelper.Refund(sheet_no, pay_id, refund_sheet_no);
             return result;
         }
 
-        internal static System.Object GetQuaviNixUser(System.Object arg1)
+        internal static System.Object GetQuaviNixUser(System.Object content)
         {
             System.Object result;
-            result = Ixdenex.MiddleWare.Service.OtherUtility.QuaviNixHelper.GetUser((string)arg1);
+            result = Ixdenex.MiddleWare.Service.OtherUtility.QuaviNixHelper.GetUser((string)content);
             return result;
         }
 
@@ -224,18 +224,18 @@ namespace Ixdenex.MiddleWare.Service
             return result;
         }
 
-        internal static AjaxResult MeituanSyncItems(System.Object client, System.Object arg1, System.Object arg2)
+        internal static AjaxResult MeituanSyncItems(System.Object client, System.Object tenantId, System.Object branch_no)
         {
             AjaxResult result;
             // The first argument must be the Meituan client returned by GetMeituanClient.
-            result = ((MeituanClientServiceBase)client).SyncItems((string)arg1, (string)arg2);
+            result = ((MeituanClientServiceBase)client).SyncItems((string)tenantId, (string)branch_no);
             return result;
         }
 
-        internal static AjaxResult MeituanIgnoreItemMatch(System.Object client, System.Object arg1, System.Object arg2)
+        internal static AjaxResult MeituanIgnoreItemMatch(System.Object client, System.Object tenantId, System.Object branch_no)
         {
             AjaxResult result;
-            result = ((MeituanClientServiceBase)client).IgnoreItemMatch((string)arg1, (string)arg2);
+            result = ((MeituanClientServiceBase)client).IgnoreItemMatch((string)tenantId, (string)branch_no);
             return result;
         }
 
@@ -256,18 +256,18 @@ namespace Ixdenex.MiddleWare.Service
             return result;
         }
 
-        internal static Boolean MeituanStartUploadStockAndPrice(System.Object client, System.Object arg1, System.Object arg2)
+        internal static Boolean MeituanStartUploadStockAndPrice(System.Object client, System.Object tenantId, System.Object branch_no)
         {
             Boolean result;
             // The returned bool comes straight from the client and is not wrapped in an
             // AjaxResult.
-            result = ((MeituanClientServiceBase)client).StartUploadStockAndPrice((string)arg1, (string)arg2);
+            result = ((MeituanClientServiceBase)client).StartUploadStockAndPrice((string)tenantId, (string)branch_no);
             return result;
         }
 
-        internal static void WriteTobpLog(System.Object arg1, System.Object arg2, System.Object arg3)
+        internal static void WriteTobpLog(System.Object platformId, System.Object title, System.Object msg)
         {
-            Ixdenex.MiddleWare.Business.LogService.Logger.WriteTOBPLog((string)arg1, (string)arg2, (string)arg3);
+            Ixdenex.MiddleWare.Business.LogService.Logger.WriteTOBPLog((string)platformId, (string)title, (string)msg);
         }
 
         internal static System.Object GetJingDongClient()
@@ -293,17 +293,17 @@ namespace Ixdenex.MiddleWare.Service
             return result;
         }
 
-        internal static AjaxResult JingDongSyncItems(System.Object client, System.Object arg1, System.Object arg2)
+        internal static AjaxResult JingDongSyncItems(System.Object client, System.Object tenantId, System.Object branch_no)
         {
             AjaxResult result;
-            result = ((JingDongClientServiceBase)client).SyncItems((string)arg1, (string)arg2);
+            result = ((JingDongClientServiceBase)client).SyncItems((string)tenantId, (string)branch_no);
             return result;
         }
 
-        internal static AjaxResult JingDongIgnoreItemMatch(System.Object client, System.Object arg1, System.Object arg2)
+        internal static AjaxResult JingDongIgnoreItemMatch(System.Object client, System.Object tenantId, System.Object branch_no)
         {
             AjaxResult result;
-            result = ((JingDongClientServiceBase)client).IgnoreItemMatch((string)arg1, (string)arg2);
+            result = ((JingDongClientServiceBase)client).IgnoreItemMatch((string)tenantId, (string)branch_no);
             return result;
         }
 
@@ -315,42 +315,42 @@ namespace Ixdenex.MiddleWare.Service
             return result;
         }
 
-        internal static Boolean JingDongStartUploadStockAndPrice(System.Object client, System.Object arg1, System.Object arg2)
+        internal static Boolean JingDongStartUploadStockAndPrice(System.Object client, System.Object tenantId, System.Object branch_no)
         {
             Boolean result;
-            result = ((JingDongClientServiceBase)client).StartUploadStockAndPrice((string)arg1, (string)arg2);
+            result = ((JingDongClientServiceBase)client).StartUploadStockAndPrice((string)tenantId, (string)branch_no);
             return result;
         }
 
-        internal static System.Object QueryMeituanOrderDetails(System.Object client, System.Object arg1, System.Object arg2, System.Object arg3)
+        internal static System.Object QueryMeituanOrderDetails(System.Object client, System.Object tenantId, System.Object branch_no, System.Object order_id)
         {
             System.Object result;
             // The client must be the Meituan client. The three string arguments are forwarded in
             // order.
-            result = ((MeituanClientServiceBase)client).QueryOrderDetailsById((string)arg1, (string)arg2, (string)arg3);
+            result = ((MeituanClientServiceBase)client).QueryOrderDetailsById((string)tenantId, (string)branch_no, (string)order_id);
             return result;
         }
 
-        internal static System.Object WriteoffMeituanOrder(System.Object client, System.Object arg1, System.Object arg2, System.Object arg3)
+        internal static System.Object WriteoffMeituanOrder(System.Object client, System.Object tenantId, System.Object branch_no, System.Object sheet_no)
         {
             System.Object result;
-            result = ((MeituanClientServiceBase)client).WriteoffMeituanOrder((string)arg1, (string)arg2, (string)arg3);
+            result = ((MeituanClientServiceBase)client).WriteoffMeituanOrder((string)tenantId, (string)branch_no, (string)sheet_no);
             return result;
         }
 
-        internal static System.Object WriteoffJingDongOrder(System.Object client, System.Object arg1, System.Object arg2, System.Object arg3)
+        internal static System.Object WriteoffJingDongOrder(System.Object client, System.Object tenantId, System.Object branch_no, System.Object sheet_no)
         {
             System.Object result;
             // The client must be the JingDong client. Passing the Meituan client throws
             // InvalidCastException.
-            result = ((JingDongClientServiceBase)client).WriteoffJingDongOrder((string)arg1, (string)arg2, (string)arg3);
+            result = ((JingDongClientServiceBase)client).WriteoffJingDongOrder((string)tenantId, (string)branch_no, (string)sheet_no);
             return result;
         }
 
-        internal static System.Object GetHiboosOrder(System.Object arg1, System.Object arg2)
+        internal static System.Object GetHiboosOrder(System.Object branch_no, System.Object transaction_id)
         {
             System.Object result;
-            result = Ixdenex.MiddleWare.Service.OtherUtility.TigerHiboosHelper.GetOrder((string)arg1, (string)arg2);
+            result = Ixdenex.MiddleWare.Service.OtherUtility.TigerHiboosHelper.GetOrder((string)branch_no, (string)transaction_id);
             return result;
         }
 
@@ -364,75 +364,75 @@ namespace Ixdenex.MiddleWare.Service
             return result;
         }
 
-        internal static System.Object PostGm2d(System.Object arg1, System.Object arg2, System.Object arg3, System.Object arg4)
+        internal static System.Object PostGm2d(System.Object shop_name, System.Object branch_no, System.Object pos_id, System.Object code)
         {
             System.Object result;
-            result = Ixdenex.MiddleWare.Service.BLL.GM2DHelper.PostGM2D((string)arg1, (string)arg2, (string)arg3, (string)arg4);
+            result = Ixdenex.MiddleWare.Service.BLL.GM2DHelper.PostGM2D((string)shop_name, (string)branch_no, (string)pos_id, (string)code);
             return result;
         }
 
-        internal static System.Object RlxfFacePay(System.Object arg1, System.Object arg2, System.Object arg3, System.Object arg4)
+        internal static System.Object RlxfFacePay(System.Object orderNo, System.Object deviceNo, System.Object amount, System.Object base64)
         {
             System.Object result;
-            result = Ixdenex.MiddleWare.Service.OtherUtility.RlxfsourceHelper.FacePay((string)arg1, (string)arg2, (string)arg3, (string)arg4);
+            result = Ixdenex.MiddleWare.Service.OtherUtility.RlxfsourceHelper.FacePay((string)orderNo, (string)deviceNo, (string)amount, (string)base64);
             return result;
         }
 
-        internal static System.Object GetWxdOrder(System.Object arg1, System.Object arg2)
+        internal static System.Object GetWxdOrder(System.Object orderNo, System.Object branchNo)
         {
             System.Object result;
-            result = Ixdenex.MiddleWare.Service.OtherUtility.IxdenexWxdOrderHelper.GetOrder((string)arg1, (string)arg2);
+            result = Ixdenex.MiddleWare.Service.OtherUtility.IxdenexWxdOrderHelper.GetOrder((string)orderNo, (string)branchNo);
             return result;
         }
 
-        internal static System.Object WxdPosWriteOffOrder(System.Object arg1, System.Object arg2)
+        internal static System.Object WxdPosWriteOffOrder(System.Object orderNo, System.Object branchNo)
         {
             System.Object result;
-            result = Ixdenex.MiddleWare.Service.OtherUtility.IxdenexWxdOrderHelper.PosWriteOffOrder((string)arg1, (string)arg2);
+            result = Ixdenex.MiddleWare.Service.OtherUtility.IxdenexWxdOrderHelper.PosWriteOffOrder((string)orderNo, (string)branchNo);
             return result;
         }
 
-        internal static System.Object DrugtraceQueryRelation(System.Object arg1, System.Object arg2)
+        internal static System.Object DrugtraceQueryRelation(System.Object shopNo, System.Object drugtraceCode)
         {
             System.Object result;
-            result = Ixdenex.MiddleWare.Service.OtherUtility.MaShangFangXinHelper.DrugtraceQueryRelation((string)arg1, (string)arg2);
+            result = Ixdenex.MiddleWare.Service.OtherUtility.MaShangFangXinHelper.DrugtraceQueryRelation((string)shopNo, (string)drugtraceCode);
             return result;
         }
 
-        internal static System.Object QuerySupplierOutDetail(System.Object arg1, System.Object arg2)
+        internal static System.Object QuerySupplierOutDetail(System.Object shopNo, System.Object drugtraceCode)
         {
             System.Object result;
             // The callee name is spelled QuerySpplierOutDetail.
-            result = Ixdenex.MiddleWare.Service.OtherUtility.MaShangFangXinHelper.QuerySpplierOutDetail((string)arg1, (string)arg2);
+            result = Ixdenex.MiddleWare.Service.OtherUtility.MaShangFangXinHelper.QuerySpplierOutDetail((string)shopNo, (string)drugtraceCode);
             return result;
         }
 
-        internal static System.Object UploadPurchaseInVoucher(System.Object arg1, System.Object arg2)
+        internal static System.Object UploadPurchaseInVoucher(System.Object sheetNo, System.Object branch_no)
         {
             System.Object result;
             // The callee name is spelled UpLoadPurchaseInVoucher.
-            result = Ixdenex.MiddleWare.Service.OtherUtility.MaShangFangXinHelper.UpLoadPurchaseInVoucher((string)arg1, (string)arg2);
+            result = Ixdenex.MiddleWare.Service.OtherUtility.MaShangFangXinHelper.UpLoadPurchaseInVoucher((string)sheetNo, (string)branch_no);
             return result;
         }
 
-        internal static System.Object LcjfFindPeoplePoint(System.Object arg1, System.Object arg2)
+        internal static System.Object LcjfFindPeoplePoint(System.Object qrCode, System.Object url)
         {
             System.Object result;
-            result = Ixdenex.MiddleWare.Service.OtherUtility.LCJFPayHelper.FindPeoplePoint((string)arg1, (string)arg2);
+            result = Ixdenex.MiddleWare.Service.OtherUtility.LCJFPayHelper.FindPeoplePoint((string)qrCode, (string)url);
             return result;
         }
 
-        internal static System.Object LcjfConsumerPoint(System.Object arg1, System.Object arg2, System.Object arg3, System.Object arg4, System.Object arg5)
+        internal static System.Object LcjfConsumerPoint(System.Object shopId, System.Object orderId, System.Object cardNo, System.Object point, System.Object url)
         {
             System.Object result;
-            result = Ixdenex.MiddleWare.Service.OtherUtility.LCJFPayHelper.ConsumerPoint((string)arg1, (string)arg2, (string)arg3, (string)arg4, (string)arg5);
+            result = Ixdenex.MiddleWare.Service.OtherUtility.LCJFPayHelper.ConsumerPoint((string)shopId, (string)orderId, (string)cardNo, (string)point, (string)url);
             return result;
         }
 
-        internal static System.Object LcjfFindPayRecord(System.Object arg1, System.Object arg2)
+        internal static System.Object LcjfFindPayRecord(System.Object orderId, System.Object url)
         {
             System.Object result;
-            result = Ixdenex.MiddleWare.Service.OtherUtility.LCJFPayHelper.FindPayRecord((string)arg1, (string)arg2);
+            result = Ixdenex.MiddleWare.Service.OtherUtility.LCJFPayHelper.FindPayRecord((string)orderId, (string)url);
             return result;
         }
 
@@ -443,10 +443,10 @@ namespace Ixdenex.MiddleWare.Service
             return result;
         }
 
-        internal static System.Object ZytkGetAccInfo(System.Object arg1, System.Object arg2, System.Object arg3)
+        internal static System.Object ZytkGetAccInfo(System.Object sIDNo, System.Object sIDType, System.Object sEWalletNum)
         {
             System.Object result;
-            result = Ixdenex.MiddleWare.Service.OtherUtility.ZYTKThirdWebserviceHelper.GetAccInfo((string)arg1, (string)arg2, (string)arg3);
+            result = Ixdenex.MiddleWare.Service.OtherUtility.ZYTKThirdWebserviceHelper.GetAccInfo((string)sIDNo, (string)sIDType, (string)sEWalletNum);
             return result;
         }
 
@@ -476,55 +476,55 @@ namespace Ixdenex.MiddleWare.Service
             return result;
         }
 
-        internal static System.Object AliyunSendSms(System.Object arg1, System.Object arg2, System.Object arg3, System.Object arg4, System.Object arg5, System.Object arg6)
+        internal static System.Object AliyunSendSms(System.Object url, System.Object appID, System.Object appSecret, System.Object templateParam, System.Object templateCode, System.Object signName)
         {
             System.Object result;
-            result = Ixdenex.MiddleWare.Service.OtherUtility.AliyunSmsHelper.SendSms((string)arg1, (string)arg2, (string)arg3, (string)arg4, (string)arg5, (string)arg6);
+            result = Ixdenex.MiddleWare.Service.OtherUtility.AliyunSmsHelper.SendSms((string)url, (string)appID, (string)appSecret, (string)templateParam, (string)templateCode, (string)signName);
             return result;
         }
 
-        internal static System.Object AliyunListTemplate(System.Object arg1, System.Object arg2, System.Object arg3, System.Object arg4, System.Object arg5, System.Object arg6, System.Object arg7)
+        internal static System.Object AliyunListTemplate(System.Object url, System.Object appID, System.Object appSecret, System.Object page, System.Object rows, System.Object status, System.Object tempId)
         {
             System.Object result;
             // The callee name is spelled LisTemplat.
-            result = Ixdenex.MiddleWare.Service.OtherUtility.AliyunSmsHelper.LisTemplat((string)arg1, (string)arg2, (string)arg3, (string)arg4, (string)arg5, (string)arg6, (string)arg7);
+            result = Ixdenex.MiddleWare.Service.OtherUtility.AliyunSmsHelper.LisTemplat((string)url, (string)appID, (string)appSecret, (string)page, (string)rows, (string)status, (string)tempId);
             return result;
         }
 
-        internal static System.Object AliyunListSign(System.Object arg1, System.Object arg2, System.Object arg3, System.Object arg4, System.Object arg5, System.Object arg6, System.Object arg7)
+        internal static System.Object AliyunListSign(System.Object url, System.Object appID, System.Object appSecret, System.Object page, System.Object rows, System.Object status, System.Object searchContent)
         {
             System.Object result;
-            result = Ixdenex.MiddleWare.Service.OtherUtility.AliyunSmsHelper.ListSign((string)arg1, (string)arg2, (string)arg3, (string)arg4, (string)arg5, (string)arg6, (string)arg7);
+            result = Ixdenex.MiddleWare.Service.OtherUtility.AliyunSmsHelper.ListSign((string)url, (string)appID, (string)appSecret, (string)page, (string)rows, (string)status, (string)searchContent);
             return result;
         }
 
-        internal static System.Object InvokeTigerActionBackJson(System.Object arg1, System.Object arg2, System.Object arg3, System.Object arg4, System.Object arg5, System.Object arg6, System.Object arg7, System.Object arg8, System.Object data1, System.Object data2)
+        internal static System.Object InvokeTigerActionBackJson(System.Object type, System.Object par1, System.Object par2, System.Object par3, System.Object par4, System.Object par5, System.Object par6, System.Object par7, System.Object data1, System.Object data2)
         {
             System.Object result;
             // This has the same argument shape as InvokeTigerActionBackByte, with the last two
             // cast to byte[].
-            result = Tiger.NewHandler.Handler.TigerActionHandler.TigerActionBackJson((string)arg1, (string)arg2, (string)arg3, (string)arg4, (string)arg5, (string)arg6, (string)arg7, (string)arg8, (byte[])data1, (byte[])data2);
+            result = Tiger.NewHandler.Handler.TigerActionHandler.TigerActionBackJson((string)type, (string)par1, (string)par2, (string)par3, (string)par4, (string)par5, (string)par6, (string)par7, (byte[])data1, (byte[])data2);
             return result;
         }
 
-        internal static void WriteDebugLog(System.Object arg1, System.Object arg2)
+        internal static void WriteDebugLog(System.Object title, System.Object msg)
         {
             // Nothing is returned, so any failure inside the logger propagates as an exception.
-            Ixdenex.MiddleWare.Business.LogService.Logger.WriteDebugLog((string)arg1, (string)arg2);
+            Ixdenex.MiddleWare.Business.LogService.Logger.WriteDebugLog((string)title, (string)msg);
         }
 
-        internal static System.Object MhcInvokeService(System.Object arg1, System.Object arg2, System.Object arg3)
+        internal static System.Object MhcInvokeService(System.Object url, System.Object funName, System.Object xmlBody)
         {
             System.Object result;
-            result = Ixdenex.MiddleWare.Service.OtherUtility.MHCHelper.InvokeService((string)arg1, (string)arg2, (string)arg3);
+            result = Ixdenex.MiddleWare.Service.OtherUtility.MHCHelper.InvokeService((string)url, (string)funName, (string)xmlBody);
             return result;
         }
 
-        internal static System.Object InvokeTigerActionBackStr(System.Object arg1, System.Object arg2, System.Object arg3, System.Object arg4, System.Object arg5, System.Object arg6, System.Object arg7, System.Object arg8, System.Object data1, System.Object data2)
+        internal static System.Object InvokeTigerActionBackStr(System.Object type, System.Object par1, System.Object par2, System.Object par3, System.Object par4, System.Object par5, System.Object par6, System.Object par7, System.Object data1, System.Object data2)
         {
             System.Object result;
             // This has the same argument shape as the other TigerAction wrappers.
-            result = Tiger.NewHandler.Handler.TigerActionHandler.TigerActionBackStr((string)arg1, (string)arg2, (string)arg3, (string)arg4, (string)arg5, (string)arg6, (string)arg7, (string)arg8, (byte[])data1, (byte[])data2);
+            result = Tiger.NewHandler.Handler.TigerActionHandler.TigerActionBackStr((string)type, (string)par1, (string)par2, (string)par3, (string)par4, (string)par5, (string)par6, (string)par7, (byte[])data1, (byte[])data2);
             return result;
         }
     }
