@@ -20,14 +20,14 @@ internal sealed class StringHasher
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	internal static char CharAt(object a, int b)
+	internal static char CharAt(object text, int index)
 	{
-		return ((string)a)[b];
+		return ((string)text)[index];
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	internal static int GetLength(object a)
+	internal static int GetLength(object text)
 	{
-		return ((string)a).Length;
+		return ((string)text).Length;
 	}
 }

@@ -18,13 +18,13 @@ namespace Ixdenex.MiddleWare.Service.Sms.KLT
         private bool SendMessage(string mobileNo, string sendData, string data, string time, bool isTiming, ref string msg)
         {
             int msgId = 0;
-            bool flag = true;
+            bool success = true;
             string url;
             if (string.IsNullOrEmpty(SendSmsHelper.smsSender.SenderAccount))
             {
                 msg = "参数未配置";
-                flag = false;
-                return flag;
+                success = false;
+                return success;
             }
             else
             {
@@ -59,42 +59,42 @@ namespace Ixdenex.MiddleWare.Service.Sms.KLT
                 {
                     case "100":
                         msg = "发送成功";
-                        flag = true;
+                        success = true;
                         Write(SendSmsHelper.smsSender.SenderAccount, msgId);
                         break;
                     case "800":
                         msg = "发送失败(800)";
-                        flag = false;
+                        success = false;
                         break;
                     case "code3":
                         msg = "发送失败(code3)";
-                        flag = false;
+                        success = false;
                         break;
                     case "code4":
                         msg = "发送失败(code4)";
-                        flag = false;
+                        success = false;
                         break;
                     case "code5":
                         msg = "发送失败(code5)";
-                        flag = false;
+                        success = false;
                         break;
                     case "code6":
                         msg = "发送失败(code6)";
-                        flag = false;
+                        success = false;
                         break;
                     case "code7":
                         msg = "发送失败(code7)";
-                        flag = false;
+                        success = false;
                         break;
                     case "code8":
                         msg = "发送失败(code8)";
-                        flag = false;
+                        success = false;
                         break;
                     default:
-                        flag = false;
+                        success = false;
                         break;
                 }
-                return flag;
+                return success;
             }
         }
 
@@ -120,7 +120,7 @@ namespace Ixdenex.MiddleWare.Service.Sms.KLT
 
         private string SendMessage(string formUrl)
         {
-            string text;
+            string response;
             try
             {
                 CookieContainer cookieContainer = new CookieContainer();
@@ -135,16 +135,16 @@ namespace Ixdenex.MiddleWare.Service.Sms.KLT
                 HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
                 using (StreamReader streamReader = new StreamReader(httpWebResponse.GetResponseStream()))
                 {
-                    text = streamReader.ReadToEnd();
+                    response = streamReader.ReadToEnd();
                     httpWebResponse.Close();
                     streamReader.Close();
                 }
             }
             catch (Exception ex)
             {
-                text = ex.ToString();
+                response = ex.ToString();
             }
-            return text;
+            return response;
 
         }
 
@@ -153,11 +153,11 @@ namespace Ixdenex.MiddleWare.Service.Sms.KLT
         /// </summary>
         public bool GetSendSmsStatus(ref string msg)
         {
-            bool flag = false;
+            bool success = false;
             if (string.IsNullOrEmpty(SendSmsHelper.smsSender.SenderAccount))
             {
                 msg = "参数未配置";
-                return flag;
+                return success;
             }
             else
             {
@@ -166,16 +166,16 @@ namespace Ixdenex.MiddleWare.Service.Sms.KLT
                 string strTemp = msg.Trim().Substring(0, 3);
                 if (strTemp == "800")
                 {
-                    flag = true;
+                    success = true;
                     msg = "状态查询成功";
                 }
                 else
                 {
-                    flag = false;
-                    return flag;
+                    success = false;
+                    return success;
                 }
             }
-            return flag;
+            return success;
 
         }
         /// <summary>
@@ -183,12 +183,12 @@ namespace Ixdenex.MiddleWare.Service.Sms.KLT
         /// </summary>
         public bool GetSendSms(ref string msg)
         {
-            bool flag = true;
+            bool success = true;
             if (string.IsNullOrEmpty(SendSmsHelper.smsSender.SenderAccount))
             {
-                flag = false;
+                success = false;
                 msg = "参数未配置";
-                return flag;
+                return success;
             }
             else
             {
@@ -197,21 +197,21 @@ namespace Ixdenex.MiddleWare.Service.Sms.KLT
                 string strTemp = msg.Trim().Substring(0, 3);
                 if (strTemp == "100")
                 {
-                    flag = true;
+                    success = true;
                     msg = "获取成功";
                 }
                 else if (strTemp == "800")
                 {
-                    flag = false;
+                    success = false;
                     msg = "获取失败";
                 }
                 else
                 {
-                    flag = false;
-                    return flag;
+                    success = false;
+                    return success;
                 }
             }
-            return flag;
+            return success;
 
         }
         /// <summary>
@@ -219,11 +219,11 @@ namespace Ixdenex.MiddleWare.Service.Sms.KLT
         /// </summary>
         public bool CheckAccountSend(ref string msg)
         {
-            bool flag = false;
+            bool success = false;
             if (string.IsNullOrEmpty(SendSmsHelper.smsSender.SenderAccount))
             {
                 msg = "参数未配置";
-                return flag;
+                return success;
             }
             else
             {
@@ -232,20 +232,20 @@ namespace Ixdenex.MiddleWare.Service.Sms.KLT
                 string strTemp = msg.Trim().Substring(0, 3);
                 if (strTemp == "100")
                 {
-                    flag = true;
+                    success = true;
                 }
                 else if (strTemp == "800")
                 {
-                    flag = false;
+                    success = false;
                     msg = "账户检查失败";
                 }
                 else
                 {
-                    flag = false;
-                    return flag;
+                    success = false;
+                    return success;
                 }
             }
-            return flag;
+            return success;
 
         }
         /// <summary>
@@ -283,21 +283,21 @@ namespace Ixdenex.MiddleWare.Service.Sms.KLT
                 fileStream = new FileStream(file, FileMode.Open);
                 streamReader = new StreamReader(fileStream);
             }
-            string text = streamReader.ReadLine();
-            if (text != null)
+            string line = streamReader.ReadLine();
+            if (line != null)
             {
                 do
                 {
-                    string[] array = text.Split(new char[] {
+                    string[] fields = line.Split(new char[] {
 					'='
 				});
-                    if (array[0].Trim() == "id")
+                    if (fields[0].Trim() == "id")
                     {
-                        msgId = int.Parse(array[1]) + 1;
+                        msgId = int.Parse(fields[1]) + 1;
                     }
-                    text = streamReader.ReadLine();
+                    line = streamReader.ReadLine();
                 }
-                while (text != null && text != "");
+                while (line != null && line != "");
             }
             streamReader.Close();
             streamReader.Dispose();
