@@ -1,8 +1,7 @@
 // The asynchronous-call types of the ThirdWebservice SOAP client (the card system at
-// www.mirolin.com) that its generated pieces name: the
-// XxxCompleted events, their delegates and event-argument classes (the 13 argument classes in
-// Ixdenex/MiddleWare/wsCardSvc.cs get only their constructor here), and the SecurityHeader SOAP
-// header. Written in the shape wsdl.exe gives them, from the operations' End methods.
+// www.mirolin.com) that its generated pieces name: the XxxCompleted events, their delegates and
+// event-argument classes (the 13 argument classes in Ixdenex/MiddleWare/wsCardSvc.cs get only their
+// constructor here), and the SecurityHeader SOAP header, in the shape wsdl.exe gives them.
 namespace Ixdenex.MiddleWare.Service
 {
     public partial class ThirdWebservice
