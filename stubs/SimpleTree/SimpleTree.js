@@ -1,7 +1,7 @@
 /*
  * Stand-in for the jQuery tree plug-in SimpleTree that the CylaNex API document page
- * (018 CylaNexBase.GetDoc) calls as $("#st_tree").SimpleTree({ dblclick: function (a) { ... } }).
- * Written from that page's use, not from the plug-in: each <li> of the nested lists is an item;
+ * (CylaNexBase.GetDoc) calls as $("#st_tree").SimpleTree({ dblclick: function (a) { ... } }).
+ * Not the plug-in's code: each <li> of the nested lists is an item;
  * a <ul> inside it or right after it holds its children, shown closed. Double-clicking an item
  * opens or closes its children and calls dblclick with the item's link, which carries
  * "hasChild" when it has children and "ref" (its target) otherwise.

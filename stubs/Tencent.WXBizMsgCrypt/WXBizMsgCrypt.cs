@@ -1,5 +1,5 @@
 // Stand-in for the WeChat Work message-crypto library's Tencent.WXBizMsgCrypt (not served by the
-// package registries here), written from its callers: DecryptMsg and EncryptJsonMsg on the
+// package registries here): DecryptMsg and EncryptJsonMsg on the
 // published scheme - the signature is the SHA-1 (hex) of token, timestamp, nonce and the cipher
 // text sorted and joined; the cipher text is AES-256-CBC (key = Base64(EncodingAESKey + "="),
 // IV = the key's first 16 bytes, PKCS#7 padding to 32 bytes) of 16 random bytes, the message

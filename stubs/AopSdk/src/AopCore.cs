@@ -1,5 +1,4 @@
-// Stand-in for the Alipay SDK core (Aop.Api), written from the callers in 010 and 011; not the
-// vendor's code. A request names its gateway method and carries biz_content (and files for an
+// Stand-in for the Alipay SDK core (Aop.Api); not the vendor's code. A request names its gateway method and carries biz_content (and files for an
 // upload); DefaultAopClient signs and posts it and reads the reply into the response type.
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
-// Stand-in for the AopSdk helper namespace, written from its one caller (010's ObmeNiaService
-// reads a posted JSON body with StreamToString).
+// Stand-in for the AopSdk helper namespace (the middleware service's ObmeNiaService reads a
+// posted JSON body with StreamToString).
 using System.IO;
 using System.Text;
 

@@ -1,5 +1,4 @@
-// Stand-in for the Alipay SDK's RSA signing (Aop.Api.Util), written from its callers; not the
-// vendor's code. Keys are Base64 text (PEM headers allowed): the private key PKCS#8 or PKCS#1,
+// Stand-in for the Alipay SDK's RSA signing (Aop.Api.Util); not the vendor's code. Keys are Base64 text (PEM headers allowed): the private key PKCS#8 or PKCS#1,
 // the public key X.509 SubjectPublicKeyInfo. RSA2 signs with SHA256withRSA, RSA with SHA1withRSA.
 using System;
 using System.Text;

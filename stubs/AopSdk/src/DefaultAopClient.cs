@@ -1,5 +1,4 @@
-// Stand-in for the Alipay SDK's DefaultAopClient (Aop.Api), written from its callers; not the
-// vendor's code. Execute builds the public gateway parameters (app_id, method, format, charset,
+// Stand-in for the Alipay SDK's DefaultAopClient (Aop.Api); not the vendor's code. Execute builds the public gateway parameters (app_id, method, format, charset,
 // sign_type, timestamp, version, app_auth_token, biz_content), signs the sorted "k=v&..." text
 // with the merchant's RSA private key (RSA2 = SHA256withRSA, RSA = SHA1withRSA), posts them to the
 // server URL (multipart when the request carries files), and reads the "<method>_response" node

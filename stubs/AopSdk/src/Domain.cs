@@ -1,5 +1,5 @@
-// Stand-in for the Alipay SDK model classes (Aop.Api.Domain) that 010 and 011 use, written from
-// their callers.
+// Stand-in for the Alipay SDK model classes (Aop.Api.Domain) that the middleware service and its
+// window use.
 namespace Aop.Api.Domain
 {
     /// <summary>One funding channel of a payment (fund_bill_list item).</summary>
@@ -16,8 +16,8 @@ namespace Aop.Api.Domain
         public string BizId { get; set; }
         public string Status { get; set; }
         public string ResultDesc { get; set; }
-        // The order's shop details as the window's application query lists them (011
-        // AlipayHelper.QueryInformation).
+        // The order's shop details as the window's application query lists them
+        // (AlipayHelper.QueryInformation).
         public string province_code { get; set; }
         public string city_code { get; set; }
         public string district_code { get; set; }

@@ -1,4 +1,4 @@
-// Stand-in for the Alipay SDK's FileItem (Aop.Api.Util), written from its callers: a file sent
+// Stand-in for the Alipay SDK's FileItem (Aop.Api.Util): a file sent
 // as one part of a multipart gateway call.
 using System.IO;
 

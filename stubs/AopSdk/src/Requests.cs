@@ -1,5 +1,5 @@
-// Stand-in for the Alipay SDK requests (Aop.Api.Request) that 010 and 011 send, written from
-// their callers: each names its gateway method and carries biz_content.
+// Stand-in for the Alipay SDK requests (Aop.Api.Request) that the middleware service and its
+// window send: each names its gateway method and carries biz_content.
 using System.Collections.Generic;
 using Aop.Api.Response;
 using Aop.Api.Util;

@@ -1,5 +1,5 @@
-// Stand-in for the Alipay SDK responses (Aop.Api.Response) that 010 and 011 read, written from
-// their callers: the members they read, filled from the snake_case fields of the reply node.
+// Stand-in for the Alipay SDK responses (Aop.Api.Response) that the middleware service and its
+// window read: the members they read, filled from the snake_case fields of the reply node.
 using System.Collections.Generic;
 using Aop.Api.Domain;
 
@@ -130,7 +130,7 @@ namespace Aop.Api.Response
         public string CommenceDate { get; set; }
         public string ExpireDate { get; set; }
         // Order, photo and account fields of the shop detail that the window's Alipay shop
-        // screens copy (011 AlipayHelper.GetAlipayShopInfo).
+        // screens copy (AlipayHelper.GetAlipayShopInfo).
         public string LogisticsManagerId { get; set; }
         public string LogisticsManagerTel { get; set; }
         public string FrontCounterPhoto { get; set; }
