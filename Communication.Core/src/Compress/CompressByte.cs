@@ -11,15 +11,15 @@ namespace Communication.Core.Compress
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static byte[] CompressBytes(byte[] bytes)
         {
-            using (MemoryStream stream2 = new MemoryStream())
+            using (MemoryStream output = new MemoryStream())
             {
                 // The GZip stream must be disposed before ToArray so its final block and footer
                 // are written. ToArray still works after the MemoryStream is closed.
-                using (GZipStream stream = new GZipStream(stream2, CompressionMode.Compress))
+                using (GZipStream stream = new GZipStream(output, CompressionMode.Compress))
                 {
                     stream.Write(bytes, 0, bytes.Length);
                 }
-                return stream2.ToArray();
+                return output.ToArray();
             }
         }
 
@@ -30,10 +30,10 @@ namespace Communication.Core.Compress
             {
                 // leaveOpen keeps the MemoryStream open after Close. Close writes the last Deflate
                 // block, so ToArray must come after it.
-                using (DeflateStream stream2 = new DeflateStream(stream, CompressionMode.Compress, true))
+                using (DeflateStream deflate = new DeflateStream(stream, CompressionMode.Compress, true))
                 {
-                    stream2.Write(data, 0, data.Length);
-                    stream2.Close();
+                    deflate.Write(data, 0, data.Length);
+                    deflate.Close();
                 }
                 return stream.ToArray();
             }
@@ -51,22 +51,22 @@ namespace Communication.Core.Compress
                 if (mode == CompressionMode.Compress)
                 {
                     using (MemoryStream stream = new MemoryStream())
-                    using (DeflateStream stream2 = new DeflateStream(stream, mode, true))
+                    using (DeflateStream deflate = new DeflateStream(stream, mode, true))
                     {
-                        stream2.Write(data, 0, data.Length);
-                        stream2.Close();
+                        deflate.Write(data, 0, data.Length);
+                        deflate.Close();
                         // The bytes are read only after Close so the final block is included.
                         return stream.ToArray();
                     }
                 }
-                using (MemoryStream stream3 = new MemoryStream())
+                using (MemoryStream input = new MemoryStream())
                 {
-                    stream3.Write(data, 0, data.Length);
-                    stream3.Flush();
+                    input.Write(data, 0, data.Length);
+                    input.Flush();
                     // Rewinds so the decompressor reads the copied input from its start.
-                    stream3.Position = 0L;
-                    using (DeflateStream stream4 = new DeflateStream(stream3, mode, true))
-                    using (MemoryStream stream5 = new MemoryStream())
+                    input.Position = 0L;
+                    using (DeflateStream deflate = new DeflateStream(input, mode, true))
+                    using (MemoryStream output = new MemoryStream())
                     {
                         // Output is copied in 1024-byte chunks until Read returns 0.
                         int count = 0x400;
@@ -74,16 +74,16 @@ namespace Communication.Core.Compress
                         int read = 0;
                         do
                         {
-                            read = stream4.Read(buffer, 0, count);
+                            read = deflate.Read(buffer, 0, count);
                             if (read == 0)
                             {
-                                read = stream4.Read(buffer, 0, count);
+                                read = deflate.Read(buffer, 0, count);
                             }
-                            stream5.Write(buffer, 0, read);
+                            output.Write(buffer, 0, read);
                         }
                         while (read != 0);
-                        stream4.Close();
-                        return stream5.ToArray();
+                        deflate.Close();
+                        return output.ToArray();
                     }
                 }
             }
@@ -105,23 +105,23 @@ namespace Communication.Core.Compress
                 stream.Write(data, 0, data.Length);
                 stream.Flush();
                 stream.Position = 0L;
-                DeflateStream stream2 = new DeflateStream(stream, CompressionMode.Decompress, true);
-                MemoryStream stream3 = new MemoryStream();
+                DeflateStream deflate = new DeflateStream(stream, CompressionMode.Decompress, true);
+                MemoryStream output = new MemoryStream();
                 int count = 0x400;
                 byte[] buffer = new byte[count];
-                int num2 = 0;
+                int read = 0;
                 do
                 {
-                    num2 = stream2.Read(buffer, 0, count);
-                    if (num2 == 0)
+                    read = deflate.Read(buffer, 0, count);
+                    if (read == 0)
                     {
-                        num2 = stream2.Read(buffer, 0, count);
+                        read = deflate.Read(buffer, 0, count);
                     }
-                    stream3.Write(buffer, 0, num2);
+                    output.Write(buffer, 0, read);
                 }
-                while (num2 != 0);
-                stream2.Close();
-                return stream3.ToArray();
+                while (read != 0);
+                deflate.Close();
+                return output.ToArray();
             }
         }
     }

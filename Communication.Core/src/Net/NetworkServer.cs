@@ -255,9 +255,9 @@ namespace Communication.Core.Net
                         serverSocket.Close();
 
                     }
-                    catch (Exception ex2)
+                    catch (Exception closeError)
                     {
-                        this.OnErrorReceived("NetError005", ex2);
+                        this.OnErrorReceived("NetError005", closeError);
                     }
                 }
 

@@ -197,7 +197,7 @@ namespace Communication.Core.Socket.Client
         /// The lock object is static, so all instances share one lock when refreshing the session
         /// time.
         /// </summary>
-        private static object obj;
+        private static object refreshLock;
 
         protected ArraySegment<byte> BomBytes;
         #endregion
@@ -205,7 +205,7 @@ namespace Communication.Core.Socket.Client
 
         static CommunicationClient()
         {
-            obj = new object();
+            refreshLock = new object();
         }
 
         public CommunicationClient()
@@ -228,7 +228,7 @@ namespace Communication.Core.Socket.Client
         /// </summary>
         public void RefreshSession()
         {
-            lock (obj)
+            lock (refreshLock)
             {
                 LastRefreshDateTime = DateTime.Now;
             }

@@ -59,7 +59,7 @@ namespace Communication.Core.Socket.Server
         /// </summary>
         private int _BEATTIM;
 
-        private static object obj = new object();
+        private static object sessionLock = new object();
         private static object refObj = new object();
         private static object keepliveObj = new object();
 
@@ -142,7 +142,7 @@ namespace Communication.Core.Socket.Server
             try
             {
                 //对客户端session进行线程安全操作，防止多线程下出现异常
-                lock (obj)
+                lock (sessionLock)
                 {
                     // Walks from the last index down and rebuilds the value list on each pass.
                     // DoStop here only closes the socket. The entry is removed later by the
