@@ -12,28 +12,27 @@ namespace App.Interpreter
 		public override void Execute(VmFrame vmContext, Instruction instruction, out ExecutionState state)
 		{
 			StackValue value = vmContext.Stack.Pop();
-			object obj = value.Get();
-			bool flag = false;
+			object operand = value.Get();
+			bool jump = false;
 			// Null is checked first, so it jumps before any type test.
-			if (obj == null)
+			if (operand == null)
 			{
-				flag = true;
+				jump = true;
 			}
 			else if (value.IsOfTypeBool())
 			{
-				flag = !Convert.ToBoolean(obj);
+				jump = !Convert.ToBoolean(operand);
 			}
 			else if (value.IsOfTypeNumber())
 			{
-				flag = (ToDouble(obj) == 0);
+				jump = (ToDouble(operand) == 0);
 			}
-			// A non-null value that is neither bool nor number leaves flag false and falls
+			// A non-null value that is neither bool nor number leaves jump false and falls
 			// through.
-			if (flag)
+			if (jump)
 			{
 				int index = (int)instruction.Operand.Get();
-				int num = vmContext.CalInstructionIndex(index);
-				vmContext.InstructionIndex = num;
+				vmContext.InstructionIndex = vmContext.CalInstructionIndex(index);
 			}
 			else
 			{

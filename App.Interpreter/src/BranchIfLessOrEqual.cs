@@ -15,101 +15,100 @@ namespace App.Interpreter
 
 		public override void Execute(VmFrame vmContext, Instruction instruction, out ExecutionState state)
 		{
-			StackValue value = vmContext.Stack.Pop();
-			StackValue value2 = vmContext.Stack.Pop();
-			bool flag = false;
-			if (value2.IsOfTypeInt16())
+			StackValue right = vmContext.Stack.Pop();
+			StackValue left = vmContext.Stack.Pop();
+			bool jump = false;
+			if (left.IsOfTypeInt16())
 			{
 				// The right operand is widened to double, so 2.5 compares as 2.5
 				// against a short.
-				flag = ((short)value2.Get() <= ToDouble(value.Get()));
+				jump = ((short)left.Get() <= ToDouble(right.Get()));
 			}
-			else if (value2.IsOfTypeInt32())
+			else if (left.IsOfTypeInt32())
 			{
-				flag = ((int)value2.Get() <= Convert.ToInt32(value.Get()));
+				jump = ((int)left.Get() <= Convert.ToInt32(right.Get()));
 			}
-			else if (value2.IsOfTypeInt64())
+			else if (left.IsOfTypeInt64())
 			{
-				flag = ((long)value2.Get() <= Convert.ToInt64(value.Get()));
+				jump = ((long)left.Get() <= Convert.ToInt64(right.Get()));
 			}
-			else if (value2.IsOfTypeUShort())
+			else if (left.IsOfTypeUShort())
 			{
-				flag = ((ushort)value2.Get() <= Convert.ToUInt16(value.Get()));
+				jump = ((ushort)left.Get() <= Convert.ToUInt16(right.Get()));
 			}
-			else if (value2.IsOfTypeUInt32())
+			else if (left.IsOfTypeUInt32())
 			{
-				if (value.IsOfTypeUInt32())
+				if (right.IsOfTypeUInt32())
 				{
-					flag = ((uint)value2.Get() <= Convert.ToUInt32(value.Get()));
+					jump = ((uint)left.Get() <= Convert.ToUInt32(right.Get()));
 				}
 				else
 				{
-					flag = ((uint)value2.Get() <= (uint)Convert.ToInt32(value.Get()));
+					jump = ((uint)left.Get() <= (uint)Convert.ToInt32(right.Get()));
 				}
 			}
-			else if (value2.IsOfTypeLong())
+			else if (left.IsOfTypeLong())
 			{
-				if (value.IsOfTypeLong())
+				if (right.IsOfTypeLong())
 				{
-					flag = ((ulong)value2.Get() <= Convert.ToUInt64(value.Get()));
+					jump = ((ulong)left.Get() <= Convert.ToUInt64(right.Get()));
 				}
 				else
 				{
 					// A right operand that isn't a ulong is converted to long, and negatives wrap
 					// to huge unsigned values.
-					flag = ((ulong)value2.Get() <= (ulong)Convert.ToInt64(value.Get()));
+					jump = ((ulong)left.Get() <= (ulong)Convert.ToInt64(right.Get()));
 				}
 			}
-			else if (value2.IsOfTypeDouble())
+			else if (left.IsOfTypeDouble())
 			{
 				// NaN makes the test false, so execution continues at the next instruction.
-				if (double.IsNaN((double)value2.Get()) || double.IsNaN(Convert.ToDouble(value.Get())))
+				if (double.IsNaN((double)left.Get()) || double.IsNaN(Convert.ToDouble(right.Get())))
 				{
-					flag = false;
+					jump = false;
 				}
 				else
 				{
-					flag = ((double)value2.Get() <= Convert.ToDouble(value.Get()));
+					jump = ((double)left.Get() <= Convert.ToDouble(right.Get()));
 				}
 			}
-			else if (value2.IsOfTypeByte())
+			else if (left.IsOfTypeByte())
 			{
-				flag = ((byte)value2.Get() <= ToDouble(value.Get()));
+				jump = ((byte)left.Get() <= ToDouble(right.Get()));
 			}
-			else if (value2.IsOfTypeDecimal())
+			else if (left.IsOfTypeDecimal())
 			{
-				flag = ((decimal)value2.Get() <= Convert.ToDecimal(value.Get()));
+				jump = ((decimal)left.Get() <= Convert.ToDecimal(right.Get()));
 			}
-			else if (value2.IsOfTypeSByte())
+			else if (left.IsOfTypeSByte())
 			{
-				flag = ((sbyte)value2.Get() <= Convert.ToSByte(value.Get()));
+				jump = ((sbyte)left.Get() <= Convert.ToSByte(right.Get()));
 			}
-			else if (value2.IsOfTypeFloat())
+			else if (left.IsOfTypeFloat())
 			{
-				if (float.IsNaN((float)value2.Get()) || float.IsNaN(Convert.ToSingle(value.Get())))
+				if (float.IsNaN((float)left.Get()) || float.IsNaN(Convert.ToSingle(right.Get())))
 				{
-					flag = false;
+					jump = false;
 				}
 				else
 				{
-					flag = ((float)value2.Get() <= Convert.ToSingle(value.Get()));
+					jump = ((float)left.Get() <= Convert.ToSingle(right.Get()));
 				}
 			}
 			else
 			{
-				if (!value2.IsOfTypeChar())
+				if (!left.IsOfTypeChar())
 				{
 					// A left operand of any other type stops execution here rather than falling
 					// through.
 					throw new InvalidOperationException("what is this?");
 				}
-				flag = ((char)value2.Get() <= Convert.ToChar(value.Get()));
+				jump = ((char)left.Get() <= Convert.ToChar(right.Get()));
 			}
-			if (flag)
+			if (jump)
 			{
 				int index = (int)instruction.Operand.Get();
-				int num = vmContext.CalInstructionIndex(index);
-				vmContext.InstructionIndex = num;
+				vmContext.InstructionIndex = vmContext.CalInstructionIndex(index);
 			}
 			else
 			{

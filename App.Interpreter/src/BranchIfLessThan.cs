@@ -17,98 +17,97 @@ namespace App.Interpreter
 		{
 			// Popped first, this is the right-hand operand. Both values are consumed whichever way
 			// the branch goes.
-			StackValue value = vmContext.Stack.Pop();
-			StackValue value2 = vmContext.Stack.Pop();
-			bool flag = false;
-			if (value2.IsOfTypeInt16())
+			StackValue right = vmContext.Stack.Pop();
+			StackValue left = vmContext.Stack.Pop();
+			bool jump = false;
+			if (left.IsOfTypeInt16())
 			{
-				flag = ((short)value2.Get() < ToDouble(value.Get()));
+				jump = ((short)left.Get() < ToDouble(right.Get()));
 			}
-			else if (value2.IsOfTypeInt32())
+			else if (left.IsOfTypeInt32())
 			{
 				// A null right operand converts to 0 here, so comparing against null tests against
 				// 0.
-				flag = ((int)value2.Get() < Convert.ToInt32(value.Get()));
+				jump = ((int)left.Get() < Convert.ToInt32(right.Get()));
 			}
-			else if (value2.IsOfTypeInt64())
+			else if (left.IsOfTypeInt64())
 			{
-				flag = ((long)value2.Get() < Convert.ToInt64(value.Get()));
+				jump = ((long)left.Get() < Convert.ToInt64(right.Get()));
 			}
-			else if (value2.IsOfTypeUShort())
+			else if (left.IsOfTypeUShort())
 			{
-				flag = ((ushort)value2.Get() < Convert.ToUInt16(value.Get()));
+				jump = ((ushort)left.Get() < Convert.ToUInt16(right.Get()));
 			}
-			else if (value2.IsOfTypeUInt32())
+			else if (left.IsOfTypeUInt32())
 			{
-				if (value.IsOfTypeUInt32())
+				if (right.IsOfTypeUInt32())
 				{
-					flag = ((uint)value2.Get() < Convert.ToUInt32(value.Get()));
+					jump = ((uint)left.Get() < Convert.ToUInt32(right.Get()));
 				}
 				else
 				{
-					flag = ((uint)value2.Get() < (uint)Convert.ToInt32(value.Get()));
+					jump = ((uint)left.Get() < (uint)Convert.ToInt32(right.Get()));
 				}
 			}
-			else if (value2.IsOfTypeLong())
+			else if (left.IsOfTypeLong())
 			{
-				if (value.IsOfTypeLong())
+				if (right.IsOfTypeLong())
 				{
-					flag = ((ulong)value2.Get() < Convert.ToUInt64(value.Get()));
+					jump = ((ulong)left.Get() < Convert.ToUInt64(right.Get()));
 				}
 				else
 				{
 					// The left value is unboxed as ulong and the right converted to long. A right
 					// operand of -1 becomes 18446744073709551615, so nearly every left value is below it.
-					flag = ((ulong)value2.Get() < (ulong)Convert.ToInt64(value.Get()));
+					jump = ((ulong)left.Get() < (ulong)Convert.ToInt64(right.Get()));
 				}
 			}
-			else if (value2.IsOfTypeDouble())
+			else if (left.IsOfTypeDouble())
 			{
-				if (double.IsNaN((double)value2.Get()) || double.IsNaN(Convert.ToDouble(value.Get())))
+				if (double.IsNaN((double)left.Get()) || double.IsNaN(Convert.ToDouble(right.Get())))
 				{
-					flag = false;
-				}
-				else
-				{
-					flag = ((double)value2.Get() < Convert.ToDouble(value.Get()));
-				}
-			}
-			else if (value2.IsOfTypeByte())
-			{
-				flag = ((byte)value2.Get() < ToDouble(value.Get()));
-			}
-			else if (value2.IsOfTypeDecimal())
-			{
-				flag = ((decimal)value2.Get() < Convert.ToDecimal(value.Get()));
-			}
-			else if (value2.IsOfTypeSByte())
-			{
-				flag = ((sbyte)value2.Get() < Convert.ToSByte(value.Get()));
-			}
-			else if (value2.IsOfTypeFloat())
-			{
-				if (float.IsNaN((float)value2.Get()) || float.IsNaN(Convert.ToSingle(value.Get())))
-				{
-					flag = false;
+					jump = false;
 				}
 				else
 				{
-					flag = ((float)value2.Get() < Convert.ToSingle(value.Get()));
+					jump = ((double)left.Get() < Convert.ToDouble(right.Get()));
+				}
+			}
+			else if (left.IsOfTypeByte())
+			{
+				jump = ((byte)left.Get() < ToDouble(right.Get()));
+			}
+			else if (left.IsOfTypeDecimal())
+			{
+				jump = ((decimal)left.Get() < Convert.ToDecimal(right.Get()));
+			}
+			else if (left.IsOfTypeSByte())
+			{
+				jump = ((sbyte)left.Get() < Convert.ToSByte(right.Get()));
+			}
+			else if (left.IsOfTypeFloat())
+			{
+				if (float.IsNaN((float)left.Get()) || float.IsNaN(Convert.ToSingle(right.Get())))
+				{
+					jump = false;
+				}
+				else
+				{
+					jump = ((float)left.Get() < Convert.ToSingle(right.Get()));
 				}
 			}
 			else
 			{
-				if (!value2.IsOfTypeChar())
+				if (!left.IsOfTypeChar())
 				{
 					throw new InvalidOperationException("what is this?");
 				}
-				flag = ((char)value2.Get() < Convert.ToChar(value.Get()));
+				jump = ((char)left.Get() < Convert.ToChar(right.Get()));
 			}
-			if (flag)
+			if (jump)
 			{
 				int index = (int)instruction.Operand.Get();
-				int num = vmContext.CalInstructionIndex(index);
-				vmContext.InstructionIndex = num;
+				vmContext.InstructionIndex = vmContext.CalInstructionIndex(index);
 			}
 			else
 			{

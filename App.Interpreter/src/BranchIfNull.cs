@@ -11,13 +11,12 @@ namespace App.Interpreter
 		{
 			// The value is consumed whichever way the branch goes.
 			StackValue value = vmContext.Stack.Pop();
-			object obj = value.Get();
+			object operand = value.Get();
 			// Only null jumps. A boxed 0 or false still falls through.
-			if (obj == null)
+			if (operand == null)
 			{
 				int index = (int)instruction.Operand.Get();
-				int num = vmContext.CalInstructionIndex(index);
-				vmContext.InstructionIndex = num;
+				vmContext.InstructionIndex = vmContext.CalInstructionIndex(index);
 			}
 			else
 			{

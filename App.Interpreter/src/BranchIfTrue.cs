@@ -12,27 +12,26 @@ namespace App.Interpreter
 		public override void Execute(VmFrame vmContext, Instruction instruction, out ExecutionState state)
 		{
 			StackValue value = vmContext.Stack.Pop();
-			object obj = value.Get();
-			bool flag = false;
+			object operand = value.Get();
+			bool jump = false;
 			if (value.IsOfTypeBool())
 			{
-				flag = Convert.ToBoolean(obj);
+				jump = Convert.ToBoolean(operand);
 			}
 			else if (value.IsOfTypeNumber())
 			{
 				// Numbers are compared against zero as doubles, so any nonzero fraction
 				// counts as true.
-				flag = (ToDouble(obj) != 0);
+				jump = (ToDouble(operand) != 0);
 			}
-			else if (obj != null)
+			else if (operand != null)
 			{
-				flag = true;
+				jump = true;
 			}
-			if (flag)
+			if (jump)
 			{
 				int index = (int)instruction.Operand.Get();
-				int num = vmContext.CalInstructionIndex(index);
-				vmContext.InstructionIndex = num;
+				vmContext.InstructionIndex = vmContext.CalInstructionIndex(index);
 			}
 			else
 			{

@@ -22,59 +22,59 @@ namespace App.Interpreter
 		public override void Execute(VmFrame vmContext, Instruction instruction, out ExecutionState state)
 		{
 			// The operand must be a boxed int, since this is an unbox rather than a conversion.
-			int num = (int)instruction.Operand.GetValue();
-			StackValue a2d = vmContext.Stack.Pop();
+			int target = (int)instruction.Operand.GetValue();
+			StackValue source = vmContext.Stack.Pop();
 			// Bit value 4 of Flags only affects codes 1-4. Codes 5-8 ignore it.
 			bool isUnsigned = (instruction.Flags & 4u) != 0u;
 			// Each check must match the boxed type exactly. The cast after it is an unbox, which
 			// throws InvalidCastException for any other type, even one that would convert.
-			if (a2d.IsInt16())
+			if (source.IsInt16())
 			{
-				PushInt16(vmContext.Stack, (short)a2d.GetValue(), num, isUnsigned);
+				PushInt16(vmContext.Stack, (short)source.GetValue(), target, isUnsigned);
 			}
-			else if (a2d.IsInt32())
+			else if (source.IsInt32())
 			{
-				PushInt32(vmContext.Stack, (int)a2d.GetValue(), num, isUnsigned);
+				PushInt32(vmContext.Stack, (int)source.GetValue(), target, isUnsigned);
 			}
-			else if (a2d.IsInt64())
+			else if (source.IsInt64())
 			{
-				PushInt64(vmContext.Stack, (long)a2d.GetValue(), num, isUnsigned);
+				PushInt64(vmContext.Stack, (long)source.GetValue(), target, isUnsigned);
 			}
-			else if (a2d.IsUInt16())
+			else if (source.IsUInt16())
 			{
-				PushUInt16(vmContext.Stack, (ushort)a2d.GetValue(), num, isUnsigned);
+				PushUInt16(vmContext.Stack, (ushort)source.GetValue(), target, isUnsigned);
 			}
-			else if (a2d.IsUInt32())
+			else if (source.IsUInt32())
 			{
-				PushUInt32(vmContext.Stack, (uint)a2d.GetValue(), num, isUnsigned);
+				PushUInt32(vmContext.Stack, (uint)source.GetValue(), target, isUnsigned);
 			}
-			else if (a2d.IsUInt64())
+			else if (source.IsUInt64())
 			{
-				PushUInt64(vmContext.Stack, (ulong)a2d.GetValue(), num, isUnsigned);
+				PushUInt64(vmContext.Stack, (ulong)source.GetValue(), target, isUnsigned);
 			}
-			else if (a2d.IsDouble())
+			else if (source.IsDouble())
 			{
-				PushDouble(vmContext.Stack, (double)a2d.GetValue(), num, isUnsigned);
+				PushDouble(vmContext.Stack, (double)source.GetValue(), target, isUnsigned);
 			}
-			else if (a2d.IsByte())
+			else if (source.IsByte())
 			{
-				PushByte(vmContext.Stack, (byte)a2d.GetValue(), num, isUnsigned);
+				PushByte(vmContext.Stack, (byte)source.GetValue(), target, isUnsigned);
 			}
-			else if (a2d.IsDecimal())
+			else if (source.IsDecimal())
 			{
-				PushDecimal(vmContext.Stack, (decimal)a2d.GetValue(), num, isUnsigned);
+				PushDecimal(vmContext.Stack, (decimal)source.GetValue(), target, isUnsigned);
 			}
-			else if (a2d.IsSByte())
+			else if (source.IsSByte())
 			{
-				PushSByte(vmContext.Stack, (sbyte)a2d.GetValue(), num, isUnsigned);
+				PushSByte(vmContext.Stack, (sbyte)source.GetValue(), target, isUnsigned);
 			}
-			else if (a2d.IsSingle())
+			else if (source.IsSingle())
 			{
-				PushSingle(vmContext.Stack, (float)a2d.GetValue(), num, isUnsigned);
+				PushSingle(vmContext.Stack, (float)source.GetValue(), target, isUnsigned);
 			}
-			else if (a2d.IsChar())
+			else if (source.IsChar())
 			{
-				PushChar(vmContext.Stack, (char)a2d.GetValue(), num, isUnsigned);
+				PushChar(vmContext.Stack, (char)source.GetValue(), target, isUnsigned);
 			}
 			// If no type check matched, the popped value is dropped and nothing is pushed. The
 			// instruction index still advances, so the stack ends one value shorter.
@@ -428,39 +428,39 @@ namespace App.Interpreter
 		/// unchecked context. So 300m to byte throws, where int 300 wraps to 44. Fractions are cut
 		/// toward zero: 2.7m gives 2.
 		/// </summary>
-		private static void PushDecimal(ValueStack stack, decimal value2, int target, bool isUnsigned)
+		private static void PushDecimal(ValueStack stack, decimal value, int target, bool isUnsigned)
 		{
 			switch (target)
 			{
 			case 1:
-				stack.Push(isUnsigned ? (object)(byte)value2 : (object)(sbyte)value2);
+				stack.Push(isUnsigned ? (object)(byte)value : (object)(sbyte)value);
 				break;
 			case 2:
-				stack.Push(isUnsigned ? (object)(ushort)value2 : (object)(short)value2);
+				stack.Push(isUnsigned ? (object)(ushort)value : (object)(short)value);
 				break;
 			case 3:
-				stack.Push(isUnsigned ? (object)(uint)value2 : (object)(int)value2);
+				stack.Push(isUnsigned ? (object)(uint)value : (object)(int)value);
 				break;
 			case 4:
-				stack.Push(isUnsigned ? (object)(ulong)value2 : (object)(long)value2);
+				stack.Push(isUnsigned ? (object)(ulong)value : (object)(long)value);
 				break;
 			case 5:
-				stack.Push((object)(byte)value2);
+				stack.Push((object)(byte)value);
 				break;
 			case 6:
-				stack.Push((object)(ushort)value2);
+				stack.Push((object)(ushort)value);
 				break;
 			case 7:
-				stack.Push((object)(uint)value2);
+				stack.Push((object)(uint)value);
 				break;
 			case 8:
-				stack.Push((object)(ulong)value2);
+				stack.Push((object)(ulong)value);
 				break;
 			case 9:
-				stack.Push((object)(double)value2);
+				stack.Push((object)(double)value);
 				break;
 			case 10:
-				stack.Push((object)(float)value2);
+				stack.Push((object)(float)value);
 				break;
 			case 11:
 				stack.Push((StackValue)null);
@@ -512,39 +512,39 @@ namespace App.Interpreter
 		/// Conversions follow the same truncation and out-of-range rules as double. Under code 10
 		/// the value is returned unchanged.
 		/// </summary>
-		private static void PushSingle(ValueStack stack, float num9, int target, bool isUnsigned)
+		private static void PushSingle(ValueStack stack, float value, int target, bool isUnsigned)
 		{
 			switch (target)
 			{
 			case 1:
-				stack.Push(isUnsigned ? (object)(byte)num9 : (object)(sbyte)num9);
+				stack.Push(isUnsigned ? (object)(byte)value : (object)(sbyte)value);
 				break;
 			case 2:
-				stack.Push(isUnsigned ? (object)(ushort)num9 : (object)(short)num9);
+				stack.Push(isUnsigned ? (object)(ushort)value : (object)(short)value);
 				break;
 			case 3:
-				stack.Push(isUnsigned ? (object)(uint)num9 : (object)(int)num9);
+				stack.Push(isUnsigned ? (object)(uint)value : (object)(int)value);
 				break;
 			case 4:
-				stack.Push(isUnsigned ? (object)(ulong)num9 : (object)(long)num9);
+				stack.Push(isUnsigned ? (object)(ulong)value : (object)(long)value);
 				break;
 			case 5:
-				stack.Push((object)(byte)num9);
+				stack.Push((object)(byte)value);
 				break;
 			case 6:
-				stack.Push((object)(ushort)num9);
+				stack.Push((object)(ushort)value);
 				break;
 			case 7:
-				stack.Push((object)(uint)num9);
+				stack.Push((object)(uint)value);
 				break;
 			case 8:
-				stack.Push((object)(ulong)num9);
+				stack.Push((object)(ulong)value);
 				break;
 			case 9:
-				stack.Push((object)Convert.ToDouble(num9));
+				stack.Push((object)Convert.ToDouble(value));
 				break;
 			case 10:
-				stack.Push((object)Convert.ToSingle(num9));
+				stack.Push((object)Convert.ToSingle(value));
 				break;
 			case 11:
 				stack.Push((StackValue)null);
@@ -552,39 +552,39 @@ namespace App.Interpreter
 			}
 		}
 
-		private static void PushChar(ValueStack stack, char num10, int target, bool isUnsigned)
+		private static void PushChar(ValueStack stack, char value, int target, bool isUnsigned)
 		{
 			switch (target)
 			{
 			case 1:
-				stack.Push(isUnsigned ? (object)(byte)num10 : (object)(sbyte)num10);
+				stack.Push(isUnsigned ? (object)(byte)value : (object)(sbyte)value);
 				break;
 			case 2:
-				stack.Push(isUnsigned ? (object)(ushort)num10 : (object)(short)num10);
+				stack.Push(isUnsigned ? (object)(ushort)value : (object)(short)value);
 				break;
 			case 3:
-				stack.Push(isUnsigned ? (object)(uint)num10 : (object)(int)num10);
+				stack.Push(isUnsigned ? (object)(uint)value : (object)(int)value);
 				break;
 			case 4:
-				stack.Push(isUnsigned ? (object)(ulong)num10 : (object)(long)num10);
+				stack.Push(isUnsigned ? (object)(ulong)value : (object)(long)value);
 				break;
 			case 5:
-				stack.Push((object)(byte)num10);
+				stack.Push((object)(byte)value);
 				break;
 			case 6:
-				stack.Push((object)(ushort)num10);
+				stack.Push((object)(ushort)value);
 				break;
 			case 7:
-				stack.Push((object)(uint)num10);
+				stack.Push((object)(uint)value);
 				break;
 			case 8:
-				stack.Push((object)(ulong)num10);
+				stack.Push((object)(ulong)value);
 				break;
 			case 9:
-				stack.Push((object)(double)num10);
+				stack.Push((object)(double)value);
 				break;
 			case 10:
-				stack.Push((object)(float)num10);
+				stack.Push((object)(float)value);
 				break;
 			case 11:
 				stack.Push((StackValue)null);

@@ -13,8 +13,7 @@ namespace App.Interpreter
 		public override void Execute(VmFrame vmContext, Instruction instruction, out ExecutionState state)
 		{
 			int index = (int)instruction.Operand.Get();
-			int num = vmContext.CalInstructionIndex(index);
-			vmContext.InstructionIndex = num;
+			vmContext.InstructionIndex = vmContext.CalInstructionIndex(index);
 			state = ExecutionState.OK;
 		}
 	}
