@@ -57,12 +57,12 @@ namespace Ixdenex.MobileReport.Console
 			{
 				return "empty";
 			}
-			string text = "";
+			string summary = "";
 			for (int i = 0; i < ds.Tables.Count; i++)
 			{
-				text += $"{((i > 0) ? "," : "")}[{i}]:{ds.Tables[i].Rows.Count}行";
+				summary += $"{((i > 0) ? "," : "")}[{i}]:{ds.Tables[i].Rows.Count}行";
 			}
-			return text;
+			return summary;
 		}
 
 		private static BasicHttpBinding GetBinding()
@@ -309,10 +309,10 @@ namespace Ixdenex.MobileReport.Console
 									}
 								}
 							}
-							catch (Exception ex2)
+							catch (Exception ex)
 							{
-								LogHelper.WriteLog("手机报表运行异常2", ex2.ToString());
-								LogHelper.WriteErrorLog("[手机报表运行异常2]", ex2.Message);
+								LogHelper.WriteLog("手机报表运行异常2", ex.ToString());
+								LogHelper.WriteErrorLog("[手机报表运行异常2]", ex.Message);
 								GlobalHelper.ReRun();
 							}
 						}).Start();
@@ -389,17 +389,17 @@ namespace Ixdenex.MobileReport.Console
 								}
 							}
 						}
-						catch (Exception ex3)
+						catch (Exception ex)
 						{
-							LogHelper.WriteErrorLog("[手机报表运行异常3]", ex3.Message);
+							LogHelper.WriteErrorLog("[手机报表运行异常3]", ex.Message);
 							GlobalHelper.ReRun();
 						}
 					}).Start();
 				}
 			}
-			catch (Exception ex4)
+			catch (Exception ex)
 			{
-				LogHelper.WriteErrorLog("[手机报表严重错误]", ex4.ToString());
+				LogHelper.WriteErrorLog("[手机报表严重错误]", ex.ToString());
 			}
 		}
 
@@ -456,7 +456,7 @@ namespace Ixdenex.MobileReport.Console
 
 		private void HttpStartLine(HttpMobileReport.MobileReportActionServiceChannel proxy, string serialNo, string token)
 		{
-			StringBuilder stringBuilder = null;
+			StringBuilder requestLog = null;
 			try
 			{
 				byte[] actionBytes = null;
@@ -481,8 +481,8 @@ namespace Ixdenex.MobileReport.Console
 				ClientMobileReportResult<ActionBase> clientMobileReportResult = JsonTools.ByteToObject<ClientMobileReportResult<ActionBase>>(actionBytes);
 				if (!((ClientMobileReportResult)clientMobileReportResult).State)
 				{
-					stringBuilder = new StringBuilder();
-					stringBuilder.Append("获取用户操作请求发生错误，错误信息：").Append(((ClientMobileReportResult)clientMobileReportResult).Message);
+					requestLog = new StringBuilder();
+					requestLog.Append("获取用户操作请求发生错误，错误信息：").Append(((ClientMobileReportResult)clientMobileReportResult).Message);
 					LogHelper.WriteErrorLog("[手机报表一般错误]", "获取用户操作请求发生错误，错误信息：" + ((ClientMobileReportResult)clientMobileReportResult).Message);
 				}
 				else
@@ -491,7 +491,7 @@ namespace Ixdenex.MobileReport.Console
 					{
 						return;
 					}
-					stringBuilder = new StringBuilder();
+					requestLog = new StringBuilder();
 					lastDateTime = DateTime.Now;
 					List<SqlParameter> parameters = new List<SqlParameter>();
 					if (clientMobileReportResult.Result.Request.SqlParameters != null)
@@ -502,7 +502,7 @@ namespace Ixdenex.MobileReport.Console
 						}
 					}
 					ActionBase action = clientMobileReportResult.Result;
-					stringBuilder.Append("Request ").Append(action.Guid).Append(": ")
+					requestLog.Append("Request ").Append(action.Guid).Append(": ")
 						.Append(GetActionRequestText(action));
 					IDbTransaction dbTransaction = null;
 					IDbConnection conn = null;
@@ -512,7 +512,7 @@ namespace Ixdenex.MobileReport.Console
 						conn = dbTransaction.Connection;
 						DataSet dataSet = GlobalHelper.GetDBHelper().ExecuteDataSet(dbTransaction, clientMobileReportResult.Result.Request.Command, parameters.ToArray());
 						dbTransaction.Commit();
-						stringBuilder.AppendLine().Append("Response:").Append(GetDatasetText(dataSet));
+						requestLog.AppendLine().Append("Response:").Append(GetDatasetText(dataSet));
 						if (clientMobileReportResult.Result.sidePagination == "server")
 						{
 							DataSet pageDataSet = dataSet.Clone();
@@ -613,7 +613,7 @@ namespace Ixdenex.MobileReport.Console
 						}
 						clientMobileReportResult.Result.Response.ResultTotalLength = clientMobileReportResult.Result.Response.Result.Count;
 					}
-					catch (Exception ex2)
+					catch (Exception ex)
 					{
 						try
 						{
@@ -622,12 +622,12 @@ namespace Ixdenex.MobileReport.Console
 						catch
 						{
 						}
-						stringBuilder.AppendLine().Append("Error:").Append(ex2);
+						requestLog.AppendLine().Append("Error:").Append(ex);
 						clientMobileReportResult.Result.Response = new ActionResultBase
 						{
 							Result = null,
 							ResultState = false,
-							Message = "执行操作请求发生错误，错误信息：" + ex2.Message.Replace("'", "").Replace("/", "").Replace("\\", "")
+							Message = "执行操作请求发生错误，错误信息：" + ex.Message.Replace("'", "").Replace("/", "").Replace("\\", "")
 								.Replace("'", "")
 								.Replace("\"", "")
 								.Replace("\r", "")
@@ -653,7 +653,7 @@ namespace Ixdenex.MobileReport.Console
 							{
 								clientMobileReportResult.Result.Response.Result = resultBytes.GetRange(i * byteUnit, resultBytes.Count - i * byteUnit);
 							}
-							stringBuilder.AppendLine().Append("set result:").Append(clientMobileReportResult.Result.Guid);
+							requestLog.AppendLine().Append("set result:").Append(clientMobileReportResult.Result.Guid);
 							if (!proxy.SetAction(JsonTools.Compression(JsonTools.ObjectToByte(clientMobileReportResult.Result), CompressionMode.Compress), isCompress: true).State)
 							{
 								return;
@@ -663,29 +663,29 @@ namespace Ixdenex.MobileReport.Console
 					}
 					else
 					{
-						stringBuilder.AppendLine().Append("set result:").Append(clientMobileReportResult.Result.Guid);
+						requestLog.AppendLine().Append("set result:").Append(clientMobileReportResult.Result.Guid);
 						proxy.SetAction(JsonTools.Compression(JsonTools.ObjectToByte(clientMobileReportResult.Result), CompressionMode.Compress), isCompress: true);
 					}
 				}
 			}
-			catch (Exception ex3)
+			catch (Exception ex)
 			{
-				if (stringBuilder == null)
+				if (requestLog == null)
 				{
-					stringBuilder = new StringBuilder();
+					requestLog = new StringBuilder();
 				}
-				stringBuilder.AppendLine().Append("Error").Append(ex3);
+				requestLog.AppendLine().Append("Error").Append(ex);
 				if (!WriteExceptioned)
 				{
-					LogHelper.WriteErrorLog("[手机报表一般错误]", "执行用户操作发生异常，错误信息：" + ex3.ToString());
+					LogHelper.WriteErrorLog("[手机报表一般错误]", "执行用户操作发生异常，错误信息：" + ex.ToString());
 					WriteExceptioned = true;
 				}
 			}
 			finally
 			{
-				if (stringBuilder != null)
+				if (requestLog != null)
 				{
-					LogHelper.WriteLog("HttpStartLine", stringBuilder.ToString());
+					LogHelper.WriteLog("HttpStartLine", requestLog.ToString());
 				}
 			}
 		}
@@ -732,12 +732,12 @@ namespace Ixdenex.MobileReport.Console
 					}
 				}
 			}
-			catch (Exception ex2)
+			catch (Exception ex)
 			{
-				LogHelper.WriteLog("HttpStartLines proxy.GetActions Error2", ex2.ToString());
+				LogHelper.WriteLog("HttpStartLines proxy.GetActions Error2", ex.ToString());
 				if (!WriteExceptioned)
 				{
-					LogHelper.WriteErrorLog("[手机报表一般错误]", "执行用户操作发生异常，错误信息：" + ex2.ToString());
+					LogHelper.WriteErrorLog("[手机报表一般错误]", "执行用户操作发生异常，错误信息：" + ex.ToString());
 					WriteExceptioned = true;
 				}
 			}
@@ -745,7 +745,7 @@ namespace Ixdenex.MobileReport.Console
 
 		private void HttpStartLinesAction(HttpMobileReport.MobileReportActionServiceChannel proxy, string serialNo, ActionBase action)
 		{
-			StringBuilder stringBuilder = null;
+			StringBuilder requestLog = null;
 			try
 			{
 				lastDateTime = DateTime.Now;
@@ -757,8 +757,8 @@ namespace Ixdenex.MobileReport.Console
 						parameters.Add(sqlParameter.ToSqlParameter());
 					}
 				}
-				stringBuilder = new StringBuilder();
-				stringBuilder.Append("Request ").Append(action.Guid).Append(": ")
+				requestLog = new StringBuilder();
+				requestLog.Append("Request ").Append(action.Guid).Append(": ")
 					.Append(GetActionRequestText(action));
 				IDbTransaction dbTransaction = null;
 				IDbConnection conn = null;
@@ -768,7 +768,7 @@ namespace Ixdenex.MobileReport.Console
 					conn = dbTransaction.Connection;
 					DataSet dataSet = GlobalHelper.GetDBHelper().ExecuteDataSet(dbTransaction, action.Request.Command, parameters.ToArray());
 					dbTransaction.Commit();
-					stringBuilder.AppendLine().Append("Response:").Append(GetDatasetText(dataSet));
+					requestLog.AppendLine().Append("Response:").Append(GetDatasetText(dataSet));
 					if (action.sidePagination == "server")
 					{
 						DataSet pageDataSet = dataSet.Clone();
@@ -878,7 +878,7 @@ namespace Ixdenex.MobileReport.Console
 					catch
 					{
 					}
-					stringBuilder.AppendLine().Append("Error:").Append(ex);
+					requestLog.AppendLine().Append("Error:").Append(ex);
 					action.Response = new ActionResultBase
 					{
 						Result = null,
@@ -909,7 +909,7 @@ namespace Ixdenex.MobileReport.Console
 						{
 							action.Response.Result = resultBytes.GetRange(i * byteUnit, resultBytes.Count - i * byteUnit);
 						}
-						stringBuilder.AppendLine().Append("set result:").Append(action.Guid);
+						requestLog.AppendLine().Append("set result:").Append(action.Guid);
 						if (!proxy.SetAction(JsonTools.Compression(JsonTools.ObjectToByte(action), CompressionMode.Compress), isCompress: true).State)
 						{
 							return;
@@ -919,28 +919,28 @@ namespace Ixdenex.MobileReport.Console
 				}
 				else
 				{
-					stringBuilder.AppendLine().Append("set result:").Append(action.Guid);
+					requestLog.AppendLine().Append("set result:").Append(action.Guid);
 					proxy.SetAction(JsonTools.Compression(JsonTools.ObjectToByte(action), CompressionMode.Compress), isCompress: true);
 				}
 			}
-			catch (Exception ex2)
+			catch (Exception ex)
 			{
-				if (stringBuilder == null)
+				if (requestLog == null)
 				{
-					stringBuilder = new StringBuilder();
+					requestLog = new StringBuilder();
 				}
-				stringBuilder.AppendLine().Append("Error").Append(ex2);
+				requestLog.AppendLine().Append("Error").Append(ex);
 				if (!WriteExceptioned)
 				{
-					LogHelper.WriteErrorLog("[手机报表一般错误]", "执行用户操作发生异常，错误信息：" + ex2.ToString());
+					LogHelper.WriteErrorLog("[手机报表一般错误]", "执行用户操作发生异常，错误信息：" + ex.ToString());
 					WriteExceptioned = true;
 				}
 			}
 			finally
 			{
-				if (stringBuilder != null)
+				if (requestLog != null)
 				{
-					LogHelper.WriteLog("HttpStartLinesAction", stringBuilder.ToString());
+					LogHelper.WriteLog("HttpStartLinesAction", requestLog.ToString());
 				}
 			}
 		}
@@ -1025,7 +1025,7 @@ namespace Ixdenex.MobileReport.Console
 
 		private void HttpsStartLine(string softType, HttpsMobileReport.MobileReportActionServiceChannel proxy, string serialNo, string token)
 		{
-			StringBuilder stringBuilder = null;
+			StringBuilder requestLog = null;
 			try
 			{
 				byte[] actionBytes = null;
@@ -1051,7 +1051,7 @@ namespace Ixdenex.MobileReport.Console
 				if (!((ClientMobileReportResult)clientMobileReportResult).State)
 				{
 					string message = "获取用户操作请求发生错误，错误信息：" + ((ClientMobileReportResult)clientMobileReportResult).Message;
-					stringBuilder = new StringBuilder(message);
+					requestLog = new StringBuilder(message);
 					LogHelper.WriteErrorLog("[" + softType + "一般错误]", message);
 				}
 				else
@@ -1061,8 +1061,8 @@ namespace Ixdenex.MobileReport.Console
 						return;
 					}
 					ActionBase action = clientMobileReportResult.Result;
-					stringBuilder = new StringBuilder();
-					stringBuilder.Append("Request ").Append(action.Guid).Append(": ")
+					requestLog = new StringBuilder();
+					requestLog.Append("Request ").Append(action.Guid).Append(": ")
 						.Append(GetActionRequestText(action));
 					lastDateTime = DateTime.Now;
 					List<SqlParameter> parameters = new List<SqlParameter>();
@@ -1081,7 +1081,7 @@ namespace Ixdenex.MobileReport.Console
 						conn = dbTransaction.Connection;
 						DataSet dataSet = GlobalHelper.GetDBHelper().ExecuteDataSet(dbTransaction, clientMobileReportResult.Result.Request.Command, parameters.ToArray());
 						dbTransaction.Commit();
-						stringBuilder.AppendLine().Append("Response:").Append(GetDatasetText(dataSet));
+						requestLog.AppendLine().Append("Response:").Append(GetDatasetText(dataSet));
 						if (clientMobileReportResult.Result.sidePagination == "server")
 						{
 							DataSet pageDataSet = dataSet.Clone();
@@ -1181,7 +1181,7 @@ namespace Ixdenex.MobileReport.Console
 						}
 						clientMobileReportResult.Result.Response.ResultTotalLength = clientMobileReportResult.Result.Response.Result.Count;
 					}
-					catch (Exception ex2)
+					catch (Exception ex)
 					{
 						try
 						{
@@ -1190,12 +1190,12 @@ namespace Ixdenex.MobileReport.Console
 						catch
 						{
 						}
-						stringBuilder.AppendLine().Append("Error:").Append(ex2);
+						requestLog.AppendLine().Append("Error:").Append(ex);
 						clientMobileReportResult.Result.Response = new ActionResultBase
 						{
 							Result = null,
 							ResultState = false,
-							Message = "执行操作请求发生错误，错误信息：" + ex2.Message.Replace("'", "").Replace("/", "").Replace("\\", "")
+							Message = "执行操作请求发生错误，错误信息：" + ex.Message.Replace("'", "").Replace("/", "").Replace("\\", "")
 								.Replace("'", "")
 								.Replace("\"", "")
 								.Replace("\r", "")
@@ -1221,7 +1221,7 @@ namespace Ixdenex.MobileReport.Console
 							{
 								clientMobileReportResult.Result.Response.Result = resultBytes.GetRange(i * byteUnit, resultBytes.Count - i * byteUnit);
 							}
-							stringBuilder.AppendLine().Append("set result:").Append(action.Guid);
+							requestLog.AppendLine().Append("set result:").Append(action.Guid);
 							if (!proxy.SetAction(JsonTools.Compression(JsonTools.ObjectToByte(clientMobileReportResult.Result), CompressionMode.Compress), isCompress: true).State)
 							{
 								return;
@@ -1231,36 +1231,36 @@ namespace Ixdenex.MobileReport.Console
 					}
 					else
 					{
-						stringBuilder.AppendLine().Append("set result:").Append(action.Guid);
+						requestLog.AppendLine().Append("set result:").Append(action.Guid);
 						proxy.SetAction(JsonTools.Compression(JsonTools.ObjectToByte(clientMobileReportResult.Result), CompressionMode.Compress), isCompress: true);
 					}
 				}
 			}
-			catch (Exception ex3)
+			catch (Exception ex)
 			{
-				if (stringBuilder == null)
+				if (requestLog == null)
 				{
-					stringBuilder = new StringBuilder();
+					requestLog = new StringBuilder();
 				}
-				stringBuilder.AppendLine().Append("Error").Append(ex3);
+				requestLog.AppendLine().Append("Error").Append(ex);
 				if (!WriteExceptioned)
 				{
-					LogHelper.WriteErrorLog("[" + softType + "一般错误]", "执行用户操作发生异常，错误信息：" + ex3.ToString());
+					LogHelper.WriteErrorLog("[" + softType + "一般错误]", "执行用户操作发生异常，错误信息：" + ex.ToString());
 					WriteExceptioned = true;
 				}
 			}
 			finally
 			{
-				if (stringBuilder != null)
+				if (requestLog != null)
 				{
-					LogHelper.WriteLog(softType + " HttpsStartLine", stringBuilder.ToString());
+					LogHelper.WriteLog(softType + " HttpsStartLine", requestLog.ToString());
 				}
 			}
 		}
 
 		private void HttpsStartLines(string softType, HttpsMobileReport.MobileReportActionServiceChannel proxy, string serialNo, string token)
 		{
-			StringBuilder stringBuilder = null;
+			StringBuilder requestLog = null;
 			try
 			{
 				byte[] actionBytes = null;
@@ -1285,7 +1285,7 @@ namespace Ixdenex.MobileReport.Console
 				if (!((ClientMobileReportResult)clientMobileReportResult).State)
 				{
 					string message = "HttpsStartLines获取用户操作请求发生错误，错误信息：" + ((ClientMobileReportResult)clientMobileReportResult).Message;
-					stringBuilder = new StringBuilder(message);
+					requestLog = new StringBuilder(message);
 					LogHelper.WriteErrorLog("[" + softType + "一般错误]", message);
 					return;
 				}
@@ -1303,11 +1303,11 @@ namespace Ixdenex.MobileReport.Console
 			}
 			catch (Exception ex)
 			{
-				if (stringBuilder == null)
+				if (requestLog == null)
 				{
-					stringBuilder = new StringBuilder();
+					requestLog = new StringBuilder();
 				}
-				stringBuilder.AppendLine().Append("Error").Append(ex);
+				requestLog.AppendLine().Append("Error").Append(ex);
 				if (!WriteExceptioned)
 				{
 					LogHelper.WriteErrorLog("[" + softType + "一般错误]", "HttpsStartLines执行用户操作发生异常，错误信息：" + ex.ToString());
@@ -1316,16 +1316,16 @@ namespace Ixdenex.MobileReport.Console
 			}
 			finally
 			{
-				if (stringBuilder != null)
+				if (requestLog != null)
 				{
-					LogHelper.WriteLog(softType + " HttpsStartLine", stringBuilder.ToString());
+					LogHelper.WriteLog(softType + " HttpsStartLine", requestLog.ToString());
 				}
 			}
 		}
 
 		private void HttpsStartLinesAction(string softType, HttpsMobileReport.MobileReportActionServiceChannel proxy, string serialNo, ActionBase action)
 		{
-			StringBuilder stringBuilder = new StringBuilder();
+			StringBuilder requestLog = new StringBuilder();
 			try
 			{
 				lastDateTime = DateTime.Now;
@@ -1337,7 +1337,7 @@ namespace Ixdenex.MobileReport.Console
 						parameters.Add(sqlParameter.ToSqlParameter());
 					}
 				}
-				stringBuilder.Append("Request ").Append(action.Guid).Append(": ")
+				requestLog.Append("Request ").Append(action.Guid).Append(": ")
 					.Append(GetActionRequestText(action));
 				IDbTransaction dbTransaction = null;
 				IDbConnection conn = null;
@@ -1347,7 +1347,7 @@ namespace Ixdenex.MobileReport.Console
 					conn = dbTransaction.Connection;
 					DataSet dataSet = GlobalHelper.GetDBHelper().ExecuteDataSet(dbTransaction, action.Request.Command, parameters.ToArray());
 					dbTransaction.Commit();
-					stringBuilder.AppendLine().Append("Response:").Append(GetDatasetText(dataSet));
+					requestLog.AppendLine().Append("Response:").Append(GetDatasetText(dataSet));
 					if (action.sidePagination == "server")
 					{
 						DataSet pageDataSet = dataSet.Clone();
@@ -1457,7 +1457,7 @@ namespace Ixdenex.MobileReport.Console
 					catch
 					{
 					}
-					stringBuilder.AppendLine().Append("Error").Append(ex);
+					requestLog.AppendLine().Append("Error").Append(ex);
 					action.Response = new ActionResultBase
 					{
 						Result = null,
@@ -1488,7 +1488,7 @@ namespace Ixdenex.MobileReport.Console
 						{
 							action.Response.Result = resultBytes.GetRange(i * byteUnit, resultBytes.Count - i * byteUnit);
 						}
-						stringBuilder.AppendLine().Append("set result:").Append(action.Guid);
+						requestLog.AppendLine().Append("set result:").Append(action.Guid);
 						if (!proxy.SetAction(JsonTools.Compression(JsonTools.ObjectToByte(action), CompressionMode.Compress), isCompress: true).State)
 						{
 							return;
@@ -1498,28 +1498,28 @@ namespace Ixdenex.MobileReport.Console
 				}
 				else
 				{
-					stringBuilder.AppendLine().Append("set result:").Append(action.Guid);
+					requestLog.AppendLine().Append("set result:").Append(action.Guid);
 					proxy.SetAction(JsonTools.Compression(JsonTools.ObjectToByte(action), CompressionMode.Compress), isCompress: true);
 				}
 			}
-			catch (Exception ex2)
+			catch (Exception ex)
 			{
-				if (stringBuilder == null)
+				if (requestLog == null)
 				{
-					stringBuilder = new StringBuilder();
+					requestLog = new StringBuilder();
 				}
-				stringBuilder.AppendLine().Append("Error").Append(ex2);
+				requestLog.AppendLine().Append("Error").Append(ex);
 				if (!WriteExceptioned)
 				{
-					LogHelper.WriteErrorLog("[" + softType + "一般错误]", "执行用户操作发生异常，错误信息：" + ex2.ToString());
+					LogHelper.WriteErrorLog("[" + softType + "一般错误]", "执行用户操作发生异常，错误信息：" + ex.ToString());
 					WriteExceptioned = true;
 				}
 			}
 			finally
 			{
-				if (stringBuilder != null)
+				if (requestLog != null)
 				{
-					LogHelper.WriteLog(softType + " HttpsStartLinesAction", stringBuilder.ToString());
+					LogHelper.WriteLog(softType + " HttpsStartLinesAction", requestLog.ToString());
 				}
 			}
 		}
@@ -1604,7 +1604,7 @@ namespace Ixdenex.MobileReport.Console
 
 		private void WebServiceStartLine(string softType, string url, string serialNo, string token)
 		{
-			StringBuilder stringBuilder = null;
+			StringBuilder requestLog = null;
 			try
 			{
 				byte[] actionBytes = null;
@@ -1647,8 +1647,8 @@ namespace Ixdenex.MobileReport.Console
 						}
 					}
 					ActionBase action = clientMobileReportResult.Result;
-					stringBuilder = new StringBuilder();
-					stringBuilder.Append("Request ").Append(action.Guid).Append(": ")
+					requestLog = new StringBuilder();
+					requestLog.Append("Request ").Append(action.Guid).Append(": ")
 						.Append(GetActionRequestText(action));
 					IDbTransaction dbTransaction = null;
 					IDbConnection conn = null;
@@ -1658,7 +1658,7 @@ namespace Ixdenex.MobileReport.Console
 						conn = dbTransaction.Connection;
 						DataSet dataSet = GlobalHelper.GetDBHelper().ExecuteDataSet(dbTransaction, clientMobileReportResult.Result.Request.Command, parameters.ToArray());
 						dbTransaction.Commit();
-						stringBuilder.AppendLine().Append("Response:").Append(GetDatasetText(dataSet));
+						requestLog.AppendLine().Append("Response:").Append(GetDatasetText(dataSet));
 						if (clientMobileReportResult.Result.sidePagination == "server")
 						{
 							DataSet pageDataSet = dataSet.Clone();
@@ -1759,7 +1759,7 @@ namespace Ixdenex.MobileReport.Console
 						}
 						clientMobileReportResult.Result.Response.ResultTotalLength = clientMobileReportResult.Result.Response.Result.Count;
 					}
-					catch (Exception ex2)
+					catch (Exception ex)
 					{
 						try
 						{
@@ -1768,12 +1768,12 @@ namespace Ixdenex.MobileReport.Console
 						catch
 						{
 						}
-						stringBuilder.AppendLine().Append("Error:").Append(ex2);
+						requestLog.AppendLine().Append("Error:").Append(ex);
 						clientMobileReportResult.Result.Response = new ActionResultBase
 						{
 							Result = null,
 							ResultState = false,
-							Message = "执行操作请求发生错误，错误信息：" + ex2.Message.Replace("'", "").Replace("/", "").Replace("\\", "")
+							Message = "执行操作请求发生错误，错误信息：" + ex.Message.Replace("'", "").Replace("/", "").Replace("\\", "")
 								.Replace("'", "")
 								.Replace("\"", "")
 								.Replace("\r", "")
@@ -1799,7 +1799,7 @@ namespace Ixdenex.MobileReport.Console
 							{
 								clientMobileReportResult.Result.Response.Result = resultBytes.GetRange(i * byteUnit, resultBytes.Count - i * byteUnit);
 							}
-							stringBuilder.AppendLine().Append("set result:").Append(action.Guid);
+							requestLog.AppendLine().Append("set result:").Append(action.Guid);
 							if (!JsonTools.JavaJsonToObject<ClientMobileReportResult>(PostWebRequest(url + "/SetAction", "result=" + Convert.ToBase64String(JsonTools.Compression(JsonTools.ObjectToByte(clientMobileReportResult.Result), CompressionMode.Compress)) + "&isCompress=true")).State)
 							{
 								return;
@@ -1809,29 +1809,29 @@ namespace Ixdenex.MobileReport.Console
 					}
 					else
 					{
-						stringBuilder.AppendLine().Append("set result:").Append(action.Guid);
+						requestLog.AppendLine().Append("set result:").Append(action.Guid);
 						PostWebRequest(url + "/SetAction", "result=" + Convert.ToBase64String(JsonTools.Compression(JsonTools.ObjectToByte(clientMobileReportResult.Result), CompressionMode.Compress)) + "&isCompress=true");
 					}
 				}
 			}
-			catch (Exception ex3)
+			catch (Exception ex)
 			{
-				if (stringBuilder == null)
+				if (requestLog == null)
 				{
-					stringBuilder = new StringBuilder();
+					requestLog = new StringBuilder();
 				}
-				stringBuilder.AppendLine().Append("Error:").Append(ex3);
+				requestLog.AppendLine().Append("Error:").Append(ex);
 				if (!WriteExceptioned)
 				{
-					LogHelper.WriteErrorLog("[手机报表一般错误]", "执行用户操作发生异常，错误信息：" + ex3.ToString());
+					LogHelper.WriteErrorLog("[手机报表一般错误]", "执行用户操作发生异常，错误信息：" + ex.ToString());
 					WriteExceptioned = true;
 				}
 			}
 			finally
 			{
-				if (stringBuilder != null)
+				if (requestLog != null)
 				{
-					LogHelper.WriteLog(softType + " WebServiceStartLine", stringBuilder.ToString());
+					LogHelper.WriteLog(softType + " WebServiceStartLine", requestLog.ToString());
 				}
 			}
 		}
@@ -1889,7 +1889,7 @@ namespace Ixdenex.MobileReport.Console
 
 		private void WebServiceStartLinesAction(string softType, string url, string serialNo, ActionBase action)
 		{
-			StringBuilder stringBuilder = new StringBuilder();
+			StringBuilder requestLog = new StringBuilder();
 			try
 			{
 				lastDateTime = DateTime.Now;
@@ -1901,7 +1901,7 @@ namespace Ixdenex.MobileReport.Console
 						parameters.Add(sqlParameter.ToSqlParameter());
 					}
 				}
-				stringBuilder.Append("Request ").Append(action.Guid).Append(": ")
+				requestLog.Append("Request ").Append(action.Guid).Append(": ")
 					.Append(GetActionRequestText(action));
 				IDbTransaction dbTransaction = null;
 				IDbConnection conn = null;
@@ -1911,7 +1911,7 @@ namespace Ixdenex.MobileReport.Console
 					conn = dbTransaction.Connection;
 					DataSet dataSet = GlobalHelper.GetDBHelper().ExecuteDataSet(dbTransaction, action.Request.Command, parameters.ToArray());
 					dbTransaction.Commit();
-					stringBuilder.AppendLine().Append("Response:").Append(GetDatasetText(dataSet));
+					requestLog.AppendLine().Append("Response:").Append(GetDatasetText(dataSet));
 					if (action.sidePagination == "server")
 					{
 						DataSet pageDataSet = dataSet.Clone();
@@ -2021,7 +2021,7 @@ namespace Ixdenex.MobileReport.Console
 					catch
 					{
 					}
-					stringBuilder.AppendLine().Append("Error:").Append(ex);
+					requestLog.AppendLine().Append("Error:").Append(ex);
 					action.Response = new ActionResultBase
 					{
 						Result = null,
@@ -2052,7 +2052,7 @@ namespace Ixdenex.MobileReport.Console
 						{
 							action.Response.Result = resultBytes.GetRange(i * byteUnit, resultBytes.Count - i * byteUnit);
 						}
-						stringBuilder.AppendLine().Append("set result:").Append(action.Guid);
+						requestLog.AppendLine().Append("set result:").Append(action.Guid);
 						if (!JsonTools.JavaJsonToObject<ClientMobileReportResult>(PostWebRequest(url + "/SetAction", "result=" + Convert.ToBase64String(JsonTools.Compression(JsonTools.ObjectToByte(action), CompressionMode.Compress)) + "&isCompress=true")).State)
 						{
 							return;
@@ -2062,22 +2062,22 @@ namespace Ixdenex.MobileReport.Console
 				}
 				else
 				{
-					stringBuilder.AppendLine().Append("set result:").Append(action.Guid);
+					requestLog.AppendLine().Append("set result:").Append(action.Guid);
 					PostWebRequest(url + "/SetAction", "result=" + Convert.ToBase64String(JsonTools.Compression(JsonTools.ObjectToByte(action), CompressionMode.Compress)) + "&isCompress=true");
 				}
 			}
-			catch (Exception ex2)
+			catch (Exception ex)
 			{
-				stringBuilder.AppendLine().Append("Error:").Append(ex2);
+				requestLog.AppendLine().Append("Error:").Append(ex);
 				if (!WriteExceptioned)
 				{
-					LogHelper.WriteErrorLog("[手机报表一般错误]", "执行用户操作发生异常，错误信息：" + ex2.ToString());
+					LogHelper.WriteErrorLog("[手机报表一般错误]", "执行用户操作发生异常，错误信息：" + ex.ToString());
 					WriteExceptioned = true;
 				}
 			}
 			finally
 			{
-				LogHelper.WriteLog(softType + " WebServiceStartLinesAction", stringBuilder.ToString());
+				LogHelper.WriteLog(softType + " WebServiceStartLinesAction", requestLog.ToString());
 			}
 		}
 
