@@ -17,12 +17,12 @@ namespace Ixdenex.MobileReport.Console.DBAccessHelper
         /// <param name="dbInstance"></param>
         public static void UpgradeDB(DbUpdateInstance dbInstance)
         {
-            string s = "";
-            // Stays -1 if no set has items, but then flag stays false and the version is not
+            string itemLabel = "";
+            // Stays -1 if no set has items, but then succeeded stays false and the version is not
             // saved.
             int ver = -1; //数据库脚本的最大版本号
             // Only the last item run sets this value; failed records whether any item failed.
-            bool flag = false;  //执行是否成功，成功才更新版本号
+            bool succeeded = false;  //执行是否成功，成功才更新版本号
             bool failed = false;
 
             try
@@ -40,15 +40,15 @@ namespace Ixdenex.MobileReport.Console.DBAccessHelper
                     {
                         try
                         {
-                            s = "语句" + item.Name;
-                            flag = true;
+                            itemLabel = "语句" + item.Name;
+                            succeeded = true;
                             GlobalHelper.GetDBHelper().ExecuteNonQuery(item.Content);
                         }
                         catch (System.Exception ex)
                         {
-                            flag = false;
+                            succeeded = false;
                             failed = true;
-                            Ixdenex.MobileReport.Console.LogService.LogHelper.WriteErrorLog("[手机报表严重错误]", s + "严重错误，错误信息：" + ex.Message);
+                            Ixdenex.MobileReport.Console.LogService.LogHelper.WriteErrorLog("[手机报表严重错误]", itemLabel + "严重错误，错误信息：" + ex.Message);
                         }
                     }
                 }
@@ -61,8 +61,8 @@ namespace Ixdenex.MobileReport.Console.DBAccessHelper
                     {
                         try
                         {
-                            s = "函数" + item.Name;
-                            flag = true;
+                            itemLabel = "函数" + item.Name;
+                            succeeded = true;
                             // Drops any existing object of this name before creating it, so a
                             // script can be reapplied. quotename keeps the name from being read as
                             // SQL.
@@ -72,9 +72,9 @@ namespace Ixdenex.MobileReport.Console.DBAccessHelper
                         }
                         catch (System.Exception ex)
                         {
-                            flag = false;
+                            succeeded = false;
                             failed = true;
-                            Ixdenex.MobileReport.Console.LogService.LogHelper.WriteErrorLog("[手机报表严重错误]", s + "严重错误，错误信息：" + ex.Message);
+                            Ixdenex.MobileReport.Console.LogService.LogHelper.WriteErrorLog("[手机报表严重错误]", itemLabel + "严重错误，错误信息：" + ex.Message);
                         }
                     }
                 }
@@ -87,17 +87,17 @@ namespace Ixdenex.MobileReport.Console.DBAccessHelper
                     {
                         try
                         {
-                            s = "视图" + item.Name;
-                            flag = true;
+                            itemLabel = "视图" + item.Name;
+                            succeeded = true;
                             GlobalHelper.GetDBHelper().ExecuteNonQuery("if exists(select 1 from sysobjects where name = @name) begin declare @sql nvarchar(4000); set @sql = 'drop view ' + quotename(@name); exec(@sql); end",
                                 new SqlParameter[] { new SqlParameter("@name", item.Name) });
                             GlobalHelper.GetDBHelper().ExecuteNonQuery(item.Content);
                         }
                         catch (System.Exception ex)
                         {
-                            flag = false;
+                            succeeded = false;
                             failed = true;
-                            Ixdenex.MobileReport.Console.LogService.LogHelper.WriteErrorLog("[手机报表严重错误]", s + "严重错误，错误信息：" + ex.Message);
+                            Ixdenex.MobileReport.Console.LogService.LogHelper.WriteErrorLog("[手机报表严重错误]", itemLabel + "严重错误，错误信息：" + ex.Message);
                         }
                     }
                 }
@@ -110,22 +110,22 @@ namespace Ixdenex.MobileReport.Console.DBAccessHelper
                     {
                         try
                         {
-                            s = "存储过程" + item.Name;
-                            flag = true;
+                            itemLabel = "存储过程" + item.Name;
+                            succeeded = true;
                             GlobalHelper.GetDBHelper().ExecuteNonQuery("if exists(select 1 from sysobjects where name = @name) begin declare @sql nvarchar(4000); set @sql = 'drop proc ' + quotename(@name); exec(@sql); end",
                                 new SqlParameter[] { new SqlParameter("@name", item.Name) });
                             GlobalHelper.GetDBHelper().ExecuteNonQuery(item.Content);
                         }
                         catch (System.Exception ex)
                         {
-                            flag = false;
+                            succeeded = false;
                             failed = true;
-                            Ixdenex.MobileReport.Console.LogService.LogHelper.WriteErrorLog("[手机报表严重错误]", s + "严重错误，错误信息：" + ex.Message);
+                            Ixdenex.MobileReport.Console.LogService.LogHelper.WriteErrorLog("[手机报表严重错误]", itemLabel + "严重错误，错误信息：" + ex.Message);
                         }
                     }
                 }
 
-                if (flag && !failed)
+                if (succeeded && !failed)
                 {
                     // Saved under mrp_main_var only if every item run succeeded.
                     GlobalHelper.SetSysOptionValue("mrp_main_var", ver.ToString());
