@@ -108,25 +108,25 @@ namespace GalriDex.Models
             {
                 return;
             }
-            JObject obj = null;
+            JObject argsObject = null;
             try
             {
-                obj = JObject.Parse(json);
+                argsObject = JObject.Parse(json);
             }
             catch
             {
             }
 
-            if (obj != null)
+            if (argsObject != null)
             {
-                int num = 0;
+                int missing = 0;
                 for (int i = 0; i < ArgsCount; i++)
                 {
                     string key = srcArgNames[i];
-                    var prop = obj.Property(key, StringComparison.OrdinalIgnoreCase);
+                    var prop = argsObject.Property(key, StringComparison.OrdinalIgnoreCase);
                     if (prop == null)
                     {
-                        num++;
+                        missing++;
                     }
                     else
                     {
@@ -136,7 +136,7 @@ namespace GalriDex.Models
                     }
                 }
                 // Returns if even one argument name matched, leaving unmatched arguments null.
-                if (num != ArgsCount)
+                if (missing != ArgsCount)
                 {
                     return;
                 }
