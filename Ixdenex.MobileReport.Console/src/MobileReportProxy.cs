@@ -410,9 +410,9 @@ namespace Ixdenex.MobileReport.Console
 				int reportDbVersion = int.Parse(GlobalHelper.GetSysOptionValue("mrp_default_var", "-1"));
 				int mainDbVersion = int.Parse(GlobalHelper.GetSysOptionValue("mrp_main_var", "-1"));
 				ClientMobileReportResult<DbUpdateInstance> clientMobileReportResult = JsonTools.ByteToObject<ClientMobileReportResult<DbUpdateInstance>>(JsonTools.Compression(proxy.Start(serialNo, false, GlobalHelper._ProductType.ToString(), reportDbVersion, mainDbVersion, true), CompressionMode.Decompress));
-				if (!((ClientMobileReportResult)clientMobileReportResult).State)
+				if (!clientMobileReportResult.State)
 				{
-					LogHelper.WriteErrorLog("[手机报表启动错误]", ((ClientMobileReportResult)clientMobileReportResult).Message);
+					LogHelper.WriteErrorLog("[手机报表启动错误]", clientMobileReportResult.Message);
 					return false;
 				}
 				DbUpdateInstance updateInstance = clientMobileReportResult.Result;
@@ -479,11 +479,11 @@ namespace Ixdenex.MobileReport.Console
 					return;
 				}
 				ClientMobileReportResult<ActionBase> clientMobileReportResult = JsonTools.ByteToObject<ClientMobileReportResult<ActionBase>>(actionBytes);
-				if (!((ClientMobileReportResult)clientMobileReportResult).State)
+				if (!clientMobileReportResult.State)
 				{
 					requestLog = new StringBuilder();
-					requestLog.Append("获取用户操作请求发生错误，错误信息：").Append(((ClientMobileReportResult)clientMobileReportResult).Message);
-					LogHelper.WriteErrorLog("[手机报表一般错误]", "获取用户操作请求发生错误，错误信息：" + ((ClientMobileReportResult)clientMobileReportResult).Message);
+					requestLog.Append("获取用户操作请求发生错误，错误信息：").Append(clientMobileReportResult.Message);
+					LogHelper.WriteErrorLog("[手机报表一般错误]", "获取用户操作请求发生错误，错误信息：" + clientMobileReportResult.Message);
 				}
 				else
 				{
@@ -712,9 +712,9 @@ namespace Ixdenex.MobileReport.Console
 				if (actionBytes != null)
 				{
 					ClientMobileReportResult<List<ActionBase>> clientMobileReportResult = JsonTools.ByteToObject<ClientMobileReportResult<List<ActionBase>>>(actionBytes);
-					if (!((ClientMobileReportResult)clientMobileReportResult).State)
+					if (!clientMobileReportResult.State)
 					{
-						LogHelper.WriteErrorLog("[手机报表一般错误]", "获取用户操作请求发生错误，错误信息：" + ((ClientMobileReportResult)clientMobileReportResult).Message);
+						LogHelper.WriteErrorLog("[手机报表一般错误]", "获取用户操作请求发生错误，错误信息：" + clientMobileReportResult.Message);
 					}
 					else
 					{
@@ -979,9 +979,9 @@ namespace Ixdenex.MobileReport.Console
 				int reportDbVersion = int.Parse(GlobalHelper.GetSysOptionValue("mrp_default_var", "-1"));
 				int mainDbVersion = int.Parse(GlobalHelper.GetSysOptionValue("mrp_main_var", "-1"));
 				ClientMobileReportResult<DbUpdateInstance> clientMobileReportResult = JsonTools.ByteToObject<ClientMobileReportResult<DbUpdateInstance>>(JsonTools.Compression(proxy.Start(serialNo, false, GlobalHelper._ProductType.ToString(), reportDbVersion, mainDbVersion, true), CompressionMode.Decompress));
-				if (!((ClientMobileReportResult)clientMobileReportResult).State)
+				if (!clientMobileReportResult.State)
 				{
-					LogHelper.WriteErrorLog("[手机报表启动错误]", ((ClientMobileReportResult)clientMobileReportResult).Message);
+					LogHelper.WriteErrorLog("[手机报表启动错误]", clientMobileReportResult.Message);
 					return false;
 				}
 				DbUpdateInstance updateInstance = clientMobileReportResult.Result;
@@ -1048,9 +1048,9 @@ namespace Ixdenex.MobileReport.Console
 					return;
 				}
 				ClientMobileReportResult<ActionBase> clientMobileReportResult = JsonTools.ByteToObject<ClientMobileReportResult<ActionBase>>(actionBytes);
-				if (!((ClientMobileReportResult)clientMobileReportResult).State)
+				if (!clientMobileReportResult.State)
 				{
-					string message = "获取用户操作请求发生错误，错误信息：" + ((ClientMobileReportResult)clientMobileReportResult).Message;
+					string message = "获取用户操作请求发生错误，错误信息：" + clientMobileReportResult.Message;
 					requestLog = new StringBuilder(message);
 					LogHelper.WriteErrorLog("[" + softType + "一般错误]", message);
 				}
@@ -1282,9 +1282,9 @@ namespace Ixdenex.MobileReport.Console
 					return;
 				}
 				ClientMobileReportResult<List<ActionBase>> clientMobileReportResult = JsonTools.ByteToObject<ClientMobileReportResult<List<ActionBase>>>(actionBytes);
-				if (!((ClientMobileReportResult)clientMobileReportResult).State)
+				if (!clientMobileReportResult.State)
 				{
-					string message = "HttpsStartLines获取用户操作请求发生错误，错误信息：" + ((ClientMobileReportResult)clientMobileReportResult).Message;
+					string message = "HttpsStartLines获取用户操作请求发生错误，错误信息：" + clientMobileReportResult.Message;
 					requestLog = new StringBuilder(message);
 					LogHelper.WriteErrorLog("[" + softType + "一般错误]", message);
 					return;
@@ -1558,9 +1558,9 @@ namespace Ixdenex.MobileReport.Console
 				int reportDbVersion = int.Parse(GlobalHelper.GetSysOptionValue("mrp_default_var", "-1"));
 				int mainDbVersion = int.Parse(GlobalHelper.GetSysOptionValue("mrp_main_var", "-1"));
 				ClientMobileReportResult<DbUpdateInstance> clientMobileReportResult = JsonTools.ByteToObject<ClientMobileReportResult<DbUpdateInstance>>(JsonTools.Compression(Convert.FromBase64String(PostWebRequest(url + "/Start", "serialNo=" + serialNo + "&forced=false&productType=" + GlobalHelper._ProductType.ToString() + "&reportCurrentDbVer=" + reportDbVersion + "&mainSoftCurrentDbVer=" + mainDbVersion + "&isCompress=true")), CompressionMode.Decompress));
-				if (!((ClientMobileReportResult)clientMobileReportResult).State)
+				if (!clientMobileReportResult.State)
 				{
-					LogHelper.WriteErrorLog("[手机报表启动错误]", ((ClientMobileReportResult)clientMobileReportResult).Message);
+					LogHelper.WriteErrorLog("[手机报表启动错误]", clientMobileReportResult.Message);
 					return false;
 				}
 				DbUpdateInstance updateInstance = clientMobileReportResult.Result;
@@ -1627,9 +1627,9 @@ namespace Ixdenex.MobileReport.Console
 					return;
 				}
 				ClientMobileReportResult<ActionBase> clientMobileReportResult = JsonTools.ByteToObject<ClientMobileReportResult<ActionBase>>(actionBytes);
-				if (!((ClientMobileReportResult)clientMobileReportResult).State)
+				if (!clientMobileReportResult.State)
 				{
-					LogHelper.WriteErrorLog("[手机报表一般错误]", "获取用户操作请求发生错误，错误信息：" + ((ClientMobileReportResult)clientMobileReportResult).Message);
+					LogHelper.WriteErrorLog("[手机报表一般错误]", "获取用户操作请求发生错误，错误信息：" + clientMobileReportResult.Message);
 				}
 				else
 				{
@@ -1857,9 +1857,9 @@ namespace Ixdenex.MobileReport.Console
 				if (actionBytes != null)
 				{
 					ClientMobileReportResult<List<ActionBase>> clientMobileReportResult = JsonTools.ByteToObject<ClientMobileReportResult<List<ActionBase>>>(actionBytes);
-					if (!((ClientMobileReportResult)clientMobileReportResult).State)
+					if (!clientMobileReportResult.State)
 					{
-						LogHelper.WriteErrorLog("[手机报表一般错误]", "获取用户操作请求发生错误，错误信息：" + ((ClientMobileReportResult)clientMobileReportResult).Message);
+						LogHelper.WriteErrorLog("[手机报表一般错误]", "获取用户操作请求发生错误，错误信息：" + clientMobileReportResult.Message);
 					}
 					else
 					{
