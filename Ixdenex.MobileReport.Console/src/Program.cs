@@ -202,7 +202,7 @@ namespace Ixdenex.MobileReport.Console
             string serialno,
             Ixdenex.Abstracts.SystemType systemType)
         {
-            this.port = softTypeId == SoftTypeId_MobileReport ? 9991 : 9992;
+            this.port = softTypeId == SoftTypeId_MobileReport ? Constants.MobileReportServerListenPort : Constants.SuplierQueryServerListenPort;
             this.token = new ChannelToken(serialno) { SystemType = systemType };
             this.soft_serial = serialno;
             this.softName = softTypeName;
