@@ -1,5 +1,5 @@
 // Stand-in for the protobuf-net-data package's ProtoBuf.Data.DataSerializer (not served by the
-// package registries here). It keeps the calls the parts make - Serialize a DataTable or an
+// package registries here). It keeps the calls the code makes - Serialize a DataTable or an
 // IDataReader (every result set) into a stream, read back a DataTable or an IDataReader - on a
 // compact binary layout of its own, so both ends of a channel must use this same stand-in:
 //   per result set: 1, column count, (name, type code) per column, rows as 1 + values, then 0;
