@@ -531,24 +531,24 @@ namespace App.Interpreter
                 if (target.GetType() == typeof(FieldReference))
                 {
                     StackValue fieldValue = ((FieldReference)target).getValue(vmContext);
-                    object obj = null;
+                    object receiver = null;
                     if (fieldValue != null)
                     {
-                        obj = fieldValue.getValue();
+                        receiver = fieldValue.getValue();
                     }
                     else
                     {
                         // An empty field gets a fresh instance of the declaring type.
                         // Activator.CreateInstance needs a parameterless constructor, and it
                         // throws MissingMethodException otherwise.
-                        obj = Activator.CreateInstance(method.DeclaringType);
+                        receiver = Activator.CreateInstance(method.DeclaringType);
                     }
-                    tmpRet = method.Invoke(obj, parameters);
+                    tmpRet = method.Invoke(receiver, parameters);
                     // The field receives the return value when there is one, and otherwise the
                     // receiver. A boxed struct changed by the call is therefore stored back. This
                     // branch pushes nothing onto the stack, even for non-void methods.
                     if (tmpRet == null)
-                        ((FieldReference)target).setValue(vmContext, obj);
+                        ((FieldReference)target).setValue(vmContext, receiver);
                     else
                         ((FieldReference)target).setValue(vmContext, tmpRet);
                 }
