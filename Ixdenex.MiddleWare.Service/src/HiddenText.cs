@@ -1,6 +1,6 @@
 // Stand-in for the texts the code keeps hidden behind numbers: the obfuscator's lookup
-// (zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(n), also the one of Ixdenex.MiddleWare.UI) and the
-// per-class readers that call it (DecryptString(n), GetText(n)). Nothing is decoded: each hands
+// (Get(n), also for Ixdenex.MiddleWare.UI) and the per-class readers that call it
+// (DecryptString(n), GetText(n)). Nothing is decoded: each hands
 // on to the suite's one hidden-string stand-in (Globals' Crypto.Resources.EmbeddedCrypto), whose
 // marker "#n" equals no real value, so a job that needs the hidden text stops where it is used.
 global using static Ixdenex.MiddleWare.Service.HiddenText;
@@ -22,17 +22,6 @@ namespace Ixdenex.MiddleWare.Service
         public static string GetText(int id)
         {
             return Get(id);
-        }
-    }
-}
-
-namespace zNiI4E5BCtDIeX2ZOu
-{
-    public static class JvcPLNnlO0s99rHu6y
-    {
-        public static object HoWxXgoKb(int id)
-        {
-            return Ixdenex.MiddleWare.Service.HiddenText.Get(id);
         }
     }
 }
