@@ -2,7 +2,7 @@
 namespace Ixdenex.MiddleWare.Business.CloudPay
 {
     /// <summary>
-    /// What the window's cloud pay screens (FrmCloudPayConfig, FrmCloudPayConfig4Api) keep beside
+    /// What the window's cloud pay screens (FrmCloudPayConfig and its button handlers) keep beside
     /// the utility and read from it.
     /// </summary>
     public partial class CloudPayTransformUtility

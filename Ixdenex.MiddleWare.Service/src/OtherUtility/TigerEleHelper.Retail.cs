@@ -10,7 +10,7 @@ using Newtonsoft.Json;
 
 namespace Ixdenex.MiddleWare.Service.OtherUtility
 {
-    // Members that the Ele retail pieces of TigerEleHelper (IxdenexEleHelper*.cs) call, joined to the
+    // Members that the Ele retail pieces of TigerEleHelper (TigerEleHelper.ItemAndStockUpload.cs, TigerEleHelper.Orders.cs) call, joined to the
     // helper's own request building (BuildRequestQueryString, GetResponse). Where the body is not part
     // of this source (the retail order API's signed address, the order-to-sheet conversion, the
     // off-shelf call) the member is a stand-in that says so and fails; its callers catch and log the
