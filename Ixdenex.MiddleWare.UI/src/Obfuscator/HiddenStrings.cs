@@ -1,6 +1,6 @@
 // Stand-ins for the obfuscator's pieces that this assembly's files call. Its lookup of the hidden
-// strings (Alipay2Helper.GetText, the property names of the ServiceReference1 replies) is the
-// middleware service's HiddenText.Get, and the texts by number below hand on to the suite's one
+// strings (Alipay2Helper.GetText, the property names of the ServiceReference1 replies, the texts by
+// number below) is the middleware service's HiddenText.Get, which hands on to the suite's one
 // hidden-string stand-in (Globals' Crypto.Resources.EmbeddedCrypto): nothing is decoded, each
 // number answers the marker "#n", a text that equals no real value.
 namespace Ixdenex.MiddleWare.UI.Obfuscator
@@ -49,7 +49,7 @@ namespace Ixdenex.Global
     {
         internal static string ToString(int id)
         {
-            return (string)global::Crypto.Resources.EmbeddedCrypto.ReadEmbeddedString(id);
+            return Ixdenex.MiddleWare.Service.HiddenText.Get(id);
         }
 
         /// <summary>
