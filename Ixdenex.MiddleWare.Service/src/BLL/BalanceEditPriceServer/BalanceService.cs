@@ -389,7 +389,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.BalanceEditPriceServer
                 dbTransaction = db.GetTransaction();
                 connection = dbTransaction.Connection;
 
-                db.ExecuteNonQuery(sb.ToString(), new IDbDataParameter[0]);
+                db.ExecuteNonQuery(dbTransaction, sb.ToString(), new IDbDataParameter[0]);
                 dbTransaction.Commit();
                 Logger.WriteFuncLog("服务处理", "SQL", "调价SQL成功=>" + ((SyncIremPriceRequest)info).items.Count + "条");
 
