@@ -112,6 +112,26 @@ namespace Store.Tests
         }
 
         [Fact]
+        public void SqliteHelper_NotInConditionTakesNamesWithAQuote()
+        {
+            using (DbHelper db = DbHelper.GetSqliteHelper(conn))
+                db.ExecuteNonQuery("insert into item values ('04', 'O''Brien', 2.0)");
+            var conds = new CondCollection { DatabaseType = DatabaseType.SQLITE };
+            conds.AddCond("item_name", CondOpr.NotIN, new[] { "O'Brien", "雪碧" }, CondRel.AND);
+            var orders = new OrderCollection();
+            orders.AddOrder("item_no", OrderBy.ASC);
+            List<DbParameter> ps;
+            string sql = new SqlTextSelect(DatabaseType.SQLITE, "item", new[] { "item_no" }, conds, orders).ToString(out ps);
+
+            using (DbHelper db = DbHelper.GetSqliteHelper(conn))
+            {
+                DataTable table = db.ExecuteDataTable(sql, Params(ps));
+                Assert.Equal(2, table.Rows.Count);
+                Assert.Equal(new object[] { "01", "02" }, new[] { table.Rows[0]["item_no"], table.Rows[1]["item_no"] });
+            }
+        }
+
+        [Fact]
         public void SqlTextSelect_SqlServerColumnsKeepTheirNames()
         {
             var select = new SqlTextSelect(DatabaseType.MSSQL, "t_bd_item_info", new[] { "base_price", "item_name as name" }, null);

@@ -89,17 +89,22 @@ namespace Ixdenex.DataAccessEx.Common
             return str.ToString();
         }
 
-        internal string ToString2()
+        /// <param name="postfix">参数化名称后面的后缀</param>
+        internal string ToString2(string postfix, out List<DbParameter> dbParams)
         {
             var str = new StringBuilder();
             str.Append(m_colName);
             str.Append(" ");
+            dbParams = new List<DbParameter>();
             if (m_ConOpr == CondOpr.NotIN)
             {
                 List<string> list = new List<string>();
+                string paramName = "@" + (string.IsNullOrEmpty(m_DbParamName) ? m_colName + "_" + DbTools.GetRandomNum(3) : m_DbParamName) + (string.IsNullOrEmpty(postfix) ? "" : "_" + postfix);
                 foreach (object item in (System.Collections.IEnumerable)this.QueryValue)
                 {
-                    list.Add(Convert.ToString(item, System.Globalization.CultureInfo.InvariantCulture));
+                    // One parameter for each value of the list.
+                    list.Add(paramName + "_" + list.Count);
+                    dbParams.Add(DbTools.CreateDbParameter(m_DatabaseType, list[list.Count - 1], "", item));
                 }
                 string val = string.Join(",", list.ToArray());
                 str.Append(this.CondOpr.ToString() + " (" + val + ")");

@@ -211,10 +211,12 @@ namespace Ixdenex.DataAccessEx.Common
                 //NotIN条件直接生成SQL条件代码块
                 if (this[i].CondOpr == CondOpr.NotIN)
                 {
-                    // NOT IN conditions are written as finished SQL through ToString2 and add
-                    // nothing to dbParams, so they need no matching parameter.
-                    sqlBuilder.Append(this[i].ToString2());
+                    // NOT IN conditions are written through ToString2, with one parameter for
+                    // each value of their list.
+                    List<DbParameter> notInParams;
+                    sqlBuilder.Append(this[i].ToString2(postfix, out notInParams));
                     sqlBuilder.Append(" ");
+                    dbParams.AddRange(notInParams);
                     continue;
                 }
 
