@@ -255,5 +255,25 @@ namespace Store.Tests
             Assert.False(result.State);
             Assert.Equal("删除条件字段不是删除键！", result.Message);
         }
+
+        [Fact]
+        public void WriteOnANameTheModelLacks_IsRefusedBeforeTheDatabase()
+        {
+            // Names are case-sensitive: "unitNo" matches no property of W83TYUnitInfo, so no where
+            // clause would be built and the whole ba_unit_info would be deleted or updated.
+            RightsHelper.SetRightsByOcs("1111111111111111");
+            var log = new StringWriter();
+            using (var sql = new SqlServer.TdsServer(0, TextWriter.Synchronized(log)))
+            {
+                sql.Start();
+                DBHelper.SetConnection("server=127.0.0.1," + sql.Port + ";uid=dbuser;pwd=x;database=store");
+                string where = "[{\"AttributeName\":\"unitNo\",\"Symbols\":0,\"Relation\":0,\"Value\":\"01\"}]";
+                var delete = new CylaNexBase().DeleteUnitInfo(where);
+                var update = new CylaNexBase().UpdateUnitInfo("{\"UnitNo\":\"01\",\"UnitName\":\"box\"}", "UnitName", where);
+                Assert.Equal("删除条件字段不是删除键！", delete.Message);
+                Assert.Equal("修改条件字段不存在！", update.Message);
+            }
+            Assert.DoesNotContain("ba_unit_info", log.ToString());
+        }
     }
 }

@@ -210,6 +210,11 @@ namespace CylaNex.Service.BaseOverride
                 {
                     sbPars.Remove(sbPars.Length - 3, 3).Insert(0, " where");
                 }
+                else if (listCon != null && listCon.Count > 0)
+                {
+                    msg = "修改条件字段不存在！";
+                    return false;
+                }
                 // With no column to set, false is returned without a message.
                 if (sbSqlStr.Length == 0)
                 {
@@ -289,10 +294,15 @@ namespace CylaNex.Service.BaseOverride
                 {
                     sbPars.Remove(sbPars.Length - 3, 3).Insert(0, " where");
                 }
+                else if (listCon != null && listCon.Count > 0)
+                {
+                    msg = "删除条件字段不是删除键！";
+                    return false;
+                }
                 if (tableName.Length > 0)
                 {
-                    // Without any matching condition the statement has no where clause and deletes
-                    // the whole table.
+                    // Without any condition the statement has no where clause and deletes the
+                    // whole table.
                     sql = "delete " + tableName + " " + sbPars.ToString();
                     return true;
                 }
