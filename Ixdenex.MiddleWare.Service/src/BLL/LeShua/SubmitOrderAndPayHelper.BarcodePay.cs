@@ -244,7 +244,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.LeShua
 
                     return w82OrderResultError;
                 }
-                else if (responseArray0["error_code"].ToString() != "104")
+                else if (responseArray0["error_code"].ToString() != "104" && responseArray0["error_code"].ToString() != "0")
                 {
                     Ixdenex.Alipay.Trade.W82OrderResult w82OrderResultError = new Ixdenex.Alipay.Trade.W82OrderResult();
 
