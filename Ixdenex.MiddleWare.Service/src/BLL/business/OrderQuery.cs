@@ -94,7 +94,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.business
                             // yuan for the till. For example, buyer_pay_amount 1250 becomes
                             // "12.5", and coupon_fee 300 becomes "3" under the MDISCOUNT fund
                             // channel.
-                            ReturnData.ExtendParams = @"{""gmt_payment"":""2016-08-02 14:32:13"",""buyer_pay_amount"":""" + ((float)buyer_pay_amount / 100f).ToString() + @""",""fund_bill_list"":[{""amount"":""" + ((float)Coupon_Amout / 100f).ToString() + @""",""fundChannel"":""MDISCOUNT""}],""out_trade_no"":""151585""}";
+                            ReturnData.ExtendParams = @"{""gmt_payment"":""2016-08-02 14:32:13"",""buyer_pay_amount"":""" + ((float)buyer_pay_amount / 100f).ToString() + @""",""fund_bill_list"":[{""amount"":""" + ((float)Coupon_Amout / 100f).ToString() + @""",""fundChannel"":""MDISCOUNT""}],""out_trade_no"":""" + out_trade_no + @"""}";
 
                             ReturnData.Desc = "支付成功";
 
