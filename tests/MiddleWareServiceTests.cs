@@ -293,6 +293,42 @@ namespace Store.Tests
             next.signature = "22222222";
             Assert.True(SendAndWaitForLog(JsonConvert.SerializeObject(next), "传入签=>22222222，生成签=>" + Sign(next)));
         }
+
+        public class PriceRunner : MarshalByRefObject
+        {
+            /// <summary>A price change through the public price route (ObtarenSyncItemPrice), the service switched on.</summary>
+            public string Sync(string branch)
+            {
+                bool state = true;
+                var msg = new Ixdenex.MiddleWare.Business.Message();
+                Ixdenex.MiddleWare.Service.GlobalHelper._Global = new Ixdenex.MiddleWare.Business.GlobalHelper("Store.Tests", ref state, ref msg);
+                Ixdenex.MiddleWare.Service.GlobalHelper._Global._MiddleWareArgs.balance_edit_price_service = true;
+                return BalanceService.ObtarenSyncItemPrice(new ObtarenEditItemPriceRequest { branchkey = branch, scalecode = "S9", item_no = "6901", price = 2.5m }).message;
+            }
+        }
+
+        [Fact]
+        public void Price_change_goes_to_the_requests_branch()
+        {
+            var log = new StringWriter();
+            var sql = new SqlServer.TdsServer(0, TextWriter.Synchronized(log));
+            sql.Start();
+            string dir = TestSupport.TempDir("scale_");
+            try
+            {
+                string config = Path.Combine(dir, "Ixdenex.MiddleWare.UI.exe.config");
+                File.WriteAllText(config, File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Ixdenex.MiddleWare.UI.exe.config"))
+                    .Replace("localhost,1433", "127.0.0.1," + sql.Port));
+                Assert.Equal("成功", TestSupport.InDomain(config, (PriceRunner r) => r.Sync("0007")));
+            }
+            finally
+            {
+                sql.Dispose();
+                Directory.Delete(dir, true);
+            }
+            Assert.Contains("@Branch_No = '0007',@Item_Code = N'6901', @Item_Name = N'6901 - 调价', @Price = 2.5, @Bar_Code = N'6901', @Total_Sales = 1, @Department_No = 1, @Cost = 0, @SaveMode = '0';", log.ToString());
+            Assert.DoesNotContain("@SaveMode = '0007'", log.ToString());
+        }
     }
 
     /// <summary>CreateSqlHelper maps data rows and records onto models by property name.</summary>
@@ -357,4 +393,5 @@ namespace Store.Tests
             }
         }
     }
+
 }

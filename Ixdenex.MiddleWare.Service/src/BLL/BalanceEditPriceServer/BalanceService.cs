@@ -356,27 +356,27 @@ namespace Ixdenex.MiddleWare.Service.BLL.BalanceEditPriceServer
                 var branch_no = EscapeSql(((SyncIremPriceRequest)info).branch_no);
 
                 sb.AppendFormat(
-                    "EXEC [PQuery_Fast_WS_LocalPlu] @Branch_No = '" + "1556" +
+                    "EXEC [PQuery_Fast_WS_LocalPlu] @Branch_No = '{4}" +
                     "',@Item_Code = N'{0}', @Item_Name = N'{0} - 调价', @Price = {1}, @Bar_Code = N'{0}', @Total_Sales = 1, @Department_No = 1, @Cost = 0, @SaveMode = '{3}', @Device_Id = N'{2}';\n",
-                    item_subno, item.sale_price, EscapeSql(((SyncIremPriceRequest)info).device_id), autoEditLocal ? "1" : "0");
+                    item_subno, item.sale_price, EscapeSql(((SyncIremPriceRequest)info).device_id), autoEditLocal ? "1" : "0", branch_no);
 
                 if (!autoEditLocal)
                 {
                     sb.AppendFormat(
-                        "EXEC [PQuery_Fast_WS_LocalPlu] @Branch_No = '" + "1556" +
-                        "',@Item_Code = N'{0}', @Item_Name = N'自动补录商品{0}', @Price = {1}, @Bar_Code = N'{0}', @Total_Sales = 1, @Department_No = 1, @Cost = 0, @SaveMode = '{2}';\n",
+                        "EXEC [PQuery_Fast_WS_LocalPlu] @Branch_No = '{2}" +
+                        "',@Item_Code = N'{0}', @Item_Name = N'自动补录商品{0}', @Price = {1}, @Bar_Code = N'{0}', @Total_Sales = 1, @Department_No = 1, @Cost = 0, @SaveMode = '0';\n",
                         item_subno, item.sale_price, branch_no);
 
                     sb.AppendFormat(
                         "EXEC [PQuery_Fast_WS_LocalPlu] @Branch_No = '" + "1025" +
-                        "',@Item_Code = N'{0}', @Item_Name = N'{0} - 调价', @Price = {1}, @Bar_Code = N'{0}', @Total_Sales = 1, @Department_No = 1, @Cost = 0, @SaveMode = '{2}';\n",
-                        item_subno, item.sale_price, branch_no);
+                        "',@Item_Code = N'{0}', @Item_Name = N'{0} - 调价', @Price = {1}, @Bar_Code = N'{0}', @Total_Sales = 1, @Department_No = 1, @Cost = 0, @SaveMode = '0';\n",
+                        item_subno, item.sale_price);
                 }
 
                 sb.AppendFormat(
-                    "EXEC [PQuery_Fast_WS_LocalPlu] @Branch_No = '" + "1556" +
-                    "',@Item_Code = N'{0}', @Item_Name = N'{0} - 调价', @Price = {1}, @Bar_Code = N'{0}', @Total_Sales = 1, @Department_No = 1, @Cost = 0, @SaveMode = '{2}';\n",
-                    item_subno, item.sale_price, branch_no);
+                    "EXEC [PQuery_Fast_WS_LocalPlu] @Branch_No = '{2}" +
+                    "',@Item_Code = N'{0}', @Item_Name = N'{0} - 调价', @Price = {1}, @Bar_Code = N'{0}', @Total_Sales = 1, @Department_No = 1, @Cost = 0, @SaveMode = '{3}';\n",
+                    item_subno, item.sale_price, branch_no, autoEditLocal ? "1" : "0");
             }
 
             var db = (MSSqlDbExecutor)GlobalHelper._Global.GetDBHelper();
