@@ -394,4 +394,40 @@ namespace Store.Tests
         }
     }
 
+    /// <summary>The heartbeat (CommunicationController) posts the serial and user to ConnectionAlive.action.</summary>
+    public class HeartbeatTests
+    {
+        [Fact]
+        public void Heartbeat_tick_posts_the_serial_and_user()
+        {
+            int port = TestSupport.FreePort();
+            var listener = new HttpListener();
+            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            listener.Start();
+            string body = null;
+            var server = new Thread(() =>
+            {
+                HttpListenerContext ctx = listener.GetContext();
+                using (var reader = new StreamReader(ctx.Request.InputStream))
+                    body = ctx.Request.Url.AbsolutePath + "?" + reader.ReadToEnd();
+                ctx.Response.ContentType = "text/plain; charset=utf-8";
+                byte[] ok = Encoding.UTF8.GetBytes("200");
+                ctx.Response.OutputStream.Write(ok, 0, ok.Length);
+                ctx.Response.Close();
+            }) { IsBackground = true };
+            server.Start();
+            try
+            {
+                var controller = new Ixdenex.MiddleWare.Service.BLL.Communication.CommunicationController().Initialize("http://127.0.0.1:" + port + "/", "S1");
+                // One tick of the heartbeat timer that Start sets.
+                controller.GetType().GetMethod("KeepAlive", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(controller, new object[] { null });
+                Assert.True(server.Join(10000));
+                Assert.Equal("/ConnectionAlive.action?cmw=S1&uid=CMW", body);
+            }
+            finally
+            {
+                listener.Close();
+            }
+        }
+    }
 }

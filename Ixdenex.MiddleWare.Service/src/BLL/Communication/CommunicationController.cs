@@ -112,7 +112,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Communication
         private void DoConnectionRemote()
         {
             string postData;
-            postData = string.Format("cmw={0}&datatime={1}&siteName={2}&siteCode={3}&uid={4}&CompanyId={5}&username={6}&OfficeName={7}",
+            postData = string.Format("cmw={0}&uid={1}",
                 SerialNo, UserId);
             byte[] byteArray = Encoding.ASCII.GetBytes(postData);
             try
