@@ -30,9 +30,9 @@ namespace Ixdenex.MiddleWare.Service.BLL
 					SqlParameter sqlParameter = null;
 					if (!endDate.IsNullOrEmpty())
 					{
-						// Given endDate, only rows whose UPDATEDATE differs from it are returned,
-						// not rows changed after it; with no endDate every row is returned.
-						sql = "SELECT * FROM TY_UNITTCLASS WHERE UPDATEDATE!=@UPDATEDATE";
+						// Given endDate, only rows whose UPDATEDATE is at or after it are returned;
+						// with no endDate every row is returned.
+						sql = "SELECT * FROM TY_UNITTCLASS WHERE UPDATEDATE>=@UPDATEDATE";
 						sqlParameter = new SqlParameter("@UPDATEDATE", endDate);
 					}
 					IDataReader dataReader;
@@ -201,8 +201,8 @@ namespace Ixdenex.MiddleWare.Service.BLL
 					SqlParameter sqlParameter = null;
 					if (!endDate.IsNullOrEmpty())
 					{
-						// Returns only rows whose UPDATEDATE is not equal to endDate.
-						sql = "SELECT * FROM TY_UNITTINFO WHERE UPDATEDATE!=@UPDATEDATE";
+						// Returns only rows whose UPDATEDATE is at or after endDate.
+						sql = "SELECT * FROM TY_UNITTINFO WHERE UPDATEDATE>=@UPDATEDATE";
 						sqlParameter = new SqlParameter("@UPDATEDATE", endDate);
 					}
 					IDataReader dataReader;
