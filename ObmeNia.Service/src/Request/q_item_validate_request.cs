@@ -23,7 +23,7 @@ namespace ObmeNia.Service.Request
                     msg = "货号必须是聚, 氨 或 RC值";
                 }
 
-                var result= Utility.DataService.ExecuteScalar(dbHelper, sqlText);
+                var result= Utility.DataService.ExecuteScalar(dbHelper, sqlText, Utility.Utility.CreateDbParameter("@item_no", item_no));
                 // A null scalar maps to the failure result carrying the not-found message.
                 if (result != null)
                 {
