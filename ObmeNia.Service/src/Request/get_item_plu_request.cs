@@ -64,7 +64,7 @@ namespace ObmeNia.Service.Request
         }
     }
     /// <summary>
-    /// Fills its fields from the first matching PLU row when constructed.
+    /// Fills its fields from the first PLU row of the given item number when constructed.
     /// </summary>
     public class itemPlu
     {
@@ -75,15 +75,14 @@ namespace ObmeNia.Service.Request
         public string unit { get; set; }
         public string address { get; set; }
 
-        public itemPlu()
+        public itemPlu(string itemNo)
         {
+            this.itemNo = itemNo;
             List<t_plu_item> itemPlu;
             try
             {
                 using (var db = new werp_pricetagEntities())
                 {
-                    // This runs in the constructor before any property can be set, so itemNo is
-                    // always null here.
                     itemPlu = commonHelper.GetItemPlu(db,this.itemNo);
                 }
 
