@@ -1,3 +1,5 @@
+using System.Reflection;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using ObmeNia.Service;
 using Xunit;
@@ -107,6 +109,32 @@ namespace Store.Tests
                 byte[] data = System.Convert.FromBase64String(command.base64.Replace("a1a", "/"));
                 Assert.Equal(new byte[] { 0x1b, 0x40 }, new[] { data[data.Length - 2], data[data.Length - 1] });
             }
+        }
+
+        // A request run on a SQL Server stand-in as ClientService runs it once the channel is checked
+        // (through ClientService the check's scripts, not in this source, stop it first); what the
+        // stand-in received.
+        private static string Statements(string request, string json)
+        {
+            var log = new System.IO.StringWriter();
+            using (var sql = new SqlServer.TdsServer(0, System.IO.TextWriter.Synchronized(log)))
+            {
+                sql.Start();
+                ObmeNia.Service.Utility.ConnectionSetting.IsMiddleWare = false;
+                object run = JsonConvert.DeserializeObject(json, typeof(ClientService).Assembly.GetType("ObmeNia.Service.Request." + request));
+                typeof(ObmeNia.Service.Request.base_request).GetField("_helper", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .SetValue(run, Ixdenex.DataAccessEx.DbHelper.GetHelper("Data Source=127.0.0.1," + sql.Port + ";User ID=sa;Password=x"));
+                ((ObmeNia.Service.InterFace.IRequest)run).Execute();
+            }
+            return log.ToString();
+        }
+
+        [Fact]
+        public void Work_sheet_list_sends_sql_the_database_can_run()
+        {
+            // Page 2 of a branch's work sheets: its filter, the key that skips page 1 and the sort each in their place.
+            Assert.Contains("select top 20 * from VWhApplyMaster where (1=1 and branch_no='01') and sheet_no not in (select top 20 sheet_no from VWhApplyMaster where 1=1 and branch_no='01' order by dept_no asc) order by dept_no asc",
+                Statements("wh_apply_master_request", "{\"page\":2,\"branch_no\":\"01\",\"flow_ids\":\"\"}"));
         }
     }
 }

@@ -33,7 +33,7 @@ namespace ObmeNia.Service.Request
                     sheet_nos = string.Join(",", ids);
                 }
                 string table = "VWhApplyMaster";
-                string where = "";
+                string where = "1=1";
                 if (!string.IsNullOrEmpty(sheet_nos))
                 {
                     where += $" and sheet_no in ({sheet_nos})";
@@ -52,12 +52,12 @@ namespace ObmeNia.Service.Request
                     where += $" and branch_no='{SqlEscape(branch_no)}'";
                 }
                 string col = "*";
-                string query = "select * from VWhApplyMaster ";
+                string key_column = "sheet_no";
                 string group_by = "";
-                string sortfields = "dept_no asc";
+                string sortfields = "order by dept_no asc";
 
                 Logs.Debug("table", table + "," + where + "," + group_by + "," + sortfields);
-                var result = DataService.GetDataForSql<List<WhApplyMaster>>(dbHelper, table, where, group_by, sortfields, query, col.Split('&'), pageSize, page);
+                var result = DataService.GetDataForSql<List<WhApplyMaster>>(dbHelper, table, where, group_by, sortfields, key_column, col.Split('&'), pageSize, page);
                 foreach (var master in result.Data)
                 {
                     if (list.Count <= 0)
