@@ -130,11 +130,15 @@ namespace Store.Tests
         }
 
         [Fact]
-        public void Work_sheet_list_sends_sql_the_database_can_run()
+        public void Work_sheet_list_and_sheet_import_send_sql_the_database_can_run()
         {
             // Page 2 of a branch's work sheets: its filter, the key that skips page 1 and the sort each in their place.
             Assert.Contains("select top 20 * from VWhApplyMaster where (1=1 and branch_no='01') and sheet_no not in (select top 20 sheet_no from VWhApplyMaster where 1=1 and branch_no='01' order by dept_no asc) order by dept_no asc",
                 Statements("wh_apply_master_request", "{\"page\":2,\"branch_no\":\"01\",\"flow_ids\":\"\"}"));
+
+            // The staged rows of an imported sheet are finished by the import procedure, called as its text reads.
+            Assert.Matches(@"(?m) exec pr_app_mrp_import_data @guid, @sheet_no, @sheet_type, @sale_man,@approve_flag,@oper_id\r?$",
+                Statements("import_data_request", "{\"sheetdata\":\"{\\\"Details\\\":[{\\\"item_no\\\":\\\"I1\\\"}]}\"}"));
         }
     }
 }

@@ -424,7 +424,7 @@ namespace ObmeNia.Service.Request
                 plist.Add(Utility.Utility.CreateDbParameter("@approve_flag", approve_flag == "1"));
 
                 var res =
-                    ObmeNia.Service.Utility.DataService.ExecuteProcedureDataSet(this.dbHelper, sql,
+                    ObmeNia.Service.Utility.DataService.ExecuteDataSet(this.dbHelper, sql,
                         plist.ToArray());
                 if (!res.Result)
                 {
