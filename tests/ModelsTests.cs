@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using Ixdenex.MiddleWare.Models;
 using Xunit;
 
@@ -30,6 +32,26 @@ namespace Store.Tests
             // time that does not match the listing is not found at all.
             Assert.Null(provider.GetFile(ssl.FileName, ssl.PublishTime));
             Assert.Throws<InvalidOperationException>(() => provider.GetFile(ssl.FileName, ssl.PublishTime.AddSeconds(1)));
+        }
+
+        // The SOAP host (InsertCoBigBuySheet) reads a sheet through the DataContract serializer:
+        // its payments travel with its lines.
+        [Fact]
+        public void Big_buy_sheet_keeps_its_payments_through_the_data_contract_serializer()
+        {
+            var sheet = new W82CoBigBuySheet
+            {
+                SheetDetails = new W82CoBigBuySheetDetail[0],
+                Payrecords = new[] { new W82CoBigBuyPayrecord { pay_way = "RMB", pay_amt = 12.5m } }
+            };
+            var serializer = new DataContractSerializer(typeof(W82CoBigBuySheet));
+            var stream = new MemoryStream();
+            serializer.WriteObject(stream, sheet);
+            stream.Position = 0;
+            var read = (W82CoBigBuySheet)serializer.ReadObject(stream);
+
+            Assert.NotNull(read.Payrecords);
+            Assert.Equal(("RMB", 12.5m), (read.Payrecords.Single().pay_way, read.Payrecords.Single().pay_amt));
         }
 
         // The service's register check (CheckSelfPosRegister) keys the licence counts by

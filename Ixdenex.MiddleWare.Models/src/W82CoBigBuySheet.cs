@@ -13,10 +13,7 @@ namespace Ixdenex.MiddleWare.Models
         public W82CoBigBuySheetMaster SheetMaster { get; set; }
         [DataMember]
         public W82CoBigBuySheetDetail[] SheetDetails { get; set; }
-        /// <summary>
-        /// Without DataMember, a DataContract serializer leaves this out, so payment records do not
-        /// travel with the sheet.
-        /// </summary>
+        [DataMember]
         public W82CoBigBuyPayrecord[] Payrecords { get; set; }
     }
 }
