@@ -556,7 +556,8 @@ select * from MAP_TEMP
 WHERE spu_com_no not in (select spu_com_no from TOBP_T_INFO_MATERIAL_LINK WITH (NOLOCK)) 
 OR (spu_com_no in (select spu_com_no from TOBP_T_INFO_MATERIAL_LINK WITH (NOLOCK)) and sku_code NOT IN (select distinct sku_code from TOBP_T_INFO_MATERIAL_LINK WITH (NOLOCK))) 
 order by spu_com_no offset ({0}) row
-fetch next {1} rows only;WITH MAP_TEMP AS 
+fetch next {1} rows only;
+select * from dbo.TigerMeituan_TempSpu WITH (NOLOCK) where com_no in (select spu_com_no from TOBP_TMP_MT_SKU_MAP WHERE branch_no = @branch_no AND product_type= @product_type);WITH MAP_TEMP AS 
 (SELECT * FROM TOBP_TMP_MT_SKU_MAP WHERE branch_no = @branch_no  AND product_type= @product_type)
 select count(0) from MAP_TEMP
 WHERE spu_com_no not in (select spu_com_no from TOBP_T_INFO_MATERIAL_LINK WITH (NOLOCK)) 
