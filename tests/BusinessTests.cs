@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Ixdenex.MiddleWare.Business;
 using Ixdenex.MiddleWare.Business.CloudPay;
+using Ixdenex.MiddleWare.Business.TOBP;
 using Xunit;
 
 namespace Store.Tests
@@ -56,6 +58,43 @@ namespace Store.Tests
             Assert.True(cache.TryGetServer(2).MaintainceFlag);
             Assert.False(cache.TryGetServer(3).MaintainceFlag);
             Assert.False(cache.TryGetServer(4).MaintainceFlag);
+        }
+
+        public class CouponPlansRunner : MarshalByRefObject
+        {
+            /// <summary>The coupon plan screen's two reads: the plan list, then the plans of some codes.</summary>
+            public string[] Read()
+            {
+                var plans = new CouponPlansUtility(TOBPCouponType.Douyin);
+                var all = plans.GetAllItemPlans("S1", "shop1");
+                var some = plans.GetItemPlans("S1", "shop1", new[] { "P1" });
+                return new[] { all.Succed + "|" + all.Data?.headquarter_serial_no + "|" + all.Data?.plans?.Count + "|" + all.Message,
+                    some.Succed + "|" + some.Data?.Single().code + "|" + some.Message };
+            }
+        }
+
+        // The coupon plan screen (CouponItemPlansManager) lists the plans with the headquarters'
+        // serial, then reads the marked plans by code: each call reads its own endpoint's reply.
+        [Fact]
+        public void Coupon_plan_list_and_plans_by_code_each_read_their_own_endpoint()
+        {
+            string dir = TestSupport.TempDir("couponplans_");
+            using (var server = new LoopbackHttpServer((req, body, resp) => System.Text.Encoding.UTF8.GetBytes(
+                req.Url.AbsolutePath == "/api/DouyinCouponPlans/GetAllItemPlans" ? "{\"Succed\":true,\"Data\":{\"headquarter_serial_no\":\"HQ1\",\"plans\":[{\"code\":\"P1\"}]}}"
+                : req.Url.AbsolutePath == "/api/DouyinCouponPlans/GetItemPlans" ? "{\"Succed\":true,\"Data\":[{\"code\":\"P1\"}]}" : "")))
+            {
+                try
+                {
+                    string config = Path.Combine(dir, "plans.config");
+                    File.WriteAllText(config, "<configuration><appSettings><add key=\"APIConnectionBaseString\" value=\"" + server.Url + "api/\" /></appSettings></configuration>");
+                    string[] seen = TestSupport.InDomain(config, (CouponPlansRunner r) => r.Read());
+                    Assert.Equal(new[] { "True|HQ1|1|", "True|P1|" }, seen);
+                }
+                finally
+                {
+                    Directory.Delete(dir, true);
+                }
+            }
         }
 
         // The registration form (FrmRegister) shows the message of a refused check.

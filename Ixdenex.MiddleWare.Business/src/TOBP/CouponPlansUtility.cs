@@ -229,7 +229,7 @@ namespace Ixdenex.MiddleWare.Business.TOBP
             //构造序列化提交内容
             string payoutString = JsonConvert.SerializeObject(new { serial_no, shop_id });
             //发起请求
-            string targetUrl = string.Format("{0}/{1}/GetItemPlans", APIConnectionUtility.ConnectionBaseString, ControllerName);
+            string targetUrl = string.Format("{0}/{1}/GetAllItemPlans", APIConnectionUtility.ConnectionBaseString, ControllerName);
             string responseStr = null;
             try
             {
@@ -277,8 +277,8 @@ namespace Ixdenex.MiddleWare.Business.TOBP
                 return AjaxResult.CreateFaild<coupon_items_plan[]>(string.Format("{0}没有返回结果！", actionName));
             try
             {
-                // The reply is read as an array of plans. A reply shaped for
-                // CouponItemsPlanResponse would fail here and come back as a failed result.
+                // The reply is read as an array of plans; the plan list (GetAllItemPlans) has an
+                // endpoint of its own.
                 return JsonConvert.DeserializeObject<AjaxResult<coupon_items_plan[]>>(responseStr);
             }
             catch (Exception ex)
