@@ -430,4 +430,43 @@ namespace Store.Tests
             }
         }
     }
+
+    /// <summary>SaveCardHelper's flow queries, run on the SQL Server stand-in (which prints each statement).</summary>
+    public class SaveCardFlowTests
+    {
+        public class Runner : MarshalByRefObject
+        {
+            /// <summary>The statements the stand-in receives while the edition's helper method runs.</summary>
+            public string Statements(int productType, string method, params object[] args)
+            {
+                var log = new StringWriter();
+                using (var sql = new SqlServer.TdsServer(0, TextWriter.Synchronized(log)))
+                {
+                    sql.Start();
+                    var msg = new Ixdenex.MiddleWare.Business.Message();
+                    Ixdenex.MiddleWare.Business.DBAccessHelper.MSSQLHandler.SetSqlConnection("Data Source=127.0.0.1," + sql.Port + ";Initial Catalog=store;User ID=sa;Password=x", ref msg);
+                    var global = (Ixdenex.MiddleWare.Business.GlobalHelper)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(Ixdenex.MiddleWare.Business.GlobalHelper));
+                    global._MiddleWareArgs = new Ixdenex.MiddleWare.Models.MiddleWareArgs { Product = new Tiger.Utility.Product.ProductInfo { ProductType = (Tiger.Utility.Product.ProductType)productType } };
+                    Ixdenex.MiddleWare.Service.GlobalHelper._Global = global;
+                    var helper = typeof(Ixdenex.MiddleWare.Service.BLL.SaveCardHelper);
+                    Array.Find(helper.GetMethods(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static),
+                        m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(null, args);
+                }
+                return log.ToString();
+            }
+        }
+
+        [Fact]
+        public void Flows_asked_with_neither_date_are_read_without_a_date_filter()
+        {
+            string seen = TestSupport.InDomain(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile, (Runner r) =>
+                r.Statements((int)Tiger.Utility.Product.ProductType.SelbeTix, "GetSaveCardAddMoneyFlowOf20150410", "C1", null, null)
+                + r.Statements((int)Tiger.Utility.Product.ProductType.VelnoZoCai, "GetSaveCardAddMoneyFlowOf20150410", "C2", null, null)
+                + r.Statements((int)Tiger.Utility.Product.ProductType.SelbeTix, "GetSaveCardSaleFlow", "C3", null, null));
+            Assert.Contains("card_id ='C1'", seen);
+            Assert.Contains("card_id='C2'", seen);
+            Assert.Contains("card_id ='C3'", seen);
+            Assert.DoesNotContain("oper_date", seen);
+        }
+    }
 }

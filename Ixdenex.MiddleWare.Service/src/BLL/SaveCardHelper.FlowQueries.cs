@@ -39,7 +39,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                     if (cardID != null)
                         sql += string.Format(" and card_id ='{0}'", ToSqlLiteral(cardID));
                     // Both bounds are inclusive. A start date alone gives an open-ended range, and
-                    // the final branch runs whenever startDate is null.
+                    // with neither date no date filter is added.
                     if (startDate != null && endDate != null)
                     {
                         sql += string.Format(" and oper_date >='{0}' and oper_date <='{1}'", ToSqlLiteral(startDate), ToSqlLiteral(endDate));
@@ -48,7 +48,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                     {
                         sql += string.Format(" and oper_date >='{0}'", ToSqlLiteral(startDate));
                     }
-                    else
+                    else if (endDate != null)
                     {
                        
                         sql += string.Format(" and oper_date <='{0}'", ToSqlLiteral(endDate));
@@ -146,7 +146,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                     if (cardID != null)
                         sql += string.Format(" and card_id='{0}'", ToSqlLiteral(cardID));
                     // Both bounds are inclusive. A start date alone gives an open-ended range, and
-                    // the final branch runs whenever startDate is null.
+                    // with neither date no date filter is added.
                     if (startDate != null && endDate != null)
                     {
                         sql += string.Format(" and oper_date>='{0}' and oper_date<='{1}'", ToSqlLiteral(startDate), ToSqlLiteral(endDate));
@@ -155,7 +155,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                     {
                         sql += string.Format(" and oper_date>='{0}'", ToSqlLiteral(startDate));
                     }
-                    else 
+                    else if (endDate != null)
                     {
 
                         sql += string.Format(" and oper_date <='{0}'", ToSqlLiteral(endDate));
@@ -298,7 +298,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                     if (cardID != null)
                         sql += string.Format(" and card_id ='{0}'", ToSqlLiteral(cardID));
                     // Both bounds are inclusive. A start date alone gives an open-ended range, and
-                    // the final branch runs whenever startDate is null.
+                    // with neither date no date filter is added.
                     if (startDate != null && endDate != null)
                     {
                         sql += string.Format(" and oper_date >='{0}' and oper_date <='{1}'", ToSqlLiteral(startDate), ToSqlLiteral(endDate));
@@ -307,7 +307,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                     {
                         sql += string.Format(" and oper_date >='{0}'", ToSqlLiteral(startDate));
                     }
-                    else
+                    else if (endDate != null)
                     {
 
                         sql += string.Format(" and oper_date <='{0}'", ToSqlLiteral(endDate));
