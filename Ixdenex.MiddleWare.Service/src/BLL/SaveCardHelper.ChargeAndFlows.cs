@@ -261,7 +261,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
                             {
                                 flow.CardID = (string)cardID;
                                 flow.FlowNo = reader["FlowNo"].ToString();
-                                flow.SaleAmount = reader.GetDecimal(3);
+                                flow.SaleAmount = reader.GetDecimal(2);
                                 flow.BranchNo = reader["BranchNo"].ToString();
                                 flow.Type = (string)reader[4];
                                 flow.SaleDate = reader.GetDateTime(1);
