@@ -47,10 +47,10 @@ namespace Ixdenex.MiddleWare.Service.BLL
             {
                 wheresql = "and a.oper_date>='" + startDate.Replace("'", "''") + "' and a.oper_date<='" + endDate.Replace("'", "''") + "'";
             }
-            sql_check = sql_check + wheresql;
+            sql_check = sql_check + " a where 1=1 " + wheresql;
 
             string sql2_check = CreateSqlHelper.GetAttributeSql(new W82CoBigBuySheetDetail(), SqlType.Select, ref sqlParam);
-            sql2_check = sql2_check + "and b." + wheresql + "and a.branch_no=b.branch_no and a.sell_way=b.sell_way and a.sheet_no=b.sheet_no";
+            sql2_check = sql2_check + " b where exists (select 1 from co_big_buy_sheet_master a where a.branch_no=b.branch_no and a.sell_way=b.sell_way and a.sheet_no=b.sheet_no " + wheresql + ")";
 
             try
             {
