@@ -431,13 +431,13 @@ namespace Store.Tests
         }
     }
 
-    /// <summary>SaveCardHelper's flow queries, run on the SQL Server stand-in (which prints each statement).</summary>
+    /// <summary>SaveCardHelper's flow queries and the big-buy sheet query, run on the SQL Server stand-in (which prints each statement).</summary>
     public class SaveCardFlowTests
     {
         public class Runner : MarshalByRefObject
         {
             /// <summary>The statements the stand-in receives while the edition's helper method runs.</summary>
-            public string Statements(int productType, string method, params object[] args)
+            public string Statements(string helperName, int productType, string method, params object[] args)
             {
                 var log = new StringWriter();
                 using (var sql = new SqlServer.TdsServer(0, TextWriter.Synchronized(log)))
@@ -448,7 +448,7 @@ namespace Store.Tests
                     var global = (Ixdenex.MiddleWare.Business.GlobalHelper)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(Ixdenex.MiddleWare.Business.GlobalHelper));
                     global._MiddleWareArgs = new Ixdenex.MiddleWare.Models.MiddleWareArgs { Product = new Tiger.Utility.Product.ProductInfo { ProductType = (Tiger.Utility.Product.ProductType)productType } };
                     Ixdenex.MiddleWare.Service.GlobalHelper._Global = global;
-                    var helper = typeof(Ixdenex.MiddleWare.Service.BLL.SaveCardHelper);
+                    var helper = typeof(Ixdenex.MiddleWare.Service.BLL.SaveCardHelper).Assembly.GetType("Ixdenex.MiddleWare.Service.BLL." + helperName);
                     Array.Find(helper.GetMethods(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static),
                         m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(null, args);
                 }
@@ -460,13 +460,22 @@ namespace Store.Tests
         public void Flows_asked_with_neither_date_are_read_without_a_date_filter()
         {
             string seen = TestSupport.InDomain(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile, (Runner r) =>
-                r.Statements((int)Tiger.Utility.Product.ProductType.SelbeTix, "GetSaveCardAddMoneyFlowOf20150410", "C1", null, null)
-                + r.Statements((int)Tiger.Utility.Product.ProductType.VelnoZoCai, "GetSaveCardAddMoneyFlowOf20150410", "C2", null, null)
-                + r.Statements((int)Tiger.Utility.Product.ProductType.SelbeTix, "GetSaveCardSaleFlow", "C3", null, null));
+                r.Statements("SaveCardHelper", (int)Tiger.Utility.Product.ProductType.SelbeTix, "GetSaveCardAddMoneyFlowOf20150410", "C1", null, null)
+                + r.Statements("SaveCardHelper", (int)Tiger.Utility.Product.ProductType.VelnoZoCai, "GetSaveCardAddMoneyFlowOf20150410", "C2", null, null)
+                + r.Statements("SaveCardHelper", (int)Tiger.Utility.Product.ProductType.SelbeTix, "GetSaveCardSaleFlow", "C3", null, null));
             Assert.Contains("card_id ='C1'", seen);
             Assert.Contains("card_id='C2'", seen);
             Assert.Contains("card_id ='C3'", seen);
             Assert.DoesNotContain("oper_date", seen);
+        }
+
+        [Fact]
+        public void Big_buy_sheets_of_a_date_range_are_read_with_their_lines()
+        {
+            string seen = TestSupport.InDomain(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile, (Runner r) =>
+                r.Statements("ItemInOutHelper", (int)Tiger.Utility.Product.ProductType.SelbeTix, "GetCoBigBuySheetByOne", null, false, "2026-01-01", "2026-01-31"));
+            Assert.Contains("from co_big_buy_sheet_master a where 1=1 and a.oper_date>='2026-01-01'", seen);
+            Assert.Contains("from co_big_buy_sheet_detail b where exists (select 1 from co_big_buy_sheet_master a where", seen);
         }
     }
 }
