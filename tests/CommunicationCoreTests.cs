@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Reflection;
 using System.Text;
@@ -78,6 +80,56 @@ namespace Store.Tests
             {
                 client.Stop();
                 server.Stop();
+            }
+        }
+
+        // Two clients at a time send at once, one only 'A' bytes and the other only 'B' (eight
+        // rounds, as the overlap comes by chance): the server must hand on all bytes, each
+        // client's under its own socket and no other's.
+        [Fact]
+        public void Server_ClientsSendingAtOnce_KeepEachClientsBytes()
+        {
+            const int rounds = 8, chunks = 1000;
+            var server = StartServer(2 * rounds);
+            var seen = new Dictionary<System.Net.Sockets.Socket, HashSet<byte>>();
+            int total = 0;
+            server.Received += (s, e) =>
+            {
+                lock (seen)
+                {
+                    if (!seen.ContainsKey(e.Socket)) seen[e.Socket] = new HashSet<byte>();
+                    seen[e.Socket].UnionWith(e.Data);
+                    total += e.Data.Length;
+                }
+            };
+            var clients = new List<System.Net.Sockets.TcpClient>();
+            try
+            {
+                for (int r = 1; r <= rounds; r++)
+                {
+                    var pair = new[] { new System.Net.Sockets.TcpClient(), new System.Net.Sockets.TcpClient() };
+                    clients.AddRange(pair);
+                    var start = new Barrier(2);
+                    var senders = pair.Select((c, n) => new Thread(() =>
+                    {
+                        c.Connect(IPAddress.Loopback, PortOf(server));
+                        var chunk = Encoding.ASCII.GetBytes(new string((char)('A' + n), 4096));
+                        start.SignalAndWait();
+                        for (int i = 0; i < chunks; i++) c.GetStream().Write(chunk, 0, chunk.Length);
+                    })).ToList();
+                    senders.ForEach(t => t.Start());
+                    senders.ForEach(t => t.Join());
+                    Assert.True(SpinWait.SpinUntil(() => Volatile.Read(ref total) == r * 2 * chunks * 4096, Wait), "bytes missing");
+                }
+
+                lock (seen)
+                    Assert.Equal(Enumerable.Repeat("A", rounds).Concat(Enumerable.Repeat("B", rounds)),
+                        seen.Values.Select(v => new string(v.Select(b => (char)b).OrderBy(c => c).ToArray())).OrderBy(x => x));
+            }
+            finally
+            {
+                server.Stop();
+                clients.ForEach(c => c.Close());
             }
         }
 

@@ -383,8 +383,9 @@ namespace Communication.Core.Socket.Server
             // OnReceived for it.
             OnConnected(clientSocket);
 
-            //开启异步接收数据
-            clientSocket.BeginReceive(Buffer, 0, BufferSize, SocketFlags.None, new AsyncCallback(HandleDataReceiveCallback), clientSocket);
+            //开启异步接收数据：每个客户端一个接收缓冲区，同时到来的数据互不覆盖
+            byte[] buffer = new byte[BufferSize];
+            clientSocket.BeginReceive(buffer, 0, BufferSize, SocketFlags.None, a => HandleDataReceiveCallback(a, buffer), clientSocket);
 
             //处理完上个客户端请求，继续监听等待下一个客户端连接
             serverSocket.BeginAccept(new AsyncCallback(HandleAcceptClientCallback), serverSocket);
@@ -395,7 +396,7 @@ namespace Communication.Core.Socket.Server
         /// <summary>
         /// 异步读取客户端发来的数据函数
         /// </summary>
-        private void HandleDataReceiveCallback(IAsyncResult ar)
+        private void HandleDataReceiveCallback(IAsyncResult ar, byte[] buffer)
         {
             if (!IsRunning)
             {
@@ -415,14 +416,14 @@ namespace Communication.Core.Socket.Server
                 // way.
                 if (bytesRead > 0)
                 {
-                    // Buffer is shared and is reused by the next BeginReceive, so the received
+                    // The client's buffer is reused by its next BeginReceive, so the received
                     // bytes are copied out before they are handed to OnReceived.
                     var recvBytes = new byte[bytesRead];
-                    Array.Copy(Buffer, recvBytes, bytesRead);
+                    Array.Copy(buffer, recvBytes, bytesRead);
                     OnReceived(toClient, recvBytes);
 
                     //异步持续接收数据
-                    toClient.BeginReceive(Buffer, 0, BufferSize, SocketFlags.None, new AsyncCallback(HandleDataReceiveCallback), toClient);
+                    toClient.BeginReceive(buffer, 0, BufferSize, SocketFlags.None, a => HandleDataReceiveCallback(a, buffer), toClient);
                 }
                 else
                 {
