@@ -93,6 +93,36 @@ namespace Store.Tests
             Assert.Null(resp.Response);
         }
 
+        // The server takes the whole body and answers nothing in time: the request went out, so
+        // the failure is no connect error.
+        [Fact]
+        public void PayHttpService_ServerGotTheBodyButTheReplyTimesOut_IsSendError()
+        {
+            var listener = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var serve = Task.Run(() =>
+            {
+                using (var peer = listener.AcceptSocket())
+                {
+                    var seen = new StringBuilder();
+                    var buf = new byte[1024];
+                    for (int n = 1; n > 0 && !seen.ToString().EndsWith("a=1"); seen.Append(Encoding.UTF8.GetString(buf, 0, n))) n = peer.Receive(buf);
+                    System.Threading.Thread.Sleep(1500);
+                }
+            });
+            var request = new PayHttpRequest(false, "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/pay", "a=1", "text/plain")
+            {
+                ConnectionTimeout = 5000,
+                ResponseTimeout = 500
+            };
+
+            PayHttpResponse resp = PayHttpService.HttpPost(request);
+
+            serve.Wait();
+            listener.Stop();
+            Assert.Equal(PayHttpStatus.SendError, resp.Status);
+        }
+
         [Fact]
         public void HttpHelper_PostWebRequest_GoesDirectUntilTlsCallbackIsSet()
         {

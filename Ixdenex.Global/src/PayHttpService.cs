@@ -78,14 +78,9 @@ namespace Ixdenex.Global
                 string text = ex.ToString();
 
                 // Failures are sorted by searching ex.ToString(), which includes inner exceptions
-                // and type names. The branches are tested in order, so any text containing
-                // "System.Net.WebException" is a ConnectError even if a later phrase also appears.
-                if (text.Contains("System.Net.Sockets.SocketException") || //远程服务器拒绝访问或拒绝端口
-                   text.Contains("System.Net.WebException") ||
-                   text.Contains("A connection attempt failed because the connected party did not properly respond after a period") ||//由于连接方正在一段时间后没有正确答复或连接的主机没有反应，连接尝试失败
-                   text.Contains("The underlying connection was closed"))
-                    return PayHttpResponse.CreateError(PayHttpStatus.ConnectError, ex);
-
+                // and type names. A failure to connect is already returned by DoHttpsPost, so the
+                // send and receive phrases are tested before the broad connect ones: a timeout or
+                // protocol violation after the body went out (a WebException) is no ConnectError.
                 if (text.Contains("The server committed a protocol violation") ||//服务器违反了该协议。
                    text.Contains("System.ObjectDisposedException: Cannot access a disposed object") ||
                    text.Contains("The operation has timed out")) //操作超时
@@ -94,6 +89,12 @@ namespace Ixdenex.Global
                 if (text.Contains("System.IO.IOException") || //写入通道错误
                    text.Contains("远程主机强迫关闭"))//远程主机强迫关闭了一个现有的连接
                     return PayHttpResponse.CreateError(PayHttpStatus.ReceiveError, ex);
+
+                if (text.Contains("System.Net.Sockets.SocketException") || //远程服务器拒绝访问或拒绝端口
+                   text.Contains("System.Net.WebException") ||
+                   text.Contains("A connection attempt failed because the connected party did not properly respond after a period") ||//由于连接方正在一段时间后没有正确答复或连接的主机没有反应，连接尝试失败
+                   text.Contains("The underlying connection was closed"))
+                    return PayHttpResponse.CreateError(PayHttpStatus.ConnectError, ex);
 
                 return PayHttpResponse.CreateError(PayHttpStatus.OtherError, ex);
             }
