@@ -478,4 +478,36 @@ namespace Store.Tests
             Assert.Contains("from co_big_buy_sheet_detail b where exists (select 1 from co_big_buy_sheet_master a where", seen);
         }
     }
+
+    /// <summary>The cloud-pay completion lookup (CloudPayResultCompletionService.BuildRequest), run on the SQL Server stand-in.</summary>
+    public class CloudPayCompletionTests
+    {
+        public class Runner : MarshalByRefObject
+        {
+            /// <summary>The statements the stand-in receives while BuildRequest runs.</summary>
+            public string LookupStatements()
+            {
+                var log = new StringWriter();
+                using (var sql = new SqlServer.TdsServer(0, TextWriter.Synchronized(log)))
+                {
+                    sql.Start();
+                    var msg = new Ixdenex.MiddleWare.Business.Message();
+                    Ixdenex.MiddleWare.Business.DBAccessHelper.MSSQLHandler.SetSqlConnection("Data Source=127.0.0.1," + sql.Port + ";Initial Catalog=store;User ID=sa;Password=x", ref msg);
+                    Ixdenex.MiddleWare.Service.GlobalHelper._Global = (Ixdenex.MiddleWare.Business.GlobalHelper)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(Ixdenex.MiddleWare.Business.GlobalHelper));
+                    var type = typeof(BalanceService).Assembly.GetType("Ixdenex.MiddleWare.Service.CloudPay.CloudPayResultCompletionService", true);
+                    type.GetMethod("BuildRequest", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(Activator.CreateInstance(type, true), new object[] { "T1", "S1" });
+                }
+                return log.ToString();
+            }
+        }
+
+        [Fact]
+        public void Lookup_names_the_tracking_table_by_its_aliases()
+        {
+            string seen = TestSupport.InDomain(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile, (Runner r) => r.LookupStatements());
+            Assert.Contains("on ee.branch_no=g.client_no", seen);
+            Assert.Contains("WHERE EXIST.branch_no IS NULL", seen);
+            Assert.DoesNotContain("[_cloud_pay_lacked_gateway_transaction].", seen);
+        }
+    }
 }

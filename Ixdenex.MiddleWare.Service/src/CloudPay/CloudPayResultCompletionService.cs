@@ -243,11 +243,11 @@ from (
 	select g.client_no as branch_no, g.order_no as sheet_no, g.sdate as oper_date, 1 as direction
 	from [_pos_greta] g
 	left join [_cloud_pay_lacked_gateway_transaction] ee -- 异常表
-		on [_cloud_pay_lacked_gateway_transaction].branch_no=g.client_no
-		and [_cloud_pay_lacked_gateway_transaction].sheet_no=g.order_no
+		on ee.branch_no=g.client_no
+		and ee.sheet_no=g.order_no
     left join [_cloud_pay_lacked_gateway_transaction] ex -- 记录已存在，忽略
-        on [_cloud_pay_lacked_gateway_transaction].branch_no=g.client_no
-        and [_cloud_pay_lacked_gateway_transaction].sheet_no=g.order_no
+        on ex.branch_no=g.client_no
+        and ex.sheet_no=g.order_no
 	where g.affirm_flag=1 
 		and g.order_type in (1, 2, 22, 23) --网店订单不属于门店单据, 限额加办(22, 23)无需提取交易单号
 		and g.sdate >= @start and g.sdate <= @end_sub5m -- 5分钟内的记录不检查
@@ -258,11 +258,11 @@ from (
 	select g.client_no as branch_no, g.order_no as sheet_no, g.sdate as oper_date, 2 as direction
 	from [_pos_greta] g
 	left join [_cloud_pay_lacked_gateway_transaction] ee -- 异常表
-		on [_cloud_pay_lacked_gateway_transaction].branch_no=g.client_no
-		and [_cloud_pay_lacked_gateway_transaction].sheet_no=g.order_no
+		on ee.branch_no=g.client_no
+		and ee.sheet_no=g.order_no
     left join [_cloud_pay_lacked_gateway_transaction] ex -- 记录已存在，忽略
-        on [_cloud_pay_lacked_gateway_transaction].branch_no=g.client_no
-        and [_cloud_pay_lacked_gateway_transaction].sheet_no=g.order_no
+        on ex.branch_no=g.client_no
+        and ex.sheet_no=g.order_no
 
 	where g.affirm_flag=1 
 		and g.order_type in (3, 4, 286) --网店订单不属于门店单据, 公司间退单(286)无需提取交易单号
@@ -291,11 +291,11 @@ from (
          and p.affirm_flag = 1
          and exists(select 1 from  [_pos_post_packages] pk where pk.packname=p.packname and pk.istj = 1 and pk.status = 1) --开通了套餐搭售 
     left join [_cloud_pay_lacked_gateway_transaction] ee -- 异常表
-        on [_cloud_pay_lacked_gateway_transaction].branch_no=pyr.client_no
-        and [_cloud_pay_lacked_gateway_transaction].sheet_no=pyr.order_no
+        on ee.branch_no=pyr.client_no
+        and ee.sheet_no=pyr.order_no
     left join [_cloud_pay_lacked_gateway_transaction] ex -- 记录已存在，忽略
-        on [_cloud_pay_lacked_gateway_transaction].branch_no=pyr.client_no
-        and [_cloud_pay_lacked_gateway_transaction].sheet_no=pyr.order_no
+        on ex.branch_no=pyr.client_no
+        and ex.sheet_no=pyr.order_no
 	where (((g.order_no is not null and bz.order_no is null) or p.order_no is not null ) and pyr.flag  = 0) -- new post pay
 		and pyr.acc_state=1
 		and pyr.accept_date >= @start and pyr.accept_date <= @end_sub5m
@@ -323,11 +323,11 @@ from (
                 and p.affirm_flag = 1
                 and exists(select 1 from  [_pos_post_packages] pk where pk.packname=p.packname and pk.istj = 1 and pk.status = 1 and pk.ispayreight=1) --开通了套餐搭售 and 包含退单搭售
          left join [_cloud_pay_lacked_gateway_transaction] ee -- 异常表
-            on [_cloud_pay_lacked_gateway_transaction].branch_no=payreight.client_no
-            and [_cloud_pay_lacked_gateway_transaction].sheet_no=payreight.order_no
+            on ee.branch_no=payreight.client_no
+            and ee.sheet_no=payreight.order_no
          left join [_cloud_pay_lacked_gateway_transaction] ex -- 记录已存在，忽略
-            on [_cloud_pay_lacked_gateway_transaction].branch_no=payreight.client_no
-            and [_cloud_pay_lacked_gateway_transaction].sheet_no=payreight.order_no
+            on ex.branch_no=payreight.client_no
+            and ex.sheet_no=payreight.order_no
 		where (((g.order_no is not null and bz.order_no is null) or p.order_no is not null ) and payreight.flag  = 0) -- new post pay
 			and payreight.acc_state=1
 			and payreight.moneywhere not in (0, 4) -- 非现金退单需要检查
@@ -336,9 +336,9 @@ from (
             and ex.branch_no is null -- 记录已存在，忽略
 	) o
 	LEFT JOIN [_cloud_pay_lacked_gateway_transaction] EXIST -- 记录已存在，忽略
-		ON [_cloud_pay_lacked_gateway_transaction].branch_no = o.branch_no
-		AND [_cloud_pay_lacked_gateway_transaction].sheet_no = o.sheet_no
-	WHERE [_cloud_pay_lacked_gateway_transaction].branch_no IS NULL -- 记录已存在，忽略
+		ON EXIST.branch_no = o.branch_no
+		AND EXIST.sheet_no = o.sheet_no
+	WHERE EXIST.branch_no IS NULL -- 记录已存在，忽略
 ";
 
             TradeNoRequestOrder[] orderes;
