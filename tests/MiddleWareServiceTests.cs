@@ -510,4 +510,61 @@ namespace Store.Tests
             Assert.DoesNotContain("[_cloud_pay_lacked_gateway_transaction].", seen);
         }
     }
+
+    /// <summary>The Ele product sync (TigerEleHelper.SyncItem) against a local platform and the SQL Server stand-in.</summary>
+    public class EleSyncItemTests
+    {
+        public class Runner : MarshalByRefObject
+        {
+            /// <summary>The SKU ids SyncItem returns for a shop whose products fill one page of 100 and one more.</summary>
+            public int SyncedIds()
+            {
+                int port = TestSupport.FreePort();
+                var listener = new HttpListener();
+                listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+                listener.Start();
+                var server = new Thread(() =>
+                {
+                    foreach (int count in new[] { 100, 1 })
+                    {
+                        HttpListenerContext ctx = listener.GetContext();
+                        var items = new System.Collections.Generic.List<object>();
+                        for (int i = 0; i < count; i++)
+                            items.Add(new { skuId = count + "-" + i, barCode = "69" + i });
+                        byte[] reply = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(new { list = items }));
+                        ctx.Response.OutputStream.Write(reply, 0, reply.Length);
+                        ctx.Response.Close();
+                    }
+                }) { IsBackground = true };
+                server.Start();
+                using (var sql = new SqlServer.TdsServer(0, TextWriter.Null))
+                {
+                    sql.Start();
+                    var msg = new Ixdenex.MiddleWare.Business.Message();
+                    Ixdenex.MiddleWare.Business.DBAccessHelper.MSSQLHandler.SetSqlConnection("Data Source=127.0.0.1," + sql.Port + ";Initial Catalog=store;User ID=sa;Password=x", ref msg);
+                    var global = (Ixdenex.MiddleWare.Business.GlobalHelper)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(Ixdenex.MiddleWare.Business.GlobalHelper));
+                    global._MiddleWareArgs = new Ixdenex.MiddleWare.Models.MiddleWareArgs();
+                    Ixdenex.MiddleWare.Service.GlobalHelper._Global = global;
+                    var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
+                    var ele = typeof(Ixdenex.MiddleWare.Service.OtherUtility.TigerEleHelper);
+                    System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(ele.TypeHandle);
+                    ele.GetField("url", flags).SetValue(null, "http://127.0.0.1:" + port + "/");
+                    // The shop's authorisation is already cached as valid, as after a successful check.
+                    var auth = Activator.CreateInstance(ele.GetNestedType("BranchAuthResult", System.Reflection.BindingFlags.NonPublic));
+                    auth.GetType().GetProperty("Status").SetValue(auth, true);
+                    ((System.Collections.IDictionary)ele.GetField("authCache", flags).GetValue(null))["shop1"] = auth;
+                    var result = (Tuple<bool, System.Collections.Generic.List<string>, string>)ele.GetMethod("SyncItem", flags).Invoke(null, new object[] { "0001", "shop1", "key", "secret", 1 });
+                    listener.Close();
+                    Assert.True(result.Item1, result.Item3);
+                    return result.Item2.Count;
+                }
+            }
+        }
+
+        [Fact]
+        public void Ids_of_every_page_are_returned()
+        {
+            Assert.Equal(101, TestSupport.InDomain(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile, (Runner r) => r.SyncedIds()));
+        }
+    }
 }

@@ -123,8 +123,11 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
                 if (LINQHelper.Count(result.list) == 100)
                 {
                     // A full page of 100 fetches the next page. If the total is an exact multiple
-                    // of 100, the last request returns an empty page.
-                    return SyncItem(branch_no, shop_id, app_key, app_secret, page + 1);
+                    // of 100, the last request returns an empty page. This page's ids come first
+                    // in the list that the later pages return.
+                    var next = (Tuple<bool, List<string>, string>)SyncItem(branch_no, shop_id, app_key, app_secret, page + 1);
+                    next.Item2.InsertRange(0, list);
+                    return next;
                 }
                 //3返回数据
                 return new Tuple<bool, List<string>, string>(true, list, "成功");
