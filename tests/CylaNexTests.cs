@@ -145,6 +145,21 @@ namespace Store.Tests
             }
         }
 
+        [Fact]
+        public void DatabaseDown_CloseEndsTheThreadThatWaits()
+        {
+            var controller = APIController.Instance;
+            RunMain("127.0.0.1,1;Connect Timeout=1", TestSupport.FreePort());
+            var dbThread = (Thread)typeof(APIController).GetField("dbThread", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(controller);
+            // Close while the thread sleeps out its 30 s before the next try.
+            Assert.True(TestSupport.WaitFor(() => dbThread.ThreadState == System.Threading.ThreadState.WaitSleepJoin, 20));
+            controller.Close();
+            bool ended = dbThread.Join(5000);
+            if (!ended)
+                dbThread.Abort();
+            Assert.True(ended, "the database wait outlived Close");
+        }
+
         // CylaNex.exe as the middleware starts it, on a TdsServer of the test's own; job gets its port.
         static void WithProgram(TextWriter sqlLog, Action<int> job)
         {

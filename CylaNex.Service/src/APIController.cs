@@ -279,7 +279,7 @@ namespace CylaNex.Service {
             try
             {
                 // Stops a pending database wait so it cannot host the service after Close.
-                if (dbThread != null && dbThread.ThreadState == ThreadState.Running)
+                if (dbThread != null && dbThread.IsAlive)
                     dbThread.Abort();
                 if (svrHost == null)
                     return;
