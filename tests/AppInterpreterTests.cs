@@ -95,5 +95,19 @@ namespace Store.Tests
                 Assert.Equal(1, frame.Stack.Pop().GetValue());
             }
         }
+
+        [Fact]
+        public void CheckCast_ValueOfAnotherType_ThrowsInvalidCast_NullPasses()
+        {
+            // The token names StackValue, a type of the interpreter's module; a string is none.
+            var check = new Instruction(0, new CheckCastOperation(), typeof(StackValue).MetadataToken);
+            ExecutionState state;
+            var frame = Frame(new[] { check }, "text");
+            Assert.Throws<InvalidCastException>(() => check.Handler.Execute(frame, check, out state));
+
+            frame = Frame(new[] { check }, (object)null);
+            check.Handler.Execute(frame, check, out state);
+            Assert.Null(frame.Stack.Pop().GetValue());
+        }
     }
 }

@@ -857,7 +857,8 @@ namespace App.Interpreter
     }
 
     /// <summary>
-    /// Checks the top value against the type named by the token and pushes the value back.
+    /// Checks the top value against the type named by the token and pushes the value back; a
+    /// value of another type throws InvalidCastException.
     /// </summary>
     public class CheckCastOperation : InstructionHandler
     {
@@ -870,8 +871,8 @@ namespace App.Interpreter
             int typeToken = (int)instruction.operand.getValue();
 
             Type type = resolveType(typeToken);
-            // The value is popped before any test, so every path must push exactly one value to
-            // keep the stack depth unchanged.
+            // The value is popped before any test, so every path that does not throw must push
+            // exactly one value to keep the stack depth unchanged.
             Object obj = vmContext.Stack.pop().getValue();
 
             // at lease convert from left to right is can be accepted.
@@ -885,15 +886,7 @@ namespace App.Interpreter
                 }
                 else
                 {
-                    try
-                    {
-vmContext.Stack.push(obj);
-                    }
-                    catch (System.InvalidCastException e)
-                    {
-                        throw new System.InvalidCastException(string.Format("Invalid casting {0} to {1}", obj, type));
-                        
-                    }
+                    throw new System.InvalidCastException(string.Format("Invalid casting {0} to {1}", obj, type));
                 }
             }
             else
