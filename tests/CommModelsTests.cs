@@ -51,5 +51,14 @@ namespace Store.Tests
             Assert.True(back.Enabled);
             Assert.Equal(w.ModifyTime, back.GetUpdateTime());
         }
+
+        [Fact]
+        public void CourierTrack_ReadsItsListOfLocations()
+        {
+            var track = Newtonsoft.Json.JsonConvert.DeserializeObject<Ixdenex.eShopCore.CommModels.Domain.Kdn.KdnCourierTrackData>(
+                "{\"kdnOrderCode\":\"K1\",\"locations\":[{\"longitude\":\"120.1\",\"latitude\":\"30.2\",\"uploadTime\":\"2024-05-06 07:08:09\"},{\"longitude\":\"120.3\",\"latitude\":\"30.4\",\"uploadTime\":\"2024-05-06 07:09:09\"}]}");
+            Assert.Equal(2, track.Locations.Count);
+            Assert.Equal("30.4", track.Locations[1].Latitude);
+        }
     }
 }

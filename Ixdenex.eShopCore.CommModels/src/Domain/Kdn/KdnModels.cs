@@ -1245,7 +1245,7 @@ namespace Ixdenex.eShopCore.CommModels.Domain.Kdn
         ///  骑手定位集合
         /// </summary>
         [JsonProperty("locations")]
-        public KdnCourierLocation Locations { get; set; }
+        public List<KdnCourierLocation> Locations { get; set; }
     }
 
     /// <summary>
