@@ -191,5 +191,31 @@ namespace Store.Tests
                 Assert.Equal(RpcError.ConnectionDisconnected, thrown.Error);
             }
         }
+
+        [Fact]
+        public async Task Remote_return_types_this_side_lacks_are_marked_unloaded()
+        {
+            using (var pair = Start(true))
+            {
+                Assert.True(pair.Connected.Wait(Wait), "client did not connect");
+                for (int i = 0; i < 50 && pair.Channel == null; i++) await Task.Delay(100);
+                // A peer's list naming an assembly this side never loaded, and an entry without its type part.
+                var realInstance = typeof(RpcChannel).Assembly.GetType("GalriDex.Models._RealInstance");
+                var types = Array.CreateInstance(realInstance, 1);
+                var ri = Activator.CreateInstance(realInstance);
+                realInstance.GetProperty("Name").SetValue(ri, "IMobileReportClient");
+                realInstance.GetProperty("Methods").SetValue(ri, new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, string>>
+                {
+                    new System.Collections.Generic.KeyValuePair<string, string>("InvokeSqlAction", "Report.Plugin, Version=1.0.0.0, Culture=neutral, PublicKeyToken=null;Report.Plugin.Reply"),
+                    new System.Collections.Generic.KeyValuePair<string, string>("Other", "Report.Plugin"),
+                });
+                types.SetValue(ri, 0);
+                typeof(RpcChannel).GetMethod("SetRemoteTypes", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(pair.Channel, new object[] { types });
+
+                // The call falls back to the interface's return type.
+                var client = pair.Channel.GetRemoteProxy<IMobileReportClient>();
+                Assert.Equal(new byte[] { 2, 2 }, await Task.Run(() => client.InvokeSqlAction(new byte[] { 1 })));
+            }
+        }
     }
 }

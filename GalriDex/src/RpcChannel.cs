@@ -273,7 +273,8 @@ namespace GalriDex
                     {
                         var k = ri.Name + "," + m.Key;
                         var infos = m.Value.Split(';');
-                        var rt = Assembly.Load(infos[0]).GetType(infos[1]);
+                        // Only an assembly this process has already loaded is searched; the peer's list loads none.
+                        var rt = infos.Length < 2 || infos[1].Length == 0 ? null : Array.Find(AppDomain.CurrentDomain.GetAssemblies(), a => a.FullName == infos[0])?.GetType(infos[1]);
                         if(rt == null)
                         {
                             this.executor.SetMethodReturnTypeUnload(ri.Name, m.Key);
