@@ -45,6 +45,7 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia.DbUpdate
                 @pay_date datetime = null
             with encryption  as
             BEGIN
+                begin tran
                 --获取当前数据库所属门店
                 declare @g_branch_no varchar(20),@err_str varchar(500)
                 select @g_branch_no =system_value from sys_option where system_id ='g_branch_no'
@@ -194,6 +195,7 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia.DbUpdate
                         end
                         exec('delete from ' + quotename(@table_name) + ' where billid=' + quotename(@bill_id, '''')) 
                         --Print '成功导入单据'
+                        commit tran
                         select @ls_sheet_po as sheet_no 
                         return
                 end
@@ -221,6 +223,7 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia.DbUpdate
 							begin
 									set @err_str = '导入数据失败，导入仓库和客户为空'
 									if not object_id('tempdb..#item_info') is null drop table #item_info
+									rollback tran
 									select -3
 									return
 							end
@@ -281,6 +284,7 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia.DbUpdate
                         if not object_id('tempdb..#temp_jhrk') is null drop table #temp_jhrk
                         exec('delete from ' + quotename(@table_name) + ' where billid=' + quotename(@bill_id, '''')) 
                         --Print '成功导入单据'
+						commit tran
 						select @ls_sheet_rk as sheet_no 
                         return
                 end
@@ -308,6 +312,7 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia.DbUpdate
 							begin
 									set @err_str = '导入数据失败，导入仓库和客户为空'
 									if not object_id('tempdb..#item_info') is null drop table #item_info
+									rollback tran
 									select -3
 									return 
 							end
@@ -370,6 +375,7 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia.DbUpdate
                         if not object_id('tempdb..#temp_cgth') is null drop table #temp_cgth
                         exec('delete from ' + quotename(@table_name) + ' where billid=' + quotename(@bill_id, '''')) 
                         --Print '成功导入单据'
+                        commit tran
                         select @ls_sheet_th as sheet_no 
                         return 
                 end 
@@ -455,6 +461,7 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia.DbUpdate
 							end
                         end
                         exec('delete from ' + quotename(@table_name) + ' where billid=' + quotename(@bill_id, '''')) 
+                        commit tran
                         select @ls_sheet_bj as sheet_no 
                         return
                 end
@@ -545,6 +552,7 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia.DbUpdate
                         end
                         exec('delete from ' + quotename(@table_name) + ' where billid=' + quotename(@bill_id, '''')) 
                         --Print '成功导入单据'
+                        commit tran
                         select @ls_sheet_ss as sheet_no 
                         return
                 end
@@ -574,6 +582,7 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia.DbUpdate
 							begin
 									set @err_str = '导入数据失败，导入仓库和客户为空'
 									if not object_id('tempdb..#item_info') is null drop table #item_info
+									rollback tran
 									select -3
 									return 
 							end
@@ -654,6 +663,7 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia.DbUpdate
                         if not object_id('tempdb..#temp_so') is null  drop table #temp_so
                         exec('delete from ' + quotename(@table_name)  + ' where billid=' + quotename(@bill_id, '''') )
                         --Print '成功导入单据'
+                        commit tran
                         select @ls_sheet_so as sheet_no 
                         return
                 end
@@ -681,6 +691,7 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia.DbUpdate
 							begin
 									set @err_str = '导入数据失败，导入仓库和客户为空'
 									if not object_id('tempdb..#item_info') is null drop table #item_info
+									rollback tran
 									select -3
 									return 
 							end
@@ -742,6 +753,7 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia.DbUpdate
                         if not object_id('tempdb..#temp_ri') is null drop table #temp_ri
                         exec('delete from ' + quotename(@table_name)  + ' where billid=' + quotename(@bill_id, '''') )
                         --Print '成功导入单据'
+                        commit tran
                         select @ls_sheet_ri as sheet_no 
                         return
 
@@ -833,6 +845,7 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia.DbUpdate
 							end
                         end
                         exec('delete from ' + quotename(@table_name) + ' where billid=' + quotename(@bill_id, '''')) 
+                        commit tran
                         select @ls_sheet_ap as sheet_no 
                         return
                 end
@@ -895,6 +908,7 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia.DbUpdate
                             if not object_id('tempdb..#temp_cj') is null drop table #temp_cj
 
                             exec('delete from ' + quotename(@table_name) + ' where billid=' + quotename(@bill_id, '''')) 
+                            commit tran
                             select @ls_sheet_cj as sheet_no 
                             return
                     end
@@ -977,10 +991,12 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia.DbUpdate
 
                          exec('delete from ' + quotename(@table_name) + ' where billid=' + quotename(@bill_id, '''')) 
                          --Print '成功导入单据'
+                         commit tran
                          select @ls_sheet_pd as sheet_no 
                          return
                  end
                 error_label:
+                if @@trancount > 0 rollback tran
                 if not object_id('tempdb..#item_info') is null drop table #item_info
                 raiserror(@err_str, 16,1);
                 return
