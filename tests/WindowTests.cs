@@ -368,6 +368,65 @@ namespace Store.Tests
             }
         }
 
+        /// <summary>
+        /// Alipay's shop query (UQueryShop) on 下页, with a gateway that answers each page with one
+        /// shop named after it: the list shows page 2's shop and the page box moves on to 2, so a
+        /// second click asks for page 3.
+        /// </summary>
+        [Fact]
+        public void ShopQueryNextPageShowsThatPage()
+        {
+            var seen = new System.Collections.Generic.List<string>();
+            Exception error = null;
+            Type helperType = typeof(UQueryShop).Assembly.GetType("Ixdenex.MiddleWare.UI.Action.Alipay.AlipayHelper");
+            var thread = new Thread(() =>
+            {
+                try
+                {
+                    helperType.GetMethod("Reload").Invoke(null, null);
+                    object helper = helperType.GetProperty("_AlipayHelper").GetValue(null);
+                    // PID and token set, so the screen builds without its warning box.
+                    helperType.GetField("_AlipayInfo").SetValue(helper, new Alipay { AlipayPID = "2088", Token = "t" });
+                    helperType.GetField("AlipayClient", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(helper, new PagedShops());
+                    using (var screen = new UQueryShop())
+                    {
+                        MethodInfo next = typeof(UQueryShop).GetMethod("btn_nextPage_Click", BindingFlags.NonPublic | BindingFlags.Instance);
+                        var list = (ListView)screen.Controls.Find("listView1", true).Single();
+                        for (int i = 0; i < 2; i++)
+                        {
+                            next.Invoke(screen, new object[] { null, EventArgs.Empty });
+                            seen.Add(string.Join(",", list.Items.Cast<ListViewItem>().Select(item => item.Text)) + "|" + screen.Controls.Find("tb_page", true).Single().Text);
+                        }
+                    }
+                }
+                catch (Exception ex) { error = ex; }
+                finally { helperType.GetMethod("Reload").Invoke(null, null); }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            Assert.True(thread.Join(60000), "the screen was not built");
+            Assert.Null(error);
+            Assert.Equal(new[] { "shop2|2", "shop3|3" }, seen);
+        }
+
+        /// <summary>An Alipay gateway whose shop list holds one shop a page, named after the page asked for.</summary>
+        private class PagedShops : Aop.Api.IAopClient
+        {
+            public T Execute<T>(Aop.Api.IAopRequest<T> request) where T : Aop.Api.AopResponse { return Execute(request, null, null); }
+
+            public T Execute<T>(Aop.Api.IAopRequest<T> request, string accessToken) where T : Aop.Api.AopResponse { return Execute(request, accessToken, null); }
+
+            public T Execute<T>(Aop.Api.IAopRequest<T> request, string accessToken, string appAuthToken) where T : Aop.Api.AopResponse
+            {
+                // biz_content is {"page":"N"}.
+                string page = request.GetParameters()["biz_content"].Split('"')[3];
+                return (T)(object)new Aop.Api.Response.AlipayOfflineMarketShopBatchqueryResponse
+                {
+                    Code = "10000", ShopIds = new System.Collections.Generic.List<string> { "shop" + page }, CurrentPage = page, SumPage = "5"
+                };
+            }
+        }
+
         /// <summary>The Hiboos screen in a domain whose settings file reaches the stand-in.</summary>
         public class HiboosRunner : MarshalByRefObject
         {

@@ -62,7 +62,8 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
         private void btn_onPage_Click(object sender, EventArgs e)
         {
             // The tb_page mask allows digits only, and the designer starts it at "1". The previous
-            // page is taken relative to the number typed there, not to CurrentPage.
+            // page is taken relative to the number typed there, not to CurrentPage; once fetched,
+            // the page box moves to it and BindData shows it.
             int pageindex= int.Parse(tb_page.Text);
             // Page 1 has no previous page, so no request is sent.
             if (pageindex == 1)
@@ -73,7 +74,8 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
             if (AlipayHelper._AlipayHelper.GetAlipayShopID(pageindex - 1, ref Branchs, ref CurrentPage,ref SumPage, ref message))
 
             {
-                lb_pageinfo.Text = string.Format(lb_pageinfo.Tag.ToString(), CurrentPage, SumPage);
+                tb_page.Text = (pageindex - 1).ToString();
+                BindData();
             }
             else
             {
@@ -88,7 +90,8 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
         private void btn_nextPage_Click(object sender, EventArgs e)
         {
             // The next page is tb_page plus one. The upper bound is left to GetAlipayShopID, which
-            // reports failure through its message.
+            // reports failure through its message; once fetched, the page box moves to it and
+            // BindData shows it.
             int pageindex = int.Parse(tb_page.Text);
            
 
@@ -96,7 +99,8 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
             if (AlipayHelper._AlipayHelper.GetAlipayShopID(pageindex + 1, ref Branchs, ref CurrentPage, ref SumPage, ref message))
 
             {
-                lb_pageinfo.Text = string.Format(lb_pageinfo.Tag.ToString(), CurrentPage, SumPage);
+                tb_page.Text = (pageindex + 1).ToString();
+                BindData();
             }
             else
             {
@@ -110,15 +114,14 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
         /// <param name="e"></param>
         private void btn_jumpPage_Click(object sender, EventArgs e)
         {
-            // Requests exactly the typed page number. The list only changes when the result is
-            // bound by BindData.
+            // Requests exactly the typed page number; the fetched page is shown by BindData.
             int pageindex = int.Parse(tb_page.Text);
 
             string msg = "";
             if (AlipayHelper._AlipayHelper.GetAlipayShopID(pageindex, ref Branchs, ref CurrentPage, ref SumPage, ref msg))
 
             {
-                lb_pageinfo.Text = string.Format(lb_pageinfo.Tag.ToString(), CurrentPage, SumPage);
+                BindData();
             }
             else
             {
