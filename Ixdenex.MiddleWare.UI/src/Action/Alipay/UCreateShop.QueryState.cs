@@ -53,10 +53,8 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
                 branchAlipayFlow.Remove(cmb_store_id.SelectedValue.ToString());
                 return;
             }
-            // The flow is dropped before the shop ID is inserted. If the insert fails, the flow is
-            // already gone and the shop ID stays only in ShopID.
-            AlipayHelper.Instance().DeleteAlipayFlowID(branchAlipayFlow[cmb_store_id.SelectedValue.ToString()].ToString(), ref strError);
-            branchAlipayFlow.Remove(cmb_store_id.SelectedValue.ToString());
+            // The flow is dropped only after the shop ID is inserted. If the insert fails, the flow
+            // stays stored, so a later query can record the shop ID again.
             ShopID = shopId;
             //开通商户
             if (!AlipayHelper.Instance().InsertShopID(ShopID, cmb_store_id.SelectedValue.ToString(), ref strError))
@@ -64,6 +62,8 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
                 MessageDiaLog.ShowMsg(strError);
                 return;
             }
+            AlipayHelper.Instance().DeleteAlipayFlowID(branchAlipayFlow[cmb_store_id.SelectedValue.ToString()].ToString(), ref strError);
+            branchAlipayFlow.Remove(cmb_store_id.SelectedValue.ToString());
         }
 
         protected override void Dispose(bool disposing)
