@@ -109,6 +109,9 @@ namespace Ixdenex.MiddleWare.UI.Action.WechatScanCodeBuy
                     //扫码购参数从 门店常规设置表取得
                     strWhere = @"SELECT F.KEY_, F.VALUE_ VALUE FROM s_Sys_Werks_Common F  WHERE F.TYPE_='ScanCodeBuy' and  VALUE_<>'' and KEY_ in('IsOpenScanCodeOrder', 'ScanCodeOrderUrl', 'ScanCodeOrderAppID')  ";
                 }
+                // The stores SaveScanCodeBuySetting writes, as the second result set; that table
+                // keeps no store name.
+                strWhere += " SELECT S.STORE_ID BranchCode, '' BranchName, S.POSITION_LAT PositionLat, S.POSITION_LON PositionLon, S.VIEW_AREA ViewArea FROM dbo.XDB_WECHAT_MALL_STORE_DICT S";
 
               DataSet dt = GlobalHelper._Global.GetDBHelper().ExecuteDataSet(strWhere);
 
@@ -131,8 +134,7 @@ namespace Ixdenex.MiddleWare.UI.Action.WechatScanCodeBuy
 
                 scb.OpenBranchs = new List<ScanCodeBuyBranchInfo>();
 
-                // Store rows come from the second result set of the same batch. If that set is
-                // absent, the indexer throws and the method returns false.
+                // Store rows come from the second result set of the same batch.
                 foreach (DataRow dr in dt.Tables[1].Rows)
                 {
                     scb.OpenBranchs.Add(new ScanCodeBuyBranchInfo()
