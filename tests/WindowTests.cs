@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using Ixdenex.MiddleWare.Business.TOBP;
 using Ixdenex.MiddleWare.Models.OpenToolInfo;
 using Ixdenex.MiddleWare.Service;
 using Ixdenex.MiddleWare.UI;
@@ -455,6 +456,62 @@ namespace Store.Tests
                 // xunit's and the forms' exceptions do not cross the domain.
                 catch (Exception ex) { errors.Add(ex.InnerException?.GetType().Name ?? ex.GetType().Name); }
                 return new[] { string.Join(",", errors), logs };
+            }
+        }
+
+        /// <summary>
+        /// The coupon plan screen (CouponItemPlansManager, as the Douyin tab opens it) on the SQL
+        /// Server stand-in and a plan service with one plan, of the mixed type: its editor's type
+        /// box shows the plan's type.
+        /// </summary>
+        [Fact]
+        public void CouponPlanEditorShowsThePlansType()
+        {
+            string dir = TestSupport.TempDir("couponplan_");
+            var sql = new SqlServer.TdsServer(0, TextWriter.Null);
+            sql.Start();
+            var plans = new LoopbackHttpServer((req, body, resp) => System.Text.Encoding.UTF8.GetBytes(req.Url.AbsolutePath.EndsWith("/GetAllItemPlans")
+                ? "{\"Succed\":true,\"Data\":{\"headquarter_serial_no\":\"\",\"plans\":[{\"code\":\"P1\"}]}}"
+                : "{\"Succed\":true,\"Data\":[{\"code\":\"P1\",\"type\":2,\"status\":true}]}"));
+            try
+            {
+                string config = WindowConfig(dir, "127.0.0.1," + sql.Port);
+                File.WriteAllText(config, File.ReadAllText(config).Replace("<appSettings>", "<appSettings><add key=\"APIConnectionBaseString\" value=\"" + plans.Url + "api/\" />"));
+                Assert.Equal(CouponItemPlanType.Mixed, TestSupport.InDomain(config, (CouponPlanRunner r) => r.ShownType()));
+            }
+            finally
+            {
+                plans.Dispose();
+                sql.Dispose();
+                Directory.Delete(dir, true);
+            }
+        }
+
+        /// <summary>The coupon plan screen in a domain whose settings file reaches the stand-ins.</summary>
+        public class CouponPlanRunner : MarshalByRefObject
+        {
+            /// <summary>The plan type the editor's type box shows once the screen has loaded.</summary>
+            public CouponItemPlanType? ShownType()
+            {
+                bool state = true;
+                var msg = new Ixdenex.MiddleWare.Business.Message();
+                new Ixdenex.MiddleWare.Business.GlobalHelper("Store.Tests", ref state, ref msg);
+                CouponItemPlanType? type = null;
+                // The load's failures would end the window (Program.Main); here they are only kept off the loop.
+                Application.ThreadException += (s, e) => { };
+                RunWindow(() =>
+                {
+                    var host = new Form();
+                    host.Controls.Add(new Ixdenex.MiddleWare.UI.Action.DouyinCoupon.CouponItemPlansManager(TOBPCouponType.Douyin) { Dock = DockStyle.Fill });
+                    return host;
+                }, (host, ticks) =>
+                {
+                    Control manager = host.Controls[0];
+                    var box = (ComboBox)manager.GetType().GetField("cbxPlanType", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(manager);
+                    type = box.SelectedValue as CouponItemPlanType?;
+                    return true;
+                }, 40);
+                return type;
             }
         }
     }

@@ -197,18 +197,17 @@ namespace Ixdenex.MiddleWare.UI.Action.DouyinCoupon
             cbxPlanType.ValueMember = "type";
             cbxPlanType.DataSource = statusCols;
             cbxPlanType.Refresh();
-            // The combo box binds SelectedValue to "status", the same property chxStatus binds to.
-            // Changing either control writes to that one property.
-            cbxPlanType.DataBindings.Add("SelectedValue", bsPlan, "status", false, DataSourceUpdateMode.OnPropertyChanged, "");
+            // The combo box binds SelectedValue to the plan's "type"; chxStatus binds to "status".
+            cbxPlanType.DataBindings.Add("SelectedValue", bsPlan, "type", false, DataSourceUpdateMode.OnPropertyChanged, "");
             cbxPlanType.SelectedIndexChanged += OnPlanTypeChanged;
 
             txtCode.DataBindings.Add("Text", bsPlan, "code", false, DataSourceUpdateMode.OnPropertyChanged, "");
             txtCreateTime.DataBindings.Add("Text", bsPlan, "create_time", false, DataSourceUpdateMode.OnPropertyChanged, "");
-            txtUpdateTime.DataBindings.Add("Text", bsPlan, "update_time", false, DataSourceUpdateMode.OnPropertyChanged, "");
+            txtUpdateTime.DataBindings.Add("Text", bsPlan, "oper_time", false, DataSourceUpdateMode.OnPropertyChanged, "");
             chxStatus.DataBindings.Add("Checked", bsPlan, "status", false, DataSourceUpdateMode.OnPropertyChanged, "");
             txtName.DataBindings.Add("Text", bsPlan, "name", false, DataSourceUpdateMode.OnPropertyChanged, "");
-            // A null x_quantity is shown as "0" rather than an empty box.
-            txtXQty.DataBindings.Add("Text", bsPlan, "x_quantity", false, DataSourceUpdateMode.OnPropertyChanged, "0");
+            // A null x_qty is shown as "0" rather than an empty box.
+            txtXQty.DataBindings.Add("Text", bsPlan, "x_qty", false, DataSourceUpdateMode.OnPropertyChanged, "0");
 
             // An empty plan is assigned after the bindings are added, so the edit controls have a
             // data source before any plan is selected. Without it the bindings would have nothing
