@@ -514,5 +514,19 @@ namespace Store.Tests
                 return type;
             }
         }
+
+        /// <summary>
+        /// A message shown for some seconds (ShowMessageHelper.Show with a close time) answers its
+        /// window's messages while it is shown, and closes when the time is up.
+        /// </summary>
+        [Fact]
+        public void TimedMessageAnswersWhileShownAndCloses()
+        {
+            new ShowMessageHelper().Show("标题", "内容", 2);
+            FrmShowMessage shown = null;
+            Assert.True(TestSupport.WaitFor(() => (shown = Application.OpenForms.OfType<FrmShowMessage>().FirstOrDefault(f => f.Visible)) != null, 10));
+            Assert.True(shown.BeginInvoke(new MethodInvoker(() => { })).AsyncWaitHandle.WaitOne(1000), "the message window does not answer");
+            Assert.True(TestSupport.WaitFor(() => !Application.OpenForms.OfType<FrmShowMessage>().Any(), 10));
+        }
     }
 }

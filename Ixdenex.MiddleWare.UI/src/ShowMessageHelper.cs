@@ -37,17 +37,20 @@ namespace Ixdenex.MiddleWare.UI
         public void Show(string title,string text,int clostTime)
         {
             // Runs on a new thread so the caller is not blocked while the window waits to close.
-            // The window belongs to this thread, and there is no message loop on it, so it is not
-            // pumped while the thread sleeps.
+            // The window belongs to this thread, which runs its message loop until a timer on it
+            // closes the window.
             Thread thd = new Thread(delegate()
             {
                 FrmShowMessage frm = new FrmShowMessage(title,text);
-                frm.Show();
-                // clostTime is in seconds. For example, 5 becomes 5000 ms. Zero closes the window
-                // at once, and a negative value other than -1 makes Sleep throw. Values above
-                // about 2,147,483 overflow the multiplication.
-                Thread.Sleep((clostTime)*1000);
-                frm.Close();
+                // clostTime is in seconds. For example, 5 becomes 5000 ms. Zero or less closes the
+                // window at once (a timer's interval is at least 1 ms). Values above about
+                // 2,147,483 overflow the multiplication.
+                using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = System.Math.Max(1, (clostTime)*1000) })
+                {
+                    timer.Tick += delegate { frm.Close(); };
+                    timer.Start();
+                    Application.Run(frm);
+                }
             });            
             thd.Start();   
         }
@@ -84,9 +87,12 @@ namespace Ixdenex.MiddleWare.UI
             Thread thd = new Thread(delegate()
             {
                 FrmShowMessage frm = new FrmShowMessage(title,text);
-                frm.Show();
-                Thread.Sleep((clostTime) * 1000);
-                frm.Close();
+                using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = System.Math.Max(1, (clostTime) * 1000) })
+                {
+                    timer.Tick += delegate { frm.Close(); };
+                    timer.Start();
+                    Application.Run(frm);
+                }
             });
             thd.Start();    
         }
