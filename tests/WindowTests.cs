@@ -497,8 +497,9 @@ namespace Store.Tests
                 var msg = new Ixdenex.MiddleWare.Business.Message();
                 new Ixdenex.MiddleWare.Business.GlobalHelper("Store.Tests", ref state, ref msg);
                 CouponItemPlanType? type = null;
-                // The load's failures would end the window (Program.Main); here they are only kept off the loop.
-                Application.ThreadException += (s, e) => { };
+                // The load's failures would end the window (Program.Main); here they are kept off the loop and fail the read.
+                Exception failed = null;
+                Application.ThreadException += (s, e) => failed = e.Exception;
                 RunWindow(() =>
                 {
                     var host = new Form();
@@ -511,7 +512,7 @@ namespace Store.Tests
                     type = box.SelectedValue as CouponItemPlanType?;
                     return true;
                 }, 40);
-                return type;
+                return failed == null ? type : null;
             }
         }
 

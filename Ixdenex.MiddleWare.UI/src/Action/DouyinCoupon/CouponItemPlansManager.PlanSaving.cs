@@ -203,7 +203,7 @@ namespace Ixdenex.MiddleWare.UI.Action.DouyinCoupon
             {
                 return;
             }
-            CouponItemPlanType selectedType = (CouponItemPlanType)cbxPlanType.SelectedItem;
+            CouponItemPlanType selectedType = (CouponItemPlanType)cbxPlanType.SelectedValue;
             switch (selectedType)
             {
                 case CouponItemPlanType.XOfNItem:
