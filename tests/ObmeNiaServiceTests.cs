@@ -116,6 +116,12 @@ namespace Store.Tests
         // stand-in received.
         private static string Statements(string request, string json)
         {
+            string answer;
+            return Statements(request, json, out answer);
+        }
+
+        private static string Statements(string request, string json, out string answer)
+        {
             var log = new System.IO.StringWriter();
             using (var sql = new SqlServer.TdsServer(0, System.IO.TextWriter.Synchronized(log)))
             {
@@ -124,7 +130,7 @@ namespace Store.Tests
                 object run = JsonConvert.DeserializeObject(json, typeof(ClientService).Assembly.GetType("ObmeNia.Service.Request." + request));
                 typeof(ObmeNia.Service.Request.base_request).GetField("_helper", BindingFlags.NonPublic | BindingFlags.Instance)
                     .SetValue(run, Ixdenex.DataAccessEx.DbHelper.GetHelper("Data Source=127.0.0.1," + sql.Port + ";User ID=sa;Password=x"));
-                ((ObmeNia.Service.InterFace.IRequest)run).Execute();
+                answer = ((ObmeNia.Service.InterFace.IRequest)run).Execute();
             }
             return log.ToString();
         }
@@ -139,6 +145,15 @@ namespace Store.Tests
             // The staged rows of an imported sheet are finished by the import procedure, called as its text reads.
             Assert.Matches(@"(?m) exec pr_app_mrp_import_data @guid, @sheet_no, @sheet_type, @sale_man,@approve_flag,@oper_id\r?$",
                 Statements("import_data_request", "{\"sheetdata\":\"{\\\"Details\\\":[{\\\"item_no\\\":\\\"I1\\\"}]}\"}"));
+        }
+
+        [Fact]
+        public void Item_delete_batch_without_a_result_row_succeeds()
+        {
+            string answer;
+            Assert.Contains("delete from ba_item where item_no = 'I1'",
+                Statements("ba_item_create_request", "{\"itemobj\":\"{\\\"state\\\":\\\"D\\\",\\\"item_no\\\":\\\"I1\\\"}\"}", out answer));
+            Assert.True((bool)JObject.Parse(answer)["Result"], answer);
         }
     }
 }

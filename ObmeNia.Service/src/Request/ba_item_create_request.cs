@@ -146,20 +146,21 @@ namespace ObmeNia.Service.Request
                 }
             }
 
-            // Every statement built for the batch is sent as one script, and success is read only
-            // from the ErrMsg column of the first returned row. A value of "1" means success;
-            // anything else is passed back as the error text.
-            TigerResult<DataTable> result = DataService.GetDataForSql<DataTable>(dbHelper, sb.ToString());
+            // Every statement built for the batch is sent as one script, and success is read from
+            // the ErrMsg column of the first row of each returned result. A value of "1" means
+            // success; anything else is passed back as the error text. Statements that return no
+            // result (deletes, sort numbers) add nothing to check.
+            TigerResult<DataSet> result = DataService.ExecuteDataSet(dbHelper, sb.ToString());
             if (result.Result)
             {
-                if (result.Data.Rows[0]["ErrMsg"].ToString() == "1")
+                foreach (DataTable table in result.Data.Tables)
                 {
-                    return new TigerResult<string>("");
+                    if (table.Rows[0]["ErrMsg"].ToString() != "1")
+                    {
+                        return new TigerResult<string>(false, table.Rows[0]["ErrMsg"].ToString());
+                    }
                 }
-                else
-                {
-                    return new TigerResult<string>(false, result.Data.Rows[0]["ErrMsg"].ToString());
-                }
+                return new TigerResult<string>("");
             }
             else
             {
