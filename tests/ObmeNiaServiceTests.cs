@@ -155,5 +155,13 @@ namespace Store.Tests
                 Statements("ba_item_create_request", "{\"itemobj\":\"{\\\"state\\\":\\\"D\\\",\\\"item_no\\\":\\\"I1\\\"}\"}", out answer));
             Assert.True((bool)JObject.Parse(answer)["Result"], answer);
         }
+
+        [Fact]
+        public void Item_the_allowed_class_query_does_not_find_is_not_valid()
+        {
+            string answer;
+            Statements("q_item_validate_request", "{\"aciton\":\"FMT_PUR\",\"item_no\":\"I1\"}", out answer);
+            Assert.False((bool)JObject.Parse(answer)["Result"], answer);
+        }
     }
 }

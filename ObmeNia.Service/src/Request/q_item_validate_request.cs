@@ -23,13 +23,13 @@ namespace ObmeNia.Service.Request
                     msg = "货号必须是聚, 氨 或 RC值";
                 }
 
-                var result= Utility.DataService.ExecuteScalar(dbHelper, sqlText, Utility.Utility.CreateDbParameter("@item_no", item_no));
+                var result= Utility.DataService.ExecuteScalar(dbHelper, sqlText, Utility.Utility.CreateDbParameter("@item_no", item_no)).Data;
                 // A null scalar maps to the failure result carrying the not-found message.
                 if (result != null)
                 {
-                    // A scalar equal to item_no returns a failure with msg. Any other non-null
-                    // value returns "OK".
-                    if (result.ToString() == item_no)
+                    // A scalar other than item_no returns a failure with msg. A scalar equal to
+                    // item_no returns "OK".
+                    if (result.ToString() != item_no)
                     {
                         return Newtonsoft.Json.JsonConvert.SerializeObject(new Globals.Result.TigerResult<string>(false, msg));
                     }
