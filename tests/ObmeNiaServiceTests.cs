@@ -163,5 +163,11 @@ namespace Store.Tests
             Statements("q_item_validate_request", "{\"aciton\":\"FMT_PUR\",\"item_no\":\"I1\"}", out answer);
             Assert.False((bool)JObject.Parse(answer)["Result"], answer);
         }
+
+        [Fact]
+        public void Item_selection_filters_on_the_class_code()
+        {
+            Assert.Contains("left(n.class_no,2)='01'", Statements("select_item_request", "{\"class_no\":\"01\",\"branch_no\":\"B1\"}"));
+        }
     }
 }

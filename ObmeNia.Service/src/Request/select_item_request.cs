@@ -176,7 +176,7 @@ namespace ObmeNia.Service.Request
                 }
                 else
                 {
-                    filter += string.Format(@" and n.{0}='{1}'", class_no.Length, SqlText(class_no));
+                    filter += string.Format(@" and left(n.class_no,{0})='{1}'", class_no.Length, SqlText(class_no));
                 }
             }
             string select = @"a.item_no,SUM(l.att_num) att_num";
