@@ -169,5 +169,15 @@ namespace Store.Tests
         {
             Assert.Contains("left(n.class_no,2)='01'", Statements("select_item_request", "{\"class_no\":\"01\",\"branch_no\":\"B1\"}"));
         }
+
+        [Fact]
+        public void Deleted_sheet_records_the_cancelling_operator()
+        {
+            string sql = Statements("wh_in_delete_request", "{\"sheet_no\":\"S1\",\"oper_id\":\"1001\"}")
+                + Statements("wh_apply_delete_request", "{\"sheet_no\":\"S1\",\"oper_id\":\"1001\"}");
+            Assert.DoesNotContain("cancel_id='S1'", sql);
+            Assert.Contains("update wh_in set cancel_flag=1 ,cancel_id=@cancel_id,", sql);
+            Assert.Contains("update wh_apply set cancel_flag=1,cancel_date=getdate(),cancel_id=@cancel_id ", sql);
+        }
     }
 }

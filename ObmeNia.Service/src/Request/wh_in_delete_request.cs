@@ -23,8 +23,8 @@ namespace ObmeNia.Service.Request
         {
             try
             {
-                string sql = string.Format("update wh_in set cancel_flag=1 ,cancel_id='{0}',cancel_date=getdate() where sheet_no='{0}'  ", (sheet_no ?? string.Empty).Replace("'", "''"));
-                int returnValue = DataService.ExecuteNonQuery(dbHelper, sql).Data;
+                string sql = string.Format("update wh_in set cancel_flag=1 ,cancel_id=@cancel_id,cancel_date=getdate() where sheet_no='{0}'  ", (sheet_no ?? string.Empty).Replace("'", "''"));
+                int returnValue = DataService.ExecuteNonQuery(dbHelper, sql, Utility.Utility.CreateDbParameter("@cancel_id", oper_id ?? string.Empty)).Data;
 
                 return JsonConvert.SerializeObject(returnValue);
             }
