@@ -1,5 +1,7 @@
+using System;
 using System.IO;
 using System.Text;
+using System.Threading;
 using Ixdenex.Middleware.Plugins.ZenbeRia;
 using Xunit;
 
@@ -30,6 +32,29 @@ namespace Store.Tests
                 {
                     TestSupport.Stop(p);
                 }
+            }
+        }
+
+        [Fact]
+        public void ClientDb_CommitAndRollback_CloseTheTransactionsConnection()
+        {
+            var log = new StringWriter();
+            using (var sql = new SqlServer.TdsServer(0, log))
+            {
+                sql.Start();
+                var db = new ClientDbService(Ixdenex.Abstracts.SystemType.tigerv81, "Data Source=127.0.0.1," + sql.Port
+                    + ";Initial Catalog=store;User ID=sa;Password=x;Connect Timeout=5;Pooling=false");
+                var commit = new Ixdenex.ZenbeRia.Abstracts.OfflineSystem.DbTransProxy { Id = Guid.NewGuid() };
+                db.ExecuteNonQuery("update t_a set a = 1", new byte[2], commit);
+                db.CommitTrans(commit);
+                var rollback = new Ixdenex.ZenbeRia.Abstracts.OfflineSystem.DbTransProxy { Id = Guid.NewGuid() };
+                db.ExecuteNonQuery("update t_a set a = 2", new byte[2], rollback);
+                db.RollbackTrans(rollback);
+
+                // Without pooling, closing a connection ends its session on the stand-in.
+                Func<int> closed = () => { lock (log) return log.ToString().Split(new[] { " closed" }, StringSplitOptions.None).Length - 1; };
+                for (int i = 0; i < 50 && closed() < 2; i++) Thread.Sleep(100);
+                Assert.True(closed() == 2, log.ToString());
             }
         }
 

@@ -427,7 +427,7 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia
                 throw TransNotExists;
             }
 
-            dbTrans.Commit();
+            using (dbTrans.Connection) dbTrans.Commit();
             return 1;
         }
 
@@ -440,7 +440,7 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia
                 throw TransNotExists;
             }
 
-            dbTrans.Rollback();
+            using (dbTrans.Connection) dbTrans.Rollback();
             return 1;
         }
 
@@ -454,7 +454,7 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia
             }
             return Tasks.Run(() =>
             {
-                dbTrans.Commit();
+                using (dbTrans.Connection) dbTrans.Commit();
                 return 1;
             });
         }
@@ -470,7 +470,7 @@ namespace Ixdenex.Middleware.Plugins.ZenbeRia
 
             return Tasks.Run(() =>
             {
-                dbTrans.Rollback();
+                using (dbTrans.Connection) dbTrans.Rollback();
                 return 1;
             });
         }
