@@ -38,6 +38,22 @@ namespace Store.Tests
         }
 
         [Fact]
+        public void BranchIfEqual_EqualStringsOrBooleansInSeparateObjects_Jump()
+        {
+            ExecutionState state;
+            foreach (var handler in new InstructionHandler[] { new BranchIfEqual(), new BranchIfEqualOperation() })
+            {
+                foreach (var pair in new[] { new object[] { "ab", new string('a', 1) + "b" }, new object[] { true, true } })
+                {
+                    var program = new[] { new Instruction(0, handler, 2), new Instruction(1, new Nop()), new Instruction(2, new Nop()) };
+                    var frame = Frame(program, pair);
+                    program[0].Handler.Execute(frame, program[0], out state);
+                    Assert.Equal(2, frame.InstructionIndex);
+                }
+            }
+        }
+
+        [Fact]
         public void Subtract_UnsignedAndCheckedFlags()
         {
             var unsigned = new Instruction(0, new SubtractOperation(), null, 4u);

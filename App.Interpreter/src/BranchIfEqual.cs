@@ -100,7 +100,7 @@ namespace App.Interpreter
 			}
 			else
 			{
-				jump = (left.Get() == right.Get());
+				jump = object.Equals(left.Get(), right.Get());
 			}
 			if (jump)
 			{

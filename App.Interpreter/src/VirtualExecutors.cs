@@ -918,9 +918,8 @@ namespace App.Interpreter
 
             // The left operand's type picks the comparison, and the right operand is converted to
             // it. Convert turns a null right operand into zero, so Int32 0 compared with null
-            // branches. Types not listed here, such as Boolean and String, fall back to reference
-            // comparison of the boxed objects. In that case equal values held in separate
-            // instances do not branch.
+            // branches. Types not listed here, such as Boolean and String, are compared with
+            // object.Equals, so equal values held in separate instances branch.
             if(arg1.isInt16())
                 bEquals = (Int16)arg1.getValue() == ToDouble(arg0.getValue());
             else if(arg1.isInt32())
@@ -974,7 +973,7 @@ namespace App.Interpreter
             else if(arg1.isChar())
                 bEquals = (Char)arg1.getValue() == Convert.ToChar(arg0.getValue());
             else
-               bEquals = arg1.getValue() == arg0.getValue();
+               bEquals = object.Equals(arg1.getValue(), arg0.getValue());
 
             Object value0 = arg0.getValue();
             Object value1 = arg1.getValue();
