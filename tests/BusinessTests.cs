@@ -60,6 +60,22 @@ namespace Store.Tests
             Assert.False(cache.TryGetServer(4).MaintainceFlag);
         }
 
+        // The cloud pay screen's transform query (QueryTransformTrans) asks the state page of the pay
+        // site, whose data endpoint is a full path: the page is joined onto the site, not the endpoint.
+        [Fact]
+        public void Transform_query_asks_the_state_page_on_the_pay_site()
+        {
+            using (var server = new LoopbackHttpServer((req, body, resp) => System.Text.Encoding.UTF8.GetBytes(
+                req.Url.PathAndQuery == "/index.php/api/pay/set/cus_set_state?req_transactionid=T1" ? "{\"succed\":true}" : "")))
+            {
+                var utility = new CloudPayTransformUtility(Tiger.Utility.Product.ProductType.SelbeTix, 0, TestSupport.NoSqlServer);
+                var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                typeof(CloudPayTransformUtility).GetField("isTestEnvironment", flags).SetValue(utility, false);
+                typeof(CloudPayTransformUtility).GetField("paydataSiteUrl", flags).SetValue(utility, server.Url + "index.php/api/pay/frist/data_query_pay");
+                Assert.True(utility.QueryTransformTrans("T1").succed);
+            }
+        }
+
         public class CouponPlansRunner : MarshalByRefObject
         {
             /// <summary>The coupon plan screen's two reads: the plan list, then the plans of some codes.</summary>

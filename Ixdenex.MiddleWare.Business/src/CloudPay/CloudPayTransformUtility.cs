@@ -107,7 +107,8 @@ namespace Ixdenex.MiddleWare.Business.CloudPay
             get
             {
                 this.CheckIsTestEnvironment();   // 刷新测试环境状态
-                return this.paydataSiteUrl;
+                // The pages below are joined onto the site (scheme and host) of the data endpoint.
+                return new Uri(this.paydataSiteUrl).GetLeftPart(UriPartial.Authority) + "/";
             }
         }
 
