@@ -394,6 +394,43 @@ namespace Store.Tests
         }
     }
 
+    /// <summary>The member-card platform calls (CALLAVIOCardHelper), with the SQL Server stand-in and the middleware's TLS post.</summary>
+    public class CallavioCardTests
+    {
+        public class Runner : MarshalByRefObject
+        {
+            /// <summary>The addresses a pay and a refund post to.</summary>
+            public string Endpoints()
+            {
+                var urls = new System.Collections.Generic.List<string>();
+                using (var sql = new SqlServer.TdsServer(0, TextWriter.Null))
+                {
+                    sql.Start();
+                    var msg = new Ixdenex.MiddleWare.Business.Message();
+                    Ixdenex.MiddleWare.Business.DBAccessHelper.MSSQLHandler.SetSqlConnection("Data Source=127.0.0.1," + sql.Port + ";Initial Catalog=store;User ID=sa;Password=x", ref msg);
+                    var global = (Ixdenex.MiddleWare.Business.GlobalHelper)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(Ixdenex.MiddleWare.Business.GlobalHelper));
+                    global._MiddleWareArgs = new Ixdenex.MiddleWare.Models.MiddleWareArgs { HttpsTls = true, Product = new Tiger.Utility.Product.ProductInfo() };
+                    Ixdenex.MiddleWare.Service.GlobalHelper._Global = global;
+                    var helper = typeof(BalanceService).Assembly.GetType("Ixdenex.MiddleWare.Service.BLL.CALLAVIOCardHelper", true);
+                    var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
+                    System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(helper.TypeHandle);
+                    helper.GetField("_operid", flags).SetValue(null, "7");
+                    helper.GetField("_key", flags).SetValue(null, "K");
+                    Ixdenex.Global.HttpHelper.InitCallback((url, body, ct, enc, headers, cookies, cert, accept) => { urls.Add(url); return "{\"success\":true}"; }, null, null, null);
+                    helper.GetMethod("VipPay").Invoke(null, new object[] { "S1", "U1", "C1", "1.00" });
+                    helper.GetMethod("Refund").Invoke(null, new object[] { "S1", "U1", "1.00" });
+                }
+                return string.Join(",", urls);
+            }
+        }
+
+        [Fact]
+        public void Pay_and_refund_post_to_their_own_endpoints()
+        {
+            Assert.Equal("VipPay,Refund", TestSupport.InDomain(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile, (Runner r) => r.Endpoints()));
+        }
+    }
+
     /// <summary>The heartbeat (CommunicationController) posts the serial and user to ConnectionAlive.action.</summary>
     public class HeartbeatTests
     {

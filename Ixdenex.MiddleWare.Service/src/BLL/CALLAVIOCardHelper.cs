@@ -123,7 +123,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 
                 pairDict.Add("sign", sign);
                 var base_res = HttpHelper.PostWebRequest(
-                                       "GetVipInfo",
+                                       "VipPay",
                                        JsonTools.JavaObjectToJson(pairDict),
                                        Encoding.UTF8,
                                        GlobalHelper._Global._MiddleWareArgs.HttpsTls,
@@ -168,7 +168,7 @@ namespace Ixdenex.MiddleWare.Service.BLL
 
                 pairDict.Add("sign", sign);
                 var base_res = HttpHelper.PostWebRequest(
-                                       "GetVipInfo",
+                                       "Refund",
                                        JsonTools.JavaObjectToJson(pairDict),
                                        Encoding.UTF8, GlobalHelper._Global._MiddleWareArgs.HttpsTls,
                                        "GZHYD");
