@@ -431,6 +431,72 @@ namespace Store.Tests
         }
     }
 
+    /// <summary>The WeChat V3 receipt upload (MicroPay.UploadShoppingReceipts), its address led to a local server.</summary>
+    public class ReceiptUploadTests
+    {
+        private class ToLoopback : IWebRequestCreate
+        {
+            public string Url;
+            public WebRequest Create(Uri uri) { return WebRequest.CreateHttp(Url + uri.PathAndQuery.TrimStart('/')); }
+        }
+
+        public class Runner : MarshalByRefObject
+        {
+            /// <summary>What the upload returns, or the message it throws.</summary>
+            public string Upload(string url)
+            {
+                using (var sql = new SqlServer.TdsServer(0, TextWriter.Null))
+                {
+                    sql.Start();
+                    var msg = new Ixdenex.MiddleWare.Business.Message();
+                    Ixdenex.MiddleWare.Business.DBAccessHelper.MSSQLHandler.SetSqlConnection("Data Source=127.0.0.1," + sql.Port + ";Initial Catalog=store;User ID=sa;Password=x", ref msg);
+                    var global = (Ixdenex.MiddleWare.Business.GlobalHelper)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(Ixdenex.MiddleWare.Business.GlobalHelper));
+                    global._MiddleWareArgs = new Ixdenex.MiddleWare.Models.MiddleWareArgs { Product = new Tiger.Utility.Product.ProductInfo() };
+                    Ixdenex.MiddleWare.Service.GlobalHelper._Global = global;
+                    Ixdenex.MiddleWare.Service.BLL.lib.WxPayConfig.MCHID = "T1900";
+                    // The merchant's certificate, as the upload reads it beside the program.
+                    string p12 = AppDomain.CurrentDomain.BaseDirectory + "T1900_zsjs.p12";
+                    var gen = new Org.BouncyCastle.Crypto.Generators.RsaKeyPairGenerator();
+                    gen.Init(new Org.BouncyCastle.Crypto.KeyGenerationParameters(new Org.BouncyCastle.Security.SecureRandom(), 1024));
+                    var pair = gen.GenerateKeyPair();
+                    var cg = new Org.BouncyCastle.X509.X509V3CertificateGenerator();
+                    cg.SetSerialNumber(Org.BouncyCastle.Math.BigInteger.One);
+                    cg.SetIssuerDN(new Org.BouncyCastle.Asn1.X509.X509Name("CN=T1900"));
+                    cg.SetSubjectDN(new Org.BouncyCastle.Asn1.X509.X509Name("CN=T1900"));
+                    cg.SetNotBefore(DateTime.UtcNow.AddDays(-1));
+                    cg.SetNotAfter(DateTime.UtcNow.AddDays(1));
+                    cg.SetPublicKey(pair.Public);
+                    var store = new Org.BouncyCastle.Pkcs.Pkcs12StoreBuilder().Build();
+                    store.SetKeyEntry("k", new Org.BouncyCastle.Pkcs.AsymmetricKeyEntry(pair.Private), new[] { new Org.BouncyCastle.Pkcs.X509CertificateEntry(cg.Generate(new Org.BouncyCastle.Crypto.Operators.Asn1SignatureFactory("SHA256WITHRSA", pair.Private))) });
+                    using (var fs = File.Create(p12))
+                        store.Save(fs, "T1900".ToCharArray(), new Org.BouncyCastle.Security.SecureRandom());
+                    WebRequest.RegisterPrefix("https://api.mch.weixin.qq.com/", new ToLoopback { Url = url });
+                    try
+                    {
+                        return Ixdenex.MiddleWare.Service.BLL.business.MicroPay.UploadShoppingReceipts("M1", "0001", "S1", "T1", "O1", new byte[] { 1, 2 }).ToString();
+                    }
+                    catch (Exception ex)
+                    {
+                        return ex.Message;
+                    }
+                    finally
+                    {
+                        File.Delete(p12);
+                    }
+                }
+            }
+        }
+
+        [Fact]
+        public void Plain_success_reply_is_a_success()
+        {
+            using (var server = new LoopbackHttpServer((req, body, resp) => Encoding.UTF8.GetBytes("{\"out_trade_no\":\"T1\"}")))
+            {
+                Assert.Equal("{ state = True, msg = 调用成功 }", TestSupport.InDomain(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile, (Runner r) => r.Upload(server.Url)));
+            }
+        }
+    }
+
     /// <summary>The heartbeat (CommunicationController) posts the serial and user to ConnectionAlive.action.</summary>
     public class HeartbeatTests
     {

@@ -524,8 +524,8 @@ namespace Ixdenex.MiddleWare.Service.BLL.business
                 Request.Abort();
 
                 var resultDic = JsonTools.JavaJsonToObject<Dictionary<string, object>>(jsonString);
-                // Only a reply that has a "code" key and contains the text "message" is treated as
-                // a result. Any other reply body is thrown as an exception below.
+                // A reply that has a "code" key and contains the text "message" is an error and is
+                // thrown as an exception. Any other reply body is a success.
                 if (resultDic.ContainsKey("code") && jsonString.Contains("message"))
                 {
                     string message = JsonTools.JavaJsonToObject<Dictionary<string, string>>(JsonTools.JavaObjectToJson(resultDic["code"]))["message"];
@@ -535,10 +535,10 @@ namespace Ixdenex.MiddleWare.Service.BLL.business
                     {
                         throw new Exception("微信签名错误:" + jsonString);
                     }
-                    return new { state = true, msg = "调用成功" };
+                    throw new Exception("微信支付V3接口上传小票异常：" + jsonString);
                 }
 
-                throw new Exception("微信支付V3接口上传小票异常：" + jsonString);
+                return new { state = true, msg = "调用成功" };
 
             }
             catch (System.Net.WebException e)
