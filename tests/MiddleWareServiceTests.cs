@@ -614,6 +614,85 @@ namespace Store.Tests
         }
     }
 
+    /// <summary>Member login, run on the SQL Server stand-in through a relay that keeps what the client sends (statements and their parameter declarations).</summary>
+    public class SentSqlTests
+    {
+        public class Runner : MarshalByRefObject
+        {
+            /// <summary>A card login on an account-type product.</summary>
+            public string AccountLogin()
+            {
+                return Sent(global =>
+                {
+                    global._MiddleWareArgs = new Ixdenex.MiddleWare.Models.MiddleWareArgs { Product = new Tiger.Utility.Product.ProductInfo { ProductType = Tiger.Utility.Product.ProductType.AccountOne_Standard } };
+                    Ixdenex.MiddleWare.Service.Service.BLL.VipCardHelper.VipLogin("C1", "p1", 1);
+                });
+            }
+
+            /// <summary>The bytes the client sends while the job runs, read as UTF-16 text at both alignments.</summary>
+            private static string Sent(Action<Ixdenex.MiddleWare.Business.GlobalHelper> job)
+            {
+                var sent = new MemoryStream();
+                using (var sql = new SqlServer.TdsServer(0, TextWriter.Null))
+                {
+                    sql.Start();
+                    var relay = new TcpListener(IPAddress.Loopback, 0);
+                    relay.Start();
+                    new Thread(() =>
+                    {
+                        try
+                        {
+                            while (true)
+                            {
+                                TcpClient client = relay.AcceptTcpClient(), server = new TcpClient("127.0.0.1", sql.Port);
+                                Pump(client.GetStream(), server.GetStream(), sent);
+                                Pump(server.GetStream(), client.GetStream(), null);
+                            }
+                        }
+                        catch (Exception) { }
+                    }) { IsBackground = true }.Start();
+                    var msg = new Ixdenex.MiddleWare.Business.Message();
+                    Ixdenex.MiddleWare.Business.DBAccessHelper.MSSQLHandler.SetSqlConnection("Data Source=127.0.0.1," + ((IPEndPoint)relay.LocalEndpoint).Port + ";Initial Catalog=store;User ID=sa;Password=x", ref msg);
+                    var global = (Ixdenex.MiddleWare.Business.GlobalHelper)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(Ixdenex.MiddleWare.Business.GlobalHelper));
+                    Ixdenex.MiddleWare.Service.GlobalHelper._Global = global;
+                    job(global);
+                    relay.Stop();
+                }
+                lock (sent)
+                {
+                    byte[] bytes = sent.ToArray();
+                    return Encoding.Unicode.GetString(bytes) + Encoding.Unicode.GetString(bytes, 1, bytes.Length - 1);
+                }
+            }
+
+            private static void Pump(Stream from, Stream to, MemoryStream copy)
+            {
+                new Thread(() =>
+                {
+                    var buffer = new byte[8192];
+                    try
+                    {
+                        for (int n; (n = from.Read(buffer, 0, buffer.Length)) > 0; )
+                        {
+                            if (copy != null)
+                                lock (copy) copy.Write(buffer, 0, n);
+                            to.Write(buffer, 0, n);
+                        }
+                    }
+                    catch (Exception) { }
+                }) { IsBackground = true }.Start();
+            }
+        }
+
+        [Fact]
+        public void Account_products_log_in_through_the_account_procedure()
+        {
+            string sent = TestSupport.InDomain(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile, (Runner r) => r.AccountLogin());
+            Assert.Contains("exec sp_VipAccountLogin @CardNo, @pwd, CardPwdNo2", sent);
+            Assert.DoesNotContain("T_VipInfo", sent);
+        }
+    }
+
     /// <summary>The Ele product sync (TigerEleHelper.SyncItem) against a local platform and the SQL Server stand-in.</summary>
     public class EleSyncItemTests
     {

@@ -402,7 +402,7 @@ namespace Ixdenex.MiddleWare.Service.Service.BLL
                 case Tiger.Utility.Product.ProductType.SXXC_Standard:
                 case Tiger.Utility.Product.ProductType.Catering:
                 case Tiger.Utility.Product.ProductType.RetailMultiMember:
-                    return VipCardLogin(cardId, passWord, pwdType);
+                    return VipAccountLogin(cardId, passWord, pwdType);
                 default:
                     retMsg.State = false;
                     retMsg.Msg = "这个产品没有提供GetVipCardInfo方法，请联系易志捷服务部。";
