@@ -614,7 +614,7 @@ namespace Store.Tests
         }
     }
 
-    /// <summary>Member login, run on the SQL Server stand-in through a relay that keeps what the client sends (statements and their parameter declarations).</summary>
+    /// <summary>Member login and the Hiboos price query, run on the SQL Server stand-in through a relay that keeps what the client sends (statements and their parameter declarations).</summary>
     public class SentSqlTests
     {
         public class Runner : MarshalByRefObject
@@ -626,6 +626,22 @@ namespace Store.Tests
                 {
                     global._MiddleWareArgs = new Ixdenex.MiddleWare.Models.MiddleWareArgs { Product = new Tiger.Utility.Product.ProductInfo { ProductType = Tiger.Utility.Product.ProductType.AccountOne_Standard } };
                     Ixdenex.MiddleWare.Service.Service.BLL.VipCardHelper.VipLogin("C1", "p1", 1);
+                });
+            }
+
+            /// <summary>A branch's incremental price query (PriceIncrementUpdate), full sync off, with a price upload recorded.</summary>
+            public string PriceIncrement()
+            {
+                return Sent(global =>
+                {
+                    var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
+                    var helper = typeof(Ixdenex.MiddleWare.Service.OtherUtility.TigerHiboosHelper);
+                    var config = Activator.CreateInstance(helper.GetNestedType("HiboosConfig", System.Reflection.BindingFlags.NonPublic), true);
+                    config.GetType().GetProperty("PrevSyncTime_Prices").SetValue(config, new DateTime(2026, 1, 1));
+                    var cache = System.Runtime.Serialization.FormatterServices.GetUninitializedObject(helper.GetNestedType("HiboosCache", System.Reflection.BindingFlags.NonPublic));
+                    cache.GetType().GetProperty("Config").SetValue(cache, config);
+                    helper.GetField("cache", flags).SetValue(null, cache);
+                    helper.GetMethod("PriceIncrementUpdate", flags).Invoke(null, new object[] { "0001" });
                 });
             }
 
@@ -690,6 +706,14 @@ namespace Store.Tests
             string sent = TestSupport.InDomain(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile, (Runner r) => r.AccountLogin());
             Assert.Contains("exec sp_VipAccountLogin @CardNo, @pwd, CardPwdNo2", sent);
             Assert.DoesNotContain("T_VipInfo", sent);
+        }
+
+        [Fact]
+        public void Incremental_price_query_declares_the_last_upload_date()
+        {
+            string sent = TestSupport.InDomain(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile, (Runner r) => r.PriceIncrement());
+            Assert.Contains("and i.UpdateDate > @date", sent);
+            Assert.Contains("@date datetime", sent);
         }
     }
 

@@ -24,10 +24,12 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
         {
             string deltaSql = "";
             DynamicParameters p = new DynamicParameters();
-            // With full sync enabled, no date filter is added and every item is selected.
-            if (!cache.Config.EnabledFullDataSync)
+            // With full sync enabled, or no price upload recorded yet, no date filter is added
+            // and every item is selected; otherwise items changed since the last price upload.
+            if (!cache.Config.EnabledFullDataSync && cache.Config.PrevSyncTime_Prices != null)
             {
                 deltaSql = "\n\t\tand i.UpdateDate > @date";
+                p.Add("@date", cache.Config.PrevSyncTime_Prices, DbType.DateTime, ParameterDirection.Input, null);
             }
             p.Add("@BranchNo", branchNo, DbType.AnsiString, ParameterDirection.Input, null);
 
@@ -210,9 +212,10 @@ WHERE 1 = 1 {deltaSql}";
                     return false;
                 }
                 LogService.Logger.WriteTOBPLog("INFO", "PriceUpdate/PriceIncrementUpdate", $"branchNo[{branchNo}] forceFullSync[{forceFullSync}]");
-                string deltaSql = cache.Config.EnabledFullDataSync ? "" : "\n\t\tand i.UpdateDate > @date";
+                string deltaSql = cache.Config.EnabledFullDataSync || cache.Config.PrevSyncTime_Prices == null ? "" : "\n\t\tand i.UpdateDate > @date";
                 DynamicParameters p = new DynamicParameters();
                 p.Add("@BranchNo", branchNo, DbType.AnsiString, ParameterDirection.Input, null);
+                p.Add("@date", cache.Config.PrevSyncTime_Prices, DbType.DateTime, ParameterDirection.Input, null);
                 p.Add("@showTime", cache.Config.EnabledFullDataSync, DbType.Boolean, ParameterDirection.Input, null);
 
                 // Selects items whose configured price field is null or zero. For any field other
