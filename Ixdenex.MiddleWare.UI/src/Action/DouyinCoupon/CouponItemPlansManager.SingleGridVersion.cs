@@ -60,7 +60,7 @@ namespace Ixdenex.MiddleWare.UI.Action.DouyinCoupon
             checkBox_selectOrInvert.AutoSize = false;
             checkBox_selectOrInvert.UseVisualStyleBackColor = true;
             // Only the name and flag text boxes are wired to the search here. The type combo box
-            // handler is not attached in this constructor.
+            // handler is attached in CouponItemPlansManager_Load, once the grid is bound.
             checkBox_selectOrInvert.CheckedChanged += checkBox_selectOrInvert_CheckedChanged;
             button_del.Click += button_del_Click;
             button_del.Padding = new System.Windows.Forms.Padding(5);
@@ -204,6 +204,7 @@ namespace Ixdenex.MiddleWare.UI.Action.DouyinCoupon
             // the grid first loads.
             ComboBoxSearchPlansBindsourceAysnc();
             PlansBindSourceAsync();
+            comboBox_coupontype_plan_search.TextChanged += comboBox_coupontype_plan_search_TextChanged;
         }
         #endregion
 
