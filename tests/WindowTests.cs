@@ -517,6 +517,50 @@ namespace Store.Tests
         }
 
         /// <summary>
+        /// 前台随机中奖's save in branch mode (PrizeHelper.SavePrizeSetting) on the SQL Server stand-in
+        /// stores the branch address as well as the prize switch: two settings are written.
+        /// </summary>
+        [Fact]
+        public void PrizeSaveInBranchModeStoresTheBranchAddress()
+        {
+            string dir = TestSupport.TempDir("prize_");
+            var log = new StringWriter();
+            var sql = new SqlServer.TdsServer(0, log);
+            sql.Start();
+            try
+            {
+                string config = WindowConfig(dir, "127.0.0.1," + sql.Port);
+                Assert.Equal("保存成功", TestSupport.InDomain(config, (PrizeRunner r) => r.Save("http://127.0.0.1/main/", "http://127.0.0.1/branch/")));
+                string text;
+                lock (log)
+                    text = log.ToString();
+                // Each setting is one upsert (UPDATE ... IF ( @@ROWCOUNT = 0 ) INSERT).
+                Assert.Equal(2, TestSupport.Count(text, "@@ROWCOUNT = 0"));
+            }
+            finally
+            {
+                sql.Dispose();
+                Directory.Delete(dir, true);
+            }
+        }
+
+        /// <summary>The prize settings' save in a domain whose settings file reaches the stand-in.</summary>
+        public class PrizeRunner : MarshalByRefObject
+        {
+            /// <summary>Saves in branch mode; the save's message, or its failure.</summary>
+            public string Save(string url, string branchUrl)
+            {
+                bool state = true;
+                var msg = new Ixdenex.MiddleWare.Business.Message();
+                new Ixdenex.MiddleWare.Business.GlobalHelper("Store.Tests", ref state, ref msg);
+                Type helperType = typeof(FrmMain).Assembly.GetType("Ixdenex.MiddleWare.UI.Action.Prize.PrizeHelper");
+                object[] args = { url, true, branchUrl, null };
+                bool saved = (bool)helperType.GetMethod("SavePrizeSetting").Invoke(helperType.GetProperty("_prizeHelper").GetValue(null), args);
+                return saved ? (string)args[3] : "failed: " + args[3];
+            }
+        }
+
+        /// <summary>
         /// A message shown for some seconds (ShowMessageHelper.Show with a close time) answers its
         /// window's messages while it is shown, and closes when the time is up.
         /// </summary>

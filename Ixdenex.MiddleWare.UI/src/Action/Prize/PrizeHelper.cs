@@ -175,6 +175,8 @@ namespace Ixdenex.MiddleWare.UI.Action.Prize
                         // tran.
                         return false;
                     }
+                    // The branch address is kept where GetDatabasePrizeInfo reads it back.
+                    GlobalHelper._Global.SetSysOptionValue("BlackSys:Api", branch_url);
                 }
 
                 // The message is set before Commit, so if Commit throws, the catch block
