@@ -339,7 +339,7 @@ namespace Ixdenex.MiddleWare.UI.Action.TigerPay
                 }
                 foreach (DataRow dr in dataSet.Tables[0].Rows)
                 {
-                    branchs.Add(new ListSource { Name = dr["branchno"].ToString().Trim(), Value = dr["branch_name"].ToString().Trim() });
+                    branchs.Add(new ListSource { Name = dr["branch_name"].ToString().Trim(), Value = dr["branchno"].ToString().Trim() });
                 }
                 return true;
             }
